@@ -1,0 +1,11 @@
+namespace Paris.AnimationData
+{
+	/// <summary>
+	/// Default is 0 and Flash is 1, so keep this order.
+	/// </summary>
+	public enum AcidPaletteList
+	{
+		Default,
+		Flash
+	}
+}

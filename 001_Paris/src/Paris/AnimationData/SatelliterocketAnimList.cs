@@ -1,0 +1,16 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Values are indexes in declaration order; reordering changes which animation each number
+    /// selects.
+    /// </summary>
+    public enum SatelliterocketAnimList
+    {
+        Idle,
+        Satelliterocket,
+        DestroyedIdle,
+        Retract
+    }
+}

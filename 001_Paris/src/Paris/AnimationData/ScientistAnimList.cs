@@ -1,0 +1,19 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Values are indexes in declaration order; reordering changes which animation each number
+    /// selects.
+    /// </summary>
+    public enum ScientistAnimList
+    {
+        Idle,
+        Tied,
+        Freed,
+        Thankyou,
+        Talk,
+        Goodbye,
+        Nodding
+    }
+}

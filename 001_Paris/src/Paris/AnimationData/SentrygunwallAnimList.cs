@@ -1,0 +1,15 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Values are indexes in declaration order; reordering changes which animation each number
+    /// selects.
+    /// </summary>
+    public enum SentrygunwallAnimList
+    {
+        Idle,
+        Fire,
+        Die
+    }
+}

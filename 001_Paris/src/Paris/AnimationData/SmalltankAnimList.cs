@@ -1,0 +1,18 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Values are indexes in declaration order; reordering changes which animation each number
+    /// selects.
+    /// </summary>
+    public enum SmalltankAnimList
+    {
+        Idle,
+        Death,
+        Maincannon,
+        Move,
+        Subcannon,
+        Turn
+    }
+}

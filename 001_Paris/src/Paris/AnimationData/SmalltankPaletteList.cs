@@ -1,0 +1,13 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Default is 0 and Flash is 1.
+    /// </summary>
+    public enum SmalltankPaletteList
+    {
+        Default,
+        Flash
+    }
+}

@@ -1,0 +1,20 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Values are indexes in declaration order; reordering changes which animation each number
+    /// selects.
+    /// </summary>
+    public enum SnailAnimList
+    {
+        Emerge,
+        Move,
+        ShootClose,
+        ShootLoop,
+        ShootOpen,
+        Withdraw,
+        Death,
+        Turn
+    }
+}

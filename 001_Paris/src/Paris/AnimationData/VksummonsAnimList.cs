@@ -1,0 +1,14 @@
+using Paris.Data;
+
+namespace Paris.AnimationData
+{
+    /// <summary>
+    /// Values are indexes in declaration order; reordering changes which animation each number
+    /// selects.
+    /// </summary>
+    public enum VksummonsAnimList
+    {
+        SummonSnake,
+        SummonTriceratops
+    }
+}

@@ -1,0 +1,24 @@
+using System.Diagnostics.Contracts;
+using Paris.Game.Data;
+using Paris.Game.HUD.SubMenu.NPCMenu;
+using Paris.Interface;
+
+namespace Paris.Game.Actor
+{
+	/// <summary>
+	/// Contract for characters the player can talk to; the LocID members are localization keys, not
+	/// display text.
+	/// </summary>
+	public interface ITalkableCharacter
+	{
+		void MenuEvent(Event evt);
+
+		NPC.Types NpcType { get; }
+		
+		LocID NpcName { get; }
+
+		LocID TalkText { get; }
+
+		LocID Tutorial { get; }
+	}
+}

@@ -1,0 +1,15 @@
+namespace Paris.Game.Data
+{
+
+        /// <summary>
+        /// A plain receiver that only sets its animation.
+        /// </summary>
+        public class AtomColliderReceiver : ReceiverPartInfo
+        {
+            public override int AnimationID
+            {
+                get { return 5; }
+            }
+
+        }
+}

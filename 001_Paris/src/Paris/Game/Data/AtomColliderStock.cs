@@ -1,0 +1,19 @@
+#region using
+
+using Paris.GameEngine;
+using ObjectDataBind;
+using Paris.SDK;
+using Paris.Engine.System;
+
+#endregion using
+
+namespace Paris.Game.Data
+{
+	public class AtomColliderStock : StockPartInfo
+	{
+        public override int AnimationID
+        {
+            get { return 2; }
+        }
+	}
+}

@@ -1,0 +1,23 @@
+using Paris.AnimationData;
+
+namespace Paris.Game.Data
+{
+	public class CobrettiMagazine : MagazinePartInfo
+	{
+		public override int AnimationID { get { return (int)GunAnimList.CobrettiGun; } }
+		/// <summary>
+		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
+		/// </summary>
+		public override AmmunitionTypeUpgrade[] AmmTypeUpgrade
+		{
+			get
+			{
+				return new[]
+				{
+					new AmmunitionTypeUpgrade( AmmunitionType.Large, -10 ),
+					new AmmunitionTypeUpgrade( AmmunitionType.LeadShot, -10 )
+				};
+			}
+		}
+	}
+}

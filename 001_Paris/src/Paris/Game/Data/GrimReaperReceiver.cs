@@ -1,0 +1,12 @@
+namespace Paris.Game.Data
+{
+	/// <summary>
+	/// MachinGunReceiverPartInfo subtype that sets its own receiver and magazine animations.
+	/// </summary>
+	public class GrimReaperReceiver : MachinGunReceiverPartInfo
+	{
+		// Public Methods
+		public override int AnimationID { get { return 109; } }
+		public override int MagazineAnimationID { get { return 53; } }
+	}
+}

@@ -1,0 +1,13 @@
+using Paris.AnimationData;
+
+namespace Paris.Game.Data
+{
+	public class HeavenlySpearMagazine : MagazinePartInfo
+	{
+		public override int AnimationID { get { return (int)GunAnimList.HeavenlySpearGun; } }
+		/// <summary>
+		/// Swaps the default active reload profile for EasyPerfect.
+		/// </summary>
+		public override ActiveReloadInfo ActiveReload { get{ return ActiveReloadInfo.Profiles.EasyPerfect.GetInfo(); } }
+	}
+}

@@ -1,0 +1,12 @@
+using Paris.AnimationData;
+
+namespace Paris.Game.Data
+{
+	public class LiveWireMagazine : MagazinePartInfo
+	{
+		/// <summary>
+		/// Only the animation differs from the base magazine.
+		/// </summary>
+		public override int AnimationID { get { return (int)GunAnimList.LiveWireGun; } }
+	}
+}

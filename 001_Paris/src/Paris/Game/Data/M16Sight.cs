@@ -1,0 +1,24 @@
+#region using
+
+using Paris.GameEngine;
+using ObjectDataBind;
+using Paris.SDK;
+using Paris.Engine.System;
+
+#endregion using
+
+namespace Paris.Game.Data
+{
+	public class M16Sight : SightPartInfo
+	{
+        public override int AnimationID
+        {
+            get { return 9; }
+        }
+
+        public override AmmunitionTypeUpgrade[] AmmTypeUpgrade
+        {
+            get { return new AmmunitionTypeUpgrade[] { new AmmunitionTypeUpgrade(AmmunitionType.Large, 13) }; }
+        }
+	}
+}

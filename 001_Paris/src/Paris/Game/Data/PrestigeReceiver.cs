@@ -1,0 +1,12 @@
+namespace Paris.Game.Data
+{
+	/// <summary>
+	/// Receiver that overrides its sprite animation and uses the Hard reload-timing profile.
+	/// </summary>
+	public class PrestigeReceiver : ReceiverPartInfo
+	{
+		// Public Methods
+		public override int AnimationID { get { return 129; } }
+		public override GunPartInfo.ActiveReloadInfo ActiveReload { get { return GunDataExtensions.GetInfo(GunPartInfo.ActiveReloadInfo.Profiles.Hard); } }
+	}
+}

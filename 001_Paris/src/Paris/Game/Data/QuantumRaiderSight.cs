@@ -1,0 +1,21 @@
+#region using
+
+using Paris.GameEngine;
+using ObjectDataBind;
+using Paris.SDK;
+using Paris.Engine.System;
+
+#endregion using
+
+namespace Paris.Game.Data
+{
+	public class QuantumRaiderSight : SightPartInfo
+	{
+        public override int AnimationID
+        {
+            get { return 23; }
+        }
+
+        public override float MaxSightReach { get { return 240.0f; } }
+	}
+}

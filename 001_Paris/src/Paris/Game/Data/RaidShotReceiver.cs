@@ -1,0 +1,11 @@
+namespace Paris.Game.Data
+{
+	/// <summary>
+	/// Receiver part that overrides only its sprite animation; everything else is inherited.
+	/// </summary>
+	public class RaidShotReceiver : ReceiverPartInfo
+	{
+		// Public Methods
+		public override int AnimationID { get { return 64; } }
+	}
+}

@@ -1,0 +1,15 @@
+using Microsoft.Xna.Framework;
+
+namespace Paris.Game.Data
+{
+	/// <summary>
+	/// Receiver that overrides its sprite animation and the muzzle offset for that sprite.
+	/// </summary>
+	public class StrikerReceiver : ReceiverPartInfo
+	{
+		// Public Methods
+		public override int AnimationID { get { return 100; } }
+		public override Vector2 MuzzleOffset { get { return new Vector2(44, 22); } }
+	}
+
+}

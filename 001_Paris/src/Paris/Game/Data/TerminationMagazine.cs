@@ -1,0 +1,13 @@
+using Paris.AnimationData;
+
+namespace Paris.Game.Data
+{
+	public class TerminationMagazine : MagazinePartInfo
+	{
+		public override int AnimationID { get { return (int)GunAnimList.TerminationGun; } }
+		/// <summary>
+		/// Swaps the default active reload profile for Easy.
+		/// </summary>
+		public override ActiveReloadInfo ActiveReload { get{ return ActiveReloadInfo.Profiles.Easy.GetInfo(); } }
+	}
+}

@@ -1,0 +1,9 @@
+namespace Mogade
+{
+    public class SavedScore
+    {
+        public Ranks Ranks { get; set; }
+        public Highs Highs { get; set; }
+    }
+
+}
