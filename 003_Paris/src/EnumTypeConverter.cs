@@ -34,7 +34,7 @@ namespace Paris
 		}
 
 		// Conversion from c# object to string
-		public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
+		public override object ConvertTo(ITypeDescriptorContext context, global::System.Globalization.CultureInfo culture, object value, Type destinationType)
 		{
 			if(context != null)
 			{
@@ -80,7 +80,7 @@ namespace Paris
 		}
 
 		//Conversion from string to c#
-		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+		public override object ConvertFrom(ITypeDescriptorContext context, global::System.Globalization.CultureInfo culture, object value)
 		{
 			if(value is string)
 			{
@@ -107,15 +107,15 @@ namespace Paris
 
 						Type t = this.m_enumTypeAttribute.GetEnumType;
 
-						System.Reflection.FieldInfo[] fieldInfos = t.GetFields(
-							System.Reflection.BindingFlags.Public |
-							System.Reflection.BindingFlags.Static |
-							System.Reflection.BindingFlags.GetField);
+						global::System.Reflection.FieldInfo[] fieldInfos = t.GetFields(
+							global::System.Reflection.BindingFlags.Public |
+							global::System.Reflection.BindingFlags.Static |
+							global::System.Reflection.BindingFlags.GetField);
 
 						
 						string[] names=Enum.GetNames(t);
 						Array values=Enum.GetValues (t);
-						for(int i = 0; i < t.GetFields(BindingFlags.Public | BindingFlags.Static | System.Reflection.BindingFlags.GetField).Length; i++)
+						for(int i = 0; i < t.GetFields(BindingFlags.Public | BindingFlags.Static | global::System.Reflection.BindingFlags.GetField).Length; i++)
 						{
 							bool bFound = true;
 							

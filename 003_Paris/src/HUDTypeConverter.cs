@@ -47,7 +47,7 @@ namespace Paris
                 // The empty entry lets a property be set to no HUD at all.
                 m_hudValues.Add("");                
 
-                Type myType = Helpers.GetType("Paris.Paris, Paris");
+                Type myType = Helpers.GetType("Paris.ParisGame, Paris");
                 Assembly asm = Assembly.GetAssembly(myType);
 
                 foreach (Type type in asm.GetTypes())

@@ -63,7 +63,7 @@ using SDL2;
 
 namespace Paris
 {
-    public class Paris : Microsoft.Xna.Framework.Game
+    public class ParisGame : Microsoft.Xna.Framework.Game
     {
         public static bool ShouldToggle {
             get { return ms_shouldToggle; }
@@ -300,7 +300,7 @@ namespace Paris
         }
 
         #region Constructors
-        public Paris()
+        public ParisGame()
         {
 			DateHelper.GetNistTime();
 			CultureInfo cultureInfo = new CultureInfo("en-US", true);

@@ -37,7 +37,7 @@ namespace Paris
 			try
 			{
 
-				using (var game = new Paris())
+				using (var game = new ParisGame())
 				{
                     if ((flags & ParamFlag.DisableForceThread) == 0)
                     {

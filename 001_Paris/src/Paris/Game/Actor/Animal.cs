@@ -12,7 +12,6 @@ using Paris.Game.Actor.Objects;
 using Paris.Game.Data;
 using Paris.Engine.Audio;
 using Paris.Engine.System.Achievements;
-using MercenaryKings.Game.Actor.Menu;
 using Paris.Engine.Save;
 
 namespace Paris.Game.Actor

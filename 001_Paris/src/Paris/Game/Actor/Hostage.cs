@@ -70,30 +70,30 @@ namespace Paris.Game.Actor
 
         // Thank you sound played when rescued
         private SndID m_thanksSound = SndID.Custom;
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), System.ComponentModel.Category("Class"), System.ComponentModel.Description("Sound played when saved.")]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), global::System.ComponentModel.Category("Class"), global::System.ComponentModel.Description("Sound played when saved.")]
         public SndID ThanksSnd
         {
             get { return m_thanksSound; }
             set { m_thanksSound = value; }
         }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), System.ComponentModel.Category("Class"), System.ComponentModel.Description("Does the hostage has a talk option.")]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), global::System.ComponentModel.Category("Class"), global::System.ComponentModel.Description("Does the hostage has a talk option.")]
         public bool CanTalk { get; set; }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), System.ComponentModel.Category("Class"), System.ComponentModel.Description("Name of the NPC to display in talk box.")]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), global::System.ComponentModel.Category("Class"), global::System.ComponentModel.Description("Name of the NPC to display in talk box.")]
         public LocID NpcName { get; set; }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance), System.ComponentModel.Category("Instance"), System.ComponentModel.Description("Hostage talk text.")]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance), global::System.ComponentModel.Category("Instance"), global::System.ComponentModel.Description("Hostage talk text.")]
         public LocID TalkText { get; set; }
 
         public LocID Tutorial { get { return LocID.Count; } }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), System.ComponentModel.Category("Class"), System.ComponentModel.Description("Can this hostage be killed.")]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), global::System.ComponentModel.Category("Class"), global::System.ComponentModel.Description("Can this hostage be killed.")]
         public bool CanBeKilled { get; set; }
 
         public NPC.Types NpcType { get { return NPC.Types.TalkingNPC; } }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), System.ComponentModel.Category("Class"), System.ComponentModel.Description("Is the hostage hanging from something.")]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class), global::System.ComponentModel.Category("Class"), global::System.ComponentModel.Description("Is the hostage hanging from something.")]
         public bool HangingHostage { get { return m_bHangingHostage; } set { m_bHangingHostage = value; } }
 
         #region Network

@@ -1,6 +1,6 @@
 namespace Paris.Game.Actor
 {
-    using System.ComponentModel;
+    using global::System.ComponentModel;
     using Microsoft.Xna.Framework;
     using Paris.Engine;
     using Paris.Engine.Animations;
@@ -22,7 +22,7 @@ namespace Paris.Game.Actor
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Content;
     using System;
-    using System.IO;
+    using global::System.IO;
 
     public class Pickup:Actor2d
     {

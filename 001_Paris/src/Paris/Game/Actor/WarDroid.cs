@@ -26,27 +26,27 @@ namespace Paris.Game.Actor
 	{
 		#region Attributes
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
-		[System.ComponentModel.Category("Class")]
-		[System.ComponentModel.DisplayName("BigBulletDmgRaw")]
-		[System.ComponentModel.Description("Big Bullet Raw Damage")]
+		[global::System.ComponentModel.Category("Class")]
+		[global::System.ComponentModel.DisplayName("BigBulletDmgRaw")]
+		[global::System.ComponentModel.Description("Big Bullet Raw Damage")]
 		public float BigBulletDmgRaw { get; set; }
 
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
-		[System.ComponentModel.Category("Class")]
-		[System.ComponentModel.DisplayName("BigBulletDmgElm")]
-		[System.ComponentModel.Description("Big Bullet Elm Damage")]
+		[global::System.ComponentModel.Category("Class")]
+		[global::System.ComponentModel.DisplayName("BigBulletDmgElm")]
+		[global::System.ComponentModel.Description("Big Bullet Elm Damage")]
 		public float BigBulletDmgElm { get; set; }
 
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
-		[System.ComponentModel.Category("Class")]
-		[System.ComponentModel.DisplayName("PuffDmgRaw")]
-		[System.ComponentModel.Description("Puff Raw Damage")]
+		[global::System.ComponentModel.Category("Class")]
+		[global::System.ComponentModel.DisplayName("PuffDmgRaw")]
+		[global::System.ComponentModel.Description("Puff Raw Damage")]
 		public float PuffDmgRaw { get; set; }
 
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
-		[System.ComponentModel.Category("Class")]
-		[System.ComponentModel.DisplayName("PuffDmgElm")]
-		[System.ComponentModel.Description("Puff Elm Damage")]
+		[global::System.ComponentModel.Category("Class")]
+		[global::System.ComponentModel.DisplayName("PuffDmgElm")]
+		[global::System.ComponentModel.Description("Puff Elm Damage")]
 		public float PuffDmgElm { get; set; }
 		#endregion
 
@@ -113,7 +113,7 @@ namespace Paris.Game.Actor
 			{
 				// mJumpDistance is already stored as an absolute value, so Abs only guards other
 				// writers.
-				var distance = System.Math.Abs(JumpDistance);
+				var distance = global::System.Math.Abs(JumpDistance);
 				if (distance == 0)
 					return JUMP_DEFAULT_IMPULSE;
 				return JUMP_DEFAULT_IMPULSE * ParisMath.Clamp(distance / 200, 0.95f, 1.05f);
@@ -774,7 +774,7 @@ namespace Paris.Game.Actor
 			if (stateStep == FSM.StateStep.Enter)
 			{
 				AimClosestPlayer();
-				mJumpDistance = System.Math.Abs(cz - Position.X);
+				mJumpDistance = global::System.Math.Abs(cz - Position.X);
 				// True when the target lies behind the droid: the same state is queued again and a
 				// turn runs first, so the jump restarts facing the target.
 				if ((IsFacingRight ^ Position.X < cz))
@@ -799,7 +799,7 @@ namespace Paris.Game.Actor
 				Rectangle fightZone = GetFightZone();
 				cz = IsFacingRight ? fightZone.Right : fightZone.Left;
 				ClampTargetPos();
-				mJumpDistance = System.Math.Abs(cz - Position.X);
+				mJumpDistance = global::System.Math.Abs(cz - Position.X);
 			}
 			StateJump(stateStep, deltaTime);
 		}
@@ -811,7 +811,7 @@ namespace Paris.Game.Actor
 				mIsElementalAttack = true;
 				// The distance is doubled so the impulse scale for this jump reaches the 1.05
 				// clamp sooner than a plain jump at the same target.
-				mJumpDistance = System.Math.Abs(cz - Position.X) * 2;
+				mJumpDistance = global::System.Math.Abs(cz - Position.X) * 2;
 				// Same behind-the-droid check as JumpOnPlayer; the elemental flag is already set,
 				// so it survives the turn.
 				if ((IsFacingRight ^ Position.X < cz))

@@ -69,7 +69,7 @@ namespace Paris.Game.Data {
                 // TryParse matches case-sensitively, so "itmBannerUSAName" and "itmBannerUsaName"
                 // are different keys. The return value is ignored, so a missing key produces no
                 // error here.
-                System.Enum.TryParse("itm" + GetType().Name + "Name", out outLocID);
+                global::System.Enum.TryParse("itm" + GetType().Name + "Name", out outLocID);
                 return (int)outLocID;
             }
         }
@@ -80,7 +80,7 @@ namespace Paris.Game.Data {
                 // This follows the same naming rule as NameLocID but ends in "Desc", so BannerCZar
                 // looks up "itmBannerCZarDesc". The name and the description keys must both exist
                 // for a banner to show full text.
-                System.Enum.TryParse("itm" + GetType().Name + "Desc", out outLocID);
+                global::System.Enum.TryParse("itm" + GetType().Name + "Desc", out outLocID);
                 return (int)outLocID;
             }
         }

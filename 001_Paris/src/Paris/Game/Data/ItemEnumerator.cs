@@ -27,7 +27,7 @@ namespace Paris.Game.Data
 		/// Enum.Parse throws for a class name missing from ItemType; the lookup ignores case.
 		/// </summary>
 		public virtual ItemType ItemType
-		{ get { return (ItemType)System.Enum.Parse( typeof( ItemType ), GetType().Name, true ); } }
+		{ get { return (ItemType)global::System.Enum.Parse( typeof( ItemType ), GetType().Name, true ); } }
 
 		public virtual int NameLocID
 		{ get { return 0; } }

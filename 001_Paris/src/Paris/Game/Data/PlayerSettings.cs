@@ -5,7 +5,6 @@ using Paris;
 using Paris.Engine.Game;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics;
-using MercenaryKings.Game.Data.Player;
 
 namespace Paris.Game.Data
 {

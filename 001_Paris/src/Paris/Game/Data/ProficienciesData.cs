@@ -1,5 +1,4 @@
 using Paris.Game.Actor;
-using MercenaryKings.Game.Actor.Menu;
 using Paris.Engine.Save;
 using Paris.Engine;
 

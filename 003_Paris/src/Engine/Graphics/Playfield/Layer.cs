@@ -16,7 +16,7 @@ namespace Paris.Engine.Graphics.Playfield
         public Layer(Layer i_referenceLayer){}
 
         // Description category in editor
-        [System.ComponentModel.Category("General")]
+        [global::System.ComponentModel.Category("General")]
         public string Description 
         { 
             get { return m_description; } 
@@ -24,14 +24,14 @@ namespace Paris.Engine.Graphics.Playfield
         }
 
         // Hidden category in editor
-        [System.ComponentModel.Category("General")]
+        [global::System.ComponentModel.Category("General")]
         public bool Hidden 
         { 
             get { return m_hidden; } 
             set { m_hidden = value; } 
         }
 
-        [System.ComponentModel.Browsable(false), XmlIgnore]
+        [global::System.ComponentModel.Browsable(false), XmlIgnore]
         public string Name { get { return Description; } }
 
         public class LayerReader : ContentTypeReader<Layer>

@@ -1,7 +1,7 @@
 namespace Paris.Game.Actor.Objects
 {
     using System;
-    using System.IO;
+    using global::System.IO;
     using Paris.Damage;
     using Paris.Engine;
     using Paris.Engine.Audio;

@@ -63,7 +63,7 @@ namespace Paris.Game.Actor.Objects {
                 if (mRegenHP >= 1.0f) {
                     // Only whole points are handed out. The fraction left over stays in mRegenHP
                     // for later.
-                    var i = (int)System.Math.Floor(mRegenHP);
+                    var i = (int)global::System.Math.Floor(mRegenHP);
                     mRegenHP -= i;
 
                     foreach (var player in PlayerSpawner.Singleton.Players) {

@@ -22,8 +22,8 @@ namespace Paris.Game.HUD.SubMenu
 		/// </summary>
 		/// <value><c>false</c> will only draw ammo types with over 0% on screen.</value>
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
-		[System.ComponentModel.Category("Instance")]
-		[System.ComponentModel.Description("Will only draw ammo types with over 0% on screen if false.")]
+		[global::System.ComponentModel.Category("Instance")]
+		[global::System.ComponentModel.Description("Will only draw ammo types with over 0% on screen if false.")]
 		public bool ShowZeroValues
 		{
 			get { return m_bShowZeroValues; }

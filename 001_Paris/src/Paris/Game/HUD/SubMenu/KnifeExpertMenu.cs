@@ -12,7 +12,7 @@ namespace Paris.Game.HUD.SubMenu
     using Paris.Menu;
     using Microsoft.Xna.Framework;
     using global::System.Linq;
-    using System.FSM;
+    using Paris.System.FSM;
 
     /// <summary>
     /// Shop menu for the knife maker: a main menu (forge, talk, leave) plus a knife browser that

@@ -35,56 +35,56 @@ namespace Paris.Game.Menu.Control
 		{
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Draw text with this font." )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Draw text with this font." )]
 		public FontData.FontType TextFont
 		{
 			get { return m_font; }
 			set { m_font = value; }
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Offset of drop shadow. (0,0 to have none" )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Offset of drop shadow. (0,0 to have none" )]
 		public Vector2 DropShadowOffset
 		{
 			get { return m_vDropShadow; }
 			set { m_vDropShadow = value; }
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Button to display." )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Button to display." )]
 		public BRButtons Button
 		{
 			get { return m_button; }
 			set { m_button = value; }
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Affects rendering of text" )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Affects rendering of text" )]
 		public TextCase Case
 		{
 			get { return m_textCase; }
 			set { m_textCase = value; }
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Text color." )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Text color." )]
 		public Color TextColor
 		{
 			get { return m_color; }
 			set { m_color = value; }
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Text to draw." )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Text to draw." )]
 		public LocID Text
 		{
 			get { return m_locId; }
 			set { m_locId = value; }
 		}
 		[Engine.GameObjectAttributes( Engine.GameObjectAttributes.PropertyScope.Instance )]
-		[System.ComponentModel.Category( "Instance" )]
-		[System.ComponentModel.Description( "Alignement of text." )]
+		[global::System.ComponentModel.Category( "Instance" )]
+		[global::System.ComponentModel.Description( "Alignement of text." )]
 		public Renderer.Alignement Alignement
 		{
 			get { return m_alignement; }
@@ -166,7 +166,7 @@ namespace Paris.Game.Menu.Control
 			// Centers the button vertically on the text. For example, text 20 high and button 15
 			// high gives ceil(2.5) = 3, and the button moves down by 3. With no label the text
 			// height is 0, so the offset is negative and the button sits at vPos.
-			Vector2 vButtonOffset = new Vector2(0, (int)System.Math.Ceiling((vTextSize.Y - vButtonSize.Y)/2.0f));
+			Vector2 vButtonOffset = new Vector2(0, (int)global::System.Math.Ceiling((vTextSize.Y - vButtonSize.Y)/2.0f));
 
 			r.ButtonRender.Render( r.ButtonRender.CurrentPadType, Button, (int)TextFont, vButtonPos - vButtonOffset, Renderer.Alignement.Left, TextColor );
 		}

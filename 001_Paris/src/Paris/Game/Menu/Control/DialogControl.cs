@@ -36,8 +36,8 @@ namespace Paris.Game.Menu.Control
 
         #region Properties
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Size of the box to render dialog text.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Size of the box to render dialog text.")]
         public Vector2 BoxSize
         {
             get { return m_dialog.BoxSize; }
@@ -46,24 +46,24 @@ namespace Paris.Game.Menu.Control
             set { m_dialog.BoxSize = value; ResetLoc(); }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Sound used when drawing a new character.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Sound used when drawing a new character.")]
         public SndID TextSound
         {
             get { return (SndID)m_dialog.TextSound; }
             set { m_dialog.TextSound = (int)value; }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Color of text.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Color of text.")]
         public Color TextColor
         {
             get { return m_dialog.TextColor; }
             set { m_dialog.TextColor = value; }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Draw text with this font.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Draw text with this font.")]
         public FontData.FontType TextFont
         {
             get { return (FontData.FontType)m_dialog.FontType; }
@@ -72,8 +72,8 @@ namespace Paris.Game.Menu.Control
         }
 
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Text to draw.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Text to draw.")]
         public LocID Text
         {
             get { return m_locId; }
@@ -81,40 +81,40 @@ namespace Paris.Game.Menu.Control
             set { m_locId = value; ResetLoc(); }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Speed to write letters.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Speed to write letters.")]
         public float TextSpeed
         {
             get { return m_dialog.TextSpeed; }
             set { m_dialog.TextSpeed = value; }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Text offset inside the box. Reduces the scale of the box.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Text offset inside the box. Reduces the scale of the box.")]
         public Vector2 TextOffset
         {
             get { return m_dialog.TextOffset; }
             set { m_dialog.TextOffset = value; ResetLoc(); }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Offset applied for each line.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Offset applied for each line.")]
         public Vector2 LineOffset
         {
             get { return m_dialog.LineOffset; }
             set { m_dialog.LineOffset = value; ResetLoc(); }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Offset of text and arrow.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Offset of text and arrow.")]
         public Vector2 Offset
         {
             get { return m_dialog.Offset; }
             set { m_dialog.Offset = value; }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Sets the text alignement to centered.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Sets the text alignement to centered.")]
         public bool CenterText
         {
             get { return m_dialog.CenterText; }
@@ -122,8 +122,8 @@ namespace Paris.Game.Menu.Control
         }
 
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Offset of drop shadow. (0,0 to have none")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Offset of drop shadow. (0,0 to have none")]
         public Vector2 DropShadowOffset
         {
             get { return m_dialog.DropShadowOffset; }
@@ -131,8 +131,8 @@ namespace Paris.Game.Menu.Control
         }
 
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Box texture file path")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Box texture file path")]
         [FilePathAttribute("", "PNG (.png)|*.png")]
         public String BoxTexturePath
         {
@@ -146,8 +146,8 @@ namespace Paris.Game.Menu.Control
             }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Animation set for the more text arrow")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Animation set for the more text arrow")]
         [FilePathAttribute(@"2d\Animations\", "JSON (.json)|*.json")]
         public String MoreArrowPath
         {
@@ -161,8 +161,8 @@ namespace Paris.Game.Menu.Control
             }
         }
         [GameObjectAttributes(0)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("More text arrow pos")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("More text arrow pos")]
         public Vector2 MoreArrowPos
         {
             get

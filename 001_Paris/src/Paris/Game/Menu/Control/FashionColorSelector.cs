@@ -54,16 +54,16 @@ namespace Paris.Game.Menu.Control
         #region Properties
 
         [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Maximum number of colors on a row.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Maximum number of colors on a row.")]
         public int MaxWidth
         {
             get { return m_iMaxWidth; }
             set { m_iMaxWidth = value; UpdateDebugColors(); }
         }
         [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Require pressing a button to select.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Require pressing a button to select.")]
         public bool NeedToAcceptToSelect
         {
             get { return m_bNeedToAcceptToSelect; }
@@ -72,24 +72,24 @@ namespace Paris.Game.Menu.Control
 
         public bool Changed { get { return m_bChanged; } }
         [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Maximum number of colors per column.")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Maximum number of colors per column.")]
         public int MaxHeight
         {
             get { return m_iMaxHeight; }
             set { m_iMaxHeight = value; UpdateDebugColors(); }
         }
         [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Padding inside selector")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Padding inside selector")]
         public Microsoft.Xna.Framework.Vector2 ColorPadding
         {
             get { return m_vColorPadding; }
             set { m_vColorPadding = value; }
         }
         [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
-        [System.ComponentModel.Category("Instance"),
-        System.ComponentModel.Description("Offset between colors")]
+        [global::System.ComponentModel.Category("Instance"),
+        global::System.ComponentModel.Description("Offset between colors")]
 
         public int ColorOffset
         {
