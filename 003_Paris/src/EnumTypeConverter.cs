@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Reflection;
 using Microsoft.Xna.Framework;
-using Utilities;
 
 namespace Paris
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Paris.Engine;
-using Paris.Engine.Actor;
 using Paris.Engine.Types;
 using Paris.Engine.Graphics;
 using Paris.Engine.Physic;

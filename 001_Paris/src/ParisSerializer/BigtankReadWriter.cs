@@ -7,13 +7,11 @@ using Microsoft.Xna.Framework;
 using Paris;
 
 using Paris;
-using Paris.IO;
 using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Engine.Types;
 using Paris.Engine;
 
-using Paris.Game.Editor;
 
 namespace ParisSerializer
 {

@@ -10,13 +10,11 @@ using Microsoft.Xna.Framework;
 using Paris;
 
 using Paris;
-using Paris.IO;
 using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Engine.Types;
 using Paris.Engine;
 
-using Paris.Game.Editor;
 using Microsoft.Xna.Framework;
 
 namespace ParisSerializer

@@ -7,8 +7,6 @@ using Paris.Engine;
 using Paris.Engine.Types;
 using System.IO;
 using Paris.Game.Data;
-using Paris.Game.FSM;
-using Paris.Game.Input;
 
 namespace ParisSerializer
 {

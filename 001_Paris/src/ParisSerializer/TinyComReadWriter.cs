@@ -1,6 +1,5 @@
 using Paris.Engine;
 using Paris.Game.Actor;
-using Paris.Util;
 using System.Collections.Generic;
 using System.IO;
 

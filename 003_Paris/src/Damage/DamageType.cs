@@ -2,8 +2,6 @@ using Microsoft.Xna.Framework;
 
 using Paris.Engine.Context;
 using Paris.Engine.System.Helper;
-using Paris.Engine.System.Kernel;
-using Paris.System.Message;
 
 namespace Paris.Damage
 {

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Paris.Engine.System.Helper;
-using Paris.Engine.System.Graphics;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Context;
 using Paris.Engine.System.Localisation;
-using Paris.Engine.Controller;
-using Utilities;
 using NLog;
 using Paris.Engine.Audio;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Paris.Engine.System.Helper;
-using Paris.Engine.System.Graphics;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Graphics;

@@ -1,7 +1,5 @@
 using Newtonsoft.Json.Linq;
 
-using Paris.Engine.System.File;
-using Paris.Engine.System.Kernel;
 using Microsoft.Xna.Framework.Storage;
 using Paris.Engine.Physic;
 

@@ -1,8 +1,6 @@
 using Paris.Engine;
 using Paris.Engine.System;
 using Paris.Engine.Steam;
-using Paris.Engine.GameList;
-using Paris.Engine.System.Quest;
 using Paris.Engine.System.Helper;
 using System.Xml.Serialization;
 using System.IO;

@@ -1,4 +1,3 @@
-using Paris.Data;
 
 namespace Paris.AnimationData
 {

@@ -4,7 +4,6 @@ using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Playfield;
-using ParisNBug;
 using System.ComponentModel;
 
 namespace Paris.Game

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Paris.Engine.Graphics;
 using Paris.Game.Data;
 using Paris.Engine.Context;
-using Paris.Engine.Graphics.GUI;
 
 namespace Paris.Game
 {

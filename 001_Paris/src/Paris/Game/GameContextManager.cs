@@ -12,10 +12,7 @@ using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.System;
-using Paris.Engine.System.TimeExtension;
-using Paris.Engine.Graphics.Filter;
 
-using Paris.Engine.Controller;
 using Paris.Menu;
 using Paris.Game.Data;
 using Paris.Engine.Menu.Control;

@@ -9,15 +9,11 @@ using Paris.Engine.Audio;
 using Paris.Engine.Messaging;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;
-using Paris.Engine.Scene.Base;
 using Paris.Engine.System.Achievements;
 using Paris.Engine.System.Localisation;
-using Paris.Engine.System.Rendering.Sprites;
 using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Data;
-using Paris.Game.Level;
-using Paris.Game.UI;
 
 namespace Paris.Game {
     [Serializable]

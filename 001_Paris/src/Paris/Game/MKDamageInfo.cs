@@ -1,19 +1,11 @@
 using System;
 using Paris.Damage;
 using Paris.Engine;
-using Paris.Engine.Collision;
 using Paris.Engine.Messaging;
 using Paris.Game.Actor;
-using Paris.Game.Actor.Particles;
 using Paris.Game.Actor.Projectiles;
 using Microsoft.Xna.Framework;
-using Paris.Damage.Reactions;
-using Paris.Game.Map;
-using Paris.Graphics;
 using Paris.Game.Data;
-using Paris.Helpers;
-using Paris.Game.Actor.Skills;
-using Paris.Map;
 
 namespace Paris.Game
 {

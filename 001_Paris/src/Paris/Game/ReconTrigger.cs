@@ -8,8 +8,6 @@ using Paris.Engine.Physic;
 using Paris.Engine.Types;
 using Paris.Game.Actor;
 using Paris.Game.Data;
-using Paris.Game.Menu.GameMission;
-using ParisNBug;
 
 namespace Paris.Game
 {

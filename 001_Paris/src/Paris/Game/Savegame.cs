@@ -3,19 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Paris.Engine.Save;
 using Paris.Engine;
-using Paris.Engine.IO;
 using Paris.Game.Actor;
 using System.IO;
 using Paris.Game.Data;
 using Paris.Engine.System.Achievements;
-using Paris.Game.Network;
 using Paris.Engine.System.Leaderboards;
-using Paris.Game.Data.Achievements;
 using Paris.Engine.System;
 using Paris.Game.Controller;
-using Paris.Game.Map;
-using Paris.Game.UI;
-using Paris.Map;
 
 namespace Paris.Game
 {

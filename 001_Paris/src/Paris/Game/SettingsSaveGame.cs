@@ -10,7 +10,6 @@ using Paris.Engine.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Paris.Game.Menu;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Graphics.GUI;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.System.Helper;
 using Paris.Engine.System.Localisation;

@@ -4,7 +4,6 @@ using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
-using ParisNBug;
 using System;
 using System.ComponentModel;
 using System.Linq;

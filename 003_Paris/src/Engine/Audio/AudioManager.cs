@@ -1,5 +1,4 @@
 using System;
-using Paris.Engine.Content;
 using Paris.Engine.Context;
 #if !MANGLE
 using Microsoft.Xna.Framework.Audio;

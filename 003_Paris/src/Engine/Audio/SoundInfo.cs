@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework;
 using Paris.Engine.System;
 using Paris.Engine.Scene;
-using Paris.Engine.Logic.AI;
 using Paris.System.Helper;
 
 #endregion

@@ -3,14 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Controller;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.UI;
 using Paris.Engine.Scene;
-using Paris.Engine.Sound;
 using Paris.Engine.System;
-using Paris.Engine.Graphics.Text;
 using Paris.System.Helper;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.GameObject;
@@ -19,8 +15,6 @@ using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.System.Localisation;
 using Paris.Engine;
-using Paris.Engine.Graphics.Particle2d;
-using Paris.Engine.Graphics.PrimitiveGeomRenderer;
 #endregion
 
 namespace Paris.Engine.Context

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using Paris.Engine;
 using Paris.Engine.Scene;
 using Paris.Engine.System;
-using Paris.Gameplay;
-using Paris.System.Audio;
 using Paris.System.Input;
 
 using Microsoft.Xna.Framework.Input;

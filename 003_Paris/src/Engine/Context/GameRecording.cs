@@ -12,7 +12,6 @@ using Paris.Engine.System;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using Paris.Gameplay;
 using Microsoft.Xna.Framework.Storage;
 using Paris.Engine.Graphics.Playfield.TileLayer;
 using Paris.System;

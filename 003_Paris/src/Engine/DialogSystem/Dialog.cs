@@ -7,7 +7,6 @@ using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Font;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.System.Input;
 
 namespace Paris.Engine.DialogSystem

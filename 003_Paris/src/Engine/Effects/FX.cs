@@ -1,7 +1,6 @@
 using Paris.Engine.Graphics.Animations;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Scene;
-using Paris.Engine.Game;
 
 namespace Paris.Engine.Effects
 {

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using Paris.Engine.Scene;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Playfield;
-using Paris.Engine.Input;
 using Paris.Engine.Physic;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.System.Networking.Packets;

@@ -1,7 +1,5 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine.Context;
-using Paris.Engine.Graphics.Debug;
-using Paris.Engine.Graphics.Debug.Utilities;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Scene;
 using Paris.System.Utilities;

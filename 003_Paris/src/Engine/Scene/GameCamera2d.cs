@@ -8,25 +8,14 @@ namespace Paris.Engine.Scene
     using Microsoft.Xna.Framework.Graphics;
     using Microsoft.Xna.Framework.Input;
     
-    using Paris.Engine.Scene.Actor;
     using Paris.Engine.Graphics;
-    using Paris.Engine.Editor;
-    using Paris.Engine.Editor.Shortcut;
     using Paris.Engine.System;
-    using Paris.Engine.Input;
     using Paris.Engine.Context;
-    using Paris.Engine.Scene.Playfield;
-    using Paris.Engine.Sound;
     using Paris.Engine.Types;
     using Paris.Engine.System.Networking;
     using Paris.Engine.System.Networking.HandlePackets.Packets;
-    using Paris.Engine.System.Networking.Backend.Players;
 
     using Paris.Engine.Scene.HUD;
-    using Paris.Engine.System.Networking.Backend;
-    using Paris.Engine.Weapon;
-    using Paris.Engine.Projectile;
-    using Paris.Engine.PowerUp;
     using Paris.System.Helper; 
     
     /// <summary>

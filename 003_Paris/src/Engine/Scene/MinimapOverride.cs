@@ -1,5 +1,4 @@
 using Paris.System.Utilities;
-using Paris.Engine.Resource;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Engine.Scene

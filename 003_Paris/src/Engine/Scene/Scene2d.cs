@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Playfield;
-using Paris.Engine.Actions;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
 using Paris.Engine.Scene.HUD;

@@ -1,5 +1,4 @@
 using System;
-using Paris.Engine.Controller;
 using Paris.Engine.Scene;
 using Paris.Engine.Save;
 using Paris.System.Input;

@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine.Graphics;
-using Paris.Engine.Controller;
 using Microsoft.Xna.Framework.Graphics;
-using Paris.System.Graphics;
 using Paris.Engine.DialogSystem;
 
 namespace Paris.Engine.System

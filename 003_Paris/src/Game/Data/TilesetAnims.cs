@@ -1,4 +1,3 @@
-using Paris.Engine.World;
 
 using NLog;
 

@@ -1,26 +1,16 @@
 namespace Paris.Game.Actor {
     using Paris;
     using Paris.AnimationData;
-    using Paris.Net;
-    using Paris.Net.Data;
     using Paris.Game.Data;
     using Paris.Engine;
     using Paris.Engine.Audio;
-    using Paris.Engine.Drawing;
-    using Paris.Engine.Actors;
-    using Paris.Engine.Actors.Physics;
-    using Paris.Engine.Actors.Animation;
-    using Paris.Engine.Graphics2d.Animation;
     using Paris.System.FSM;
 
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using Paris.ParticleEngine;
 
     using NBug.Enums;
     using Paris.Damage;
-    using Paris.Menus;
-    using Paris.Scene;
     using Paris.Game.Actor.Projectiles;
     using Paris.Engine.Scene;
 

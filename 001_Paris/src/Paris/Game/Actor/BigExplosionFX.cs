@@ -5,10 +5,8 @@ using System.Linq;
 using NLog;
 
 using Paris.Engine;
-using Paris.Engine.Animation;
 using Paris.Engine.Scene;
 using Paris.Engine.Audio;
-using Paris.Game.File;
 using Paris.Game;
 using Paris.System.FSM;
 

@@ -1,5 +1,4 @@
 using System;
-using Paris.Engine.Input;
 
 namespace Paris.Game.Actor
 {

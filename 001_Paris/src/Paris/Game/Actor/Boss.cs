@@ -15,7 +15,6 @@ using Paris.System.FSM;
 using Microsoft.Xna.Framework;
 using System.IO;
 using System;
-using Paris.Game.Screen;
 using Paris.Engine.System.Achievements;
 using System.Xml.Serialization;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using Paris.AnimationData;
 using Paris.Damage;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.AI;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Messaging;

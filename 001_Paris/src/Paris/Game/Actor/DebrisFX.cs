@@ -1,9 +1,7 @@
 using Microsoft.Xna.Framework;
 using Paris;
-using Paris.Data;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
-using Paris.Introspection;
 using System;
 using System.Collections.Generic;
 

@@ -13,21 +13,13 @@ using Paris.Engine.Audio;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Particles;
-using Paris.Engine.Input;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Engine.Sprites;
-using Paris.Engine.UI;
 using Paris.System.FSM;
-using Paris.GameContext;
-using Paris.Game.System.Networking;
-using Paris.Game.Actor.Hardware.Weapon;
 using Paris.Game.Actor.Objects;
 using Paris.Game.Actor.Projectiles;
 using Paris.Game.Data;
-using Paris.Game.Script;
 
 namespace Paris.Game.Actor
 {

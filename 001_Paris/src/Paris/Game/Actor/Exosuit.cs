@@ -10,14 +10,11 @@ using Paris.System.FSM;
 using Paris.Engine;
 using Paris.Engine.Effects;
 using Paris.Engine.Audio;
-using Paris.Engine.Xml;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Engine.Event;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.GameObject;
-using Paris.Engine.System.Storage;
 using Paris.Engine.System.Achievements;
 
 using Paris.AnimationData;

@@ -9,20 +9,14 @@ namespace Paris.Game.Actor
     using Paris.AnimationData;
     using Paris.Damage;
     using Paris.Engine;
-    using Paris.Engine.Actor2d;
     using Paris.Engine.Audio;
     using Paris.Engine.Context;
-    using Paris.Engine.Contents;
     using Paris.Engine.Graphics;
     using Paris.Engine.Graphics.Animations;
-    using Paris.Engine.Lib;
-    using Paris.Engine.Mathematics.Kinematics;
-    using Paris.Engine.Particle;
     using Paris.Engine.Physic;
     using Paris.Engine.Scene;
     using Paris.Engine.System;
     using Paris.Engine.System.Helper;
-    using Paris.Engine.Tools;
     using Paris.Game.Data;
     using Paris.System.FSM;
 

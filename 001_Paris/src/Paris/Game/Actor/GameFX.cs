@@ -1,13 +1,11 @@
 using System;
 using System.ComponentModel;
 
-using Paris.Debugger.NBUG;
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Effects;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Viewports;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 
@@ -15,7 +13,6 @@ using Microsoft.Xna.Framework;
 
 using Paris.Game.Data;
 using Paris.Engine.Audio;
-using Paris.Engine.Actors;
 
 using NLog;
 

@@ -8,7 +8,6 @@ using Paris.Damage;
 using Paris.Engine.Scene;
 using Paris.Game.Data.DropData;
 using Paris.Engine.Audio;
-using Paris.Game.Graphics;
 using Paris.System.FSM;
 
 namespace Paris.Game.Actor

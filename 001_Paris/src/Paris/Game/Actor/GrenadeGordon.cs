@@ -5,7 +5,6 @@ using Paris.Engine;
 using Paris.Engine.Graphics;
 using Paris.System;
 using Paris.Engine.Context;
-using Paris.Game.Actor.Weapons;
 using Paris.Game.Actor.Projectiles;
 using Paris.Engine.Physic;
 using Microsoft.Xna.Framework;
@@ -13,11 +12,7 @@ using Paris.Damage;
 using Paris.Game.Data;
 using Paris.Engine.Scene;
 using Paris.System.FSM;
-using Paris.Engine.Sprites;
-using Paris.Game.Actor.Projectiles.MeleeAttack;
 using Paris.Engine.Audio;
-using Paris.Game.Config;
-using Paris.Engine.Interface;
 
 namespace Paris.Game.Actor
 {

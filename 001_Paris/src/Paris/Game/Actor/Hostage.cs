@@ -7,7 +7,6 @@ using Paris.Engine.Scene;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Audio;
-using Paris.Engine.System.Statistics;
 using Paris.Engine.System.Networking;
 using Paris.Engine.Physic;
 
@@ -28,7 +27,6 @@ using Paris.Game.System;
 using Paris.AnimationData;
 
 using FSM = Paris.System.FSM;
-using Paris.Networking;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using Paris.Engine.Animation;
 using Microsoft.Xna.Framework;
 
 namespace Paris.Game.Actor

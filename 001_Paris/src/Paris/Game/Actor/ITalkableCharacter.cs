@@ -1,7 +1,6 @@
 using System.Diagnostics.Contracts;
 using Paris.Game.Data;
 using Paris.Game.HUD.SubMenu.NPCMenu;
-using Paris.Interface;
 
 namespace Paris.Game.Actor
 {

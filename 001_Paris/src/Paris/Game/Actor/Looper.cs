@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Paris.Engine;
 using System.IO;
 using Paris;
-using Paris.IO;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Game.Data;

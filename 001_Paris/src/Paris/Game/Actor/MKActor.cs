@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Paris.Engine;
-using Paris.Engine.Actor;
 using Paris.Engine.Messaging;
 using Paris.Engine.Audio;
 using Paris.Game.Data;
@@ -14,8 +13,6 @@ using EAI = Paris.AnimationData.EnemyAnimList;
 using BBAI = Paris.AnimationData.BabyBunAnimList;
 using BYAI = Paris.AnimationData.BouncerAnimList;
 using TRAI = Paris.AnimationData.TurretAnimList;
-using Paris.Game.HUD.EffectData;
-using Paris.Game.System.Ability;
 using Paris.Game.HUD;
 using Microsoft.Xna.Framework;
 

@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Paris.Debugger.EDUI;
-using Paris.Debugger.NBUG;
 using Paris.Engine;
-using Paris.Engine.Actors;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Scene;
-using Paris.Engine.Game;
 using Paris.System.FSM;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Audio;

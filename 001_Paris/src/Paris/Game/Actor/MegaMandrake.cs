@@ -4,7 +4,6 @@ using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Helper;
-using Paris.Game.SpecialEffect;
 using Paris.System.FSM;
 using System;
 using System.Collections.Generic;

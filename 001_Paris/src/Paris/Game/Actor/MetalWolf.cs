@@ -1,11 +1,9 @@
 using Microsoft.Xna.Framework;
 using Paris.AnimationData;
 using Paris.Damage;
-using Paris.Data;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Inputs;
 using Paris.Engine.Scene;
 using Paris.Game.Actor;
 using Paris.Game.Data;

@@ -2,8 +2,6 @@ using Microsoft.Xna.Framework;
 
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.IO;
-using Paris.Engine.Maths;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
@@ -11,7 +9,6 @@ using Paris.AnimationData;
 using Paris.Game.Data;
 using Paris.System.FSM;
 using Paris.Damage;
-using Paris.Engine.Camera2d;
 
 namespace Paris.Game.Actor
 {

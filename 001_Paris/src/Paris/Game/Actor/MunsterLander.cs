@@ -5,20 +5,12 @@ using Paris.AnimationData;
 using Paris.Damage;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Collisions;
-using Paris.Engine.Content;
 using Paris.Engine.Context;
-using Paris.Engine.Drawing;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Scene;
-using Paris.Game.Collider;
-using Paris.Game.Context;
 using Paris.Game.Data;
-using Paris.Game.Display.Menu;
-using Paris.Game.Actor.FX;
 using Paris.Game.Actor.Projectiles;
-using Paris.Game.Actor.Attacks;
 using Paris.System.FSM;
 
 namespace Paris.Game.Actor

@@ -10,7 +10,6 @@ using Paris.Engine.Scene;
 using Paris.Game.Actor.Objects;
 using Paris.Game.Actor.Projectiles;
 using Paris.Game.Data;
-using Paris.Graphic;
 using Paris.System.FSM;
 using Paris.System.Utilities;
 

@@ -1,12 +1,9 @@
 using System;
 using Paris.Damage;
-using Paris.Game.Scene;
 using Paris.System.FSM;
 using Microsoft.Xna.Framework;
-using Paris.Graphic.FX;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Stat;
 
 
 namespace Paris.Game.Actor

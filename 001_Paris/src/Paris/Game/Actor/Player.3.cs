@@ -22,7 +22,6 @@ using Paris.Engine.Audio;
 using Paris.Game.Actor.Objects;
 using Paris.Game.Controller;
 using Paris.Game.Data;
-using Paris.Game.Actor.Weapons;
 using Paris.System.Input;
 
 using Microsoft.Xna.Framework;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Paris.Engine;
 using Paris.Engine.Graphics;
-using Paris.System.Graphics;
 using Microsoft.Xna.Framework;
 using Paris.System.FSM;
 using Paris.Game.Data;

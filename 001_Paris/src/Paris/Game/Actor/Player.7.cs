@@ -10,7 +10,6 @@ using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Engine.Types;
-using Paris.Engine.Collider;
 using Paris.Engine.Save;
 using Paris.Engine.Audio;
 using Paris.Engine.System;
@@ -18,7 +17,6 @@ using Paris.Engine.System.Achievements;
 using Paris.Game.Controller;
 using Paris.Game.Data;
 using Paris.Game.Actor.Objects;
-using Paris.Game.Score;
 using Paris.System.FSM;
 namespace Paris.Game.Actor
 {

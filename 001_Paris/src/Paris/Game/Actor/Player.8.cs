@@ -4,19 +4,13 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics ;
 using Microsoft.Xna.Framework.Input.Touch;
 
-using Paris.Animation;
 using Paris.Engine;
-using Paris.Engine.Camera2d;
 using Paris.Engine.Context;
-using Paris.Engine.Demo;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Input;
-using Paris.Engine.Maths;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.System;
-using Paris.Engine.Text;
 using Paris.Game.Data;
 using Paris.System.FSM;
 

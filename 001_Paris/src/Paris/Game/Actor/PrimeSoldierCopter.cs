@@ -2,28 +2,16 @@ using System;
 using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Paris.Battle.Animator;
-using Paris.Debugging.Profiling;
 using Paris.Damage;
 using Paris.Engine;
 using Paris.Engine.Context;
-using Paris.Engine.Data;
-using Paris.Engine.Debug;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Engine.Speech;
 using Paris.Engine.System;
 using Paris.Engine.System.Helper;
 using Paris.Engine.System.Networking;
 using Paris.Game.Actor.Objects;
-using Paris.Game.Logic;
-using Paris.Game.Speech;
-using Paris.Game.System.Decoration;
-using Paris.Game.System.Scoring;
-using Paris.Sound;
 using Paris.System.FSM;
-using ParisEngine.Game.Actor;
-using Paris.Game.System.Timing;
 
 
 namespace Paris.Game.Actor

@@ -2,10 +2,8 @@ using System;
 using System.Linq;
 using Paris.Damage;
 using Paris.Game.Data;
-using Paris.Game.Scene;
 using Paris.System.FSM;
 using Microsoft.Xna.Framework;
-using Paris.Graphic.FX;
 using Paris.Engine;
 using Paris.Engine.Audio;
 

@@ -1,26 +1,15 @@
 namespace Paris.Game.Actor {
     using Paris;
     using Paris.AnimationData;
-    using Paris.Net;
-    using Paris.Net.Data;
     using Paris.Game.Data;
-    using Paris.Scene;
     using Paris.Engine;
     using Paris.Engine.Audio;
     using Paris.Engine.Scene;
-    using Paris.Engine.Drawing;
-    using Paris.Engine.Actors;
-    using Paris.Engine.Actors.Physics;
-    using Paris.Engine.Actors.Animation;
-    using Paris.Engine.Graphics2d.Animation;
     using Paris.System.FSM;
 
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using Paris.ParticleEngine;
     using Paris.Damage;
-    using Paris.Game.Manager;
-    using Paris.Plugins;
     using Paris.Game.Actor.Projectiles;
 
     using AnimList = Paris.AnimationData.SentryGunAnimList;

@@ -1,6 +1,5 @@
 using Paris.Engine;
 using Paris.System;
-using Paris.Game.Actor.Weapons;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.Graphics;

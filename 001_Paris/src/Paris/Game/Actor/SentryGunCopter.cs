@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using Paris.Engine;
 using Paris.System;
-using Paris.Game.Actor.Weapons;
-using Paris.Engine.Sprites;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.Graphics;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Paris.Engine;
 using Paris.System;
-using Paris.Game.Actor.Weapons;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.Graphics;

@@ -4,25 +4,16 @@ namespace Paris.Game.Actor {
 
     using Paris;
     using Paris.AnimationData;
-    using Paris.Net;
-    using Paris.Net.Data;
     using Paris.Game.Data;
     using Paris.Engine;
     using Paris.Engine.Audio;
-    using Paris.Engine.Drawing;
-    using Paris.Engine.Actors;
-    using Paris.Engine.Actors.Physics;
-    using Paris.Engine.Actors.Animation;
-    using Paris.Engine.Graphics2d.Animation;
     using Paris.System.FSM;
 
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
-    using Paris.ParticleEngine;
     using Paris.Game.Actor.Projectiles;
     using Paris.Engine.Scene;
     using Paris.Damage;
-    using Paris.Plugins;
 
     using AnimList = Paris.AnimationData.ShieldGuardAnimList;
 

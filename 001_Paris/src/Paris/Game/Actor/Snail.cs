@@ -1,5 +1,4 @@
 using Paris.Game.Actor.Projectiles;
-using Paris.Scene;
 namespace Paris.Game.Actor {
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
@@ -8,9 +7,7 @@ namespace Paris.Game.Actor {
     using Paris.AnimationData;
     using Paris.Game.Data;
     using Paris.Engine.Audio;
-    using Paris.Engine.Templates;
     using Paris.Engine;
-    using Paris.Plugins;
     using Paris.Engine.Scene;
     using Paris.Damage;
 

@@ -6,7 +6,6 @@ using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Maths;
 using Paris.Engine.System.Localisation;
 using Paris.Game.Data;
 

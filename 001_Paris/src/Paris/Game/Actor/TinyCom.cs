@@ -8,7 +8,6 @@ using Paris.Engine.System.Networking;
 using Paris.Engine.Scene;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine;
-using Paris.Engine.Math;
 using Paris.Game.Data;
 using Paris.Damage;
 using Paris.Game.Actor.Projectiles;
@@ -16,7 +15,6 @@ using Paris.System.FSM;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
 using Paris.Engine.System.Helper;
-using Paris.CoreObjects;
 using Paris.AnimationData;
 using System;
 

@@ -7,15 +7,9 @@ using Paris.Engine;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.System;
-using Paris.Engine.System.DataAccess;
 using Paris.Engine.System.Helper;
 using Paris.Game.Data;
-using Paris.Game.Gameplay;
-using Paris.Graphics;
-using Paris.Math.PathFinding;
-using Paris.Scene;
 using Paris.System.FSM;
-using TestBenchGame.Graphics.Drawing;
 
 namespace Paris.Game.Actor
 {

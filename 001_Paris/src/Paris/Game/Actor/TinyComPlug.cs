@@ -6,16 +6,8 @@ using Paris.Engine.Audio;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.System;
-using Paris.Engine.System.DataAccess;
 using Paris.Game.Data;
-using Paris.Game.Gameplay;
-using Paris.Game.Gameplay.GameEvents.Throw;
-using Paris.Graphics;
-using Paris.Math.PathFinding;
-using Paris.Scene;
-using Paris.Shading;
 using Paris.System.FSM;
-using TestBenchGame.Graphics.Drawing;
 
 namespace Paris.Game.Actor
 {

@@ -2,17 +2,12 @@ using System;
 
 using Microsoft.Xna.Framework;
 
-using Paris.Animation;
 using Paris.Damage;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Camera2d;
 using Paris.Engine.Context;
-using Paris.Engine.Maths;
-using Paris.Engine.IO;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Engine.XmlBuilders;
 using Paris.Game.Actor.Projectiles;
 using Paris.Game.Data;
 using Paris.System.FSM;

@@ -8,10 +8,7 @@ using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Game.Components;
 using Paris.Game.Data;
-using Paris.Media;
-using Paris.Sprites;
 using Paris.System;
 using Paris.System.FSM;
 

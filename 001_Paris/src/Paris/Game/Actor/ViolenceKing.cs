@@ -5,18 +5,11 @@ using Paris.Damage;
 using Paris.Engine;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
-using Paris.Engine.System.DataAccess;
-using Paris.Game.Gameplay;
 using Paris.Game.Data;
-using Paris.Math.PathFinding;
-using Paris.Scene;
 using Paris.System.FSM;
 using Paris.Game.Actor.Projectiles;
 using Paris.AnimationData;
 using Paris.Engine.Audio;
-using Paris.Game.Gameplay.GameEvents;
-using Paris.Game.Gameplay.GameEvents.Throw;
-using Paris.Game.AI.New;
 
 namespace Paris.Game.Actor
 {

@@ -1,5 +1,4 @@
 using System;
-using Paris.Game.Modes.SP;
 
 namespace Paris.Game.Data
 {

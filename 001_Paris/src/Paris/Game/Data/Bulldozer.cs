@@ -1,4 +1,3 @@
-using Paris.Game.Data.Extensions;
 
 namespace Paris.Game.Data
 {

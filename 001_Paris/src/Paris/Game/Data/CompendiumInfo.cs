@@ -1,11 +1,7 @@
 using Paris;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Paris.IO;
-using Paris.Animations;
-using Paris.Extensions;
 using Paris.Game;
-using Paris.Game.Components;
 using Paris.Game.System;
 
 namespace Paris.Game.Data

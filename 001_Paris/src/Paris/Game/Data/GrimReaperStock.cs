@@ -1,8 +1,5 @@
 #region using
 
-using Paris.GameEngine;
-using ObjectDataBind;
-using Paris.SDK;
 using Paris.Engine.System;
 
 #endregion using

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Paris.Game.Data.Extensions;
 
 namespace Paris.Game.Data
 {

@@ -1,12 +1,7 @@
 using System.Collections.Concurrent;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using ParisEngine;
 using NLog;
-using Paris.Game.Interface.Windows;
-using ParisEngine.Audio;
-using ParisEngine.Graphics;
-using Paris.Game.Manager;
 
 
 namespace Paris.Game.Data

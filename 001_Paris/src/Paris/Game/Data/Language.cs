@@ -1,5 +1,3 @@
-using Paris.Game.Manager;
-using ParisEngine;
 
 namespace Paris.Game.Data
 {

@@ -1,5 +1,4 @@
 using Paris;
-using Paris.GUI;
 
 namespace Paris.Game.Data
 {

@@ -1,5 +1,4 @@
 using System;
-using Paris.Engine.System.GeometryPrimitives;
 using Paris.Engine.System.Localisation;
 using System.Linq;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Paris;
-using Paris.Engine.Game;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics;
 

@@ -1,4 +1,3 @@
-using Paris.Localization;
 
 namespace Paris.Game.Data
 {

@@ -1,8 +1,6 @@
 using Microsoft.Xna.Framework;
-using Paris.Engine.Characters;
 using Paris.Engine;
 using Paris.Engine.Graphics.Animations;
-using Paris.System.Lib;
 
 namespace Paris.Game.Effects
 {

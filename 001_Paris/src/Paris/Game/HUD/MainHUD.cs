@@ -5,33 +5,19 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Config;
-using Paris.Engine.Constants;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
-using Paris.Engine.Input;
-using Paris.Engine.Iterators;
 using Paris.Engine.Messaging;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;
 using Paris.Engine.Scene.HUD;
 using Paris.Engine.System;
-using Paris.Engine.Utils;
 using Paris.Game.Actor;
-using Paris.Game.Actor.Behaviors.Animations;
-using Paris.Game.Actor.Behaviors.Hunting.Hunters;
 using Paris.Game.Actor.Objects;
 using Paris.Game.Data;
-using Paris.Game.Data.Items;
-using Paris.Game.Drops;
-using Paris.Game.Gameplay;
 using Paris.Game.Mission;
 using Paris.Game.Mission.MissionTypes;
-using Paris.Game.UI.MKCanvas;
-using Paris.Game.UI.MKCanvas.Controls;
-using Paris.Game.UI.Resources;
 using Paris.System.FSM;
-using Paris.Utils.Command;
 
 namespace Paris.Game.HUD
 {

@@ -1,9 +1,7 @@
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Graphics;
-using Paris.Engine.Graphics.Sprites;
 using Paris.Engine.Graphics.Animations;
-using Paris.Game.Gameplay;
 
 namespace Paris.Game.HUD
 {

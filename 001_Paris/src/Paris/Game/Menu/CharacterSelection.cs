@@ -2,7 +2,6 @@ using System;
 using Paris.Engine.Scene;
 using Paris.Engine.Scene.HUD;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Game.Actor;
 using Paris.Engine.System;
 using Paris.Engine.Save;

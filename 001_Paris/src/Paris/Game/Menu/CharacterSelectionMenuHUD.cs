@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Input;
 
 using Paris.Engine;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.Save;
 using Paris.Engine.Scene.HUD;

@@ -5,10 +5,8 @@ using Microsoft.Xna.Framework.Input;
 
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Content;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
-using Paris.Engine.GUI;
 using Paris.Engine.System;
 using Paris.Engine.System.Achievements;
 using Paris.Engine.System.Localisation;

@@ -5,7 +5,6 @@ using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
-using Paris.Game.Audio.Sound;
 using Paris.Game.Controller;
 
 using Paris.Engine.Types;
@@ -16,10 +15,8 @@ using Paris.Engine.System.Localisation;
 using Paris.Engine.Graphics;
 using Paris.Game.Menu.Control;
 using Paris.Game.Actor;
-using Paris.Game.Scene2d;
 using Paris.Engine.System.Networking;
 using Paris.Game.Data;
-using Paris.Game.Dialog;
 using Paris.Engine;
 using Paris.System.FSM;
 

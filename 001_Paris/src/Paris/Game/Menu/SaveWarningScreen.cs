@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
-using Paris.Game.Audio.Sound;
 using Paris.Game.Controller;
 
 using Paris.Engine.Types;

@@ -12,10 +12,8 @@ using Microsoft.Xna.Framework.Input;
 
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Content;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
-using Paris.Engine.GUI;
 using Paris.Engine.System.Achievements;
 using Paris.Engine.Types;
 
@@ -24,7 +22,6 @@ using GamepadButtons = Paris.Engine.GUI.GamepadButtons;
 using Paris.Game.Menu.Control;
 using Paris.Game.Controller;
 using Paris.Game.Data;
-using Paris.Game.StateMachine;
 
 using Paris.Engine.System.Localisation;
 

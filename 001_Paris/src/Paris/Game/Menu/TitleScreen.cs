@@ -6,7 +6,6 @@ using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Save;
 using Paris.Engine.System;
 using Paris.Game.Controller;
-using Paris.Game.Layer;
 using Paris.Game.Menu.Control;
 using Paris.System.Input;
 using Paris.System.Helper;

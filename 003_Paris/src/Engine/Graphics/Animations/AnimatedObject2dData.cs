@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine;
-using Paris.Engine.Content.Serializer;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
-using Paris.Engine.System.JSON;
 using System;
 using System.IO;
 namespace Paris.Engine.Graphics.Animations

@@ -6,7 +6,6 @@ using Paris.Engine;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Paris.Engine.Context;
-using Paris.Engine.PrioritySettings;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Networking;
 using Paris.Engine.System.Networking.Packets;

@@ -10,7 +10,6 @@ using Paris.System;
 using Paris.System.Utilities;
 using Paris.Engine.Scene;
 using Paris.Engine;
-using Paris.Engine.Physics;
 using System.Xml.Serialization;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;

@@ -1,4 +1,3 @@
-using Paris.Engine.Controller;
 using Paris.System.FSM;
 
 namespace Paris.Engine.Scene.HUD

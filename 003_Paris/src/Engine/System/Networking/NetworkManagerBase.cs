@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework;
 namespace Paris.Engine.System.Networking
 {
     using Graphics;
-    using Paris.Engine.Core;
 
     public class NetworkManagerBase : IDisposable
     {

@@ -4,7 +4,6 @@ using System.IO;
 using NLog;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.System.DataStructure;
 using Paris.Engine.System.Networking.Packets;
 using Paris.Engine.System.Networking.HandlePackets.Packets;
 using Paris.System.Utilities;

@@ -4,7 +4,6 @@ using System.IO;
 using Paris;
 using Paris.Engine;
 using Paris.Engine.System.Serializer;
-using Paris.Engine.Physics;
 using Paris.Engine.Graphics.Playfield;
 
 using Microsoft.Xna.Framework;

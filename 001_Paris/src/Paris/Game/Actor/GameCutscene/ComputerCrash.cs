@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using Paris.Game.Data;
-using Paris.Game.Actor.Enemies;
 
 namespace Paris.Game.Actor.GameCutscene
 {

@@ -1,20 +1,11 @@
 using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Paris.Engine.Components;
 using Paris.Engine.Graphics;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.GameMonsters;
 using Paris.Game.Data;
-using Paris.Game.Map;
-using Paris.Game.Utils;
 using Paris.System;
-using Paris.System.Task;
-using Paris.Engine.Tasks;
-using Paris.System.Resources;
 using Paris.Engine;
-using Paris.Engine.Graphics.Animation;
-using Paris.Engine.Tasks.SpecialTasks;
 using Paris.System.Input;
 
 namespace Paris.Game.Actor.GameCutscene

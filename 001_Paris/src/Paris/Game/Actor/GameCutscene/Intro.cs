@@ -1,22 +1,16 @@
 using System;
-using Paris.Engine.Math;
 using Paris.Game.Actor;
 using Microsoft.Xna.Framework;
-using Paris.Game.Data.Actor;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Context;
 using Paris.System.Input;
 using Paris.Engine.Audio;
-using Paris.Level;
 using Paris.Game.Data;
-using Paris.Game.Data.Actor.Challenger;
 using Paris.Game.Actor.Enemy;
-using Paris.Game.Data.Actor.Enemy;
 using Paris.Engine.Graphics.Renderer;
 using System.Threading;
 using System.Diagnostics;
 using System.Collections.Concurrent;
-using Paris.Level.Scene2d;
 
 namespace Paris.Game.Actor.GameCutscene
 {

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Paris.Game.Data;
-using Paris.Game.Actor.Enemies;
 
 namespace Paris.Game.Actor.GameCutscene
 {

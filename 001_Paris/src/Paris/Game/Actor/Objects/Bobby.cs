@@ -14,10 +14,8 @@ using EAI = Paris.AnimationData.EnemyAnimList;
 using BBAI = Paris.AnimationData.BabyBunAnimList;
 using BYAI = Paris.AnimationData.BouncerAnimList;
 using TRAI = Paris.AnimationData.TurretAnimList;
-using Paris.Game.System.Ability;
 using Paris.Game.HUD;
 using Paris.Engine.System;
-using Paris.Game.System.SaveData;
 
 namespace Paris.Game.Actor.Objects
 {

@@ -11,7 +11,6 @@ using Paris.System.FSM;
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.Characters;
 using Paris.Engine.Physic;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;

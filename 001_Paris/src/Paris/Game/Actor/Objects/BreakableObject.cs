@@ -9,7 +9,6 @@ using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Helpers;
 using Paris.Engine.Physic;
 using Paris.Engine.Save;
 using Paris.Engine.Scene;

@@ -1,22 +1,9 @@
 using Microsoft.Xna.Framework;
 using Paris.Damage;
-using Paris.Damage.Flags;
-using Paris.Engine.Animation;
-using Paris.Engine.Controllers;
-using Paris.Engine.Logic;
-using Paris.Engine.Physic.Collision;
-using Paris.Engine.Render;
-using Paris.Game.Env;
-using Paris.Game.Env.Objects;
-using Paris.Game.Gameplay;
-using Paris.Physics;
 using Paris.Game.Data;
 using Paris.Game;
-using Paris.Engine.Render.Text;
 using Paris.Game.HUD.SubMenu.NPCMenu;
 using Paris.Game.Actor.NPC;
-using Paris.Engine.Input;
-using Paris.Damage.DamageData;
 using Paris.AnimationData;
 
 namespace Paris.Game.Actor.Objects

@@ -14,7 +14,6 @@ using EAI = Paris.AnimationData.EnemyAnimList;
 using BBAI = Paris.AnimationData.BabyBunAnimList;
 using BYAI = Paris.AnimationData.BouncerAnimList;
 using TRAI = Paris.AnimationData.TurretAnimList;
-using Paris.Game.System.Ability;
 
 namespace Paris.Game.Actor.Objects
 {

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Text;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.System;

@@ -3,17 +3,13 @@
 using System.ComponentModel;
 
 using Paris.Engine;
-using Paris.Engine.Actor;
-using Paris.Engine.Animation;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.MeshComponent;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.System.Helper;
 
-using Paris.Game.Actor.Overlap;
 using Paris.Game.Actor.Projectiles;
 using Paris.Game.Data;
 using Paris.Game.HUD;
@@ -23,7 +19,6 @@ using EAI = Paris.AnimationData.EnemyAnimList;
 using BBAI = Paris.AnimationData.BabyBunAnimList;
 using BYAI = Paris.AnimationData.BouncerAnimList;
 using TRAI = Paris.AnimationData.TurretAnimList;
-using Paris.Game.System.Ability;
 using Paris.System.FSM;
 using Paris.Game.Actor.Objects;
 using Paris.Game.HUD.SubMenu;

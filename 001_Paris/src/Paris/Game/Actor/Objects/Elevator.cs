@@ -12,11 +12,7 @@ using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Helper;
-using Paris.Engine.UI;
 using Paris.Game.Data;
-using Paris.Game.Graphics;
-using Paris.Game.Scene;
-using Paris.Game.Scripting;
 using Paris.System;
 
 namespace Paris.Game.Actor.Objects

@@ -4,16 +4,12 @@ using Paris;
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
-using Paris.System.Animation;
-using Paris.System.Configuration;
-using Paris.System.Management;
 using Paris.Game;
 using Paris.Game.Data;
 using Paris.Engine.Save;
 
 using Microsoft.Xna.Framework;
 
-using Paris.Game.Actor.Projectile;
 using Paris.System;
 using Paris.Engine.Messaging;
 

@@ -6,7 +6,6 @@ using Paris.Engine.Audio;
 using Paris.Engine.Physic;
 using Paris.Game.Actor.Projectiles;
 using Paris.Game.Data;
-using Paris.Game.Graphics;
 using Paris.System.FSM;
 
 namespace Paris.Game.Actor.Objects

@@ -5,14 +5,9 @@ using Paris;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics;
-using Paris.Engine.Input;
-using Paris.Engine.Knowledge;
 using Paris.Game.Data;
 using Paris.System;
 using Paris.System.FSM;
-using Paris.System.Graphics;
-using Paris.System.SinglePass;
-using Paris.System.Types;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

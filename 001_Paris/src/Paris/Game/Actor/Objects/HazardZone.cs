@@ -2,7 +2,6 @@ using Paris;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Human;
 using Paris.Engine.Messaging;
 using Paris.Game.Data;
 using System;
@@ -13,7 +12,6 @@ using Paris.Engine.Physic;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics;
 using Paris.Engine.System.Helper;
-using Paris.Game.Managers;
 using Paris.Damage;
 
 namespace Paris.Game.Actor.Objects

@@ -3,8 +3,6 @@ using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Scene;
-using Paris.Engine.System.Debug.Console;
-using Paris.Game.Processors;
 using Paris.Engine.Physic;
 using System;
 using Microsoft.Xna.Framework;

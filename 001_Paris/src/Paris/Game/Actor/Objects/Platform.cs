@@ -5,7 +5,6 @@ using Paris.System.FSM;
 using Paris.Engine;
 using Paris.Engine.Physic;
 using Paris.Engine.Graphics;
-using Paris.Engine.System.Provider;
 using Paris.Engine.System.Networking;
 using Paris.Game.Data;
 using Microsoft.Xna.Framework;

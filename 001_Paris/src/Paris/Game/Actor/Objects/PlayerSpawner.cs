@@ -15,7 +15,6 @@ using Paris.Engine.System.Networking;
 using Paris.Engine.System.Networking.HandlePackets.Packets;
 using Paris.Game.Data;
 using Paris.Game.Menu;
-using Paris.Game.Objects;
 using Paris.Engine.Save;
 using System.Collections.Generic;
 using System.Linq;

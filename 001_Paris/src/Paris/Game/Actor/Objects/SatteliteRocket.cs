@@ -6,11 +6,8 @@ using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.Audio;
 using Paris.Engine.System;
 using Microsoft.Xna.Framework;
-using Paris.System.Extensions;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.Conditions;
 using Paris.Game.Data;
-using Paris.Game.Actor.Characters;
 using Paris.System.FSM;
 
 namespace Paris.Game.Actor.Objects

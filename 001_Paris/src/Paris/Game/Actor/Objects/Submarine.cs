@@ -5,7 +5,6 @@ using Paris.Engine.Graphics.Animations;
 using Paris.Engine.System.Helper;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
-using Paris.Game.Actor.Characters;
 
 using Paris.System.FSM;
 using Microsoft.Xna.Framework.Graphics;

@@ -5,7 +5,6 @@ using Paris.Damage;
 using Paris.Engine.GameObject;
 using Paris.Engine.System;
 using Paris.Game.Data;
-using Paris.Game.Interfaces;
 using Paris.System.FSM;
 
 namespace Paris.Game.Actor.Objects

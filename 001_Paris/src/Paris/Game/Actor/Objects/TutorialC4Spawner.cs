@@ -6,7 +6,6 @@ using Paris.Engine.Graphics.Animations;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Scene;
-using Paris.Game.Actor.Characters;
 
 namespace Paris.Game.Actor.Objects
 {

@@ -8,7 +8,6 @@ using Paris.Game.Data;
 using Paris.Game.System.Network.Packets;
 using Paris.System.FSM;
 using Microsoft.Xna.Framework;
-using Paris.Game.Actor.Enemies;
 using Paris.Game.Actor;
 using Paris.Engine.Messaging;
 using Paris.AnimationData;

@@ -1,9 +1,4 @@
 using Paris.Damage;
-using Paris.Damage.Flags;
-using Paris.Engine.Animation;
-using Paris.Game.Actor.Effects;
-using Paris.Interface;
-using Paris.Sound;
 
 namespace Paris.Game.Actor.Projectiles
 {

@@ -6,7 +6,6 @@ using Paris.Engine.Physic;
 using Paris.Game.Data;
 using Paris.System.FSM;
 using Microsoft.Xna.Framework;
-using Paris.Game.Actor.Enemies;
 using Paris.AnimationData;
 
 

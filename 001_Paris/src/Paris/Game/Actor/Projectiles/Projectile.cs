@@ -1,8 +1,6 @@
 using System;
 using Paris.Engine;
-using Paris.Engine.Actor;
 using Paris.Engine.Audio;
-using Paris.Engine.Animation;
 using Paris.Engine.Graphics;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;

@@ -5,11 +5,7 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Maths;
-using Paris.Engine.Controller;
 using Paris.Engine.Messaging;
-using Paris.Engine.Messaging.Dispatcher;
-using Paris.Engine.Resources;
 using Paris.Engine.System;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.Menu;
@@ -19,10 +15,6 @@ using Paris.Menu;
 
 using Paris.Game.Actor;
 using Paris.Game.Data;
-using Paris.Game.Rendering.Camera;
-using Paris.Game.Rendering.CameraState;
-using Paris.Game.GameState.Messaging;
-using Paris.Game.Messaging;
 using Paris.Game.Menu;
 using Paris.Game.Menu.Control;
 

@@ -1,4 +1,3 @@
-using Paris.System.Action;
 using Paris.Game.Data;
 using Paris.Engine.System;
 using Paris.Engine.System.Localisation;
@@ -7,9 +6,6 @@ using Paris.Game.Menu.Control;
 using Paris.Engine.Graphics;
 using Microsoft.Xna.Framework;
 using Paris.System.FSM;
-using Paris.Engine.System.Input;
-using Paris.Engine.AnimationSystem;
-using Paris.System.Animation;
 using System;
 using System.Text;
 using Paris.Engine;

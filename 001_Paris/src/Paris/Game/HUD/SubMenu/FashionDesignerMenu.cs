@@ -9,7 +9,6 @@ using Paris.Game.Menu.Control;
 using Paris.Menu;
 using Paris.Engine;
 using Paris.Engine.Menu.Control;
-using Paris.Engine.Controller;
 using Paris.Engine.Context;
 using Paris.Engine.Audio;
 using Paris.Engine.System;

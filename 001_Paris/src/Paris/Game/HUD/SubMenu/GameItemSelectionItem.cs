@@ -7,10 +7,7 @@ using Paris.Game.Menu.Control;
 using Paris.Engine.Types;
 using Paris.Engine.Graphics;
 using Paris.Game.Data;
-using Paris.Game.Menu.Control.Callback;
-using Paris.Engine.Input;
 using Paris.Game.Menu;
-using Paris.Game.Audio;
 using Paris.Engine.Graphics.Animations;
 using Paris.Engine;
 

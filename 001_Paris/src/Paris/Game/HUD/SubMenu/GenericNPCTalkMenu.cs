@@ -1,6 +1,5 @@
 using Paris.Engine;
 using Paris.Engine.Audio;
-using Paris.Engine.Controller;
 using Paris.Engine.Context;
 using Paris.Engine.Messaging;
 using Paris.Engine.System;

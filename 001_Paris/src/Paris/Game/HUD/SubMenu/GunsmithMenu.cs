@@ -4,17 +4,13 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Graphics.Renderer;
-using Paris.Engine.Helpers;
 using Paris.Engine.Messaging;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.System.Localisation;
 using Paris.Game.Actor;
 using Paris.Game.Data;
-using Paris.Game.Engine.Singleton;
 using Paris.Game.Menu.Control;
-using Paris.Game.POI;
 using Paris.Menu;
 using Paris.System.FSM;
 

@@ -3,8 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
-using Paris.Engine.CoreObject;
 using Paris.Engine.Graphics;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.System;

@@ -3,7 +3,6 @@ namespace Paris.Game.HUD.SubMenu
     using Engine;
     using Engine.Audio;
     using Engine.Context;
-    using Engine.Controller;
     using Engine.Graphics;
     using Engine.Menu.Control;
     using Engine.System.Localisation;

@@ -1,6 +1,5 @@
 using Paris.Engine;
 using Paris.Engine.Context;
-using Paris.Engine.Features;
 using Paris.Engine.Graphics;
 using Paris.Engine.Scene;
 using Microsoft.Xna.Framework;

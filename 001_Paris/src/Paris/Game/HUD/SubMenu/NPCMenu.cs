@@ -2,9 +2,6 @@ using System.Text;
 
 using Paris.Engine;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
-using Paris.Engine.Input;
-using Paris.Engine.Utility;
 using Paris.Engine.Menu.Control;
 using Microsoft.Xna.Framework;
 
@@ -12,7 +9,6 @@ using Paris.Engine.System.Localisation;
 
 using Paris.Game.Data;
 using Paris.Game.Actor;
-using Paris.Game.NavMesh;
 using Paris.Game.Menu.Control;
 
 namespace Paris.Game.HUD.SubMenu

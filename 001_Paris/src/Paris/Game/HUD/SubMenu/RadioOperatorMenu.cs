@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using System.Linq;
-using Paris.Data.Compression;
 using Paris.Engine;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Menu.Control;
-using Paris.Engine.Render;
 using Paris.Engine.System;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.System.Networking;
@@ -16,11 +13,8 @@ using Paris.Game.Controller;
 using Paris.Game.Data;
 using Paris.Game.Menu.Control;
 using Paris.Menu;
-using Paris.Settings;
 using Paris.System;
 using Paris.System.FSM;
-using Paris.System.Math;
-using Paris.UI.Dialog;
 
 namespace Paris.Game.HUD.SubMenu
 {

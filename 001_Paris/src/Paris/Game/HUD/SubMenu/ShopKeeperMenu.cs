@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Controller;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.System.Localisation;
 using Paris.Game.Data;

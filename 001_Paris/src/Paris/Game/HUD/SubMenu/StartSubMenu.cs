@@ -14,18 +14,12 @@ using Microsoft.Xna.Framework;
 using Paris.Engine.Graphics;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Pickup;
 using Paris.Game.Actor;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.Audio;
-using Paris.Game.Particles;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Graphics.Playfield.GameObjectLayer;
-using Paris.Game.Data.Messaging;
-using Paris.System.Messaging;
 using Paris.Engine.System.Localisation;
-using Paris.Game.GameEvents;
-using Paris.Engine.Maths;
 using Paris.System.Input;
 using Paris.Game.Controller;
 

@@ -3,18 +3,13 @@ using System;
 using Paris.Engine;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Fonts;
-using Paris.Engine.HelperStructs;
 using Paris.Engine.Context;
-using Paris.Engine.Input;
-using Paris.Engine.Files;
 using Paris.Engine.Save;
 using Paris.Engine.System;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.Types;
 using Paris.Engine.Menu.Control;
 
-using Paris.Engine.Sounds;
 using Paris.Game.Data;
 using Paris.Game.HUD.SubMenu;
 

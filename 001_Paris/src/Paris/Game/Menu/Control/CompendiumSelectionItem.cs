@@ -5,9 +5,6 @@ using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics;
 using Paris.Engine.Context;
-using Paris.Engine.HelperStructs;
-using Paris.Engine.Input;
-using Paris.Engine.Files;
 using Paris.Engine.System.Localisation;
 
 using Paris.Game.Data;

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
-using Paris.Engine.Controller;
 using Paris.Engine.DialogSystem;
 using Paris.Engine.Graphics;
 using Paris.Engine.System.Localisation;

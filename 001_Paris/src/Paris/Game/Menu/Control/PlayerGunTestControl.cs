@@ -4,16 +4,10 @@ using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
-using Paris.Engine.Graphics.Effects;
-using Paris.Engine.Graphics.Particles;
 using Paris.Engine.Graphics.Playfield;
-using Paris.Engine.Graphics.Triggerable;
-using Paris.Engine.Core;
-using Paris.Engine.Input;
 using Paris.Engine.Scene;
 
 using Paris.Game.Actor;
-using Paris.Game.Actor.AI;
 using Paris.Game.Actor.Objects;
 using Paris.Game.Actor.Projectiles;
 

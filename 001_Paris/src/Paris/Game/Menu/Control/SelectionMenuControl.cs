@@ -6,7 +6,6 @@ namespace Paris.Game.Menu.Control
     using Engine.Graphics;
     using Engine.Graphics.Animations;
     using Engine.System;
-    using Engine.Utilities;
     using Game.Data;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;

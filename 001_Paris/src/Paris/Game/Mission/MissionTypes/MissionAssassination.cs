@@ -4,7 +4,6 @@ using System.Text;
 using Paris.Engine.Messaging;
 
 using Paris.Game.Actor;
-using Paris.Game.Messaging;
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.System.Localisation;

@@ -3,8 +3,6 @@ using Paris.Engine;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Localisation;
-using Paris.Engine.System.Io;
-using Paris.Engine.System.Audio;
 using Paris.Game.Actor;
 using Microsoft.Xna.Framework;
 

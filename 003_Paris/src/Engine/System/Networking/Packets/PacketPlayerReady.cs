@@ -1,5 +1,4 @@
 using System.IO;
-using Paris.Levels;
 
 namespace Paris.Engine.System.Networking.Packets
 {

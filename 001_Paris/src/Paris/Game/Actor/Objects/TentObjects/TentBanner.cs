@@ -3,16 +3,12 @@ using System.ComponentModel;
 using Paris;
 using Paris.Engine;
 using Paris.Engine.Graphics;
-using Paris.System.Animation;
-using Paris.System.Configuration;
-using Paris.System.Management;
 using Paris.Game;
 using Paris.Game.Data;
 using Paris.Engine.Save;
 
 using Microsoft.Xna.Framework;
 
-using Paris.Game.Actor.Projectile;
 using Paris.Engine.Messaging;
 
 namespace Paris.Game.Actor.Objects.TentObjects

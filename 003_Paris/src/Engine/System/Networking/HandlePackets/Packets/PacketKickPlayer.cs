@@ -1,6 +1,5 @@
 using System.IO;
 using Paris.Engine.System.Networking;
-using Paris.System.Networking;
 
 namespace Paris.Engine.System.Networking.HandlePackets.Packets
 {

@@ -1,6 +1,5 @@
 using System.IO;
 using Paris.Engine.Messaging;
-using Paris.Levels;
 using Paris.Engine.System.Helper;
 
 namespace Paris.Engine.System.Networking.HandlePackets.Packets

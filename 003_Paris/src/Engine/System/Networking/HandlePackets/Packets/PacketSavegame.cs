@@ -1,7 +1,6 @@
 using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Game;
-using Paris.Game.Component.Save;
 using Paris.System;
 using Paris.System.Helper;
 

@@ -3,7 +3,6 @@ namespace Paris.Engine.System.Networking.HandlePackets.Packets
     using global::System;
     using global::System.IO;
 
-    using Paris.Engine.System.Networking.Backend;
     using Paris.Engine.System.Networking.HandlePackets;
     using Paris.Engine.System.Networking.HandlePackets.Packets;
 
