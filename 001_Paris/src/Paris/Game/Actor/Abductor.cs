@@ -232,14 +232,14 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleNormal : (int)KillerHumansAnim.FemaleNormal;
                     // Each return to idle restarts the 3-second hold before the hostage is moved
                     // aside. A target must also be found, or the enemy keeps waiting with the
                     // timer at or below zero.
                     m_fDelayShoot = DELAY_SHOOT;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (m_fDelayShoot <= 0.0f)
                     {
                         if (UpdateTarget(false))
@@ -250,7 +250,7 @@ namespace Paris.Game.Actor
                     else
                         m_fDelayShoot-= i_fDeltaTime;
                     break;
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -258,7 +258,7 @@ namespace Paris.Game.Actor
         {            
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_bShot = false;
                     m_iBulletsToShoot = BULLETS_TO_SHOOT;
                     if (m_bHostageAlive && !m_bHostageSaved)
@@ -266,7 +266,7 @@ namespace Paris.Game.Actor
                     else
                         Animator.CurrentAnimation = (int)KillerHumansAnim.Aim;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // The bullet fires on the frame change into frame 1. m_bShot stops it from
                     // firing twice if the animation lingers or loops on that frame.
                     if (!m_bShot && Animator.HasJustChangedFrame && Animator.CurrentFrameID == 1)
@@ -301,7 +301,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -309,14 +309,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:                    
+                case FSM.StateStep.Constructor:                    
                     Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleArrest2 : (int)KillerHumansAnim.FemaleArrest2;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
                         m_fsm.ChangeState((byte)EnemyStates.Idle);
                     break;
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -324,18 +324,18 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleArrest : (int)KillerHumansAnim.FemaleArrest;
                     // The enemy turns toward the target player before stepping the hostage aside,
                     // so the shot goes the right way.
                     if (TargetPlayerID != Player.UNKNOWN_INDEX)
                         HorizontalFlipped = EnemyManager.Singleton.GetPlayer(TargetPlayerID).Position.X < Position.X;                           
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
                         m_fsm.ChangeState((byte)AbductorStates.Shoot);
                     break;
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -343,7 +343,7 @@ namespace Paris.Game.Actor
         {
              switch (i_stateStep)
              {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                      // The host broadcasts the damage message only on a fresh entry into this
                      // state, so re-entering from HostageDie does not send a second message.
                      if (m_fsm.PreviousState != (byte)AbductorStates.HostageDie && NetworkManager.Singleton.IsHost)
@@ -359,7 +359,7 @@ namespace Paris.Game.Actor
                     // animations.
                     m_bHostageAlive = false;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
                     {
                         // After the hostage dies the enemy goes straight to shooting, with no idle
@@ -367,7 +367,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)AbductorStates.Shoot);
                     }
                     break;
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
              }
         }
@@ -376,7 +376,7 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     if (IsVisibleOnScreen)                        
                         AudioManager.Singleton.PlaySound((int)GameMercAudio.Audio.SFX_GENERIC_SPLAT);
                     // If the hostage is alive but not saved, she dies along with the abductor.
@@ -408,9 +408,9 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

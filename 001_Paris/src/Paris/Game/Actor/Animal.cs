@@ -230,7 +230,7 @@ namespace Paris.Game.Actor
     {
       base.StateIdle( i_stateStep, i_fDeltaTime );
 
-      if( i_stateStep == FSM.FSM.StateStep.ENTER )
+      if( i_stateStep == FSM.FSM.StateStep.Constructor )
         Animator.CurrentAnimation = GetAnimationForAction( Action.Idle );
     }
 
@@ -241,7 +241,7 @@ namespace Paris.Game.Actor
     {
       switch( i_stateStep )
       {
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Walk );
 
@@ -250,7 +250,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             // A surprise changes state on this call; returning at once keeps the walk check below
             // from queuing a second change.
@@ -270,7 +270,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
             SetWalkSpeed( 0 );
           }
@@ -286,14 +286,14 @@ namespace Paris.Game.Actor
     {
       switch( i_stateStep )
       {
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Idle );
             mTimer = 0;
           }
           break;
 
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             if( CheckForSurprise() )
               return;
@@ -319,7 +319,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
           }
           break;
@@ -335,7 +335,7 @@ namespace Paris.Game.Actor
       switch( i_stateStep )
       {
         // On enter
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Idle );
             mTimer = 0;
@@ -343,7 +343,7 @@ namespace Paris.Game.Actor
           break;
 
         // Update
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             if( CheckForSurprise() )
               return;
@@ -377,7 +377,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Exit
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
           }
           break;
@@ -392,7 +392,7 @@ namespace Paris.Game.Actor
       switch( i_stateStep )
       {
         // On enter
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             mWalkDistance = 0;
             Animator.CurrentAnimation = GetAnimationForAction( Action.Run );
@@ -412,7 +412,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Update
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             // On the frame the animal leaves the ground, the vertical speed is cleared so it
             // starts its fall at rest instead of keeping its earlier upward speed.
@@ -433,7 +433,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Exit
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
             SetWalkSpeed( 0 );
           }
@@ -446,7 +446,7 @@ namespace Paris.Game.Actor
       switch( i_stateStep )
       {
         // On enter
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Surprised );
             // The detection sound plays only for animals on screen, so ones spotted off screen
@@ -457,7 +457,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Update
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             if( Animator.Finished )
             {
@@ -471,7 +471,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Exit
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
           }
           break;
@@ -485,7 +485,7 @@ namespace Paris.Game.Actor
     {
       base.StateDead( i_stateStep, i_fDeltaTime );
 
-      if( i_stateStep == FSM.FSM.StateStep.ENTER )
+      if( i_stateStep == FSM.FSM.StateStep.Constructor )
       {
         Animator.CurrentAnimation = GetAnimationForAction( Action.Die );
 
@@ -512,7 +512,7 @@ namespace Paris.Game.Actor
     {
       switch( stateStep )
       {
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             Animator.Paused = true;
             Animator.BlinkType = AnimatedObject2d.BlinkTypes.Alpha;
@@ -524,7 +524,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             mTimer += deltaTime;
 
@@ -539,7 +539,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
             Animator.Visible = false;
             Animator.BlinkType = AnimatedObject2d.BlinkTypes.None;

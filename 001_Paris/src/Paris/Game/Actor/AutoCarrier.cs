@@ -82,13 +82,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         base.StateIdle(stateStep, deltaTime);
                         break;
                     }
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         mTimer += deltaTime;
 
@@ -111,7 +111,7 @@ namespace Paris.Game.Actor
 
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         base.StateIdle(stateStep, deltaTime);
                         break;
@@ -123,14 +123,14 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         // Facing is flipped only when the turn animation ends, then Idle resumes.
                         Animator.CurrentAnimation = 7;
                         break;
                     }
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
 
                         if (Animator.Finished)
@@ -143,7 +143,7 @@ namespace Paris.Game.Actor
                         break;
                     }
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -155,7 +155,7 @@ namespace Paris.Game.Actor
             // Landing runs the base behaviour first, then fires once on ENTER.
             base.StateLand(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.ENTER)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 DamageInfo dmg = new MKDamageInfo(
                     this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.PROJECTILE);

@@ -384,7 +384,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // Offset by the length of (25, 25), about 35.36, along each diagonal.
                         float len = new Vector3(25f, 25f, 0).Length();
@@ -412,7 +412,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         for (int i = 0; i < 4; i++)
                         {
@@ -439,7 +439,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // The length of (31, 31), about 43.84, along each diagonal.
                         float len = new Vector2(31, 31).Length();
@@ -474,7 +474,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         for (int i = 0; i < 4; i++)
                         {
@@ -512,7 +512,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         for (int i = 0; i < 4; i++)
                         {
@@ -548,7 +548,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // Set during Init, before the first tick spawns the center, so the center
                         // also uses blood.
@@ -580,7 +580,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         for (int i = 0; i < 8; i++)
                         {
@@ -605,7 +605,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // One count per direction. The array needs at least 12 entries for the
                         // loop.
@@ -634,7 +634,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // A single FX along +Y, 20 + 40 = 60 units out, on the first center frame.
                         mExplosionVectors.Add(new ExplosionVector(Vector3.UnitY, 1, 20f, 40f, Animation.ExplosionBig)
@@ -687,7 +687,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         for (int i = 0; i < 3; i++)
                         {
@@ -747,7 +747,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         for (int i = 0; i < 8; i++)
                         {
@@ -778,7 +778,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // Set during Init, before the first tick spawns the center, so the center
                         // uses the red explosion.

@@ -130,13 +130,13 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     // Animation ids are grouped by pose: standing uses 1 idle, 2 shoot, 3 catch;
                     // crouched adds 3, giving 4, 5, 6.
                     Animator.CurrentAnimation = 1 + (mIsStanding ? 0 : 3);
                     mTimer = 0f;
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     mTimer += i_fDeltaTime;
 
                     if (UpdateTarget(true))
@@ -150,7 +150,7 @@ namespace Paris.Game.Actor
                             Animator.HorizontalFlipped = !IsTargetOnRight();
                     }
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -159,12 +159,12 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     // Shows the idle pose of the new stance while waiting for the boomerang to
                     // return.
                     Animator.CurrentAnimation = 1 + (mIsStanding ? 0 : 3);
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     int catchAnim = 3 + (mIsStanding ? 0 : 3);
                     // Once the catch animation is playing, the boomerang is removed on the first
                     // update and the state ends when that animation finishes.
@@ -184,7 +184,7 @@ namespace Paris.Game.Actor
                     else if (mBoomerang.IsComingBack && mBoomerang.GetAttackBox().Intersects(mCatchBox))
                         Animator.CurrentAnimation = catchAnim;
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -193,13 +193,13 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 2 + (mIsStanding ? 0 : 3);
 
                     if (TargetPlayerID != PlayerInGame.PLAYER_NONE && LookAt)
                         Animator.HorizontalFlipped = !IsTargetOnRight();
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     // HasJustChangedFrame limits the spawn to the frame's first tick, and the null
                     // check stops a second throw while one is out.
                     if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == SHOOT_FRAME[mIsStanding ? 0 : 1] && mBoomerang == null)
@@ -232,7 +232,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)BoomerangStates.Catch);
                     }
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -241,7 +241,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(i_stateStep, i_fDeltaTime);
 
-            if (i_stateStep == FSM.StateStep.Entering)
+            if (i_stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = 0;
 

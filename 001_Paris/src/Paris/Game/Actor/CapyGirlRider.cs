@@ -182,13 +182,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Capygirl_riderAnimList.Idle;
                         SetWalkSpeed(0f, 0f, 0f);
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         // Idle lasts only one update: it goes straight to Run when a target is
                         // found, otherwise to Walk.
@@ -198,7 +198,7 @@ namespace Paris.Game.Actor
                             m_fsm.ChangeState((byte)CapyGirlRiderStates.Walk);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }
@@ -208,7 +208,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Capygirl_riderAnimList.RunBegin;
 
@@ -217,7 +217,7 @@ namespace Paris.Game.Actor
                         SetWalkSpeed(speed, RUN_SPEED, BodyComponent.Displacement.Speed.X);
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         switch ((Capygirl_riderAnimList)Animator.CurrentAnimation)
                         {
@@ -248,7 +248,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     {
                         // disable speed
                         SetWalkSpeed(0f, 0f, 0f);
@@ -263,12 +263,12 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Capygirl_riderAnimList.WalkCycle;
                     SetWalkSpeed(0f, WALK_SPEED);
                     break;
                 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (BodyComponent.HasCollidedWithPlayfieldOnX || IsOutsideBoundaries)
                     {
                         m_fsm.ChangeState((byte)CapyGirlRiderStates.Turn);
@@ -284,7 +284,7 @@ namespace Paris.Game.Actor
                     }
                     break;
                 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     SetWalkSpeed(0f, 0f, 0f);
                     break;
                 
@@ -297,11 +297,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     SetWalkSpeed(0f, 0f, 0f);
                     Animator.CurrentAnimation = (int)Capygirl_riderAnimList.Turn;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         if (Animator.Finished)
                         {
@@ -313,7 +313,7 @@ namespace Paris.Game.Actor
                     }
                     break;
                 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     mHasWalkIntoWall = false;
                     break;
                 
@@ -326,13 +326,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         mTimer = 0f;
                         Animator.CurrentAnimation = (int)Capygirl_riderAnimList.Idle;
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         mTimer += deltaTime;
 
@@ -345,7 +345,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }
@@ -356,7 +356,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)Capygirl_riderAnimList.DamagedAir;
 

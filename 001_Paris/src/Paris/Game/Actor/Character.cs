@@ -839,16 +839,16 @@ namespace Paris.Game.Actor
 		public virtual void StateIdle( FSM.StateStep i_stateStep, float i_fDeltaTime )
 		{
 			switch( i_stateStep ) {
-				case FSM.StateStep.INIT: {
+				case FSM.StateStep.Constructor: {
 					}
 					break;
 
-				case FSM.StateStep.UPDATE: {
+				case FSM.StateStep.Tick: {
 
 					}
 					break;
 
-				case FSM.StateStep.END: {
+				case FSM.StateStep.Destructor: {
 
 					}
 					break;
@@ -858,7 +858,7 @@ namespace Paris.Game.Actor
 		public virtual void StateDead( FSM.StateStep i_stateStep, float i_fDeltaTime )
 		{
 			switch( i_stateStep ) {
-				case FSM.StateStep.INIT: {
+				case FSM.StateStep.Constructor: {
 						StopColorFX();
 						m_bShouldBeDead = false;
 						if( FlashOnHurt )
@@ -899,7 +899,7 @@ namespace Paris.Game.Actor
 					m_fDeathDuration = 0.0f;
 					break;
 
-				case FSM.StateStep.UPDATE: {
+				case FSM.StateStep.Tick: {
 
 						// Death finishes once the animation ends or, for animations that do not
 						// cycle on their last frame, once the last frame is reached.
@@ -921,7 +921,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.END: {
+				case FSM.StateStep.Destructor: {
 						// Leaving the Dead state disables the body; Reset turns it back on from
 						// StartActive.
 						BodyComponent.Enabled = false;

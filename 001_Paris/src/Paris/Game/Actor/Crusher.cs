@@ -185,7 +185,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)CrusherAnimList.Idle;
                     StopZoneDamage();
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
@@ -194,7 +194,7 @@ namespace Paris.Game.Actor
                     // as fresh.
                     m_attackBoxDmgInfo = new MKDamageInfo(this, BodyRawDamage, BodyElementalDamage, BodyElementalDamageType, DamageType.Normal) { DamageID = int.MinValue };
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // check if player intersect any of the view zones
                     Rectangle colRect = BodyComponent.CollisionRect.OffsetExt(InitialPosition);
                     float minDist = float.MaxValue;
@@ -239,7 +239,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)CrusherStates.Crushing);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }
@@ -249,7 +249,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         float angle = ParisMath.SnapAngleToQuarterTau(ParisMath.Angle(mCrushDirection));
                         Vector3 direction = ParisMath.Vector3FromAngle(angle);
@@ -262,7 +262,7 @@ namespace Paris.Game.Actor
                         mTimer = 0f;
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         bool hasHitAnotherCrusher = false;
                         Rectangle me = GetVulnerabilityBox();
@@ -304,7 +304,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }
@@ -314,7 +314,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         Vector3 restoreSpeedVec = Vector3.Zero;
                         // Each axis moves back at RESTORE_SPEED towards the start point, or stays
@@ -335,7 +335,7 @@ namespace Paris.Game.Actor
                         BodyComponent.Displacement.Speed = Vector3.Zero;
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         Vector3 newPos = Position;
                         Vector3 offsetPos = Position - InitialPosition;
@@ -355,7 +355,7 @@ namespace Paris.Game.Actor
                         Position = newPos;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }

@@ -234,12 +234,12 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     // -1 so the first advance lands on step 0.
                     mCurrentActivity = -1;
                     StartNextActivity();
                     break;
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     // Stopping happens on the tick after the last blocking step finishes. An empty
                     // script stops on its first tick.
                     if (mCurrentActivity >= mScript.Count)
@@ -260,7 +260,7 @@ namespace Paris.Game.Actor
                     }   
                     break;
 
-                case FSM.StateStep.RENDER:
+                case FSM.StateStep.Render:
                     foreach (AnimatedObject2d anim in mOwnedAnims.Where(a => a.Visible))
                     {
                         // Owned animations keep positions relative to the cutscene. The offset is

@@ -349,20 +349,20 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // The body is disabled while locked, so it takes no physics or collision until
                     // the fight starts.
                     m_bodyComponent.Enabled = false;
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankLocked;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (IsPlayerInZone(GetFightZone()))
                     {
                         IsFound = true;
                         m_fsm.ChangeState((byte)DogTankStates.Appear);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     m_bodyComponent.Enabled = true;
                     break;
             }
@@ -374,11 +374,11 @@ namespace Paris.Game.Actor
 
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankNormal;
                     mTimer = 0;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     mTimer += i_fDeltaTime;
 
                     if (HP <= 0)
@@ -440,7 +440,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -449,12 +449,12 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankAppear;
                     m_bodyComponent.Displacement.Speed = Vector3.Zero;
                     IsFound = true;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // sounds
                     if ((m_animator.CurrentFrameID == 11 
                         || m_animator.CurrentFrameID == 16
@@ -484,7 +484,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // The HP display appears only after the entrance, whichever way Appear is
                     // left.
                     mDisplayHPWithAnalyser = true;
@@ -496,14 +496,14 @@ namespace Paris.Game.Actor
         {
             switch(i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootBegin;
                     // The first shot fires when the begin animation finishes, so only Length - 1
                     // shots remain for the cycle. With 10 angles, one shot comes from the begin
                     // animation and nine come from cycle restarts, so index 0 is used once.
                     m_iShotsToFire = SHOT_ANGLE.Length - 1; // We do not shot yet.. begin shot animation
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     switch((DogtankAnimList)m_animator.CurrentAnimation)
                     {
                         case DogtankAnimList.DogTankShootBegin:
@@ -553,7 +553,7 @@ namespace Paris.Game.Actor
                             (byte)DogtankAnimList.DogTankShootMask, m_animator.CurrentFrameID);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -562,13 +562,13 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankMinisShooting;
                     // Small missiles have no separate opening shot, so the counter starts at the
                     // full length. The first Shoot call then uses index 4 - 4 = 0.
                     m_iShotsToFire = MINISHOT_ANGLE.Length;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (m_animator.HasJustChangedFrame && m_animator.CurrentFrameID == 2)
                     {
                         Shoot();
@@ -586,7 +586,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -595,12 +595,12 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_bodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                     m_bodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
                     SetupJump();
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     switch ((DogtankAnimList)m_animator.CurrentAnimation)
                     {
                         case DogtankAnimList.DogTankJumpBegin:
@@ -636,7 +636,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     m_bodyComponent.Displacement.Enabled = true;
                     m_bodyComponent.Displacement.MaxSpeed = new Vector3(0, m_bodyComponent.Displacement.MaxSpeed.Y, 0);
                     break;
@@ -645,19 +645,19 @@ namespace Paris.Game.Actor
 
         public void StateJumpFront(FSM.StateStep stateStep, float deltaTime)
         {
-            if(stateStep == FSM.StateStep.Init) Xdest = GetSideZonePosX(true, true);
+            if(stateStep == FSM.StateStep.Constructor) Xdest = GetSideZonePosX(true, true);
             StateJump(stateStep, deltaTime);
         }
         
         public void StateJumpCenter(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Init) Xdest = GetSpotPosition().X;
+            if (stateStep == FSM.StateStep.Constructor) Xdest = GetSpotPosition().X;
             StateJump(stateStep, deltaTime);
         }
         
         public void StateJumpBack(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Init) Xdest = GetSideZonePosX(true, false);
+            if (stateStep == FSM.StateStep.Constructor) Xdest = GetSideZonePosX(true, false);
             StateJump(stateStep, deltaTime);
         }
 
@@ -665,12 +665,12 @@ namespace Paris.Game.Actor
         {
             switch(i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Xdest = GetSideZonePosX(false, true);
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerBegin;
                     SetWalkSpeed(0, 0);
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     switch ((DogtankAnimList)m_animator.CurrentAnimation)
                     {
                         case DogtankAnimList.DogTankSkylazerBegin:
@@ -736,7 +736,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Clearing the damage info ends laser contact damage whenever the state is
                     // left, including an early exit.
                     m_attackBoxDmgInfo = null;
@@ -747,7 +747,7 @@ namespace Paris.Game.Actor
 
         public void StateCharge(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankChargeBegin;
                 Xdest = GetSideZonePosX(false, true);
@@ -756,7 +756,7 @@ namespace Paris.Game.Actor
                 base.StateWalk(stateStep, deltaTime);
                 SetWalkSpeed(0f, CHARGE_SPEED);
             }
-            else if (stateStep == FSM.StateStep.Update)
+            else if (stateStep == FSM.StateStep.Tick)
             {
                 base.StateWalk(stateStep, deltaTime);
                 if (IsVisibleOnScreen)
@@ -770,13 +770,13 @@ namespace Paris.Game.Actor
         {
             switch(i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankBarking;
                     // mTimer is reused here as a loop counter rather than seconds. With a value of
                     // 2, the bark animation plays three times before moving on.
                     mTimer = 2f;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (m_animator.CurrentFrameID == 2 && IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound((int)MKAudioID.DafneBark);
                     if (m_animator.Finished)
@@ -787,28 +787,28 @@ namespace Paris.Game.Actor
                         else mTimer--;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateWalkSide(FSM.StateStep stateStep, float deltaTime)
         {
-            if(stateStep == FSM.StateStep.Init)
+            if(stateStep == FSM.StateStep.Constructor)
                 Xdest = GetSideZonePosX(true, true);
             StateWalk(stateStep, deltaTime);
         }
 
         public void StateWalkCharge(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
                 Xdest = GetSideZonePosX(false, true);
             StateWalk(stateStep, deltaTime);
         }
         
         public void StateWalkCenter(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Init) Xdest = GetSpotPosition().X;
+            if (stateStep == FSM.StateStep.Constructor) Xdest = GetSpotPosition().X;
             StateWalk(stateStep, deltaTime);
         }
 
@@ -816,7 +816,7 @@ namespace Paris.Game.Actor
         {
             base.StateWalk(i_stateStep, i_fDeltaTime);
 
-            if (i_stateStep == FSM.StateStep.Init)
+            if (i_stateStep == FSM.StateStep.Constructor)
             {
                 m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankWalkCycle;
                 SetWalkSpeed(0f, WALK_SPEED);
@@ -828,7 +828,7 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankDie;
 
                     MegaBigExplosionFX.SpawnWithActor(this, (int)MKAudioID.kIceBossExplosionMedium, null, BigExplosionFX.Patterns.DogTankDeath);
@@ -839,7 +839,7 @@ namespace Paris.Game.Actor
                         MKStats.Singleton.IncrementStatAll(StatID.DafneBoss);
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // Explosion sound on each explosion
                     if (m_animator.HasJustChangedFrame &&
                         m_animator.CurrentFrameID >= 6 &&
@@ -850,7 +850,7 @@ namespace Paris.Game.Actor
                             AudioManager.Singleton.PlaySound((int)MKAudioID.kTansySparkDie);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -859,11 +859,11 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     base.StateEnter(i_stateStep, i_fDeltaTime);
                     m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankEnter;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (IsVisibleOnScreen && m_animator.CurrentFrameID == 22 && m_animator.HasJustChangedFrame)
                         AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
                     if (m_animator.Finished)
@@ -879,7 +879,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     base.StateEnter(i_stateStep, i_fDeltaTime);
                     break;
             }
@@ -888,9 +888,9 @@ namespace Paris.Game.Actor
         public override void StateTurn(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateTurn(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
                 m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnBegin;
-            else if (stateStep == FSM.StateStep.Update)
+            else if (stateStep == FSM.StateStep.Tick)
             {
                 if (IsVisibleOnScreen && m_animator.CurrentFrameID == 12 && m_animator.HasJustChangedFrame)
                     AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
@@ -900,9 +900,9 @@ namespace Paris.Game.Actor
         public override void StateExit(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateExit(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
                 m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnEnd;
-            else if (stateStep == FSM.StateStep.Update)
+            else if (stateStep == FSM.StateStep.Tick)
             {
                 if (IsVisibleOnScreen && m_animator.CurrentFrameID == 11 && m_animator.HasJustChangedFrame)
                     AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);

@@ -73,12 +73,12 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 4;
                     mTimer = 0.0f;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
 
                     // Timer keeps running even without a target, so an enemy that has waited long
@@ -99,7 +99,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -108,13 +108,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 0;
                     mTimer = 0.0f;
                     mBulletCount = 0;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     // Animation 0 is the wind-up, 1 the firing loop, 2 the wind-down; bullets are
                     // only spawned during 1.
                     if (Animator.CurrentAnimation == 1)
@@ -173,7 +173,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -182,18 +182,18 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 5;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
                     {
                         m_fsm.ChangeState((byte)FSM.State.Inter);
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     // Facing is flipped only when the state ends, so the turn animation plays with
                     // the old facing.
                     Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
@@ -205,7 +205,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Start)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 // The two electrodes drop at mirrored offsets, one on each side of the body.
                 EnemyItem.Spawn(EnemyItem.Types.Electrode, Position + ELECTRO_BULLET_OFFSET, false);

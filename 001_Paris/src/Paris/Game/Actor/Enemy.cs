@@ -699,7 +699,7 @@ namespace Paris.Game.Actor
 		public override void StateDead(Paris.System.FSM.FSM.StateStep i_stateStep, float i_fDeltaTime){
 			base.StateDead(i_stateStep, i_fDeltaTime);
 			switch (i_stateStep) {
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 					DropLoot();
 					m_fFrozenTimer = 0;
 					TargetPlayerID = 255;
@@ -736,7 +736,7 @@ namespace Paris.Game.Actor
 						}
 					}
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (IsDead){
 						if(HasRespawn)
 						{
@@ -744,7 +744,7 @@ namespace Paris.Game.Actor
 						}
 					}
 					break;
-				case FSM.StateStep.End:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -753,7 +753,7 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 					mDisplayHPWithAnalyser = false;
 					BodyComponent.Enabled = false;
 
@@ -773,7 +773,7 @@ namespace Paris.Game.Actor
 					//if enemy is moved then killed, lets respawn him at its initial position
 					Position = InitialPosition;
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					// Only the host counts down and respawns; clients follow through network state
 					// changes.
 					if (NetworkManagerBase.Singleton.IsHost)
@@ -799,7 +799,7 @@ namespace Paris.Game.Actor
 						}
 					}
 					break;
-				case FSM.StateStep.End:
+				case FSM.StateStep.Destructor:
 					BodyComponent.Enabled = true;	
 					StartZoneDamage();
 					break;
@@ -810,7 +810,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     // cz holds the target landing X, not a depth. The Update steps of jump and
                     // fall treat a cz of exactly 0 as "no target".
                     cz = Position.X + (IsFacingRight ? JumpDistance : -JumpDistance);
@@ -840,7 +840,7 @@ namespace Paris.Game.Actor
                     BodyComponent.CollideWithTiles = PlayfieldMask.Ground;
 
                     break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (cz != 0 && BodyComponent.Displacement.MaxSpeed.X != 0)
 					{
 						float diffposX = cz - Position.X;
@@ -876,7 +876,7 @@ namespace Paris.Game.Actor
 							break;
                     }
 					break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     BodyComponent.Displacement.Enabled = true;
                     break;
             }
@@ -886,10 +886,10 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = JumpAnimation+2;
 					break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
 					if (cz != 0 && BodyComponent.Displacement.MaxSpeed.X != 0)
 					{
 						float diffposX = cz - Position.X;
@@ -914,7 +914,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)(JumpState+2));
 
 					break;
-				case FSM.StateStep.End:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -923,7 +923,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-               case FSM.StateStep.Start:
+               case FSM.StateStep.Constructor:
                     // P-Landing animation
                     Animator.CurrentAnimation = JumpAnimation+4;
                     
@@ -932,13 +932,13 @@ namespace Paris.Game.Actor
 
                     if(IsBig && IsVisibleOnScreen) Scene2d.Active.ApplyGeneralCameraShakeInRange(Position2D, 800f, new Vector2(0, 5), 0.3f);
 					break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
 					if (HP <= 0)
 						GoToDeadState(false);
                     else if (Animator.Finished)
                         m_fsm.ChangeState((byte)DynamicObjectStates.Alive);
 					break;
-				case FSM.StateStep.End:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}

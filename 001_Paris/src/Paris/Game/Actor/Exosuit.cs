@@ -737,12 +737,12 @@ namespace Paris.Game.Actor
         {
             switch ( stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     BodyComponent.Enabled = false;
                     Animator.CurrentAnimation = (int)ExosuitAnimList.Cinematic;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     // While the cutscene waits, the first living player within 800 units is found.
                     // If that player is behind the suit, the suit and the cutscene cast are
                     // flipped to face them.
@@ -770,7 +770,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     // The body was disabled during the cutscene so it could not collide or be hit;
                     // it comes back here.
                     BodyComponent.Enabled = true;
@@ -830,7 +830,7 @@ namespace Paris.Game.Actor
             base.StateIdle( i_stateStep, i_fDeltaTime );
             switch ( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.Idle;
                     m_fLocalTimer = 0.5f;
 
@@ -838,7 +838,7 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound( 68 );
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     m_fLocalTimer -= i_fDeltaTime;
 
                     if ( HP <= 0 )
@@ -928,7 +928,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
 
 
@@ -939,12 +939,12 @@ namespace Paris.Game.Actor
         {
             switch ( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.PunchA;
                     m_fChainLengthRatio = 0.0f;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if ( HP <= 0 )
                     {
                         GoToDeadState();
@@ -999,11 +999,11 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.DRAW:
+                case FSM.StateStep.Render:
                     RenderChain();
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     // Clearing the damage info on exit stops the attack box from dealing damage in
                     // later states.
                     m_attackBoxDmgInfo = null;
@@ -1015,13 +1015,13 @@ namespace Paris.Game.Actor
         {
             switch ( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.SwordattackA;
                     m_attackBoxDmgInfo = new MKDamageInfo( this, (float)SwordDmgRaw, (float)SwordDmgElm, ElementalDamageType, DamageType.Melee, false );
                     m_attackBoxDmgInfo.DamageID = Int32.MinValue;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if ( HP <= 0 )
                     {
                         GoToDeadState();
@@ -1065,7 +1065,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     m_attackBoxDmgInfo = null;
                     break;
             }
@@ -1075,13 +1075,13 @@ namespace Paris.Game.Actor
         {
             switch ( stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.SwordplantA;
                     m_attackBoxDmgInfo = new MKDamageInfo( this, (float)SwordDmgRaw, (float)SwordDmgElm, ElementalDamageType, DamageType.Melee, false );
                     m_attackBoxDmgInfo.DamageID = Int32.MinValue;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if ( HP <= 0 )
                     {
                         GoToDeadState();
@@ -1166,7 +1166,7 @@ namespace Paris.Game.Actor
                                 break;
                         }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     m_attackBoxDmgInfo = null;
                     break;
             }
@@ -1177,18 +1177,18 @@ namespace Paris.Game.Actor
             base.StateEnter( i_stateStep, i_fDeltaTime );
             switch ( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     if ( UpdateTarget( false ) )
                         HorizontalFlipped = !IsTargetOnRight();
                     Animator.CurrentAnimation = (int)ExosuitAnimList.Enter;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
 
 
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     // A new entry starts the attack count from zero, so a pending hurt turn needs
                     // a fresh attack first.
                     m_actionDone = 0;
@@ -1201,11 +1201,11 @@ namespace Paris.Game.Actor
             base.StateExit( i_stateStep, i_fDeltaTime );
             switch ( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.Exit;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if ( Animator.HasJustChangedFrame && Animator.CurrentFrameID == 8 )
                     {
                         if ( IsVisibleOnScreen )
@@ -1213,7 +1213,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
 
 
@@ -1222,7 +1222,7 @@ namespace Paris.Game.Actor
 
         public override void StateWaitToEnter( FSM.StateStep stateStep, float deltaTime )
         {
-            if ( stateStep == FSM.StateStep.INIT )
+            if ( stateStep == FSM.StateStep.Constructor )
             {
                 Animator.CurrentAnimation = (int)ExosuitAnimList.Idle;
             }
@@ -1235,13 +1235,13 @@ namespace Paris.Game.Actor
             base.StateWalk( i_stateStep, i_fDeltaTime );
             switch ( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.Walk;
 
                     SetWalkSpeed( 0.0f, WALK_SPEED, 0.0f );
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if ( HP <= 0 )
                     {
                         GoToDeadState();
@@ -1255,7 +1255,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
 
             }
@@ -1263,7 +1263,7 @@ namespace Paris.Game.Actor
 
         public override void StateLand( FSM.StateStep stateStep, float deltaTime )
         {
-            if ( stateStep == FSM.StateStep.INIT )
+            if ( stateStep == FSM.StateStep.Constructor )
             {
                 if ( IsVisibleOnScreen )
                     AudioManager.Singleton.PlaySound( 70 );
@@ -1276,13 +1276,13 @@ namespace Paris.Game.Actor
         {
             base.StateTurn( i_stateStep, i_fDeltaTime );
 
-            if ( i_stateStep == FSM.StateStep.INIT )
+            if ( i_stateStep == FSM.StateStep.Constructor )
             {
                 // Turning resets the attack count that drives the delayed hurt turn.
                 m_actionDone = 0;
                 Animator.CurrentAnimation = (int)ExosuitAnimList.Turn;
             }
-            else if ( i_stateStep == FSM.StateStep.UPDATE )
+            else if ( i_stateStep == FSM.StateStep.Tick )
             {
                 if ( HP <= 0 )
                 {
@@ -1299,7 +1299,7 @@ namespace Paris.Game.Actor
         public override void StateDead( FSM.StateStep i_stateStep, float i_fDeltaTime )
         {            
             base.StateDead( i_stateStep, i_fDeltaTime );
-            if ( i_stateStep == FSM.StateStep.INIT )
+            if ( i_stateStep == FSM.StateStep.Constructor )
             {
                 Animator.CurrentAnimation = (int)ExosuitAnimList.Death;
 
@@ -1319,7 +1319,7 @@ namespace Paris.Game.Actor
                         AchievementManager.Singleton.UnlockAchievementAll( 8 );
                 }
             }
-            else if ( i_stateStep == FSM.StateStep.UPDATE )
+            else if ( i_stateStep == FSM.StateStep.Tick )
             {
                 // On death frame 99 a pooled sword FX is spawned with the suit's flip. The pool
                 // holds one instance (set up in Init).

@@ -416,11 +416,11 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Idle;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, false);
                     UpdateMovement(i_fDeltaTime, false);
 
@@ -453,7 +453,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
 
                 default:
@@ -465,11 +465,11 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Walk;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, false);
                     UpdateMovement(i_fDeltaTime, false);
 
@@ -502,7 +502,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
 
                 default:
@@ -517,7 +517,7 @@ namespace Paris.Game.Actor
                 v = Controller.GetDirection();
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.JumpA;
                     Vector3 speed = BodyComponent.Displacement.Speed;
                     // Launch speed is set here, but displacement stays disabled during the JumpA
@@ -531,7 +531,7 @@ namespace Paris.Game.Actor
                     m_fPowerJump = -4192;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, true);
                     UpdateMovement(i_fDeltaTime, true);
                     if (BodyComponent.Displacement.Enabled)
@@ -574,7 +574,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Re-enabled here in case the state is left during JumpA, while displacement
                     // is still disabled.
                     BodyComponent.Displacement.Enabled = true;
@@ -589,11 +589,11 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Falling;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, true);
                     UpdateMovement(i_fDeltaTime, true);
 
@@ -613,7 +613,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
 
                 default:
@@ -625,14 +625,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Land;
                     // Horizontal speed is stopped so the suit does not slide during the landing
                     // animation.
                     StopXSpeed();
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
 
                     UpdateGroundDetection(i_fDeltaTime, false);
 
@@ -641,7 +641,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
 
                 default:
@@ -653,14 +653,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     StopXSpeed();
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.PunchA;
                     chainLengthRatio = 0;
                     m_attackBoxDmgInfo = new MKDamageInfo(this, PUNCH_DMG, 0f, ElementalType.Count, DamageType.None, false);
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateChainPos();
                     UpdateGroundDetection(i_fDeltaTime, false);
 
@@ -704,7 +704,7 @@ namespace Paris.Game.Actor
                     RenderChain();
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Body contact damage and a retracted chain are restored however the punch
                     // ends, including when it is interrupted by a hurt state.
                     m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.None, false);
@@ -720,13 +720,13 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     StopXSpeed();
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.SwordAttackA;
                     m_attackBoxDmgInfo = new MKDamageInfo(this, SLASH_DMG, 0f, ElementalType.Count, DamageType.None, false);
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, false);
 
                     if (Animator.CurrentAnimation == (int)Exosuit_emptyAnimList.SwordAttackA)
@@ -764,7 +764,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Body contact damage is restored however the slash ends.
                     m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.None, false);
                     break;
@@ -778,7 +778,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         Vector3 impulse = PlayerSettings.HURT_IMPULSE;
                         // The knockback is mirrored to match the facing. With zero acceleration
@@ -799,7 +799,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // Recovery waits until both the hurt animation has ended and the suit is back
                     // on the ground.
                     if (Animator.Finished && BodyComponent.HasCollidedWithPlayfieldOnY)
@@ -813,7 +813,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
 
                 default:
@@ -826,18 +826,18 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Init:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.FatalDeath;
                     MegaBigExplosionFX.SpawnWithActor(this, 12, null, BigExplosionFX.Patterns.ExosuitDeath);
                     // The last frame is held, then the body is hidden once the animation finishes,
                     // leaving only the explosion.
                     Animator.CycleOnLastFrame = true;
                     break;
-                case Paris.System.FSM.FSM.StateStep.Update:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     if (Animator.Finished)
                         Animator.Visible = false;
                     break;
-                case Paris.System.FSM.FSM.StateStep.Exit:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -84,11 +84,11 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Idle;
                     SetWalkSpeed(0, 0, 0);
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     bool playerInSight = UpdateTarget(false);
                     // An enemy with a zero-width view zone starts rolling as soon as it is on
                     // screen, with no player needed; a target sets facing before the roll.
@@ -100,7 +100,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)FatsoStates.WaitForRoll);
                     }
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -109,14 +109,14 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Idle;
                     // m_fLocalTimer is shared with StateRoll; each state sets it on entry before
                     // counting it down.
                     m_fLocalTimer = DELAY_ROLL;
                     SetWalkSpeed(0, 0, 0);
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     m_fLocalTimer -= deltaTime;
                     if (m_fLocalTimer <= 0f)
                         m_fsm.ChangeState((byte)FatsoStates.BellyTap);
@@ -128,16 +128,16 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Belltap;
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound(SFXKey.EFatsoBell);
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     if (Animator.Finished)
                         m_fsm.ChangeState((byte)FatsoStates.Roll);
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -146,7 +146,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Rollstart;
                     SetWalkSpeed(ROLL_SPEED, ROLL_SPEED, 0);
                     // The horizontal speed is set straight to MaxSpeed.X so the roll starts at
@@ -159,7 +159,7 @@ namespace Paris.Game.Actor
                     m_fLocalTimer = ROLL_DURATION;
 
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     //animation switch
                     switch ((AnimationData.FatsoAnimList)Animator.CurrentAnimation)
                     {
@@ -201,7 +201,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -210,7 +210,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(i_stateStep, i_fDeltaTime);
 
-            if (i_stateStep == FSM.StateStep.Entering)
+            if (i_stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Dead;
             }

@@ -143,11 +143,11 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Idle;
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     if (mWaitTimer > 0)
                     {
                         mWaitTimer -= i_fDeltaTime;
@@ -159,7 +159,7 @@ namespace Paris.Game.Actor
                     if (UpdateTarget(IsInPhysicalTiles()))
                         m_fsm.ChangeState((byte)GhostStates.Fly);
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -167,7 +167,7 @@ namespace Paris.Game.Actor
         public override void StateDead(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateDead(stateStep, deltaTime);
-            if(stateStep == FSM.StateStep.Entering)
+            if(stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Dead;
             }
@@ -177,11 +177,11 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Idle;
                     break;
 
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     if (IsTargetInViewZone())
                     {
                         //update displacement
@@ -222,7 +222,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     // Clearing the target on every exit, including Turn and Shoot, makes the next
                     // Fly entry check the view zone again before chasing.
                     TargetPlayerID = PlayerInGame.PLAYER_NONE;
@@ -234,7 +234,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     mShootTimer = 0;
 
                     //Stop the body.
@@ -257,14 +257,14 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     mShootPause += i_fDeltaTime;
 
                     if (mShootPause > SHOOT_PAUSE)
                         m_fsm.ChangeState((byte)GhostStates.Fly);
                     break;
 
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     // The pause is cleared when leaving so each Shoot waits the full 0.25 s.
                     mShootPause = 0;
                     break;
@@ -275,11 +275,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                     Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Turn;
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
                     {
                         // The flip is applied only after the turn animation finishes, so the
@@ -288,7 +288,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)GhostStates.Fly);
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

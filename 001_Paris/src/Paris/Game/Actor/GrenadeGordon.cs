@@ -80,12 +80,12 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     mTimer					= 0f;
                     Animator.CurrentAnimation = 0;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
 
                     if (UpdateTarget(true))
@@ -102,7 +102,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -111,7 +111,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     mGrenadeCount = 0;
                     Animator.CurrentAnimation = 1;
 
@@ -119,7 +119,7 @@ namespace Paris.Game.Actor
                         Animator.HorizontalFlipped = !IsTargetOnRight();
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     // One grenade per pass of the animation through SHOOT_FRAME; the animation has
                     // to loop until GRENADE_COUNT grenades are thrown.
                     if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == SHOOT_FRAME)
@@ -146,7 +146,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -155,7 +155,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Start)
+            if (stateStep == FSM.StateStep.Constructor)
                 Animator.CurrentAnimation = 2;
 
         }

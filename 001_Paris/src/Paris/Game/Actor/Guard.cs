@@ -113,10 +113,10 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     this.Animator.CurrentAnimation = m_crouchedAnimation;
                     break;
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     this.UpdateTarget(true);
 
                     // Without cover the guard turns to face the target while crouched. Behind
@@ -135,7 +135,7 @@ namespace Paris.Game.Actor
                         m_crouchTimer = CROUCH_DELAY;
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;
@@ -146,7 +146,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     if (this.Animator.CurrentAnimation == (int)GuardAnimList.Crouch)
                     {
                         this.Animator.CurrentAnimation = (int)GuardAnimList.CrouchToStand;
@@ -168,7 +168,7 @@ namespace Paris.Game.Actor
                     collisionRect.X = this.CollisionBox.X + (this.CollisionBox.Width - STAND_WIDTH)/2;
                     this.BodyComponent.CollisionRect = collisionRect;
                     break;
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     this.UpdateTarget(true);
                     if (this.Animator.Finished)
                     {
@@ -220,7 +220,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     this.BodyComponent.CollisionRect = this.CollisionBox;
                     break;
                 default:
@@ -233,7 +233,7 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     // Hits at or above 28 px over the origin (Y ≤ -28, with Y upward as negative)
                     // play the B death. Lower hits play the A death.
                     if (mLastHitPos.Y <= B_DEATH_Y_OFFSET)
@@ -249,9 +249,9 @@ namespace Paris.Game.Actor
                         this.Animator.CurrentAnimation = (int)GuardAnimList.ADeath;
                     }
                     break;
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;

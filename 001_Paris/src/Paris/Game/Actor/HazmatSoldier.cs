@@ -74,7 +74,7 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)HazmatsoldierAnimList.FlamethrowerIdle;
                     // The soldier waits SHOOT_DELAY seconds of idle before it can fire. After that
                     // the timer stays at or below zero, and a target is checked every frame until
@@ -85,7 +85,7 @@ namespace Paris.Game.Actor
                         Animator.HorizontalFlipped = !EnemyManager.Singleton.PlayerOnRight(this, this.TargetPlayerID);
                     break;
 
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     if (m_fLocalTimer <= 0.0f)
                     {
                         if (this.UpdateTarget(true))
@@ -96,7 +96,7 @@ namespace Paris.Game.Actor
                         m_fLocalTimer -= (float)i_fDeltaTime;
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;
@@ -107,7 +107,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)HazmatsoldierAnimList.FlamethrowerShootstart;
                     // Counts down only during the shoot loop, so the flame lasts 1.5 s after the
                     // start animation, whatever that animation's length.
@@ -116,7 +116,7 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound((int)GameSFX.MG_FlameTrowerOptimized_Loop);
                     break;
 
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     switch ((HazmatsoldierAnimList)Animator.CurrentAnimation)
                     {
                         case HazmatsoldierAnimList.FlamethrowerShootstart:
@@ -149,7 +149,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;
@@ -161,7 +161,7 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)HazmatsoldierAnimList.Death;
                     if (IsVisibleOnScreen)
                     {
@@ -170,9 +170,9 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound((int)GameSFX.MG_Zombot_Destruction);
                     }
                     break;
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;

@@ -125,14 +125,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Entering:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.HopperAnimList.Idle;
                     mTimer = 0f;
                     // The target is cleared on entry, so a player must be found again after each
                     // landing before the next jump.
                     TargetPlayerID = PlayerInGame.PLAYER_NONE;
                     break;
-                case Paris.System.FSM.FSM.StateStep.Updating:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     mTimer += i_fDeltaTime;
                     if (UpdateTarget(true))
                     {
@@ -144,7 +144,7 @@ namespace Paris.Game.Actor
                             m_fsm.ChangeState((byte)HopperStates.Jump);
                     }
                     break;
-                case Paris.System.FSM.FSM.StateStep.Leaving:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -153,7 +153,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(i_stateStep, i_fDeltaTime);
 
-            if (i_stateStep == FSM.StateStep.Entering)
+            if (i_stateStep == FSM.StateStep.Constructor)
             {
                 // All motion is zeroed, so the corpse stays where it died instead of falling under
                 // gravity.

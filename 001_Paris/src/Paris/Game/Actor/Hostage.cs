@@ -389,15 +389,15 @@ namespace Paris.Game.Actor
 
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     if (HangingHostage)
                         Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHangingIdleLoop;
                     else
                         Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithParachuteIdleLoop;
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -406,14 +406,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithTalkingLoopA;
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     if (Animator.Finished)
                         m_fsm.ChangeState((byte)HostageStates.ThankYou);
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -422,7 +422,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithIdleLoop;
                     // The freed flag guards the HostageFreed message so it is sent once, even
                     // though IdleFree is entered again after every talk.
@@ -433,9 +433,9 @@ namespace Paris.Game.Actor
                         SendMessageAll((uint)ExtranetMessage.HostageFreed, null);
                     }
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -444,7 +444,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithTalkingFinishG;
 
                     // The text anchor is fixed on Enter, 2 pixels above the top of the first
@@ -456,14 +456,14 @@ namespace Paris.Game.Actor
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound((int)ThanksSnd);
                     break;
-                case FSM.FSM.StateStep.Draw:
+                case FSM.FSM.StateStep.Render:
                     // draw thank you !
 
                     Renderer renderer = Renderer.Singleton;
                     string sThankYou = LocManager.Singleton.GetString((int)LocID.gameThankYou);
                     renderer.DrawTextAligned((int)TextZorder.SubMenu, m_thankYouPos, sThankYou, FNA.Color.White, Renderer.Alignement.Bottom);
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     // Leaving for IdleFree only happens when the thank-you animation ends; the
                     // backer bookkeeping below still runs on that same frame.
                     if (Animator.Finished)
@@ -502,7 +502,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -512,14 +512,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithParachuteBeingfreedC;
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     if (Animator.Finished)
                         m_fsm.ChangeState((byte)HostageStates.ThankYou);
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -528,7 +528,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     // The fall goes through three clips: BeingfreedA plays once, B loops until the
                     // body touches the ground vertically, then C plays before ThankYou.
                     Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithParachuteBeingfreedA;
@@ -537,7 +537,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                     BodyComponent.Displacement.Enabled = true;
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     switch ((GunsmithhostageAnimList)Animator.CurrentAnimation)
                     {
                         case GunsmithhostageAnimList.GunsmithParachuteBeingfreedA:
@@ -555,7 +555,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     // disable the gravity
                     BodyComponent.Displacement.Enabled = false;
                     break;
@@ -567,19 +567,19 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     if (NpcName == LocID.npcGunsmith)
                         Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithLaughing;
                     else
                         Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHangingIdleLoop;
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     // Talk only ends once the Quit menu event has switched to BeingfreedA and that
                     // clip has finished; any other clip keeps the hostage in Talk.
                     if (Animator.Finished && Animator.CurrentAnimation == (int)GunsmithhostageAnimList.GunsmithParachuteBeingfreedA)
                         m_fsm.ChangeState((byte)HostageStates.IdleFree);
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -589,16 +589,16 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.FSM.StateStep.Enter:
+                case FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHangingIdleLoop;
                     // The death clip holds on its last frame instead of looping back.
                     Animator.CycleOnLastFrame = true;
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound((int)SndID.dieHostage);
                     break;
-                case FSM.FSM.StateStep.Update:
+                case FSM.FSM.StateStep.Tick:
                     break;
-                case FSM.FSM.StateStep.Leave:
+                case FSM.FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -70,11 +70,11 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)CookhostileAnimList.Idle;
                     mTimer = 0f;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // The timer only grows while a target is held; losing the target pauses it
                     // rather than resetting it.
                     if (UpdateTarget(true))
@@ -85,7 +85,7 @@ namespace Paris.Game.Actor
                             m_fsm.ChangeState((byte)States.Shoot);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }
@@ -95,7 +95,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)CookhostileAnimList.RecoverDeath;
 
@@ -109,7 +109,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     if (mGunInHolster)
                         Animator.CurrentAnimation = (int)CookhostileAnimList.CookShootBegin;
                     else
@@ -119,7 +119,7 @@ namespace Paris.Game.Actor
                     mShootCount = SHOOT_COUNT;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         switch ((CookhostileAnimList)Animator.CurrentAnimation)
                         {
@@ -156,7 +156,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }
@@ -167,13 +167,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)CookhostileAnimList.CookCoverBegin;
                         mTimer = 0f;
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         switch ((CookhostileAnimList)Animator.CurrentAnimation)
                         {
@@ -194,7 +194,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 default:
                     break;
             }

@@ -371,12 +371,12 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case S.StateStep.ENTER:
+                case S.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (byte)AnimState.WALK;
                     }
                     break;
-                case S.StateStep.UPDATE:
+                case S.StateStep.Tick:
                     {
                         if (HP <= 0)
                         {
@@ -392,7 +392,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case S.StateStep.EXIT:
+                case S.StateStep.Destructor:
                     {
                         
                     }
@@ -404,7 +404,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case S.StateStep.ENTER:
+                case S.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (byte)AnimState.WALK;
                         if (ReverseAnimation)
@@ -422,7 +422,7 @@ namespace Paris.Game.Actor
                         m_attackBoxDmgInfo.DamageID = int.MinValue;
                     }
                     break;
-                case S.StateStep.UPDATE:
+                case S.StateStep.Tick:
                     {
                         float fDist = MaxSpeed * i_fDeltaTime;
                         // Spends the frame's full travel across several targets, so fast speeds or
@@ -455,7 +455,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case S.StateStep.EXIT:
+                case S.StateStep.Destructor:
                     {
                         m_attackBoxDmgInfo = null;
                     }
@@ -467,7 +467,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case S.StateStep.ENTER:
+                case S.StateStep.Constructor:
                     {
                         BodyComponent.Displacement.Speed = Vector3.Zero;
                         BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
@@ -480,7 +480,7 @@ namespace Paris.Game.Actor
                         BodyComponent.Displacement.Enabled = true;
                     }
                     break;
-                case S.StateStep.UPDATE:
+                case S.StateStep.Tick:
                     {
                         // Dies on landing, or when it falls out of view so that it never lingers
                         // off screen.
@@ -490,7 +490,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case S.StateStep.EXIT:
+                case S.StateStep.Destructor:
                     {
                         
                     }
@@ -503,7 +503,7 @@ namespace Paris.Game.Actor
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case S.StateStep.ENTER:
+                case S.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (byte)AnimState.DEATH;
                         // Body is disabled so the corpse no longer collides or moves.
@@ -514,11 +514,11 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case S.StateStep.UPDATE:
+                case S.StateStep.Tick:
                     {
                     }
                     break;
-                case S.StateStep.EXIT:
+                case S.StateStep.Destructor:
                     {
                         
                     }

@@ -195,14 +195,14 @@ namespace Paris.Game.Actor
             // shake, then explode
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     mTimer = TimeToExplode;
                     mSmallExplosionTimer = 0;
                     mLastFxWasSmoke = false;
                     mLastFxWasOver = false;
                     break;
 
-                case FSM.StateStep.RUN:
+                case FSM.StateStep.Tick:
                     bool isLinkedToAnimation = (mOverlay != null);
                     // A linked explosion follows the overlay and ends on its frame, so the timer
                     // doesn't tick.
@@ -281,7 +281,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -200,7 +200,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Outside the editor, and unless SkipIntro is set, it waits showing LastFrame
                     // until the transformation plays.
                     if (!ContextManager.Singleton.EditorMode && !SkipIntro)
@@ -212,7 +212,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Enabled = false;
                     break;
 
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     if (IsPlayerInZone(GetFightZone()))
                     {
                         if (!SkipIntro)
@@ -228,7 +228,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -237,11 +237,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     mTimer = 0;
                     break;
 
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
                     // Waits 2 seconds after the player enters before transforming.
                     if (mTimer > 2)
@@ -263,7 +263,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     // Done on Leave so the body is enabled whichever way the state is left.
                     BodyComponent.Enabled = true;
                     break;
@@ -275,12 +275,12 @@ namespace Paris.Game.Actor
             base.StateIdle(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Idle;
                     SetWalkSpeed(0, 0);
                     break;
 
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     Rectangle rect = GetFightZone();
                     // Turns only on an outer stretch while facing the nearer edge: facing right
                     // with X at or past the centre, or facing left with X left of it.
@@ -331,7 +331,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -340,13 +340,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Walk;
                     // Speed is set before base.StateWalk runs, which comes after the switch.
                     SetWalkSpeed(0, WALK_SPEED, 0f);
                     break;
 
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     if (IsVisibleOnScreen)
                     {
                         // Footstep sounds are tied to frames 3 and 7 of the walk cycle.
@@ -357,7 +357,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
             base.StateWalk(stateStep, deltaTime);
@@ -367,11 +367,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.SpawnBegin;
                     break;
 
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     switch ((Paris.AnimationData.MegamandrakeAnimList)Animator.CurrentAnimation)
                     {
                         case Paris.AnimationData.MegamandrakeAnimList.SpawnBegin:
@@ -413,7 +413,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Leave:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -421,7 +421,7 @@ namespace Paris.Game.Actor
         public override void StateTurn(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateTurn(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Turn;
             }
@@ -429,7 +429,7 @@ namespace Paris.Game.Actor
 
         public override void StateLand(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 if (IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound(174);
@@ -442,13 +442,13 @@ namespace Paris.Game.Actor
             base.StateDead(stateStep, deltaTime);
             // base.StateDead runs first, so this animation overrides whatever the base set on
             // Enter.
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Splash;
                 if (IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound(184);
             }
-            else if (stateStep == FSM.StateStep.Execute)
+            else if (stateStep == FSM.StateStep.Tick)
             {
                 // The sound on frame 37 is followed by the explosion on frame 38, 50 units above
                 // the origin.

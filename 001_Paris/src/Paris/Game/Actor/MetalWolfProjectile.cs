@@ -306,7 +306,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 //-------------------------------------------------------------------------------
-                case FSM.StateStep.In:
+                case FSM.StateStep.Constructor:
                 //-------------------------------------------------------------------------------
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                     BodyComponent.Displacement.Acceleration = Vector3.Zero;
@@ -323,7 +323,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)MetalWolfProjectileStates.Fly);
                     }
                     break;
-                case FSM.StateStep.Out:
+                case FSM.StateStep.Destructor:
                     BodyComponent.Displacement.MaxSpeed =
                         ParisMath.InvertFacing(mInfo.Speed, IsFacingRight);
                     // While flying the laser collides using its attack box, mirrored to match its
@@ -342,7 +342,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {         
                     //-------------------------------------------------------------------------------
-                case FSM.StateStep.In:
+                case FSM.StateStep.Constructor:
                     //-------------------------------------------------------------------------------
                     BodyComponent.Displacement.Speed        = BodyComponent.Displacement.MaxSpeed;
                     BodyComponent.Displacement.Acceleration = Vector3.Zero;
@@ -356,7 +356,7 @@ namespace Paris.Game.Actor
                          Die(false);
                      }
                     break;
-                case FSM.StateStep.Out:
+                case FSM.StateStep.Destructor:
                    
                     break;
             }
@@ -366,7 +366,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 //-------------------------------------------------------------------------------
-                case FSM.StateStep.In:
+                case FSM.StateStep.Constructor:
                 //-------------------------------------------------------------------------------
                     Vector3 speed = BodyComponent.Displacement.MaxSpeed;
                     BodyComponent.Displacement.Speed        = speed;
@@ -388,7 +388,7 @@ namespace Paris.Game.Actor
                             Die(false);
                      }
                     break;
-                case FSM.StateStep.Out:
+                case FSM.StateStep.Destructor:
 
                     break;
             }
@@ -398,7 +398,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 //-------------------------------------------------------------------------------
-                case FSM.StateStep.In:
+                case FSM.StateStep.Constructor:
                     //-------------------------------------------------------------------------------
                     Animator.CurrentAnimation = (int)MetalwolfbulletAnimList.ProjectilePuppyE;
                     // The walking puppy hits using its attack box while walking.
@@ -415,7 +415,7 @@ namespace Paris.Game.Actor
                     }
 
                     break;
-                case FSM.StateStep.Out:
+                case FSM.StateStep.Destructor:
 
                     break;
             }
@@ -426,7 +426,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                    //-------------------------------------------------------------------------------
-                    case FSM.StateStep.In:
+                    case FSM.StateStep.Constructor:
                     //-------------------------------------------------------------------------------
                     BodyComponent.Displacement.MaxSpeed     = Vector3.Zero;
                     BodyComponent.Displacement.Acceleration = Vector3.Zero;
@@ -441,7 +441,7 @@ namespace Paris.Game.Actor
                         Active = false;
                     }
                     break;
-                case FSM.StateStep.Out:
+                case FSM.StateStep.Destructor:
 
                     break;
             }

@@ -253,7 +253,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // The body stays non-collidable until the landing animation starts in
                     // StateActivating.
                     BodyComponent.Enabled = false;
@@ -281,7 +281,7 @@ namespace Paris.Game.Actor
                     mDog.Render(GetRenderPriority());
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (IsPlayerInZone(GetFightZone()))
                     {
                         IsFound = true;
@@ -291,7 +291,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -300,7 +300,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // The small dog turns around here so it walks back toward the body during
                     // Spawn.
                     mDog.HorizontalFlipped = !mDog.HorizontalFlipped;
@@ -314,7 +314,7 @@ namespace Paris.Game.Actor
                         mDog.Render();
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // Landing has finished. Only LandingLeft leaves the body flipped, because the
                     // landing was played unflipped.
                     if (Animator.Finished && Animator.CurrentAnimation != (int)MunsterlanderbodyAnimList.Spawn)
@@ -349,7 +349,7 @@ namespace Paris.Game.Actor
 
                 // Zone damage and the analyser HP display only start once activation is left,
                 // never during the entrance.
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     StartZoneDamage();
                     mDisplayHPWithAnalyser = true;
                     break;
@@ -362,12 +362,12 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Idle;
                     mTimer = 0;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
 
                     // Fleeing takes priority over attacking. It happens once the escape timer has
@@ -406,7 +406,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -434,7 +434,7 @@ namespace Paris.Game.Actor
             }
 
             // Shoot front
-            if (stateStep == FSM.StateStep.Update
+            if (stateStep == FSM.StateStep.Tick
                 && Animator.HasJustChangedFrame
                 && Animator.CurrentFrameID == JUMP_SHOOT_FRAME_ID)
             {
@@ -456,7 +456,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // Base Init and Exit are run, but base Update is replaced. A landing with HP
                     // at zero or below goes straight to death instead of the next queued state.
                     base.StateLand(stateStep, deltaTime);
@@ -465,7 +465,7 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound(70);
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
 
                     if (HP <= 0)
                         GoToDeadState(false);
@@ -474,7 +474,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     base.StateLand(stateStep, deltaTime);
                     break;
             }
@@ -486,7 +486,7 @@ namespace Paris.Game.Actor
             // chose.
             base.StateWalk(i_stateStep, i_fDeltaTime);
 
-            if (i_stateStep == FSM.StateStep.Init)
+            if (i_stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.WalkRight;
                 SetWalkSpeed(0f, WALK_SPEED, 0f);
@@ -497,7 +497,7 @@ namespace Paris.Game.Actor
         {
             base.StateTurn(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.WalkTurn;
             }
@@ -507,7 +507,7 @@ namespace Paris.Game.Actor
         {
             base.StateEnter(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Start;
                 Animator.HorizontalFlipped = !FaceRightOnStart;
@@ -518,14 +518,14 @@ namespace Paris.Game.Actor
         {
             base.StateExit(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
                 Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Stop;
         }
 
         public override void StateDead(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateDead(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Dead;
 
@@ -551,7 +551,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // Sequence: stop, launch the dog, wait for it, land, turn, and each step
                     // advances when its animation finishes. mDogProjectile is cleared so the wait
                     // cannot react to a dog from an earlier launch.
@@ -560,7 +560,7 @@ namespace Paris.Game.Actor
                     mDogProjectile = null;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
 
                     switch( (MunsterlanderbodyAnimList)Animator.CurrentAnimation )
                     {
@@ -633,7 +633,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -642,7 +642,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // The beam deals melee-type damage through the attack box for as long as this
                     // state lasts. It is built fresh on each entry.
                     m_attackBoxDmgInfo = new MKDamageInfo(this, BEAM_RAW_DMG, BEAM_ELM_DMG, BEAM_ELM_TYPE, DamageType.Melee, false);
@@ -651,7 +651,7 @@ namespace Paris.Game.Actor
                     mTimer = 0f;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
 
                     switch( (MunsterlanderbodyAnimList)Animator.CurrentAnimation )
                     {
@@ -702,7 +702,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Clearing the attack box info stops the beam from dealing damage once the
                     // state is left.
                     m_attackBoxDmgInfo = null;
@@ -717,7 +717,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     SetWalkSpeed(0f, WALK_SPEED, 0f);
                     Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.WalkRight;
 
@@ -729,7 +729,7 @@ namespace Paris.Game.Actor
                     mPoopDistance = 0f;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // Travelled distance is added up from the last displacement, whatever its
                     // sign.
                     mPoopDistance += Math.Abs(BodyComponent.PreviousDisplacement.X);
@@ -763,7 +763,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -778,7 +778,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.HorizontalFlipped = !wasFacingRight;
 
                     SetWalkSpeed(0f, RUN_SPEED, 0f);
@@ -790,7 +790,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // Same rule as in StateWalkNPoop: 11 equals ShootUp, so a queued ShootUp waits
                     // until the dash crosses within 5 units of the fight zone centre.
                     if (GetNextState() == (Character.States)DOGBULLET_FRAME_ID)
@@ -802,7 +802,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -565,7 +565,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = IdleAnimation;
                     break;
             }
@@ -575,16 +575,16 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     break;
 
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     // Once the current animation ends, it switches to the blink animation.
                     if (Animator.Finished)
                         Animator.CurrentAnimation = BlinkAnimation;
                     break;
 
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -593,12 +593,12 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = TalkAnimation;
                     mTimer = 0.0f;
                     break;
 
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
                     // Talk returns to Menu after 3.5 seconds whether or not the animation has
                     // finished.
@@ -606,7 +606,7 @@ namespace Paris.Game.Actor
                         mFsm.ChangeState((byte)States.Menu);
                     break;
 
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -615,17 +615,17 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = GoodbyeAnimation;
                     break;
 
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     // GoodBye waits for its animation to finish before going back to Idle.
                     if (Animator.Finished)
                         mFsm.ChangeState((byte)States.Idle);
                     break;
 
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -554,7 +554,7 @@ namespace Paris.Game.Actor
             {
                 // HP and MaxHP are pinned to 1 and zone damage is off, so the boss is harmless and
                 // cannot be hurt while players may talk to it.
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     mIgnoreBullet = true;
                     mDisplayHPWithAnalyser = false;
                     BodyComponent.Enabled = true;
@@ -564,9 +564,9 @@ namespace Paris.Game.Actor
                     MaxHP = 1;
                     StopZoneDamage();
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -575,14 +575,14 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     mDisplayHPWithAnalyser = true;
                     Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.Hurt;
                     IsFound = true;
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound(208); //alarm sound
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // The health bar fills with the intro animation. For example, at 40% of the
                     // animation with a first-form max of 300, MaxHP and HP become 120. The full
                     // value is set only once the animation finishes.
@@ -596,7 +596,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     //re-enable ball damage
                     BodyComponent.Displacement.Enabled = true;
                     mIgnoreBullet = false;
@@ -617,7 +617,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.IdleB;
                     SetWalkSpeed(0, 0, 0);
                     // The queue is cleared first so the fixed seven-move sequence below always
@@ -632,7 +632,7 @@ namespace Paris.Game.Actor
                     mTimer = 0;
                     mIgnoreBullet = false;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP == 1)
                     {
                         // start transform
@@ -656,7 +656,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -665,7 +665,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.BurningKnuckleBegin;
 
                     // cz is the horizontal target chosen by the calling state (player or zone
@@ -681,7 +681,7 @@ namespace Paris.Game.Actor
                             AudioManager.Singleton.PlaySound(346); // EAEAAAYY!
                     }
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP == 1)
                     {
                         // start transform
@@ -721,14 +721,14 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateDashPlayer(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 AimClosestPlayer();
             }
@@ -737,7 +737,7 @@ namespace Paris.Game.Actor
 
         public void StateDashSide(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 cz = FindZoneTarget();
                 ClampTargetPos();
@@ -748,7 +748,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Damage in both directions is off during the vanish, and the health readout
                     // is hidden until the boss reappears.
                     StopZoneDamage();
@@ -757,7 +757,7 @@ namespace Paris.Game.Actor
                     Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.FlashGroundPoundTeleportOut;
                     mDisplayHPWithAnalyser = false;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     switch ((AnimationData.Neil1stformAnimList)Animator.CurrentAnimation)
                     {
                         case AnimationData.Neil1stformAnimList.FlashGroundPoundTeleportOut:
@@ -825,14 +825,14 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateTeleportPlayer(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Update)
+            if (stateStep == FSM.StateStep.Tick)
             {
                 // The player is picked only at the end of the vanish, so the crush lands where the
                 // player is at that moment, not where they were when the teleport began.
@@ -847,7 +847,7 @@ namespace Paris.Game.Actor
 
         public void StateTeleportSide(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Rectangle zone = GetFightZone();
                 // Too close to the middle, the side is chosen at random; otherwise the boss faces
@@ -863,7 +863,7 @@ namespace Paris.Game.Actor
         }
         public void StateTeleportMiddle(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Rectangle zone = GetFightZone();
                 // Shrinking by a third of the width on each side leaves only the middle third. For
@@ -879,7 +879,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.IdleB;
 
                     // The boulder starts one screen height above the boss and falls. Player
@@ -898,7 +898,7 @@ namespace Paris.Game.Actor
 
                     Animator.HorizontalFlipped = Position.X > GetMiddlePos().X;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     switch ((AnimationData.Neil1stformAnimList)Animator.CurrentAnimation)
                     {
                         case AnimationData.Neil1stformAnimList.IdleB:
@@ -948,7 +948,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -956,7 +956,7 @@ namespace Paris.Game.Actor
         public override void StateJump(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateJump(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 AimClosestPlayer();
                 // The jump is aimed at the closest player, and the boss faces the target x.
@@ -967,7 +967,7 @@ namespace Paris.Game.Actor
         public override void StateFall(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateFall(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 mBulletCount = 0;
             }
@@ -987,7 +987,7 @@ namespace Paris.Game.Actor
             }
 
             //meteors
-            if (stateStep == FSM.StateStep.Update
+            if (stateStep == FSM.StateStep.Tick
                 && Animator.CurrentAnimation == (int)AnimationData.Neil1stformAnimList.MeteorAttack
                 && Animator.HasJustChangedFrame
                 && METEOR_FRAMES.Contains(Animator.CurrentFrameID))
@@ -1012,7 +1012,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.Die;
 
@@ -1028,7 +1028,7 @@ namespace Paris.Game.Actor
                         mTimer = HP;
                         break;
                     }
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         int max2F = AdjustMaxHPForMultiplayer(MaxHP2ndForm);
 
@@ -1058,7 +1058,7 @@ namespace Paris.Game.Actor
                         }
                         break;
                     }
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // These are set in Exit because Transform only leaves through GotoNextState
                     // after its animation ends. HP is set before mIsInSecondForm so the first-form
                     // clamp still applies to this assignment.
@@ -1101,7 +1101,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Vertical motion is zeroed on entry. Closing the arms may re-run this Enter
                     // through SwitchStance, which is why the timer and queue are only reset after
                     // that check.
@@ -1114,7 +1114,7 @@ namespace Paris.Game.Actor
                     mTimer = 0f;
                     ClearNextStates();
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
@@ -1182,7 +1182,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1191,7 +1191,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     if (CloseArms())
                         break;
 
@@ -1201,7 +1201,7 @@ namespace Paris.Game.Actor
                         break;
 
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
@@ -1217,14 +1217,14 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateFlyMiddle(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 cz = GetMiddlePos().X;
             }
@@ -1234,7 +1234,7 @@ namespace Paris.Game.Actor
         //Fly along either left or right edge of fight zone
         public void StateFlySide(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 cz = FindZoneTarget();
                 ClampTargetPos();
@@ -1246,7 +1246,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         mHoverTarget = GetMiddlePos().Y + HOVER_DEFAULT_HEIGHT;
 
@@ -1279,7 +1279,7 @@ namespace Paris.Game.Actor
                         BodyComponent.Displacement.MaxSpeed = newSpeed;
                         break;
                     }
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         if (HP <= 0)
                         {
@@ -1365,7 +1365,7 @@ namespace Paris.Game.Actor
                         }
                         break;
                     }
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1374,11 +1374,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     if (OpenArms())
                         break;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
@@ -1446,7 +1446,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1455,7 +1455,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     {
                         // The carpet flies at the middle height, because
                         // BLOOD_CARPET_HEIGHT_OFFSET is 0, from one zone edge to the other. The
@@ -1476,7 +1476,7 @@ namespace Paris.Game.Actor
                             (int)AnimationData.Neil2ndformAnimList.BleedingHeart;
                         break;
                     }
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
@@ -1505,7 +1505,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Walk speed is cleared on every exit, including death, so no horizontal drift
                     // carries into the next state.
                     SetWalkSpeed(0, 0, 0);
@@ -1516,7 +1516,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     if (OpenArms())
                         break;
 
@@ -1526,7 +1526,7 @@ namespace Paris.Game.Actor
                     // before allowing vines again.
                     mVines.Clear();
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
@@ -1573,7 +1573,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1582,7 +1582,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     SetWalkSpeed(0, 0, 0);
 
                     if (Animator.CurrentAnimation != (int)mTargetAnim)
@@ -1598,7 +1598,7 @@ namespace Paris.Game.Actor
                     // default once the boss is near the target height or already moving fast.
                     mHoverSpeed = HOVER_DEFAULT_SPEED * 3;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished && Animator.CurrentAnimation != (int)mTargetAnim)
                     {
                         Animator.CurrentAnimation = (int)mTargetAnim;
@@ -1618,7 +1618,7 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1628,9 +1628,9 @@ namespace Paris.Game.Actor
             base.StateTurn(stateStep, deltaTime);
             // The Turn state uses the second-form animations, so it may only run in the second
             // form.
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
                 Animator.CurrentAnimation = (int)AnimationData.Neil2ndformAnimList.Turn;
-            else if (stateStep == FSM.StateStep.Exit)
+            else if (stateStep == FSM.StateStep.Destructor)
                 Animator.CurrentAnimation = (int)AnimationData.Neil2ndformAnimList.IdleHeartCovered;
         }
         #endregion
@@ -1638,7 +1638,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Animator.CurrentAnimation = (int)AnimationData.Neil2ndformAnimList.Die;
 
@@ -1649,7 +1649,7 @@ namespace Paris.Game.Actor
                 AchievementManager.Singleton.UnlockAchievementAll(24);
             }
 
-            else if (stateStep == FSM.StateStep.Update)
+            else if (stateStep == FSM.StateStep.Tick)
             {
                 if (IsVisibleOnScreen && Animator.CurrentFrameID == 11 && Animator.HasJustChangedFrame)
                     AudioManager.Singleton.PlaySound(210); //pain and death

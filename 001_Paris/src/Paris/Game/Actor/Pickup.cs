@@ -550,7 +550,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Begin:
+                case FSM.StateStep.Constructor:
                     {
                         Active = true;
                         BodyComponent.Displacement.Speed = Vector3.Zero;
@@ -562,7 +562,7 @@ namespace Paris.Game.Actor
                         m_bounceSpeed = 0;
                         break;
                     }
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         m_blinkTimer += i_fDeltaTime;
                         if (m_blinkTimer > 1.6f)
@@ -597,7 +597,7 @@ namespace Paris.Game.Actor
                         }
                         break;
                     }
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -615,7 +615,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Begin:
+                case FSM.StateStep.Constructor:
                     {
                         // The body is disabled first, and Render returns early on a disabled body,
                         // so the pickup vanishes from the same frame.
@@ -633,7 +633,7 @@ namespace Paris.Game.Actor
                         }
                         break;
                     }
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         // PickedUp is held until WritePacket has sent the state, so peers get the
                         // picker. It also ends when no one else is connected.
@@ -644,7 +644,7 @@ namespace Paris.Game.Actor
                         }
                         break;
                     }
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -662,18 +662,18 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Begin:
+                case FSM.StateStep.Constructor:
                     {
                         // Dead only deactivates the pickup. Removing it is left to whoever owns
                         // it.
                         Active = false;
                         break;
                     }
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         break;
                     }
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }

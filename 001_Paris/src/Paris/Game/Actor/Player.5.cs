@@ -202,7 +202,7 @@ namespace Paris.Game.Actor
             bool down = direction.Y < 0.0f;
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     if( !m_bPlayedIntroAnim )
                     {
                         m_bPlayedIntroAnim = true;
@@ -224,7 +224,7 @@ namespace Paris.Game.Actor
                         PlayStateIdleStance( up, true );
                     }
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     // A fade-in still running while idle is stopped here so the player is not left
                     // faded out.
                     if ( PlayerInfo != null && Camera != null && Camera.Fader.Fadestate == FadeState.FadingIn )
@@ -345,7 +345,7 @@ namespace Paris.Game.Actor
                     
 
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -354,7 +354,7 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     ResizeCollisionToCrouch();
                     if( IsVisibleOnScreen ) AudioManager.Singleton.PlaySound( (int)SFX.LANDING );
                     if( IsMeleeAttacking )
@@ -370,7 +370,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.Acceleration = new Vector3( 0.0f, BodyComponent.Displacement.Acceleration.Y, BodyComponent.Displacement.Acceleration.Z );
                     BodyComponent.Displacement.MaxSpeed = new Vector3( 0.0f, BodyComponent.Displacement.MaxSpeed.Y, BodyComponent.Displacement.MaxSpeed.Z );
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     HandleShooting();
                     HandleMelee();
 
@@ -444,7 +444,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     // The crouched collision box from ResizeCollisionToCrouch is reset to the
                     // standing box.
                     BodyComponent.CollisionRect = CollisionBox;
@@ -456,7 +456,7 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     var hurtimpulse = PlayerSettings.HURT_IMPULSE;
                     // The knockback impulse is mirrored when facing left. It also becomes the
                     // horizontal speed cap, so the push is not clamped to zero.
@@ -474,7 +474,7 @@ namespace Paris.Game.Actor
                     // state.
                     m_bHurt = false;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     // Hurt ends only when the animation has finished and the player is on the
                     // ground. An HP of exactly 0 still returns to Idle; only negative HP goes to
                     // Dead.
@@ -486,7 +486,7 @@ namespace Paris.Game.Actor
                             m_fsm.ChangeState( (byte)PlayerStates.Dead );
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     // Leaving Hurt restores the normal gravity-based speed cap, dropping the
                     // knockback cap.
                     BodyComponent.Displacement.MaxSpeed = GetGravityMax( true );
@@ -498,7 +498,7 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     // Roll invulnerability is floored at 0.1667 s, and a longer timer that is
                     // still running is kept. Each unit of the Evasion mod then adds another 0.1667
                     // s; for example, 2 Evasion gives at least 0.1667 + 0.3334 = 0.5 s.
@@ -522,7 +522,7 @@ namespace Paris.Game.Actor
                     }
                     m_bDoneRoll = false;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if ( m_fRollInvulnerabilityTimer > 0.0f )
                         m_fRollInvulnerabilityTimer -= i_fDeltaTime;
                     UpdateGroundDetection(i_fDeltaTime, false);
@@ -566,7 +566,7 @@ namespace Paris.Game.Actor
                             BodyComponent.Displacement.MaxSpeed.Z );
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     m_fRollInvulnerabilityTimer = 0.0f;
                     BodyComponent.Displacement.MaxSpeed = new Vector3( 0.0f, BodyComponent.Displacement.MaxSpeed.Y, BodyComponent.Displacement.MaxSpeed.Z );
                     // The full box is restored only when there is headroom. Otherwise the
@@ -582,10 +582,10 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     PlayAnimation( Anims.Run );
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, false);
                     UpdateMovement( i_fDeltaTime );
                     HandleShooting();
@@ -635,7 +635,7 @@ namespace Paris.Game.Actor
                         DesiredState = PlayerStates.Idle;
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -644,13 +644,13 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     StopXSpeed();
                     // While a throw is already in progress, the throw animation is held.
                     PlayAnimation( Anims.ThrowGrenade, ThrowingGrenade() );
                     mGrenadeThrown = false;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if (HandleJump()) //Allow jump cancel
                     {
                         DoJump();
@@ -671,7 +671,7 @@ namespace Paris.Game.Actor
 
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -685,7 +685,7 @@ namespace Paris.Game.Actor
             bool down = direction.Y < 0.0f;
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_fFallPeakHeight = Position.Y;
                     var speed = BodyComponent.Displacement.Speed;
                     speed.X = direction.X * PlayerSettings.WEIGHTINFO[(int)CurrentWeight].m_fInAirSpeed;
@@ -736,7 +736,7 @@ namespace Paris.Game.Actor
                         m_airPhase = InAirPhase.C;
                     }
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, true);
                     UpdateMovement( i_fDeltaTime, true );
                     HandleShooting();
@@ -850,7 +850,7 @@ namespace Paris.Game.Actor
                         DesiredState = PlayerStates.Climb;
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     BodyComponent.Displacement.Enabled = true;
                     // Leaving the jump always turns displacement back on and restores normal
                     // gravity, even if the jump was cut short during the Jump_B windup.
@@ -868,7 +868,7 @@ namespace Paris.Game.Actor
             bool down = direction.Y < 0.0f;
             switch( i_stateStep )
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     // The timer is reset on every fall so the 0.45 s delay is counted from the
                     // start of this fall.
                     m_parachuteTimer = 0;
@@ -888,7 +888,7 @@ namespace Paris.Game.Actor
                     else
                         m_airPhase = InAirPhase.C;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     UpdateGroundDetection(i_fDeltaTime, true);
                     UpdateMovement( i_fDeltaTime, true );
                     HandleShooting();
@@ -990,7 +990,7 @@ namespace Paris.Game.Actor
                     }
 
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     if (m_parachute.Visible)
                     {
                         // Animation 1 is played when leaving the fall, so a visible parachute is

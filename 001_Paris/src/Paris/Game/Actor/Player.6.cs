@@ -25,7 +25,7 @@ namespace Paris.Game.Actor
 			bool e = vLastDirection.Y < 0.0f;
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					m_zipLine = null;
 
 					// Fall distance is measured from the recorded peak; with Y growing downward, a
@@ -63,7 +63,7 @@ namespace Paris.Game.Actor
 					}
 
 					break;
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					HandleShooting();
 					HandleMelee();
 					m_fLocalTimer -= (float)i_fDeltaTime;
@@ -131,7 +131,7 @@ namespace Paris.Game.Actor
 
 					}
 					break;
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					break;
 			}
@@ -142,7 +142,7 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					m_vEntryStateDirection = Controller.GetDirection(false);
 
 					BodyComponent.FallThru = true;
@@ -167,7 +167,7 @@ namespace Paris.Game.Actor
 					}
 
 					break;
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					
 					Vector2 vLastDirection = Vector2.Zero;
 					if (!InMenu && Controller != null)  vLastDirection = Controller.GetDirection(false);
@@ -434,7 +434,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					// Leaving mid-transition applies only the part of the 40-unit move already
 					// shown, so the body lines up with where the animation left it.
@@ -468,7 +468,7 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					IsMeleeAttacking = false;
 					PlayAnimation((m_bSuccess ? Anims.MissionSucceeded : Anims.MissionEnded), false);
 					m_fLocalTimer = 0.0f;
@@ -488,7 +488,7 @@ namespace Paris.Game.Actor
 
 
 					break;
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					if (m_bSuccess)
 					{
 						if (Animator.Finished)
@@ -507,7 +507,7 @@ namespace Paris.Game.Actor
 
 					break;
 
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					break;
 			}
@@ -518,14 +518,14 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.STEP_ENTER:
+                case FSM.StateStep.Constructor:
                     IsMeleeAttacking = false;
 					PlayAnimation(Anims.WalkInDoor, false);
 			        StopXSpeed();
                     this.UpdatePriority();
 
                     break;
-                case FSM.StateStep.STEP_UPDATE:
+                case FSM.StateStep.Tick:
                     if (Camera != null)
                     {
                         if (m_door != null && m_currentAnim == Anims.WalkInDoor)
@@ -577,7 +577,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.STEP_RENDER:
+                case FSM.StateStep.Render:
                     if (m_currentAnim == Anims.WalkInDoor)
                     {
 						// The walk-in animation is drawn a second time with a dark tint whose
@@ -589,7 +589,7 @@ namespace Paris.Game.Actor
                         Animator.Render(fPriority - 0.02f, Animator.CurrentAnimation, Animator.CurrentFrameID, 1, maskedCol);
                     }
                     break;
-                case FSM.StateStep.STEP_EXIT:
+                case FSM.StateStep.Destructor:
                 default:
 					m_fHurtTimer = 1.5f;
                     break;
@@ -600,14 +600,14 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					ResizeCollisionToCrouch();
 					PlayAnimation(Anims.Pickup, false);
 			        StopXSpeed();
 
 					break;
 
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					if (Animator.Finished)
 					{
 						DesiredState = PlayerStates.Idle;
@@ -621,7 +621,7 @@ namespace Paris.Game.Actor
 
 					break;
 
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					// Restores the standing collision box that was shrunk to crouch size on entry.
 					BodyComponent.CollisionRect = CollisionBox;
@@ -637,7 +637,7 @@ namespace Paris.Game.Actor
 
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						IsMeleeAttacking = false;
 						if (CurrentSave != null) CurrentSave.Stats[1].Increment(1);
@@ -667,7 +667,7 @@ namespace Paris.Game.Actor
 					GameAnalytics.Singleton.PostInfo("PlayerDead", MissionData.CurrentAreaName(), Position);
 					break;
 
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					// In air and just started to die
 					if (m_currentAnim == Anims.DeathInAirB && !bIsExoPlayer)
 					{
@@ -764,7 +764,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					m_fWoundedTimer = 0.0f;
 			Respawning = false;
@@ -784,7 +784,7 @@ namespace Paris.Game.Actor
 
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					if (m_zipLine != null)
 					{
 						// The player hangs 52 units below the line at its current X.
@@ -802,7 +802,7 @@ namespace Paris.Game.Actor
 					else PlayUpDownHolsteredAnimation(b, e, Anims.ZipLineAimUp,
 						Anims.ZipLineAimDown, Anims.ZipLine, false);
 					break;
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					HandleShooting();
 					HandleMelee();
 					
@@ -846,7 +846,7 @@ namespace Paris.Game.Actor
                         }
                     }
 					break;
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					// The zip line reference is kept when falling from it, so that path can still
 					// refer to the line it left.
@@ -868,13 +868,13 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					// A very large hurt timer keeps the hidden player out of harm until the save
 					// is loaded; STEP_EXIT clears it.
 					m_fHurtTimer = 10000.0f;
 					Animator.Visible = false;
 					break;
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					if (CurrentSave != null && 
 						!CurrentSave.RequestLoad && Paris.Engine.Save.SaveSystemBase.Singleton.Ready
 						&& PlayerInfo.PlayerNetID != PlayerManager.INVALID_ID)
@@ -897,7 +897,7 @@ namespace Paris.Game.Actor
 						m_fsm.ChangeState((byte)PlayerStates.WaitForGameLoad);
 					}
 					break;
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					m_fHurtTimer = 0.0f;
 					Animator.Visible = true;
@@ -910,11 +910,11 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.STEP_ENTER:
+				case FSM.StateStep.Constructor:
 					PlayAnimation(Anims.Teleport, false);
                     if(IsVisibleOnScreen) Paris.Engine.Audio.AudioManager.Singleton.PlaySound(258);
                     break;
-				case FSM.StateStep.STEP_UPDATE:
+				case FSM.StateStep.Tick:
 					if (Camera != null)
 					{
 						if (Animator.Finished)
@@ -939,7 +939,7 @@ namespace Paris.Game.Actor
                     }
 
 					break;
-				case FSM.StateStep.STEP_EXIT:
+				case FSM.StateStep.Destructor:
 				default:
 					m_fHurtTimer = 1.5f;
 					break;

@@ -157,7 +157,7 @@ namespace Paris.Game.Actor
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.ENTER: //OnStateEnter
+				case FSM.StateStep.Constructor: //OnStateEnter
 					// The teleport clip runs backwards, from last frame to first, so arriving
 					// mirrors departing. Finished then marks the first frame.
 					PlayAnimation( Anims.Teleport, false );
@@ -170,7 +170,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.TICK: //OnStayInState
+				case FSM.StateStep.Tick: //OnStayInState
 					if ( Animator.Finished )
 					{
 						m_fsm.ChangeState( (byte)PlayerStates.Idle );
@@ -183,13 +183,13 @@ namespace Paris.Game.Actor
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.ENTER: //OnStateEnter
+				case FSM.StateStep.Constructor: //OnStateEnter
 					StopXSpeed();
 
 					PlayAnimation( Anims.DropC4, false );
 					break;
 
-				case FSM.StateStep.TICK: //OnStayInState
+				case FSM.StateStep.Tick: //OnStayInState
 				{
 					if ( Animator.Finished )
 					{
@@ -241,7 +241,7 @@ namespace Paris.Game.Actor
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.ENTER: //OnStateEnter
+				case FSM.StateStep.Constructor: //OnStateEnter
 					StopXSpeed();
 
 					PlayAnimation( Anims.UseDefibrilator, false );
@@ -254,7 +254,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.TICK: //OnStayInState
+				case FSM.StateStep.Tick: //OnStayInState
 				{
 					//Play RevocingSound
 					if ( Animator.HasJustChangedFrame == true &&
@@ -307,7 +307,7 @@ namespace Paris.Game.Actor
 					break;
 				}
 
-				case FSM.StateStep.EXIT: //OnStateExit
+				case FSM.StateStep.Destructor: //OnStateExit
 					// Only reached while m_woundedPlayer is still set, which means the state ended
 					// before the animation finished. The teammate is then told to stop being
 					// revived.
@@ -325,7 +325,7 @@ namespace Paris.Game.Actor
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.ENTER: //OnStateEnter
+				case FSM.StateStep.Constructor: //OnStateEnter
 					PlayAnimation( Anims.GetUp, false );
 					StatsManagerBase.Singleton.IncrementStat(CurrentSave, 7, 1 );
 					// Cleared on entry, so the revived flag is off even if the get-up is
@@ -333,14 +333,14 @@ namespace Paris.Game.Actor
 					m_bGettingDefibrilated = false;
 					break;
 
-				case FSM.StateStep.TICK: //OnStayInState
+				case FSM.StateStep.Tick: //OnStayInState
 					if ( Animator.Finished == true )
 					{
 						DesiredState = PlayerStates.Idle;
 					}
 					break;
 
-				case FSM.StateStep.EXIT: //OnStateExit
+				case FSM.StateStep.Destructor: //OnStateExit
 					// Grants 1.5 seconds of hurt protection after getting up.
 					m_fHurtTimer = 1.5f;
 					m_bDead = false;
@@ -359,7 +359,7 @@ namespace Paris.Game.Actor
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.ENTER: //OnStateEnter
+				case FSM.StateStep.Constructor: //OnStateEnter
 				{
 					PlayAnimation( Anims.ShieldB, false );
 					m_bLeaveRiotShield = false;
@@ -367,7 +367,7 @@ namespace Paris.Game.Actor
 					break;
 				}
 
-				case FSM.StateStep.TICK: //OnStayInState
+				case FSM.StateStep.Tick: //OnStayInState
 				{
 					if ( PlayerInfo.IsLocalPlayer == true )
 					{
@@ -420,7 +420,7 @@ namespace Paris.Game.Actor
 					break;
 				}
 
-				case FSM.StateStep.EXIT: //OnStateExit
+				case FSM.StateStep.Destructor: //OnStateExit
 					if ( RiotShieldHP <= 0.0f )
 					{
 						// Refilled only after a break, so a shield put away early keeps its
@@ -435,7 +435,7 @@ namespace Paris.Game.Actor
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.ENTER: //OnStateEnter
+				case FSM.StateStep.Constructor: //OnStateEnter
 					// Arrival starts 400 units up (negative Y is up here), so the player drops
 					// onto the spawn point instead of appearing on it.
 					Position = Position + new Vector3( 0.0f, -400.0f, 0.0f );
@@ -466,7 +466,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.TICK: //OnStayInState
+				case FSM.StateStep.Tick: //OnStayInState
 					// While the body is disabled, movement and ground detection are skipped, so
 					// the player hangs in place until the cutscene ends. Only the local player
 					// re-checks this here.
@@ -495,7 +495,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.EXIT: //OnStateExit
+				case FSM.StateStep.Destructor: //OnStateExit
 					// The fall height is measured from the point where the parachute ends, not
 					// from the start 400 units up.
 					m_fFallPeakHeight = Position.Y;
@@ -513,7 +513,7 @@ namespace Paris.Game.Actor
 		{
 			switch( i_stateStep )
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					PlayAnimation( Anims.Fall_C, false );
 
 					BodyComponent.Enabled = false;
@@ -522,7 +522,7 @@ namespace Paris.Game.Actor
 					m_fHurtTimer = 100;
 					break;
 
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					if ( InMenu == false &&
 						Controller != null )
 					{
@@ -543,7 +543,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					BodyComponent.Enabled = true;
 					// The body is reset before the gravity cap is restored, so the player falls
 					// cleanly from where flying ended.

@@ -483,7 +483,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					base.StateWaitToEnter(stateStep, deltaTime);
 					Position = GetSpotPosition();
 					Role = Roles.Count;
@@ -495,7 +495,7 @@ namespace Paris.Game.Actor
 					StopZoneDamage();
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						if (NetworkManagerBase.Singleton.IsHost == false)
 							return;
@@ -571,7 +571,7 @@ namespace Paris.Game.Actor
 						break;
 					}
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					base.StateWaitToEnter(stateStep, deltaTime);
 					break;
 			}
@@ -581,14 +581,14 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					base.StateEnter(stateStep, deltaTime);
 					Animator.CurrentAnimation = (int)AcidAnimList.Spawn;
 					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidSpawn);
 					HorizontalFlipped = !FaceRightOnStart;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (Animator.Finished)
 					{
 						StartZoneDamage();
@@ -596,7 +596,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					base.StateEnter(stateStep, deltaTime);
 					break;
 			}
@@ -608,13 +608,13 @@ namespace Paris.Game.Actor
 
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AcidAnimList.Idle;
 					SetWalkSpeed(0, 0, 0);
 					mTimer = 0;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						GoToDeadState();
@@ -708,7 +708,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -717,7 +717,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					SetWalkSpeed(0, 0, 0);
 					Animator.CurrentAnimation = (int)AcidAnimList.AttackB;
 					// DamageID int.MinValue is shared by every swing, presumably so the attack box
@@ -725,7 +725,7 @@ namespace Paris.Game.Actor
 					m_attackBoxDmgInfo = new MKDamageInfo(this, MELEE_RAW_DMG, MELEE_ELM_DMG, ElementalDamageType) { DamageID = int.MinValue };
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (IsVisibleOnScreen
 						&& Animator.CurrentFrameID == 4
 						&& Animator.HasJustChangedFrame)
@@ -748,7 +748,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					m_attackBoxDmgInfo = null;
 					// Sets the cooldown that IsPlayerInMeleeRange checks, so melee cannot chain at
 					// once after a swing.
@@ -761,7 +761,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					// Only away from the spot does the soldier turn to face the zone centre before
 					// shooting.
 					if (Math.Abs(Position.X - GetSpotPosition().X) > 20.0f)
@@ -773,7 +773,7 @@ namespace Paris.Game.Actor
 					mTimer = 0;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						GoToDeadState();
@@ -812,7 +812,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -821,7 +821,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					IsIntroDone = true;
 					SetWalkSpeed(0, 0, 0);
 
@@ -835,7 +835,7 @@ namespace Paris.Game.Actor
 
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					switch ((AcidAnimList)Animator.CurrentAnimation)
 					{
 						case AcidAnimList.PowerWaveBegin:
@@ -916,14 +916,14 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
 
 		public void StateDash(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				// Within 10 px of the spot, the dash direction is random and synced from the host.
 				// Otherwise the soldier dashes back toward the spot.
@@ -945,11 +945,11 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AcidAnimList.DashBegin;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						GoToDeadState();
@@ -999,14 +999,14 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
 
 		public void StateWalkMiddle(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				cz = GetFightZone().Center.X;
 
@@ -1026,7 +1026,7 @@ namespace Paris.Game.Actor
 
 		public void StateWalkSide(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				FindSideTogo();
 
@@ -1063,14 +1063,14 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					SetWalkSpeed(0, 0, 0);
 					Animator.CurrentAnimation = (int)AcidAnimList.HoldShootBegin;
 					mTimer = 0;
 					mBulletCount = 0;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						ClearNextStates();
@@ -1108,7 +1108,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					if (NetworkManagerBase.Singleton.IsHost)
 					{
 						// The predicate tests this soldier's own Role rather than the candidate's,
@@ -1125,14 +1125,14 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					IsIntroDone = true;
 					if (Animator.CurrentAnimation != (int)AcidAnimList.HoldWaitB)
 						Animator.CurrentAnimation = (int)AcidAnimList.HoldWaitB;
 					mTimer = 0;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						ClearNextStates();
@@ -1140,14 +1140,14 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
 
 		public void StateJumpOnCopter(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				mTrytoCatchCopter = true;
 
@@ -1190,7 +1190,7 @@ namespace Paris.Game.Actor
 
 		public override void StateJump(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Update)
+			if (stateStep == FSM.StateStep.Tick)
 			{
 				if (IsVisibleOnScreen && Animator.CurrentAnimation == JumpAnimation && Animator.Finished)
 					AudioManager.Singleton.PlaySound((int)SndID.SuitJump);
@@ -1208,7 +1208,7 @@ namespace Paris.Game.Actor
 
 		public override void StateFall(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Update)
+			if (stateStep == FSM.StateStep.Tick)
 			{
 				if (AttachToCopters())
 				{
@@ -1223,7 +1223,7 @@ namespace Paris.Game.Actor
 
 		public override void StateLand(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.SuitJump);
 			}
@@ -1233,7 +1233,7 @@ namespace Paris.Game.Actor
 
 		public void StateJumpCenter(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				cz = GetFightZone().Center.X;
 
@@ -1249,7 +1249,7 @@ namespace Paris.Game.Actor
 
 		public void StateJumpSide(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				FindSideTogo();
 
@@ -1279,12 +1279,12 @@ namespace Paris.Game.Actor
 		{
 			base.StateWalk(stateStep, deltaTime);
 
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.CurrentAnimation = (int)AcidAnimList.WalkB;
 				SetWalkSpeed(0, WALK_SPEED, 0);
 			}
-			else if (stateStep == FSM.StateStep.Update)
+			else if (stateStep == FSM.StateStep.Tick)
 			{
 				if (HP <= 0 && AllIntroDone)
 				{
@@ -1299,7 +1299,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					PrimeSoldier closest = null;
 
 					if (NetworkManagerBase.Singleton.IsHost)
@@ -1319,7 +1319,7 @@ namespace Paris.Game.Actor
 						GotoNextState();
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						GoToDeadState();
@@ -1331,7 +1331,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1340,12 +1340,12 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AcidAnimList.Idle;
 					mHaxForTargetPosWithTornados = false;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (HP <= 0 && AllIntroDone)
 					{
 						GoToDeadState();
@@ -1371,7 +1371,7 @@ namespace Paris.Game.Actor
 					mPriorityOveride = -soldiers.IndexOf(this) * 0.001f;
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1380,13 +1380,13 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AcidAnimList.TornadoBegin;
 					mTimer = 0;
 					mTornado = null;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					switch ((AcidAnimList)Animator.CurrentAnimation)
 					{
 						case AcidAnimList.TornadoBegin:
@@ -1461,7 +1461,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					mPriorityOveride = null;
 					break;
 			}
@@ -1469,7 +1469,7 @@ namespace Paris.Game.Actor
 
 		public override void StateTurn(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
 				GotoNextState();
@@ -1480,7 +1480,7 @@ namespace Paris.Game.Actor
 		{
 			base.StateExit(stateStep, deltaTime);
 
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.CurrentAnimation = (int)AcidAnimList.Disappear;
 				if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidDead);
@@ -1489,7 +1489,7 @@ namespace Paris.Game.Actor
 
 		public override void StateDead(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				mTimer = 0;
 
@@ -1527,7 +1527,7 @@ namespace Paris.Game.Actor
 					Animator.Render(GetRenderPriority() - 0.001f, Animator.CurrentAnimation, Animator.CurrentFrameID, Microsoft.Xna.Framework.Graphics.SpriteEffects.FlipHorizontally, Color.Black.WithAlpha(0.25f));
 				}
 			}
-			else if (stateStep == FSM.StateStep.Update)
+			else if (stateStep == FSM.StateStep.Tick)
 			{
 				switch ((AcidAnimList)Animator.CurrentAnimation)
 				{

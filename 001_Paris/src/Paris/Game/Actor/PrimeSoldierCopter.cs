@@ -209,7 +209,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 0;
                     SetWalkSpeed(0, 0, 0);
                     mTimer = 0;
@@ -217,7 +217,7 @@ namespace Paris.Game.Actor
                     // center.
                     Animator.HorizontalFlipped = Position.X > mZone.Center.X;
                     break;
-                case FSM.StateStep.DeInit:
+                case FSM.StateStep.Destructor:
                     break;
                 case FSM.StateStep.Tick:
                     break;
@@ -228,11 +228,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.HorizontalFlipped = Position.X > mTargetPos.X;
                     SetWalkSpeed(FLY_SPEED * 2, FLY_SPEED, 0);
                     break;
-                case FSM.StateStep.DeInit:
+                case FSM.StateStep.Destructor:
                     break;
                 case FSM.StateStep.Tick:
                     // This is the distance left along the facing direction. It turns negative once
@@ -252,10 +252,10 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     SetWalkSpeed(FLY_SPEED, 0, (float)BodyComponent.Displacement.Speed.X);
                     break;
-                case FSM.StateStep.DeInit:
+                case FSM.StateStep.Destructor:
                     break;
                 case FSM.StateStep.Tick:
                     var rel = mTargetPos.Y - Position.Y;
@@ -275,7 +275,7 @@ namespace Paris.Game.Actor
 
         public void StatePatrol(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 // Patrol heads for the zone edge it is facing, at the default hover height, and
                 // then reuses Fly for the movement and arrival logic.
@@ -290,7 +290,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Init)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 GameFX.Spawn(GameFX.Types.Explosion, Position);
                 Animator.Visible = false;

@@ -38,7 +38,7 @@ namespace Paris.Game.Actor
     {
       switch( stateStep )
       {
-        case FSM.FSM.StateStep.ENTER:
+        case FSM.FSM.StateStep.Constructor:
           {
             // Plays animation 1 to the end instead of the base class's timed alpha blink, so how
             // long the exit takes depends on that animation's length.
@@ -48,7 +48,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.UPDATE:
+        case FSM.FSM.StateStep.Tick:
           {
             if( Animator.Finished )
             {
@@ -57,7 +57,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.EXIT:
+        case FSM.FSM.StateStep.Destructor:
           {
             Animator.Visible = false;
             // As in the base class, the death is set directly without StateDead, so no kill is

@@ -23,11 +23,11 @@ namespace Paris.Game.Actor
             base.StateMenu(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 4;
                     break;
 
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     // Animation 4 plays once as the menu intro, then it switches to 1, the blink.
                     // Later finishes of 1 are handled by the base state.
                     if (Animator.Finished && Animator.CurrentAnimation == 4)

@@ -126,7 +126,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = GetAnimForAction(SentryActions.Idle) + LeftFacingOffset;
 
                     BodyComponent.Displacement.MaxSpeed = mLastSpeed;
@@ -134,7 +134,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.Speed = Vector3.Zero;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
 
                     Vector3 maxSpeed = BodyComponent.Displacement.MaxSpeed;
 
@@ -156,7 +156,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     // Velocity is saved and zeroed so the gun hovers while turning or shooting,
                     // then picks up again in Start.
                     mLastSpeed = BodyComponent.Displacement.MaxSpeed;
@@ -171,7 +171,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     BodyComponent.Displacement.Enabled = true;
                     // Gravity takes over the displacement until it touches the playfield.
                     BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
@@ -182,14 +182,14 @@ namespace Paris.Game.Actor
                     StopZoneDamage();
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (BodyComponent.CollidingWithPlayfield)
                     {
                         m_fsm.ChangeState((byte)FSM.State.Dead);
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -130,7 +130,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     base.StateIdle(stateStep, deltaTime);
 
                     // Coming back from a shield toggle sets the shot timer to 2 so the gun reacts
@@ -141,7 +141,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     bool hasTarget = UpdateTarget(false);
 
                     // A target with the shield closed opens it first; no target with the shield
@@ -161,7 +161,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -172,20 +172,20 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     // Animation is picked from the old shield state; mShieldDown only flips in
                     // End.
                     Animator.CurrentAnimation = mShieldDown ? 5 : 4;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
                     {
                         m_fsm.ChangeState((byte)FSM.State.Inter);
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     mShieldDown = !mShieldDown;
                     break;
             }

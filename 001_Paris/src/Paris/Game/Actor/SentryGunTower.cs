@@ -89,12 +89,12 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = GetAnimForAction(SentryActions.Shoot) + LeftFacingOffset;
                     mBulletCount = 0;
                     break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == BULLET_FRAME)
                     {
                         Shoot(BulletOffset, Vector3.UnitX * 150, ProjectileSettingType.SentryGun);
@@ -113,7 +113,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -125,16 +125,16 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     base.StateTurn(stateStep, deltaTime);
 				break;
 
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished)
 				        m_fsm.ChangeState((byte)FSM.State.Inter);
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     // Dont hide bullet origins for a frame - See FB 3341
                     base.StateTurn(stateStep, deltaTime);
                     break;
@@ -149,7 +149,7 @@ namespace Paris.Game.Actor
         {
             base.StateDead(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Start)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 // Disabling the body removes its solid collision after death.
                 BodyComponent.Enabled = false;

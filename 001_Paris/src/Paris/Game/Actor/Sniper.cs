@@ -121,10 +121,10 @@ namespace Paris.Game.Actor
 
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     break;
 
-                case FSM.StateStep.RUN:
+                case FSM.StateStep.Tick:
 
                     if (UpdateTarget(true))
                     {
@@ -171,7 +171,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -180,7 +180,7 @@ namespace Paris.Game.Actor
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                 {
                     m_bShot = false;
                     // Each aim animation's shooting version sits 3 indices higher (0..2 become
@@ -189,7 +189,7 @@ namespace Paris.Game.Actor
                 }
                 break;
 
-                case FSM.StateStep.RUN:
+                case FSM.StateStep.Tick:
                 {
                     if (!m_bShot)
                     {
@@ -214,7 +214,7 @@ namespace Paris.Game.Actor
                 }
                 break;
 
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                 {
                     // Returns to the matching idle aim animation, so the next Idle RUN only
                     // changes it if the aim has moved.
@@ -231,7 +231,7 @@ namespace Paris.Game.Actor
 
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                 {
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound(249);

@@ -361,14 +361,14 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                mFX.Visible = false;
                Animator.CurrentAnimation = (int)ArcAnimList.Idle;
                SetWalkSpeed(0, 0, 0);
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                break;
-            case FSM.StateStep.End:
+            case FSM.StateStep.Destructor:
                break;
          }
       }
@@ -378,7 +378,7 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                Animator.CurrentAnimation = (int)ArcAnimList.Hidden;
 
                // The body is off while hidden, so the brothers are added to the list by some other
@@ -386,7 +386,7 @@ namespace Paris.Game.Actor
                StopZoneDamage();
                BodyComponent.Enabled = false;
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                if (mFX.Finished)
                {
                   mFX.Visible = false;
@@ -408,14 +408,14 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                mFX.Visible = true;
                mFX.CurrentAnimation = (int)ArcfxAnimList.Power;
                mTimer = 0;
                mDisplayHPWithAnalyser = true;
                Animator.CurrentAnimation = (int)ArcAnimList.Idle_Red;
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                mTimer += deltaTime;
                // The arc starts to rise half a second after activation, to 34 units above its
                // spawn point.
@@ -440,7 +440,7 @@ namespace Paris.Game.Actor
                Animator.Render(GetRenderPriority() - 0.001f, Animator.CurrentAnimation, Animator.CurrentFrameID, 1,
                    Helpers.WithAlpha(Color.Black, alpha));
                break;
-            case FSM.StateStep.End:
+            case FSM.StateStep.Destructor:
                mFX.Visible = false;
                // Leaving activation makes the arc hittable and starts its contact damage.
                mIgnoreBullets = false;
@@ -453,7 +453,7 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                mFX.Visible = false;
                Vector3 moveSpeed = BodyComponent.Displacement.MaxSpeed;
                // Move drives at full fly speed, 240, toward the target side; the stop test below
@@ -461,7 +461,7 @@ namespace Paris.Game.Actor
                moveSpeed.X = Position.X < mTarget.X ? FLY_SPEED : -FLY_SPEED;
                BodyComponent.Displacement.MaxSpeed = moveSpeed;
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                if (HP <= 0)
                {
                   GoToDeadState(false);
@@ -495,7 +495,7 @@ namespace Paris.Game.Actor
                   m_fsm.ChangeState((byte)TempleArcStates.Idle);
                }
                break;
-            case FSM.StateStep.End:
+            case FSM.StateStep.Destructor:
                // Clean up the velocity
                BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed * Vector3.UnitY;
                BodyComponent.Displacement.Speed = BodyComponent.Displacement.Speed * Vector3.UnitY;
@@ -507,7 +507,7 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                mHover = false;
 
                // The jump is ballistic: a fixed upward impulse under player gravity, with hovering
@@ -528,7 +528,7 @@ namespace Paris.Game.Actor
                mSenior.Position = GetJumpTarget(mSenior);
                mSenior.ChangeState(VKSenior.SeniorStates.IdleOnArc);
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                // Landing means falling or at rest while touching the floor below.
                if (BodyComponent.Displacement.Speed.Y >= 0f && BodyComponent.PlayfieldCollision.Y < 0)
                {
@@ -540,7 +540,7 @@ namespace Paris.Game.Actor
                   m_fsm.ChangeState((byte)TempleArcStates.Idle);
                }
                break;
-            case FSM.StateStep.End:
+            case FSM.StateStep.Destructor:
                // After landing, the arc hovers back up 34 units above where it landed.
                mTarget = Position + HOVER_OFFSET;
                mHover = true;
@@ -553,11 +553,11 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                mFX.Visible = false;
                mFX.CurrentAnimation = (int)ArcfxAnimList.Power;
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                // The FX animation is the stage counter: Power waits for the senior's charge, Begin
                // plays once, Cycle loops until he powers up, End closes the attack.
                switch ((ArcfxAnimList)mFX.CurrentAnimation)
@@ -596,7 +596,7 @@ namespace Paris.Game.Actor
                      break;
                }
                break;
-            case FSM.StateStep.End:
+            case FSM.StateStep.Destructor:
                break;
          }
       }
@@ -605,7 +605,7 @@ namespace Paris.Game.Actor
       {
          switch (stateStep)
          {
-            case FSM.StateStep.Begin:
+            case FSM.StateStep.Constructor:
                // Make sure Violence Kings on arc
                mHover = true;
                mIgnoreBullets = true;
@@ -621,7 +621,7 @@ namespace Paris.Game.Actor
                mSenior.Position = GetJumpTarget(mSenior);
                HasCollidedWith(mSenior.BodyComponent);
                break;
-            case FSM.StateStep.Run:
+            case FSM.StateStep.Tick:
                // The arc drops once the junior's death animation passes frame 128, and only once,
                // since the hover flag is then cleared.
                if (mJunior.Animator.CurrentFrameID > 128 && mHover)
@@ -651,7 +651,7 @@ namespace Paris.Game.Actor
                   }
                }
                break;
-            case FSM.StateStep.End:
+            case FSM.StateStep.Destructor:
                break;
          }
       }

@@ -948,7 +948,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     mDoor.CurrentAnimation = 0;
                     mDisplayHPWithAnalyser = false;
                     BodyComponent.Enabled = false;
@@ -980,7 +980,7 @@ namespace Paris.Game.Actor
                     mDoor.SetPosition(Position);
                     mDoor.Render(GetRenderPriority());
                     break;
-                case StateStep.Exit:
+                case StateStep.Destructor:
                     // Only the host spawns parts. Clients get them through the object links in
                     // ReadPacket. StateEnter2F moves the parts to their places on the wall later.
                     if (NetworkManagerBase.Singleton.IsHost)
@@ -1025,7 +1025,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     mPlug.Animator.CurrentAnimation = 1; //TinycomCloningplugAppears
                     BodyComponent.Enabled = true;
                     // The plug's contact damage uses DamageID Int32.MinValue, the same ID used for
@@ -1051,7 +1051,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     mDisplayHPWithAnalyser = false;
                     mPlug.Animator.CurrentAnimation = 3; //TinycomCloningplugLeaving
                     break;
@@ -1075,7 +1075,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     mTimer = 0f;
 
                     mDisplayHPWithAnalyser = true;
@@ -1135,7 +1135,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     Rectangle pbox = mPlug.GetVulnerabilityBox();
                     mExplosionFX = MegaBigExplosionFX.SpawnWithTimer(pbox, 3f, BigExplosionFX.Patterns.EliminatorDeath);
                     mExplosionFX.RenderPriority = mPlug.GetRenderPriority();
@@ -1190,7 +1190,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     mDoor.CurrentAnimation = 1;
                     mScreensVisible = true;
                     mTimer = 0f;
@@ -1256,7 +1256,7 @@ namespace Paris.Game.Actor
                         mDoor.Render(GetRenderPriority());
                     }
                     break;
-                case StateStep.Exit:
+                case StateStep.Destructor:
                     mIsIntroDone = true;
                     m_fEscapeTimer = EscapeDelay;
                     base.StateEnter(stateStep, deltaTime);
@@ -1268,7 +1268,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     {
                         base.StateExit(stateStep, deltaTime);
                         // EscapeDelay is set to 165 here; StateEnter2F copies it into the escape
@@ -1301,7 +1301,7 @@ namespace Paris.Game.Actor
                         mDoor.Render(GetRenderPriority() - 0.001f);
                     }
                     break;
-                case StateStep.Exit:
+                case StateStep.Destructor:
                     base.StateExit(stateStep, deltaTime);
                     break;
                 default:
@@ -1313,7 +1313,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     // If the wall is not yet showing IndexIdle, a blend starts instead. The blend
                     // returns to this state when done, and Init then runs again with the animation
                     // already matching.
@@ -1369,7 +1369,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     {
                         AttackBlock curBlock = GetCurrentBlock();
 
@@ -1419,7 +1419,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     {
                         mTimer = 0f;
                         mNodeTimer = 0f;
@@ -1531,7 +1531,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     {
                         mBlendRange = 1;
                         mBlendTimer = 0;
@@ -1578,7 +1578,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Exit:
+                case StateStep.Destructor:
                     {
                         // On exit the boss animator moves to the target animation, so the screens
                         // then follow its frames again.
@@ -1594,7 +1594,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.IndexHurt;
                         UpdateLittleScreenAnimations();
@@ -1635,7 +1635,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Init:
+                case StateStep.Constructor:
                     if (StartAnimationBlend(AnimationData.Tinycom_screenAnimList.IndexDeath))
                         return;
                     // The die message is sent by the base class only when there is no crash

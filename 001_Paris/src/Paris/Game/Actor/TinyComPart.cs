@@ -183,10 +183,10 @@ namespace Paris.Game.Actor
             base.StateIdle(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (byte)Tinycom_part_smallAnimList.TinycomStompingSmallCycle;
                     break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     if (Animator.CurrentAnimation == (byte)Tinycom_part_smallAnimList.TinycomStompingSmallCyclehit)
                     {
                         mHurtTimer -= deltaTime;
@@ -196,7 +196,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;
@@ -206,7 +206,7 @@ namespace Paris.Game.Actor
         public override void StateDead(FSM.StateStep stateStep, float deltaTime)
         {
             base.StateDead(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 // Each index picks its own break animation, counting on the break clips sitting
                 // consecutively after TinycomStompingSmallBreak.

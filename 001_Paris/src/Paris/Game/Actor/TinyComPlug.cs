@@ -150,11 +150,11 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Starts at rest, waiting for Stomp.
                     Animator.CurrentAnimation = (byte)(Tinycom_plugAnimList.TinycomStompingplugDown - 1);
                     break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     switch (Animator.CurrentAnimation)
                     {
                         case (byte)Tinycom_plugAnimList.TinycomStompingplugDown:
@@ -182,7 +182,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;

@@ -117,7 +117,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 //-------------------------------------------------------------------------------
-                case FSM.StateStep.In:
+                case FSM.StateStep.Constructor:
                     //-------------------------------------------------------------------------------
                     Animator.CurrentAnimation = 0;
                     break;
@@ -134,7 +134,7 @@ namespace Paris.Game.Actor
                         Active = false;
                     }
                     break;
-                case FSM.StateStep.Out:
+                case FSM.StateStep.Destructor:
 
                     break;
             }

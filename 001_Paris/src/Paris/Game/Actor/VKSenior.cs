@@ -253,14 +253,14 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						Animator.CurrentAnimation = 0;
 						BodyComponent.Enabled = true;
 						BodyComponent.Displacement.Enabled = false;
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						// This means mBrother was killed, S$$ happened!
 						if (HP == 1)
@@ -286,7 +286,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}
@@ -297,14 +297,14 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						Animator.CurrentAnimation = 0;
 						Animator.HorizontalFlipped = false;
 						mDisplayHPWithAnalyser = false;
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						// Until the arc reports this actor on it, it is snapped to the jump target
 						// with zero speed and the arc is told of the contact.
@@ -329,7 +329,7 @@ namespace Paris.Game.Actor
 							}
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						// Leaving Transform by any path clears the first form flag.
 						mFirstForm = false;
@@ -342,7 +342,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						Animator.CurrentAnimation = 22;
 						// Entering idle pins Y to the arc's jump target height and stops walking.
@@ -350,7 +350,7 @@ namespace Paris.Game.Actor
 						SetWalkSpeed(0, 0, 0.0f);
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						// The idle loop needs nothing; another animation set by PlayAnimation
 						// returns to 22 when it ends, if mGoBackToIdleAfter was set.
@@ -361,7 +361,7 @@ namespace Paris.Game.Actor
 							Animator.CurrentAnimation = 22;
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}
@@ -372,7 +372,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						Position = new Vector3(Position.X, mArc.GetJumpTarget(this).Y, 0);
 						Animator.CurrentAnimation = 25;
@@ -386,7 +386,7 @@ namespace Paris.Game.Actor
 						mSubState = 0;
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						switch ((AnimationData.SeniorAnimList)Animator.CurrentAnimation)
 						{
@@ -449,7 +449,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}
@@ -460,7 +460,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						Position = new Vector3(Position.X, mArc.GetJumpTarget(this).Y, 0);
 						Animator.CurrentAnimation = 30;
@@ -468,7 +468,7 @@ namespace Paris.Game.Actor
 						Animator.HorizontalFlipped = Position.X > GetFightZone().Center.X;
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						switch ((AnimationData.SeniorAnimList)Animator.CurrentAnimation)
 						{
@@ -497,7 +497,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}
@@ -508,7 +508,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						mSubState = 0;
 						bool faceRight = !mBrother.Animator.HorizontalFlipped;
@@ -525,7 +525,7 @@ namespace Paris.Game.Actor
 						Position = mArc.GetJumpTarget(this);
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						switch (mSubState)
 						{
@@ -589,7 +589,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}
@@ -600,7 +600,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					{
 						StopColorFX();
 
@@ -612,7 +612,7 @@ namespace Paris.Game.Actor
 						PlayDeathSound();
 						break;
 					}
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					{
 						// m_bDead makes the hide and body disable run once, after the death
 						// animation ends.
@@ -624,7 +624,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}

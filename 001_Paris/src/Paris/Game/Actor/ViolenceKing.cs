@@ -162,7 +162,7 @@ namespace Paris.Game.Actor
         #region State Jump On Arc
         public void StateJumpOnArc(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 mArc.BodyComponent.Enabled = true;
                 mDisplayHPWithAnalyser = false;
@@ -185,7 +185,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Unlinks from the arc body so its motion does not drag the king while
                     // airborne.
                     mArc.BodyComponent.LinkedBodies.Remove(BodyComponent);
@@ -216,7 +216,7 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound(Sounds.sfx_boss2p_jumping);
                     }
                     break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     if (Animator.CurrentAnimation == (byte)Cumulonimbus_fightAnimList.Jump && Animator.Finished)
                     {
                         Animator.CurrentAnimation = (byte)(Cumulonimbus_fightAnimList.Jump + 1);
@@ -241,7 +241,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)(JumpState + 1));
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;
@@ -254,8 +254,8 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter: break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Constructor: break;
+                case FSM.StateStep.Tick:
                     // Lands only when moving down and touching the playfield below; X is snapped
                     // to the target again.
                     if (BodyComponent.Displacement.Speed.Y >= 0.0f &&
@@ -265,7 +265,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)(JumpState + 2));
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;
@@ -278,7 +278,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (byte)(JumpAnimation + 2);
 
                     if (IsVisibleOnScreen)
@@ -291,7 +291,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
                     BodyComponent.Displacement.Speed = PlayerSettings.GRAVITY_ACCEL;
                     break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     // Death is held back until landing, so a king hit while airborne dies on the
                     // ground.
                     if (HP <= 0)
@@ -299,7 +299,7 @@ namespace Paris.Game.Actor
                     else if (Animator.Finished)
                         GotoNextState();
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
                 default:
                     break;

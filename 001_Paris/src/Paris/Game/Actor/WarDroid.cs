@@ -398,14 +398,14 @@ namespace Paris.Game.Actor
 			base.StateIdle(stateStep, deltaTime);
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						mTimer = 0;
 						Animator.CurrentAnimation = (int)WardroidAnimList.Idle;
 						ClearNextStates();
 						break;
 					}
-				case FSM.StateStep.Execute:
+				case FSM.StateStep.Tick:
 					{
 						mTimer += deltaTime;
 
@@ -478,7 +478,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						break;
 					}
@@ -488,7 +488,7 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						// The droid walks forward when the target X is on its facing side;
 						// otherwise it walks backward at the slower speed. The sign is flipped for
@@ -502,7 +502,7 @@ namespace Paris.Game.Actor
 						BodyComponent.Displacement.MaxSpeed = new Vector3(speed, 0, 0);
 						break;
 					}
-				case FSM.StateStep.Execute:
+				case FSM.StateStep.Tick:
 					{
 						// On arrival the position snaps to the exact target. An escaping droid
 						// leaves the fight instead of taking the next queued state.
@@ -531,7 +531,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						base.StateWalk(stateStep, deltaTime);
 						break;
@@ -540,7 +540,7 @@ namespace Paris.Game.Actor
 		}
 		public void StateWalkOnPlayer(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				UpdateTarget(false);
 				Player target = GetTargetPlayer();
@@ -552,13 +552,13 @@ namespace Paris.Game.Actor
 		}
 		public void StateWalkMiddle(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 				cz = GetSpotPosition().X;
 			StateWalk(stateStep, deltaTime);
 		}
 		public void StateWalkBack(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				// Moves WALK_BWD_DISTANCE away from the facing direction, then clamps the target
 				// to the allowed range.
@@ -571,13 +571,13 @@ namespace Paris.Game.Actor
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						Animator.CurrentAnimation = (int)WardroidAnimList.RapidFireBegin;
 						mSpawnBullet = 0;
 						break;
 					}
-				case FSM.StateStep.Execute:
+				case FSM.StateStep.Tick:
 					{
 						// One bullet per RapidFireLoop cycle on SHOOT_FRAME. The burst ends after
 						// BULLET_BURST_COUNT successful spawns by moving to the next animation;
@@ -606,21 +606,21 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.Exit: { break; }
+				case FSM.StateStep.Destructor: { break; }
 			}
 		}
 		public void StateShootBig(FSM.StateStep stateStep, float deltaTime)
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						SetWalkSpeed(0, 0, 0);
 						Animator.CurrentAnimation = (int)WardroidAnimList.ChargeA;
 						mTimer = 0;
 						break;
 					}
-				case FSM.StateStep.Execute:
+				case FSM.StateStep.Tick:
 					{
 						switch ((WardroidAnimList)Animator.CurrentAnimation)
 						{
@@ -685,20 +685,20 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.Exit: { break; }
+				case FSM.StateStep.Destructor: { break; }
 			}
 		}
 		public void StateShootGrenade(FSM.StateStep stateStep, float deltaTime)
 		{
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						Animator.CurrentAnimation = (int)WardroidAnimList.GrenadetossA;
 						mTimer = 0;
 						break;
 					}
-				case FSM.StateStep.Execute:
+				case FSM.StateStep.Tick:
 					{
 						switch ((WardroidAnimList)Animator.CurrentAnimation)
 						{
@@ -748,7 +748,7 @@ namespace Paris.Game.Actor
 					}
 				// Sets the walk target WALK_FWD_DISTANCE ahead for the Walk state queued after the
 				// grenade pattern.
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						cz = Position.X + (IsFacingRight ? WALK_FWD_DISTANCE : -WALK_FWD_DISTANCE);
 						ClampTargetPos();
@@ -758,7 +758,7 @@ namespace Paris.Game.Actor
 		}
 		public void StateJumpUp(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				mJumpDistance = 0;
 			}
@@ -766,7 +766,7 @@ namespace Paris.Game.Actor
 		}
 		public void StateJumpOnPlayer(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				AimClosestPlayer();
 				mJumpDistance = global::System.Math.Abs(cz - Position.X);
@@ -789,7 +789,7 @@ namespace Paris.Game.Actor
 		}
 		public void StateJumpOnSide(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Rectangle fightZone = GetFightZone();
 				cz = IsFacingRight ? fightZone.Right : fightZone.Left;
@@ -800,7 +800,7 @@ namespace Paris.Game.Actor
 		}
 		public void StateJumpElementalAttack(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				AimClosestPlayer();
 				mIsElementalAttack = true;
@@ -837,7 +837,7 @@ namespace Paris.Game.Actor
 			{
 				switch (stateStep)
 				{
-					case FSM.StateStep.Enter:
+					case FSM.StateStep.Constructor:
 						{
 							// Keeps only the vertical part of the max speed, removing horizontal
 							// drift while hovering.
@@ -847,7 +847,7 @@ namespace Paris.Game.Actor
 							if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(19);
 							break;
 						}
-					case FSM.StateStep.Execute:
+					case FSM.StateStep.Tick:
 						{
 							mTimer += deltaTime;
 							if (Animator.CurrentAnimation == (int)WardroidAnimList.JumpFwd)
@@ -881,7 +881,7 @@ namespace Paris.Game.Actor
 			base.StateLand(stateStep, deltaTime);
 			switch (stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						if (IsVisibleOnScreen)
 						{
@@ -890,7 +890,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.Execute:
+				case FSM.StateStep.Tick:
 					{
 						// On frame 1 of the landing, two elemental puffs are fired, one each way.
 						// The damage info is copied after each shot so the two puffs do not share
@@ -914,7 +914,7 @@ namespace Paris.Game.Actor
 						}
 						break;
 					}
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						// Clears the elemental flag so the next fall uses the normal path.
 						mIsElementalAttack = false;
@@ -925,23 +925,23 @@ namespace Paris.Game.Actor
 		public override void StateTurn(FSM.StateStep stateStep, float deltaTime)
 		{
 			base.StateTurn(stateStep, deltaTime);
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.CurrentAnimation = (int)WardroidAnimList.TurnA;
 			}
-			else if (stateStep == FSM.StateStep.Execute)
+			else if (stateStep == FSM.StateStep.Tick)
 			{
 				if (IsVisibleOnScreen && Animator.CurrentFrameID == 10 && Animator.HasJustChangedFrame)
 					AudioManager.Singleton.PlaySound(70);
 			}
-			else if (stateStep == FSM.StateStep.Exit)
+			else if (stateStep == FSM.StateStep.Destructor)
 			{
 				mTurnAroundTimer = 0;
 			}
 		}
 		public override void StateWaitToEnter(FSM.StateStep stateStep, float deltaTime)
 		{
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.CurrentAnimation = (int)WardroidAnimList.Idle;
 			}
@@ -950,12 +950,12 @@ namespace Paris.Game.Actor
 		public override void StateEnter(FSM.StateStep stateStep, float deltaTime)
 		{
 			base.StateEnter(stateStep, deltaTime);
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				mLastPattern = -1;
 				Animator.CurrentAnimation = (int)WardroidAnimList.StartRight;
 			}
-			else if (stateStep == FSM.StateStep.Exit)
+			else if (stateStep == FSM.StateStep.Destructor)
 			{
 				// Zone damage starts only once the entrance ends; the shield rectangle is added as
 				// an extra damaging area.
@@ -966,7 +966,7 @@ namespace Paris.Game.Actor
 		public override void StateExit(FSM.StateStep stateStep, float deltaTime)
 		{
 			base.StateExit(stateStep, deltaTime);
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.CurrentAnimation = (int)WardroidAnimList.ExitRight;
 			}
@@ -974,7 +974,7 @@ namespace Paris.Game.Actor
 		public override void StateDead(FSM.StateStep stateStep, float deltaTime)
 		{
 			base.StateDead(stateStep, deltaTime);
-			if (stateStep == FSM.StateStep.Enter)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				Animator.CurrentAnimation = (int)WardroidAnimList.WarDroidDie;
 				MegaBigExplosionFX.SpawnWithActor(this, 45, null, BigExplosionFX.Patterns.WardroidDeath);
@@ -982,7 +982,7 @@ namespace Paris.Game.Actor
 				if (m_fsm.PreviousState != (byte)BossStates.Pause)
 					StatsManagerBase.Singleton.IncrementStatAll((int)PlayerStats.EnemiesStopped, 1);
 			}
-			else if (stateStep == FSM.StateStep.Execute)
+			else if (stateStep == FSM.StateStep.Tick)
 			{
 				if (IsVisibleOnScreen && Animator.CurrentFrameID == 50 && Animator.HasJustChangedFrame)
 					AudioManager.Singleton.PlaySound(80);

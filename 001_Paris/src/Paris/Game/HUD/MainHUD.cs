@@ -482,7 +482,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     break;
                 case FSM.StateStep.Tick:
 
@@ -502,7 +502,7 @@ namespace Paris.Game.HUD
                     }
 
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -514,7 +514,7 @@ namespace Paris.Game.HUD
 
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
 
                     if (currentMission != null)
                     {
@@ -554,7 +554,7 @@ namespace Paris.Game.HUD
                     UpdateLevelMusic();
 
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -563,7 +563,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     SendMessageAll((int) MessageType.DoingVictory, null);
                     break;
                 case FSM.StateStep.Tick:
@@ -571,7 +571,7 @@ namespace Paris.Game.HUD
                     if (PlayerSpawner.Singleton.DidEveryoneDoVictory())
                         m_fsm.ChangeState((int) States.DelayMissionComplete);
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -580,7 +580,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     SendMessageAll((int) MessageType.DoingFail, null);
                     break;
                 case FSM.StateStep.Tick:
@@ -592,7 +592,7 @@ namespace Paris.Game.HUD
                         m_fsm.ChangeState((int) States.MissionFailed);
                     }
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -601,12 +601,12 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     AudioManager.Singleton.PlayMusic(HQ_TRACK, true, false);
                     break;
                 case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -615,12 +615,12 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     AudioManager.Singleton.PlayMusic(HUNTING_TRACK, true, false);
                     break;
                 case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -629,7 +629,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         // Sabotage missions hold for 5 seconds before the countdown. Every other
                         // mission type starts with 0 and leaves on the first tick unless the
@@ -707,7 +707,7 @@ namespace Paris.Game.HUD
                         }
                     }
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -717,7 +717,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     AudioManager.Singleton.PlayMusic("11_Mission_Complete_Stats", true, true);
                     m_missionBannerState = BannerState.Show;
                     m_fLocalTimer = MISSIONBANNER_TIMING[(int) m_missionBannerState];
@@ -734,7 +734,7 @@ namespace Paris.Game.HUD
                 case FSM.StateStep.Tick:
                     UpdateMissionCompletion(i_fDeltaTime, MissionStatus.Completed);
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
                 case FSM.StateStep.Render:
                     // Render Completion
@@ -747,7 +747,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     {
                         m_missionBannerState = BannerState.Show;
                         m_fLocalTimer = MISSIONBANNER_TIMING[(int) m_missionBannerState];
@@ -761,7 +761,7 @@ namespace Paris.Game.HUD
                 case FSM.StateStep.Tick:
                     UpdateMissionCompletion(i_fDeltaTime, MissionStatus.Failed);
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
                 case FSM.StateStep.Render:
                     // Render Completion
@@ -774,12 +774,12 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     SendMessageAll((int) MessageType.DoingMissionReport, null);
                     break;
                 case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -788,7 +788,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // With no current mission the scene changes after 0.5 seconds, going to the
                     // hunting grounds from HQ and to HQ from anywhere else. With a mission it
                     // waits 3 seconds.
@@ -810,7 +810,7 @@ namespace Paris.Game.HUD
                         }
                     }
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -819,7 +819,7 @@ namespace Paris.Game.HUD
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                 {
                     m_missionBannerState = BannerState.Show;
                     m_fLocalTimer = MISSIONBANNER_TIMING[(int) m_missionBannerState];
@@ -828,7 +828,7 @@ namespace Paris.Game.HUD
                 case FSM.StateStep.Tick:
                     UpdateMissionCompletion(i_fDeltaTime, MissionStatus.Failed);
                     break;
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
                 case FSM.StateStep.Render:
                     // Render Completion

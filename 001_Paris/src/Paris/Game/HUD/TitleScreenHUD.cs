@@ -550,18 +550,18 @@ namespace Paris.Game.HUD
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.START:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					m_fLocalTimer = WAIT_TO_EXPLODE;
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.UPDATE:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					m_fLocalTimer -= i_fDeltaTime;
 
 					if (m_fLocalTimer <= 0.0f)
 						m_fsm.ChangeState((byte)States.Explode);
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.STOP:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -570,12 +570,12 @@ namespace Paris.Game.HUD
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.START:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					m_fLocalTimer = EXPLODE_TIME;
 					m_fExplodeDelay = 0.0f;
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.UPDATE:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					m_fLocalTimer -= i_fDeltaTime;
 					m_fExplodeDelay -= i_fDeltaTime;
 					if (m_fExplodeDelay <= 0.0f)
@@ -595,7 +595,7 @@ namespace Paris.Game.HUD
 					}
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.STOP:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -604,13 +604,13 @@ namespace Paris.Game.HUD
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.START:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					m_fLocalTimer = EXPLODE_TIME * 0.4f;
 					Scene2d.Active.FlashColor = Color.White;
 
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.UPDATE:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					m_fLocalTimer -= i_fDeltaTime;
 
 					// The flash colour fades from full white to transparent over 0.4 seconds. STOP
@@ -623,7 +623,7 @@ namespace Paris.Game.HUD
 
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.STOP:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					Scene2d.Active.FlashColor = Scene2d.SCENE2D_FLASH_OFF;
 					break;
 			}
@@ -633,7 +633,7 @@ namespace Paris.Game.HUD
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.START:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					m_fPlayerPos = -240;
 					m_bannerState = MainHUD.BannerState.Show;
 					m_fLocalTimer = MainHUD.MISSIONBANNER_TIMING[(int)m_bannerState];
@@ -643,15 +643,15 @@ namespace Paris.Game.HUD
 
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.UPDATE:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					UpdatePlayerPos(i_fDeltaTime);
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.RENDER:
+				case Paris.System.FSM.FSM.StateStep.Render:
 					RenderLogo();
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.STOP:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -660,7 +660,7 @@ namespace Paris.Game.HUD
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.START:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					// Forces the end-of-sequence layout, so a skipped intro shows the same final
 					// screen as a completed one.
 					m_bReachedSpot = true;
@@ -680,7 +680,7 @@ namespace Paris.Game.HUD
 
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.UPDATE:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					UpdatePlayerPos(i_fDeltaTime);
 
 					m_idleTimer += i_fDeltaTime;
@@ -705,7 +705,7 @@ namespace Paris.Game.HUD
 					}
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.RENDER:
+				case Paris.System.FSM.FSM.StateStep.Render:
 					RenderLogo();
 
 					var renderer = Renderer.Singleton;
@@ -727,7 +727,7 @@ namespace Paris.Game.HUD
 
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.STOP:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -736,13 +736,13 @@ namespace Paris.Game.HUD
 		{
 			switch (stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.START:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.UPDATE:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					break;
 
-				case Paris.System.FSM.FSM.StateStep.STOP:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}

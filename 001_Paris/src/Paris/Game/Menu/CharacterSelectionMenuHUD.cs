@@ -562,12 +562,12 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     m_buttonDisplay.ActiveButtons = MenuButtons.None;
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -579,7 +579,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     m_selectSlotWindow.Visible = (true);
                     m_characterEditWindow.Visible = (false);
                     m_selectSlotSelection.Visible = (false);
@@ -589,7 +589,7 @@ namespace Paris.Game.Menu
                     m_buttonDisplay.ActiveButtons = MenuButtons.Confirm;
                     m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.netJoinGame);
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                         PlayerInfo l_gamePlayerInfo = IsPlayerActive();
                         if (l_gamePlayerInfo != null)
@@ -599,7 +599,7 @@ namespace Paris.Game.Menu
                     }
                     break;
                 // The Confirm label is put back, since JoinGame swapped it to the join text.
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuConfirm);
                     break;
             }
@@ -612,7 +612,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_buttonDisplay.ActiveButtons = MenuButtons.None;
 
@@ -633,7 +633,7 @@ namespace Paris.Game.Menu
                         m_characterEditWindow.Visible = (true);
                     }
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                         // All slots must be ready, including other players' slots, because slot
                         // state is shared.
@@ -648,7 +648,7 @@ namespace Paris.Game.Menu
                             m_fsm.ChangeState((byte)States.SelectSlot);
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                         m_selectSlotWindow.Visible = (false);
                     }
@@ -663,7 +663,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_buttonDisplay.ActiveButtons = (MenuButtons.Confirm | MenuButtons.Cancel);
 
@@ -716,7 +716,7 @@ namespace Paris.Game.Menu
                         m_selectInfo.Dlg.Play(LocUtils.GetText(LocID.mnuSelectCharacter), null);
                     }
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                         if (m_selectSlotSelection.Changed)
                         {
@@ -739,7 +739,7 @@ namespace Paris.Game.Menu
                         }
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                         m_menu.Focus = null;
                         m_selectInfo.Dlg.Stop();
@@ -755,7 +755,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_menu.Focus = m_characterSelect;
                         m_buttonDisplay.ActiveButtons = (MenuButtons.Confirm | MenuButtons.Cancel);
@@ -779,7 +779,7 @@ namespace Paris.Game.Menu
                     }
                     break;
 
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                         if (m_characterSelect.Changed)
                         {
@@ -794,7 +794,7 @@ namespace Paris.Game.Menu
                     }
                     break;
 
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                         m_selectInfo.Dlg.Stop();
                     }
@@ -805,7 +805,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_buttonDisplay.ActiveButtons = (MenuButtons.Confirm | MenuButtons.Cancel);
 
@@ -823,7 +823,7 @@ namespace Paris.Game.Menu
 
                     }
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                         if (m_menu.Ctrl != null)
                         {
@@ -873,7 +873,7 @@ namespace Paris.Game.Menu
                         }
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                         Game.Controller.PlayerController.SuspendKeyboardController = false;
                         m_nameWindow.Visible = (false);
@@ -886,7 +886,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_menu.Focus = m_colorSelector;
 
@@ -903,13 +903,13 @@ namespace Paris.Game.Menu
                         m_selectInfo.Dlg.Play(LocUtils.GetText(LocID.mnuSelectColor), null);
                     }
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                         if (m_colorSelector.Changed)
                             m_characterSelect.SetSelectedPlayer(m_characterSelect.PlayerType, (byte)m_colorSelector.CurrentSelection);
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                         m_colorWindow.Visible = (false);
                         m_selectInfo.Dlg.Stop();
@@ -924,7 +924,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_buttonDisplay.ActiveButtons = MenuButtons.Cancel;
 
@@ -933,11 +933,11 @@ namespace Paris.Game.Menu
                         m_selectSlotReady.Visible = (true);
                     }
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                     }
                     break;
@@ -947,7 +947,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Entering:
+                case FSM.StateStep.Constructor:
                     {
                         m_buttonDisplay.ActiveButtons = (MenuButtons.Confirm | MenuButtons.Cancel);
 
@@ -960,11 +960,11 @@ namespace Paris.Game.Menu
                         m_selectSlotWindow.ForcedTextColor = HUDSubMenu.TEXT_COLOR_GREYED;
                     }
                     break;
-                case FSM.StateStep.Updating:
+                case FSM.StateStep.Tick:
                     {
                     }
                     break;
-                case FSM.StateStep.Leaving:
+                case FSM.StateStep.Destructor:
                     {
                         m_overwriteWarning.Visible = (false);
 

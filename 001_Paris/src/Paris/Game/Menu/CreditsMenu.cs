@@ -301,13 +301,13 @@ namespace Paris.Game.Menu
         {
             switch ( i_stateStep )
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                 {
                     m_fLocalTimer = FADE_DURATION;
                     break;
                 }
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                 {
                     m_fLocalTimer -= i_fDeltaTime;
                     if ( m_fLocalTimer <= 0 )
@@ -316,7 +316,7 @@ namespace Paris.Game.Menu
                     break;
                 }
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                 {
                     break;
                 }
@@ -327,13 +327,13 @@ namespace Paris.Game.Menu
         {
             switch ( i_stateStep )
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     {
                         m_fLocalTimer = IDLE_DURATION;
                         break;
                     }
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         m_fLocalTimer -= i_fDeltaTime;
                         if ( m_fLocalTimer <= 0 )
@@ -343,7 +343,7 @@ namespace Paris.Game.Menu
                         break;
                     }
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -354,13 +354,13 @@ namespace Paris.Game.Menu
         {
             switch ( i_stateStep )
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     {
                         m_fLocalTimer = FADE_DURATION;
                         break;
                     }
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         m_fLocalTimer -= i_fDeltaTime;
                         if ( m_fLocalTimer <= 0 )
@@ -375,7 +375,7 @@ namespace Paris.Game.Menu
                         break;
                     }
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }

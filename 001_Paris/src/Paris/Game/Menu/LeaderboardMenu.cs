@@ -386,19 +386,19 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // The first fetch. The screen waits in this state until the fetch is no longer
                     // refreshing.
                     LeaderboardManagerBase.Singleton.Refresh((int)m_showingLeaderBoard);
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (!LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].Refreshing)
                     {
                         SelectUserSelection();
                         m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -407,12 +407,12 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // m_bIdle gates all pad, keyboard and mouse input and the drawing of rows.
                     // Exit clears it, so nothing reacts while a fetch is running.
                     m_bIdle = true;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Renderer.Singleton.IsMouseVisible)
                     {
                         Vector2 mousePosition = InputManager.Singleton.GetMousePosition();
@@ -473,7 +473,7 @@ namespace Paris.Game.Menu
                         ChangeFilter();
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     m_bIdle = false;
                     break;
             }
@@ -483,7 +483,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_bMovedUp = false;
                     // A board or filter change reloads the whole board. Otherwise this is a page
                     // turn within the same board.
@@ -509,12 +509,12 @@ namespace Paris.Game.Menu
                     m_iSelection = 0;
                     m_iShowingStart = 0;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (!LeaderboardManagerBase.Singleton.Leaderboards[(int)m_nextLeaderboard].Refreshing)
                         m_fsm.ChangeState((byte)States.Idle);
                         
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     if (m_bMovedUp)
                     {
                         if (m_iPreviousRankSelection >= 0)

@@ -914,7 +914,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.Enter:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
 
                     m_menu.Focus = m_mainSelection;
 
@@ -923,11 +923,11 @@ namespace Paris.Game.Menu
                     m_webTicker.Visible = true;
                     Audio.AudioManager.Singleton.PlayMusic( "00_Main_Theme", true, true );
                     break;
-                case Paris.System.FSM.FSM.StateStep.Step:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     ms_menuLockState[m_mainSelection.Selection] = LockState.Unlocked;
                     break;
 
-                case Paris.System.FSM.FSM.StateStep.Exit:
+                case Paris.System.FSM.FSM.StateStep.Destructor:
                     m_mainSelection.Visible = false;
                     m_webUpdate.Visible = false;
                     m_webTicker.Visible = false;
@@ -939,13 +939,13 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = m_socialSelection;
                     m_socialSelection.Visible = true;
                     break;
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     m_socialSelection.Visible = false;
                     break;
             }
@@ -959,13 +959,13 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_socialSelection.Visible = true;
                     break;
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     m_fsm.ChangeState((byte)States.Social);
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -978,7 +978,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_howToPlayCategory.Visible = false;
 
                     m_helpAndOptionsSelection.Visible = true;
@@ -991,7 +991,7 @@ namespace Paris.Game.Menu
                     ((OptionSelectionItem)m_helpAndOptionsSelection.Items[(int)Options.Language]).Value = LocManager.Singleton.CurrentLanguage;
                     ((OptionSelectionItem)m_helpAndOptionsSelection.Items[(int)Options.FaceToFace]).Value = Renderer.Singleton.TwoPlayerFaceToFaceMode ? 1 : 0;
                     break;
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     Audio.AudioManager.Singleton.MusicVolume = ((FloatValueSelectionItem)m_helpAndOptionsSelection.Items[(int)Options.MusicVolume]).Value / 100.0f;
 
                     if (m_helpAndOptionsSelection.Selection == (int)Options.SFXVolume)
@@ -1038,7 +1038,7 @@ namespace Paris.Game.Menu
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     m_helpAndOptionsSelection.Visible = false;
                     break;
             }
@@ -1052,7 +1052,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     ActiveButtons = MenuButtons.MenuActionX | MenuButtons.Cancel | MenuButtons.Confirm;
 
                     m_keyboardMappingSelection.Visible = true;
@@ -1066,7 +1066,7 @@ namespace Paris.Game.Menu
                     m_menuActionButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.JUMP);
                     break;
 
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     if (InputManager.Singleton.IsKeyJustPressed(Keys.Enter) ||
                         (m_confirmButton != Keys.None && InputManager.Singleton.IsKeyJustPressed(m_confirmButton)))
                     {
@@ -1094,7 +1094,7 @@ namespace Paris.Game.Menu
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                         ActiveButtons = MenuButtons.Cancel | MenuButtons.Confirm;
                     break;
             }
@@ -1108,13 +1108,13 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     ActiveButtons = MenuButtons.None;
                     StringValueSelectionItem item = (StringValueSelectionItem)m_keyboardMappingSelection.SelectedItem;
                     item.Value = LocUtils.GetText(LocID.mnuEnterNewKey);
                     break;
 
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     Keys l_pressedKey = InputManager.Singleton.KeyboardJustPressedKey();
                     // Keys.None means nothing was pressed this frame, so it keeps waiting. The
                     // first key pressed, Escape included, is bound.
@@ -1125,7 +1125,7 @@ namespace Paris.Game.Menu
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1138,7 +1138,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_howToPlayCategory.Visible = true;
                     m_howToPlayMainWnd.Visible = false;
 
@@ -1156,10 +1156,10 @@ namespace Paris.Game.Menu
                     ActiveButtons = MenuButtons.Cancel | MenuButtons.Confirm;
                     break;
 
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1172,7 +1172,7 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_howToPlayMainWnd.Visible = true;
                     m_howToPlayCatSelection.Visible = false;
                     m_menu.Focus = null;
@@ -1182,10 +1182,10 @@ namespace Paris.Game.Menu
                     ActiveButtons = MenuButtons.Cancel;
                     break;
 
-                case FSM.StateStep.Step:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

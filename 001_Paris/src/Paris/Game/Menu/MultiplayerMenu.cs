@@ -244,14 +244,14 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init: break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Constructor: break;
+                case FSM.StateStep.Tick:
                     {
                         //Local player have the control
                         m_menuControl.Tick(i_fDeltaTime);
                     }
                     break;
-                case FSM.StateStep.Finalize: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -259,10 +259,10 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     FillLobbyList();
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     {
                         // Polls each frame until the search completes, then builds the list once
                         // and leaves this state.
@@ -273,7 +273,7 @@ namespace Paris.Game.Menu
                         }
                     }
                     break;
-                case FSM.StateStep.Finalize: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -281,8 +281,8 @@ namespace Paris.Game.Menu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init: break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Constructor: break;
+                case FSM.StateStep.Tick:
                     {
                         //Local player have join a server, switch context to next level.
                         m_lobbyListControl.Tick(i_fDeltaTime);
@@ -295,7 +295,7 @@ namespace Paris.Game.Menu
                         }
                     }
                     break;
-                case FSM.StateStep.Finalize: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
     }

@@ -632,14 +632,14 @@ namespace Paris.Game.Actor.GameCutscene
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     Time = 0f;
                     // Starting at -1 lets StartNextActivity's pre-increment land on index 0.
                     mCurrentActivity = -1;
                     StartNextActivity();
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     Time += deltaTime;
 
                     // This check has to come before indexing mScript[mCurrentActivity] below,
@@ -686,7 +686,7 @@ namespace Paris.Game.Actor.GameCutscene
                     }
                     break;
 
-                case FSM.StateStep.RENDER:
+                case FSM.StateStep.Render:
                     // Cast animators hold positions relative to the cutscene, so they are shifted
                     // by Position2D only for the draw and then put back. Text animators are
                     // skipped here because RenderOverplayfield draws them above the playfield.
@@ -706,7 +706,7 @@ namespace Paris.Game.Actor.GameCutscene
                             act.Render(RenderPriority);
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
 
                 default:

@@ -128,9 +128,9 @@ namespace Paris.Game.Actor.Objects
 
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					// This runs only while there is no helmet, so the put-on animation happens
 					// once until a reset. Reset hides the arrow but does not clear the helmet
 					// flag.
@@ -140,7 +140,7 @@ namespace Paris.Game.Actor.Objects
 						mFsm.ChangeState((byte)BobbyStates.PutHelm);
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
 		}
@@ -148,17 +148,17 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = ANIM_PUT_HELMET;
 					// The flag is set when the animation starts, so the hat animations are already
 					// used by the time Idle is entered again.
 					m_bHasHelmet = true;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					if (Animator.Finished)
 						mFsm.ChangeState(NPCState.Idle);
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
 		}

@@ -406,11 +406,11 @@ namespace Paris.Game.Actor.Objects
 			base.StateIdle(i_stateStep, i_fDeltaTime);
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AnimationStates.Idle;
 					mDisplayHPWithAnalyser = true;
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (BodyComponent != null && BodyComponent.CollideWith == CollisionMask.None && Position.Y > m_fStartCollidingAtPos)
 					{
 						BodyComponent.CollideWith = CollisionMask.Ground;
@@ -445,7 +445,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					// The death sound is hidden from the base class so it can play after the timed
 					// explosion instead of on entry.
 					List<SoundItem> deathSounds = DeathSnd;
@@ -469,7 +469,7 @@ namespace Paris.Game.Actor.Objects
 						mExplosion = null;
 					}
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					// This block waits for the explosion to end and then runs once, because
 					// m_bDead guards it.
 					if (!m_bDead && (mExplosion == null || !mExplosion.Active))

@@ -145,7 +145,7 @@ namespace Paris.Game.Actor.Objects
 			base.StateIdle(i_stateStep, i_fDeltaTime);
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 0;
 					if (IsVisibleOnScreen)
 						AudioManager.Singleton.PlaySound(29);
@@ -157,7 +157,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					Animator.Visible = false;
 					BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
 					BodyComponent.Displacement.Speed = Vector3.Zero;
@@ -172,7 +172,7 @@ namespace Paris.Game.Actor.Objects
 					}
 					Scene2d.Active.ApplyGeneralCameraShakeInRange(Position2D, 800f, new Vector2(0f, 5f), 0.3f);
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					// The charge deactivates once the explosion effect finishes.
 					if (!m_fx.Active)
 					{
@@ -188,7 +188,7 @@ namespace Paris.Game.Actor.Objects
 			base.StatePickedUp(i_stateStep, i_fDeltaTime);
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					// When someone other than the owner picks up the charge, the owner loses it
 					// with the true flag. The owner taking it back uses false.
 					if (m_playerPickup != m_owner)

@@ -204,10 +204,10 @@ namespace Paris.Game.Actor.Objects
 
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					m_fLocalTimer = ParisMath.GetRandom(1, 8);
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					m_fLocalTimer -= i_fDeltaTime;
 					if (m_fLocalTimer <= 0)
 					{
@@ -229,7 +229,7 @@ namespace Paris.Game.Actor.Objects
 							mFsm.ChangeState((byte)CatStates.Sleep);
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
 		}
@@ -238,7 +238,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Jumpwindup;
 					// The hop always covers 32 units sideways.
 					float fDestX = Position.X + (IsFacingRight ? 32 : -32);
@@ -256,7 +256,7 @@ namespace Paris.Game.Actor.Objects
                     // in EXIT if the state is left early.
                     BodyComponent.Displacement.Enabled = false;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					if (Animator.CurrentAnimation == (int)AnimationData.CatAnimList.Jumpwindup)
 					{
 						if (Animator.Finished)
@@ -273,7 +273,7 @@ namespace Paris.Game.Actor.Objects
 							mFsm.ChangeState((byte)CatStates.Fall);
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					BodyComponent.Displacement.Enabled = true;
 					break;
 			}
@@ -283,15 +283,15 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Jumprelease;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					// Any vertical contact with the playfield counts as landing.
 					if (BodyComponent.PlayfieldCollision.Y != 0)
 						mFsm.ChangeState((byte)CatStates.Land);
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
                     BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
 					break;
 			}
@@ -301,10 +301,10 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.LandImpact;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					if (Animator.Finished)
 					{
 						// Goes back to walking if walk time is left, even after a run. A wall hit
@@ -317,7 +317,7 @@ namespace Paris.Game.Actor.Objects
 							mFsm.ChangeState(NPCState.Idle);
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
 		}
@@ -326,13 +326,13 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Runstart;
 					// m_nextState stays Run while running. Any other value starts the stop
 					// animation, and the change to that state waits until the stop animation ends.
 					m_nextState = (byte)CatStates.Run;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					switch ((AnimationData.CatAnimList)Animator.CurrentAnimation)
 					{
 						case AnimationData.CatAnimList.Runstart:
@@ -383,7 +383,7 @@ namespace Paris.Game.Actor.Objects
 							break;
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
                     // Every movement state puts the gravity max speed back on exit, so horizontal
                     // speed from one state does not carry into the next.
                     BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
@@ -395,13 +395,13 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Walkloop;
 					BodyComponent.Displacement.MaxSpeed = new Vector3(
 							   Animator.HorizontalFlipped ? -30.0f : 30.0f, 
 							   BodyComponent.Displacement.MaxSpeed.Y,0.0f);
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					m_fWalkTimer -= i_fDeltaTime;
 
 					if (BodyComponent.PlayfieldCollision.Y == 0.0f)
@@ -422,7 +422,7 @@ namespace Paris.Game.Actor.Objects
 						mFsm.ChangeState(NPCState.Idle);
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
                     BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
 					break;
 			}
@@ -432,11 +432,11 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (i_stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					m_fLocalTimer = ParisMath.GetRandom(3,14);
 					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Sleepbegin;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					switch ((AnimationData.CatAnimList)Animator.CurrentAnimation)
 					{
 						case AnimationData.CatAnimList.Sleepbegin:
@@ -460,7 +460,7 @@ namespace Paris.Game.Actor.Objects
 							break;
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
 		}

@@ -114,11 +114,11 @@ namespace Paris.Game.Actor.Objects
 			// animations.
 			switch (stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = ANIM_DRINK_START;
 					mTimer = 0.0f;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					if (Animator.CurrentAnimation == ANIM_DRINK_START)
 					{
 						if (Animator.Finished)
@@ -141,7 +141,7 @@ namespace Paris.Game.Actor.Objects
 							Animator.CurrentAnimation = ANIM_DRINK_FAIL;
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
 		}
@@ -150,17 +150,17 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (stateStep)
 			{
-				case F.StateStep.ENTER:
+				case F.StateStep.Constructor:
 					Animator.CurrentAnimation = ANIM_THROW_COFFEE;
 					break;
-				case F.StateStep.TICK:
+				case F.StateStep.Tick:
 					if (Animator.Finished)
 					{
 						// Talking starts only after the throw animation has finished.
 						mFsm.ChangeState((byte)NPCState.Talk);
 					}
 					break;
-				case F.StateStep.EXIT:
+				case F.StateStep.Destructor:
 					break;
 			}
         }
@@ -169,13 +169,13 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case F.StateStep.ENTER:
+                case F.StateStep.Constructor:
                     // Only ENTER uses the base goodbye. TICK is replaced with: finish the goodbye,
                     // hold idle for 3 seconds, then return to Idle.
                     base.StateGoodBye(stateStep, deltaTime);
                     mTimer = 0.0f;
                     break;
-                case F.StateStep.TICK:
+                case F.StateStep.Tick:
                     if (Animator.CurrentAnimation == GoodbyeAnimation && Animator.Finished)
                     {
                         Animator.CurrentAnimation = IdleAnimation;
@@ -189,7 +189,7 @@ namespace Paris.Game.Actor.Objects
                         mTimer += deltaTime;
                     }
                     break;
-                case F.StateStep.EXIT:
+                case F.StateStep.Destructor:
                     break;
             }
         }

@@ -157,10 +157,10 @@ namespace Paris.Game.Actor.Objects
 			base.StateIdle(stateStep, deltaTime);
 			switch (stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					mTimer = 0.0f;
 					break;
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					// The chop animation starts every 8 seconds. The timer does not count while
 					// the chop plays, because the finish branch runs instead.
 					if (mTimer > CHOP_CHOP_TIMER)
@@ -177,7 +177,7 @@ namespace Paris.Game.Actor.Objects
 						mTimer += deltaTime;
 					}
 					break;
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}

@@ -399,7 +399,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (stateStep)
 			{
-				case FSM.FSM.StateStep.ENTER:
+				case FSM.FSM.StateStep.Constructor:
 					#region ENTER
 					BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
 					mIdleTimer = 0.0f;
@@ -407,7 +407,7 @@ namespace Paris.Game.Actor.Objects
 					mPlayers.Clear();
 					#endregion
 					break;
-				case FSM.FSM.StateStep.UPDATE:
+				case FSM.FSM.StateStep.Tick:
 					#region UPDATE
 					if (mCurrentFloor != null && mCurrentFloor.Position.Y != Position.Y)
 					{
@@ -484,7 +484,7 @@ namespace Paris.Game.Actor.Objects
 					}
 					#endregion
 					break;
-				case FSM.FSM.StateStep.EXIT:
+				case FSM.FSM.StateStep.Destructor:
 					#region EXIT
 					#endregion
 					break;
@@ -496,7 +496,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (stateStep)
 			{
-				case FSM.FSM.StateStep.ENTER:
+				case FSM.FSM.StateStep.Constructor:
 				#region ENTER
 				BodyComponent.Displacement.MaxSpeed = Vector3.UnitY * (mMoveUp ? -MoveSpeed : MoveSpeed);
 
@@ -513,7 +513,7 @@ namespace Paris.Game.Actor.Objects
 				}
 			#endregion
 			break;
-				case FSM.FSM.StateStep.UPDATE:
+				case FSM.FSM.StateStep.Tick:
 				#region UPDATE
 				var snapRect2 = GetSnapRect();
 				//snap player inside
@@ -536,7 +536,7 @@ namespace Paris.Game.Actor.Objects
 
 				#endregion
 				break;
-				case FSM.FSM.StateStep.EXIT:
+				case FSM.FSM.StateStep.Destructor:
 				#region EXIT
 
 				BodyComponent.Displacement.MaxSpeed = Vector3.Zero;

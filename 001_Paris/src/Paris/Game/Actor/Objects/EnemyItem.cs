@@ -80,12 +80,12 @@ namespace Paris.Game.Actor.Objects
       {
          switch (stateStep)
          {
-            case FSM.FSM.StateStep.ENTER:
+            case FSM.FSM.StateStep.Constructor:
                Animator.CurrentAnimation = (int)BaseAnimation;
                BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed * Vector3.UnitX + PlayerSettings.GRAVITY_MAX;
                BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration * Vector3.UnitX + PlayerSettings.GRAVITY_ACCEL;
                break;
-            case FSM.FSM.StateStep.UPDATE:
+            case FSM.FSM.StateStep.Tick:
                // Only a downward move into the floor counts as landing; hitting a ceiling on the
                // way up does not.
                if (BodyComponent.HasCollidedWithPlayfieldOnY && BodyComponent.PreviousDisplacement.Y > 0)
@@ -93,7 +93,7 @@ namespace Paris.Game.Actor.Objects
                   m_fsm.ChangeState((byte)States.Land);
                }
                break;
-            case FSM.FSM.StateStep.EXIT:
+            case FSM.FSM.StateStep.Destructor:
                break;
 
          }
@@ -102,14 +102,14 @@ namespace Paris.Game.Actor.Objects
       {
          switch (stateStep)
          {
-            case FSM.FSM.StateStep.ENTER:
+            case FSM.FSM.StateStep.Constructor:
                // Relies on the landing animation directly following the base animation in the
                // list.
                Animator.CurrentAnimation++;
                mTimer = 0;
                BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                break;
-            case FSM.FSM.StateStep.UPDATE:
+            case FSM.FSM.StateStep.Tick:
                if (Animator.Finished)
                {
                   mTimer += deltaTime;
@@ -125,7 +125,7 @@ namespace Paris.Game.Actor.Objects
                   }
                }
                break;
-            case FSM.FSM.StateStep.EXIT:
+            case FSM.FSM.StateStep.Destructor:
                break;
 
          }

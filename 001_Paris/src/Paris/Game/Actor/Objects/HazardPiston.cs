@@ -53,7 +53,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (stateStep) 
 			{
-				case FSM.FSM.StateStep.ENTER:
+				case FSM.FSM.StateStep.Constructor:
 					mTimer = 0.0f;
 					// The editor shows the extended pose so level designers can see its reach.
 					if (!Paris.Engine.Context.ContextManager.Singleton.EditorMode)
@@ -62,10 +62,10 @@ namespace Paris.Game.Actor.Objects
 						Animator.CurrentAnimation = (int)PistonAnimList.CutterUpIdle;
 					UpdateAnimationRotation();						
 					break;
-				case FSM.FSM.StateStep.UPDATE:
+				case FSM.FSM.StateStep.Tick:
 					base.StateIdle(stateStep, deltaTime);
 					break;
-				case FSM.FSM.StateStep.EXIT:
+				case FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -74,11 +74,11 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch (stateStep) 
 			{
-				case FSM.FSM.StateStep.ENTER:
+				case FSM.FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)PistonAnimList.CutterUp;
 					UpdateAnimationRotation();
 					break;
-				case FSM.FSM.StateStep.UPDATE:
+				case FSM.FSM.StateStep.Tick:
 					switch ((PistonAnimList)Animator.CurrentAnimation)
 					{
 						case PistonAnimList.CutterUp:
@@ -116,7 +116,7 @@ namespace Paris.Game.Actor.Objects
 							throw new global::System.IndexOutOfRangeException();
 					}
 					break;
-				case FSM.FSM.StateStep.EXIT:
+				case FSM.FSM.StateStep.Destructor:
 					break;
 			}
 		}

@@ -203,7 +203,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			switch( stateStep )
 			{
-			case FSM.StateStep.Start:
+			case FSM.StateStep.Constructor:
 				mTimer = 0;
 
 				// Being hidden and paused is what keeps the spout inert while idle.
@@ -221,7 +221,7 @@ namespace Paris.Game.Actor.Objects
                         (byte)HazardSpoutStates.Spout);
 
 				break;
-			case FSM.StateStep.End:
+			case FSM.StateStep.Destructor:
 				break;
 			}
 		}
@@ -230,7 +230,7 @@ namespace Paris.Game.Actor.Objects
 			int iAnimBase = ANIMATION_COUNT * (int)ElmType;
 			switch( stateStep )
 			{
-			case FSM.StateStep.Start:
+			case FSM.StateStep.Constructor:
 				Animator.CurrentAnimation = iAnimBase;
                 Animator.Visible = true;
                 Animator.Paused = false;
@@ -288,7 +288,7 @@ namespace Paris.Game.Actor.Objects
 				}
 
 				break;
-			case FSM.StateStep.End:
+			case FSM.StateStep.Destructor:
 				break;
 			}
 		}

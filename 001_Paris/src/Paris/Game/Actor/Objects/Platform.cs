@@ -230,12 +230,12 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         if (FallPattern != FallPatterns.NoMovement && BodyComponent.LinkedBodies.Count > 0 &&
                             GetTotalWeightOnPlatform() > FallingWeight)
@@ -244,7 +244,7 @@ namespace Paris.Game.Actor.Objects
                         }                        
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -255,7 +255,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         Vector3 speed = BodyComponent.Displacement.MaxSpeed;
                         // Forward means up (negative Y); the first leg always heads toward the top
@@ -267,7 +267,7 @@ namespace Paris.Game.Actor.Objects
 
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         // Zero MaxSpeed marks the pause at an end of travel.
                         if (BodyComponent.Displacement.MaxSpeed == Vector3.Zero)
@@ -294,7 +294,7 @@ namespace Paris.Game.Actor.Objects
                         }
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                         break;
@@ -306,7 +306,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         Vector3 speed = BodyComponent.Displacement.MaxSpeed;
                         // Forward means left, matching the vertical case where forward is up.
@@ -317,7 +317,7 @@ namespace Paris.Game.Actor.Objects
 
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         if (BodyComponent.Displacement.MaxSpeed == Vector3.Zero)
                         {
@@ -341,7 +341,7 @@ namespace Paris.Game.Actor.Objects
                         }
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                         break;
@@ -353,7 +353,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                         if (FallPattern == FallPatterns.Elevate)
@@ -362,7 +362,7 @@ namespace Paris.Game.Actor.Objects
                             BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         // Excess weight above the limit; no excess sends it back home.
                         int weight = GetTotalWeightOnPlatform() - FallingWeight;
@@ -392,7 +392,7 @@ namespace Paris.Game.Actor.Objects
                         
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -403,7 +403,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         // Home is up for a falling platform and down for an elevating one.
                         BodyComponent.Displacement.MaxSpeed = Vector3.UnitY * -MoveSpeed;
@@ -411,7 +411,7 @@ namespace Paris.Game.Actor.Objects
                             BodyComponent.Displacement.MaxSpeed *= -1;
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         // Arrival is tested by crossing InitialPosition, so a small overshoot
                         // still ends the move.
@@ -427,7 +427,7 @@ namespace Paris.Game.Actor.Objects
                         }
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }

@@ -42,11 +42,11 @@ namespace Paris.Game.Actor.Objects
 
             switch (i_stateStep)
             {
-                case FSM.StateStep.ON_ENTER:
+                case FSM.StateStep.Constructor:
                     base.Animator.CurrentAnimation = 0;
                     StopZoneDamage();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     // Any other animation, such as a hit reaction, falls back to the idle
                     // animation 0 once it has finished.
                     if (base.Animator.CurrentAnimation != 0 && base.Animator.Finished)
@@ -55,7 +55,7 @@ namespace Paris.Game.Actor.Objects
                     break;
               
 
-                case FSM.StateStep.DRAW:
+                case FSM.StateStep.Render:
                     break;
             }
         }

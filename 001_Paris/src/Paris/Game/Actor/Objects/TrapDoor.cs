@@ -136,14 +136,14 @@ namespace  Paris.Game.Actor.Objects
             switch (stateStep)
             {
 
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = 1;
                         mTimer = 0.0f;
                         mHasUpdatedTiles = false;
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         // Tiles are removed once, when the animation reaches the open frame, not
                         // on entering the state, so players fall in step with the visual.
@@ -165,7 +165,7 @@ namespace  Paris.Game.Actor.Objects
 
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -177,7 +177,7 @@ namespace  Paris.Game.Actor.Objects
             switch (stateStep)
             {
 
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         mHasUpdatedTiles = false;
                         mTimer = 0.0f;
@@ -186,7 +186,7 @@ namespace  Paris.Game.Actor.Objects
 						if (ContextManager.Singleton.EditorMode) Animator.CurrentFrameID = Animator.CurrentAnimationFrameCount - 1;
                         break;
                     }
-                case FSM.StateStep.PROCESS:
+                case FSM.StateStep.Tick:
                     {
                         // Solid tiles come back only once the door visibly reaches the closed
                         // frame; the value 9 is written back over the zone.
@@ -229,7 +229,7 @@ namespace  Paris.Game.Actor.Objects
 
                         break;
                     }
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }

@@ -313,7 +313,7 @@ namespace Paris.Game.Actor.Projectiles
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)m_settings.IdleAnimID;
                     // The fuse starts counting at spawn, but it can only fire once the grenade is
                     // at rest. See the Update check below.
@@ -321,7 +321,7 @@ namespace Paris.Game.Actor.Projectiles
 
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (BodyComponent.CollidingWithPlayfield && BodyComponent.Enabled)
                     {
                         if (BodyComponent.Displacement.Speed.X != 0)
@@ -374,7 +374,7 @@ namespace Paris.Game.Actor.Projectiles
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     this.UpdatePriority();
 
                     //Stop the grenade
@@ -392,7 +392,7 @@ namespace Paris.Game.Actor.Projectiles
 
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     //When reaching the end of the explosion sequence, enter sleep mode.
                     if (Animator.Finished)
                         Active = false;

@@ -54,7 +54,7 @@ namespace Paris.Game.Actor.Projectiles
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     BodyComponent.Displacement.Acceleration = Vector3.Zero;
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                     // Starts at Idle, so the Drop case runs only if another animation is set
@@ -62,7 +62,7 @@ namespace Paris.Game.Actor.Projectiles
                     Animator.CurrentAnimation = (int)MunsterlanderprojectilesAnimList.PoopbombIdle;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     // Shared timer for the idle and flash phases. It is reset on each phase
                     // change.
                     mTimer += deltaTime;
@@ -125,7 +125,7 @@ namespace Paris.Game.Actor.Projectiles
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     // Y is negative upward, so the dog leaps up and gravity brings it down.
                     BodyComponent.Displacement.Speed = DOG_IMPULSE;
                     BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
@@ -133,7 +133,7 @@ namespace Paris.Game.Actor.Projectiles
                     Animator.CurrentAnimation = (int)MunsterlanderprojectilesAnimList.UpwardAttackProjectileA;
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     switch ((MunsterlanderprojectilesAnimList)Animator.CurrentAnimation)
                     {
                         // Start middle animation.

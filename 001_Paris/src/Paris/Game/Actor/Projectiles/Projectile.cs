@@ -1057,7 +1057,7 @@ namespace Paris.Game.Actor.Projectiles
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 					Active = true;
 				// Falls back to animation 0 when the elemental offset goes past the animations the
 				// sprite has.
@@ -1069,7 +1069,7 @@ namespace Paris.Game.Actor.Projectiles
 					UpdateDirection();
 					ResetDistanceTravelled();
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					UpdateDistanceTravelled();
 					// Distance is updated before the bounce and range checks that read it.
 					UpdateHomingDirection(i_fDeltaTime);
@@ -1159,7 +1159,7 @@ namespace Paris.Game.Actor.Projectiles
 						m_vPreviousSpeed = BodyComponent.Displacement.Speed;
 
 					break;
-				case FSM.StateStep.Finish:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1168,7 +1168,7 @@ namespace Paris.Game.Actor.Projectiles
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 
 					// Finish death animation and disappear...
 				if (Animator.CurrentAnimation + 2 < Animator.AnimationCount)
@@ -1184,7 +1184,7 @@ namespace Paris.Game.Actor.Projectiles
 						BigExplosionFX.Spawn(Position, BigExplosionFX.Patterns.BigWardroidBullet);
 
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (Animator.Finished)
 					{
 						if (IsFragment)
@@ -1197,7 +1197,7 @@ namespace Paris.Game.Actor.Projectiles
 						Active = false;
 					}
 					break;
-				case FSM.StateStep.Finish:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1206,7 +1206,7 @@ namespace Paris.Game.Actor.Projectiles
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 					
 					if (BodyComponent != null)
 						BodyComponent.Displacement.Enabled = false;
@@ -1233,7 +1233,7 @@ namespace Paris.Game.Actor.Projectiles
 
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					// Stall for animation...
 					if (Animator.Finished)
 					{
@@ -1242,7 +1242,7 @@ namespace Paris.Game.Actor.Projectiles
 					}
 					break;
 
-				case FSM.StateStep.Finish:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}

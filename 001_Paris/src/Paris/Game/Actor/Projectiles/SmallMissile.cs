@@ -39,11 +39,11 @@ namespace Paris.Game.Actor.Projectiles
 			base.StateIdle(i_stateStep, i_fDeltaTime);
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 					// Animator already sets to Idle
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					// Animation index 1 is the horizontal frame and 2 the vertical one.
 					switch ((DogtanksmallmissileAnimList)Animator.CurrentAnimation)
 					{
@@ -60,7 +60,7 @@ namespace Paris.Game.Actor.Projectiles
 					}
 					break;
 
-				case FSM.StateStep.Finish:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -70,15 +70,15 @@ namespace Paris.Game.Actor.Projectiles
 			base.StateDead(i_stateStep, i_fDeltaTime);
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Start:
+				case FSM.StateStep.Constructor:
 					// Explode!
 					Animator.CurrentAnimation = 3;
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
 
-				case FSM.StateStep.Finish:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}

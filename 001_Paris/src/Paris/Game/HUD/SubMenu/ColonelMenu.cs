@@ -493,7 +493,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					m_menu.Focus = m_rankSelection;
 					
 					m_talkWnd.Visible = false;
@@ -515,10 +515,10 @@ namespace Paris.Game.HUD.SubMenu
 					}
 
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					
 					break;
-				case FSM.StateStep.Cleanup:
+				case FSM.StateStep.Destructor:
 					
 					break;
 			}
@@ -528,7 +528,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					m_menu.Focus = m_missionListSelection;
 					
 					m_rankSelectWindow.Visible = false;
@@ -557,12 +557,12 @@ namespace Paris.Game.HUD.SubMenu
 					UpdateMissionTypeDescription();
 					
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if ( m_missionListSelection.Changed )
 						UpdateMissionTypeDescription();
 					
 					break;
-				case FSM.StateStep.Cleanup:
+				case FSM.StateStep.Destructor:
 					m_buttonDisplay.ActiveButtons = MenuButtons.Accept|MenuButtons.Cancel;
 					break;
 			}
@@ -572,7 +572,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					m_menu.Focus = null;
 					
 					m_rewards.Visible = true;
@@ -602,9 +602,9 @@ namespace Paris.Game.HUD.SubMenu
 						m_rewardOdds[i].Value = (((int)(((float)(int)(info.LootTable[i].m_chance)/255.0f)*100.0f)));
 					}
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
-				case FSM.StateStep.Cleanup:
+				case FSM.StateStep.Destructor:
 					m_buttonDisplay.ActiveButtons = MenuButtons.Accept|MenuButtons.Cancel;
 					break;
 			}
@@ -614,7 +614,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					// Clear pointer
 					m_menu.Focus = null;
 					// Accept to select mission - B to go back
@@ -641,14 +641,14 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					// The Y action (read through Abandon) opens the rewards overlay.
 					if (m_player.Controller.Abandon())
 					{
 						m_fsm.ChangeState((byte)ColonelStates.Rewards);
 					}
 					break;
-				case FSM.StateStep.Cleanup:
+				case FSM.StateStep.Destructor:
 					ActiveButtons = MenuButtons.Accept | MenuButtons.Cancel;
 					break;
 			}
@@ -658,15 +658,15 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch ( i_stateStep )
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					m_confirmSelection.ResetSelection();
 					m_confirmDescription.Dlg.Play(LocManager.Singleton.GetString(896));
 					m_menu.Focus = m_confirmSelection;
 					m_confirmDescription.Visible = true;	
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
-				case FSM.StateStep.Cleanup:
+				case FSM.StateStep.Destructor:
 					m_confirmDescription.Visible = false;
 					break;
 			}
@@ -676,7 +676,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					//Display "Primary Mission Improves Rank!"
 					m_primaryRequired.Visible = true;
 					
@@ -690,7 +690,7 @@ namespace Paris.Game.HUD.SubMenu
 					m_menu.Focus = null;
 					
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 
 					// Standby ends when the player is no longer ready. For the host, it also ends
 					// when the current mission has been cleared to -1.
@@ -710,7 +710,7 @@ namespace Paris.Game.HUD.SubMenu
 						}
 					}
 					break;
-				case FSM.StateStep.Cleanup:
+				case FSM.StateStep.Destructor:
 					m_missionInfoGroup.Visible = false;
 					
 					m_primaryRequired.Visible = false;

@@ -299,7 +299,7 @@ namespace Paris.Game.HUD.SubMenu
             base.StateMain(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     {
                         m_todaysSpecialWindow.Visible = false;
                         // Today's special is locked while a food skill is active (FoodSkill is not
@@ -310,11 +310,11 @@ namespace Paris.Game.HUD.SubMenu
                             (m_player.Invntry.ExtraHealth > 0));
                         break;
                     }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         break;
                     }
-                case FSM.StateStep.END:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -325,7 +325,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     {
                         m_todaysSpecialSelection.Visible = true;
                         m_todaysSpecialSelectionSide.Visible = false;
@@ -366,13 +366,13 @@ namespace Paris.Game.HUD.SubMenu
                         m_todaysSpecialSelection.Refresh();
                         break;
                     }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         // Totals are only recomputed when the cursor moves, not on every frame.
                         if (m_todaysSpecialSelection.Changed) SetDishInfo();
                         break;
                     }
-                case FSM.StateStep.END:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -383,7 +383,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     {
                         m_todaysSpecialSelectionSide.Visible = true;
                         m_todaysSpecialSelection.Visible = false;
@@ -428,12 +428,12 @@ namespace Paris.Game.HUD.SubMenu
                         m_todaysSpecialSelectionSide.Refresh();
                         break;
                     }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         if (m_todaysSpecialSelectionSide.Changed) SetDishInfo();
                         break;
                     }
-                case FSM.StateStep.END:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -444,7 +444,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     {
                         // The window is greyed while the dialog is open, and END restores it,
                         // whichever way the state is left.
@@ -469,11 +469,11 @@ namespace Paris.Game.HUD.SubMenu
                         m_todaysSpecialConfirmDialog.Dlg.GoToEndOfBlock();
                         break;
                     }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         break;
                     }
-                case FSM.StateStep.END:
+                case FSM.StateStep.Destructor:
                     {
                         m_todaysSpecialConfirmDialog.Visible = false;
                         m_todaysSpecialWindow.ForcedTextColor = null;

@@ -430,7 +430,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						m_talkMainWnd.Visible = false;
 						m_nameWindow.Visible = true;
@@ -442,7 +442,7 @@ namespace Paris.Game.HUD.SubMenu
 						PlayerController.SuspendKeyboardController = true;
 					}
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						if (m_menu.Ctrl != null)
 						{
@@ -480,7 +480,7 @@ namespace Paris.Game.HUD.SubMenu
 						}
 					}
 					break;
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					m_talkMainWnd.Visible = true;
 					PlayerController.SuspendKeyboardController = false;
 					break;
@@ -491,7 +491,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						m_menu.Focus = m_outfitColorSelector;
 
@@ -513,7 +513,7 @@ namespace Paris.Game.HUD.SubMenu
 						m_outfitColorSelector.SetPickedColor(m_player.CurrentSave.m_playerPalette);
 					}
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						if (m_outfitColorSelector.Changed)
 						{
@@ -523,7 +523,7 @@ namespace Paris.Game.HUD.SubMenu
 						}
 					}
 					break;
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 					}
 					break;
@@ -534,7 +534,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					{
 						m_craftWindow.Visible = true;
 						m_menu.Focus = m_craftItemSelection;
@@ -567,13 +567,13 @@ namespace Paris.Game.HUD.SubMenu
 						UpdateTentCraftSelection();
 					}
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					if (m_craftItemSelection.Changed)
 					{
 						UpdateTentCraftSelection();
 					}
 					break;
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					m_fashionExtraInfo.Visible = false;
 					break;
 			}
@@ -583,7 +583,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Enter:
+				case FSM.StateStep.Constructor:
 					m_confirmWnd.Visible = true;
 					m_confirmSelection.ResetSelection();
 					m_menu.Focus = m_confirmSelection;
@@ -598,9 +598,9 @@ namespace Paris.Game.HUD.SubMenu
 					else
 						m_fashionExtraInfo.Dlg.Play(String.Format(LocManager.Singleton.GetString(3462), l_item.ItemInfo.Name), null);
 					break;
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					m_fashionExtraInfo.Visible = false;
 					m_confirmWnd.Visible = false;
 					break;

@@ -327,12 +327,12 @@ namespace Paris.Game.HUD.SubMenu
 
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_forgeWnd.Visible = false;
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
                 default: break;
             }
@@ -342,7 +342,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     ActiveButtons = MenuButtons.ConfirmCancel;
                     m_forgeWnd.Visible = true;
                     m_talkMainWnd.Visible = false;
@@ -362,7 +362,7 @@ namespace Paris.Game.HUD.SubMenu
                     SetKnifeInfo();
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (m_forgeKnifeSelection.Changed)
                         SetKnifeInfo();
 
@@ -376,7 +376,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -385,7 +385,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Init:
+                case FSM.StateStep.Constructor:
                     m_confirmWnd.Visible = true;
                     m_menu.Focus = m_confirmSelection;
                     m_confirmSelection.ResetSelection();
@@ -394,10 +394,10 @@ namespace Paris.Game.HUD.SubMenu
                     m_forgeKnifeDescription.Dlg.Play(string.Format(LocManager.Singleton.GetString(1301), LocManager.Singleton.GetString(item.ItemInfo.NameLocID)));
                     break;
 
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Only the confirm window is hidden here; the forge window stays visible for
                     // the return to ForgeKnife.
                     m_confirmWnd.Visible = false;

@@ -657,15 +657,15 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch(i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                 {
                         break;
                 }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                 {
                         break;
                 }
-                case FSM.StateStep.TERMINATE:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -676,18 +676,18 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         ActiveButtons = MenuButtons.Confirm;
                         m_rankupWindow.Visible = false;
                         m_missionReportWindow.Visible = true;
                         break;
                     }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         break;
                     }
-                case FSM.StateStep.TERMINATE:
+                case FSM.StateStep.Destructor:
                     {
                         break;
                     }
@@ -698,7 +698,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     {
                         ActiveButtons = MenuButtons.Confirm;
                         m_missionReportWindow.Visible = true;
@@ -709,11 +709,11 @@ namespace Paris.Game.HUD.SubMenu
                         m_missionReportWindow.ForcedTextColor = TEXT_COLOR_GREYED;
                         break;
                     }
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     {
                         break;
                     }
-                case FSM.StateStep.TERMINATE:
+                case FSM.StateStep.Destructor:
                     {
                         m_missionReportWindow.ForcedTextColor = null;
                         break;

@@ -400,7 +400,7 @@ namespace Paris.Game.HUD.SubMenu
             base.StateMain(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     // Selection is only reset when coming from state 0, so returning from a sub
                     // screen keeps the cursor where it was.
                     if (m_fsm.PreviousState == 0)
@@ -413,7 +413,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     m_fRetryCantConnectTimer = 0.0f;
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     // avoid the mode change between the update and the passive update and ensure we are switching back from custom if needed
                     if (m_iCurrentMultiMode != (((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected ? ((int)((NetworkManagerBase)NetworkManagerBase.Singleton).GameType) : (int)NetworkGameType.GAME_OFFLINE))
                         RefreshMode();
@@ -462,7 +462,7 @@ namespace Paris.Game.HUD.SubMenu
                         }
                     }
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     // Hides the talk window, which StateSelectMultiMode shows on entry.
                     m_talkWnd.Visible = false;
                     break;
@@ -473,13 +473,13 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
                     m_refreshWindow.Visible = true;
                     AddFindRules();
                     ((NetworkManagerBase)NetworkManagerBase.Singleton).FindGames();                
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     if (((NetworkManagerBase)NetworkManagerBase.Singleton).IsLobbyListReady())
                     {
                         // Debug list mode always shows the list. Otherwise the first lobby found
@@ -504,7 +504,7 @@ namespace Paris.Game.HUD.SubMenu
                         }
                     }
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     m_refreshWindow.Visible = false;
                     break;
             }
@@ -514,12 +514,12 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
 
                     m_joiningGame.Visible = true;
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     // Closes once join readiness is reported again, taken as the point where the
                     // join has settled.
                     if (((NetworkManagerBase)NetworkManagerBase.Singleton).IsJoinGameReady())
@@ -527,7 +527,7 @@ namespace Paris.Game.HUD.SubMenu
                         Close();
                     }
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     m_joiningGame.Visible = false;
                     break;
             }
@@ -537,19 +537,19 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     m_refreshWindow.Visible = true;
                     m_menu.Focus = null;
                     ((NetworkManagerBase)NetworkManagerBase.Singleton).RefreshFriendList();
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     // Waits until the friend refresh finishes before moving to the invite list, so
                     // that list is built from the completed result.
                     if (!((NetworkManagerBase)NetworkManagerBase.Singleton).RefresingFriendList)
                         m_fsm.ChangeState((byte)RadioOperatorStates.InviteFriend);
 
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     m_refreshWindow.Visible = false;
                     break;
             }
@@ -559,7 +559,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     m_inviteFriendWindow.Visible = true;
                     m_menu.Focus = m_inviteFriendSelection;
 
@@ -571,9 +571,9 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     m_inviteFriendSelection.RefreshPositioning();
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     m_inviteFriendWindow.Visible = false;
                     m_menu.Focus = null;
                     break;
@@ -584,7 +584,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
                     m_multiModeWindow.Visible = true;
                     m_talkWnd.Visible = true;
@@ -594,7 +594,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_multiMode.Text = GAMETYPE_LOC[m_iSelectionMultiMode];
                     m_descriptionDlg.Dlg.Play(LocManager.Singleton.GetString((int)GAMETYPE_LOC_DESC[m_iSelectionMultiMode]), null);
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     Vector2 l_v = m_player.Controller.GetMenuDirection(true);
                     if (l_v.X != 0)
                     {
@@ -610,7 +610,7 @@ namespace Paris.Game.HUD.SubMenu
                         m_descriptionDlg.Dlg.Play(LocManager.Singleton.GetString((int)GAMETYPE_LOC_DESC[m_iSelectionMultiMode]), null);
                     }
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -619,7 +619,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus            = m_dbgGameList;
                     m_dbgGameListWindow.Visible = true;
 
@@ -638,9 +638,9 @@ namespace Paris.Game.HUD.SubMenu
                     // An empty lobby list shows the "no game found" text in place of the list.
                     m_dbgNoGames.Visible = (m_dbgGameList.Items.Count <= 0);
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
 		            m_dbgGameListWindow.Visible = false;
                     break;
             }
@@ -650,17 +650,17 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.OnEnter:
+                case FSM.StateStep.Constructor:
                     // Waits 0.15 s before going back to the main list, likely so the accept press
                     // is not read again by the main menu.
                     m_fLocalTimer = 0.15f;
                     break;
-                case FSM.StateStep.OnUpdate:
+                case FSM.StateStep.Tick:
                     m_fLocalTimer -= i_fDeltaTime;
                     if (m_fLocalTimer < 0)
                         m_fsm.ChangeState((byte)States.Main);
                     break;
-                case FSM.StateStep.OnExit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -1083,12 +1083,12 @@ namespace Paris.Game.HUD.SubMenu
             base.StateMain(i_stateStep, i_fDeltaTime);
             switch(i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_player.InitEquipement();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1100,7 +1100,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     ActiveButtons |= MenuButtons.MenuActionX;
                     m_menu.Focus = m_backPackSelection;
                     ((MenuObject)m_supplyBoxWindow).Visible = true;
@@ -1133,7 +1133,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_backPackTotalWeight.Value = ItemData.CalculateEquippedItemsWeight(m_player.Invntry.EquippedItems);
                     SetSupplyBoxInfo();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if (m_backPackSelection.Changed) SetSupplyBoxInfo();
                     // The deposit press is honoured only on a filled slot. The quantity returns to
                     // the box implicitly, since box counts are owned minus equipped.
@@ -1162,7 +1162,7 @@ namespace Paris.Game.HUD.SubMenu
                         SetSupplyBoxInfo();
                     }
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ActiveButtons &= ~MenuButtons.MenuActionX;
                     break;
             }
@@ -1176,7 +1176,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch(i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = m_supplyBoxSelection;
                     ((MenuObject)m_backPackWeightWindow).Visible = false;
                     ((MenuObject)m_supplyBoxWeightWindow).Visible = true;
@@ -1193,10 +1193,10 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     SetSupplyBoxInfo();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if (m_supplyBoxSelection.Changed) SetSupplyBoxInfo();
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1209,7 +1209,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
                     ((MenuObject)m_supplyBoxWeightWindow).Visible = false;
                     ((MenuObject)m_supplyBoxQtyWindow).Visible = true;
@@ -1224,9 +1224,9 @@ namespace Paris.Game.HUD.SubMenu
                     int maxEquip = GetMaxEquipCount();
                     m_supplyBoxQtyValue.TextColor = m_supplyBoxQtyValue.Value == maxEquip ? TEXT_COLOR_RED : TEXT_COLOR;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1235,7 +1235,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     ((MenuObject)m_talkWnd).Visible = true;
                     ((MenuObject)m_talkMainWnd).Visible = false;
                     m_menu.Focus = m_sellSelectTypeSelection;
@@ -1244,9 +1244,9 @@ namespace Paris.Game.HUD.SubMenu
                     m_descriptionDlg.Dlg.Play(LocManager.Singleton.GetString(1305), null);
                     if(m_fsm.PreviousState == START_MENU_STATE) m_sellSelectTypeSelection.ResetSelection();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ((MenuObject)m_sellSelectTypeWnd).Visible = false;
                     break;
             }
@@ -1256,15 +1256,15 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch(i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     ((MenuObject)m_sellWindow).Visible = false;
                     ((MenuObject)m_sellWeaponPartsWindow).Visible = true;
                     m_menu.Focus = m_sellWeaponPartsSelection;
                     if (m_fsm.PreviousState == (int)ShopKeeperStates.SelectSellType) m_sellWeaponPartsSelection.ResetSelection();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ((MenuObject)m_sellWeaponPartsWindow).Visible = false;
                     break;
             }
@@ -1277,7 +1277,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     ((MenuObject)m_talkWnd).Visible = false;
                     m_menu.Focus = m_sellSelection;
                     ((MenuObject)m_sellQtyWindow).Visible = false;
@@ -1306,10 +1306,10 @@ namespace Paris.Game.HUD.SubMenu
                         SetSellItemInfo();
                     }
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if (m_sellSelection.Changed) SetSellItemInfo();
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1321,7 +1321,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
                     ((MenuObject)m_sellQtyWindow).Visible = true;
                     m_sellQtyCount.Value = 1;
@@ -1330,9 +1330,9 @@ namespace Paris.Game.HUD.SubMenu
                     int maxSell = GetMaxSellCount(item.ItmType);
                     m_sellQtyCount.TextColor = m_sellQtyCount.Value == maxSell ? TEXT_COLOR_RED : TEXT_COLOR;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1345,7 +1345,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = m_buyTypeSelection;
                     ((MenuObject)m_buySelectionWindow).Visible = true;
                     ((MenuObject)m_buyWindow).Visible = false;
@@ -1358,9 +1358,9 @@ namespace Paris.Game.HUD.SubMenu
                         m_buyTypeSelection.ResetSelection();
                     }
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ((MenuObject)m_buySelectionWindow).Visible = false;
                     break;
             }
@@ -1373,7 +1373,7 @@ namespace Paris.Game.HUD.SubMenu
 
                 // Rebuilds the materials list from MatsForSale on each entry because a purchase
                 // removes entries. The selection is clamped to the new count.
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     ((MenuObject)m_buyMatWindow).Visible = true;
                     ((MenuObject)m_talkWnd).Visible = false;
                     {
@@ -1414,11 +1414,11 @@ namespace Paris.Game.HUD.SubMenu
                         SetBuyMatInfo();
                     }
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if (m_buyMatSelection.Changed)
                         SetBuyMatInfo();
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
 
             }
@@ -1432,7 +1432,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
 
                     m_menu.Focus = m_confirmSelection;
                     ((MenuObject)m_confirmWnd).Visible = true;
@@ -1441,9 +1441,9 @@ namespace Paris.Game.HUD.SubMenu
                     m_buyMatHelp.Dlg.Play(String.Format(LocUtils.GetText(LocID.mnuConfirmBuyMat), materialInfo.Name), null);
 
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ((MenuObject)m_confirmWnd).Visible = false;
                     break;
             }
@@ -1453,7 +1453,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = m_buySelection;
                     ((MenuObject)m_buyWindow).Visible = true;
                     ((MenuObject)m_talkWnd).Visible = false;
@@ -1474,10 +1474,10 @@ namespace Paris.Game.HUD.SubMenu
                     m_buyMoney.Value = m_player.Invntry.Money;
                     SetBuyItemInfo();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if (m_buySelection.Changed) SetBuyItemInfo();
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1490,7 +1490,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
                     ((MenuObject)m_buyQuantityWindow).Visible = true;
                     GameItemSelectionItem item = (GameItemSelectionItem)m_buySelection.SelectedItem;
@@ -1502,9 +1502,9 @@ namespace Paris.Game.HUD.SubMenu
                     int maxBuy = GetMaxBuyCount(item.ItmType);
                     m_buyQuantityCount.TextColor = m_buyQuantityCount.Value == maxBuy ? TEXT_COLOR_RED : TEXT_COLOR;
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ((MenuObject)m_buyQuantityWindow).Visible = false;
                     break;
             }
@@ -1518,15 +1518,15 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.ENTER:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = m_buyDepositSelection;
                     ((MenuObject)m_buyDepositWindow).Visible = true;
                     m_buyDepositSelection.Items[(int)DepositType.Backpack].Disabled = !CanDepositInBackpack();
                     if (m_fsm.PreviousState == (int)ShopKeeperStates.BuySupplies) m_buyDepositSelection.ResetSelection();
                     break;
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
-                case FSM.StateStep.EXIT:
+                case FSM.StateStep.Destructor:
                     ((MenuObject)m_buyDepositWindow).Visible = false;
                     break;
             }

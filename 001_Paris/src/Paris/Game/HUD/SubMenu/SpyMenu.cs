@@ -271,7 +271,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.ENTER:
+				case FSM.StateStep.Constructor:
 					m_enemyList.AllowSelectingDisabled = true;
 					m_menu.Focus = m_enemyList;
 					m_talkWnd.Visible = false;
@@ -295,7 +295,7 @@ namespace Paris.Game.HUD.SubMenu
 					SetEnemyInfo();
 					break;
 
-				case FSM.StateStep.EXECUTE:
+				case FSM.StateStep.Tick:
 					// The detail toggle only fires for defeated entries, so a hidden enemy never
 					// reveals its HP panel.
 					if (m_player.Controller.Deposit() && !m_enemyList.SelectedItem.Disabled)
@@ -320,7 +320,7 @@ namespace Paris.Game.HUD.SubMenu
 					
 					break;
 
-				case FSM.StateStep.EXIT:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}

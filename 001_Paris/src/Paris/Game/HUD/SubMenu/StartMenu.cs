@@ -540,7 +540,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     m_mainWindow.Visible = true;
                     m_menu.Focus = m_selection;
@@ -548,10 +548,10 @@ namespace Paris.Game.HUD.SubMenu
                 }
                 break;
 
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                     break;
 
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                 {
                     m_mainWindow.Visible = false;
                 }
@@ -563,7 +563,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     ActiveButtons = MenuButtons.Cancel;
                     
@@ -620,14 +620,14 @@ namespace Paris.Game.HUD.SubMenu
 
                 }
                     break;
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                 {
                     if (m_achievementSelection.Changed)
                         m_achievementDescription.Dlg.Play(
                             AchievementManager.Singleton.Achievements[m_achievementSelection.Selection].Description, null);
                 }
                     break;
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                 {
                     m_achievementWindow.Visible = false;
                 }
@@ -639,7 +639,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     m_mainWindow.Visible = true;
                     m_exitWarningDialog.Visible = true;
@@ -647,9 +647,9 @@ namespace Paris.Game.HUD.SubMenu
                     m_exitWarningSelection.ResetSelection();
                 }
                     break;
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                     break;
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                 {
                     m_exitWarningDialog.Visible = false;
                 }
@@ -661,7 +661,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     ActiveButtons = MenuButtons.Cancel;
                     m_optionsWindow.Visible = true;
@@ -673,7 +673,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_optionsSelection.ResetSelection();
                 }
                     break;
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                 {
                     if (m_optionsSelection.Selection == (int)PlayerOptions.Vibration)
                     {
@@ -697,7 +697,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                 }
                     break;
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                 {
                     m_optionsWindow.Visible = false;
                     // The options are copied into the save only on Exit, except vibration rumble
@@ -716,7 +716,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     ActiveButtons = MenuButtons.Cancel | MenuButtons.MenuActionX | MenuButtons.Confirm;
 
@@ -735,7 +735,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_menuActionButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.MenuControlNextButton);
                 }
                     break;
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                 {
                     // Enter and Escape always work here, so the screen can still be used even if
                     // the mapped keys have been changed to something unusable.
@@ -768,7 +768,7 @@ namespace Paris.Game.HUD.SubMenu
                 }
                     break;
 
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                 {
                     // Changing one key passes through the change-key state and comes back here, so
                     // the window stays visible and the input state is kept on that hop. It is only
@@ -787,14 +787,14 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     ActiveButtons = MenuButtons.None;
                     StringValueSelectionItem l_item = (StringValueSelectionItem)m_keyboardMappingSelection.SelectedItem;
                     l_item.Value = LocUtils.GetText(LocID.mnuEnterNewKey);
                 }
                     break;
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                 {
                     // The state waits until a keyboard key is pressed. Whatever key comes first is
                     // bound to the selected game key, and it then goes back to the mapping list,
@@ -811,7 +811,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                 }
                     break;
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                     break;
             }
         }
@@ -820,7 +820,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter: // [P] FSM method
+                case FSM.StateStep.Constructor: // [P] FSM method
                 {
                     m_voiceChatMenu.Visible = true;
                     m_menu.Focus = m_voiceChatSelection;
@@ -870,7 +870,7 @@ namespace Paris.Game.HUD.SubMenu
                 }
                     break;
 
-                case FSM.StateStep.Execute: // [P] FSM method
+                case FSM.StateStep.Tick: // [P] FSM method
                     {
                         // Enable disable voice chat.
                         if (m_voiceChatSelection.Selection == 0 &&
@@ -885,7 +885,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     }
                     break;
-                case FSM.StateStep.Exit: // [P] FSM method
+                case FSM.StateStep.Destructor: // [P] FSM method
                     {
                         m_voiceChatMenu.Visible = false;
                         // The voice chat flag is stored in the settings save, so leaving the

@@ -1381,13 +1381,13 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1396,7 +1396,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
 						// The minimap scroll button is not offered with the SmartTouch controller
@@ -1417,7 +1417,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						if (m_player.Controller.ResetSight())
 						{
@@ -1438,7 +1438,7 @@ namespace Paris.Game.HUD.SubMenu
 				case FSM.StateStep.Render:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_mainWindow.Visible = false;
 						// Removed on exit so the scroll prompt does not carry into the
@@ -1454,7 +1454,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
 						m_menu.Focus = m_inventorySectionSelection;
@@ -1466,10 +1466,10 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_inventorySectionWindow.Visible = false;
 					}
@@ -1483,7 +1483,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel;
 						m_menu.Focus = m_inventorySelection;
@@ -1503,14 +1503,14 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						if (m_inventorySelection.Changed == true)
 							m_inventoryDescription.Dlg.Play(LocManager.Singleton.GetString(((GameItemSelectionItem)m_inventorySelection.SelectedItem).ItemInfo.DescriptionLocID));
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_inventoryWindow.Visible = false;
 					}
@@ -1524,7 +1524,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel;
 						m_missionInfoWindow.Visible = true;
@@ -1565,13 +1565,13 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
 
 				case FSM.StateStep.Render:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1580,7 +1580,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
 						m_menu.Focus = m_quitWarningSelection;
@@ -1592,13 +1592,13 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					break;
 
 				case FSM.StateStep.Render:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_quitWarningDialog.Visible = false;
 						m_missionInfoWindow.ForcedTextColor = null;
@@ -1611,7 +1611,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel | MenuButtons.MenuActionY;
 						m_buttonDisplay.SetLocID(MenuButtons.MenuActionY, LocID.mnuActiveSkills);
@@ -1716,7 +1716,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						// The Abandon input switches between Status and ActiveSkills in both
 						// directions.
@@ -1730,7 +1730,7 @@ namespace Paris.Game.HUD.SubMenu
 				case FSM.StateStep.Render:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 					}
 					break;
@@ -1741,7 +1741,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						m_menu.Focus = m_proficienciesSelection;
 
@@ -1768,7 +1768,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						// Highlighting a proficiency whose save state is State2 turns it into
 						// State1 in the save. Selection 0 is excluded because it is the "none"
@@ -1781,7 +1781,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_proficienciesWindow.Visible = false;
 					}
@@ -1793,7 +1793,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
 						m_menu.Focus = null;
@@ -1823,7 +1823,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						//Check to see if we activated a new one, then cycle through all the call types
 						if (!m_bTributeCodeActive && m_bJustActivatedTributeCode)
@@ -1853,7 +1853,7 @@ namespace Paris.Game.HUD.SubMenu
 					RenderTransceiver();
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_transceiverMenuArrows.Visible = false;
 					}
@@ -1866,7 +1866,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel;
 						m_transceiverNPC.Animator.CurrentAnimation = (int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].NPC;
@@ -1874,7 +1874,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
 					}
@@ -1884,7 +1884,7 @@ namespace Paris.Game.HUD.SubMenu
 					RenderTransceiver();
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1893,7 +1893,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						m_menu.Focus = m_transceiverDialog;
 						m_transceiverNPC.Animator.CurrentAnimation = (int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].NPC;
@@ -1901,7 +1901,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
 						if (m_transceiverDialog.Dlg.OnEndOfLine)
@@ -1917,7 +1917,7 @@ namespace Paris.Game.HUD.SubMenu
 					RenderTransceiver();
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1926,7 +1926,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						m_confirmWnd.Visible = true;
 						m_menu.Focus = m_confirmSelection;
@@ -1938,7 +1938,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
 					}
@@ -1948,7 +1948,7 @@ namespace Paris.Game.HUD.SubMenu
 					RenderTransceiver();
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_confirmWnd.Visible = false;
 						m_transceiverQuestion.Visible = false;
@@ -1961,7 +1961,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.Init:
+				case FSM.StateStep.Constructor:
 					{
 						ActiveButtons = MenuButtons.Cancel;
 						m_menu.Focus = m_activeSkillList;
@@ -1973,7 +1973,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 
-				case FSM.StateStep.Update:
+				case FSM.StateStep.Tick:
 					{
 						if (m_activeSkillList.Changed == true)
 							UpdateActiveSkillDescription();
@@ -1988,7 +1988,7 @@ namespace Paris.Game.HUD.SubMenu
 				case FSM.StateStep.Render:
 					break;
 
-				case FSM.StateStep.Exit:
+				case FSM.StateStep.Destructor:
 					{
 						m_activeSkillWindow.Visible = false;
 						m_statusWindow.ForcedTextColor = null;
