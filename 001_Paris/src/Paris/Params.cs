@@ -11,19 +11,6 @@ namespace Paris
     {
     }
 
-    [Flags]
-    public enum ParamFlag 
-    {
-        None                = 0x00000000,
-        DisableForceThread  = 0x00000001,
-        Fullscreen          = 0x00000002,
-        Windowed            = 0x00000004,
-        NoSound             = 0x00000008,
-        SingleThread        = 0x00000010,
-        DisableVSync        = 0x00000020,
-        ForceDraw           = 0x00000040,
-    }
-
     public static class ParamManager
     {
         #region GetParamFlag

@@ -23,7 +23,7 @@ namespace ParisSerializer
     #region Classname
     public override string LinkedClass()
     {
-      return "Paris.Game.Actor.Bobby";
+      return "Paris.Game.Actor.Objects.Bobby";
     }
     #endregion
     //---Reader-------------------------------------------------

@@ -23,7 +23,7 @@ namespace ParisSerializer
     #region Classname
     public override string LinkedClass()
     {
-      return "Paris.Game.Actor.Cat";
+      return "Paris.Game.Actor.Objects.Cat";
     }
     #endregion
     //---Reader-------------------------------------------------

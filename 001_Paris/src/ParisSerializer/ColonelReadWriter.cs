@@ -23,7 +23,7 @@ namespace ParisSerializer
     #region Classname
     public override string LinkedClass()
     {
-      return "Paris.Game.Actor.Colonel";
+      return "Paris.Game.Actor.Objects.Colonel";
     }
     #endregion
     //---Reader-------------------------------------------------

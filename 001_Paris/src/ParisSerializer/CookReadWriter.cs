@@ -8,15 +8,15 @@ namespace ParisSerializer
     {
         public override string LinkedClass()
         {
-            return "Paris.Game.Actor.Cook";
+            return "Paris.Game.Actor.Objects.Cook";
         }
         public override void Read(System.IO.BinaryReader reader, ref object obj)
         {
             // The object is created only when null is passed, so NPC base readers fill a Cook.
-            if (obj == null) obj = new global::Paris.Game.Actor.Cook();
+            if (obj == null) obj = new global::Paris.Game.Actor.Objects.Cook();
             // The NPC fields precede the Cook fields in the stream.
             base.Read(reader,ref obj);
-            global::Paris.Game.Actor.Cook objInstance = (global::Paris.Game.Actor.Cook)obj;
+            global::Paris.Game.Actor.Objects.Cook objInstance = (global::Paris.Game.Actor.Objects.Cook)obj;
 
             if (global::Paris.Engine.ParisObject.SerializingInstances)
             {
@@ -42,7 +42,7 @@ namespace ParisSerializer
         public override void Write(System.IO.BinaryWriter writer, object obj)
         {
             base.Write(writer, obj);
-            global::Paris.Game.Actor.Cook objInstance = (global::Paris.Game.Actor.Cook)obj;
+            global::Paris.Game.Actor.Objects.Cook objInstance = (global::Paris.Game.Actor.Objects.Cook)obj;
 
             if (global::Paris.Engine.ParisObject.SerializingInstances)
             {
@@ -64,7 +64,7 @@ namespace ParisSerializer
         }
         public override System.Collections.Generic.List<string> GetDendencies(object obj)
         {
-            global::Paris.Game.Actor.Cook obj0 = (global::Paris.Game.Actor.Cook)obj;
+            global::Paris.Game.Actor.Objects.Cook obj0 = (global::Paris.Game.Actor.Objects.Cook)obj;
             System.Collections.Generic.List<string> dependencies = base.GetDendencies(obj);
 			dependencies.Add("ParisSerializer.CookReadWriter");
 			dependencies.Add(@"Paris\Game\ParisSerializer\Paris\Game\Actor\CookSerializer.cs");

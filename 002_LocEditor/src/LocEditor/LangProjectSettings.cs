@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Paris.Engine.Steam;
+using Syriren.Engine.Steam;
 using System.Xml.Serialization;
 
 namespace LocEditor

@@ -7,7 +7,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Linq;
 using Microsoft.Win32;
-using SyrirenEditor.Editor.Windows;
+using ParisEditor.Editor.Windows;
 using System.Windows;
 using System.Data;
 using Ionic.Zlib;
@@ -378,7 +378,10 @@ namespace LocEditor
                     SaveProject(m_filename);
                 }
             }
-            e.Handled = true;
+            if (e != null)
+            {
+                e.Handled = true;
+            }
         }
 
         //=============================================================================
@@ -437,16 +440,16 @@ namespace LocEditor
 
         private void FindIds()
         {
-            // Scans executables in the working directory and stops at the first one that defines
+            // Scans assemblies in the working directory and stops at the first one that defines
             // the LocID type.
             DirectoryInfo dirInfo = new DirectoryInfo(Directory.GetCurrentDirectory());
 
-            foreach (FileInfo file in dirInfo.GetFiles("*.exe"))
+            foreach (FileInfo file in dirInfo.GetFiles("*.dll"))
             {
                 try
                 {
                     Assembly asm = Assembly.LoadFrom(file.FullName);
-                    Type type = asm.GetType("Syriren.Game.Data.LocID");
+                    Type type = asm.GetType("Paris.Game.Data.LocID");
 
                     if (type != null)
                     {
@@ -525,7 +528,7 @@ namespace LocEditor
 
         string TranslateText(string input, string languagePair)
         {
-            string url = String.Format("http://translate.google.com/?hl=en&ie=UTF8&text={0}&langpair={1}", Uri.EscapeDataString(input), languagePair);
+            string url = String.Format(System.Configuration.ConfigurationManager.AppSettings["GoogleTranslateUrl"] + "?hl=en&ie=UTF8&text={0}&langpair={1}", Uri.EscapeDataString(input), languagePair);
             WebClient webClient = new WebClient();
             string result = webClient.DownloadString(url);
             result = WebUtility.HtmlDecode(result);

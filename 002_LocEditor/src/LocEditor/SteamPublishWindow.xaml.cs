@@ -13,6 +13,7 @@ using System.IO;
 using System.IO.Packaging;
 
 using Paris.Engine.Steam;
+using Syriren.Engine.Steam;
 using Ionic.Zlib;
 
 

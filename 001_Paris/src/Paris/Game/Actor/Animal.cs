@@ -226,22 +226,22 @@ namespace Paris.Game.Actor
 
     #region State machine
 
-    public override void StateIdle( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public override void StateIdle( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       base.StateIdle( i_stateStep, i_fDeltaTime );
 
-      if( i_stateStep == FSM.FSM.StateStep.Constructor )
+      if( i_stateStep == FSM.StateStep.Constructor )
         Animator.CurrentAnimation = GetAnimationForAction( Action.Idle );
     }
 
     /// <summary>
     /// Walking state
     /// </summary>
-    public virtual void StateWalk( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public virtual void StateWalk( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       switch( i_stateStep )
       {
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Walk );
 
@@ -250,7 +250,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             // A surprise changes state on this call; returning at once keeps the walk check below
             // from queuing a second change.
@@ -270,7 +270,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
             SetWalkSpeed( 0 );
           }
@@ -282,18 +282,18 @@ namespace Paris.Game.Actor
     /// Grazing state
     /// Stands still, and probably grazing every second
     /// </summary>
-    public virtual void StateGraze( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public virtual void StateGraze( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       switch( i_stateStep )
       {
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Idle );
             mTimer = 0;
           }
           break;
 
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             if( CheckForSurprise() )
               return;
@@ -319,7 +319,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
           }
           break;
@@ -330,12 +330,12 @@ namespace Paris.Game.Actor
     /// Turn state
     /// Before walking return to the initial position
     /// </summary>
-    public virtual void StateTurn( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public virtual void StateTurn( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       switch( i_stateStep )
       {
         // On enter
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Idle );
             mTimer = 0;
@@ -343,7 +343,7 @@ namespace Paris.Game.Actor
           break;
 
         // Update
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             if( CheckForSurprise() )
               return;
@@ -377,7 +377,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Exit
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
           }
           break;
@@ -387,12 +387,12 @@ namespace Paris.Game.Actor
     /// <summary>
     /// Run state, to run away from the player
     /// </summary>
-    public virtual void StateRun( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public virtual void StateRun( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       switch( i_stateStep )
       {
         // On enter
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             mWalkDistance = 0;
             Animator.CurrentAnimation = GetAnimationForAction( Action.Run );
@@ -412,7 +412,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Update
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             // On the frame the animal leaves the ground, the vertical speed is cleared so it
             // starts its fall at rest instead of keeping its earlier upward speed.
@@ -433,7 +433,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Exit
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
             SetWalkSpeed( 0 );
           }
@@ -441,12 +441,12 @@ namespace Paris.Game.Actor
       }
     }
 
-    public virtual void StateSurprised( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public virtual void StateSurprised( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       switch( i_stateStep )
       {
         // On enter
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             Animator.CurrentAnimation = GetAnimationForAction( Action.Surprised );
             // The detection sound plays only for animals on screen, so ones spotted off screen
@@ -457,7 +457,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Update
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             if( Animator.Finished )
             {
@@ -471,7 +471,7 @@ namespace Paris.Game.Actor
           break;
 
         // On Exit
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
           }
           break;
@@ -481,11 +481,11 @@ namespace Paris.Game.Actor
     /// <summary>
     /// Dying animation
     /// </summary>
-    public override void StateDead( FSM.FSM.StateStep i_stateStep, float i_fDeltaTime )
+    public override void StateDead( FSM.StateStep i_stateStep, float i_fDeltaTime )
     {
       base.StateDead( i_stateStep, i_fDeltaTime );
 
-      if( i_stateStep == FSM.FSM.StateStep.Constructor )
+      if( i_stateStep == FSM.StateStep.Constructor )
       {
         Animator.CurrentAnimation = GetAnimationForAction( Action.Die );
 
@@ -508,11 +508,11 @@ namespace Paris.Game.Actor
       }
     }
 
-    public virtual void StateDisapear( FSM.FSM.StateStep stateStep, float deltaTime )
+    public virtual void StateDisapear( FSM.StateStep stateStep, float deltaTime )
     {
       switch( stateStep )
       {
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             Animator.Paused = true;
             Animator.BlinkType = AnimatedObject2d.BlinkTypes.Alpha;
@@ -524,7 +524,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             mTimer += deltaTime;
 
@@ -539,7 +539,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
             Animator.Visible = false;
             Animator.BlinkType = AnimatedObject2d.BlinkTypes.None;

@@ -123,11 +123,11 @@ namespace Paris.Game.Actor {
             base.StateIdle(stateStep, deltaTime);
 
             switch(stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = GetAnimForAction(SentryActions.Idle) + LeftFacingOffset;
                 this.mShootTimer                = 0.0f;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 // Shoots only once the delay has passed and the sentry is visible; off screen the
                 // timer stays above the delay and it fires as soon as it appears.
                 if (this.mShootTimer > SHOOT_DELAY) {
@@ -137,7 +137,7 @@ namespace Paris.Game.Actor {
                     this.mShootTimer += deltaTime;
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -145,17 +145,17 @@ namespace Paris.Game.Actor {
         public virtual void StateTurn(FSM.StateStep stateStep, float deltaTime) {
 
             switch(stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = this.GetAnimForAction(SentryActions.Turn) + this.LeftFacingOffset;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
                     this.m_fsm.ChangeState((int)BaseSentryGunStates.Shoot);
                 }
                 break;
             // Facing is flipped on leaving Turn, so the turn animation itself is chosen with the
             // old facing's offset.
-            case FSM.StateStep.Exit:
+            case FSM.StateStep.Destructor:
                 if (this.UseAnimationFlipping) 
                     base.Animator.HorizontalFlipped = !base.Animator.HorizontalFlipped;
                 else
@@ -167,11 +167,11 @@ namespace Paris.Game.Actor {
         public virtual void StateShoot(FSM.StateStep stateStep, float deltaTime) {
 
             switch(stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = this.GetAnimForAction(SentryActions.Shoot) + this.LeftFacingOffset;
                 this.mBulletCount                  = 0;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 // One bullet per pass through the bullet frame; the shoot animation has to loop
                 // until three have been fired, because the burst ends only when the count equals
                 // BULLET_BURST_COUNT exactly.
@@ -187,7 +187,7 @@ namespace Paris.Game.Actor {
                     this.m_fsm.ChangeState((int)EnemyFSMStates.Idle);
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -195,7 +195,7 @@ namespace Paris.Game.Actor {
         public override void StateDead(FSM.StateStep stateStep, float deltaTime) {
             base.StateDead(stateStep, deltaTime);
             // Death takes no facing offset, so the same die animation is used for both directions.
-            if (stateStep == FSM.StateStep.Enter) base.Animator.CurrentAnimation = GetAnimForAction(SentryActions.Die);
+            if (stateStep == FSM.StateStep.Constructor) base.Animator.CurrentAnimation = GetAnimForAction(SentryActions.Die);
         }
     }
 }

@@ -216,11 +216,11 @@ namespace Paris.Game.Actor
         protected override void AddStates()
         {
             base.AddStates();
-            m_fsm.AddState(new FSM<Character.States>.State(StateWaitToEnter));
-            m_fsm.AddState(new FSM<Character.States>.State(StateEnter));
-            m_fsm.AddState(new FSM<Character.States>.State(StateExit));
-            m_fsm.AddState(new FSM<Character.States>.State(StateWalk));
-            m_fsm.AddState(new FSM<Character.States>.State(StateTurn));
+            m_fsm.AddState(new FSM.State(StateWaitToEnter));
+            m_fsm.AddState(new FSM.State(StateEnter));
+            m_fsm.AddState(new FSM.State(StateExit));
+            m_fsm.AddState(new FSM.State(StateWalk));
+            m_fsm.AddState(new FSM.State(StateTurn));
         }
         
         /// <summary>
@@ -578,19 +578,19 @@ namespace Paris.Game.Actor
             return BodyComponent.Displacement.MaxSpeed.X > 0 ? cz - Position.X : Position.X - cz;
         }
 
-        public override void StateIdle(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public override void StateIdle(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             base.StateIdle(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     bool playerInside = IsPlayerInZone(GetFightZone());
                     IsFound |= playerInside;
                     if (playerInside) m_bVisitedZone = true;
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -614,11 +614,11 @@ namespace Paris.Game.Actor
         /// Hidden and intangible with full HP until a player reaches the zone. Skipping the
         /// entering animation leaves it visible and goes straight into the fight.
         /// </summary>
-        public virtual void StateWaitToEnter(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public virtual void StateWaitToEnter(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     if (!SkipEnteringAnim && !ContextManager.Singleton.EditorMode)
                     {
                         Animator.Visible = false;
@@ -627,7 +627,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Enabled = false;
                     HP = MaxHP;
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (IsPlayerInZone(GetFightZone()))
                     {
                         IsFound = true;
@@ -650,7 +650,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     mDisplayHPWithAnalyser = true;
                     UpdateTarget(false);
                     if (!SkipEnteringAnim) HorizontalFlipped = !IsTargetOnRight();
@@ -658,16 +658,16 @@ namespace Paris.Game.Actor
             }
         }
 
-        public virtual void StateEnter(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public virtual void StateEnter(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.Visible = true;
                     Animator.Paused = false;
                     
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished) {
                         StartZoneDamage();
                         m_fsm.ChangeState((byte)States.Idle);
@@ -675,7 +675,7 @@ namespace Paris.Game.Actor
                     break;
                 // With alpha blending on, a darkened copy fades out as the enter animation
                 // progresses. The exit state does the reverse and fades in.
-                case FSM<States>.StateStep.Exit:
+                case FSM.StateStep.Render:
                     if(UseAlphaBlendingOnExit) {
                         float renderPriority = GetRenderPriority() + 0.0009999999f;
                         Color col = new Color(24, 24, 36);
@@ -683,7 +683,7 @@ namespace Paris.Game.Actor
                         Animator.Render(renderPriority - 0.02f, Animator.CurrentAnimation, Animator.CurrentFrameID, 1, col);
                     }
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     BodyComponent.Enabled = true;
                     m_fEscapeTimer = EscapeDelay;
                     break;
@@ -696,17 +696,17 @@ namespace Paris.Game.Actor
         /// The boss becomes intangible and stops zone damage for the whole exit. m_bEscapedOnce is
         /// what blocks the no-escape achievement in StateDead.
         /// </summary>
-        public virtual void StateExit(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public virtual void StateExit(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     StopZoneDamage();
                     m_bEscapedOnce = true;
                     m_bVisitedZone = false;
                     BodyComponent.Enabled = false;
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (Animator.Finished) {
                         // The shield is looked up from the new collision box after moving, so
                         // HasPlayerInZone uses that spot's shield zone.
@@ -719,7 +719,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)BossStates.Enter);
                     }
                     break;
-                case FSM<States>.StateStep.Exit:
+                case FSM.StateStep.Render:
                     if (UseAlphaBlendingOnExit) {
                         float renderPriority = GetRenderPriority() + 0.0009999999f;
                         Color col = new Color(24, 24, 36);
@@ -727,7 +727,7 @@ namespace Paris.Game.Actor
                         Animator.Render(renderPriority - 0.02f, Animator.CurrentAnimation, Animator.CurrentFrameID, 1, col);
                     }
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -742,17 +742,17 @@ namespace Paris.Game.Actor
         /// Only the host snaps to cz and picks the next state when the target is reached. Clients
         /// keep walking until a packet brings the host's state.
         /// </summary>
-        public virtual void StateWalk(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public virtual void StateWalk(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Facing is only changed when cz differs from the current X. Equal X would
                     // otherwise always flip to face right.
                     if(cz != Position.X) Animator.HorizontalFlipped = cz < Position.X;
                     ClampTargetPos();
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (GetDistanceToTarget() <= 0)
                     {
                         if (NetworkManager.Singleton.IsHost)
@@ -767,25 +767,25 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     SetWalkSpeed(0f, 0f, 0f);
                     break;
             }
         }
 
-        public virtual void StateTurn(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public virtual void StateTurn(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if(Animator.Finished) {
                         Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
                         GotoNextState();
                     }
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -796,14 +796,14 @@ namespace Paris.Game.Actor
         /// Dying is checked before the landing animation finishes, so a boss at 0 HP does not
         /// continue its queue.
         /// </summary>
-        public override void StateLand(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public override void StateLand(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                    base.StateLand(i_stateStep, i_fDeltaTime);
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
@@ -812,18 +812,18 @@ namespace Paris.Game.Actor
                         GotoNextState();
                     }
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     base.StateLand(i_stateStep, i_fDeltaTime);
                     break;
             }
         }
 
-        public override void StateDead(FSM<States>.StateStep i_stateStep, float i_fDeltaTime)
+        public override void StateDead(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
             base.StateDead(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM<States>.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     m_iDeathSequenceID = int.MaxValue;
                     // Re-entering Dead from Dead does not count the kill or achievement twice.
                     if (m_fsm.PreviousState != (byte)States.Dead)
@@ -833,10 +833,10 @@ namespace Paris.Game.Actor
                             AchievementManager.Singleton.UnlockAchievementAll(3);
                     }
                     break;
-                case FSM<States>.StateStep.Update:
+                case FSM.StateStep.Tick:
                     UpdateScreenFlash();
                     break;
-                case FSM<States>.StateStep.Custom:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -625,7 +625,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep )
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     if (!ContextManager.Singleton.EditorMode)
                     {
@@ -640,10 +640,10 @@ namespace Paris.Game.Actor
                     this.mEngine.Visible = false;
                 break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -652,7 +652,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.BodyComponent.Enabled = true;
                     this.Animator.Visible = true;
@@ -661,11 +661,11 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     m_fsm.ChangeState((byte)BossStates.Idle);
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Zone damage and the escape countdown only start once the entry is finished.
                     StartZoneDamage( );
                     m_fEscapeTimer = this.EscapeDelay;
@@ -679,7 +679,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.Animator.CurrentAnimation = 0;
                     this.mBaron.CurrentAnimation = 2;
@@ -698,7 +698,7 @@ namespace Paris.Game.Actor
 
                 break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     this.mTimer += deltaTime;
                     // The jet waits 3 s at the parked height before the whole attack pattern is
@@ -739,7 +739,7 @@ namespace Paris.Game.Actor
                         this.CycleEngineAnim();
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     mEngine.Visible = false;
                     break;
             }
@@ -748,7 +748,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     this.mTimer = 0f;
                     Vector3 posi = this.Position;
                     // A bombing run starts 64 px in from the left of the fight zone, a screen
@@ -760,7 +760,7 @@ namespace Paris.Game.Actor
                     this.Position = posi;
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     this.mTimer += deltaTime;
                     if (this.mTimer > BOMB_DELAY)
@@ -799,7 +799,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     this.Animator.Visible = true;
                     break;
             }
@@ -816,7 +816,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.HoverStop();
                     this.mEngine.Visible = true;
@@ -848,7 +848,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     // Here mTimer is the duration of the move, not a clock. Each tick adds
                     // deltaTime / duration to the 0..1 lerp; for example, GO_DOWN_TIME 3 s at 60
                     // fps adds about 0.0056 per tick. The same field is used as an elapsed clock
@@ -926,7 +926,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     // Dropping the damage info stops the flames from hurting once the move ends.
                     this.m_attackBoxDmgInfo = null; // No longer damage
@@ -940,14 +940,14 @@ namespace Paris.Game.Actor
             // are in place before the first Idle tick uses them.
             StateMove(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 this.mTurrets[0].CurrentAnimation = 3;
                 this.mTurrets[1].CurrentAnimation = 17;
                 this.m_fTarget = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
                 this.mTimer = Harrier.GO_UP_TIME;
             }
-            else if (stateStep == FSM.StateStep.Exit)
+            else if (stateStep == FSM.StateStep.Destructor)
             {
                 Rectangle fightZone = this.GetFightZone();
                 // The jet is re-centered at the parked height, so the next descent starts from the
@@ -960,7 +960,7 @@ namespace Paris.Game.Actor
         {
             StateMove(stateStep, deltaTime);
 
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 this.mTurrets[0].CurrentAnimation = 0;
                 this.mTurrets[1].CurrentAnimation = 20;
@@ -972,7 +972,7 @@ namespace Paris.Game.Actor
         {
             // The jet is teleported to the left edge before StateMove runs, so that StateMove
             // records this new position as the start of the descent.
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 Rectangle fightZone = this.GetFightZone();
                 Vector3 prevPos = Vector3.Zero;
@@ -1000,7 +1000,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     // Attack designation
                     this.mStartPos = this.Position.X;
@@ -1016,7 +1016,7 @@ namespace Paris.Game.Actor
                     this.HoverStart();
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     // Engine animation 0 is the start-up. Horizontal movement only begins once it
                     // finishes and the engine steps to animation 1.
                     if (this.mEngine.CurrentAnimation != 0)
@@ -1057,13 +1057,13 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                 break;
             }
         }
         public void StateMoveUpSide(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 this.m_fTarget = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
                 this.mTimer = Harrier.GO_UP_TIME;
@@ -1073,7 +1073,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     this.Animator.CurrentAnimation = 0;
                     this.mBaron.CurrentAnimation = 2; // Idle
@@ -1089,7 +1089,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // The strafe direction comes from which side the target lies on. The body then
                     // moves at a constant 120 px/s.
                     float speed = this.m_fTarget > this.Position.X ? STRAFE_SPEED : -STRAFE_SPEED;
@@ -1099,7 +1099,7 @@ namespace Paris.Game.Actor
                     this.HoverStart();
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     float distance = this.GetDistanceToTarget();
 
@@ -1135,7 +1135,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     this.BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                     this.mTurrets[0].CurrentAnimation = 3;
                     this.mTurrets[1].CurrentAnimation = 17;
@@ -1144,7 +1144,7 @@ namespace Paris.Game.Actor
         }
         public void StateStrafeLeft(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 this.m_fTarget = this.GetFightZone().Left + Harrier.STRAFE_SIDE_OFFSET;
             }
@@ -1153,7 +1153,7 @@ namespace Paris.Game.Actor
         }
         public void StateStrafeRight(FSM.StateStep stateStep, float deltaTime)
         {
-            if (stateStep == FSM.StateStep.Enter)
+            if (stateStep == FSM.StateStep.Constructor)
             {
                 this.m_fTarget = this.GetFightZone().Right - Harrier.STRAFE_SIDE_OFFSET;
             }
@@ -1170,13 +1170,13 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     turret.CurrentAnimation = flipped ? 27 : 7;
                     this.mTimer = 0f;
                     this.HoverStart();
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     // The left turret sweeps from 7 up to 13, and the right one from 27 down to
                     // 21. Each step is delayed at least TURRET_ROTATION_DELAY.
@@ -1256,7 +1256,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     break;
             }
@@ -1268,13 +1268,13 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     leftTurret.CurrentAnimation = 7;
                     rightTurret.CurrentAnimation = 27;
                     this.HoverStart();
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     if (leftTurret.Finished)
                     {
@@ -1315,7 +1315,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     leftTurret.CurrentAnimation = 3;
                     rightTurret.CurrentAnimation = 17;
                     break;
@@ -1325,7 +1325,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     this.HoverStop();
                     // Animations are only set if they differ, so a fall entered again does not
                     // restart them.
@@ -1340,7 +1340,7 @@ namespace Paris.Game.Actor
                     this.BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     // Landing is detected either by a tile hit or by reaching the spot Y, so a
                     // missing floor tile cannot make it fall forever.
@@ -1365,7 +1365,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     break;
             }
@@ -1374,7 +1374,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.HoverStop();
 
@@ -1389,7 +1389,7 @@ namespace Paris.Game.Actor
                     this.mTimer = Harrier.DAMAGED_FLY_DELAY;
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     // If a hit during the climb brings HP to zero, the jet drops again and dies on
                     // landing.
@@ -1418,7 +1418,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     this.mEngine.Visible = false;
                     break;
@@ -1428,7 +1428,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.AimClosestPlayer();
 
@@ -1451,7 +1451,7 @@ namespace Paris.Game.Actor
                     this.HoverStart();
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     // Same rule as in DamagedFly: at zero HP the jet falls and dies on landing.
                     if (this.HP <= 0)
                     {
@@ -1480,7 +1480,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1488,7 +1488,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.mBaron.CurrentAnimation = 1;
                     this.BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
@@ -1497,7 +1497,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     if (this.HP <= 0)
                     {
                         GoToDeadState(false);
@@ -1542,7 +1542,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     // The pilot goes back to animation 0, the crash pose shown while falling.
                     this.mBaron.CurrentAnimation = 0;
@@ -1553,13 +1553,13 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.mEngine.Visible = false;
                     this.mTimer = 0f;
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
                     this.mTimer += deltaTime;
                     if (this.m_fEscapeTimer <= 0f && this.HasAlternateSpots)
                         this.m_fsm.ChangeState((byte)BossStates.Exit);
@@ -1567,7 +1567,7 @@ namespace Paris.Game.Actor
                         this.GotoNextState();
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1579,7 +1579,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     this.m_bEscapedOnce = true;
 
                     this.m_fTarget = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
@@ -1594,7 +1594,7 @@ namespace Paris.Game.Actor
                     this.AppendNextState((byte)BossStates.WaitToEnter);
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
 
                     // After the climb, the jet is placed on the new spot. WaitToEnter then sets
                     // its final start height from there.
@@ -1609,7 +1609,7 @@ namespace Paris.Game.Actor
 
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
 
                     this.Animator.AnimationSetPath = this.mDeathAnimationPath;
                     // The death set holds animation 0 for the baron and animation 1 for the other
@@ -1648,7 +1648,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.Idle:
+                case FSM.StateStep.Tick:
 
                     // Small Explosion
                     if (this.IsBaron
@@ -1665,7 +1665,7 @@ namespace Paris.Game.Actor
 
                     break;
 
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

@@ -259,7 +259,7 @@ namespace Paris.Game.Actor
 		{
 			switch( stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
 					// Physics stays off while buried and is turned back on in SLEEP, whichever
 					// state follows.
 					BodyComponent.Enabled = false;
@@ -267,7 +267,7 @@ namespace Paris.Game.Actor
 					UpdateViewZone( ViewDistance );
 
 					break;
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					if( UpdateTarget( true ) )
 					{
 						// The animation check keeps the emerge sound and animation from restarting
@@ -283,7 +283,7 @@ namespace Paris.Game.Actor
 						m_fsm.ChangeState( (byte) EnemyStates.Idle );
 
 					break;
-				case FSM.StateStep.SLEEP:
+				case FSM.StateStep.Destructor:
 					BodyComponent.Enabled = true;
 					break;
 			}
@@ -294,7 +294,7 @@ namespace Paris.Game.Actor
 			base.StateIdle( i_stateStep, i_fDeltaTime );
 			switch( i_stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
 
 					m_timer = 0f;
 					Animator.CurrentAnimation = 0;
@@ -313,7 +313,7 @@ namespace Paris.Game.Actor
                             Add(PlayfieldMask.PLATFORM);
 					break;
 
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					m_timer += i_fDeltaTime;
 					
 					if( MandrakeVariant == Variant.Scanner )
@@ -359,7 +359,7 @@ namespace Paris.Game.Actor
 
 					break;
 
-				case FSM.StateStep.SLEEP:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -368,14 +368,14 @@ namespace Paris.Game.Actor
 		{
 			switch( i_stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
 
 					Animator.CurrentAnimation = 5;
 					SetWalkSpeed( 0f, WALK_SPEED, 0f );
 					m_mHasHitWall = false;
 					break;
 
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					// The wall flag is refreshed every tick and carries over into Idle to decide
 					// whether to flip.
 					m_mHasHitWall = BodyComponent.HasCollidedWithPlayfieldOnX;
@@ -397,7 +397,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.SLEEP:
+				case FSM.StateStep.Destructor:
 					SetWalkSpeed( 0f, 0f, 0f );
 					break;
 			}
@@ -407,7 +407,7 @@ namespace Paris.Game.Actor
 		{
 			switch( stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
 					UpdateViewZone( VIEW_DISTANCE_ATTACKING, VIEW_DISTANCE_ATTACKING );
 					Animator.CurrentAnimation = 6;
 					SetWalkSpeed( 0f, RUN_SPEED, 0f );
@@ -418,7 +418,7 @@ namespace Paris.Game.Actor
 						AudioManager.Singleton.PlaySound( 179 );
 					break;
 
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					m_mHasHitWall = BodyComponent.HasCollidedWithPlayfieldOnX;
 					m_timer += deltaTime;
 					if( m_mHasHitWall )
@@ -455,7 +455,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.SLEEP:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -464,14 +464,14 @@ namespace Paris.Game.Actor
 		{
 			switch( stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 8;
 					// The charge speed drops to 20% during the turn animation. For example, 120
 					// becomes 24.
 					BodyComponent.Displacement.MaxSpeed *= 0.2f;
 					break;
 
-				case FSM.StateStep.TICK:
+				case FSM.StateStep.Tick:
 					if( Animator.Finished )
 					{
 						if( UpdateTarget( false ) )
@@ -481,7 +481,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.SLEEP:
+				case FSM.StateStep.Destructor:
 					// The sprite flips when the state is left, so Attack or Idle starts already
 					// facing the new direction.
 					Animator.HorizontalFlipped =
@@ -502,7 +502,7 @@ namespace Paris.Game.Actor
 		{
 			base.StateDead( i_stateStep, i_fDeltaTime );
 
-			if( i_stateStep == FSM.StateStep.INIT )
+			if( i_stateStep == FSM.StateStep.Constructor )
 			{
 				// Not touching the ground on Y when death begins counts as dying in the air, which
 				// picks the air death animation and sound.

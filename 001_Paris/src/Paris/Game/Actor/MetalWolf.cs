@@ -232,7 +232,7 @@ namespace Paris.Game.Actor
             base.StateIdle(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     ClearNextStates();
 
                     // Animation
@@ -248,7 +248,7 @@ namespace Paris.Game.Actor
                     // the same frame he goes idle.
                     mTimer = 0.25f;
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     mTimer -= deltaTime;
 
                     // The escape check comes before the attack roll, so an expired escape timer
@@ -303,7 +303,7 @@ namespace Paris.Game.Actor
                     }
 
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -312,10 +312,10 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.PuppyBlastBegin;
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     switch ((MetalwoofAnimList)Animator.CurrentAnimation)
                     {
                         case MetalwoofAnimList.PuppyBlastBegin:
@@ -385,7 +385,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -394,7 +394,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // He is untouchable from teleport-out until teleport-in has finished.
                     IgnoreBullet = true;
                     mSubState = 0;
@@ -403,7 +403,7 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
                     this.StopZoneDamage();
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     switch (mSubState)
                     {
                         case 0:
@@ -463,7 +463,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -472,7 +472,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     mTimer = 0;
                     IgnoreBullet = true;
 
@@ -502,7 +502,7 @@ namespace Paris.Game.Actor
 
                     this.StopZoneDamage();
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     foreach (AnimatedObject2d summon in mSummons)
                     {
                         switch ((MetalwoofAnimList)summon.CurrentAnimation)
@@ -614,7 +614,7 @@ namespace Paris.Game.Actor
                         if (summon.Visible)
                             summon.Render(this.GetRenderPriority());
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -624,12 +624,12 @@ namespace Paris.Game.Actor
             Rectangle fightZone = GetFightZone();
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     IgnoreBullet = false;
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.Run_Cycle;
                     SetWalkSpeed(0, RUN_SPEED);
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     if (Animator.CurrentAnimation == (int)MetalwoofAnimList.Run_Cycle)
                     {
                         float dist = IsFacingRight ? fightZone.Right - Position.X : Position.X - fightZone.Left;
@@ -667,7 +667,7 @@ namespace Paris.Game.Actor
                     // him out of the fight zone.
                     Position = ParisMath.Clamp(Position, fightZone);
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     SetWalkSpeed(0f, 0f);
                     break;
             }
@@ -678,7 +678,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     this.StopZoneDamage();
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                     IgnoreBullet = true;
@@ -686,7 +686,7 @@ namespace Paris.Game.Actor
                         AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
                     mSubState = 0;
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     Rectangle fightZone = GetFightZone();
                     switch (mSubState)
                     {
@@ -773,7 +773,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
 
             }
         }
@@ -784,11 +784,11 @@ namespace Paris.Game.Actor
             base.StateWalk(i_stateStep, i_fDeltaTime);
             switch (i_stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.Walk;
                     SetWalkSpeed(0, RUN_SPEED);
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
         // Continue Turn
@@ -797,10 +797,10 @@ namespace Paris.Game.Actor
             base.StateTurn(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.Turn;
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -809,7 +809,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     base.StateEnter(stateStep, deltaTime);
                     
                     if (IsVisibleOnScreen)
@@ -821,7 +821,7 @@ namespace Paris.Game.Actor
                     else
                         Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportIn;
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     if (mFirstTime)
                     {
                         // In the first intro he cannot be hit and has no body until frame 21, the
@@ -847,7 +847,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((int)MetalWolfStates.Run);
                     }
                     break;
-                case FSM.StateStep.Exit:
+                case FSM.StateStep.Destructor:
                     // Escape time
                     EscapeDelay = 180f;
                     base.StateEnter(stateStep, deltaTime);
@@ -868,7 +868,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // Animation
                     if (Animator.CurrentAnimation != (int)MetalwoofAnimList.Idle)
                         Animator.CurrentAnimation = (int)MetalwoofAnimList.Idle;
@@ -878,7 +878,7 @@ namespace Paris.Game.Actor
                     // A fixed two-second pause after the puppy blast.
                     mTimer = 2f;
                     break;
-                case FSM.StateStep.Custom:
+                case FSM.StateStep.Tick:
                     mTimer -= deltaTime;
 
                     if (HasAlternateSpots && m_fEscapeTimer <= 0)
@@ -891,7 +891,7 @@ namespace Paris.Game.Actor
                     }
 
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -901,12 +901,12 @@ namespace Paris.Game.Actor
             base.StateExit(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
 
@@ -915,13 +915,13 @@ namespace Paris.Game.Actor
             base.StateDead(stateStep, deltaTime);
             switch (stateStep)
             {
-                case FSM.StateStep.Enter:
+                case FSM.StateStep.Constructor:
                     // The explosion is spawned before the Death animation is set.
                     MegaBigExplosionFX.SpawnWithActor(this, S2Texture.explosion_gunars_death, null, BigExplosionFX.Patterns.MunsterLanderDeath);
                     
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.Death;
                     break;
-                case FSM.StateStep.Exit: break;
+                case FSM.StateStep.Destructor: break;
             }
         }
     }

@@ -215,7 +215,7 @@ namespace Paris.Game.Actor
             base.StateIdle( i_stateStep, i_fDeltaTime );
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     // In game the miner starts hidden, frozen and harmless until a target is seen;
                     // in the editor it shows its walk animation so it can be placed.
                     if (!ContextManager.Singleton.EditorMode)
@@ -233,7 +233,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     
                     if ( UpdateTarget(false) )
                     {
@@ -242,7 +242,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -251,7 +251,7 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     // Zone damage and physics come back on together as the miner becomes visible.
                     StartZoneDamage();
                     BodyComponent.Enabled = true;
@@ -261,14 +261,14 @@ namespace Paris.Game.Actor
                     if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(193);
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     if( Animator.Finished )
                     {
                         m_fsm.ChangeState( (byte)MinerStates.Move );
                     }
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -277,7 +277,7 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 1;
                     // Max speed's X carries the direction, so walking follows the facing at 60
                     // units per second.
@@ -287,7 +287,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.MaxSpeed = maxspd;
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     Vector2 v = Vector2.Zero;
                     if( m_bKilledPlayer )
                     {
@@ -317,7 +317,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     // Zeroes horizontal speed on leaving Move so the miner stands still while it
                     // stabs, turns or taunts.
                     Vector3 maxsped = BodyComponent.Displacement.MaxSpeed;
@@ -331,11 +331,11 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 2;
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     // The stab sound plays once, on the tick the animation enters frame 5.
                     if ( IsVisibleOnScreen && Animator.CurrentFrameID == 5 && Animator.HasJustChangedFrame ) AudioManager.Singleton.PlaySound( 195 );
                     if( Animator.Finished )
@@ -344,7 +344,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     // The 2-second cooldown starts when the stab ends, so Move cannot stab again
                     // right away.
                     m_fStabDelay = DELAY_STAB;
@@ -356,11 +356,11 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 3;
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     if( Animator.Finished )
                     {
                         // The flip happens only after the turn animation, so it plays in the old
@@ -370,7 +370,7 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -379,21 +379,21 @@ namespace Paris.Game.Actor
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     // Clearing the flag on entry keeps the taunt from repeating when the miner
                     // returns to Move.
                     m_bKilledPlayer = false;
                     Animator.CurrentAnimation = 5;
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     if( Animator.Finished )
                     {
                         m_fsm.ChangeState( (byte)MinerStates.Move );
                     }
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -404,14 +404,14 @@ namespace Paris.Game.Actor
 
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 4;
                     break;
 
-                case FSM.StateStep.TICK:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.SLEEP:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

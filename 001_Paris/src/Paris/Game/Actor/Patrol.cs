@@ -278,7 +278,7 @@ namespace Paris.Game.Actor
 
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					// After shooting, animation 5 plays once before looping idle animation 4.
 					if (m_fsm.PreviousState == (byte)PatrolStates.Shoot)
 						Animator.CurrentAnimation = 5;
@@ -288,7 +288,7 @@ namespace Paris.Game.Actor
 					SetWalkSpeed(0, 0);
 					mTimer = 0.0f;
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					mTimer += i_fDeltaTime;
 					if (Animator.Finished && Animator.CurrentAnimation == 5)
 						Animator.CurrentAnimation = 4;
@@ -325,13 +325,13 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					mHasWalkedIntoWall = false;
 					Animator.CurrentAnimation = 6;
 
 					SetWalkSpeed(0, WALK_SPEED);
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					// This timer is also advanced in Tick, so it fills twice as fast while
 					// walking.
 					mShootTimer += i_fDeltaTime;
@@ -359,7 +359,7 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					if (IsFacingRight ^ IsTargetOnRight())
 						Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
 
@@ -373,7 +373,7 @@ namespace Paris.Game.Actor
 					else
 						Animator.CurrentAnimation = 3;
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					// Animation 2 is the crouched shot chosen in ePreTick for a crouching target.
 					int lStance = Animator.CurrentAnimation == 2 ? (int)ShootStance.Crouched : (int)ShootStance.Standing;
 
@@ -394,14 +394,14 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case StateStep.ePostTick:
+				case FSM.StateStep.Destructor:
 					// Restarts the cooldown once the state exits, however long the animation ran.
 					mShootTimer = 0;
 					break;
 			}
 		}
 
-		public override void StateJump(StateStep stateStep, float deltaTime)
+		public override void StateJump(FSM.StateStep stateStep, float deltaTime)
 		{
 			// Cleared so StateFall waits until the body is over a thin floor before turning
 			// FallThru off again.
@@ -414,17 +414,17 @@ namespace Paris.Game.Actor
 			base.StateJump(stateStep, deltaTime);
 		}
 
-		public override void StateFall(StateStep stateStep, float deltaTime)
+		public override void StateFall(FSM.StateStep stateStep, float deltaTime)
 		{
 			base.BodyComponent.FallThru = true;
 			base.StateFall(stateStep, deltaTime);
 			
-			if (stateStep == StateStep.ePreTick)
+			if (stateStep == FSM.StateStep.Constructor)
 			{
 				// Restore collision zone to normal.
 				BodyComponent.CollisionRect = msOriginalCollisionRect;
 			}
-			else if (stateStep == StateStep.eTick)
+			else if (stateStep == FSM.StateStep.Tick)
 			{
 				bool over = IsOverFallThru();
 				// Two phases: first wait until a thin floor is reached, then keep falling through
@@ -436,13 +436,13 @@ namespace Paris.Game.Actor
 			}
 		}
 
-		public override void StateLand(StateStep stateStep, float deltaTime)
+		public override void StateLand(FSM.StateStep stateStep, float deltaTime)
 		{
 			BodyComponent.FallThru = false;
 
 			base.StateLand(stateStep, deltaTime);
 
-			if (stateStep == StateStep.ePreTick)
+			if (stateStep == FSM.StateStep.Constructor)
 				BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Add(PlayfieldMask.Floor);
 		}
 
@@ -452,7 +452,7 @@ namespace Paris.Game.Actor
 
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					mDiedInAir = !BodyComponent.HasCollidedWithPlayfieldOnY;
 
 					if (!mDiedInAir)
@@ -483,7 +483,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					break;
 			}
 		}

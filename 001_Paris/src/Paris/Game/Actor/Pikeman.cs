@@ -179,18 +179,18 @@ namespace Paris.Game.Actor
 			return (int)BaseStates.Idle;
 		}
 
-		public override void StateIdle(StateStep i_stateStep, float i_fDeltaTime)
+		public override void StateIdle(FSM.StateStep i_stateStep, float i_fDeltaTime)
 		{
 			base.StateIdle(i_stateStep, i_fDeltaTime);
 
 			// PIKEMAN specific
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 1;
 					mTimer = 0f;
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					mWaitTimer += i_fDeltaTime;
 					UpdateTarget(true);
 					if (mWaitTimer > POST_ATTACK_DELAY)
@@ -200,16 +200,16 @@ namespace Paris.Game.Actor
 							m_fsm.ChangeState(nextState);
 					}
 					break;
-				case StateStep.ePostTick:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
 
-		public void		StateAttack(StateStep i_stateStep, float i_fDeltaTime)
+		public void		StateAttack(FSM.StateStep i_stateStep, float i_fDeltaTime)
 		{
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					var p = GetTargetPlayer();
 					// Animation 4 strikes when the target's head is level with or above the
 					// pikeman, or there is no target; otherwise animation 0.
@@ -222,30 +222,30 @@ namespace Paris.Game.Actor
 					// box stops hurting.
 					m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType);
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					if (Animator.Finished)
 					{
 						m_fsm.ChangeState((int)BaseStates.Idle);
 					}
 					break;
 
-				case StateStep.ePostTick:
+				case FSM.StateStep.Destructor:
 					m_attackBoxDmgInfo = null;
 					break;
 			}
 		}
 
-		public void		StateWalk(StateStep i_stateStep, float i_fDeltaTime)
+		public void		StateWalk(FSM.StateStep i_stateStep, float i_fDeltaTime)
 		{
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 2;
 					Animator.HorizontalFlipped = !IsTargetOnRight();
 					SetWalkSpeed(0, WALK_SPEED);
 					mRanIntoWall = 0;
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					if (BodyComponent.HasCollidedWithPlayfieldOnX)
 					{
 						// Record which wall was hit from the facing (flipped means facing left)
@@ -261,17 +261,17 @@ namespace Paris.Game.Actor
 					
 					break;
 
-				case StateStep.ePostTick:
+				case FSM.StateStep.Destructor:
 					SetWalkSpeed(0, 0f);
 					break;
 			}
 		}
 		
-		public override void StateDead(StateStep i_stateStep, float i_fDeltaTime)
+		public override void StateDead(FSM.StateStep i_stateStep, float i_fDeltaTime)
 		{
 			base.StateDead(i_stateStep, i_fDeltaTime);
 
-			if (i_stateStep == StateStep.ePreTick)
+			if (i_stateStep == FSM.StateStep.Constructor)
 			{
 				if (this.IsVisibleOnScreen)
 					AudioManager.Singleton.PlaySound(Sounds.Weapons_EvilBot_Machinegun_DieNormal);

@@ -34,11 +34,11 @@ namespace Paris.Game.Actor
       return ANIMATIONS[(int)action];
     }
 
-    public override void StateDisapear( FSM.FSM.StateStep stateStep, float deltaTime )
+    public override void StateDisapear( FSM.StateStep stateStep, float deltaTime )
     {
       switch( stateStep )
       {
-        case FSM.FSM.StateStep.Constructor:
+        case FSM.StateStep.Constructor:
           {
             // Plays animation 1 to the end instead of the base class's timed alpha blink, so how
             // long the exit takes depends on that animation's length.
@@ -48,7 +48,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Tick:
+        case FSM.StateStep.Tick:
           {
             if( Animator.Finished )
             {
@@ -57,7 +57,7 @@ namespace Paris.Game.Actor
           }
           break;
 
-        case FSM.FSM.StateStep.Destructor:
+        case FSM.StateStep.Destructor:
           {
             Animator.Visible = false;
             // As in the base class, the death is set directly without StateDead, so no kill is

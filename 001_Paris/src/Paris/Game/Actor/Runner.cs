@@ -151,10 +151,10 @@ namespace Paris.Game.Actor
 			// Runner specific
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 1;
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					if (UpdateTarget(true))
 					{
 						Animator.HorizontalFlipped = !EnemyManager.Singleton.PlayerOnRight(this, TargetPlayerID);
@@ -164,17 +164,17 @@ namespace Paris.Game.Actor
 			}
 		}
 
-		public void		StateRun(StateStep i_stateStep, float i_fDeltaTime)
+		public void		StateRun(FSM.StateStep i_stateStep, float i_fDeltaTime)
 		{
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					// int.MinValue as a fixed DamageID on the run attack's damage info.
 					m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType) { DamageID = int.MinValue };
 					Animator.CurrentAnimation = 2;
 					SetWalkSpeed(0, RunSpeed);
 					break;
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					if (mBigVariant)
 					{
 						// When character become visible, play sound when the character touch the ground when falling.
@@ -219,7 +219,7 @@ namespace Paris.Game.Actor
 						m_fsm.ChangeState((int)RunnerStates.TurnAround);
 					}
 					break;
-				case StateStep.ePostTick:
+				case FSM.StateStep.Destructor:
 					m_attackBoxDmgInfo = null;
 					SetWalkSpeed(0, 0f);
 					break;
@@ -230,10 +230,10 @@ namespace Paris.Game.Actor
 		{
 			switch (i_stateStep)
 			{
-				case FSM.StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 3;
 					break;
-				case FSM.StateStep.eTick:
+				case FSM.StateStep.Tick:
 					if (mBigVariant)
 					{
 						// Play the sound when changing direction.
@@ -250,7 +250,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case FSM.StateStep.ePostTick:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -261,7 +261,7 @@ namespace Paris.Game.Actor
 
 			switch (i_stateStep)
 			{
-				case StateStep.ePreTick:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = 0;
 
 					if (IsVisibleOnScreen)
@@ -274,7 +274,7 @@ namespace Paris.Game.Actor
 					}
 					break;
 
-				case StateStep.eTick:
+				case FSM.StateStep.Tick:
 					break;
 			}
 		}

@@ -82,14 +82,14 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
 
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 // Restores the wide activation zone each time idle is entered; the narrow zone is
                 // set again only after a target is found.
                 base.UpdateViewZone(this.ACTIVATION_RECTANGLE);
                 base.Animator.CurrentAnimation = (int)AnimList.Idle;
                 base.SetWalkSpeed(0.0f, 0.0f);
                 break;
-            case FSM.StateStep.Update: {
+            case FSM.StateStep.Tick: {
                     if (base.UpdateTarget()) {
                         base.UpdateViewZone(this.ViewDistance);
                         this.m_fsm.ChangeState((int)ScannerStates.Walk);
@@ -97,7 +97,7 @@ namespace Paris.Game.Actor
                     }
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -108,11 +108,11 @@ namespace Paris.Game.Actor
             base.StateIdle(i_stateStep, i_fDeltaTime);
 
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = (int)AnimList.Walk;
                 base.SetWalkSpeed(0.0f, NORMAL_SPEED); // Set the scanner's walking speed
                 break;
-            case FSM.StateStep.Update: {
+            case FSM.StateStep.Tick: {
                     // Passing false is the only difference from the idle check; a hit here means
                     // the player is still in view, so the scanner speeds up.
                     if (base.UpdateTarget(false)) {
@@ -121,18 +121,18 @@ namespace Paris.Game.Actor
                     }
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateRun(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = (int)AnimList.Shoot;
                 base.SetWalkSpeed(0.0f, FAST_SPEED); // Set the scanner's walking speed
                 break;
-            case FSM.StateStep.Update: {
+            case FSM.StateStep.Tick: {
                     // Falls back to walking as soon as the target is lost; it never returns to
                     // idle from here.
                     if (base.UpdateTarget(false) == false) {
@@ -141,14 +141,14 @@ namespace Paris.Game.Actor
                     }
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public override void StateDead(FSM.StateStep stateStep, float deltaTime) {
             base.StateDead(stateStep, deltaTime);
-            if (stateStep == FSM.StateStep.Enter) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 base.SetWalkSpeed(0.0f, 0.0f);
                 base.Animator.CurrentAnimation = (int)AnimList.Die;
             }

@@ -124,12 +124,12 @@ namespace Paris.Game.Actor {
             base.StateIdle(i_stateStep, i_fDeltaTime);
 
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = (int)AnimList.Idle;
                 // Same value as DELAY_SHOOT and the penalty cap below.
                 this.m_fDelayShoot              = 3.0f;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (this.m_fDelayShoot <= 0f) {
                     if (base.UpdateTarget()) {
                         this.m_fsm.ChangeState((int)ShieldGuardStates.ShieldMove);
@@ -144,14 +144,14 @@ namespace Paris.Game.Actor {
                     this.m_fDelayShoot -= i_fDeltaTime;
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateShoot(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = this.m_bShieldAlive ? (int)AnimList.Shoot : (int)AnimList.ShootSoulless;
                 this.m_iBulletsToShoot          = this.m_bShieldAlive ? BULLETS_TO_SHOOT : BULLETS_TO_SHOOT_BROKEN_SHIELD;
 
@@ -161,7 +161,7 @@ namespace Paris.Game.Actor {
                     this.HorizontalFlipped = p.Position.X < this.Position.X;
                 }
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 // A bullet is fired each time frame 1 starts, so a 6-shot burst depends on the
                 // animation looping.
                 if (base.Animator.HasJustChangedFrame && base.Animator.CurrentFrameID == 1) {
@@ -193,72 +193,72 @@ namespace Paris.Game.Actor {
                     }
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateReload(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = (int)AnimList.Reload;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished)
                     this.m_fsm.ChangeState((int)ShieldGuardStates.Shoot);
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateShieldMove(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = (int)AnimList.StepOut;
                 // 255 is the value this code treats as having no target; the facing is left
                 // unchanged then.
                 if (this.TargetPlayerID != 255)
                     this.HorizontalFlipped          =! this.IsTargetOnRight();
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
                     this.m_fsm.ChangeState((int)ShieldGuardStates.Shoot);
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
         public void StateShieldMoveBack(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = (int)AnimList.StepBack;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
                     this.m_fsm.ChangeState((int)EnemyFSMStates.Idle);
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateShieldDie(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = (int)AnimList.ShieldHitPlayer;
                 // Cleared on entry, so shots fired after this animation use the broken-shield
                 // animation and count.
                 this.m_bShieldAlive             = false;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
                     this.m_fsm.ChangeState((int)ShieldGuardStates.Shoot);
                 }   
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -267,15 +267,15 @@ namespace Paris.Game.Actor {
             base.StateDead(i_stateStep, i_fDeltaTime);
 
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 if (base.IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound((int)GameSounds.ShieldMachineDestroy);
                 // The death animation shows whether the shield was still intact.
                 base.Animator.CurrentAnimation = (this.m_bShieldAlive ? (int)AnimList.DieSoulful : (int)AnimList.DieSoulless);
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }

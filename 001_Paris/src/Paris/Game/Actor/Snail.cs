@@ -117,19 +117,19 @@ namespace Paris.Game.Actor {
             base.StateIdle(i_stateStep, i_fDeltaTime);
 
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 // The wait starts again every time it withdraws, so it pauses 1.5 seconds after
                 // each walk before it can emerge.
                 this.m_fLocalTimer = WAIT_TO_SHOOT_TIMER;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (this.m_fLocalTimer <= 0.0f) {
                     if (base.UpdateTarget()) {
                         this.m_fsm.ChangeState((int)SnailStates.Emerge);
                     }
                 } else this.m_fLocalTimer -= (float)i_fDeltaTime;
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -137,11 +137,11 @@ namespace Paris.Game.Actor {
         public void StateEmerge(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
 
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = (int)AnimList.Idle;
                 break;
 
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
 
                     // True when the facing and the target side differ; in that case it turns first
@@ -154,33 +154,33 @@ namespace Paris.Game.Actor {
                     }
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateWithdraw(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
 
                 // Reuses this animation as the retreat into the shell.
                 base.Animator.CurrentAnimation = (int)AnimList.DieTransitionBack;
                 base.SetWalkSpeed(0.0f, 0.0f);
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) this.m_fsm.ChangeState((int)EnemyFSMStates.Idle);
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public void StateShoot(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = (int)SnailAnimList.ShootOpen;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 // Moves through open, loop and close within a single state; the spread is fired
                 // once, at the end of the open animation.
                 switch ((SnailAnimList)base.Animator.CurrentAnimation) {
@@ -200,7 +200,7 @@ namespace Paris.Game.Actor {
                     break;
                 }               
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -211,12 +211,12 @@ namespace Paris.Game.Actor {
 
         public void StateWalk(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation  = (int)AnimList.Transition;
                 this.m_fLocalTimer              = WALK_DURATION;
                 this.SetWalkSpeed(0.0f, WALK_SPEED);
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 this.m_fLocalTimer -= (float)i_fDeltaTime;
                 // A wall turns it round and it walks again with a fresh full WALK_DURATION,
                 // because entering Walk resets the timer.
@@ -227,7 +227,7 @@ namespace Paris.Game.Actor {
                     this.m_fsm.ChangeState((int)SnailStates.Withdraw);
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
@@ -235,10 +235,10 @@ namespace Paris.Game.Actor {
         public void StateTurn(FSM.StateStep stateStep, float deltaTime) {
 
             switch(stateStep) {
-            case FSM.StateStep.Enter:
+            case FSM.StateStep.Constructor:
                 base.Animator.CurrentAnimation = (int)SnailAnimList.AnimTurn;
                 break;
-            case FSM.StateStep.Update:
+            case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
                     // The flip happens after the turn animation, so that animation plays with the
                     // old facing.
@@ -246,14 +246,14 @@ namespace Paris.Game.Actor {
                     this.m_fsm.ChangeState(mNextState);
                 }
                 break;
-            case FSM.StateStep.Integrate:
+            case FSM.StateStep.Render:
                 break;
             }
         }
 
         public override void StateDead(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             base.StateDead(i_stateStep, i_fDeltaTime);
-            if (i_stateStep == FSM.StateStep.Enter) {
+            if (i_stateStep == FSM.StateStep.Constructor) {
                 base.Animator.CurrentAnimation = (int)AnimList.Dead;
                 if (base.IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound((int)GameSounds.MedusaDie);

@@ -948,7 +948,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     mDoor.CurrentAnimation = 0;
                     mDisplayHPWithAnalyser = false;
                     BodyComponent.Enabled = false;
@@ -970,17 +970,17 @@ namespace Paris.Game.Actor
                     }
                     break;
 
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     mDoor.Tick(deltaTime);
 
                     base.StateWaitToEnter(stateStep, deltaTime);
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     mDoor.Visible = IsVisibleOnScreen;
                     mDoor.SetPosition(Position);
                     mDoor.Render(GetRenderPriority());
                     break;
-                case StateStep.Destructor:
+                case FSM.StateStep.Destructor:
                     // Only the host spawns parts. Clients get them through the object links in
                     // ReadPacket. StateEnter2F moves the parts to their places on the wall later.
                     if (NetworkManagerBase.Singleton.IsHost)
@@ -1025,7 +1025,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     mPlug.Animator.CurrentAnimation = 1; //TinycomCloningplugAppears
                     BodyComponent.Enabled = true;
                     // The plug's contact damage uses DamageID Int32.MinValue, the same ID used for
@@ -1036,13 +1036,13 @@ namespace Paris.Game.Actor
                     };
                     break;
 
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     if (mPlug.Animator.Finished)
                     {
                         m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     break;
             }
         }
@@ -1051,12 +1051,12 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     mDisplayHPWithAnalyser = false;
                     mPlug.Animator.CurrentAnimation = 3; //TinycomCloningplugLeaving
                     break;
 
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     if (mPlug.Animator.Finished)
                     {
                         FindOtherSpot();
@@ -1064,7 +1064,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)States.Spawning);
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     break;
                 default:
                     break;
@@ -1075,7 +1075,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     mTimer = 0f;
 
                     mDisplayHPWithAnalyser = true;
@@ -1085,7 +1085,7 @@ namespace Paris.Game.Actor
                         mPlug.Animator.CurrentAnimation = 2; //TinycomCloningplugIdle
                     }
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
 
                     // Check if first form is beaten
@@ -1124,7 +1124,7 @@ namespace Paris.Game.Actor
                             AudioManager.Singleton.PlaySound(Audio.Sounds.sndCloningAttack);
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     break;
                 default:
                     break;
@@ -1135,7 +1135,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     Rectangle pbox = mPlug.GetVulnerabilityBox();
                     mExplosionFX = MegaBigExplosionFX.SpawnWithTimer(pbox, 3f, BigExplosionFX.Patterns.EliminatorDeath);
                     mExplosionFX.RenderPriority = mPlug.GetRenderPriority();
@@ -1143,7 +1143,7 @@ namespace Paris.Game.Actor
                     mDisplayHPWithAnalyser = false;
                     mTimer = 0f;
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     // The plug steps through its own sequence here. The default case sets
                     // Destroying once the explosion ends. After that, this code waits 3 s once
                     // Destroyed has finished, then clears the first form and respawns with full
@@ -1181,7 +1181,7 @@ namespace Paris.Game.Actor
                             break;
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     break;
             }
         }
@@ -1190,7 +1190,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     mDoor.CurrentAnimation = 1;
                     mScreensVisible = true;
                     mTimer = 0f;
@@ -1223,7 +1223,7 @@ namespace Paris.Game.Actor
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound(Audio.Sounds.SndBossDoorOpen);
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     {
                         mDoor.Tick(deltaTime);
                         if (mDoor.Finished)
@@ -1249,14 +1249,14 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     {
                         mDoor.Visible = IsVisibleOnScreen;
                         mDoor.SetPosition(Position);
                         mDoor.Render(GetRenderPriority());
                     }
                     break;
-                case StateStep.Destructor:
+                case FSM.StateStep.Destructor:
                     mIsIntroDone = true;
                     m_fEscapeTimer = EscapeDelay;
                     base.StateEnter(stateStep, deltaTime);
@@ -1268,7 +1268,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     {
                         base.StateExit(stateStep, deltaTime);
                         // EscapeDelay is set to 165 here; StateEnter2F copies it into the escape
@@ -1281,7 +1281,7 @@ namespace Paris.Game.Actor
                             AudioManager.Singleton.PlaySound(Audio.Sounds.SndBossDoorClose);
                     }
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     {
                         mDoor.Tick(deltaTime);
                         if (mDoor.Finished)
@@ -1294,14 +1294,14 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     {
                         mDoor.Visible = IsVisibleOnScreen;
                         mDoor.SetPosition(Position);
                         mDoor.Render(GetRenderPriority() - 0.001f);
                     }
                     break;
-                case StateStep.Destructor:
+                case FSM.StateStep.Destructor:
                     base.StateExit(stateStep, deltaTime);
                     break;
                 default:
@@ -1313,7 +1313,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     // If the wall is not yet showing IndexIdle, a blend starts instead. The blend
                     // returns to this state when done, and Init then runs again with the animation
                     // already matching.
@@ -1325,7 +1325,7 @@ namespace Paris.Game.Actor
 
                     SelectAttackPattern();
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
 
                     // A Hurt queued by ScreenDestroyed takes over from idle at once.
                     if (GetNextState() == (States)TinyComStates.Hurt)
@@ -1358,7 +1358,7 @@ namespace Paris.Game.Actor
                         m_fsm.ChangeState((byte)States.Dying);
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     break;
                 default:
                     break;
@@ -1369,7 +1369,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     {
                         AttackBlock curBlock = GetCurrentBlock();
 
@@ -1381,7 +1381,7 @@ namespace Paris.Game.Actor
                         ShowParts = false;
                     }
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     {
                         mTimer += deltaTime;
                         if (Animator.Finished && mTimer > 0.6f)
@@ -1408,7 +1408,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     {
                     }
                     break;
@@ -1419,7 +1419,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     {
                         mTimer = 0f;
                         mNodeTimer = 0f;
@@ -1427,7 +1427,7 @@ namespace Paris.Game.Actor
                         ShowParts = false;
                     }
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     {
                         // The block's own Delay runs first, 2 s for the wait block, and then each
                         // node waits its own Delay before firing.
@@ -1519,7 +1519,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     {
 
                     }
@@ -1531,7 +1531,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     {
                         mBlendRange = 1;
                         mBlendTimer = 0;
@@ -1540,7 +1540,7 @@ namespace Paris.Game.Actor
                         ShowParts = false;
                     }
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     {
                         mBlendTimer += deltaTime;
 
@@ -1578,7 +1578,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Destructor:
+                case FSM.StateStep.Destructor:
                     {
                         // On exit the boss animator moves to the target animation, so the screens
                         // then follow its frames again.
@@ -1594,7 +1594,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.IndexHurt;
                         UpdateLittleScreenAnimations();
@@ -1608,7 +1608,7 @@ namespace Paris.Game.Actor
                         SelectAttackPattern();
                     }
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     {
                         const int AFTERHURT_TIME = 3;
 
@@ -1622,7 +1622,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     {
 
                     }
@@ -1635,7 +1635,7 @@ namespace Paris.Game.Actor
         {
             switch (stateStep)
             {
-                case StateStep.Constructor:
+                case FSM.StateStep.Constructor:
                     if (StartAnimationBlend(AnimationData.Tinycom_screenAnimList.IndexDeath))
                         return;
                     // The die message is sent by the base class only when there is no crash
@@ -1645,7 +1645,7 @@ namespace Paris.Game.Actor
                     mTimer = 0f;
 
                     break;
-                case StateStep.Tick:
+                case FSM.StateStep.Tick:
                     // Once animation 9 has finished and 3 s have passed, the door closes. When it
                     // has closed, the cutscene is triggered and the base death runs.
                     if (Animator.CurrentAnimation == 9 && Animator.Finished)
@@ -1670,7 +1670,7 @@ namespace Paris.Game.Actor
                         }
                     }
                     break;
-                case StateStep.Render:
+                case FSM.StateStep.Render:
                     {
                         mDoor.Visible = IsVisibleOnScreen;
                         mDoor.SetPosition(Position);

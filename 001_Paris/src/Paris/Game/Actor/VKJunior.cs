@@ -445,7 +445,7 @@ namespace Paris.Game.Actor {
         #region States
 
         public override void StateEnter(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 // The boss enters one screen height above its spot and falls under gravity until
                 // it hits the playfield.
                 Position = GetSpotPosition() - Vector3.UnitY * Constants.GAME_SCREENSIZE.Y;
@@ -455,7 +455,7 @@ namespace Paris.Game.Actor {
                 BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                 BodyComponent.Enabled = true;
             }
-            else if (stateStep == FSM.StateStep.Run) {
+            else if (stateStep == FSM.StateStep.Tick) {
                 // Zone damage fires only when the landing animation finishes, not at the moment of
                 // impact.
                 if (Animator.CurrentAnimation == (int)JuniorAnimList.LandLimit) {
@@ -472,7 +472,7 @@ namespace Paris.Game.Actor {
                     }
                 }
             }
-            else if (stateStep == FSM.StateStep.Cleanup) {
+            else if (stateStep == FSM.StateStep.Destructor) {
                 // Bullets are ignored for both bosses until the entrance is over.
                 IgnoreBullets = false;
                 mBrother.IgnoreBullets = false;
@@ -491,13 +491,13 @@ namespace Paris.Game.Actor {
 
         public void StateIdleFirstForm(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)JuniorAnimList.Stance;
                     SetWalkSpeed(0, 0, 0);
                     if (m_fsm.PreviousState != (byte)Character.States.Enter || m_fsm.PreviousState != (byte)Character.States.Spawn)
                         mTimer = 0;
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     mTimer += deltaTime;
 
                     // HP only reaches 1 in the first form through the clamp in HP. This starts the
@@ -538,7 +538,7 @@ namespace Paris.Game.Actor {
 
         public override void StateWalk(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     ClampTargetPos();
                     SetWalkSpeed(0, 120, 0);
                     Animator.CurrentAnimation = (int)JuniorAnimList.Walk;
@@ -547,7 +547,7 @@ namespace Paris.Game.Actor {
                     if (cz != Position.X)
                         Animator.HorizontalFlipped = cz < Position.X;
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP == 1) {
                         m_fsm.ChangeState((byte)VKJuniorStates.JumpOnArc);
                         break;
@@ -565,7 +565,7 @@ namespace Paris.Game.Actor {
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     SetWalkSpeed(0, 0, 0);
                     break;
             }
@@ -573,7 +573,7 @@ namespace Paris.Game.Actor {
 
         public void StateDash(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     mAttackCount++;
                     Animator.CurrentAnimation = (int)JuniorAnimList.ThrustBegin;
                     mTravelledDistance = 0;
@@ -581,7 +581,7 @@ namespace Paris.Game.Actor {
                         DamageID = int.MinValue
                     };
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     Rectangle fightZone = GetFightZone();
                     // This adds up horizontal movement from the previous tick, so it lags one
                     // frame behind the current position.
@@ -620,9 +620,9 @@ namespace Paris.Game.Actor {
                     // it crosses the edge.
                     Position = ParisMath.Clamp(Position, fightZone);
                     break;
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Render:
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     m_attackBoxDmgInfo = null;
                     SetWalkSpeed(0, 0, 0);
                     break;
@@ -631,12 +631,12 @@ namespace Paris.Game.Actor {
 
         public void StateThrow(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     mAttackCount++;
                     Animator.CurrentAnimation = (int)JuniorAnimList.Throw;
                     m_attackBoxDmgInfo = new MKDamageInfo(this, AXE_DAMAGE, AXE_ELM_DMG, ElementalDamageType, DamageType.Normal, false);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     // Sounds are tied to fixed animation frames, and HasJustChangedFrame makes
                     // each one play once. Because this is an else-if chain, the Finished check
                     // sits ahead of the frame-23 sound.
@@ -656,7 +656,7 @@ namespace Paris.Game.Actor {
                         AudioManager.Singleton.PlaySound(281); // Fast ground shake!
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     m_attackBoxDmgInfo = null;
                     // Shifts the boss 6 px back against its facing once the throw animation ends.
                     // It is clamped so it stays in the zone.
@@ -668,11 +668,11 @@ namespace Paris.Game.Actor {
 
         public void StateTurtlePowa(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     mTravelledDistance = 0f;
                     Animator.CurrentAnimation = (int)JuniorAnimList.KoopaSpinBegin;
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     mTravelledDistance += Math.Abs(BodyComponent.PreviousDisplacement.X);
 
                     switch ((JuniorAnimList)Animator.CurrentAnimation) {
@@ -722,7 +722,7 @@ namespace Paris.Game.Actor {
                             break;
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     // Clearing the count here lets the first-form loop go three more attacks
                     // before the next forced spin.
                     mAttackCount = 0;
@@ -731,7 +731,7 @@ namespace Paris.Game.Actor {
         }
 
         public void StateJumpSide(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 // JumpSide aims at the fight-zone centre at spot height.
                 mJumpTarget = new Vector3(GetFightZone().Center.X, GetSpotPosition().Y, 0);
             }
@@ -739,7 +739,7 @@ namespace Paris.Game.Actor {
         }
 
         public void StateJumpCenter(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 // JumpCenter aims at the side target from FindSideTarget.
                 mJumpTarget = new Vector3(FindSideTarget(), GetSpotPosition().Y, 0);
             }
@@ -748,14 +748,14 @@ namespace Paris.Game.Actor {
 
         public void StateTransform(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     Animator.HorizontalFlipped = true;
                     Animator.CurrentAnimation = (int)JuniorAnimList.Stance;
                     // The HP value on entry seeds mTimer; from then on, each tick overwrites both
                     // with the refill progress.
                     mTimer = HP;
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     // Until the arc reports the boss on it, the boss is pinned at the jump target
                     // with movement stopped.
                     if (!mArc.IsOnArc(this)) {
@@ -786,7 +786,7 @@ namespace Paris.Game.Actor {
                         Animator.CurrentAnimation = (int)JuniorAnimList.StanceEnd;
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     IgnoreBullets = false;
                     // The second form starts here, so HP stops being clamped to 1 from now on. HP
                     // is set to the full multiplayer-adjusted maximum.
@@ -799,7 +799,7 @@ namespace Paris.Game.Actor {
 
         public void StateIdleSecondForm(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     if (Animator.CurrentAnimation != (int)JuniorAnimList.IdleArmoured)
                         Animator.CurrentAnimation = (int)JuniorAnimList.IdleArmoured;
                     Senior.PlayAnimation(SeniorAnimList.IdleArmoured, true);
@@ -807,7 +807,7 @@ namespace Paris.Game.Actor {
                     // The boss is snapped onto the arc's standing height for this boss.
                     Position = new Vector3(Position.X, mArc.GetJumpTarget(this).Y, 0f);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP <= 0) {
                         GoToDeadState(false);
                         break;
@@ -844,19 +844,19 @@ namespace Paris.Game.Actor {
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateMoveArc(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     if (Animator.CurrentAnimation != (int)JuniorAnimList.IdleArmoured)
                         Animator.CurrentAnimation = (int)JuniorAnimList.IdleArmoured;
                     Senior.PlayAnimation(SeniorAnimList.IdleArmoured, true);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP <= 0) {
                         GoToDeadState(false);
                         break;
@@ -865,13 +865,13 @@ namespace Paris.Game.Actor {
                         GotoNextState();
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateMoveArcToMiddle(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 Rectangle fightZone = GetFightZone();
                 // 34 is passed through to MoveTo as-is, as are 48, 28 and 36 elsewhere.
                 mArc.MoveTo(fightZone.Center.X, 34);
@@ -881,7 +881,7 @@ namespace Paris.Game.Actor {
 
         public void StateSpreadAttack(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)JuniorAnimList.SpreadAttack;
                     // Junior always faces right for the spread, and Senior faces the opposite way.
                     // Together their volleys cover both sides.
@@ -889,7 +889,7 @@ namespace Paris.Game.Actor {
                     mBrother.Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
                     Senior.PlayAnimation(SeniorAnimList.SpreadAttack, true);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP <= 0) {
                         GoToDeadState(false);
                         break;
@@ -921,20 +921,20 @@ namespace Paris.Game.Actor {
                             AudioManager.Singleton.PlaySound(283); // attack_spread_victims
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateShootOrbs(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)JuniorAnimList.HomingBegin;
                     Senior.PlayAnimation(SeniorAnimList.HomingBegin, false);
                     mTimer = 0f;
                     mAttackCount = 0;
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP <= 0) {
                         GoToDeadState(false);
                         break;
@@ -1023,20 +1023,20 @@ namespace Paris.Game.Actor {
                             break;
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateJumpArc(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     // The arc jumps to cz on the fight-zone floor. Both jump variants set cz
                     // before delegating here.
                     Vector3 target = new Vector3(cz, GetFightZone().Bottom, 0);
                     mArc.JumpTo(target);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP <= 0) {
                         GoToDeadState(false);
                         break;
@@ -1044,20 +1044,20 @@ namespace Paris.Game.Actor {
                     if (!mArc.IsMoving)
                         GotoNextState();
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateArcJumpSide(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 cz = FindSideTarget();
             }
             StateJumpArc(stateStep, deltaTime);
         }
 
         public void StateArcJumpCenter(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 cz = GetFightZone().Center.X;
             }
             StateJumpArc(stateStep, deltaTime);
@@ -1065,7 +1065,7 @@ namespace Paris.Game.Actor {
 
         public void StateSkyHighAttack(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     Senior.ChangeState(VKSenior.SeniorStates.SkyHighAttack);
 
                     mArc.ChangeToSkyHighAtk();
@@ -1079,7 +1079,7 @@ namespace Paris.Game.Actor {
                     mPreviousMask = BodyComponent.CollideWithTiles;
                     BodyComponent.CollideWithTiles = PlayfieldMask.None;
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     switch (mSubState) {
                         case 0:
                             if (Animator.CurrentAnimation == (int)JuniorAnimList.SkyHighPreCast &&
@@ -1179,14 +1179,14 @@ namespace Paris.Game.Actor {
                             break;
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
 
         public void StateSummon(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)JuniorAnimList.SummonBegin;
                     bool isArcOnLeftSide = Position.X < GetFightZone().Center.X;
                     // The boss faces towards the centre: right when on the left half, left
@@ -1223,7 +1223,7 @@ namespace Paris.Game.Actor {
                     // updated.
                     mArc.MoveTo(mArc.Position.X, 48);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     foreach (var portal in mPortals) {
                         portal.Tick(deltaTime);
 
@@ -1316,7 +1316,7 @@ namespace Paris.Game.Actor {
                     break;
                 // Rendering happens here: only the part of the summon frame inside the strip is
                 // drawn, and that same part is the attack box GetAttackBox returns.
-                case FSM.StateStep.Update:
+                case FSM.StateStep.Render:
                     if (mSummon.Visible) {
                         AnimatedObject2dData.Frame frame = mSummon.CurrentFrame;
                         var zone = SummonRenderingZone;
@@ -1374,7 +1374,7 @@ namespace Paris.Game.Actor {
                         if (portal.Visible)
                             portal.Render(GetRenderPriority() + .0001f);
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     m_attackBoxDmgInfo = null;
                     break;
             }
@@ -1382,7 +1382,7 @@ namespace Paris.Game.Actor {
 
         public void StateArcRam(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
-                case FSM.StateStep.Transition:
+                case FSM.StateStep.Constructor:
                     mSubState = 0;
                     mArcTarget = FindSideTarget();
                     // True when the ram target is right of centre. The boss then walks to 46 px
@@ -1401,7 +1401,7 @@ namespace Paris.Game.Actor {
                     m_attackBoxDmgInfo = new MKDamageInfo(this, 1, 1, ElementalType.Count);
                     Senior.ChangeState(VKSenior.SeniorStates.ArcRam);
                     break;
-                case FSM.StateStep.Run:
+                case FSM.StateStep.Tick:
                     if (HP <= 0) {
                         GoToDeadState(false);
                         break;
@@ -1463,7 +1463,7 @@ namespace Paris.Game.Actor {
                             break;
                     }
                     break;
-                case FSM.StateStep.Cleanup:
+                case FSM.StateStep.Destructor:
                     SetWalkSpeed(0, 0, 0);
                     m_attackBoxDmgInfo = null;
                     break;
@@ -1471,7 +1471,7 @@ namespace Paris.Game.Actor {
         }
 
         public override void StateDead(FSM.StateStep stateStep, float deltaTime) {
-            if (stateStep == FSM.StateStep.Transition) {
+            if (stateStep == FSM.StateStep.Constructor) {
                 Animator.CurrentAnimation = (int)JuniorAnimList.DeadFlash;
                 Senior.ChangeState(VKSenior.SeniorStates.Dead);
                 mArc.GotoDeadState();
@@ -1484,7 +1484,7 @@ namespace Paris.Game.Actor {
                 mTempVisibilityRect = new Rectangle(GetVisibilityZone().X, GetVisibilityZone().Y,
                                                     GetVisibilityZone().Width, GetVisibilityZone().Height);
             }
-            else if (stateStep == FSM.StateStep.Run) {
+            else if (stateStep == FSM.StateStep.Tick) {
                 if (Animator.HasJustChangedFrame) {
                     // Death sounds start here
                     if (Scene2d.Active.IsVisibleOnScreen(mTempVisibilityRect) &&

@@ -6,6 +6,7 @@ using System.Security;
 using System.Threading;
 using System.Diagnostics;
 using NLog;
+using Syriren.Engine.Steam;
 
 namespace Paris.Engine.Steam
 {

@@ -426,12 +426,12 @@ namespace Paris.Game.Actor.Objects
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Anims.Inactive;
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     {
                         Rectangle zone = Zone;
 
@@ -455,13 +455,13 @@ namespace Paris.Game.Actor.Objects
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Anims.Deploy;
                         
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     {
                         Rectangle camRect = this.GetVisibilityZone();
                         // Widened to the left and down by the shield size so sounds play while any
@@ -494,7 +494,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Anims.ShieldUp;
                         m_fShieldHeight = 0;
@@ -503,7 +503,7 @@ namespace Paris.Game.Actor.Objects
 
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     {
                         // Rises at 250 units per second; example: 200 high takes 0.8 s.
                         if (m_fShieldHeight < ShieldHeight)
@@ -549,7 +549,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Anims.ShieldUp;
                         this.EnableBody(false);
@@ -561,7 +561,7 @@ namespace Paris.Game.Actor.Objects
 
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     {
                         m_fShieldHeight -= i_fDeltaTime * SHIELD_SPEED;
                         if (m_fShieldHeight <= 0)
@@ -583,7 +583,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (i_stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)Anims.Deploy;
                         // Retreat plays the deploy animation backwards, so the frame sounds repeat
@@ -597,7 +597,7 @@ namespace Paris.Game.Actor.Objects
                             AudioManager.Singleton.PlaySound((int)AudioData.SoundID.E4100_S08_SFX02);
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     {
                         Rectangle camRect = this.GetVisibilityZone();
                         Rectangle visiRect = new Rectangle(camRect.X - ShieldWidth, camRect.Y, camRect.Width + ShieldWidth, camRect.Height + ShieldHeight);  

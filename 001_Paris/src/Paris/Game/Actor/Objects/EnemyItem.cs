@@ -76,16 +76,16 @@ namespace Paris.Game.Actor.Objects
          Fall,
          Land,
       }
-      public void StateFall(FSM.FSM.StateStep stateStep, float deltaTime)
+      public void StateFall(FSM.StateStep stateStep, float deltaTime)
       {
          switch (stateStep)
          {
-            case FSM.FSM.StateStep.Constructor:
+            case FSM.StateStep.Constructor:
                Animator.CurrentAnimation = (int)BaseAnimation;
                BodyComponent.Displacement.MaxSpeed = BodyComponent.Displacement.MaxSpeed * Vector3.UnitX + PlayerSettings.GRAVITY_MAX;
                BodyComponent.Displacement.Acceleration = BodyComponent.Displacement.Acceleration * Vector3.UnitX + PlayerSettings.GRAVITY_ACCEL;
                break;
-            case FSM.FSM.StateStep.Tick:
+            case FSM.StateStep.Tick:
                // Only a downward move into the floor counts as landing; hitting a ceiling on the
                // way up does not.
                if (BodyComponent.HasCollidedWithPlayfieldOnY && BodyComponent.PreviousDisplacement.Y > 0)
@@ -93,23 +93,23 @@ namespace Paris.Game.Actor.Objects
                   m_fsm.ChangeState((byte)States.Land);
                }
                break;
-            case FSM.FSM.StateStep.Destructor:
+            case FSM.StateStep.Destructor:
                break;
 
          }
       }
-      public void StateLand(FSM.FSM.StateStep stateStep, float deltaTime)
+      public void StateLand(FSM.StateStep stateStep, float deltaTime)
       {
          switch (stateStep)
          {
-            case FSM.FSM.StateStep.Constructor:
+            case FSM.StateStep.Constructor:
                // Relies on the landing animation directly following the base animation in the
                // list.
                Animator.CurrentAnimation++;
                mTimer = 0;
                BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                break;
-            case FSM.FSM.StateStep.Tick:
+            case FSM.StateStep.Tick:
                if (Animator.Finished)
                {
                   mTimer += deltaTime;
@@ -125,7 +125,7 @@ namespace Paris.Game.Actor.Objects
                   }
                }
                break;
-            case FSM.FSM.StateStep.Destructor:
+            case FSM.StateStep.Destructor:
                break;
 
          }

@@ -49,11 +49,11 @@ namespace Paris.Game.Actor.Objects
 
 		#region SpoutStates
 
-		public override void StateIdle(FSM.FSM.StateStep stateStep, float deltaTime)
+		public override void StateIdle(FSM.StateStep stateStep, float deltaTime)
 		{
 			switch (stateStep) 
 			{
-				case FSM.FSM.StateStep.Constructor:
+				case FSM.StateStep.Constructor:
 					mTimer = 0.0f;
 					// The editor shows the extended pose so level designers can see its reach.
 					if (!Paris.Engine.Context.ContextManager.Singleton.EditorMode)
@@ -62,23 +62,23 @@ namespace Paris.Game.Actor.Objects
 						Animator.CurrentAnimation = (int)PistonAnimList.CutterUpIdle;
 					UpdateAnimationRotation();						
 					break;
-				case FSM.FSM.StateStep.Tick:
+				case FSM.StateStep.Tick:
 					base.StateIdle(stateStep, deltaTime);
 					break;
-				case FSM.FSM.StateStep.Destructor:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
 
-		public override void StateSpout(FSM.FSM.StateStep stateStep, float deltaTime)
+		public override void StateSpout(FSM.StateStep stateStep, float deltaTime)
 		{
 			switch (stateStep) 
 			{
-				case FSM.FSM.StateStep.Constructor:
+				case FSM.StateStep.Constructor:
 					Animator.CurrentAnimation = (int)PistonAnimList.CutterUp;
 					UpdateAnimationRotation();
 					break;
-				case FSM.FSM.StateStep.Tick:
+				case FSM.StateStep.Tick:
 					switch ((PistonAnimList)Animator.CurrentAnimation)
 					{
 						case PistonAnimList.CutterUp:
@@ -116,7 +116,7 @@ namespace Paris.Game.Actor.Objects
 							throw new global::System.IndexOutOfRangeException();
 					}
 					break;
-				case FSM.FSM.StateStep.Destructor:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}

@@ -45,14 +45,14 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep) 
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)RocketAnims.Inactive;
                         BodyComponent.Enabled = false;
                         mDisplayHPWithAnalyser = false;
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute: 
+                case Paris.System.FSM.FSM.StateStep.Tick: 
                     {
                         // Zone of 128 by 96 placed up and to the left of the rocket before
                         // offsetting.
@@ -81,7 +81,7 @@ namespace Paris.Game.Actor.Objects
             base.StateDead(stateStep, deltaTime);
             switch (stateStep)
             {
-                case Paris.System.FSM.FSM.StateStep.StateChange:
+                case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
                         Animator.CurrentAnimation = (int)RocketAnims.Idle;
                         // Holding the last Idle frame keeps the rocket looking intact while its
@@ -90,7 +90,7 @@ namespace Paris.Game.Actor.Objects
                         m_fLocalTimer = 1f;
                         break;
                     }
-                case Paris.System.FSM.FSM.StateStep.Execute:
+                case Paris.System.FSM.FSM.StateStep.Tick:
                     {
                         if (Animator.CurrentAnimation == (int)RocketAnims.Idle)
                         {

@@ -78,10 +78,10 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.StateChange:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = Reaction == ReactionTypes.Idle ? (int)Anims.Idle : (int)Anims.Stand;
                     break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     // A null mission counts as completed, so outside missions it reacts as soon as
                     // it is visible.
                     if (IsVisibleOnScreen && (MissionData.CurrentMission == null || MissionData.CurrentMission.MainMission.Completed))
@@ -99,11 +99,11 @@ namespace Paris.Game.Actor.Objects
             float colorTransitionDuration = 2f;
             switch (stateStep)
             {
-                case FSM.StateStep.StateChange:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = Reaction == ReactionTypes.Hide ? (int)Anims.FadeOut : (int)Anims.Stand;
                     mTimer = colorTransitionDuration;
                     break;
-                case FSM.StateStep.Execute:
+                case FSM.StateStep.Tick:
                     // Reveal runs the black fade first and then FadeOut; Hide runs FadeOut first
                     // and then the black fade.
                     if (Animator.CurrentAnimation == (int)Anims.Stand)
@@ -142,7 +142,7 @@ namespace Paris.Game.Actor.Objects
         {
             switch (stateStep)
             {
-                case FSM.StateStep.StateChange:
+                case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)Anims.Stand;
                     break;
             }
