@@ -235,7 +235,7 @@ namespace Paris
             return Vector2.Dot(i_v1, i_v2);
         }
 
-        public static int ClampValue(int value, int min, int max)
+        public static int Clamp(this int value, int min, int max)
         {
             if (value < min)
             {
@@ -251,7 +251,7 @@ namespace Paris
             }
         }
         
-        public static float ClampValue(float value, float min, float max)
+        public static float Clamp(this float value, float min, float max)
         {
             if (value < min)
             {
@@ -270,7 +270,7 @@ namespace Paris
         /// <summary>
         /// The edges are inclusive, so a value can land on X + Width or Y + Height.
         /// </summary>
-        public static Vector2 ClampValue(Vector2 value, Rectangle rect)
+        public static Vector2 Clamp(this Vector2 value, Rectangle rect)
         {
             if (value.X < rect.X)
             {
@@ -427,14 +427,14 @@ namespace Paris
             return r.Contains(pos.ToPoint());
         }
 
-        public static Rectangle Offset(this Rectangle rect, Vector3 pos)
+        public static Rectangle OffsetExt(this Rectangle rect, Vector3 pos)
         {
             rect.X = rect.X + (int)pos.X; //offest no flipping
             rect.Y = rect.Y + (int)pos.Y;
             return rect;
         }
 
-        public static Rectangle Offset(this Rectangle rect, Vector2 pos)
+        public static Rectangle OffsetExt(this Rectangle rect, Vector2 pos)
         {
             rect.X = rect.X + (int)pos.X; //offest no flipping
             rect.Y = rect.Y + (int)pos.Y;
@@ -444,13 +444,13 @@ namespace Paris
         /// <summary>
         /// Mirrors for the actor's facing first, then moves to the actor's position.
         /// </summary>
-        public static Rectangle Offset(this Rectangle rect, Paris.Engine.Actor2d actor)
+        public static Rectangle OffsetExt(this Rectangle rect, Paris.Engine.Actor2d actor)
         {
             if (!actor.IsFacingRight)
             {
                 rect.X = -(rect.Width + rect.X);
             }
-            return Offset(rect, actor.Position);
+            return OffsetExt(rect, actor.Position);
         }
 
         /// <summary>

@@ -158,6 +158,14 @@ namespace Paris
 
         TeamHeal,
 
+        LanguageChanged,
+
+        Local_Inventory_Validate,
+
+        LevelEnded,
+
+        GameExit,
+
         Count
     }
 }

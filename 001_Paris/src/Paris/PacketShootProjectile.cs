@@ -65,7 +65,7 @@ namespace Paris
 			
 			ProjectileSettingType eType = (ProjectileSettingType)i_packetReader.ReadByte ();
 			
-			var obj = global::Paris.Game.Actor.Projectiles.Projectile.Spawn(owner, startPosition, speed, dmg, eType);
+			var obj = global::Paris.Game.Actor.Projectiles.Projectile.Spawn(owner, startPosition, speed, dmg, eType, false);
 
 			return true;
 		}

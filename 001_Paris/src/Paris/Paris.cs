@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using Paris;
 using Paris.Engine;
 using Paris.Engine.Audio;
@@ -63,7 +62,7 @@ namespace Paris
         private bool m_disposed=false;
 		#endregion
 
-        private MessageDispatcher m_dispatch = new MessageDispatcher();
+        private Paris.Engine.Messaging.MessageSystem m_dispatch = new Paris.Engine.Messaging.MessageSystem();
 
         private static bool ms_shouldToggle = false;
 

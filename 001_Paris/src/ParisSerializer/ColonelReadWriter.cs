@@ -9,6 +9,7 @@ using Paris;
 using Paris;
 using Paris.Game;
 using Paris.Game.Actor;
+using Paris.Game.Actor.Objects;
 using Paris.Engine.Types;
 using Paris.Engine;
 

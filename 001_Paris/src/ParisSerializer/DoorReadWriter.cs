@@ -42,7 +42,7 @@ namespace ParisSerializer
                 door.DestinationName = (LocID) reader.ReadInt32();
                 // The exit is stored as a Guid string; an unparseable string makes the Guid
                 // constructor throw and the load fails.
-                door.Exit = new GameObject.GameObjectHandle(new Guid(reader.ReadString()));
+                door.Exit = new Paris.Engine.GameObject.GameObjectHandle(new Guid(reader.ReadString()));
                 door.Type = (Door.DoorType) reader.ReadInt32();
             }
             else

@@ -636,8 +636,10 @@ namespace Paris.Engine
         {
         }
 
-        public bool IsVisibleOnScreen()
+        public bool IsVisibleOnScreen
         {
+            get
+            {
             Rectangle objectZone = GetVisibilityZone();
 
             foreach (GameCamera2d camera in Scene2d.Active.GameCameras)
@@ -652,6 +654,7 @@ namespace Paris.Engine
             }
 
             return false;
+            }
         }
 
         public virtual Rectangle GetVisibilityZone()

@@ -1,9 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using Paris.Engine.System.Leaderboards;
-#if !MANGLE
-using Microsoft.Xna.Framework.GamerServices;
-#endif
 
 namespace Paris.Engine
 {

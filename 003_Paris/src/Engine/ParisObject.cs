@@ -9,6 +9,7 @@ namespace Paris.Engine
     public class ParisObject
     {
         private bool m_bHasFocus = true;
+        private static bool ms_bSerializingInstances = false;
 
         public ParisObject()
         { }
@@ -16,6 +17,16 @@ namespace Paris.Engine
         public bool HasFocus
         {
             get { return m_bHasFocus; }
+        }
+
+        /// <summary>
+        /// Which design data the read/writers store: true for the data of placed instances
+        /// (PropertyScope.Instance), false for the data of the class (PropertyScope.Class).
+        /// </summary>
+        public static bool SerializingInstances
+        {
+            get { return ms_bSerializingInstances; }
+            set { ms_bSerializingInstances = value; }
         }
 
         /// <summary>

@@ -22,9 +22,9 @@ namespace Paris.Engine
                 }
                 set
                 {
-                    // Values pass through ClampValue with bounds 0 and 100, the range given in the
+                    // Values pass through Clamp with bounds 0 and 100, the range given in the
                     // description.
-                    m_fMasterVolume = ParisMath.ClampValue( value, 0, 100);
+                    m_fMasterVolume = ParisMath.Clamp( value, 0, 100);
                 }
             }
         }
@@ -109,7 +109,7 @@ namespace Paris.Engine
                 set
                 {
                     // Same 0 to 100 bounds as MasterVolume.
-                    m_fVolume = ParisMath.ClampValue( value, 0, 100);
+                    m_fVolume = ParisMath.Clamp( value, 0, 100);
                 }
             }
 

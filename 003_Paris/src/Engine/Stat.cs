@@ -30,6 +30,11 @@ namespace Paris.Engine
 
 		public abstract void Store(bool i_bMainPlayer);
 
+		/// <summary>
+		/// Takes the other copy's value when it is higher.
+		/// </summary>
+		public abstract void Merge(Stat i_other);
+
 		public virtual void Save(BinaryWriter i_writer)
 		{
 			i_writer.Write(m_sId);
@@ -77,6 +82,15 @@ namespace Paris.Engine
 
 			m_value += m_valueIncrement;
 			m_valueIncrement = 0.0f;
+		}
+
+		public override void Merge(Stat i_other)
+		{
+			if (i_other.GetValue() > GetValue())
+			{
+				m_value = i_other.GetValue();
+				m_valueIncrement = 0.0f;
+			}
 		}
 
 		public override void Save(BinaryWriter i_writer)

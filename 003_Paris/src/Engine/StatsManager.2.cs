@@ -1,6 +1,5 @@
 using Newtonsoft.Json.Linq;
 
-using Microsoft.Xna.Framework.Storage;
 using Paris.Engine.Physic;
 
 namespace Paris.Engine

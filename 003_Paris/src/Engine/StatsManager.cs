@@ -74,6 +74,15 @@ namespace Paris.Engine
 			m_valueIncrement = 0;
 		}
 
+		public override void Merge(Stat i_other)
+		{
+			if (i_other.GetValue() > GetValue())
+			{
+				m_value = (int)i_other.GetValue();
+				m_valueIncrement = 0;
+			}
+		}
+
 		public override void Save(BinaryWriter i_writer)
 		{
 			base.Save(i_writer);

@@ -99,6 +99,15 @@ namespace Paris.Engine
         stat.Save(i_writer);
     }
 
+    /// <summary>
+    /// Combines a second copy of a player's stats into i_stat, stat by stat.
+    /// </summary>
+    public void Merge(List<Stat> i_otherStat, List<Stat> i_stat)
+    {
+      for (int index = 0; index < i_otherStat.Count && index < i_stat.Count; ++index)
+        i_stat[index].Merge(i_otherStat[index]);
+    }
+
     public virtual void Load(List<Stat> i_stat, global::System.IO.BinaryReader i_reader)
     {
       int num = i_reader.ReadInt32();

@@ -8,7 +8,11 @@ namespace Paris.Engine
 {
     public static class WebServices
     {
-        public const string URL = "http://services.example/";
+        /// <summary>
+        /// Base address of the web services (news and ticker updates): the PARIS_WEB_URL environment
+        /// variable, or this machine when it is not set.
+        /// </summary>
+        public static readonly string URL = Environment.GetEnvironmentVariable("PARIS_WEB_URL") ?? "http://localhost:8080/";
         private const string PASS = "PASSWORD_PLACEHOLDER";
         private const string SALT = "SALT_PLACEHOLDER";
 

@@ -164,7 +164,7 @@ namespace Paris.AnimationData
 {
 	/// <summary>
 	/// The members are alphabetical up to Magazineviolentimpact (49) and appended after that,
-	/// ending at 67. Add new entries at the end so existing numbers don't shift.
+	/// ending at 72. Add new entries at the end so existing numbers don't shift.
 	/// </summary>
 	public enum MagazineAnimList
 	{
@@ -235,7 +235,12 @@ namespace Paris.AnimationData
 		Magazinejb1,
 		Magazinejoker,
 		Magazinesupernova,
-		Megazinemaneater
+		Megazinemaneater,
+		Magazinedestructor9,
+		Magazinefoamisher,
+		Magazinelifetaker,
+		Magazinemegasmasher,
+		Magazinezf1
 	}
 }
 namespace Paris.AnimationData

@@ -31,7 +31,7 @@ namespace Paris.Game
             }
         }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Editor)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [Description("Animation Set")]
         [FilePathAttribute("2d\\Animations\\", "JSON (.json)|*.json")]

@@ -1,5 +1,4 @@
 using Paris.Engine;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Messaging;
 using System.ComponentModel;

@@ -15,6 +15,7 @@ using Paris.Engine.System;
 
 using Paris.Menu;
 using Paris.Game.Data;
+using Paris.AnimationData;
 using Paris.Engine.Menu.Control;
 using Paris.Game.Menu.Control;
 using Paris.Game.HUD.SubMenu;
@@ -107,7 +108,7 @@ namespace Paris.Game
                     // e.g. row 2, slot 3 is "23". A missing name leaves a null control here and
                     // the next line throws.
                     m_players[j][i] = (AnimatedObjectControl)m_menu.GetGameObjectByName(j + i.ToString());
-                    m_players[j][i].Animator.CurrentAnimation = (int)EnumPlayerAnimation.ANI_MENU_IDLE;
+                    m_players[j][i].Animator.CurrentAnimation = (int)EmpressAnimList.IdleBarehanded;
                 }
             }
             m_tip = (DialogControl)m_menu.GetGameObjectByName(TIP_DLG);
@@ -129,11 +130,11 @@ namespace Paris.Game
         {
             base.Tick(i_fDeltaTime);
             // The loading menu is only animated, and the loading track only requested, while a
-            // themed loading animation is showing. A NONE type falls back to the base loading
+            // themed loading animation is showing. A Normal type falls back to the base loading
             // render.
-            if ( m_loadingAnimation.Visible && m_loadingAnimType != LoadingAnimType.NONE )
+            if ( m_loadingAnimation.Visible && m_loadingAnimType != LoadingAnimType.Normal )
             {
-                AudioManager.Singleton.PlaySound((int)SFXEnum.TRACK_LOADING);
+                AudioManager.Singleton.PlaySound((int)SndID.ChopperLoading_Loop);
                 m_menu.Tick(i_fDeltaTime);
             }
             m_voiceAnim.Tick(i_fDeltaTime);
@@ -167,9 +168,9 @@ namespace Paris.Game
             m_tip.Dlg.GoToEndOfBlock();
             // The mission-intro background only shows on a mission intro. Characters and the
             // helicopter face the other way for every other loading type.
-            m_goingToMissionBG.Visible = m_loadingAnimType == LoadingAnimType.MISSION_INTRO;
+            m_goingToMissionBG.Visible = m_loadingAnimType == LoadingAnimType.MovingOut;
             m_choppy.HorizontalFlipped = !m_goingToMissionBG.Visible;
-            for (int x = 0; x < (int)EnumPlayerSlot.MAX_PLAYER; x++)
+            for (int x = 0; x < PlayerManager.MAX_PLAYERS; x++)
             {
                 // -1 matches no row, so a slot without a loaded save shows no character.
                 PlayerType t = (PlayerType)(-1);
@@ -180,7 +181,7 @@ namespace Paris.Game
                     // All rows for this slot are updated, but only the row for the saved character
                     // type stays visible. Every row gets the palette texture, so switching rows
                     // needs no re-setup.
-                    for (int y = 0; y < (int)PlayerType.COUNT; y++)
+                    for (int y = 0; y < (int)PlayerType.Count; y++)
                     {
                         m_players[y][x].Visible = (int)t == y;
                         // Indexed by the saved type and palette. A save holding values outside
@@ -191,7 +192,7 @@ namespace Paris.Game
                 }
                 else
                 {
-                    for (int y = 0; y < (int)PlayerType.COUNT; y++)
+                    for (int y = 0; y < (int)PlayerType.Count; y++)
                         m_players[y][x].Visible = false;
                 }
             }
@@ -256,7 +257,7 @@ namespace Paris.Game
             byte voiceHeard = AudioManager.Singleton.LastVoiceHeard;
             // Slot-range values are checked before the lookup. A value at or above MAX_PLAYER
             // means no voice is drawn.
-            if (voiceHeard < (int)EnumPlayerSlot.MAX_PLAYER)
+            if (voiceHeard < PlayerManager.MAX_PLAYERS)
             {
                 Renderer renderer = Renderer.Singleton;
 
@@ -265,7 +266,7 @@ namespace Paris.Game
                 // since the name comes from that save.
                 if (player != null && player.Save != null && player.Save.Loaded)
                 {
-                    renderer.DrawTextAligned((int)HUDSubMenu.FONT_ID, VOICEICON_POS, player.Save.PlayerName, HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.BOTTOM_LEFT);
+                    renderer.DrawTextAligned((int)HUDSubMenu.FONT_ID, VOICEICON_POS, player.Save.PlayerName, HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Left);
                     m_voiceAnim.Render();
                 }
             }
@@ -273,7 +274,7 @@ namespace Paris.Game
 
         protected override void RenderLoading()
         {
-            if (m_loadingAnimType != LoadingAnimType.NONE)
+            if (m_loadingAnimType != LoadingAnimType.Normal)
             {
                 m_menu.Render();
             }

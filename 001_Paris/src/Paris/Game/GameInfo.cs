@@ -150,7 +150,7 @@ namespace Paris.Game
             
             // The mission selection is cleared only when the active scene is a hunting level.
             // Otherwise it carries over across the reset.
-            if (Scene2d.Active != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.MissionHunting) m_iCurrentMission = INVALID_MISSION;
+            if (Scene2d.Active != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HuntingGrounds) m_iCurrentMission = INVALID_MISSION;
         }
 
         #endregion

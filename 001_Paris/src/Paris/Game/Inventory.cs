@@ -61,7 +61,7 @@ namespace Paris.Game {
         /// <summary>
         /// This snapshot is filled by BackupInventory and read by RevertMission.
         /// </summary>
-        private int[] m_itemQtyBackup = new int[ItemData.ITEMCOUNT];
+        private int[] m_itemQtyBackup = new int[(int)ItemType.Count];
         private float m_fMoney = 0;
 
         public float Money {
@@ -99,7 +99,7 @@ namespace Paris.Game {
 
             EquippedProficiency = ProficiencyType.Count;
 
-            ItemInventoryState = new LockState[ItemData.ITEMCOUNT];
+            ItemInventoryState = new LockState[(int)ItemType.Count];
 
             BodyArmor = BodyArmorType.TypeIC;
 
@@ -109,8 +109,8 @@ namespace Paris.Game {
             EquippedWeapon = new ItemType[6];
             Mods = new ItemType[2];
 
-            ItemQty = new int[ItemData.ITEMCOUNT];
-            ItemLockState = new LockState[ItemData.ITEMCOUNT];
+            ItemQty = new int[(int)ItemType.Count];
+            ItemLockState = new LockState[(int)ItemType.Count];
 
             for (int i = 0; i < MAX_EQUIPPED_ITEM; ++i) {
                 EquippedItems[i] = new EquippedItemInfo();
@@ -133,9 +133,9 @@ namespace Paris.Game {
             
             foreach(var kp in ItemData.ItemInfos.Where(x => x.Value != null)) {
                 // Items needing rank 0 start open, and all others start locked.
-                ItemLockState[(int)kp.Key] = kp.Value.RequiredRank == 0 ? LockState.Open : LockState.Locked;
+                ItemLockState[(int)kp.Key] = kp.Value.RequiredRank == 0 ? LockState.Unlocked : LockState.Locked;
                 ItemQty[(int)kp.Key] = kp.Value.MinimumInventoryQty;
-                ItemInventoryState[(int)kp.Key] = ItemQty[(int)kp.Key] <= 0 ? LockState.Unlocked : LockState.Open;
+                ItemInventoryState[(int)kp.Key] = ItemQty[(int)kp.Key] <= 0 ? LockState.Unlocked : LockState.Unlocked;
             }
             BodyArmor = BodyArmorType.TypeIC;
             m_fMoney = 500;
@@ -205,7 +205,7 @@ namespace Paris.Game {
                 if (ItemQty[(int)timedUnlock.Item] == 0) {
                     if (timedUnlock.Month == calDate.Month && timedUnlock.Day == calDate.Day) {
                         ItemQty[(int)timedUnlock.Item] = 1;
-                        MessageSystem.Singleton.SendMessage(null, Message.Type.Map_Unlock, new UnlockMessage(i_player.PlayerNetID, null, LocUtils.GetText(timedUnlock.UnlockTitle), string.Format(LocUtils.GetText(timedUnlock.UnlockMessage), ItemData.GetItemInfo(timedUnlock.Item).Name)), false);
+                        MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(i_player.PlayerNetID, null, LocUtils.GetText(timedUnlock.UnlockTitle), string.Format(LocUtils.GetText(timedUnlock.UnlockMessage), ItemData.GetItemInfo(timedUnlock.Item).Name)), false);
                     }
                 }
             }
@@ -269,16 +269,16 @@ namespace Paris.Game {
             }
 
             if (bOldGun) {
-                MessageSystem.Singleton.SendMessage(null, Message.Type.Map_Unlock, new UnlockMessage(i_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuDLCUnlocked), LocUtils.GetText(LocID.mnuGunDLCInfo)), false);
+                MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(i_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuDLCUnlocked), LocUtils.GetText(LocID.mnuGunDLCInfo)), false);
             }
             if (bOldKnife) {
-                MessageSystem.Singleton.SendMessage(null, Message.Type.Map_Unlock, new UnlockMessage(i_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuDLCUnlocked), LocUtils.GetText(LocID.mnuKnifeDLCInfo)), false);
+                MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(i_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuDLCUnlocked), LocUtils.GetText(LocID.mnuKnifeDLCInfo)), false);
             }
         }
 
         public void BuildItem(Player i_player, ItemType i_itemType) {
             ItemInfo itemInfo = ItemData.GetItemInfo(i_itemType);
-            AudioManager.Singleton.PlaySound(Sound.Rewarded);
+            AudioManager.Singleton.PlaySound((int)SndID.Coins);
             if (!IsIgnoringRequirement) {
                 Money -= itemInfo.Price;
                 if (Money < 0) Money = 0;
@@ -302,10 +302,10 @@ namespace Paris.Game {
 
             // A craft may satisfy proficiency requirements, so every locked proficiency is
             // rechecked and announced once.
-            for (int i = 0; i < ProficienciesData.PROFICIENCYCOUNT; ++i) {
+            for (int i = 0; i < (int)ProficiencyType.Count; ++i) {
                 if (i_player.CurrentSave.ProficiencyLockState[i] == LockState.Locked && ProficienciesData.IsProficiencyUnlocked(i_player, (ProficiencyType)i) == LockState.Unlocked) {
                     i_player.CurrentSave.ProficiencyLockState[i] = LockState.Unlocked;
-                    MessageSystem.Singleton.SendMessage(null, Message.Type.Map_Unlock, new UnlockMessage(i_player.PlayerNetID, null, LocID.mnuUnlockProficiency, (int)ProficienciesData.GetInfo((ProficiencyType)i).Name), false);
+                    MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(i_player.PlayerNetID, null, (int)LocID.mnuUnlockProficiency, (int)ProficienciesData.GetInfo((ProficiencyType)i).Name), false);
                 }
             }
 
@@ -320,51 +320,51 @@ namespace Paris.Game {
             if (itemInfo is KnifeInfo) {
                 KnifeInfo knifeInfo = (KnifeInfo)itemInfo;
 
-                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_KnivesCrafted, 1);
-                if ((knifeInfo.ElmType != ElementalType.Count) && (knifeInfo.ELMDamage != 0.0f)) StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_ElementalKnivesCrafted, 1);
+                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.KnivesCrafted, 1);
+                if ((knifeInfo.ElmType != ElementalType.Count) && (knifeInfo.ELMDamage != 0.0f)) StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.ElementalKnivesCrafted, 1);
             } else if (itemInfo is AmmunitionPartInfo) {
-                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_AmmunitionCrafted, 1);
+                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.AmmunitionCrafted, 1);
             } else if (itemInfo is BannerInfo) {
-                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Decorator_Banners, 1);
+                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.BannersCrafted, 1);
             } else if (itemInfo is OrnamentInfo) {
-                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Decorator_Ornaments, 1);
+                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.OrnamentsCrafted, 1);
             } else if (itemInfo is GunPartInfo) {
                 GunPartInfo gunPartInfo = (GunPartInfo)itemInfo;
 
                 switch (gunPartInfo.GunType) {
                     case GunType.AssaultRifle:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_AssaultRifleReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.AssaultRiflesCrafted, 1);
                         break;
                     case GunType.HandGun:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_PistolReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.HandgunPartsCrafted, 1);
                         break;
                     case GunType.MachineGun:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_MachineGunReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.MachineGunPartsCrafted, 1);
                         break;
                     case GunType.Magnum:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_RevolverReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.MagnumPartsCrafted, 1);
                         break;
                     case GunType.Shotgun:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_ShotgunReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.ShotgunPartsCrafted, 1);
                         break;
                     case GunType.Sniper:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_SniperRifleReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.SniperPartsCrafted, 1);
                         break;
                     case GunType.SubMachineGun:
-                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_SubmachineGunReceiversCrafted, 1);
+                        StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.SmgPartsCrafted, 1);
                         break;
                     default:
                         break;
                 }
-                if (gunPartInfo.ELMType != ElementalType.Count && gunPartInfo.Stats[(int)PartStats.ELM] != 0) StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_ElementalBulletsCrafted, 1);
+                if (gunPartInfo.ELMType != ElementalType.Count && gunPartInfo.Stats[(int)PartStats.ELM] != 0) StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.ElementalGunPartsCrafted, 1);
             } else if (itemInfo is ModInfo) {
-                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Craftsmanship_ModsMade, 1);
+                StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.BioModsCrafted, 1);
             }
 
             // Any craft can advance these three achievements, so all are checked after each build.
-            if (AchievementsData.GetCraftsmanshipProgression(i_player.CurrentSave) >= AchievementsData.ACHIEVEMENTINFO[(int)Achievement.Craftsmanship].m_iRequirement) AchievementManager.Singleton.UnlockAchievement(Achievement.Craftsmanship, (int)i_player.PlayerNetID);
-            if (AchievementsData.GetDecoratorProgression(i_player.CurrentSave) >= AchievementsData.ACHIEVEMENTINFO[(int)Achievement.Decorator].m_iRequirement) AchievementManager.Singleton.UnlockAchievement(Achievement.Decorator, (int)i_player.PlayerNetID);
-            if (AchievementsData.GetBionicMercProgression(i_player.CurrentSave) >= AchievementsData.ACHIEVEMENTINFO[(int)Achievement.BionicMerc].m_iRequirement) AchievementManager.Singleton.UnlockAchievement(Achievement.BionicMerc, (int)i_player.PlayerNetID);
+            if (AchievementsData.GetCraftsmanshipProgression(i_player.CurrentSave) >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.Craftsmanship].m_iRequirement) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Craftsmanship, (int)i_player.PlayerNetID);
+            if (AchievementsData.GetDecoratorProgression(i_player.CurrentSave) >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.Decorator].m_iRequirement) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Decorator, (int)i_player.PlayerNetID);
+            if (AchievementsData.GetBionicMercProgression(i_player.CurrentSave) >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.BionicMerc].m_iRequirement) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.BionicMerc, (int)i_player.PlayerNetID);
         }
 
         public void Sell(Player i_player, ItemType i_itemType, int i_qty) {
@@ -374,8 +374,8 @@ namespace Paris.Game {
             var newMoney = i_qty * itemInfo.SellPrice;
             Money += newMoney;
 
-            float totalFundsEarned = StatsManager.Singleton.IncrementStat(i_player.CurrentSave, Stat.Profit_FundsEarned, newMoney);
-            if( totalFundsEarned >= AchievementsData.ACHIEVEMENTINFO[(int)Achievement.Scrapper].m_iRequirement ) AchievementManager.Singleton.UnlockAchievement( Achievement.Scrapper, (int)i_player.PlayerNetID );
+            float totalFundsEarned = StatsManager.Singleton.IncrementStat(i_player.CurrentSave, (int)GameStatsID.MoneyCollected, newMoney);
+            if( totalFundsEarned >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.Millionaire].m_iRequirement ) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Millionaire, (int)i_player.PlayerNetID );
 
             var defLoadout = i_player.Type == PlayerType.PlayerBot ? DEFAULT_GUN_BOT : DEFAULT_GUN;
             if (itemInfo is KnifeInfo) {
@@ -445,7 +445,7 @@ namespace Paris.Game {
             MainDishInfo mainDishInfo = ItemData.GetItemInfo<MainDishInfo>(i_mainDish);
 
             if (!i_player.IsIgnoringRequirement) {
-                AudioManager.Singleton.PlaySound(Sound.Rewarded);
+                AudioManager.Singleton.PlaySound((int)SndID.Coins);
                 Money -= mainDishInfo.Price;
                 ItemQty[(int)i_mainDish] -= 1;
             }
@@ -483,9 +483,9 @@ namespace Paris.Game {
                     FoodSkill = mainDishInfo.FoodSkills[i].FoodSkill;
                     i_player.CurrentSave.AppliedModFX[(int)FoodSkill] = true;
 
-                    MessageSystem.Singleton.SendMessage(i_player, Message.Type.Map_Unlock, new UnlockMessage(i_player.PlayerNetID, null, string.Format(LocManager.Singleton.GetString((int)LocID.FoodDebuff), ModData.Name(FoodSkill)), ""), false);
+                    MessageSystem.Singleton.SendMessage(i_player, (int)MessageID.UnlockMessage, new UnlockMessage(i_player.PlayerNetID, null, string.Format(LocManager.Singleton.GetString((int)LocID.FoodDebuff), ModData.Name(FoodSkill)), ""), false);
 
-                    if( AchievementsData.GetFoodieProgression(i_player.CurrentSave) == AchievementsData.FOODIE_SKILLS.Length ) AchievementManager.Singleton.UnlockAchievement( Achievement.Foodie, (int)i_player.PlayerNetID );
+                    if( AchievementsData.GetFoodieProgression(i_player.CurrentSave) == AchievementsData.FOODIE_SKILLS.Length ) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Foodie, (int)i_player.PlayerNetID );
                 }
             }
             // This replaces any earlier meal's bonus instead of adding to it. The fraction from
@@ -503,7 +503,7 @@ namespace Paris.Game {
         /// are not restored.
         /// </summary>
         public void RevertMission() {
-            for (int i = 0; i < ItemData.ITEMCOUNT; ++i) {
+            for (int i = 0; i < (int)ItemType.Count; ++i) {
                 ItemQty[i] = m_itemQtyBackup[i];
             }
             for (int i = 0; i < MAX_EQUIPPED_ITEM; ++i) {
@@ -513,7 +513,7 @@ namespace Paris.Game {
         }
 
         public void BackupInventory() {
-            for (int i = 0; i < ItemData.ITEMCOUNT; ++i) {
+            for (int i = 0; i < (int)ItemType.Count; ++i) {
                 m_itemQtyBackup[i] = ItemQty[i];
             }
             for (int i = 0; i < MAX_EQUIPPED_ITEM; ++i) {
@@ -524,7 +524,7 @@ namespace Paris.Game {
 
         public bool UseEquippedItem(Player i_player, int i_iItem, bool i_bDecrement) {
             // In camp, items are used without being consumed.
-            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Camp) i_bDecrement = false; // If it's Camp then always skip Decrement
+            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ) i_bDecrement = false; // If it's Camp then always skip Decrement
             if (i_iItem >= 0 && i_iItem < MAX_EQUIPPED_ITEM && i_player.PlayerInfo != null && i_player.PlayerInfo.IsLocalPlayer) {
                 if (EquippedItems[i_iItem].ItmType != ItemType.None && EquippedItems[i_iItem].QTY > 0) {
                     ItemInfo itemInfo = ItemData.GetItemInfo(EquippedItems[i_iItem].ItmType);
@@ -601,28 +601,28 @@ namespace Paris.Game {
             float[] valueModifier = new float[(int)PartStats.Count];
             for (int i = 0; i < (int)PartStats.Count; i++) valueModifier[i] = 1.0f;
 
-            valueModifier[(int)PartStats.DMG] += GetModFXCumulativeValue(ModFX.AttackUp);
-            valueModifier[(int)PartStats.DMG] += GetModFXCumulativeValue(ModFX.AttackDown);
-            valueModifier[(int)PartStats.DMG] += GetModFXCumulativeValue(ModFX.Weakling);
+            valueModifier[(int)PartStats.POW] += GetModFXCumulativeValue(ModFX.AttackUp);
+            valueModifier[(int)PartStats.POW] += GetModFXCumulativeValue(ModFX.AttackDown);
+            valueModifier[(int)PartStats.POW] += GetModFXCumulativeValue(ModFX.Weakling);
             valueModifier[(int)PartStats.ELM] += GetModFXCumulativeValue(ModFX.ElementalUp);
             valueModifier[(int)PartStats.ELM] += GetModFXCumulativeValue(ModFX.ElementalDown);
             if (HasModFX(ModFX.LethalWeapon)) {
-                valueModifier[(int)PartStats.HDG] += ModData.Value(ModFX.LethalWeapon);
+                valueModifier[(int)PartStats.POW] += ModData.Value(ModFX.LethalWeapon);
             }
             if (EquippedProficiency == ProficiencyType.BruteForce) {
-                valueModifier[(int)PartStats.DMG] += ProficienciesData.GetValue(ProficiencyType.BruteForce);
+                valueModifier[(int)PartStats.POW] += ProficienciesData.GetValue(ProficiencyType.BruteForce);
             } else if (EquippedProficiency == ProficiencyType.Chemistry) {
                 valueModifier[(int)PartStats.ELM] += ProficienciesData.GetValue(ProficiencyType.Chemistry);
             } else if (EquippedProficiency == ProficiencyType.GunFu) {
-                valueModifier[(int)PartStats.HDG] += ProficienciesData.GetValue(ProficiencyType.GunFu);
-            } else if (EquippedProficiency == ProficiencyType.Sniping && partStats[(int)PartStats.CHC] + ProficienciesData.GetValue(ProficiencyType.Sniping) < 4) {
-                partStats[(int)PartStats.CHC] += ProficienciesData.GetValue(ProficiencyType.Sniping);
+                valueModifier[(int)PartStats.POW] += ProficienciesData.GetValue(ProficiencyType.GunFu);
+            } else if (EquippedProficiency == ProficiencyType.Sniping && partStats[(int)PartStats.ACC] + ProficienciesData.GetValue(ProficiencyType.Sniping) < 4) {
+                partStats[(int)PartStats.ACC] += ProficienciesData.GetValue(ProficiencyType.Sniping);
             } else if (EquippedProficiency == ProficiencyType.Speedloading) {
                 valueModifier[(int)PartStats.RLD] += ProficienciesData.GetValue(ProficiencyType.Speedloading);
             } else if (EquippedProficiency == ProficiencyType.TriggerMastery) {
                 // Sniping and TriggerMastery add to the base stat directly, so the multiplier in
                 // the loop below scales their bonus too.
-                partStats[(int)PartStats.ROF] += ProficienciesData.GetValue(ProficiencyType.TriggerMastery);
+                partStats[(int)PartStats.SPD] += ProficienciesData.GetValue(ProficiencyType.TriggerMastery);
             }
 
             // Modifiers start at 1 and are applied by multiplying. A DMG modifier of 1 + 0.2 turns
@@ -635,24 +635,24 @@ namespace Paris.Game {
             elementalResistance = new float[(int)ElementalType.Count];
             for (int i = 0; i < elementalResistance.Length; i++) elementalResistance[i] = 0.0f;
 
-            elementalResistance[(int)ElementalType.Acid] += GetModFXCumulativeValue(ModFX.Antiacid);
-            elementalResistance[(int)ElementalType.Acid] += GetModFXCumulativeValue(ModFX.AcidSurge);
-            elementalResistance[(int)ElementalType.Acid] += GetModFXCumulativeValue(ModFX.AcidCancel);
-            elementalResistance[(int)ElementalType.Acid] += GetModFXCumulativeValue(ModFX.Sterilize);
-            elementalResistance[(int)ElementalType.Acid] += GetModFXCumulativeValue(ModFX.Heartburn);
-            elementalResistance[(int)ElementalType.Cryo] += GetModFXCumulativeValue(ModFX.Antifreeze);
-            elementalResistance[(int)ElementalType.Cryo] += GetModFXCumulativeValue(ModFX.ColdCancel);
-            elementalResistance[(int)ElementalType.Cryo] += GetModFXCumulativeValue(ModFX.Chilly);
-            elementalResistance[(int)ElementalType.Cryo] += GetModFXCumulativeValue(ModFX.LukeWarm);
-            elementalResistance[(int)ElementalType.Electric] += GetModFXCumulativeValue(ModFX.Electrician);
-            elementalResistance[(int)ElementalType.Electric] += GetModFXCumulativeValue(ModFX.LightningRod);
-            elementalResistance[(int)ElementalType.Electric] += GetModFXCumulativeValue(ModFX.ElectricCancel);
-            elementalResistance[(int)ElementalType.Electric] += GetModFXCumulativeValue(ModFX.Coating);
-            elementalResistance[(int)ElementalType.Fire] += GetModFXCumulativeValue(ModFX.FireCancel);
-            elementalResistance[(int)ElementalType.Fire] += GetModFXCumulativeValue(ModFX.Fireproof);
-            elementalResistance[(int)ElementalType.Fire] += GetModFXCumulativeValue(ModFX.FireSurge);
-            elementalResistance[(int)ElementalType.Fire] += GetModFXCumulativeValue(ModFX.Refresh);
-            elementalResistance[(int)ElementalType.Fire] += GetModFXCumulativeValue(ModFX.Flammable);
+            elementalResistance[(int)ElementalType.Caustic] += GetModFXCumulativeValue(ModFX.Antiacid);
+            elementalResistance[(int)ElementalType.Caustic] += GetModFXCumulativeValue(ModFX.AcidSurge);
+            elementalResistance[(int)ElementalType.Caustic] += GetModFXCumulativeValue(ModFX.AcidCancel);
+            elementalResistance[(int)ElementalType.Caustic] += GetModFXCumulativeValue(ModFX.Sterilize);
+            elementalResistance[(int)ElementalType.Caustic] += GetModFXCumulativeValue(ModFX.Heartburn);
+            elementalResistance[(int)ElementalType.Cryogenic] += GetModFXCumulativeValue(ModFX.Antifreeze);
+            elementalResistance[(int)ElementalType.Cryogenic] += GetModFXCumulativeValue(ModFX.ColdCancel);
+            elementalResistance[(int)ElementalType.Cryogenic] += GetModFXCumulativeValue(ModFX.Chilly);
+            elementalResistance[(int)ElementalType.Cryogenic] += GetModFXCumulativeValue(ModFX.LukeWarm);
+            elementalResistance[(int)ElementalType.Electrical] += GetModFXCumulativeValue(ModFX.Electrician);
+            elementalResistance[(int)ElementalType.Electrical] += GetModFXCumulativeValue(ModFX.LightningRod);
+            elementalResistance[(int)ElementalType.Electrical] += GetModFXCumulativeValue(ModFX.ElectricCancel);
+            elementalResistance[(int)ElementalType.Electrical] += GetModFXCumulativeValue(ModFX.Coating);
+            elementalResistance[(int)ElementalType.Incendiary] += GetModFXCumulativeValue(ModFX.FireCancel);
+            elementalResistance[(int)ElementalType.Incendiary] += GetModFXCumulativeValue(ModFX.Fireproof);
+            elementalResistance[(int)ElementalType.Incendiary] += GetModFXCumulativeValue(ModFX.FireSurge);
+            elementalResistance[(int)ElementalType.Incendiary] += GetModFXCumulativeValue(ModFX.Refresh);
+            elementalResistance[(int)ElementalType.Incendiary] += GetModFXCumulativeValue(ModFX.Flammable);
 
             var rawResist = GetModFXCumulativeValue(ModFX.DefenseUp);
             rawResist += GetModFXCumulativeValue(ModFX.DefenseDown);
@@ -751,7 +751,7 @@ namespace Paris.Game {
             m_fMoney = i_reader.ReadSingle();
             BodyArmor = (BodyArmorType)i_reader.ReadByte();
             int length = i_reader.ReadInt32();
-            // The stored item count may differ from ItemData.ITEMCOUNT. Extra entries are still
+            // The stored item count may differ from (int)ItemType.Count. Extra entries are still
             // consumed so the stream stays aligned, and missing ones keep their current values.
             for (int j = 0; j < length; ++j) {
                 if (j < ItemQty.Length) {
@@ -835,7 +835,7 @@ namespace Paris.Game {
             ResetModFX();
             // Other code handles this message and re-checks ownership, so a packet can name parts
             // this inventory does not own without being rejected here.
-            MessageSystem.Singleton.SendMessage(null, Message.Type.Local_Inventory_Validate, null, false);
+            MessageSystem.Singleton.SendMessage(null, (int)MessageType.Local_Inventory_Validate, null, false);
         }
         /// <summary>
         /// Keeps the current value when the packet holds an out-of-range id or an item of the wrong

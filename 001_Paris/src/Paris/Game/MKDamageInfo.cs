@@ -19,7 +19,7 @@ namespace Paris.Game
                               float i_fDmg,
                               float i_fElmDmg,
                               ElementalType i_elmType )
-            : base( i_owner, i_fDmg, DamageType.None )
+            : base( i_owner, i_fDmg, DamageType.Normal )
         {
             // Placeholder values are set first; Init then overwrites the elemental type, elemental
             // damage and critical flag.

@@ -28,7 +28,7 @@ namespace Paris.Game
 
         private Int64 m_timestamp = 0;
 
-        public int m_difficulty = ( int )GameContext.DifficultyType.Normal;
+        public int m_difficulty = ( int )GameInfo.DifficultyLevels.Normal;
         public int m_iRankPoints = 0;
         Inventory m_inventory = new Inventory();
         public byte m_playerPalette = 0;
@@ -41,13 +41,13 @@ namespace Paris.Game
         ItemType[][][] m_missionClearGun = new ItemType[ ( int )Ranks.Count ][][];
         int[][] m_iMissionCompletionCount = new int[ ( int )Ranks.Count ][];
         LockState[][] m_missionLockstate = new LockState[ ( int )Ranks.Count ][];
-        LockState[] m_proficiencyLockState = new LockState[ ( int )ProficiencyID.Count ];
-        bool[] m_bBackersSaved = new bool[ PlayerSettings.MAX_BACKERS ];
+        LockState[] m_proficiencyLockState = new LockState[ ( int )ProficiencyType.Count ];
+        bool[] m_bBackersSaved = new bool[ ( int )Hostage.BackerHostage.Count ];
         LockState[] m_colorPaletteLockState = new LockState[ PlayerPalettes.PALETTES[ 0 ].Length ];
-        LockState[] m_cutsceneLockState = new LockState[ ( int )LocID.CS63_FORESTRELEASE + 1 ];
-        bool[] m_npcTutorials = new bool[ ItemID.NUM_NPCTUTORIALS ];
+        LockState[] m_cutsceneLockState = new LockState[ CutsceneData.CUTSCENES.Length ];
+        bool[] m_npcTutorials = new bool[ ( int )NPC.Types.Count ];
         bool[] m_craftedItem = new bool[ ( int )ItemType.Count ];
-        bool[] m_appliedModFX = new bool[ ( int )ModFXType.Count ];
+        bool[] m_appliedModFX = new bool[ ( int )ModFX.Count ];
         bool[][] m_missionClearedWithBolt45 = new bool[ ( int )Ranks.Count ][];
         bool[][] m_missionClearedWithoutFirstAid = new bool[ ( int )Ranks.Count ][];
 
@@ -130,8 +130,8 @@ namespace Paris.Game
             m_bVibrate = true;
             m_bPadSpeaker = true;
             m_bDoubleTapToRoll = false;
-            for( int i = 0; i < ( int )ProficiencyID.Count; ++i ) m_proficiencyLockState[i] = LockState.Locked;
-            for( int i = 0; i < PlayerSettings.MAX_BACKERS; ++i ) m_bBackersSaved[i] = false;
+            for( int i = 0; i < ( int )ProficiencyType.Count; ++i ) m_proficiencyLockState[i] = LockState.Locked;
+            for( int i = 0; i < ( int )Hostage.BackerHostage.Count; ++i ) m_bBackersSaved[i] = false;
             for( int i = 0; i < m_npcTutorials.Length; ++i ) m_npcTutorials[i] = false;
 
             m_shopMissionMats.Clear();
@@ -146,7 +146,7 @@ namespace Paris.Game
                         m_iMissionCompletionCount[i][k] = 0;
                         // A mission starts as CanUnlock unless it has a requirement or is the last
                         // one in its rank; those start Locked.
-                        m_missionLockstate[i][k] = ( k != MissionData.MISSION_INFO[i].Length - 1 && ! MissionData.MISSION_INFO[i][k].HasRequirement ) ? LockState.CanUnlock : LockState.Locked;
+                        m_missionLockstate[i][k] = ( k != MissionData.MISSION_INFO[i].Length - 1 && ! MissionData.MISSION_INFO[i][k].HasRequirement ) ? LockState.Unlocked : LockState.Locked;
                         m_missionClearedWithBolt45[i][k] = false;
                         m_missionClearedWithoutFirstAid[i][k] = false;
 
@@ -159,7 +159,7 @@ namespace Paris.Game
             {
                 // LocID.Count in the requirement table means no requirement, so the cutscene
                 // starts as CanUnlock.
-                m_cutsceneLockState[i] = ( CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT[i] == LocID.Count ) ? LockState.CanUnlock : LockState.Locked;
+                m_cutsceneLockState[i] = ( CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT[i] == LocID.Count ) ? LockState.Unlocked : LockState.Locked;
             }
 
             for( int i = 0; i < m_colorPaletteLockState.Length; ++i )
@@ -170,7 +170,7 @@ namespace Paris.Game
 
             for( int i = 0; i < ( int )ItemType.Count; ++i )
                 m_craftedItem[i] = false;
-            for( int i = 0; i < ( int )ModFXType.Count; ++i )
+            for( int i = 0; i < ( int )ModFX.Count; ++i )
                 m_appliedModFX[i] = false;
 
             m_playerPalette = 0;
@@ -274,8 +274,8 @@ namespace Paris.Game
             i_writer.Write( m_proficiencyLockState.Length );
             for( int i = 0; i < m_proficiencyLockState.Length; ++i ) i_writer.Write( ( byte )m_proficiencyLockState[i] );
 
-            i_writer.Write( PlayerSettings.MAX_BACKERS );
-            for( int i = 0; i < PlayerSettings.MAX_BACKERS; ++i ) i_writer.Write( m_bBackersSaved[i] );
+            i_writer.Write( ( int )Hostage.BackerHostage.Count );
+            for( int i = 0; i < ( int )Hostage.BackerHostage.Count; ++i ) i_writer.Write( m_bBackersSaved[i] );
 
             i_writer.Write( m_colorPaletteLockState.Length );
             for( int i = 0; i < m_colorPaletteLockState.Length; ++i ) i_writer.Write( ( byte )m_colorPaletteLockState[i] );
@@ -511,7 +511,7 @@ namespace Paris.Game
                             // Re-evaluated on every load, so a finished requirement turns a locked
                             // mission into CanUnlock.
                             if( m_missionLockstate[i][missionId] == LockState.Locked && MissionData.MISSION_INFO[i][missionId].HasRequirement )
-                                m_missionLockstate[i][missionId] = ( IsMissionCompleted( MissionData.MISSION_INFO[i][missionId].MissionRequirement ) ) ? LockState.CanUnlock : LockState.Locked;
+                                m_missionLockstate[i][missionId] = ( IsMissionCompleted( MissionData.MISSION_INFO[i][missionId].MissionRequirement ) ) ? LockState.Unlocked : LockState.Locked;
 
                             if( m_iVersion > 9 )
                             {

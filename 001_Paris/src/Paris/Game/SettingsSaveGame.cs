@@ -7,7 +7,6 @@ using Paris.Engine.Audio;
 using Paris.System.Input;
 using Paris.System;
 using Paris.Engine.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
 using Paris.Game.Menu;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -138,7 +137,7 @@ namespace Paris.Game
                 {
                     // Nothing is switched here; a toggle is only flagged, and only when the
                     // requested mode differs from the current one.
-                    Paris.ShouldToggle = true;
+                    ParisGame.ShouldToggle = true;
                 }
             }
         }
@@ -227,7 +226,7 @@ namespace Paris.Game
             if(m_iCurrentVersion == 0)
             {
                 // before version 1.3, the "easy" settings has a wrong index but it's saved, so need to update with the fixed index
-                MainMenu.MenuLockStates[3] = LockState.Visible;
+                MainMenu.MenuLockStates[3] = LockState.Unlocked;
             }
             // Set back the current language after the save was read
             LocManager.Singleton.SetLanguage(m_languageCodeName);

@@ -4,6 +4,7 @@ using Paris.Engine;
 using Paris.Engine.Context;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
+using Paris.Engine.GameObject;
 using System;
 using System.ComponentModel;
 using System.Linq;

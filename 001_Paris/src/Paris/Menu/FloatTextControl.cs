@@ -19,7 +19,7 @@ namespace Paris.Menu
     /// Menu label that draws a FloatString (number plus format) with optional case change,
     /// alignment and black drop shadow.
     /// </summary>
-    class FloatTextControl : MenuObject
+    public class FloatTextControl : MenuObject
     {
         public enum TextCase
         {
@@ -131,7 +131,7 @@ namespace Paris.Menu
             // Example: size 40x12 at (100,50) gives (100,38,40,12).
             Rectangle rRetRect = new Rectangle((int)Position.X, (int)(Position.Y - v2Size.Y), (int)v2Size.X, (int)v2Size.Y);
 
-            if (m_alignement == Renderer.Alignement.Center)
+            if (m_alignement == Renderer.Alignement.Centered)
             {
                 // Centered text starts half its width left of Position; with width 40 and X 100
                 // the zone starts at 80.

@@ -110,7 +110,7 @@ namespace Paris.Menu
             // Position is the baseline, so the zone rises by the scaled height above it.
             Rectangle rRetRect = new Rectangle((int)Position.X, (int)(Position.Y - v2Size.Y), (int)v2Size.X, (int)v2Size.Y);
 
-            if (m_alignement == Renderer.Alignement.Center)
+            if (m_alignement == Renderer.Alignement.Centered)
             {
                 rRetRect.X -= (int)(v2Size.X / 2.0f);
             }

@@ -122,7 +122,7 @@ namespace Paris.Engine.Audio
                 }
                 else
                 {
-                    m_fileStream = new FileStream("Content/" + i_sFilename + ".ogg", FileMode.Open, FileAccess.Read);
+                    m_fileStream = new FileStream(Path.Combine(global::System.AppContext.BaseDirectory, "Content", i_sFilename.Replace('\\', '/') + ".ogg"), FileMode.Open, FileAccess.Read);
                     // On the Ogg path, SampleRate and Channels come from the Vorbis reader instead
                     // of a header.
                     OpenOggStream();
@@ -368,7 +368,7 @@ namespace Paris.Engine.Audio
                 if (m_bStopping)
                 {
                     // The upper bound is the current volume, so the fade can only lower it.
-                    Volume = ParisMath.ClampValue(Volume - (m_fFadeIncrement * (float)i_fDeltaTime), 0.0f, Volume);
+                    Volume = ParisMath.Clamp(Volume - (m_fFadeIncrement * (float)i_fDeltaTime), 0.0f, Volume);
                     // TryEnter avoids blocking the game thread on the buffer callback. If the lock
                     // is busy, Volume stays at zero and the stop is retried on the next tick.
                     if (Volume <= 0.0f && Monitor.TryEnter(mBufferLock))
@@ -383,7 +383,7 @@ namespace Paris.Engine.Audio
                 {
                     // The bounds depend on the fade direction, so the dim level stops at DimVolume
                     // instead of overshooting it.
-                    m_fCurrentDimVolume = ParisMath.ClampValue(m_fCurrentDimVolume + (m_fDimFadeIncrement * (float)i_fDeltaTime), (Math.Sign(m_fDimFadeIncrement) >= 0 ? 0.0f : DimVolume), (Math.Sign(m_fDimFadeIncrement) >= 0 ? DimVolume : 1.0f));
+                    m_fCurrentDimVolume = ParisMath.Clamp(m_fCurrentDimVolume + (m_fDimFadeIncrement * (float)i_fDeltaTime), (Math.Sign(m_fDimFadeIncrement) >= 0 ? 0.0f : DimVolume), (Math.Sign(m_fDimFadeIncrement) >= 0 ? DimVolume : 1.0f));
                 }
             }
 

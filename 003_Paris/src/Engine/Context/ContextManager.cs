@@ -15,6 +15,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.System.Localisation;
 using Paris.Engine;
+using Paris.Engine.Controller;
 #endregion
 
 namespace Paris.Engine.Context

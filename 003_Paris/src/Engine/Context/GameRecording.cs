@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Paris.Engine;
-using Paris.Engine.Graphics.Playfield.GameObjectLayer;
+using static Paris.Engine.Graphics.Playfield.GameObjectLayer;
 using Paris.Engine.Scene;
 using Paris.Engine.Save;
 using Paris.Engine.System;
@@ -12,8 +12,7 @@ using Paris.Engine.System;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Storage;
-using Paris.Engine.Graphics.Playfield.TileLayer;
+using static Paris.Engine.Graphics.Playfield.TileLayer;
 using Paris.System;
 
 #endregion

@@ -74,10 +74,10 @@ namespace Paris.Engine.Damage
             
             private void SetValue(int i_iDmg)
             {
-                // Clearing before Concat lets the pooled builder be reused without keeping old
+                // Clearing before Append lets the pooled builder be reused without keeping old
                 // digits.
                 m_sDmg.Length = 0;
-                m_sDmg.Concat(i_iDmg);
+                m_sDmg.Append(i_iDmg);
             }
 
             private void SetSpeed()

@@ -8,6 +8,7 @@ using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Font;
 using Paris.Engine.Context;
 using Paris.System.Input;
+using Paris.Engine.Controller;
 
 namespace Paris.Engine.DialogSystem
 {

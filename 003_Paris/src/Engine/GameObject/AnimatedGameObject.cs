@@ -14,7 +14,7 @@ namespace Paris.Engine.GameObject
     /// <summary>
     /// Game object whose sprite follows the object's position plus AnimationOffset.
     /// </summary>
-    public class AnimatedGameObject : GameObject2d
+    public class AnimatedGameObject : GameObject2d, IAnimatedGameObject
     {
         public AnimatedObject2d             Animator
         {

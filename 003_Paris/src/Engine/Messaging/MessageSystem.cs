@@ -58,7 +58,7 @@ namespace Paris.Engine.Messaging
 
             if (i_bSendOverNetwork && NetworkManager.Singleton.IsConnected)
             {
-                NetworkManager.Singleton.PacketMan.Write((byte)NetworkPacket.NetworkPacketTypeID.Message, new MessageInfo((i_sender is GameObject2d) ? (GameObject2d)i_sender : null, null, i_messageType), i_bReliable);
+                NetworkManager.Singleton.PacketMan.Write((byte)PacketType.Message, new MessageInfo((i_sender is GameObject2d) ? (GameObject2d)i_sender : null, null, i_messageType), i_bReliable);
             }
         }
 
@@ -74,7 +74,7 @@ namespace Paris.Engine.Messaging
 
                 if (i_bSendOverNetwork && NetworkManager.Singleton.IsConnected)
                 {
-                    NetworkManager.Singleton.PacketMan.Write((byte)NetworkPacket.NetworkPacketTypeID.Message, new MessageInfo((i_sender is GameObject2d) ? (GameObject2d)i_sender : null, (GameObject2d)i_sendTo, i_messageType), i_bReliable);
+                    NetworkManager.Singleton.PacketMan.Write((byte)PacketType.Message, new MessageInfo((i_sender is GameObject2d) ? (GameObject2d)i_sender : null, (GameObject2d)i_sendTo, i_messageType), i_bReliable);
                 }
             }
         }

@@ -17,6 +17,8 @@ namespace Paris.Engine.Physic
 
         List<RigidBody> m_rigidBodies = new List<RigidBody>();
 
+        public List<RigidBody> Bodies { get { return m_rigidBodies; } }
+
         public void Init()
         {
 
@@ -272,7 +274,7 @@ namespace Paris.Engine.Physic
 
             if (atkbox.Intersects(defbox))
             {
-                Damage.DamageInfo dmginfo = attacker.GetAttackBoxDamageInfo();
+                global::Paris.Damage.DamageInfo dmginfo = attacker.GetAttackBoxDamageInfo();
                 if (dmginfo != null)
                 {
                     CollisionCount++;
@@ -326,7 +328,7 @@ namespace Paris.Engine.Physic
             }
 
             /// Do raycast on any rigidbody in the collided masks
-            if ((i_ray.CollisionMask & CollisionMask.ANY) != 0)
+            if ((i_ray.CollisionMask & CollisionMask.ALL) != 0)
             {
                 // The closest hit is tracked by its distance from the ray start. The first hit is
                 // always taken, because l_bHasRigidBodyRayCastHit is still false at that point.
@@ -397,8 +399,8 @@ namespace Paris.Engine.Physic
 
             // Clamping is against the map bounds. TileMap is indexed [x][y], so its count bounds X
             // and each column's count bounds Y.
-            int maxTileIndexX = Math.Min(l_collisionLayer.TileMap.Count - 1, (int)Math.Ceiling((float)i_rect.Right / (float)l_collisionLayer.TileScale) - 1);
-            int maxTileIndexY = Math.Min((l_collisionLayer.TileMap.Count > 0 ? l_collisionLayer.TileMap[0].Count - 1 : 0),
+            int maxTileIndexX = Math.Min(l_collisionLayer.TileMap.Length - 1, (int)Math.Ceiling((float)i_rect.Right / (float)l_collisionLayer.TileScale) - 1);
+            int maxTileIndexY = Math.Min((l_collisionLayer.TileMap.Length > 0 ? l_collisionLayer.TileMap[0].Length - 1 : 0),
                 (int)Math.Ceiling((float)l_fMaxY / (float)l_collisionLayer.TileScale) - 1);
 
             // The tiles are scanned row by row, and the first overlapping tile ends the scan. Only
@@ -490,8 +492,8 @@ namespace Paris.Engine.Physic
                 // These are sampled before the loop, because the loop moves the bodies. Each one
                 // records whether a body's previous Y lay at or above the other body's top edge,
                 // which is what lets a body land on a fall-through platform.
-                bool bPrevAaboveB = (float)Math.Floor(bodyA.PreviousPosition.Y) <= ParisMath.Offset(boundB, bodyB.Position).Top;
-                bool bPrevBaboveA = (float)Math.Floor(bodyB.PreviousPosition.Y) <= ParisMath.Offset(boundA, bodyA.Position).Top;
+                bool bPrevAaboveB = (float)Math.Floor(bodyA.PreviousPosition.Y) <= ParisMath.OffsetExt(boundB, bodyB.Position).Top;
+                bool bPrevBaboveA = (float)Math.Floor(bodyB.PreviousPosition.Y) <= ParisMath.OffsetExt(boundA, bodyA.Position).Top;
 
                 while (iterCount > 0)
                 {

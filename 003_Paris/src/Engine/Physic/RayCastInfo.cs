@@ -45,17 +45,17 @@ namespace Paris.Engine.Physic
 
         /// <summary>
         /// Only the ray's direction sets TestMask, and an axis with no movement adds no test. A
-        /// zero-length ray gets NONE; a displacement of (-3, 5) gives TEST_LEFT | TEST_DOWN.
+        /// zero-length ray gets no test; a displacement of (-3, 5) gives Left | Bottom.
         /// </summary>
         private void SetCollisionTests()
         {
-            this.TestMask = DirectionTests.NONE;
+            this.TestMask = 0;
             Vector2 vDisplacement = End - Start;
             if (vDisplacement.X != 0)
-                this.TestMask |= (vDisplacement.X < 0) ? DirectionTests.TEST_LEFT : DirectionTests.TEST_RIGHT;
+                this.TestMask |= (vDisplacement.X < 0) ? DirectionTests.Left : DirectionTests.Right;
 
             if (vDisplacement.Y != 0)
-                this.TestMask |= (vDisplacement.Y < 0) ? DirectionTests.TEST_UP : DirectionTests.TEST_DOWN;
+                this.TestMask |= (vDisplacement.Y < 0) ? DirectionTests.Top : DirectionTests.Bottom;
         }
     }
 }

@@ -1,5 +1,6 @@
 namespace Paris.Engine.Save
 {
+    using Paris.Engine.System;
     using Paris.Engine.System.Achievements;
     using global::System;
     using global::System.Collections.Generic;
@@ -102,6 +103,25 @@ namespace Paris.Engine.Save
         protected void WriteStats(global::System.IO.BinaryWriter i_writer)
         {
             StatsManagerBase.Singleton.Save(m_stats, i_writer);
+        }
+
+        /// <summary>
+        /// Sends this save to the other machines: the stats, read back by ReadPacket. The player
+        /// is the one this save belongs to.
+        /// </summary>
+        public virtual void WritePacket(global::System.IO.BinaryWriter i_writer, PlayerInfo i_playerInfo = null)
+        {
+            WriteStats(i_writer);
+        }
+
+        /// <summary>
+        /// Reads a save sent by WritePacket; the save then counts as loaded.
+        /// </summary>
+        public virtual void ReadPacket(global::System.IO.BinaryReader i_reader)
+        {
+            StatsManagerBase.Singleton.Load(m_stats, i_reader);
+            m_bLoaded = true;
+            m_bSaveUpdated = true;
         }
     }
 }

@@ -173,8 +173,8 @@ namespace Paris.Engine.Scene
                     maxCamPos.X = Math.Max(0, levelSize.X - screenSize.X);
                     maxCamPos.Y = Math.Max(0, levelSize.Y - screenSize.Y);
 
-                    newPos.X = ParisMath.ClampValue(newPos.X, -iOffsetWhenHUDIsOnTheRightSide, maxCamPos.X);
-                    newPos.Y = ParisMath.ClampValue(newPos.Y, 0, maxCamPos.Y);
+                    newPos.X = ParisMath.Clamp(newPos.X, -iOffsetWhenHUDIsOnTheRightSide, maxCamPos.X);
+                    newPos.Y = ParisMath.Clamp(newPos.Y, 0, maxCamPos.Y);
                     newPos.Z = 0;
 
                     // The previous position is kept so easing can spot a change in direction.
@@ -437,6 +437,21 @@ namespace Paris.Engine.Scene
             base.RenderDebug();
         }
 
+        /// <summary>
+        /// Component 0, 1 or 2 (X, Y, Z) of a vector, for the per-axis easing below.
+        /// </summary>
+        private static float Axis(Vector3 i_vector, int i_axis)
+        {
+            return (i_axis == 0) ? i_vector.X : (i_axis == 1) ? i_vector.Y : i_vector.Z;
+        }
+
+        private static void SetAxis(ref Vector3 io_vector, int i_axis, float i_fValue)
+        {
+            if (i_axis == 0) io_vector.X = i_fValue;
+            else if (i_axis == 1) io_vector.Y = i_fValue;
+            else io_vector.Z = i_fValue;
+        }
+
         private void ApplyCameraMovement(float i_fDeltaTime)
         {
             Vector3 newPosition = Position;
@@ -444,26 +459,26 @@ namespace Paris.Engine.Scene
             // Only X and Y (index 0 and 1) are eased, and Z is left as it is.
             for (int i = 0; i < 2; ++i)
             {
-                float fCurrentTargetDisplacement = m_targetPosition[i] - Position[i];
+                float fCurrentTargetDisplacement = Axis(m_targetPosition, i) - Axis(Position, i);
 
-                float fPreviousDisplacement = Position[i] - m_previousPosition[i];
+                float fPreviousDisplacement = Axis(Position, i) - Axis(m_previousPosition, i);
 
                 // Reset or an axis already on target marks easing as done, so the next move starts
                 // a new ease.
                 if (fCurrentTargetDisplacement == 0 || m_bReset)
                 {
-                    m_easingStep[i] = 1.0f;
+                    SetAxis(ref m_easingStep, i, 1.0f);
                 }
-                else if (Math.Abs(fCurrentTargetDisplacement) < 8 && m_easingStep[i] == 1.0f)
+                else if (Math.Abs(fCurrentTargetDisplacement) < 8 && Axis(m_easingStep, i) == 1.0f)
                 {
-                    newPosition[i] = m_targetPosition[i];
+                    SetAxis(ref newPosition, i, Axis(m_targetPosition, i));
                 }
                 else
                 {
-                    if (m_easingStep[i] == 1.0f)
+                    if (Axis(m_easingStep, i) == 1.0f)
                     {
-                        m_easingStartPosition[i] = Position[i];
-                        m_easingStep[i] = 0; // reset easing start
+                        SetAxis(ref m_easingStartPosition, i, Axis(Position, i));
+                        SetAxis(ref m_easingStep, i, 0); // reset easing start
                     }
 
                     // Start Easing between current position and target position
@@ -473,23 +488,23 @@ namespace Paris.Engine.Scene
                         if (fPreviousDisplacement < 1.0f)
                         {
                             fPreviousDisplacement = 0;
-                            m_easingStep[i] = 0;
-                            m_easingStartPosition[i] = Position[i];
-                            newPosition[i] = Position[i];
+                            SetAxis(ref m_easingStep, i, 0);
+                            SetAxis(ref m_easingStartPosition, i, Axis(Position, i));
+                            SetAxis(ref newPosition, i, Axis(Position, i));
                         }
                         else
                         {
                             fPreviousDisplacement *= 0.8f;
-                            newPosition[i] += fPreviousDisplacement;
+                            SetAxis(ref newPosition, i, Axis(newPosition, i) + fPreviousDisplacement);
                         }
                     }
                     else
                     {
                         // Step goes up by delta/TIME_MOVE_EASING, so with 1 s an ease takes about
                         // 60 frames at 60 fps.
-                        m_easingStep[i] = ParisMath.ClampValue(m_easingStep[i] + i_fDeltaTime / TIME_MOVE_EASING, 0, 1);
-                        double d = Easing.EaseInOut(m_easingStartPosition[i], m_targetPosition[i], m_easingStep[i], EasingType.Quadratic, EasingType.Quadratic);
-                        newPosition[i] = (float)d;
+                        SetAxis(ref m_easingStep, i, ParisMath.Clamp(Axis(m_easingStep, i) + i_fDeltaTime / TIME_MOVE_EASING, 0, 1));
+                        double d = Easing.EaseInOut(Axis(m_easingStartPosition, i), Axis(m_targetPosition, i), Axis(m_easingStep, i), EasingType.Quadratic, EasingType.Quadratic);
+                        SetAxis(ref newPosition, i, (float)d);
                     }
                 }
             }

@@ -19,6 +19,14 @@ namespace Paris.Engine.Scene
 
         public const string ACTOR_ROOT_DIR = @"2d\Actor2d\";
 
+        /// <summary>
+        /// The pools of the active scene; null while no scene is open.
+        /// </summary>
+        public static GameObjectPoolManager Singleton
+        {
+            get { return Scene2d.Active != null ? Scene2d.Active.PoolManager : null; }
+        }
+
         Dictionary<string, List<GameObjectLayer.GameObjectData>> m_pools = new Dictionary<string, List<GameObjectLayer.GameObjectData>>();
 
         public void Init()
@@ -127,7 +135,7 @@ namespace Paris.Engine.Scene
                             obj.m_gameObject.Name = Scene2d.Active.Playfield.GOLayer.GenerateObjectName(obj.m_gameObject);
 
                             NetworkManager.Singleton.PacketMan.Write(
-                                (byte)NetworkPacket.NetworkPacketTypeID.Spawn,
+                                (byte)PacketType.ObjectSpawned,
                                 new Paris.Engine.System.Networking.HandlePackets.Packets.PooledGameObjectInfo(i_sActorTemplate, obj.m_gameObject.Id),
                                 i_bReliable);
                         }

@@ -998,7 +998,7 @@ namespace Paris.Engine.Scene
 
                 // Transparency Rendering (The Rendermask)
                 renderer.SetRenderTarget(CurrentCamera.RenderTarget, CurrentCamera.RenderProjection);
-                renderer.Begin(true, -CurrentCamera.Position2D, Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, CurrentCamera.RenderViewport);
+                renderer.Begin(true, -CurrentCamera.Position2D, Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, CurrentCamera.RenderViewport, 1.0f);
 
                 // We don't wan't to apply global offset when in the levelEditor
                 if (!ContextManager.Singleton.EditorMode)
@@ -1028,7 +1028,7 @@ namespace Paris.Engine.Scene
 
 
                 // render HUD into the render target as well (but unscaled)
-                renderer.Begin(false, Microsoft.Xna.Framework.Vector2.Zero, CurrentCamera.RenderViewport);
+                renderer.Begin(false, Microsoft.Xna.Framework.Vector2.Zero, CurrentCamera.RenderViewport, 1.0f);
                 CurrentCamera.RenderHUD();
 
                 if (ContextManager.Singleton.ShowDebugInfo)
@@ -1042,7 +1042,7 @@ namespace Paris.Engine.Scene
                         renderer.Offset = Offset + CurrentCamera.ShakeOffset;
                     }
 
-                    renderer.Begin(false, -CurrentCamera.Position2D, CurrentCamera.RenderViewport);
+                    renderer.Begin(false, -CurrentCamera.Position2D, CurrentCamera.RenderViewport, 1.0f);
                     RenderDebugInfo();
                 }
                 renderer.End(true);

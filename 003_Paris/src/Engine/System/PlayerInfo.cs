@@ -2,6 +2,7 @@ using System;
 using Paris.Engine.Scene;
 using Paris.Engine.Save;
 using Paris.System.Input;
+using Paris.Engine.Controller;
 
 namespace Paris.Engine.System
 {

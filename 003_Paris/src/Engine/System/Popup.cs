@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Paris.Engine.Graphics;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.DialogSystem;
+using Paris.Engine.Controller;
 
 namespace Paris.Engine.System
 {

@@ -1,5 +1,5 @@
 using System.Linq;
-using Paris.Engine.Graphics.Playfield.GameObjectLayer;
+using static Paris.Engine.Graphics.Playfield.GameObjectLayer;
 using Microsoft.Xna.Framework;
 using Paris.Engine.Scene;
 

@@ -5,7 +5,8 @@ using Paris.Engine.Graphics;
 using Paris.Engine.System;
 using System;
 using System.Linq;
-using Paris.Engine.Context.GameRecording;
+using Paris.Engine.System.Input;
+using static Paris.Engine.Context.GameRecording;
 
 namespace Paris.System.Input
 {
@@ -30,7 +31,10 @@ namespace Paris.System.Input
         public int mCurrentPlaybackFrameIndex;
         public float mPlaybackTime;
         public bool GameActive { get; set; }
-        public bool AllowRumble { get; set; }
+        /// <summary>
+        /// Rumble allowed, for each input type.
+        /// </summary>
+        public bool[] AllowRumble { get; set; }
 
         public RecordingState mRecordingState;
 
@@ -58,7 +62,7 @@ namespace Paris.System.Input
         {
             ms_singleton = this;
             GameActive = true;
-            AllowRumble = true;
+            AllowRumble = Enumerable.Repeat(true, (int)ParisInputType.Max).ToArray();
 
             for (int i = 0; i < MAX_CONTROLLERS; i++)
             {
@@ -83,6 +87,8 @@ namespace Paris.System.Input
             // would be equal and no edge could be detected.
             m_keyboardOldState = m_keyboardState;
             m_keyboardState = Keyboard.GetState();
+
+            m_steamCtrlMgr.Tick();
 
             for (int i = 0; i < MAX_CONTROLLERS; i++)
             {
@@ -166,7 +172,7 @@ namespace Paris.System.Input
 
             for (int i = 0; i < MAX_CONTROLLERS; i++)
             {
-                Buttons buttons = nextFrame.GamePad[i].Buttons.Buttons;
+                Buttons buttons = Enum.GetValues<Buttons>().Where(b => nextFrame.GamePad[i].IsButtonDown(b)).Aggregate((Buttons)0, (all, b) => all | b);
                 // A live Start press is merged into the recorded buttons so Start still reaches
                 // the game during playback.
                 if (m_gamePadState[i].Buttons.Start == ButtonState.Pressed)
@@ -215,6 +221,41 @@ namespace Paris.System.Input
             return -1;
         }
 
+        /// <summary>
+        /// Keyboard mapping of the game keys, shared by every keyboard player; the game sets its
+        /// own derived config at start and the settings save replaces it when loaded.
+        /// </summary>
+        public static KeyboardConfig KeyboardCfg { get; set; }
+
+        /// <summary>
+        /// Steam controllers, read by the controllers of the SteamCtrl input types.
+        /// </summary>
+        public SteamControllerManager SteamCtrlMgr
+        {
+            get { return m_steamCtrlMgr; }
+        }
+        SteamControllerManager m_steamCtrlMgr = new SteamControllerManager();
+
+        /// <summary>
+        /// When set, A and B are exchanged for accepting and cancelling on pads.
+        /// </summary>
+        public bool SwapAcceptCancel { get; set; }
+
+        /// <summary>
+        /// Makes the current states the previous ones, so nothing counts as just pressed or just
+        /// released until the next Tick reads new states. Used when a menu step consumed a press.
+        /// </summary>
+        public void Reset()
+        {
+            m_keyboardOldState = m_keyboardState;
+            for (int i = 0; i < MAX_CONTROLLERS; i++)
+            {
+                m_gamePadOldState[i] = m_gamePadState[i];
+                m_gamePadOldDirection[i] = m_gamePadDirection[i];
+            }
+            m_mouseOldState = m_mouseState;
+        }
+
         #region KeyBoardControle
         public bool IsKeyPressed(Keys key)
         {
@@ -229,6 +270,24 @@ namespace Paris.System.Input
         public bool IsKeyJustReleased(Keys key)
         {
             return (!m_keyboardState.IsKeyDown(key) && m_keyboardOldState.IsKeyDown(key));
+        }
+
+        /// <summary>
+        /// The first key pressed this frame, Keys.None when none was.
+        /// </summary>
+        public Keys KeyboardJustPressedKey()
+        {
+            foreach (Keys key in m_keyboardState.GetPressedKeys())
+            {
+                if (!m_keyboardOldState.IsKeyDown(key))
+                    return key;
+            }
+            return Keys.None;
+        }
+
+        public bool IsKeyboardIdle()
+        {
+            return m_keyboardState.GetPressedKeys().Length == 0;
         }
         #endregion
 
@@ -282,6 +341,43 @@ namespace Paris.System.Input
                 playerIndex = (int)PlayerIndex.One;
             }
             return m_gamePadState[playerIndex].ThumbSticks;
+        }
+
+        /// <summary>
+        /// True when the pad has no button down and its sticks are at rest.
+        /// </summary>
+        public bool IsControllerIdle(int playerID)
+        {
+            int playerIndex = playerID;
+            if (playerIndex > MAX_CONTROLLERS - 1)
+            {
+                playerIndex = (int)PlayerIndex.One;
+            }
+            GamePadState state = m_gamePadState[playerIndex];
+            foreach (Buttons button in Enum.GetValues(typeof(Buttons)))
+            {
+                if (state.IsButtonDown(button))
+                    return false;
+            }
+            return GetDirection((ParisInputType)playerIndex, false) == Vector2.Zero;
+        }
+
+        /// <summary>
+        /// The first button pressed on the pad this frame, 0 when none was.
+        /// </summary>
+        public Buttons ControllerPressedKey(int playerID)
+        {
+            int playerIndex = playerID;
+            if (playerIndex > MAX_CONTROLLERS - 1)
+            {
+                playerIndex = (int)PlayerIndex.One;
+            }
+            foreach (Buttons button in Enum.GetValues(typeof(Buttons)))
+            {
+                if (IsButtonJustPressed(playerIndex, button))
+                    return button;
+            }
+            return 0;
         }
 
         #endregion
@@ -407,7 +503,7 @@ namespace Paris.System.Input
                     direction.Y = -1;
                 }
             }
-            else if (i_controllerType >= ParisInputType.GamePad1 && i_controllerType <= ParisInputType.GamePad4)
+            else if (i_controllerType >= ParisInputType.Controller1 && i_controllerType <= ParisInputType.Controller4)
             {
                 int index = (int)i_controllerType;
 
@@ -487,7 +583,7 @@ namespace Paris.System.Input
                     direction.Y = -1;
                 }
             }
-            else if (i_controllerType >= ParisInputType.GamePad1 && i_controllerType <= ParisInputType.GamePad4)
+            else if (i_controllerType >= ParisInputType.Controller1 && i_controllerType <= ParisInputType.Controller4)
             {
                 int index = (int)i_controllerType;
                 Vector2 vPos = this.GetThumbsticks(index).Right;
@@ -550,7 +646,7 @@ namespace Paris.System.Input
                     vResult.Y = -1;
                 }
             }
-            else if (i_controllerType >= ParisInputType.GamePad1 && i_controllerType <= ParisInputType.GamePad4)
+            else if (i_controllerType >= ParisInputType.Controller1 && i_controllerType <= ParisInputType.Controller4)
             {
                 Vector2 direction = this.GetDirection(i_controllerType, false);
 
@@ -571,9 +667,9 @@ namespace Paris.System.Input
 
         public void SetRumble(ParisInputType i_controllerType, float i_force, float i_fDuration)
         {
-            if (AllowRumble && GameActive)
+            if (GameActive)
             {
-                if (i_controllerType >= ParisInputType.GamePad1 && i_controllerType <= ParisInputType.GamePad4)
+                if (i_controllerType >= ParisInputType.Controller1 && i_controllerType <= ParisInputType.Controller4 && AllowRumble[(int)i_controllerType])
                 {
                     int index = (int)i_controllerType;
                     m_gamePadRumbleForce[index] = i_force;
@@ -594,7 +690,7 @@ namespace Paris.System.Input
 
         public GamePadButtonType GetButtonType(ParisInputType i_controllerType)
         {
-            if (i_controllerType >= ParisInputType.GamePad1 && i_controllerType <= ParisInputType.GamePad4)
+            if (i_controllerType >= ParisInputType.Controller1 && i_controllerType <= ParisInputType.Controller4)
             {
                 // When no settings exist for the pad, the Xbox 360 layout is assumed.
                 if (GamePad.Settings[(int)i_controllerType] == null)

@@ -8,6 +8,7 @@ using Paris.Engine.Scene;
 using Paris.Engine.Messaging;
 using Paris.Engine.Audio;
 using Paris.Engine.System.Networking;
+using Paris.Game.Data;
 
 namespace Paris.Game.Actor
 {
@@ -32,7 +33,7 @@ namespace Paris.Game.Actor
         
         #region Members
         private bool m_bMaleHostage = true;
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Any)]        
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]        
         [global::System.ComponentModel.Category("Instance")]        
         [global::System.ComponentModel.Description("Is hostage a male.")]
         public bool HostageMale
@@ -173,7 +174,7 @@ namespace Paris.Game.Actor
                 // A hit can be blocked by the hostage only while she is alive and the abductor is
                 // idle, holding her in front. Once she has been moved aside to shoot, hits reach
                 // the abductor normally.
-                if (m_bHostageAlive && m_fsm.IsInState((byte)EnemyStates.Idle))
+                if (m_bHostageAlive && m_fsm.IsInState((byte)States.Idle))
                 {
                     if (!HitAlreadyProcessed(i_dmg.DamageID))
                     {
@@ -275,7 +276,7 @@ namespace Paris.Game.Actor
                         Shoot(SHOOT_OFFSET, Vector3.UnitX * 150.0f, Game.Data.ProjectileSettingType.Patrol);
                         m_bShot = true;                        
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)GameMercAudio.Audio.SFX_ENEMIES_RIOTSHOTGUN);
+                            AudioManager.Singleton.PlaySound((int)SndID.Gun_Shotgun_Shot);
                     }
                     else if (Animator.Finished)
                     {                        
@@ -314,7 +315,7 @@ namespace Paris.Game.Actor
                     break;
                 case FSM.StateStep.Tick:
                     if (Animator.Finished)
-                        m_fsm.ChangeState((byte)EnemyStates.Idle);
+                        m_fsm.ChangeState((byte)States.Idle);
                     break;
                 case FSM.StateStep.Destructor:
                     break;
@@ -350,8 +351,8 @@ namespace Paris.Game.Actor
                         SendMessageAll(PARIS_MSG_DO_DAMAGE);
                     if (IsVisibleOnScreen)
                     {
-                        AudioManager.Singleton.PlaySound(m_bMaleHostage ? (int)GameMercAudio.Audio.SFX_SURVIVORS_OLDMAN_SCARED : (int)GameMercAudio.Audio.SFX_SURVIVORS_OLDWOMAN_PAIN);
-                        AudioManager.Singleton.PlaySound((int)GameMercAudio.Audio.SFX_ENEMY_HUMAN_DIE);                        
+                        AudioManager.Singleton.PlaySound(m_bMaleHostage ? (int)SndID.AnimalExclameMark : (int)SndID.HurtImpact);
+                        AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);                        
                     }
                     Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleDieEx : (int)KillerHumansAnim.FemaleDieEx;
                     // The flag is cleared after the animation choice, which still uses the
@@ -378,7 +379,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     if (IsVisibleOnScreen)                        
-                        AudioManager.Singleton.PlaySound((int)GameMercAudio.Audio.SFX_GENERIC_SPLAT);
+                        AudioManager.Singleton.PlaySound((int)SndID.BloodSplat);
                     // If the hostage is alive but not saved, she dies along with the abductor.
                     // That happens only if ReadPacket set the flags so, because the local kill
                     // path sets saved whenever she is alive.
@@ -386,8 +387,8 @@ namespace Paris.Game.Actor
                     {
                         if (IsVisibleOnScreen)
                         {                            
-                            AudioManager.Singleton.PlaySound(m_bMaleHostage ? (int)GameMercAudio.Audio.SFX_SURVIVORS_OLDMAN_SCARED : (int)GameMercAudio.Audio.SFX_SURVIVORS_OLDWOMAN_PAIN);
-                            AudioManager.Singleton.PlaySound((int)GameMercAudio.Audio.SFX_ENEMY_HUMAN_DIE);                            
+                            AudioManager.Singleton.PlaySound(m_bMaleHostage ? (int)SndID.AnimalExclameMark : (int)SndID.HurtImpact);
+                            AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);                            
                         }                        
                         Animator.CurrentAnimation = (m_bMaleHostage ? (int)KillerHumansAnim.MaleDie : (int)KillerHumansAnim.FemaleDie);
                     }

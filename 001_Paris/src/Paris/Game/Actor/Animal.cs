@@ -272,7 +272,7 @@ namespace Paris.Game.Actor
 
         case FSM.StateStep.Destructor:
           {
-            SetWalkSpeed( 0 );
+            SetWalkSpeed( 0, 0 );
           }
           break;
       }
@@ -435,7 +435,7 @@ namespace Paris.Game.Actor
         // On Exit
         case FSM.StateStep.Destructor:
           {
-            SetWalkSpeed( 0 );
+            SetWalkSpeed( 0, 0 );
           }
           break;
       }
@@ -452,7 +452,7 @@ namespace Paris.Game.Actor
             // The detection sound plays only for animals on screen, so ones spotted off screen
             // stay silent.
             if( this.IsVisibleOnScreen )
-              AudioManager.Singleton.PlaySound( Sounds.Enemy_Animal_Detection );
+              AudioManager.Singleton.PlaySound( (int)SndID.AnimalExclameMark );
           }
           break;
 

@@ -75,7 +75,7 @@ namespace Paris.Game.Actor
 
             mTimer = 0;
 
-            m_fsm.SetState((byte) EHopperStates.Idle);
+            m_fsm.SetState((byte) States.Idle);
         }
 
         public override void StateIdle(FSM.StateStep stateStep, float deltaTime)
@@ -105,7 +105,7 @@ namespace Paris.Game.Actor
                             }
                             else if (mTimer >= JUMP_DELAY)
                             {
-                                m_fsm.ChangeState((byte) EHopperStates.Jump);
+                                m_fsm.ChangeState((byte) HopperStates.Jump);
                             }
                         }
 
@@ -137,7 +137,7 @@ namespace Paris.Game.Actor
                         {
                             Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
 
-                            m_fsm.ChangeState((byte) EHopperStates.Idle);
+                            m_fsm.ChangeState((byte) States.Idle);
                         }
 
                         break;

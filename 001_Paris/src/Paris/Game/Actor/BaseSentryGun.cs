@@ -9,7 +9,6 @@ namespace Paris.Game.Actor {
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
 
-    using NBug.Enums;
     using Paris.Damage;
     using Paris.Game.Actor.Projectiles;
     using Paris.Engine.Scene;
@@ -180,11 +179,11 @@ namespace Paris.Game.Actor {
                     // along X.
                     this.Shoot(this.BulletOffset, Vector3.UnitX * 150.0f, ProjectileSettingType.SentryGun);
                     this.mBulletCount++;
-                    if (base.IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)GameSounds.GunShot03);
+                    if (base.IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.SentryShoot);
                 }
 
                 if (base.Animator.Finished && this.mBulletCount == BULLET_BURST_COUNT) {
-                    this.m_fsm.ChangeState((int)EnemyFSMStates.Idle);
+                    this.m_fsm.ChangeState((int)States.Idle);
                 }
                 break;
             case FSM.StateStep.Render:

@@ -37,12 +37,12 @@ namespace Paris.Game.Actor
         };
 
         /// <summary>
-        /// Custom states start at FSMStates.Custom so they never collide with the base enemy
+        /// Custom states start at EnemyStates.Custom so they never collide with the base enemy
         /// states; Custom = Count lets subclasses append after Catch.
         /// </summary>
         protected enum BoomerangStates
         {
-            Shoot = (byte)FSMStates.Custom,
+            Shoot = (byte)EnemyStates.Custom,
             Catch,
             Count,
             Custom = Count
@@ -118,7 +118,7 @@ namespace Paris.Game.Actor
             mCatchBox = GetVulnerabilityBox();
             mCatchBox.Inflate(16, 0);
 
-            m_fsm.SetState((byte)FSMStates.Idle);
+            m_fsm.SetState((byte)States.Idle);
         }
 
         public override GunRange GetGunRange()
@@ -177,10 +177,10 @@ namespace Paris.Game.Actor
                         }
 
                         if (Animator.Finished)
-                            m_fsm.ChangeState((byte)FSMStates.Idle);
+                            m_fsm.ChangeState((byte)States.Idle);
                     }
                     else if (mBoomerang == null || !mBoomerang.Active)
-                        m_fsm.ChangeState((byte)FSMStates.Idle);
+                        m_fsm.ChangeState((byte)States.Idle);
                     else if (mBoomerang.IsComingBack && mBoomerang.GetAttackBox().Intersects(mCatchBox))
                         Animator.CurrentAnimation = catchAnim;
                     break;
@@ -214,13 +214,13 @@ namespace Paris.Game.Actor
                         MKDamageInfo dInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType);
 
 
-                        Projectiles.Projectile projectile = Projectiles.Projectile.Spawn(this, vecPos, vecDir, dInfo, ProjectileSettingType.Boomerang);
+                        Projectiles.Projectile projectile = Projectiles.Projectile.Spawn(this, vecPos, vecDir, dInfo, ProjectileSettingType.Boomerang, false);
                         // If the spawned projectile is not a Boomerang this stays null, and Catch
                         // then returns straight to Idle.
                         mBoomerang = projectile as Projectiles.Boomerang;
 
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound(SFXKey.sfx_eshoot);
+                            AudioManager.Singleton.PlaySound((int)SndID.EnemyShootLarge);
                     }
 
                     if (Animator.Finished)
@@ -246,7 +246,7 @@ namespace Paris.Game.Actor
                 Animator.CurrentAnimation = 0;
 
                 if (IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound(SFXKey.sfx_edie);
+                    AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);
             }
         }
     }

@@ -339,17 +339,17 @@ namespace Paris.Game.Actor
             }
         }
 
-        [GameObjectAttributes(Paris.Engine.GameObjectAttributes.PropertyScope.INSTANCE)]
+        [GameObjectAttributes(Paris.Engine.GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance")]
         [Description("Alternative spawn spot")]
         public List<PropertyVector2> AlternateSpots { get; set; }
 
-        [GameObjectAttributes(Paris.Engine.GameObjectAttributes.PropertyScope.CLASS)]
+        [GameObjectAttributes(Paris.Engine.GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [Description("Zone to start fight")]
         public Microsoft.Xna.Framework.Rectangle FightZone { get; set; }
 
-        [GameObjectAttributes(Paris.Engine.GameObjectAttributes.PropertyScope.INSTANCE)]
+        [GameObjectAttributes(Paris.Engine.GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance")]
         [Description("Alternative spawn spot")]
         public bool SkipEnteringAnim { get; set; }

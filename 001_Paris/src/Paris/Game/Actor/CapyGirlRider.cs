@@ -280,7 +280,7 @@ namespace Paris.Game.Actor
                         if (IsFacingRight ^ IsTargetOnRight())
                             m_fsm.ChangeState((byte)CapyGirlRiderStates.Run);
                         else
-                            m_fsm.ChangeState((byte)States.Alert);
+                            m_fsm.ChangeState((byte)CapyGirlRiderStates.WaitAndTurn);
                     }
                     break;
                 

@@ -261,7 +261,7 @@ namespace Paris.Game.Actor
 			if( dmg == null )
 				dmg = GetShootDmg();
 
-			Projectile proj = Projectile.Spawn<Projectile>( this, Position + i_vOffset, i_vSpeed, dmg, i_projectileSetting, false );
+			Projectile proj = Projectile.Spawn( this, Position + i_vOffset, i_vSpeed, dmg, i_projectileSetting, false );
 
 			if( proj != null ) {
 				// The projectile's rotation is set to follow its travel direction.
@@ -306,7 +306,7 @@ namespace Paris.Game.Actor
 				Player player = m_lastHitOwner as Player;
                 // Outside training levels, a kill without a player owner still gives loot, rolled
                 // for the first spawned player.
-                if( player == null && PlayerSpawner.Singleton != null && Paris.Engine.Scene.Scene2d.Active != null && Paris.Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.Training && PlayerSpawner.Singleton.Players.Count > 0 ) {
+                if( player == null && PlayerSpawner.Singleton != null && Paris.Engine.Scene.Scene2d.Active != null && Paris.Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.None && PlayerSpawner.Singleton.Players.Count > 0 ) {
                     player = PlayerSpawner.Singleton.Players[ 0 ];
                 }
 
@@ -425,7 +425,7 @@ namespace Paris.Game.Actor
 			return IsFacingRight == ( i_go.Position.X > Position.X );
 		}
 
-		protected void SetWalkSpeed( float acceleration, float maxSpeed, float? speed )
+		protected void SetWalkSpeed( float acceleration, float maxSpeed, float? speed = null )
 		{
 			if( BodyComponent != null ) {
 
@@ -570,7 +570,7 @@ namespace Paris.Game.Actor
 							renderPosition,
 							mAnalyserCurrent + "/" + mAnalyserMax,
 							Color.White,
-							Paris.Engine.Graphics.Renderer.Alignement.Top
+							Paris.Engine.Graphics.Renderer.Alignement.Centered
 						);
 					}
 				}
@@ -698,7 +698,7 @@ namespace Paris.Game.Actor
 					Animator.HorizontalFlipped = i_dmg.Owner.Position.X < Position.X;
 				}
 
-				this.SendMessage( i_hurtFrom, ( byte )MessageType.HURT, new MKDamageExtraInfo( i_dmg ) );
+				this.SendMessage( i_hurtFrom, ( byte )MessageType.DidDamage, new MKDamageExtraInfo( i_dmg ) );
 				PlayHurtSound( i_dmg );
 
 				// Subclasses that return false from GoDirectlyToDeath get DoHurt at zero HP and
@@ -889,7 +889,7 @@ namespace Paris.Game.Actor
 
 						// Only the host broadcasts DIE.
 						if( NetworkManager.Singleton.IsHost && m_sendDieMessageOnDeath )
-							SendMessageAll( ( byte ) MessageType.DIE );
+							SendMessageAll( ( byte ) MessageType.Died, null );
 
 						PlayDeathSound();
 					}
@@ -972,7 +972,7 @@ namespace Paris.Game.Actor
 
 		protected void PlayDeathSound()
 		{
-			if( DeathSnd != null && DeathSnd.Count > 0 && IsVisibleOnScreen && Paris.Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.Training ) {
+			if( DeathSnd != null && DeathSnd.Count > 0 && IsVisibleOnScreen && Paris.Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.None ) {
 				// Picks one death sound at random; the sound plays only when the character is on
 				// screen and the level is not a training level.
 				int randDeath = ParisMath.GetRandom( 0, DeathSnd.Count - 1 );

@@ -12,6 +12,7 @@ using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.System.FSM;
 using Paris.Game.Actor.Objects;
+using Paris.Game.Data;
 
 namespace Paris.Game.Actor
 {
@@ -283,7 +284,7 @@ namespace Paris.Game.Actor
                             m_fsm.ChangeState((byte)CrusherStates.RestorePosition);
 
                             if (hasHitAnotherCrusher && IsVisibleOnScreen)
-                                AudioManager.Singleton.PlaySound(SoundType.SndBlocked);
+                                AudioManager.Singleton.PlaySound((int)SndID.BulletDeflect);
                         }
                         else if (mTimer > 0f)
                         {
@@ -299,7 +300,7 @@ namespace Paris.Game.Actor
                             if(IsVisibleOnScreen)
                             {
                                 Scene2d.Active.ApplyGeneralCameraShakeInRange(base.Position2D, 800, new Vector2(0, 5), 0.3f);
-                                AudioManager.Singleton.PlaySound(SoundType.SndCrusherCollision);
+                                AudioManager.Singleton.PlaySound((int)SndID.Crusher_ImpactHeavy);
                             }
                         }
                     }

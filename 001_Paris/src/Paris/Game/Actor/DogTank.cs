@@ -63,6 +63,7 @@ namespace Paris.Game.Actor
         private int m_iShotsToFire = 0;
         private float mTimer = 0f;
         private float mMaskRenderPriority = 0f;
+        private float Xdest = 0f;
 
         protected override List<DieSequenceFlashFrame> FlashSequence { get { return FLASH_SEQUENCE; } }
         private readonly List<DieSequenceFlashFrame> FLASH_SEQUENCE = new List<DieSequenceFlashFrame>()
@@ -103,10 +104,10 @@ namespace Paris.Game.Actor
             new DieSequenceFlashFrame(95, Color.White)
         };
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Editor)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class"), Description("Delimits sides.")]
         public float SideZonesWidthOffset { get; set; }
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Editor)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class"), Description("Delimits sides walk zones.")]
         public float SideWalkZonesWidthOffset { get; set; }
 
@@ -236,9 +237,9 @@ namespace Paris.Game.Actor
             // Death is held back while the tank is jumping or using the laser, so the die
             // animation and explosion never start in mid-air. The IsInState check stops Dead from
             // being re-entered every tick.
-            if (HP <= 0 && !IsInTheAir() && !m_fsm.IsInState(IBossStates.Dead)) 
+            if (HP <= 0 && !IsInTheAir() && !m_fsm.IsInState((byte)States.Dead)) 
             {
-                m_fsm.ChangeState(IBossStates.Dead);
+                m_fsm.ChangeState((byte)States.Dead);
             }
             
             base.Tick(i_fDeltaTime);
@@ -301,12 +302,12 @@ namespace Paris.Game.Actor
             speed = Vector3.Transform(speed, shootAngle);
             
             MKDamageInfo dmgInfo = new MKDamageInfo(this, PROJECTILE_RAW_DMG, PROJECTILE_ELM_DMG, PROJECTILE_ELM_TYPE);
-            Projectile p = Projectile.Spawn(this, Position + offset, speed, dmgInfo, type);
+            Projectile p = Projectile.Spawn(this, Position + offset, speed, dmgInfo, type, false);
             if (p != null)
             {
                 // due to animation bugs with the two shooting modes, we have to check here if we have a mask to flip
                 if (!shootingMinis) p.HorizontalFlipped = speed.X < 0;
-                p.HitSound = (int)MKAudioID.kTansySparkDie;
+                p.HitSound = (int)SndID.ShockExplode;
                 
                 // The mask is drawn just in front of the last spawned missile, so the launcher
                 // overlay covers the missile's first frames.
@@ -317,7 +318,7 @@ namespace Paris.Game.Actor
                 m_iShotsToFire--;
 
                 if (IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankShoot);
+                    AudioManager.Singleton.PlaySound((int)SndID.DogTankShootMissile);
             }
         }
 
@@ -338,9 +339,9 @@ namespace Paris.Game.Actor
             // landing and on Exit, so later states do not drift.
             m_bodyComponent.Displacement.MaxSpeed = new Vector3(xspeed, m_bodyComponent.Displacement.MaxSpeed.Y, 0);
             
-            m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankJumpBegin;
+            Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankJumpBegin;
 
-            if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankJump);
+            if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.DogTankJump);
         }
 
         #region States
@@ -353,7 +354,7 @@ namespace Paris.Game.Actor
                     // The body is disabled while locked, so it takes no physics or collision until
                     // the fight starts.
                     m_bodyComponent.Enabled = false;
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankLocked;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankLocked;
                     break;
                 case FSM.StateStep.Tick:
                     if (IsPlayerInZone(GetFightZone()))
@@ -375,7 +376,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankNormal;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankNormal;
                     mTimer = 0;
                     break;
                 case FSM.StateStep.Tick:
@@ -393,7 +394,7 @@ namespace Paris.Game.Actor
                     if (m_fEscapeTimer <= 0 && HasAlternateSpots)
                     {
                         Xdest = GetSpotPosition().X;
-                        ShouldChangeDirectionToGoToState((byte)IBossStates.Walk);
+                        ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                     }
                     else if (mTimer > IDLE_DELAY)
                     {
@@ -450,30 +451,30 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankAppear;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankAppear;
                     m_bodyComponent.Displacement.Speed = Vector3.Zero;
                     IsFound = true;
                     break;
                 case FSM.StateStep.Tick:
                     // sounds
-                    if ((m_animator.CurrentFrameID == 11 
-                        || m_animator.CurrentFrameID == 16
-                        || m_animator.CurrentFrameID == 23
-                        || m_animator.CurrentFrameID == 28
-                        || m_animator.CurrentFrameID == 35
-                        || m_animator.CurrentFrameID == 40)
-                        && m_animator.HasJustChangedFrame && IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankLift);
-                    if (m_animator.CurrentFrameID == 49 && m_animator.HasJustChangedFrame && IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankWhines);
-                    if ((m_animator.CurrentFrameID == 58
-                        || m_animator.CurrentFrameID == 63
-                        || m_animator.CurrentFrameID == 68)
-                        && m_animator.HasJustChangedFrame && IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)MKAudioID.DafneBark);
+                    if ((Animator.CurrentFrameID == 11 
+                        || Animator.CurrentFrameID == 16
+                        || Animator.CurrentFrameID == 23
+                        || Animator.CurrentFrameID == 28
+                        || Animator.CurrentFrameID == 35
+                        || Animator.CurrentFrameID == 40)
+                        && Animator.HasJustChangedFrame && IsVisibleOnScreen)
+                        AudioManager.Singleton.PlaySound((int)SndID.DogTankServo);
+                    if (Animator.CurrentFrameID == 49 && Animator.HasJustChangedFrame && IsVisibleOnScreen)
+                        AudioManager.Singleton.PlaySound((int)SndID.AnimalExclameMark);
+                    if ((Animator.CurrentFrameID == 58
+                        || Animator.CurrentFrameID == 63
+                        || Animator.CurrentFrameID == 68)
+                        && Animator.HasJustChangedFrame && IsVisibleOnScreen)
+                        AudioManager.Singleton.PlaySound((int)SndID.DogTankBark);
 
 
-                    if (m_animator.Finished)
+                    if (Animator.Finished)
                     {
                         // After the entrance, a fixed opening sequence runs before the first
                         // randomized cycle from Idle.
@@ -497,43 +498,43 @@ namespace Paris.Game.Actor
             switch(i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootBegin;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootBegin;
                     // The first shot fires when the begin animation finishes, so only Length - 1
                     // shots remain for the cycle. With 10 angles, one shot comes from the begin
                     // animation and nine come from cycle restarts, so index 0 is used once.
                     m_iShotsToFire = SHOT_ANGLE.Length - 1; // We do not shot yet.. begin shot animation
                     break;
                 case FSM.StateStep.Tick:
-                    switch((DogtankAnimList)m_animator.CurrentAnimation)
+                    switch((DogtankAnimList)Animator.CurrentAnimation)
                     {
                         case DogtankAnimList.DogTankShootBegin:
-                            if (IsVisibleOnScreen && m_animator.CurrentFrameID == 13 && m_animator.HasJustChangedFrame)
-                                AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
-                            if (m_animator.Finished)
+                            if (IsVisibleOnScreen && Animator.CurrentFrameID == 13 && Animator.HasJustChangedFrame)
+                                AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
+                            if (Animator.Finished)
                             {
-                                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootCycle;
+                                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootCycle;
                                 Shoot();
                             }
                             break;
                         case DogtankAnimList.DogTankShootCycle:
-                            if (m_animator.Finished && m_iShotsToFire <= 0)
+                            if (Animator.Finished && m_iShotsToFire <= 0)
                             {
-                                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootEnd;
+                                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankShootEnd;
                             }
-                            else if (m_animator.HasJustChangedFrame && m_animator.CurrentFrameID == 0)
+                            else if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 0)
                             {
                                 Shoot();
                             }
                             break;
                         case DogtankAnimList.DogTankShootEnd:
-                            if (IsVisibleOnScreen && m_animator.CurrentFrameID == 17 && m_animator.HasJustChangedFrame)
-                                AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
-                            if (m_animator.Finished)
+                            if (IsVisibleOnScreen && Animator.CurrentFrameID == 17 && Animator.HasJustChangedFrame)
+                                AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
+                            if (Animator.Finished)
                             {
                                 if (m_fEscapeTimer <= 0 && HasAlternateSpots)
                                 {
                                     Xdest = GetSpotPosition().X;
-                                    ShouldChangeDirectionToGoToState((byte)IBossStates.Walk);
+                                    ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                                 }
                                 else
                                 {
@@ -544,13 +545,13 @@ namespace Paris.Game.Actor
                     }
                     break;
                 case FSM.StateStep.Render:
-                    if (m_animator.CurrentAnimation == (byte)DogtankAnimList.DogTankShootCycle)
+                    if (Animator.CurrentAnimation == (byte)DogtankAnimList.DogTankShootCycle)
                     {
-                        m_animator.Render(mMaskRenderPriority, (byte)DogtankAnimList.DogTankShootMask, m_animator.CurrentFrameID);
+                        Animator.Render(mMaskRenderPriority, (byte)DogtankAnimList.DogTankShootMask, Animator.CurrentFrameID);
                         // The overlay is placed one step further in front of the mask, keeping the
                         // order missile, mask, overlay.
                         m_overlay.Render(mMaskRenderPriority - 0.0009999999f,
-                            (byte)DogtankAnimList.DogTankShootMask, m_animator.CurrentFrameID);
+                            (byte)DogtankAnimList.DogTankShootMask, Animator.CurrentFrameID);
                     }
                     break;
                 case FSM.StateStep.Destructor:
@@ -563,22 +564,22 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankMinisShooting;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankMinisShooting;
                     // Small missiles have no separate opening shot, so the counter starts at the
                     // full length. The first Shoot call then uses index 4 - 4 = 0.
                     m_iShotsToFire = MINISHOT_ANGLE.Length;
                     break;
                 case FSM.StateStep.Tick:
-                    if (m_animator.HasJustChangedFrame && m_animator.CurrentFrameID == 2)
+                    if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 2)
                     {
                         Shoot();
                     }
-                    else if (m_animator.Finished && m_iShotsToFire <= 0)
+                    else if (Animator.Finished && m_iShotsToFire <= 0)
                     {
                         if (m_fEscapeTimer <= 0 && HasAlternateSpots)
                         {
                             Xdest = GetSpotPosition().X;
-                            ShouldChangeDirectionToGoToState((byte)IBossStates.Walk);
+                            ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                         }
                         else
                         {
@@ -601,12 +602,12 @@ namespace Paris.Game.Actor
                     SetupJump();
                     break;
                 case FSM.StateStep.Tick:
-                    switch ((DogtankAnimList)m_animator.CurrentAnimation)
+                    switch ((DogtankAnimList)Animator.CurrentAnimation)
                     {
                         case DogtankAnimList.DogTankJumpBegin:
-                            if (m_animator.Finished)
+                            if (Animator.Finished)
                             {
-                                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankJumpCycle;
+                                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankJumpCycle;
                                 m_bodyComponent.Displacement.Enabled = true;
                             }
                             break;
@@ -616,17 +617,17 @@ namespace Paris.Game.Actor
                             if (m_bodyComponent.PlayfieldCollision.Y < 0)
                             {
                                 m_bodyComponent.Displacement.MaxSpeed = new Vector3(0, m_bodyComponent.Displacement.MaxSpeed.Y, 0);
-                                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankJumpLand;
-                                if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
+                                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankJumpLand;
+                                if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
                             }
                             break;
                         case DogtankAnimList.DogTankJumpLand:
-                            if (m_animator.Finished)
+                            if (Animator.Finished)
                             {
                                 if (m_fEscapeTimer <= 0 && HasAlternateSpots)
                                 {
                                     Xdest = GetSpotPosition().X;
-                                    ShouldChangeDirectionToGoToState((byte)IBossStates.Walk);
+                                    ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                                 }
                                 else
                                 {
@@ -667,28 +668,28 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     Xdest = GetSideZonePosX(false, true);
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerBegin;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerBegin;
                     SetWalkSpeed(0, 0);
                     break;
                 case FSM.StateStep.Tick:
-                    switch ((DogtankAnimList)m_animator.CurrentAnimation)
+                    switch ((DogtankAnimList)Animator.CurrentAnimation)
                     {
                         case DogtankAnimList.DogTankSkylazerBegin:
                             if (IsVisibleOnScreen)
                             {
-                                if (m_animator.CurrentFrameID == 13 && m_animator.HasJustChangedFrame)
-                                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankTaunt);
-                                else if (m_animator.CurrentFrameID == 16)
-                                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankCharge);
+                                if (Animator.CurrentFrameID == 13 && Animator.HasJustChangedFrame)
+                                    AudioManager.Singleton.PlaySound((int)SndID.AlphaBark);
+                                else if (Animator.CurrentFrameID == 16)
+                                    AudioManager.Singleton.PlaySound((int)SndID.BossChargeBegin);
                             }
-                            if (m_animator.Finished)
+                            if (Animator.Finished)
                             {
-                                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerCycle;
+                                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerCycle;
                                 // The sweep speed is set so the tank covers the distance to Xdest
                                 // over exactly one SkylazerCycle animation. Example: a distance of
                                 // 200 over 2 s gives 100 per second.
                                 float dist = Xdest - Position.X;
-                                float duration = m_animator.GetAnimationDuration((byte)DogtankAnimList.DogTankSkylazerCycle);
+                                float duration = Animator.GetAnimationDuration((byte)DogtankAnimList.DogTankSkylazerCycle);
                                 Vector3 speed = new Vector3(dist / duration, 0, 0);
                                 m_bodyComponent.Displacement.MaxSpeed = speed;
                                 m_attackBoxDmgInfo = new MKDamageInfo(this, LASER_RAW_DMG, LASER_ELM_DMG, LASER_ELM_TYPE);
@@ -699,12 +700,12 @@ namespace Paris.Game.Actor
                             break;
                         case DogtankAnimList.DogTankSkylazerCycle:
                             if (IsVisibleOnScreen)
-                                AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankCharge);
-                            if (m_animator.Finished)
+                                AudioManager.Singleton.PlaySound((int)SndID.BossChargeBegin);
+                            if (Animator.Finished)
                             {
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankLaserChargeUp);
-                                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerEnd;
+                                    AudioManager.Singleton.PlaySound((int)SndID.DogTankLaserBegin);
+                                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSkylazerEnd;
                             }
                             // A negative distance is taken to mean the tank has passed Xdest. Its
                             // position is snapped back so overshoot does not build up.
@@ -715,18 +716,18 @@ namespace Paris.Game.Actor
                             }
                             break;
                         case DogtankAnimList.DogTankSkylazerEnd:
-                            if (IsVisibleOnScreen && m_animator.CurrentFrameID == 12 && m_animator.HasJustChangedFrame)
-                                AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
-                            if (m_animator.Finished)
+                            if (IsVisibleOnScreen && Animator.CurrentFrameID == 12 && Animator.HasJustChangedFrame)
+                                AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
+                            if (Animator.Finished)
                             {
                                 // The sweep ends on the opposite side, so the sprite is flipped to
                                 // face back toward the center.
-                                m_animator.HorizontalFlipped = !m_animator.HorizontalFlipped;
+                                Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
 
                                 if (m_fEscapeTimer <= 0 && HasAlternateSpots)
                                 {
                                     Xdest = GetSpotPosition().X;
-                                    ShouldChangeDirectionToGoToState((byte)IBossStates.Walk);
+                                    ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                                 }
                                 else
                                 {
@@ -749,7 +750,7 @@ namespace Paris.Game.Actor
         {
             if (stateStep == FSM.StateStep.Constructor)
             {
-                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankChargeBegin;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankChargeBegin;
                 Xdest = GetSideZonePosX(false, true);
                 // The base walk Init runs first, and the charge animation and speed are then
                 // applied over what it set.
@@ -760,7 +761,7 @@ namespace Paris.Game.Actor
             {
                 base.StateWalk(stateStep, deltaTime);
                 if (IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankRunning);
+                    AudioManager.Singleton.PlaySound((int)SndID.DogTankDash);
             }
             else
                 base.StateWalk(stateStep, deltaTime);
@@ -771,15 +772,15 @@ namespace Paris.Game.Actor
             switch(i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankBarking;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankBarking;
                     // mTimer is reused here as a loop counter rather than seconds. With a value of
                     // 2, the bark animation plays three times before moving on.
                     mTimer = 2f;
                     break;
                 case FSM.StateStep.Tick:
-                    if (m_animator.CurrentFrameID == 2 && IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)MKAudioID.DafneBark);
-                    if (m_animator.Finished)
+                    if (Animator.CurrentFrameID == 2 && IsVisibleOnScreen)
+                        AudioManager.Singleton.PlaySound((int)SndID.DogTankBark);
+                    if (Animator.Finished)
                     {
                         // Equality works only because this branch counts down in whole steps from
                         // an integer value.
@@ -818,7 +819,7 @@ namespace Paris.Game.Actor
 
             if (i_stateStep == FSM.StateStep.Constructor)
             {
-                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankWalkCycle;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankWalkCycle;
                 SetWalkSpeed(0f, WALK_SPEED);
             }
         }
@@ -829,25 +830,25 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankDie;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankDie;
 
-                    MegaBigExplosionFX.SpawnWithActor(this, (int)MKAudioID.kIceBossExplosionMedium, null, BigExplosionFX.Patterns.DogTankDeath);
+                    MegaBigExplosionFX.SpawnWithActor(this, (int)SndID.Explosion2, null, BigExplosionFX.Patterns.DogTankDeath);
 
                     // Add boss to stat system
-                    if ((byte)m_fsm.PreviousState != (byte)IBossStates.Dead)
+                    if ((byte)m_fsm.PreviousState != (byte)States.Dead)
                     {
                         MKStats.Singleton.IncrementStatAll(StatID.DafneBoss);
                     }
                     break;
                 case FSM.StateStep.Tick:
                     // Explosion sound on each explosion
-                    if (m_animator.HasJustChangedFrame &&
-                        m_animator.CurrentFrameID >= 6 &&
-                        m_animator.CurrentFrameID < 37 &&
-                        (m_animator.CurrentFrameID % 3) == 0)
+                    if (Animator.HasJustChangedFrame &&
+                        Animator.CurrentFrameID >= 6 &&
+                        Animator.CurrentFrameID < 37 &&
+                        (Animator.CurrentFrameID % 3) == 0)
                     {
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)MKAudioID.kTansySparkDie);
+                            AudioManager.Singleton.PlaySound((int)SndID.ShockExplode);
                     }
                     break;
                 case FSM.StateStep.Destructor:
@@ -861,12 +862,12 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     base.StateEnter(i_stateStep, i_fDeltaTime);
-                    m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankEnter;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankEnter;
                     break;
                 case FSM.StateStep.Tick:
-                    if (IsVisibleOnScreen && m_animator.CurrentFrameID == 22 && m_animator.HasJustChangedFrame)
-                        AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
-                    if (m_animator.Finished)
+                    if (IsVisibleOnScreen && Animator.CurrentFrameID == 22 && Animator.HasJustChangedFrame)
+                        AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
+                    if (Animator.Finished)
                     {
                         // Contact damage only starts once the enter animation has finished.
                         m_bodyComponent.Enabled = true;
@@ -889,11 +890,11 @@ namespace Paris.Game.Actor
         {
             base.StateTurn(stateStep, deltaTime);
             if (stateStep == FSM.StateStep.Constructor)
-                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnBegin;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnBegin;
             else if (stateStep == FSM.StateStep.Tick)
             {
-                if (IsVisibleOnScreen && m_animator.CurrentFrameID == 12 && m_animator.HasJustChangedFrame)
-                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
+                if (IsVisibleOnScreen && Animator.CurrentFrameID == 12 && Animator.HasJustChangedFrame)
+                    AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
             }
         }
 
@@ -901,11 +902,11 @@ namespace Paris.Game.Actor
         {
             base.StateExit(stateStep, deltaTime);
             if (stateStep == FSM.StateStep.Constructor)
-                m_animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnEnd;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnEnd;
             else if (stateStep == FSM.StateStep.Tick)
             {
-                if (IsVisibleOnScreen && m_animator.CurrentFrameID == 11 && m_animator.HasJustChangedFrame)
-                    AudioManager.Singleton.PlaySound((int)MKAudioID.DogTankStep);
+                if (IsVisibleOnScreen && Animator.CurrentFrameID == 11 && Animator.HasJustChangedFrame)
+                    AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
             }
         }
 

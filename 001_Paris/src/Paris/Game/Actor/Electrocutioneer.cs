@@ -20,7 +20,7 @@ namespace Paris.Game.Actor
     {
         public enum ElectrocutioneerStates : int
         {
-            Electrocute = FSM.State.Custom,
+            Electrocute = EnemyStates.Custom,
             Turn,
 
             Count,
@@ -152,7 +152,7 @@ namespace Paris.Game.Actor
 
 				                // Sound plays once per volley, even if no bullet spawned.
 				                if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound(GameAudioEvents.enemy_electrocutioneer_shoot);
+                                    AudioManager.Singleton.PlaySound((int)SndID.EFXElectric);
                             }
                         }
                     }
@@ -165,10 +165,10 @@ namespace Paris.Game.Actor
                             {
                                 Animator.CurrentAnimation++;
 				                if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound(GameAudioEvents.enemy_electrocutioneer_electrocute);
+                                    AudioManager.Singleton.PlaySound((int)SndID.ElectricAttack);
                             }
                             else if (Animator.CurrentAnimation == 2)
-                                m_fsm.ChangeState((byte)FSM.State.Inter);
+                                m_fsm.ChangeState((byte)States.Idle);
                         }
                     }
                     break;
@@ -189,7 +189,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Tick:
                     if (Animator.Finished)
                     {
-                        m_fsm.ChangeState((byte)FSM.State.Inter);
+                        m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
 
@@ -213,7 +213,7 @@ namespace Paris.Game.Actor
 
                 Animator.CurrentAnimation = 6;
 		        if (IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound(GameAudioEvents.enemy_electrocutioneer_death);
+                    AudioManager.Singleton.PlaySound((int)SndID.ShockExplode);
             }
         }
     }

@@ -199,11 +199,11 @@ namespace Paris.Game.Actor
 							(
 								PlayerSpawner.Singleton.IsInReach(m_vSectoPos, true) &&
 								NetworkManagerBase.Singleton.IsHost &&
-								!m_fsm.IsInState((byte)DynamicObjectStates.Dead)
+								!m_fsm.IsInState((byte)States.Dead)
 							)
 							||
 							(
-								m_fsm.IsInState((byte)DynamicObjectStates.Dead) &&
+								m_fsm.IsInState((byte)States.Dead) &&
 								m_bDamageDoneLocally
 							)
 						);
@@ -218,9 +218,9 @@ namespace Paris.Game.Actor
 			{
 				return 
 				 	!( 
-				 	Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Tutorial && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Geopolis &&
+				 	Scene2d.Active.TypeOfLevel != Scene2d.LevelType.None &&
 					!PlayerSpawner.Singleton.IsObjectInPlayerReach(m_vSectoPos) &&
-					!m_fsm.IsInState((byte)DynamicObject.DynamicObjectStates.Dead)
+					!m_fsm.IsInState((byte)States.Dead)
 					) || m_fsm.IsInState((byte)EnemyStates.WaitForRespawn);
 			}
 		}
@@ -430,7 +430,7 @@ namespace Paris.Game.Actor
 
 			ShowTargetMinimap = false;
 			m_minimapTargetIcon.Reset();
-			m_fsm.SetState((byte)DynamicObjectStates.Alive);
+			m_fsm.SetState((byte)States.Idle);
 			if (BodyComponent != null)
 			{
                 BodyComponent.CollideWithTiles = PlayfieldMask.Ground | PlayfieldMask.TallGround;
@@ -485,7 +485,7 @@ namespace Paris.Game.Actor
             // Hurt FX
             if (EnemyFlesh == EnemyFleshType.Meat || EnemyFlesh == EnemyFleshType.Robots)
             {
-				var meatfx = EnemyFlesh == EnemyFleshType.Meat ? GameFX.Types.EnemyHit : GameFX.Types.EnemyHurtSpark;
+				var meatfx = EnemyFlesh == EnemyFleshType.Meat ? GameFX.Types.Blood : GameFX.Types.HitSolid;
 				if (GameFX.Available(meatfx))
 				{
 					GameFX hitFX = GameFX.Spawn(meatfx, Position + mLastHitPos);
@@ -508,9 +508,9 @@ namespace Paris.Game.Actor
 			if (IsVisibleOnScreen)
 			{
 				if (m_lastDamageFrom == DamageFrom.Melee)
-					AudioManager.Singleton.PlaySound(Sound.ID.HurtEnemy);
+					AudioManager.Singleton.PlaySound((int)SndID.KnifeHitEnemy);
 				else if (m_lastDamageFrom == DamageFrom.Projectile)
-					AudioManager.Singleton.PlaySound(Sound.ID.HurtMetalEnemy);
+					AudioManager.Singleton.PlaySound((int)SndID.BulletHitEnemy);
 			}
 		}
 
@@ -574,7 +574,7 @@ namespace Paris.Game.Actor
 				// The objective message is sent only when the stun moves the enemy from not
 				// captured to captured.
 				if (!lWasCaptured && IsCaptured)
-					SendMessageAll((int)MessageID.OnObjectiveCaptured, null, IsCaptureMissionTarget,IsCaptureMissionTarget);
+					SendMessageAll((int)MessageType.Stunned, null, IsCaptureMissionTarget,IsCaptureMissionTarget);
 			}
 		}
 
@@ -714,7 +714,7 @@ namespace Paris.Game.Actor
 					// peer, but never in the tutorial.
 					if ((m_bDamageDoneLocally || this is Boss) &&
 						PlayerSpawner.Singleton != null &&
-						Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Tutorial)
+						Scene2d.Active.TypeOfLevel != Scene2d.LevelType.None)
 					{
 
 						Player player = PlayerSpawner.Singleton.GetPlayerByID(m_iLastDamageFrom);
@@ -780,7 +780,7 @@ namespace Paris.Game.Actor
 					{
 						// The timer stops once it goes below zero and the enemy then waits while
 						// any player can see its spawn point.
-						if (m_fLocalTimer < 0 && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Tutorial)
+						if (m_fLocalTimer < 0 && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.None)
 						{
 							// si enemy est à l'écran, on attend
 							if (IsOutsideOfViewToRespawn())
@@ -936,7 +936,7 @@ namespace Paris.Game.Actor
 					if (HP <= 0)
 						GoToDeadState(false);
                     else if (Animator.Finished)
-                        m_fsm.ChangeState((byte)DynamicObjectStates.Alive);
+                        m_fsm.ChangeState((byte)States.Idle);
 					break;
 				case FSM.StateStep.Destructor:
 					break;
@@ -972,7 +972,7 @@ namespace Paris.Game.Actor
 		{
             // A dead enemy can only be moved on to WaitForRespawn by the network, so late packets
             // cannot bring it back to life.
-            if (m_fsm.IsInState((byte)DynamicObjectStates.Dead))
+            if (m_fsm.IsInState((byte)States.Dead))
                 return i_newState == (byte)EnemyStates.WaitForRespawn;
             else
 				return base.CanNetworkChangeToState(i_newState);

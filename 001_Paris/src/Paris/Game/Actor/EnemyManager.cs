@@ -107,7 +107,7 @@ namespace Paris.Game.Actor
 			byte target_player = INVALID_PLAYER;
 
 			// Don't look for target if player manager has not been created, if it's a menu
-			if (PlayerSpawner.Singleton != null && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.MENU)
+			if (PlayerSpawner.Singleton != null && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.None)
 			{
 				// find nearest player
 				float nearestPlayerDist = float.MaxValue;
@@ -187,7 +187,7 @@ namespace Paris.Game.Actor
 			byte target_player = INVALID_PLAYER;
 
 			// Don't look for target if player manager has not been created, if it's a menu
-			if (PlayerSpawner.Singleton != null && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.MENU)
+			if (PlayerSpawner.Singleton != null && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.None)
 			{
 				// find nearest player
 				float nearestPlayerDist = float.MaxValue;

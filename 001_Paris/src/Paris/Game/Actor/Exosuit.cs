@@ -143,43 +143,43 @@ namespace Paris.Game.Actor
             get { return mGameCutscene != null; }
         }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.CrossLevel )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Class )]
         [Category( "Class" )]
         [DisplayName( "SwordDamageRaw" )]
         [Description( "Damage for sword sweep attack." )]
         public int SwordDmgRaw { get; set; }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.CrossLevel )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Class )]
         [Category( "Class" )]
         [DisplayName( "SwordDamageElemental" )]
         [Description( "Elemental damage for sword attack." )]
         public int SwordDmgElm { get; set; }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.CrossLevel )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Class )]
         [Category( "Class" )]
         [DisplayName( "FulguropointDamageRaw" )]
         [Description( "Dems detaching punch damage." )]
         public int FulguropointDmg { get; set; }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.CrossLevel )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Class )]
         [Category( "Class" )]
         [DisplayName( "FulguropointDamageElemantal" )]
         [Description( "Dems detaching punch damage." )]
         public int FulguropointDmgElm { get; set; }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.CrossLevel )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Class )]
         [Category( "Class" )]
         [DisplayName( "SwordPlantDamageRaw" )]
         [Description( "Damage done by elemental FX when planting the sword." )]
         public int SwordPlantDmgRaw { get; set; }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.CrossLevel )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Class )]
         [Category( "Class" )]
         [DisplayName( "SwordPlantDamageElm" )]
         [Description( "Elemental damage done by elemental FX when planting the sword." )]
         public int SwordPlantDmgElm { get; set; }
 
-        [GameObjectAttributes( GameObjectAttributes.PropertyScope.PerInstance )]
+        [GameObjectAttributes( GameObjectAttributes.PropertyScope.Instance )]
         [Category( "Instance" )]
         [Description( "Debris material type to spawn when planting the sword." )]
         public DebrisFX.Materials Material { get; set; }
@@ -766,7 +766,7 @@ namespace Paris.Game.Actor
                     if ( mGameCutscene.IsDone )
                     {
                         IsFound = true;
-                        m_fsm.ChangeState( (int)Boss.CommonBossStates.Idle );
+                        m_fsm.ChangeState( (int)States.Idle );
                     }
                     break;
 
@@ -848,18 +848,18 @@ namespace Paris.Game.Actor
                     else if ( m_fEscapeTimer <= 0.0f && HasAlternateSpots )
                     {
                         cz = GetSpotPosition().X;
-                        ShouldChangeDirectionToGoToState( (int)Boss.CommonBossStates.Walk );
+                        ShouldChangeDirectionToGoToState( (int)BossStates.Walk );
                     }
                     else if ( IsInZoneBorder || ( m_turnAroundTimer < 0 && m_actionDone > 0 ) )
                     {
-                        m_fsm.ChangeState( (int)Boss.CommonBossStates.Turn );
+                        m_fsm.ChangeState( (int)BossStates.Turn );
                         m_turnAroundTimer = 0.0f;
                     }
                     else if ( m_fLocalTimer < 0 )
                     {
                         Rectangle zone = GetFightZone();
                         byte randomAction = GetRandom();
-                        bool wasInWalk = ( m_fsm.PreviousState == (int)Boss.CommonBossStates.Walk || m_fsm.PreviousState == (int)ExosuitStates.Land );
+                        bool wasInWalk = ( m_fsm.PreviousState == (int)BossStates.Walk || m_fsm.PreviousState == (int)ExosuitStates.Land );
                         bool wasInAttack = ( m_fsm.PreviousState == (int)ExosuitStates.Punch || m_fsm.PreviousState == (int)ExosuitStates.SwordAttack || m_fsm.PreviousState == (int)ExosuitStates.SwordElemental );
 
                         // Idle alternates moving and attacking: after a walk or landing it
@@ -902,7 +902,7 @@ namespace Paris.Game.Actor
                                 cz = Position.X + ( IsFacingRight ? WALK_TARGET_POS_OFFSET : -WALK_TARGET_POS_OFFSET );
                                 cz = ParisMath.Clamp( cz, zone.Left + WALK_TARGET_POS_OFFSET, zone.Right - WALK_TARGET_POS_OFFSET );
 
-                                m_fsm.ChangeState( (int)Boss.CommonBossStates.Walk );
+                                m_fsm.ChangeState( (int)BossStates.Walk );
                             }
                         }
                         else if ( !wasInAttack )
@@ -993,7 +993,7 @@ namespace Paris.Game.Actor
                                     AudioManager.Singleton.PlaySound( 75 );
 
                                 if ( Animator.Finished )
-                                    m_fsm.ChangeState( (int)Boss.CommonBossStates.Idle );
+                                    m_fsm.ChangeState( (int)States.Idle );
                                 break;
                         }
                     }
@@ -1057,7 +1057,7 @@ namespace Paris.Game.Actor
                             case ExosuitAnimList.SwordattackC:
                                 if ( Animator.Finished )
                                 {
-                                    m_fsm.ChangeState( (int)Boss.CommonBossStates.Idle );
+                                    m_fsm.ChangeState( (int)States.Idle );
                                 }
                                 break;
 
@@ -1162,7 +1162,7 @@ namespace Paris.Game.Actor
 
                             case ExosuitAnimList.SwordplantC:
                                 if ( Animator.Finished )
-                                    m_fsm.ChangeState( (int)Boss.CommonBossStates.Idle );
+                                    m_fsm.ChangeState( (int)States.Idle );
                                 break;
                         }
                     break;
@@ -1310,7 +1310,7 @@ namespace Paris.Game.Actor
 
                 // A death that follows the Exit state is not counted as a kill and gives no
                 // achievement.
-                if ( m_fsm.PreviousState != (int)Boss.CommonBossStates.Exit )
+                if ( m_fsm.PreviousState != (int)BossStates.Exit )
                 {
                     StatsManagerBase.Singleton.IncrementStatAll( 18, 1 );
                     // The achievement is only granted when no non-melee hit was taken since the

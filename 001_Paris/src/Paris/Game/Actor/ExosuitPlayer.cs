@@ -113,7 +113,7 @@ namespace Paris.Game.Actor
 
             // A fade-out still running when the player info is assigned is stopped, so the camera
             // is not left fading.
-            if (Camera != null && Camera.Fader.Fadestate == Paris.Engine.Graphics.FadeState.FadeOut)
+            if (Camera != null && Camera.Fader.Fadestate == Paris.Engine.Graphics.FadeState.FadingOut)
                 Camera.Fader.StopFade();
         }
 
@@ -188,7 +188,7 @@ namespace Paris.Game.Actor
         {
             // Holding down, unless a double jump is in progress, drops through the platform
             // instead of jumping.
-            if (Controller.GetDirection().Y < 0 && !m_fsm.IsInState((byte)PlayerStates.DoubleJump))
+            if (Controller.GetDirection().Y < 0 && !m_fsm.IsInState((byte)ExosuitPlayerStates.ExoJump))
             {
                 BodyComponent.FallThru = true;
             }
@@ -808,7 +808,7 @@ namespace Paris.Game.Actor
                         // An HP of exactly 0 still returns to idle. Only negative HP leads to
                         // death.
                         if (HP >= 0) m_fsm.ChangeState((byte)ExosuitPlayerStates.ExoIdle);
-                        else m_fsm.ChangeState((byte)PlayerStates.Dead);
+                        else m_fsm.ChangeState((byte)States.Dead);
                     }
 
                     break;

@@ -26,7 +26,7 @@ namespace Paris.Game.Actor
 
         protected enum FatsoStates
         {
-            Roll = (byte)FSMStates.Custom,
+            Roll = (byte)EnemyStates.Custom,
             BellyTap,
             WaitForRoll,
             Count,
@@ -131,7 +131,7 @@ namespace Paris.Game.Actor
                 case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Belltap;
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound(SFXKey.EFatsoBell);
+                        AudioManager.Singleton.PlaySound((int)SndID.FatsoClaps);
                     break;
                 case Paris.System.FSM.FSM.StateStep.Tick:
                     if (Animator.Finished)
@@ -154,7 +154,7 @@ namespace Paris.Game.Actor
                     BodyComponent.Displacement.Speed = new Vector3(BodyComponent.Displacement.MaxSpeed.X, HOP_IMPULSE, 0.0f);
 
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound(SFXKey.EFatsoRollBegin);
+                        AudioManager.Singleton.PlaySound((int)SndID.FatsoRoll_Start);
 
                     m_fLocalTimer = ROLL_DURATION;
 
@@ -167,7 +167,7 @@ namespace Paris.Game.Actor
                             // The rolling sound can replay on every update while frame 4 is
                             // showing.
                             if (IsVisibleOnScreen && Animator.CurrentFrameID == 4)
-                                AudioManager.Singleton.PlaySound(SFXKey.EFatsoRolling);
+                                AudioManager.Singleton.PlaySound((int)SndID.FatsoRoll_Loop);
                             if (Animator.Finished)
                             {
                                 Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Rollloop;
@@ -177,7 +177,7 @@ namespace Paris.Game.Actor
                             {
                                 m_fLocalTimer -= i_fDeltaTime;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound(SFXKey.EFatsoRolling);
+                                    AudioManager.Singleton.PlaySound((int)SndID.FatsoRoll_Loop);
                                 // The roll ends after ROLL_DURATION or when it hits a wall,
                                 // whichever happens first; the timer only runs during the loop
                                 // animation, not during Rollstart.
@@ -186,7 +186,7 @@ namespace Paris.Game.Actor
                                     SetWalkSpeed(0, 0, 0);
                                     Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Rolllend;
                                     if (IsVisibleOnScreen)
-                                        AudioManager.Singleton.PlaySound(SFXKey.EFatsoRollEnd);
+                                        AudioManager.Singleton.PlaySound((int)SndID.FatsoRoll_End);
                                 }
                             }
                             break;

@@ -20,7 +20,7 @@ namespace Paris.Game.Actor
     {
         protected enum GhostStates
         {
-            Fly = (byte)FSMStates.Custom,
+            Fly = (byte)EnemyStates.Custom,
             Turn,
             Shoot,
             Count,
@@ -113,7 +113,7 @@ namespace Paris.Game.Actor
             mShootTimer = 0;
             mShootPause = 0;
 
-            m_fsm.SetState((byte)FSMStates.Idle);
+            m_fsm.SetState((byte)States.Idle);
         }
 
         public override void ProcessMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param)
@@ -125,7 +125,7 @@ namespace Paris.Game.Actor
                 if (m_fsm.IsInState((byte)GhostStates.Fly))
                 {
                     mWaitTimer = HURT_DELAY;
-                    m_fsm.ChangeState((byte)FSMStates.Idle);
+                    m_fsm.ChangeState((byte)States.Idle);
                 }
             }
 
@@ -218,7 +218,7 @@ namespace Paris.Game.Actor
                         //try to update the player
                         if (!UpdateTarget(false))
                         {
-                            m_fsm.ChangeState((byte)FSMStates.Idle);
+                            m_fsm.ChangeState((byte)States.Idle);
                         }
                     }
                     break;
@@ -253,7 +253,7 @@ namespace Paris.Game.Actor
                     }
 
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound(SFXKey.sfx_lunarcharge);
+                        AudioManager.Singleton.PlaySound((int)SndID.BossChargeBegin);
 
                     break;
 

@@ -24,7 +24,7 @@ namespace Paris.Game.Actor
     {
         protected enum GrenadeGordonStates : int
         {
-            Shoot = FSM.State.Custom,
+            Shoot = EnemyStates.Custom,
 
             Count,
             /// <summary>
@@ -138,11 +138,11 @@ namespace Paris.Game.Actor
 
                     // Sound is tied to frame 4, one frame before the throw.
                     if (IsVisibleOnScreen && Animator.CurrentFrameID == 4 && Animator.HasJustChangedFrame)
-                        AudioManager.Singleton.PlaySound(GameAudioEvents.enemy_grenadegordon_shoot);
+                        AudioManager.Singleton.PlaySound((int)SndID.GrenadeThrow);
                     // Leaves only when the animation has finished and all grenades are out.
                     if (Animator.Finished && mGrenadeCount >= GRENADE_COUNT)
                     {
-                        m_fsm.ChangeState((byte)FSM.State.Inter);
+                        m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
 

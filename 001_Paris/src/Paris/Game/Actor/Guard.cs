@@ -21,7 +21,7 @@ namespace Paris.Game.Actor
             /// StateStanding right after base.AddStates for the byte cast of Standing to find it.
             /// Count and Custom let a subclass append its own states after this one.
             /// </summary>
-            Standing = FSM.FSMState.Count,
+            Standing = EnemyStates.Custom,
             Count,
             Custom = Count,
         }
@@ -205,7 +205,7 @@ namespace Paris.Game.Actor
                         }
                         else if (this.Animator.CurrentAnimation == (int)GuardAnimList.StandToCrouch || this.Animator.CurrentAnimation == (int)GuardAnimList.GuardstandnocovertDeTransition)
                         {
-                            m_fsm.ChangeState((byte)FSM.FSMState.IDLE);
+                            m_fsm.ChangeState((byte)States.Idle);
                         }
                     }
                     else if (this.Animator.CurrentAnimation == (int)GuardAnimList.GuardstandAttack && this.Animator.HasJustChangedFrame)
@@ -213,7 +213,7 @@ namespace Paris.Game.Actor
                         if (this.Animator.CurrentFrameID == STANCE_SHOOT_FRAME)
                         {
                             if (this.IsVisibleOnScreen)
-                                AudioManager.Singleton.PlaySound((int)GameSFX.MG_Soldat_Rifle);
+                                AudioManager.Singleton.PlaySound((int)SndID.PatrolShoot);
                             // The bullet leaves at 150 units along X; its direction is left to
                             // Shoot.
                             Shoot(STANCE_SHOOT_OFFSET, Vector3.UnitX * 150, ProjectileSettingType.Patrol);
@@ -239,13 +239,13 @@ namespace Paris.Game.Actor
                     if (mLastHitPos.Y <= B_DEATH_Y_OFFSET)
                     {
                         if (this.IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)GameSFX.MG_Soldat_B_Death);
+                            AudioManager.Singleton.PlaySound((int)SndID.PatrolHeadshot);
                         this.Animator.CurrentAnimation = (int)GuardAnimList.BDeath;
                     }
                     else
                     {
                         if (this.IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)GameSFX.MG_Soldat_A_Death);
+                            AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);
                         this.Animator.CurrentAnimation = (int)GuardAnimList.ADeath;
                     }
                     break;

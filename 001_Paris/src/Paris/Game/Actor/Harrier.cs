@@ -243,6 +243,7 @@ namespace Paris.Game.Actor
 
         private float mLerpTime = 0f;       // The movement lerp time
         private float mStartPos = 0f;       // The movement start position
+        private float m_fTarget = 0f;       // The movement target, on Y or on X depending on the state
 
         private Vector3 mHoverSpeed = Vector3.Zero;         // Hover speed
         private Vector3 mHoverDisplacement = Vector3.Zero;  // Hover displacement
@@ -268,7 +269,7 @@ namespace Paris.Game.Actor
         /// <summary>
         /// Gets a bool value indicating if its an alternate harrier or baron's one.
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.PerInstance)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [Description("True means it is the baron's harrier.")]
         public bool IsBaron { get; set; }
@@ -412,7 +413,7 @@ namespace Paris.Game.Actor
             #region Smoke FX
 
             if (IsDamaged
-                && !this.m_fsm.IsInState( (byte)BossStates.Dead ) )
+                && !this.m_fsm.IsInState( (byte)States.Dead ) )
             {
                 this.mSmokeTimer += i_fDeltaTime;
 
@@ -662,7 +663,7 @@ namespace Paris.Game.Actor
                     break;
 
                 case FSM.StateStep.Tick:
-                    m_fsm.ChangeState((byte)BossStates.Idle);
+                    m_fsm.ChangeState((byte)States.Idle);
                     break;
 
                 case FSM.StateStep.Destructor:
@@ -1640,7 +1641,7 @@ namespace Paris.Game.Actor
                     foreach (var o in mSubItems) o.Animation.Visible = false;
 
                     // Award achievement to all alive players in same world.
-                    if (m_fsm.PreviousState != (byte)BossStates.Dead
+                    if (m_fsm.PreviousState != (byte)States.Dead
                         && this.IsBaron)
                     {
                         StatsManagerBase.Singleton.IncrementStatAll(CharacterStat.KilledBosses);

@@ -6,6 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 using Paris.System.FSM;
 using System;
 using System.ComponentModel;
+using Paris.Game.Data;
 
 namespace Paris.Game.Actor
 {
@@ -13,7 +14,7 @@ namespace Paris.Game.Actor
     {
         protected enum HazmatSoldierStates
         {
-            Shoot = FSM.FSMState.Count,
+            Shoot = EnemyStates.Custom,
             Count,
             Custom = Count
         }
@@ -26,7 +27,7 @@ namespace Paris.Game.Actor
         /// is turned off per instance in the editor.
         /// </summary>
         private bool m_lookAt = true;
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.INSTANCE)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance")]
         [Description("Whether this enemy should look at the nearest player.")]
         public bool LookAt
@@ -113,7 +114,7 @@ namespace Paris.Game.Actor
                     // start animation, whatever that animation's length.
                     m_fLocalTimer = SHOOT_DURATION;
                     if (this.IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)GameSFX.MG_FlameTrowerOptimized_Loop);
+                        AudioManager.Singleton.PlaySound((int)SndID.Flamethrower);
                     break;
 
                 case FSM.StateStep.Tick:
@@ -142,7 +143,7 @@ namespace Paris.Game.Actor
                             if (Animator.Finished)
                             {
                                 m_attackBoxDmgInfo = null;
-                                m_fsm.ChangeState((byte)FSM.FSMState.IDLE);
+                                m_fsm.ChangeState((byte)States.Idle);
                             }
                             break;
                         default:
@@ -166,8 +167,8 @@ namespace Paris.Game.Actor
                     if (IsVisibleOnScreen)
                     {
                         // The looping flame sound is stopped only when the soldier dies on screen.
-                        AudioManager.Singleton.StopSound((int)GameSFX.MG_FlameTrowerOptimized_Loop);
-                        AudioManager.Singleton.PlaySound((int)GameSFX.MG_Zombot_Destruction);
+                        AudioManager.Singleton.StopSound((int)SndID.Flamethrower);
+                        AudioManager.Singleton.PlaySound((int)SndID.HazmatDeath);
                     }
                     break;
                 case FSM.StateStep.Tick:

@@ -24,7 +24,7 @@ namespace Paris.Game.Actor
 
         protected enum HopperStates
         {
-            Jump = (byte)FSMStates.Custom,
+            Jump = (byte)EnemyStates.Custom,
             Fall,
             Land,
             Count,
@@ -93,7 +93,7 @@ namespace Paris.Game.Actor
         {
             base.Init();
 
-            m_fsm.SetState((byte)FSMStates.Idle);
+            m_fsm.SetState((byte)States.Idle);
 
             UpdateViewZone(ViewDistance);
         }
@@ -107,7 +107,7 @@ namespace Paris.Game.Actor
             BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
             BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
 
-            m_fsm.SetState((byte)FSMStates.Idle);
+            m_fsm.SetState((byte)States.Idle);
 
             Animator.CurrentAnimation = (int)AnimationData.HopperAnimList.Idle;
         }

@@ -175,7 +175,7 @@ namespace Paris.Game.Actor
         private bool IsFreedOnStart()
         {
             // Single player levels always report not freed.
-            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.SinglePlayer)
+            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.None)
                 return false; // can't to this in the hub
 
             PlayerInfo info = PlayerManager.Singleton.HostPlayer;
@@ -213,7 +213,7 @@ namespace Paris.Game.Actor
                 // Outside the editor, multiplayer levels replace the collision box with a wide,
                 // flat 96 by 16 area above the origin, spanning x -48 to 48 and y -16 to 0.
                 if (false == ContextManager.Singleton.EditorMode &&
-                    Scene2d.Active.TypeOfLevel == Scene2d.LevelType.MultiPlayer)
+                    Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ)
                 {
                     CollisionBox = new Microsoft.Xna.Framework.Rectangle(-48, -16, 96, 16);
                 }
@@ -247,7 +247,7 @@ namespace Paris.Game.Actor
             // Damage is only accepted while still captive in the base Idle state, and never on a
             // connected client; the host alone decides a rescue and the state change reaches
             // clients through the network update.
-            if (m_fsm.IsInState((byte)FSM.FSM.BaseStates.Idle) == false ||
+            if (m_fsm.IsInState((byte)States.Idle) == false ||
                 (NetworkManagerBase.Singleton.IsConnected && NetworkManagerBase.Singleton.IsHost == false))
                 return false; // don't allow to be rescued in a host/client setting
 
@@ -325,7 +325,7 @@ namespace Paris.Game.Actor
 
             // In multiplayer levels the hostage starts already freed, and it is only active if the
             // save says this backer was rescued; in other levels it always starts captive in Idle.
-            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.MultiPlayer)
+            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ)
             {
                 m_fsm.SetState((byte)HostageStates.IdleFree);
                 m_bFreed = IsFreedOnStart();
@@ -334,7 +334,7 @@ namespace Paris.Game.Actor
             else
             {
                 m_bFreed = false;
-                m_fsm.SetState((byte)FSM.FSM.BaseStates.Idle);
+                m_fsm.SetState((byte)States.Idle);
             }
         }
 
@@ -461,7 +461,7 @@ namespace Paris.Game.Actor
 
                     Renderer renderer = Renderer.Singleton;
                     string sThankYou = LocManager.Singleton.GetString((int)LocID.gameThankYou);
-                    renderer.DrawTextAligned((int)TextZorder.SubMenu, m_thankYouPos, sThankYou, FNA.Color.White, Renderer.Alignement.Bottom);
+                    renderer.DrawTextAligned((int)TextZorder.SubMenu, m_thankYouPos, sThankYou, FNA.Color.White, Renderer.Alignement.Centered);
                     break;
                 case FSM.FSM.StateStep.Tick:
                     // Leaving for IdleFree only happens when the thank-you animation ends; the

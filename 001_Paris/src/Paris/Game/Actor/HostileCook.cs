@@ -100,7 +100,7 @@ namespace Paris.Game.Actor
                 Animator.CurrentAnimation = (int)CookhostileAnimList.RecoverDeath;
 
                 if (IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound(SoundType.SndSoldierDeath);
+                    AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);
             }
         }
 
@@ -139,7 +139,7 @@ namespace Paris.Game.Actor
                                         --mShootCount;
 
                                         if (IsVisibleOnScreen)
-                                            AudioManager.Singleton.PlaySound(SoundType.SndEnemy_Pistol);
+                                            AudioManager.Singleton.PlaySound((int)SndID.ShootPistol);
 
                                         // Velocity is +X only, with no flip applied here.
                                         Shoot(SHOOT_OFFSET, Vector3.UnitX * 150f, ProjectileSettingType.Patrol, null);

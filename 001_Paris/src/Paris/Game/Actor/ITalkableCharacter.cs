@@ -1,6 +1,6 @@
 using System.Diagnostics.Contracts;
 using Paris.Game.Data;
-using Paris.Game.HUD.SubMenu.NPCMenu;
+using Paris.Game.HUD.SubMenu;
 
 namespace Paris.Game.Actor
 {
@@ -10,7 +10,7 @@ namespace Paris.Game.Actor
 	/// </summary>
 	public interface ITalkableCharacter
 	{
-		void MenuEvent(Event evt);
+		void MenuEvent(NPCMenu.Event evt);
 
 		NPC.Types NpcType { get; }
 		

@@ -66,7 +66,7 @@ namespace Paris.Game.Actor
         /// <summary>
         /// The maximum speed of the enemy.
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.CLASS)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [Description("Maximum speed of the enemy.")]
         public float MaxSpeed
@@ -89,7 +89,7 @@ namespace Paris.Game.Actor
         /// <summary>
         /// Reverse the animation or not?
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.INSTANCE)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance")]
         [Description("Indicate to play the loop animation in reverse.")]
         public bool ReverseAnimation

@@ -75,7 +75,7 @@ namespace Paris.Game.Actor
 		}
 		/// <summary>
 		/// The list is built once and cached until Reset, so players who die or enemies that spawn
-		/// later do not change it. Arena and boss arena levels give an empty list, and so does a
+		/// later do not change it. Scenes of no level type (menus) give an empty list, and so does a
 		/// missing PlayerManager.
 		/// </summary>
 		protected List<MKActor> GetAffectedActors( MKDamageInfo i_damage)
@@ -85,7 +85,7 @@ namespace Paris.Game.Actor
 				m_affectedObjects = new List<MKActor>();
 
                 if (Paris.Engine.System.PlayerManager.Singleton != null)
-                if (Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.Arena && Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.BossArena)
+                if (Engine.Scene.Scene2d.Active.TypeOfLevel != Engine.Scene.Scene2d.LevelType.None)
 				{
 					{
 						byte bittype = i_damage.TargetTypeBitField;

@@ -54,7 +54,7 @@ namespace Paris.Game.Actor
 			Acrobatic
 		};
 
-		[Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.INSTANCE)]
+		[Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Instance)]
 		[global::System.ComponentModel.Category("Instance")]
 		[global::System.ComponentModel.Description("Scanner mandrake will patrol, acrobatic will jump around in a annoying behavior.")]
 		public Variant MandrakeVariant { get; set; }
@@ -280,7 +280,7 @@ namespace Paris.Game.Actor
 					}
 
 					if( Animator.CurrentAnimation == 1 && Animator.Finished )
-						m_fsm.ChangeState( (byte) EnemyStates.Idle );
+						m_fsm.ChangeState( (byte) States.Idle );
 
 					break;
 				case FSM.StateStep.Destructor:
@@ -477,7 +477,7 @@ namespace Paris.Game.Actor
 						if( UpdateTarget( false ) )
 							m_fsm.ChangeState( (byte) MandrakeStates.Attack );
 						else
-							m_fsm.ChangeState( (byte) EnemyStates.Idle );
+							m_fsm.ChangeState( (byte) States.Idle );
 					}
 					break;
 

@@ -128,7 +128,7 @@ namespace Paris.Game.Actor
             // The stops must exist before any state uses mPoints or mCurrentPts.
             ComputeTargets();
             // Shared state ids from PetiteKingStates drive the inherited states.
-            m_fsm.SetState((byte)PetiteKingStates.WaitToEnter);
+            m_fsm.SetState((byte)BossStates.WaitToEnter);
         }
 
         void ComputeTargets()
@@ -223,7 +223,7 @@ namespace Paris.Game.Actor
                         {
                             BodyComponent.Enabled = true;
                             mDisplayHPWithAnalyser = true;
-                            m_fsm.ChangeState((byte)PetiteKingStates.Idle);
+                            m_fsm.ChangeState((byte)States.Idle);
                         }
                     }
                     break;
@@ -258,7 +258,7 @@ namespace Paris.Game.Actor
                             mDisplayHPWithAnalyser = true;
                             // Starts at an inner stop so the first Idle step can spawn minions.
                             mCurrentPts = IsFacingRight ? 2 : 1;
-                            m_fsm.ChangeState((byte)PetiteKingStates.Idle);
+                            m_fsm.ChangeState((byte)States.Idle);
                         }
                     }
                     break;
@@ -286,7 +286,7 @@ namespace Paris.Game.Actor
                     // with X at or past the centre, or facing left with X left of it.
                     if (IsOnSide && (IsFacingRight ^ (Position.X < rect.Center.X)))
                     {
-                        m_fsm.ChangeState((byte)PetiteKingStates.Turn);
+                        m_fsm.ChangeState((byte)BossStates.Turn);
                     }
                     else
                     {
@@ -304,9 +304,9 @@ namespace Paris.Game.Actor
                             double r = ParisMath.GetRandom();
                             // Blocking a random turn right after a Turn keeps it from flipping
                             // back and forth in place.
-                            if (r < mandrakeProba && m_fsm.PreviousState != (byte)PetiteKingStates.Turn)
+                            if (r < mandrakeProba && m_fsm.PreviousState != (byte)BossStates.Turn)
                             {
-                                m_fsm.ChangeState((byte)PetiteKingStates.Turn);
+                                m_fsm.ChangeState((byte)BossStates.Turn);
                             }
                             else
                             {
@@ -324,7 +324,7 @@ namespace Paris.Game.Actor
                                 }
                                 else
                                 {
-                                    m_fsm.ChangeState((byte)PetiteKingStates.Walk);
+                                    m_fsm.ChangeState((byte)BossStates.Walk);
                                 }
                             }
                         }

@@ -255,7 +255,7 @@ namespace Paris.Game.Actor
                     // always wins over starting a new sequence.
                     if (m_fEscapeTimer <= 0 && HasAlternateSpots)
                     {
-                        m_fsm.ChangeState((int)Boss.BossStates.Escape);
+                        m_fsm.ChangeState((int)Boss.BossStates.Exit);
                         break;
                     }
                     else if (mTimer <= 0)
@@ -325,13 +325,13 @@ namespace Paris.Game.Actor
                                 MKDamageInfo dmg = new MKDamageInfo(this, MISSILE_RAW_DMG, MISSILE_ELM_DMG, ElementalDamageType);
                                 MetalWolfProjectile.Spawn(Position + ParisMath.InvertFacing(MISSILE_OFFSET, IsFacingRight), MetalWolfProjectile.Types.Missile, dmg, IsFacingRight);
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_DogStuff);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MWoof_ShootDog);
 
                                 // Bones
                                 dmg = new MKDamageInfo(this, BONE_RAW_DMG, BONE_ELM_DMG, ElementalDamageType);
                                 MetalWolfProjectile.Spawn(Position + ParisMath.InvertFacing(BONE_OFFSET, IsFacingRight), MetalWolfProjectile.Types.Bone, dmg, IsFacingRight);
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Bone);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MWoof_ShootDog);
 
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.PuppyBlastCycle;
                             }
@@ -356,14 +356,14 @@ namespace Paris.Game.Actor
                                         MetalWolfProjectile.Spawn(Position + ParisMath.InvertFacing(PUPPY_FLY_OFFSET, IsFacingRight),
                                             MetalWolfProjectile.Types.WalkingPuppy, dmg, IsFacingRight);
                                         if (IsVisibleOnScreen)
-                                            AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Puppies);
+                                            AudioManager.Singleton.PlaySound((int)SndID.MWoofSummon);
                                         break;
                                     case 2:
                                         // Bullets
                                         dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, ElementalDamageType);
                                         this.Shoot(BULLET_OFFSET, BULLET_SPEED * Vector3.UnitX, ProjectileSettingType.Patrol, dmg);
                                         if (IsVisibleOnScreen)
-                                            AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Shoot);
+                                            AudioManager.Singleton.PlaySound((int)SndID.MWoof_ShootDog);
                                         break;
                                 }
                             }
@@ -379,7 +379,7 @@ namespace Paris.Game.Actor
                             // begins on its first tick without waiting for the animation to
                             // finish.
                             if (m_fEscapeTimer <= 0 && HasAlternateSpots)
-                                m_fsm.ChangeState((int)BossStates.Escape);
+                                m_fsm.ChangeState((int)BossStates.Exit);
                             else
                                 GotoNextState();
                             break;
@@ -400,7 +400,7 @@ namespace Paris.Game.Actor
                     mSubState = 0;
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
+                        AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                     this.StopZoneDamage();
                     break;
                 case FSM.StateStep.Tick:
@@ -431,7 +431,7 @@ namespace Paris.Game.Actor
                                 Animator.HorizontalFlipped = Position.X > fightZone.Center.X;
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportIn;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_ReAppear);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportIn);
                                 mSubState++;
                             }
                             break;
@@ -453,7 +453,7 @@ namespace Paris.Game.Actor
                                 Vector3 offset = Position + ParisMath.InvertFacing(LASER_OFFSET, IsFacingRight);
                                 MetalWolfProjectile.Spawn(offset, MetalWolfProjectile.Types.Laser, dmg, IsFacingRight);
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Laser);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofLaser);
                             }
                             else if (Animator.Finished)
                             {
@@ -482,14 +482,14 @@ namespace Paris.Game.Actor
                         mSubState = 0;
                         Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
+                            AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                     }
                     else
                     {
                         mSubState = 2;
                         Animator.CurrentAnimation = (int)MetalwoofAnimList.Summon_EndReal;
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_TeleportOut);
+                            AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                     }
 
                     // Summons
@@ -532,7 +532,7 @@ namespace Paris.Game.Actor
                                 {
                                     summon.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                                     if (IsVisibleOnScreen)
-                                        AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
+                                        AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                                 }
                                 break;
                             case MetalwoofAnimList.TeleportOut:
@@ -551,7 +551,7 @@ namespace Paris.Game.Actor
                                 Position = GetSpotPosition();
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportIn;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_ReAppear);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportIn);
                             }
                             break;
                         case 1:
@@ -561,7 +561,7 @@ namespace Paris.Game.Actor
                                 StartZoneDamage();
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.Summon_EndReal;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_TeleportOut);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                             }
                             break;
                         case 2:
@@ -576,7 +576,7 @@ namespace Paris.Game.Actor
                                     summon.Paused = false;
                                 }
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_ReAppear);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportIn);
                             }
                             break;
                         case 3:
@@ -602,7 +602,7 @@ namespace Paris.Game.Actor
                             if (!mSummons[0].Visible)
                             {
                                 if (m_fEscapeTimer <= 0 && HasAlternateSpots)
-                                    m_fsm.ChangeState((int)BossStates.Escape);
+                                    m_fsm.ChangeState((int)BossStates.Exit);
                                 else
                                     GotoNextState();
                             }
@@ -642,16 +642,16 @@ namespace Paris.Game.Actor
                             SetWalkSpeed(Math.Abs(speed * 3), 0f, speed);
                             Animator.CurrentAnimation = (int)MetalwoofAnimList.Turn;
                             if (IsVisibleOnScreen)
-                                AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Flip);
+                                AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTurn);
                         }
 
                         // Sound when he steps
                         if (IsVisibleOnScreen)
                         {
                             if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 3)
-                                AudioManager.Singleton.PlaySound((int)SoundEffectList.Footstep_1);
+                                AudioManager.Singleton.PlaySound((int)SndID.MetalWoofClone_Step1);
                             else if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 6)
-                                AudioManager.Singleton.PlaySound((int)SoundEffectList.Footstep_2);
+                                AudioManager.Singleton.PlaySound((int)SndID.MetalWoofClone_Step2);
                         }
                     }
                     else if (Animator.Finished && Animator.CurrentAnimation == (int)MetalwoofAnimList.Turn)
@@ -683,7 +683,7 @@ namespace Paris.Game.Actor
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                     IgnoreBullet = true;
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
+                        AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                     mSubState = 0;
                     break;
                 case FSM.StateStep.Tick:
@@ -705,7 +705,7 @@ namespace Paris.Game.Actor
                                 Position2D = new Vector2(wasLeft ? fightZone.Left : fightZone.Right, Position2D.Y);
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportIn;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_ReAppear);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportIn);
                                 // Facing is set from the new edge, so after landing on the left he
                                 // faces right and rushes toward the far side.
                                 HorizontalFlipped = !wasLeft;
@@ -733,7 +733,7 @@ namespace Paris.Game.Actor
                                 SetWalkSpeed(0f, 0f);
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                                 this.StopZoneDamage();
                                 mSubState++;
                             }
@@ -742,9 +742,9 @@ namespace Paris.Game.Actor
                             if (IsVisibleOnScreen)
                             {
                                 if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 3)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Footstep_1);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofClone_Step1);
                                 else if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 6)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Footstep_2);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofClone_Step2);
                             }
                             break;
                         case 6:
@@ -757,7 +757,7 @@ namespace Paris.Game.Actor
                                 Position2D = new Vector2(wasLeftAtEnd ? fightZone.Left : fightZone.Right, Position2D.Y);
                                 Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportIn;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_ReAppear);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportIn);
                                 mSubState++;
                             }
                             break;
@@ -766,7 +766,7 @@ namespace Paris.Game.Actor
                             {
                                 StartZoneDamage();
                                 if (m_fEscapeTimer <= 0 && HasAlternateSpots)
-                                    m_fsm.ChangeState((int)BossStates.Escape);
+                                    m_fsm.ChangeState((int)BossStates.Exit);
                                 else
                                     GotoNextState();
                             }
@@ -813,7 +813,7 @@ namespace Paris.Game.Actor
                     base.StateEnter(stateStep, deltaTime);
                     
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_ReAppear);
+                        AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportIn);
 
                     if (mFirstTime)
                         // Lower plane sequence
@@ -831,7 +831,7 @@ namespace Paris.Game.Actor
                         // Kick out the lower plane
                         if (IsVisibleOnScreen)
                             if (Animator.CurrentFrameID == 47 && Animator.HasJustChangedFrame)
-                                AudioManager.Singleton.PlaySound((int)SoundEffectList.Explode_KnockOutLowerPlane);
+                                AudioManager.Singleton.PlaySound((int)SndID.ExplosionBig_Generic);
                         // The screen flashes red on frames 47 and 49, around the explosion sound
                         // at frame 47; on every other frame the flash is cleared.
                         if (Animator.CurrentFrameID == 49 || Animator.CurrentFrameID == 47)
@@ -883,7 +883,7 @@ namespace Paris.Game.Actor
 
                     if (HasAlternateSpots && m_fEscapeTimer <= 0)
                     {
-                        m_fsm.ChangeState((int)BossStates.Escape);
+                        m_fsm.ChangeState((int)BossStates.Exit);
                     }
                     else if (mTimer <= 0)
                     {
@@ -904,7 +904,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportOut;
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)SoundEffectList.Metalboss_Disappear);
+                        AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                     break;
                 case FSM.StateStep.Destructor: break;
             }

@@ -158,17 +158,17 @@ namespace Paris.Game.Actor
 
         public NPC.Types NpcType { get { return NPC.Types.TalkingNPC; } }
 
-        [Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Dynamic)]
+        [Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Class)]
         [global::System.ComponentModel.Category("Class")]
         [global::System.ComponentModel.Description("NPC Name.")]
         public LocID NpcName { get; set; }
 
-        [Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Dynamic)]
+        [Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Class)]
         [global::System.ComponentModel.Category("Class")]
         [global::System.ComponentModel.Description("Talk line.")]
         public LocID TalkText { get; set; }
 
-        [Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Dynamic)]
+        [Engine.GameObjectAttributes(Engine.GameObjectAttributes.PropertyScope.Class)]
         [global::System.ComponentModel.Category("Class")]
         [global::System.ComponentModel.Description("Max HP for second form.")]
         public int MaxHP2ndForm { get; set; }
@@ -270,7 +270,7 @@ namespace Paris.Game.Actor
             MaxHP = 1;
 
             if (ContextManager.Singleton.EditorMode)
-                m_fsm.ChangeState((byte)States.WaitToEnter);
+                m_fsm.ChangeState((byte)BossStates.WaitToEnter);
         }
 
         /// <summary>
@@ -373,7 +373,7 @@ namespace Paris.Game.Actor
         {
             // While waiting, living players within 64 units (4096 is 64 squared) are offered the
             // talk prompt. The offer stops once the Talk animation has started.
-            if (m_fsm.IsInState((byte)States.WaitToEnter) && PlayerSpawner.Singleton != null && Animator.CurrentAnimation != (int)AnimationData.Neil1stformAnimList.Talk)
+            if (m_fsm.IsInState((byte)BossStates.WaitToEnter) && PlayerSpawner.Singleton != null && Animator.CurrentAnimation != (int)AnimationData.Neil1stformAnimList.Talk)
             {
                 foreach (var p in PlayerSpawner.Singleton.Players)
                 {
@@ -433,7 +433,7 @@ namespace Paris.Game.Actor
                 case NPCMenu.Event.Talk:
                     break;
                 case NPCMenu.Event.Quit:
-                    m_fsm.ChangeState((byte)States.Enter);
+                    m_fsm.ChangeState((byte)BossStates.Enter);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("evt");
@@ -491,7 +491,7 @@ namespace Paris.Game.Actor
             if (IsFacingRight != faceright)
             {
                 InsertNextState(m_fsm.CurrentState);
-                m_fsm.ChangeState((byte)States.Turn);
+                m_fsm.ChangeState((byte)BossStates.Turn);
                 return true;
             }
             return false;
@@ -886,7 +886,7 @@ namespace Paris.Game.Actor
                     // collision is removed so it cannot hurt anyone while it is only a prop.
                     Vector3 spawnPos = Position + Vector3.UnitY * -Constants.GAME_SCREENSIZE.Y;
                     var dmg = new MKDamageInfo(this, BOULDER_DMG_RAW, BOULDER_DMG_ELM, ElementalDamageType, DamageType.Impact);
-                    mBoulder = Projectile.Spawn(this, spawnPos, (PlayerSettings.GRAVITY_MAX), dmg, ProjectileSettingType.NeilBoulder);
+                    mBoulder = Projectile.Spawn(this, spawnPos, (PlayerSettings.GRAVITY_MAX), dmg, ProjectileSettingType.NeilBoulder, false);
 
                     // The collision box is made equal to the attack box, relative to the
                     // projectile's own position.
@@ -1051,7 +1051,7 @@ namespace Paris.Game.Actor
                             // figure-eights.
                             ClearNextStates();
                             AppendNextState((int)NeilStates.FlySide);
-                            AppendNextState((int)States.Turn);
+                            AppendNextState((int)BossStates.Turn);
                             AppendNextState((int)NeilStates.Crazy8);
                             AppendNextState((int)NeilStates.Crazy8);
                             GotoNextState();
@@ -1257,7 +1257,7 @@ namespace Paris.Game.Actor
                             break;
 
                         if (m_fsm.PreviousState != (int)NeilStates.Crazy8
-                            && m_fsm.PreviousState != (int)States.Turn)
+                            && m_fsm.PreviousState != (int)BossStates.Turn)
                         {
                             if (IsFacingRight != mFlyToTheRight
                                 && TurnToFaceRight(Position.X < cz))
@@ -1435,7 +1435,7 @@ namespace Paris.Game.Actor
                             Vector3 dir = target - pos;
                             dir.Normalize();
 
-                            var projectile = Projectile.Spawn(this, pos, dir * GAZ_SPEED, dmg, ProjectileSettingType.NeilGazBall);
+                            var projectile = Projectile.Spawn(this, pos, dir * GAZ_SPEED, dmg, ProjectileSettingType.NeilGazBall, false);
                             projectile.CollisionBox = ParisMath.OffsetExt(projectile.GetAttackBox(), -projectile.Position);
                             projectile.HitSound = 213;
                         }
@@ -1489,7 +1489,7 @@ namespace Paris.Game.Actor
                         {
                             Vector3 pos = ParisMath.ToVector3(GetVulnerabilityBox().Center) + Vector3.UnitY * 16;
                             var dmg = new MKDamageInfo(this, BLOOD_DMG_RAW, BLOOD_DMG_ELM, ElementalDamageType, DamageType.Impact);
-                            var projectile = Projectile.Spawn(this, pos, (PlayerSettings.GRAVITY_MAX) * 0.5f, dmg, ProjectileSettingType.NeilBlood);
+                            var projectile = Projectile.Spawn(this, pos, (PlayerSettings.GRAVITY_MAX) * 0.5f, dmg, ProjectileSettingType.NeilBlood, false);
                             projectile.CollisionBox = ParisMath.OffsetExt(projectile.GetAttackBox(), -projectile.Position);
 
                             if (IsVisibleOnScreen)

@@ -27,7 +27,7 @@ namespace Paris.Game.Actor
 			/// States continue numbering after the base states; Custom lets subclasses append their
 			/// own states after Count.
 			/// </summary>
-			Shoot = (int)BaseStates.Custom, Walk, Jump, Fall, Land,
+			Shoot = (int)EnemyStates.Custom, Walk, Jump, Fall, Land,
 			Count,
 			Custom = Count
 		}
@@ -226,7 +226,7 @@ namespace Paris.Game.Actor
 					Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
 
 				if (m_fsm.IsInState((int)PatrolStates.Walk))
-					m_fsm.ChangeState((int)BaseStates.Idle);
+					m_fsm.ChangeState((int)States.Idle);
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace Paris.Game.Actor
 						else if (mTimer > WALK_DURATION || BodyComponent.HasCollidedWithPlayfieldOnX)
 						{
 							mHasWalkedIntoWall = BodyComponent.HasCollidedWithPlayfieldOnX;
-							m_fsm.ChangeState((int)BaseStates.Idle);
+							m_fsm.ChangeState((int)States.Idle);
 						}
 					}
 					break;
@@ -379,7 +379,7 @@ namespace Paris.Game.Actor
 
 					if (Animator.Finished)
 					{
-						m_fsm.ChangeState((int)BaseStates.Idle);
+						m_fsm.ChangeState((int)States.Idle);
 					}
 					else if (!m_bShot && Animator.HasJustChangedFrame && 
 						Animator.CurrentFrameID == STANCE_SHOOT_FRAME[lStance])
@@ -387,7 +387,7 @@ namespace Paris.Game.Actor
 						m_bShot = true;
 						
 						if (IsVisibleOnScreen)
-							AudioManager.Singleton.PlaySound(Sounds.Weapons_EvilBot_Machinegun_Fire);
+							AudioManager.Singleton.PlaySound((int)SndID.PatrolShoot);
 
 						Shoot(STANCE_SHOOT_OFFSET[lStance],
 								Vector3.UnitX * 150, ProjectileSettingType.Patrol);
@@ -462,14 +462,14 @@ namespace Paris.Game.Actor
 						if (mLastHitPos.Y <= HEADSHOT_DEATH_OFFSET)
 						{
 							if (IsVisibleOnScreen)
-								AudioManager.Singleton.PlaySound(Sounds.Weapons_EvilBot_Machinegun_DieFlash);
+								AudioManager.Singleton.PlaySound((int)SndID.PatrolHeadshot);
 
 							Animator.CurrentAnimation = 1;
 						}
 						else
 						{
 							if (IsVisibleOnScreen)
-								AudioManager.Singleton.PlaySound(Sounds.Weapons_EvilBot_Machinegun_DieNormal);
+								AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);
 
 							Animator.CurrentAnimation = 0;
 						}
@@ -479,7 +479,7 @@ namespace Paris.Game.Actor
 						Animator.CurrentAnimation = 18;
 
 						if (IsVisibleOnScreen)
-							AudioManager.Singleton.PlaySound(Sounds.Character_EvilBots_DieSpin);
+							AudioManager.Singleton.PlaySound((int)SndID.KoopaSpin);
 					}
 					break;
 

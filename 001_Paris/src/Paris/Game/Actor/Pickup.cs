@@ -166,7 +166,7 @@ namespace Paris.Game.Actor
 
         public virtual bool Bounce { get { return true; } }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Editor)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [Description("Pickup zone")]
         public Rectangle PickupZone

@@ -4,6 +4,7 @@ using Paris.System.FSM;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
+using Paris.Game.Data;
 
 
 namespace Paris.Game.Actor
@@ -16,7 +17,7 @@ namespace Paris.Game.Actor
 	{
 		protected enum PikemanStates
 		{
-			Attack = (int)BaseStates.Custom, Walk,
+			Attack = (int)EnemyStates.Custom, Walk,
 			Count,
 			Custom = Count
 		}
@@ -87,7 +88,7 @@ namespace Paris.Game.Actor
 		{
 			base.Reset();
 
-			m_fsm.SetState((int)BaseStates.Idle);
+			m_fsm.SetState((int)States.Idle);
 
 			mRanIntoWall = 0;
 
@@ -101,7 +102,7 @@ namespace Paris.Game.Actor
 			Player player = GetTargetPlayer();
 
 			if (player == null)
-				return (int)BaseStates.Idle;
+				return (int)States.Idle;
 
             Intention intention = Intention.Wait;
             float absDiffX = Math.Abs(player.Position.X - Position.X);
@@ -170,13 +171,13 @@ namespace Paris.Game.Actor
 
 			switch (intention)
 			{
-				case Intention.Wait: return (int)BaseStates.Idle;
+				case Intention.Wait: return (int)States.Idle;
 				case Intention.Attack: return (int)PikemanStates.Attack;
 				case Intention.Walk:
 					return (int)PikemanStates.Walk;
 			}
 
-			return (int)BaseStates.Idle;
+			return (int)States.Idle;
 		}
 
 		public override void StateIdle(FSM.StateStep i_stateStep, float i_fDeltaTime)
@@ -225,7 +226,7 @@ namespace Paris.Game.Actor
 				case FSM.StateStep.Tick:
 					if (Animator.Finished)
 					{
-						m_fsm.ChangeState((int)BaseStates.Idle);
+						m_fsm.ChangeState((int)States.Idle);
 					}
 					break;
 
@@ -251,7 +252,7 @@ namespace Paris.Game.Actor
 						// Record which wall was hit from the facing (flipped means facing left)
 						// before the next state is decided.
 						mRanIntoWall = Animator.HorizontalFlipped ? 1 : 2;
-						m_fsm.ChangeState((int)BaseStates.Idle);
+						m_fsm.ChangeState((int)States.Idle);
 					}
 					UpdateTarget(true);
 					// This can replace the Idle change above in the same tick.
@@ -274,7 +275,7 @@ namespace Paris.Game.Actor
 			if (i_stateStep == FSM.StateStep.Constructor)
 			{
 				if (this.IsVisibleOnScreen)
-					AudioManager.Singleton.PlaySound(Sounds.Weapons_EvilBot_Machinegun_DieNormal);
+					AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);
 				Animator.CurrentAnimation = 3;
 			}
 		}

@@ -23,7 +23,6 @@ using Paris.Engine.Physic;
 using Paris.System.Input;
 
 using Paris.Game.Actor.Objects;
-using Paris.Game.Actor.NPC;
 using Paris.System.Utilities;
 using Paris.Game.Data;
 using Paris.Game.System.Network.Packets;
@@ -91,7 +90,7 @@ namespace Paris.Game.Actor
             }
 
             ApplyColorFX(PlayerSettings.HEALFX_COLOR_FX, 255, 0.45f, false);
-            Paris.Engine.Audio.AudioManager.Singleton.PlaySound(Sfx.DISP_CROIX);
+            Paris.Engine.Audio.AudioManager.Singleton.PlaySound((int)SndID.UseFirstAid);
         }
 
         #endregion
@@ -120,7 +119,7 @@ namespace Paris.Game.Actor
                 case MessageType.Checkpoint:
                     // At checkpoints in missions, the food skill is cleared by setting it to
                     // ModFX.Count, and extra health is dropped.
-                    if (Invntry != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Mission)
+                    if (Invntry != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
                     {
                         Invntry.FoodSkill = ModFX.Count;
                         Invntry.ExtraHealth = 0;
@@ -314,14 +313,14 @@ namespace Paris.Game.Actor
             if (Controller != null) l_vDir = Controller.GetDirection();
             // Down plus jump drops through one-way platforms instead of jumping, except while
             // sliding. On a ladder, it also lets go into a fall.
-            if (l_vDir.Y < 0 && !m_fsm.IsInState((byte)PlayerStates.Slide))
+            if (l_vDir.Y < 0 && !m_fsm.IsInState((byte)PlayerStates.Roll))
             {
                 BodyComponent.FallThru = true;
-                if (m_fsm.IsInState((byte)PlayerStates.Ladder)) DesiredState = PlayerStates.Fall;
+                if (m_fsm.IsInState((byte)PlayerStates.Climb)) DesiredState = PlayerStates.Fall;
             } 
             else
             {
-                if (m_fsm.IsInState((byte)PlayerStates.Ladder))
+                if (m_fsm.IsInState((byte)PlayerStates.Climb))
                 {
                     float l_mult = 1.0f;
                     if (Invntry != null)
@@ -385,7 +384,7 @@ namespace Paris.Game.Actor
             // The previous position is synced to the new spot, so the teleport is not treated as
             // movement.
             m_vPreviousPos = Position;
-            SendMessageAll((int)MessageType.Teleport);
+            SendMessageAll((int)MessageType.Teleport, null);
         }
         
         private bool InAir()
@@ -410,7 +409,7 @@ namespace Paris.Game.Actor
             m_availablePickup = i_pickup;
             // Pickup happens immediately, without waiting for input, when the player is stuck
             // crawling under a low ceiling or is an exosuit.
-            if (m_fsm.IsInState((byte)PlayerStates.Crawl) && !CanGetUp() || this is ExosuitPlayer)
+            if (m_fsm.IsInState((byte)PlayerStates.Crouch) && !CanGetUp() || this is ExosuitPlayer)
             {
                 TryPickup(false);
             }
@@ -483,10 +482,10 @@ namespace Paris.Game.Actor
             ApplyPlayerPalette();
 
             // Check to see if we've already played the intro
-            m_bPlayedIntroAnim = (MissionData.CurrentMission == null || MissionData.OnIntro || m_currentAnim == Anims.Intro || Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Mission) || PlayerSpawner.Singleton.PlayIntro == false;
+            m_bPlayedIntroAnim = (MissionData.CurrentMission == null || MissionData.OnIntro || m_currentAnim == Anims.Intro || Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Level) || PlayerSpawner.Singleton.PlayIntro == false;
 
             // Play intro animation if appropriate
-            if (this.m_fsm.CurrentState == (byte)PlayerStates.FirstState && !m_bPlayedIntroAnim)
+            if (this.m_fsm.CurrentState == (byte)States.Idle && !m_bPlayedIntroAnim)
             {
                 m_bPlayedIntroAnim = true;
                 PlayAnimation(Anims.Intro, false);
@@ -509,7 +508,7 @@ namespace Paris.Game.Actor
                 
                 // This overrides the earlier request made during camera setup: local players ask
                 // for a network save only in rooms.
-                m_bRequestedNetworkSave = (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Room);
+                m_bRequestedNetworkSave = (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ);
 
                 // Play Cutscene
                 Cutscenes l_cutsceneType = GetCutsceneToPlay();
@@ -519,7 +518,7 @@ namespace Paris.Game.Actor
                 }
 
                 if (MissionData.OnIntro)
-                    m_fsm.ChangeState((byte)PlayerStates.Intro);
+                    m_fsm.ChangeState((byte)PlayerStates.Parachute);
 
                 // Update Controller Light color
                 ParisInputType l_controllertype = Controller.GetControllerType();
@@ -608,11 +607,11 @@ namespace Paris.Game.Actor
             // A fresh spawn into a running or unsynchronised scene plays the power-up state.
             // Respawns and pre-start spawns go to the first state with the palette applied.
             if (!Respawning && (Scene2d.Active.Started || !PlayerManager.Singleton.Synched))
-                m_fsm.SetState((byte)PlayerStates.PowerUp);
+                m_fsm.SetState((byte)PlayerStates.TeleportIn);
             else
             {
                 ApplyPlayerPalette();
-                m_fsm.SetState((byte)PlayerStates.FirstState);
+                m_fsm.SetState((byte)States.Idle);
             }
 
             // Respawning is consumed here, so the next Reset is treated as a fresh spawn.
@@ -648,7 +647,7 @@ namespace Paris.Game.Actor
                 {
                     CurrentSelection = PlayerItemSelection.Weapon;
                 }
-                else if (Controller.SelectTransceiver() && (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Mission || Scene2d.Active.TypeOfLevel == Scene2d.LevelType.StoreRoom))
+                else if (Controller.SelectTransceiver() && (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level || Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HuntingGrounds))
                 {
                     CurrentSelection = PlayerItemSelection.Transceiver;
                 }
@@ -667,7 +666,7 @@ namespace Paris.Game.Actor
                     {
                         CurrentSelection = PlayerItemSelection.Weapon;
                     }
-                    else if (l_dir.Y < 0 && (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Mission || Scene2d.Active.TypeOfLevel == Scene2d.LevelType.StoreRoom))
+                    else if (l_dir.Y < 0 && (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level || Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HuntingGrounds))
                     {
                         CurrentSelection = PlayerItemSelection.Transceiver;
                     }
@@ -796,7 +795,7 @@ namespace Paris.Game.Actor
         {
             // Hits are ignored while the player is knocked out, wounded, teleporting, or after the
             // mission has ended.
-            if (m_fsm.IsInState((byte)PlayerStates.Knockout) || m_fsm.IsInState((byte)PlayerStates.Wounded) || m_fsm.IsInState((byte)PlayerStates.Teleport) || m_bMissionComplete)
+            if (m_fsm.IsInState((byte)States.Dead) || m_fsm.IsInState((byte)PlayerStates.GetUp) || m_fsm.IsInState((byte)PlayerStates.Teleport) || m_bMissionComplete)
                 return false;
 
             // The instant-death flag is set before the invulnerability checks, so a hazard hit
@@ -807,11 +806,11 @@ namespace Paris.Game.Actor
                 m_bInstaDeath = true;
             }
 
-            if (m_fRollInvulnerabilityTimer > 0 || m_fHurtTimer > 0 || IsInvulnerable || m_fsm.IsInState((byte)PlayerStates.Knockout))
+            if (m_fRollInvulnerabilityTimer > 0 || m_fHurtTimer > 0 || IsInvulnerable || m_fsm.IsInState((byte)States.Dead))
                 return false;
 
             // Riot Shield check
-            if (RiotShieldHP > 0 && m_fsm.IsInState((byte)PlayerStates.Riot)
+            if (RiotShieldHP > 0 && m_fsm.IsInState((byte)PlayerStates.UseShield)
                 && (i_dmg.Owner == null || (IsFacingRight == (Position.X < i_dmg.Owner.Position.X))))
             {
                 // Each DamageID is absorbed by the shield at most once. Repeated hits from the

@@ -59,7 +59,7 @@ namespace Paris.Game.Actor
                 PersonalHUD.CanRecon = recon && !(IsReadyForMission);
         }
         /* Plays animation specified, if KeepFrame is passed in, animation will play on last animation's frame */
-        private void PlayAnimation( Anims i_nextAnim, bool i_bKeepFrame )
+        private void PlayAnimation( Anims i_nextAnim, bool i_bKeepFrame = false )
         {
             int currFrame = Animator.CurrentFrameID;
             float delay = Animator.Delay;
@@ -133,7 +133,7 @@ namespace Paris.Game.Actor
                 else if (i_bShowMessage && PersonalHUD != null)
                 {
                     PersonalHUD.AddMessage("backpack.full", LocManager.Singleton.GetString(2575), "", SndID.Custom);
-                    AudioManager.Singleton.PlaySound((int)(SoundID.INVENTORYEQUIPFULL));
+                    AudioManager.Singleton.PlaySound((int)SndID.CantDo);
                 }
             }
         }
@@ -208,7 +208,7 @@ namespace Paris.Game.Actor
             }
         }
 
-        private void UpdateMovement(float i_fDeltaTime, bool i_bInAir)
+        private void UpdateMovement(float i_fDeltaTime, bool i_bInAir = false)
         {
             Vector2 vLastInput = Vector2.Zero;
             if (Controller != null && !Controller.SwitchItem() && !InMenu)
@@ -319,7 +319,7 @@ namespace Paris.Game.Actor
                     // If the user is pausing and the level is ready...
                     if (Controller != null)
                     {
-                        if (Controller.Pause() && !m_bDidVictory && Camera != null && Camera.Fader.Fadestate == FadeState.NONE)
+                        if (Controller.Pause() && !m_bDidVictory && Camera != null && Camera.Fader.Fadestate == FadeState.FadedIn)
                         {
                             PersonalHUD.Paused = true;
                         }
@@ -406,7 +406,7 @@ namespace Paris.Game.Actor
                     IsMeleeAttacking = false;
                     m_bHurt = false;
                     // A knocked-down player is sent to Hurt only when CanGetUp allows it.
-                    if (!m_fsm.IsInState((int)PlayerStates.KnockedDown) || CanGetUp())
+                    if (!m_fsm.IsInState((int)PlayerStates.Crouch) || CanGetUp())
                         this.DesiredState = PlayerStates.Hurt;
                 }
 
@@ -507,7 +507,7 @@ namespace Paris.Game.Actor
                     }
                 }
 
-                if (m_fHurtTimer > 0 && m_fsm.CurrentState != (byte)PlayerStates.Dead && !(m_fsm.CurrentState == (byte)Player.PlayerStates.Victory))
+                if (m_fHurtTimer > 0 && m_fsm.CurrentState != (byte)States.Dead && !(m_fsm.CurrentState == (byte)Player.PlayerStates.Victory))
                 {
                     m_fHurtTimer -= (float)i_fDeltaTime;
                     m_fBlinkTimer -= (float)i_fDeltaTime;
@@ -562,15 +562,15 @@ namespace Paris.Game.Actor
                 InReconRange(false);
 
                 /*Reset Ladder to Null on Update, since ladder code will set this*/
-                if (!m_fsm.IsInState((int)PlayerStates.LadderClimb))
+                if (!m_fsm.IsInState((int)PlayerStates.Climb))
                     m_nearLadder = null;
 
                 /*Reset Door to Null on Update, since door code will set this*/
-                if (!m_fsm.IsInState((int)PlayerStates.EnterDoor))
+                if (!m_fsm.IsInState((int)PlayerStates.WalkInDoor))
                     m_door = null;
 
                 /*Reset Pickups to Null on Update, since pickup code will set this*/
-                if (!m_fsm.IsInState((int)PlayerStates.PickUp))
+                if (!m_fsm.IsInState((int)PlayerStates.Pickup))
                     m_availablePickup = null;
 
                 /////Reset Elevators to Null on Update, since elevator code will set this
@@ -667,7 +667,7 @@ namespace Paris.Game.Actor
             }
         }
 
-        private Vector3 GetGravityMax(bool withMods)
+        private Vector3 GetGravityMax(bool withMods = true)
         {
             Vector3 gravityMax = PlayerSettings.GRAVITY_MAX;
 
@@ -696,7 +696,7 @@ namespace Paris.Game.Actor
                 InNPCRange(null);
 
                 // Toggle waiting state on level  HUD
-                if (PersonalHUD != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.INFILTRATION)
+                if (PersonalHUD != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
                 {
                     PersonalHUD.Waiting = true;
                     PersonalHUD.ShowMissionInfo();
@@ -720,9 +720,9 @@ namespace Paris.Game.Actor
             // uses the receiver's state to pick the matching read.
             if (m_fsm.IsInState((int)PlayerStates.ZipLine))
                 Helpers.WriteObjectLink(i_packetWriter, m_zipLine);
-            else if (m_fsm.IsInState((int)PlayerStates.EntryState))
+            else if (m_fsm.IsInState((int)States.Dead))
                 i_packetWriter.Write(Respawning);
-            else if (m_fsm.IsInState((int)PlayerStates.LadderClimb))
+            else if (m_fsm.IsInState((int)PlayerStates.Climb))
                 i_packetWriter.Write((byte)m_ladderState);
 
             i_packetWriter.Write((byte)m_currentAnim);
@@ -748,14 +748,14 @@ namespace Paris.Game.Actor
 
             if (m_fsm.IsInState((int)PlayerStates.ZipLine))
                 m_zipLine = (ZipLine)Helpers.ReadObjectLink(i_packetReader);
-            else if (m_fsm.IsInState((int)PlayerStates.EntryState))
+            else if (m_fsm.IsInState((int)States.Dead))
                 this.Respawning = i_packetReader.ReadBoolean();
-            else if (m_fsm.IsInState((int)PlayerStates.LadderClimb))
+            else if (m_fsm.IsInState((int)PlayerStates.Climb))
                 m_ladderState = (LadderState)i_packetReader.ReadByte();
 
             // A peer's state arriving before the level is ready counts as that player being ready,
             // unless it is still spawning.
-            if (!Scene2d.Active.Ready && !(m_fsm.IsInState((int)PlayerStates.Spawn)))
+            if (!Scene2d.Active.Ready && !(m_fsm.IsInState((int)PlayerStates.WaitForGameLoad)))
                 PlayerManager.Singleton.MarkPlayerReady(PlayerNetID);
 
             // The read order must match WritePacket field for field, including the state-dependent
@@ -824,7 +824,7 @@ namespace Paris.Game.Actor
             base.PostTick(i_fDeltaTime);
 
             // Zipline check
-            if (m_fsm.IsInState((byte)PlayerStates.Falling))
+            if (m_fsm.IsInState((byte)PlayerStates.Fall))
             {
                 Vector2 direction = Vector2.Zero;
                 if (!InMenu && Controller != null)
@@ -842,7 +842,7 @@ namespace Paris.Game.Actor
 
             if (m_parachute.Visible)
             {
-                if (m_fsm.IsInState((int)PlayerStates.Parachute) || m_fsm.IsInState((int)PlayerStates.Falling))
+                if (m_fsm.IsInState((int)PlayerStates.Parachute) || m_fsm.IsInState((int)PlayerStates.Fall))
                     m_parachute.SetPosition(Position - new Vector3(0, 32, 0));
 
                 if (m_parachute.CurrentAnimation == 1 && m_parachute.Finished)

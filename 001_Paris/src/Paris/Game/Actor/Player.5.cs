@@ -212,10 +212,10 @@ namespace Paris.Game.Actor
                     {
                         PlayAnimation( Anims.Melee, true );
                     }
-                    else if( m_fsm.PreviousState == (byte)PlayerStates.TELEPORT_OUT )
+                    else if( m_fsm.PreviousState == (byte)PlayerStates.Teleport )
                     {
                         if( IsVisibleOnScreen || PlayerInfo.IsLocalPlayer )
-                            AudioManager.Singleton.PlaySound( (int)SFX.TELEPORT );
+                            AudioManager.Singleton.PlaySound( (int)SndID.Teleport_UP );
                         PlayAnimation( Anims.Teleport );
                         Animator.PlayReversed();
                     }
@@ -356,7 +356,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     ResizeCollisionToCrouch();
-                    if( IsVisibleOnScreen ) AudioManager.Singleton.PlaySound( (int)SFX.LANDING );
+                    if( IsVisibleOnScreen ) AudioManager.Singleton.PlaySound( (int)SndID.Land );
                     if( IsMeleeAttacking )
                     {
                         PlayAnimation( Anims.MeleeCrouch, true );
@@ -415,7 +415,7 @@ namespace Paris.Game.Actor
                                     case Anims.MeleeCrouch:
                                         if( direction.Y >= 0.0f )
                                         {
-                                            DesiredState = PlayerStates.Idle;
+                                            DesiredState = (PlayerStates)States.Idle;
                                         }
                                         break;
                                     case Anims.Crouch_B:
@@ -435,7 +435,7 @@ namespace Paris.Game.Actor
                                     case Anims.Crouch_E:
                                         if( Animator.Finished)
                                         {
-                                            DesiredState = PlayerStates.Idle;
+                                            DesiredState = (PlayerStates)States.Idle;
                                         }
                                         break;
                                 }
@@ -468,7 +468,7 @@ namespace Paris.Game.Actor
                     if( IsVisibleOnScreen )
                     {
                         PlayerSettings.PlayVO( PlayerSettings.VOIds.Hurt, Type );
-                        AudioManager.Singleton.PlaySound( (int)SFX.HURT );
+                        AudioManager.Singleton.PlaySound( (int)SndID.HurtImpact );
                     }
                     // The pending-hurt flag is cleared on entry, so one hit triggers only one Hurt
                     // state.
@@ -481,9 +481,9 @@ namespace Paris.Game.Actor
                     if( Animator.Finished && BodyComponent.HasCollidedWithPlayfieldOnY )
                     {
                         if( HP >= 0 )
-                            DesiredState = PlayerStates.Idle;
+                            DesiredState = (PlayerStates)States.Idle;
                         else
-                            m_fsm.ChangeState( (byte)PlayerStates.Dead );
+                            m_fsm.ChangeState( (byte)States.Dead );
                     }
                     break;
                 case FSM.StateStep.Destructor:
@@ -518,7 +518,7 @@ namespace Paris.Game.Actor
                     if( IsVisibleOnScreen )
                     {
                         PlayerSettings.PlayVO( PlayerSettings.VOIds.Roll, Type );
-                        AudioManager.Singleton.PlaySound( (int)SFX.ROLL );
+                        AudioManager.Singleton.PlaySound( (int)SndID.KingRoll );
                     }
                     m_bDoneRoll = false;
                     break;
@@ -549,7 +549,7 @@ namespace Paris.Game.Actor
                         }
                         else
                         {
-                            DesiredState = PlayerStates.Idle;
+                            DesiredState = (PlayerStates)States.Idle;
                         }
                     }
                     // If the roll hits a wall while there is no headroom to stand, the player is
@@ -597,9 +597,9 @@ namespace Paris.Game.Actor
                             // Footstep sounds are tied to frames 3 and 7 of the run animation, and
                             // only play on the frame change.
                             if( Animator.CurrentFrameID == 3 )
-                                AudioManager.Singleton.PlaySound( (int)SFX.RUN0 );
+                                AudioManager.Singleton.PlaySound( (int)SndID.KingFootstep1 );
                             else if( Animator.CurrentFrameID == 7 )
-                                AudioManager.Singleton.PlaySound( (int)SFX.RUN1 );
+                                AudioManager.Singleton.PlaySound( (int)SndID.KingFootstep2 );
                         }
                     }
                     // While a grenade is not being thrown, using an item ends this frame's run
@@ -616,7 +616,7 @@ namespace Paris.Game.Actor
                         // Melee from running switches to Idle, where the melee animation is
                         // finished and IsMeleeAttacking is cleared.
                         PlayAnimation( Anims.Melee );
-                        DesiredState = PlayerStates.Idle;
+                        DesiredState = (PlayerStates)States.Idle;
                     }
                     else if( CanRoll() && Controller.Roll( PlayerInfo.PlayerID ) )
                     {
@@ -632,7 +632,7 @@ namespace Paris.Game.Actor
                     }
                     else if( BodyComponent.Displacement.MaxSpeed.X == 0.0f )
                     {
-                        DesiredState = PlayerStates.Idle;
+                        DesiredState = (PlayerStates)States.Idle;
                     }
                     break;
                 case FSM.StateStep.Destructor:
@@ -656,7 +656,7 @@ namespace Paris.Game.Actor
                         DoJump();
                     }
                     else if( Animator.Finished )
-                        DesiredState = PlayerStates.Idle;
+                        DesiredState = (PlayerStates)States.Idle;
                     // The grenade is released on frame 8 of the animation, and only by the local
                     // player. mGrenadeThrown keeps it to one grenade even if frame 8 comes round
                     // again.
@@ -700,10 +700,10 @@ namespace Paris.Game.Actor
                     // air. It goes straight to phase C, where frame 8 still releases the grenade.
                     if( m_fsm.PreviousState == (byte)PlayerStates.ThrowGrenade )
                     {
-                        PlayAnimation( Anims.ThrowGrenadeAir, loop: true );
+                        PlayAnimation( Anims.ThrowGrenadeAir, i_bKeepFrame: true );
                         m_airPhase = InAirPhase.C;
                     }
-                    else if( m_fsm.PreviousState != (byte)PlayerStates.MidAirMelee && m_fsm.PreviousState != (byte)PlayerStates.ClimbEnd)
+                    else if( m_fsm.PreviousState != (byte)PlayerStates.Fall && m_fsm.PreviousState != (byte)PlayerStates.Climb)
                     {
                         // Displacement is frozen for the Jump_B windup, 0.1 s for most players and
                         // none for Playertwo. Jumps from MidAirMelee or ClimbEnd skip the windup
@@ -712,7 +712,7 @@ namespace Paris.Game.Actor
                         m_fJumpBeginDuration = ( Type == PlayerType.Playertwo ) ? 0.0f : 0.1f;
                         if( IsMeleeAttacking )
                         {
-                            PlayAnimation( Anims.MeleeAir, loop: true );
+                            PlayAnimation( Anims.MeleeAir, i_bKeepFrame: true );
                         }
                         else
                         {
@@ -727,7 +727,7 @@ namespace Paris.Game.Actor
                     {
                         if( IsMeleeAttacking )
                         {
-                            PlayAnimation( Anims.MeleeAir, loop: true );
+                            PlayAnimation( Anims.MeleeAir, i_bKeepFrame: true );
                         }
                         else
                         {
@@ -837,7 +837,7 @@ namespace Paris.Game.Actor
                         {
                             if( IsMeleeAttacking )
                             {
-                                DesiredState = PlayerStates.Idle;
+                                DesiredState = (PlayerStates)States.Idle;
                             }
                             else
                             {
@@ -878,7 +878,7 @@ namespace Paris.Game.Actor
                     {
                         if( IsMeleeAttacking )
                         {
-                            PlayAnimation( Anims.MeleeAir, loop: true );
+                            PlayAnimation( Anims.MeleeAir, i_bKeepFrame: true );
                         }
                         else
                         {
@@ -964,7 +964,7 @@ namespace Paris.Game.Actor
                             DoJump();
                             // This plays the double-jump sound, which the landing branch in
                             // StateJump does not play.
-                            AudioManager.Singleton.PlaySound( (int)SFX.DOUBLE_JUMP );
+                            AudioManager.Singleton.PlaySound( (int)SndID.ExosuitJumpShort );
                         }
                         else
                         {
@@ -976,7 +976,7 @@ namespace Paris.Game.Actor
                             }
                             else if( IsMeleeAttacking )
                             {
-                                DesiredState = PlayerStates.Idle;
+                                DesiredState = (PlayerStates)States.Idle;
                             }
                             else
                             {

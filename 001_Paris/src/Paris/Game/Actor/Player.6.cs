@@ -77,7 +77,7 @@ namespace Paris.Game.Actor
 					}
 					else if (IsMeleeAttacking)
 					{
-						DesiredState = PlayerStates.Idle;
+						DesiredState = (PlayerStates)States.Idle;
 					}
 					else if (CanRoll() && Controller.Roll(PlayerInfo.PlayerID))
 					{
@@ -122,7 +122,7 @@ namespace Paris.Game.Actor
 						else
 						if (m_fLocalTimer <= 0.0f)
 						{
-							DesiredState = PlayerStates.Idle;
+							DesiredState = (PlayerStates)States.Idle;
 						}
 					}
 					else
@@ -344,7 +344,7 @@ namespace Paris.Game.Actor
 									// pushing down, leaves the ladder for idle.
 									if (vLastDirection.Y < 0.0f && (fLadderPos <= 0.0f || BodyComponent.PlayfieldCollision.Y < 0.0f))
 									{
-										DesiredState = PlayerStates.Idle;
+										DesiredState = (PlayerStates)States.Idle;
 									}
 									else if (vLastDirection.Y > 0.0f && fLadderPos >= 1.0f)
 									{
@@ -395,7 +395,7 @@ namespace Paris.Game.Actor
 								}
 								Vector3 pos = Position;
 								pos.Y += -40.0f;
-								DesiredState = PlayerStates.Idle;
+								DesiredState = (PlayerStates)States.Idle;
 								Position = pos;
 								BodyComponent.Reset();
 							}
@@ -453,7 +453,7 @@ namespace Paris.Game.Actor
 					// FallThru stays on when dropping off into a fall so the player does not snag
 					// on the platform the ladder passes through.
 					if (m_fsm.NextState != (byte)PlayerStates.Fall) BodyComponent.FallThru = false;
-					if (m_fsm.NextState != (byte)PlayerStates.Die)
+					if (m_fsm.NextState != (byte)States.Dead)
 					{
 						BodyComponent.Displacement.Speed = Vector3.Zero;
 						BodyComponent.Displacement.MaxSpeed = GetGravityMax(true);
@@ -494,7 +494,7 @@ namespace Paris.Game.Actor
 						if (Animator.Finished)
 						{
 							m_bDidVictory = true;
-							DesiredState = PlayerStates.Idle;
+							DesiredState = (PlayerStates)States.Idle;
 						}
 					}
 					else if (!m_bDidVictory)
@@ -534,10 +534,10 @@ namespace Paris.Game.Actor
                             {
                                 // Door transition runs in two passes once the walk-in animation
                                 // ends: the first frame starts a fade to black, and only when the
-                                // fader reports FADE_OUT is the player moved to the exit, so the
+                                // fader reports FadedOut is the player moved to the exit, so the
                                 // teleport is never visible.
-                                if (Camera.Fader.Fadestate == FadeState.FADE_IN) Camera.Fader.StartFade(0.5f, Color.Black);
-                                else if (Camera.Fader.Fadestate == FadeState.FADE_OUT)
+                                if (Camera.Fader.Fadestate == FadeState.FadedIn) Camera.Fader.StartFade(0.5f, Color.Black);
+                                else if (Camera.Fader.Fadestate == FadeState.FadedOut)
                                 {
                                     Door pExit = m_door.Exit.To<Door>();
                                     if (pExit != null) 
@@ -572,7 +572,7 @@ namespace Paris.Game.Actor
                         }
                         else
                         {
-                            if (Animator.Finished) DesiredState = PlayerStates.Idle;
+                            if (Animator.Finished) DesiredState = (PlayerStates)States.Idle;
                         }
                     }
                     break;
@@ -610,7 +610,7 @@ namespace Paris.Game.Actor
 				case FSM.StateStep.Tick:
 					if (Animator.Finished)
 					{
-						DesiredState = PlayerStates.Idle;
+						DesiredState = (PlayerStates)States.Idle;
 					}
 					else if(!PlayerInfo.IsNetworkPlayer && //only control player pickup stuff locally
                             Animator.HasJustChangedFrame && 
@@ -714,12 +714,12 @@ namespace Paris.Game.Actor
 									// Starting fade
 									switch (Camera.Fader.Fadestate)
 									{
-										case FadeState.FADE_IN:
+										case FadeState.FadedIn:
 											Camera.Fader.StartFade(1.0f);
 											break;
 										
 										// Fully faded
-										case FadeState.FADE_OUT:
+										case FadeState.FadedOut:
 										{
 											if(PersonalHUD != null) PersonalHUD.Wounded = false;
 					                        // Reset clears the mission-complete flag, so it is
@@ -752,11 +752,11 @@ namespace Paris.Game.Actor
 								Respawning = GameInfo.Singleton.NumberOfTriesLeft > 0;
 								if (Respawning)
 								{
-							        SendMessageAll((byte)Messages.REQUEST_RESPAWN);
+							        SendMessageAll((int)MessageType.UseSharedTry, null);
 								}
 								else if(!m_bSentDeadMessage)
 								{
-							        SendMessageAll((byte)Messages.REQUEST_GAME_OVER);
+							        SendMessageAll((int)MessageType.DeadForGood, null);
 									m_bSentDeadMessage = true;
 								}
 							}
@@ -921,8 +921,8 @@ namespace Paris.Game.Actor
 						{
 							// As with doors, the spawn teleport waits until the fade to black has
 							// finished.
-							if (Camera.Fader.Fadestate == FadeState.FADE_IN) Camera.Fader.StartFade(0.5f, Color.Black);
-							else if (Camera.Fader.Fadestate == FadeState.FADE_OUT)
+							if (Camera.Fader.Fadestate == FadeState.FadedIn) Camera.Fader.StartFade(0.5f, Color.Black);
+							else if (Camera.Fader.Fadestate == FadeState.FadedOut)
 							{
 								Vector3 vSpawnPos = PlayerSpawner.Singleton.GetSpawnPosition(PlayerNetID);
 								TeleportTo(new Vector2(vSpawnPos.X, vSpawnPos.Y));
@@ -933,7 +933,7 @@ namespace Paris.Game.Actor
 				
 								m_fHurtTimer = 20.0f;
 
-								DesiredState = PlayerStates.Idle;
+								DesiredState = (PlayerStates)States.Idle;
 							}
                         }
                     }

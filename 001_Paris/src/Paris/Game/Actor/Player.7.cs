@@ -173,7 +173,7 @@ namespace Paris.Game.Actor
 				case FSM.StateStep.Tick: //OnStayInState
 					if ( Animator.Finished )
 					{
-						m_fsm.ChangeState( (byte)PlayerStates.Idle );
+						m_fsm.ChangeState( (byte)States.Idle );
 					}
 					break;
 			}
@@ -193,7 +193,7 @@ namespace Paris.Game.Actor
 				{
 					if ( Animator.Finished )
 					{
-						DesiredState = PlayerStates.Idle;
+						DesiredState = (PlayerStates)States.Idle;
 					}
 					else if ( Animator.HasJustChangedFrame == true &&
 							Animator.CurrentFrameID == 2 )
@@ -302,7 +302,7 @@ namespace Paris.Game.Actor
 							m_woundedPlayer = null;
 						}
 
-						DesiredState = PlayerStates.Idle;
+						DesiredState = (PlayerStates)States.Idle;
 					}
 					break;
 				}
@@ -336,7 +336,7 @@ namespace Paris.Game.Actor
 				case FSM.StateStep.Tick: //OnStayInState
 					if ( Animator.Finished == true )
 					{
-						DesiredState = PlayerStates.Idle;
+						DesiredState = (PlayerStates)States.Idle;
 					}
 					break;
 
@@ -413,7 +413,7 @@ namespace Paris.Game.Actor
 							case Anims.ShieldBreak:
 								// Only the put-away and break animations end the state. ShieldC is
 								// left to its loop until the leave flag is set.
-								DesiredState = PlayerStates.Idle;
+								DesiredState = (PlayerStates)States.Idle;
 								break;
 						}
 					}
@@ -538,7 +538,7 @@ namespace Paris.Game.Actor
 
 						if ( Controller.Cancel() == true )
 						{
-							DesiredState = PlayerStates.Idle;
+							DesiredState = (PlayerStates)States.Idle;
 						}
 					}
 					break;

@@ -29,10 +29,10 @@ namespace Paris.Game.Actor
         protected enum PlayerStates
         {
             /// <summary>
-            /// Must equal CharacterStates.Count; any state added to the base enum shifts every
+            /// Must equal States.Count (Character); any state added to the base enum shifts every
             /// value here.
             /// </summary>
-            Crouch = (byte)CharacterStates.Count,
+            Crouch = (byte)States.Count,
             Fall,
             Jump,
             Land,

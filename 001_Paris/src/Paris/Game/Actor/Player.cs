@@ -491,7 +491,7 @@ namespace Paris.Game.Actor
             get
             {
                 // HACK
-                return MissionData.CurrentMission != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Mission;
+                return MissionData.CurrentMission != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level;
             }
         }
 
@@ -778,7 +778,7 @@ namespace Paris.Game.Actor
 
         public Paris.Engine.Scene.GameCamera2d Camera { get; set; }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Editor)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [Description("Identifies the player.")]
         public PlayerType Type
@@ -943,7 +943,7 @@ namespace Paris.Game.Actor
 
             // Cutscenes play only for a local player with a HUD and a save, and only in camp, on
             // the intro, or in the lobby mission.
-            if (((Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Camp ||
+            if (((Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ ||
                 MissionData.OnIntro)
                 || isMissionLobby) && PersonalHUD != null && PlayerInfo != null && CurrentSave != null && PlayerInfo.IsLocalPlayer)
             {
@@ -952,7 +952,7 @@ namespace Paris.Game.Actor
                     return Cutscenes.CS61;
                 }
 
-                if (isMissionLobby && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Mission)
+                if (isMissionLobby && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
                 {
                     CurrentSave.CutsceneLockState[44] = LockState.Visited;
 

@@ -54,37 +54,37 @@ namespace Paris.Game.Actor
 			Count = 3,
 		}
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Variation)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Variations Parameters")]
 		[global::System.ComponentModel.DisplayName("Bullet Offset")]
 		[global::System.ComponentModel.Description("Bullet's spawn offset")]
 		public Vector3 BulletOffset { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Variation)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Variations Parameters")]
 		[global::System.ComponentModel.DisplayName("Bullet Frame")]
 		[global::System.ComponentModel.Description("Bullet's spawn frame")]
 		public int BulletFrame { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Variation)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Variations Parameters")]
 		[global::System.ComponentModel.DisplayName("Hang Offset")]
 		[global::System.ComponentModel.Description("Offset for the hand when holding the copter.")]
 		public Vector3 HangOffset { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Variation)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Variations Parameters")]
 		[global::System.ComponentModel.DisplayName("Grenade Offset")]
 		[global::System.ComponentModel.Description("Grenade's spawn offset.")]
 		public Vector3 GrenadeOffset { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Variation)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Variations Parameters")]
 		[global::System.ComponentModel.DisplayName("Grenade Frame")]
 		[global::System.ComponentModel.Description("Grenade's spawn frame.")]
 		public int GrenadeFrame { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Variation)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Variations Parameters")]
 		[global::System.ComponentModel.DisplayName("Melee Range")]
 		[global::System.ComponentModel.Description("Range for melee attack.")]
@@ -253,7 +253,7 @@ namespace Paris.Game.Actor
 				mCopters = Scene2d.Active.GetGameObjectsOfType<PrimeSoldierCopter>().Where(go => zone.Contains(go.Position)).OrderBy(go => go.Id).ToList();
 				mSoldiers = Scene2d.Active.GetGameObjectsOfType<PrimeSoldier>().Where(go => go != this && zone.Contains(go.InitialPosition)).OrderBy(go => go.Id).ToList();
 
-				m_fsm.SetState((byte)States.WaitToEnter);
+				m_fsm.SetState((byte)BossStates.WaitToEnter);
 			}
 		}
 
@@ -526,7 +526,7 @@ namespace Paris.Game.Actor
 
 							// First support walks to the side
 							first = side == PrimeSoldier.Roles.RightSupport ? soldiers[2] : soldiers[1];
-							first.AppendNextState((byte)States.Walk);
+							first.AppendNextState((byte)BossStates.Walk);
 							first.AppendNextState((byte)PrimeSoldierStates.WalkSide);
 							first.AppendNextState((byte)PrimeSoldierStates.JumpOnCopter);
 
@@ -1051,7 +1051,7 @@ namespace Paris.Game.Actor
 				}
 				else
 				{
-					InsertNextState((byte)States.Walk);
+					InsertNextState((byte)BossStates.Walk);
 					Animator.HorizontalFlipped = IsFacingRight ^ (cz - Position.X) < 0;
 				}
 			}
@@ -1268,7 +1268,7 @@ namespace Paris.Game.Actor
 				}
 				else
 				{
-					InsertNextState((byte)States.Walk);
+					InsertNextState((byte)BossStates.Walk);
 				}
 			}
 

@@ -105,7 +105,7 @@ namespace Paris.Game.Actor
             mSoldier = null;
             mTimer = 0;
 
-            m_fsm.SetState(SoldierStates.Idle);
+            m_fsm.SetState((byte)States.Idle);
         }
 
         /// <summary>
@@ -184,8 +184,8 @@ namespace Paris.Game.Actor
         public void Explode()
         {
             // This guard keeps Dead from being re-entered, which would spawn a second explosion.
-            if (!m_fsm.IsInState(SoldierStates.Dead))
-                m_fsm.ChangeState(SoldierStates.Dead);
+            if (!m_fsm.IsInState((byte)States.Dead))
+                m_fsm.ChangeState((byte)States.Dead);
         }
 
         public override void WritePacket(BinaryWriter writer)
@@ -242,7 +242,7 @@ namespace Paris.Game.Actor
                     if (dist < 0)
                     {
                         Position2D = new Vector2(mTargetPos.X, Position.Y);
-                        m_fsm.ChangeState(SoldierStates.Idle);
+                        m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
             }
@@ -267,7 +267,7 @@ namespace Paris.Game.Actor
                         if (Math.Abs(mTargetPos.X - Position.X) > HOVER_DISTANCE)
                             m_fsm.ChangeState((int)PrimeSoldierCopterStates.Fly);
                         else
-                            m_fsm.ChangeState(SoldierStates.Idle);
+                            m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
             }

@@ -26,7 +26,7 @@ namespace Paris.Game.Actor
 	{
 		protected enum RunnerStates
 		{
-			Run = (int)BaseStates.Custom, TurnAround,
+			Run = (int)EnemyStates.Custom, TurnAround,
 			Count,
 			Custom = Count
 		}
@@ -183,7 +183,7 @@ namespace Paris.Game.Actor
 							// Handle splashing on ground
 							if (BodyComponent.Displacement.Speed.Y >= 0 && BodyComponent.PlayfieldCollision.Y < 0 && mWasInAir)
 							{
-								AudioManager.Singleton.PlaySound(Sounds.Character_EliminatorBot_SkidLandInit);
+								AudioManager.Singleton.PlaySound((int)SndID.Eliminator_Land);
 
 								// Stop vertical displacement since it's slightly penetring the ground
 								BodyComponent.Displacement.Speed = new Vector3(BodyComponent.Displacement.Speed.X, 0, 0);
@@ -200,10 +200,10 @@ namespace Paris.Game.Actor
 								// Step sounds on run frames 2 and 6, skipped on the landing tick
 								// so the skid sound is not doubled.
 								if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 2 && !mJustLanded)
-									AudioManager.Singleton.PlaySound(Sounds.Character_EliminatorBot_BreakNormal);
+									AudioManager.Singleton.PlaySound((int)SndID.Eliminator_Step1);
 								else
 									if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 6 && !mJustLanded)
-										AudioManager.Singleton.PlaySound(Sounds.Character_EliminatorBot_BreakBoost);
+										AudioManager.Singleton.PlaySound((int)SndID.Eliminator_Step2);
 
 								mWasInAir = false;
 							}
@@ -238,7 +238,7 @@ namespace Paris.Game.Actor
 					{
 						// Play the sound when changing direction.
 						if (IsVisibleOnScreen && Animator.HasJustChangedFrame && Animator.CurrentFrameID == 6)
-							AudioManager.Singleton.PlaySound(Sounds.Character_EliminatorBot_SkidLandInit);
+							AudioManager.Singleton.PlaySound((int)SndID.Eliminator_Land);
 					}
 
 					if (Animator.Finished)
@@ -265,7 +265,7 @@ namespace Paris.Game.Actor
 					Animator.CurrentAnimation = 0;
 
 					if (IsVisibleOnScreen)
-						AudioManager.Singleton.PlaySound(Sounds.UI_NeutralBounce);
+						AudioManager.Singleton.PlaySound((int)SndID.FruitBounce);
 
 					if (mBigVariant)
 					{

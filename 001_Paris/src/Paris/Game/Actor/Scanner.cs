@@ -10,7 +10,6 @@ namespace Paris.Game.Actor
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Graphics;
 
-    using NBug.Enums;
     using Paris.Damage;
     using Paris.Engine.Scene;
     using Paris.Game.Actor.Projectiles;
@@ -56,7 +55,7 @@ namespace Paris.Game.Actor
             base.BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
 
             // Change initial state to idle
-            this.m_fsm.SetState((byte)EnemyFSMStates.Idle);
+            this.m_fsm.SetState((byte)States.Idle);
         }
 
         protected override void AddStates() {

@@ -152,7 +152,7 @@ namespace Paris.Game.Actor
 
                         // Turns only when on screen; off screen it just reverses without turning.
                         if (IsVisibleOnScreen)
-                            m_fsm.ChangeState((byte)SentryGunStates.Turn);
+                            m_fsm.ChangeState((byte)BaseSentryGunStates.Turn);
                     }
                     break;
 
@@ -185,7 +185,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Tick:
                     if (BodyComponent.CollidingWithPlayfield)
                     {
-                        m_fsm.ChangeState((byte)FSM.State.Dead);
+                        m_fsm.ChangeState((byte)States.Dead);
                     }
                     break;
 

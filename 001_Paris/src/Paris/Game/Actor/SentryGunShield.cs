@@ -96,7 +96,7 @@ namespace Paris.Game.Actor
 
             // While shooting, every hit is blocked; otherwise only frontal hits on a closed shield
             // are.
-            if (m_fsm.IsInState((byte)SentryGunStates.Shoot) || (mShieldDown && !isAttackingFront))
+            if (m_fsm.IsInState((byte)BaseSentryGunStates.Shoot) || (mShieldDown && !isAttackingFront))
             {
                 MKDamageInfo damageInfo = i_dmg as MKDamageInfo;
                 if (damageInfo != null)
@@ -181,7 +181,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Tick:
                     if (Animator.Finished)
                     {
-                        m_fsm.ChangeState((byte)FSM.State.Inter);
+                        m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
 

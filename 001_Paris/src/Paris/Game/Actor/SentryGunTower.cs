@@ -102,14 +102,14 @@ namespace Paris.Game.Actor
                         Shoot(BULLET_OFFSET_BOTTOM, Vector3.UnitX * -150, ProjectileSettingType.SentryGun);
                         mBulletCount++;
 				        if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound(GameAudioEvents.enemy_sentry_shoot);
+                            AudioManager.Singleton.PlaySound((int)SndID.SentryShoot);
                     }
 
                     // After three shots it goes back into Shoot, so firing goes on without
                     // returning to idle.
                     if (Animator.Finished && mBulletCount == 3)
                     {
-                        m_fsm.ChangeState((byte)SentryGunStates.Shoot);
+                        m_fsm.ChangeState((byte)BaseSentryGunStates.Shoot);
                     }
                     break;
 
@@ -131,7 +131,7 @@ namespace Paris.Game.Actor
 
                 case FSM.StateStep.Tick:
                     if (Animator.Finished)
-				        m_fsm.ChangeState((byte)FSM.State.Inter);
+				        m_fsm.ChangeState((byte)States.Idle);
                     break;
 
                 case FSM.StateStep.Destructor:

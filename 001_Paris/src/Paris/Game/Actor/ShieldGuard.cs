@@ -90,7 +90,7 @@ namespace Paris.Game.Actor {
 
             bool bAttackFail = false;
 
-            bAttackFail |= this.m_fsm.IsInState((int)EnemyFSMStates.Idle);
+            bAttackFail |= this.m_fsm.IsInState((int)States.Idle);
             // Frame limits treat the shield as still covering during early StepOut frames and late
             // StepBack frames.
             bAttackFail |= (base.Animator.CurrentAnimation == (int)AnimList.StepOut && base.Animator.CurrentFrameID < 3);
@@ -167,7 +167,7 @@ namespace Paris.Game.Actor {
                 if (base.Animator.HasJustChangedFrame && base.Animator.CurrentFrameID == 1) {
                     this.m_iBulletsToShoot--;
                     this.Shoot(SHOOT_OFFSET, Vector3.UnitX * 150.0f, ProjectileSettingType.Patrol);
-                    if (base.IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)GameSounds.ShieldGuardShoot);
+                    if (base.IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.EnemyShootLarge);
 
                 } else if (base.Animator.Finished) {
                     if (this.m_iBulletsToShoot == 0) {
@@ -237,7 +237,7 @@ namespace Paris.Game.Actor {
                 break;
             case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
-                    this.m_fsm.ChangeState((int)EnemyFSMStates.Idle);
+                    this.m_fsm.ChangeState((int)States.Idle);
                 }
                 break;
             case FSM.StateStep.Render:
@@ -269,7 +269,7 @@ namespace Paris.Game.Actor {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
                 if (base.IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound((int)GameSounds.ShieldMachineDestroy);
+                    AudioManager.Singleton.PlaySound((int)SndID.Explosion);
                 // The death animation shows whether the shield was still intact.
                 base.Animator.CurrentAnimation = (this.m_bShieldAlive ? (int)AnimList.DieSoulful : (int)AnimList.DieSoulless);
                 break;

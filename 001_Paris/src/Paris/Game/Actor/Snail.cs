@@ -77,7 +77,7 @@ namespace Paris.Game.Actor {
             }
 
             // Shelled states: Withdraw after frame 1 and Emerge before frame 3 count as closed.
-            if (this.m_fsm.CurrentState == (int)EnemyFSMStates.Idle || this.m_fsm.CurrentState == (int)SnailStates.Turn ||
+            if (this.m_fsm.CurrentState == (int)States.Idle || this.m_fsm.CurrentState == (int)SnailStates.Turn ||
                 (this.m_fsm.CurrentState == (int)SnailStates.Withdraw && base.Animator.CurrentFrameID > 1) ||
                 (this.m_fsm.CurrentState == (int)SnailStates.Emerge && base.Animator.CurrentFrameID < 3)
             ) {
@@ -108,7 +108,7 @@ namespace Paris.Game.Actor {
             }
 
             if (base.IsVisibleOnScreen)
-                AudioManager.Singleton.PlaySound((int)GameSounds.SpikeBallWeaponFire);
+                AudioManager.Singleton.PlaySound((int)SndID.SnailShoot);
         }
 
         #region FSM State Callbacks
@@ -168,7 +168,7 @@ namespace Paris.Game.Actor {
                 base.SetWalkSpeed(0.0f, 0.0f);
                 break;
             case FSM.StateStep.Tick:
-                if (base.Animator.Finished) this.m_fsm.ChangeState((int)EnemyFSMStates.Idle);
+                if (base.Animator.Finished) this.m_fsm.ChangeState((int)States.Idle);
                 break;
             case FSM.StateStep.Render:
                 break;
@@ -256,7 +256,7 @@ namespace Paris.Game.Actor {
             if (i_stateStep == FSM.StateStep.Constructor) {
                 base.Animator.CurrentAnimation = (int)AnimList.Dead;
                 if (base.IsVisibleOnScreen)
-                    AudioManager.Singleton.PlaySound((int)GameSounds.MedusaDie);
+                    AudioManager.Singleton.PlaySound((int)SndID.SnailDeath);
             }
         }
 

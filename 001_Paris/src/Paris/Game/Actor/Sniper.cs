@@ -92,7 +92,7 @@ namespace Paris.Game.Actor
         {
             base.Reset();
 
-            m_fsm.SetState((byte)EnemyStates.Idle);
+            m_fsm.SetState((byte)States.Idle);
 
             Animator.CurrentAnimation = 1;
 
@@ -210,7 +210,7 @@ namespace Paris.Game.Actor
                     }
 
                     if (Animator.Finished)
-                        m_fsm.ChangeState((byte)EnemyStates.Idle);
+                        m_fsm.ChangeState((byte)States.Idle);
                 }
                 break;
 

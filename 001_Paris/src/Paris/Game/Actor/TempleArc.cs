@@ -535,7 +535,7 @@ namespace Paris.Game.Actor
                   if (IsVisibleOnScreen)
                   {
                      Scene2d.Active.ApplyGeneralCameraShakeInRange(Position2D, 800f, new Vector2(0, 5), 0.3f);
-                     AudioManager.Singleton.PlaySound((int)KingsOfViolenceAudio.Impact);
+                     AudioManager.Singleton.PlaySound((int)SndID.VK_WeaponsLand);
                   }
                   m_fsm.ChangeState((byte)TempleArcStates.Idle);
                }
@@ -568,7 +568,7 @@ namespace Paris.Game.Actor
                         mFX.CurrentAnimation = (int)ArcfxAnimList.SkyhighShieldPowerBegin;
                         mFX.Visible = true;
                         if (IsVisibleOnScreen)
-                           AudioManager.Singleton.PlaySound((int)KingsOfViolenceAudio.Skyhigh_Begin);
+                           AudioManager.Singleton.PlaySound((int)SndID.ViolenceKingsSkyhigh);
                      }
                      break;
                   case ArcfxAnimList.SkyhighShieldPowerBegin:
@@ -577,14 +577,14 @@ namespace Paris.Game.Actor
                      break;
                   case ArcfxAnimList.SkyhighShieldPowerCycle:
                      if (IsVisibleOnScreen || (Animator.CurrentAnimation == (int)ArcfxAnimList.SkyhighShieldPowerBegin && Animator.CurrentFrameID >= 2))
-                        AudioManager.Singleton.PlaySound((int)KingsOfViolenceAudio.Skyhigh_Cycle);
+                        AudioManager.Singleton.PlaySound((int)SndID.VK_SuperMove_QuakeLoop);
                      if (mSenior.Animator.CurrentAnimation == (int)SeniorAnim.Hop_Shield_Power_Cycle)
                      {
                         // Moves from Cycle to End by the same enum order.
                         mFX.CurrentAnimation++;
                         if (IsVisibleOnScreen)
-                           AudioManager.Singleton.PlaySound((int)KingsOfViolenceAudio.Skyhigh_Power);
-                        AudioManager.Singleton.StopSound((int)KingsOfViolenceAudio.Skyhigh_Cycle);
+                           AudioManager.Singleton.PlaySound((int)SndID.ViolenceKingsChargeOrb);
+                        AudioManager.Singleton.StopSound((int)SndID.VK_SuperMove_QuakeLoop);
                      }
                      break;
                   case ArcfxAnimList.SkyhighShieldPowerEnd:
@@ -647,7 +647,7 @@ namespace Paris.Game.Actor
                   if (IsVisibleOnScreen)
                   {
                      Scene2d.Active.ApplyGeneralCameraShakeInRange(Position2D, 800f, new Vector2(10, 10), 0.4f);
-                     AudioManager.Singleton.PlaySound((int)KingsOfViolenceAudio.Impact);
+                     AudioManager.Singleton.PlaySound((int)SndID.VK_WeaponsLand);
                   }
                }
                break;

@@ -529,7 +529,7 @@ namespace Paris.Game.Actor
             // at map depth rather than at the boss's own depth.
             mDummy = new DummyClassForHax(this);
             mDummy.Init();
-            Scene.Scene2d.Active.AddGameObject(new Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
+            Scene.Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
 
             mDoor.AnimationSetPath = "2d\\Animations\\GameObjects\\Boss\\Tinycom\\Tinycom_Doors\\Tinycom_Doors";
             mDoor.Init();
@@ -618,7 +618,7 @@ namespace Paris.Game.Actor
             if (!Scene.Scene2d.Active.GameObject2dList.Any(x => x.m_gameObject == mDummy))
             {
                 mDummy.Init();
-                Scene.Scene2d.Active.AddGameObject(new Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
+                Scene.Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
             }
 
             Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.TurningOn;
@@ -885,7 +885,7 @@ namespace Paris.Game.Actor
         public override bool CanNetworkChangeToState(byte i_newState)
         {
             if (m_fsm.IsInState((byte)TinyComStates.Hurt))
-                return i_newState == (byte)TinyComStates.PreviewNextBlock || i_newState == (byte)States.Dying;
+                return i_newState == (byte)TinyComStates.PreviewNextBlock || i_newState == (byte)States.Dead;
 
             return true;
         }
@@ -1061,7 +1061,7 @@ namespace Paris.Game.Actor
                     {
                         FindOtherSpot();
                         Position = GetSpotPosition();
-                        m_fsm.ChangeState((byte)States.Spawning);
+                        m_fsm.ChangeState((byte)BossStates.Enter);
                     }
                     break;
                 case FSM.StateStep.Render:
@@ -1121,7 +1121,7 @@ namespace Paris.Game.Actor
                         }
 
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound(Audio.Sounds.sndCloningAttack);
+                            AudioManager.Singleton.PlaySound((int)SndID.BossChargeBegin);
                     }
                     break;
                 case FSM.StateStep.Render:
@@ -1166,7 +1166,7 @@ namespace Paris.Game.Actor
                                 {
                                     mFirstForm = false;
                                     HP = MaxHP;
-                                    m_fsm.ChangeState((byte)States.Spawning);
+                                    m_fsm.ChangeState((byte)BossStates.Enter);
                                 }
                             }
                             break;
@@ -1221,7 +1221,7 @@ namespace Paris.Game.Actor
                         mParts[i].Position = pos;
                     }
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound(Audio.Sounds.SndBossDoorOpen);
+                        AudioManager.Singleton.PlaySound((int)SndID.TinyComDoorOpen);
                     break;
                 case FSM.StateStep.Tick:
                     {
@@ -1278,7 +1278,7 @@ namespace Paris.Game.Actor
                         ShowParts = false;
 
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound(Audio.Sounds.SndBossDoorClose);
+                            AudioManager.Singleton.PlaySound((int)SndID.TinyComDoorClose);
                     }
                     break;
                 case FSM.StateStep.Tick:
@@ -1290,7 +1290,7 @@ namespace Paris.Game.Actor
                             Position = GetSpotPosition();
                             if (mGameCutscene != null) mGameCutscene.Position = Position;
                             
-                            m_fsm.ChangeState((byte)States.Spawning);
+                            m_fsm.ChangeState((byte)BossStates.Enter);
                         }
                     }
                     break;
@@ -1339,7 +1339,7 @@ namespace Paris.Game.Actor
                         // Check if we have alternate spots
                         if (HasAlternateSpots)
                         {
-                            m_fsm.ChangeState((byte)States.Escaping);
+                            m_fsm.ChangeState((byte)BossStates.Exit);
                         }
                     }
 
@@ -1355,7 +1355,7 @@ namespace Paris.Game.Actor
                     // Check if dead
                     if (PartsAlive == 0)
                     {
-                        m_fsm.ChangeState((byte)States.Dying);
+                        m_fsm.ChangeState((byte)States.Dead);
                     }
                     break;
                 case FSM.StateStep.Render:
@@ -1469,7 +1469,7 @@ namespace Paris.Game.Actor
                                         Rectangle vizone = new Rectangle(GetVisibilityZone().X - (int)MISSILE_OFFSET, GetVisibilityZone().Y, GetVisibilityZone().Width, GetVisibilityZone().Height);
 
                                         if(Scene.Scene2d.Active.IsVisibleOnScreen(vizone))
-                                            AudioManager.Singleton.PlaySound(Audio.Sounds.SndMissileAppears);
+                                            AudioManager.Singleton.PlaySound((int)SndID.TinyComMissileAppear);
                                     }
                                     else if (node is StompNode)
                                     {
@@ -1599,7 +1599,7 @@ namespace Paris.Game.Actor
                         Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.IndexHurt;
                         UpdateLittleScreenAnimations();
                         if (IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound(Audio.Sounds.snMissileFinishes);
+                            AudioManager.Singleton.PlaySound((int)SndID.Explosion);
                         mTimer = 0f;
 
                         BodyComponent.Enabled = false;
@@ -1618,7 +1618,7 @@ namespace Paris.Game.Actor
                         if (mTimer > AFTERHURT_TIME)
                         {
                             if (PartsAlive > 0) m_fsm.ChangeState((byte)TinyComStates.PreviewNextBlock);
-                            else m_fsm.ChangeState((byte)States.Dying);
+                            else m_fsm.ChangeState((byte)States.Dead);
                         }
                     }
                     break;
@@ -1660,7 +1660,7 @@ namespace Paris.Game.Actor
                                 mDoor.CurrentAnimation = 2;
 
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound(Audio.Sounds.SndBossDoorClose);
+                                    AudioManager.Singleton.PlaySound((int)SndID.TinyComDoorClose);
                             }
                             else if (mDoor.Finished)
                             {

@@ -163,7 +163,7 @@ namespace Paris.Game.Actor
                             if (IsVisibleOnScreen && Animator.CurrentFrameID == 4 && Animator.HasJustChangedFrame)
                             {
                                 Scene2d.Active.ApplyGeneralCameraShakeInRange(Position2D, 800.0f, new Vector2(0.0f, 5.0f), 0.3f);
-                                AudioManager.Singleton.PlaySound(Sounds.Tiny_foot_0);
+                                AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
                             }
                             if (Animator.Finished)
                             {

@@ -135,7 +135,7 @@ namespace Paris.Game.Actor {
 
         #endregion
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Public)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
         [Category("Class")]
         [DisplayName("SecondFormMaxHP")]
         [Description("Second form max hp.")]
@@ -353,7 +353,7 @@ namespace Paris.Game.Actor {
         /// </summary>
         internal override Rectangle GetFightZone() {
             var rect = base.GetFightZone();
-            if (m_fsm.IsInState((byte)Character.States.Hit)) {
+            if (m_fsm.IsInState((byte)VKJuniorStates.Transform)) {
                 rect.Inflate(-rect.Width / 2 + 64, 0);
                 return rect;
             }
@@ -494,7 +494,7 @@ namespace Paris.Game.Actor {
                 case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)JuniorAnimList.Stance;
                     SetWalkSpeed(0, 0, 0);
-                    if (m_fsm.PreviousState != (byte)Character.States.Enter || m_fsm.PreviousState != (byte)Character.States.Spawn)
+                    if (m_fsm.PreviousState != (byte)BossStates.Enter || m_fsm.PreviousState != (byte)BossStates.WaitToEnter)
                         mTimer = 0;
                     break;
                 case FSM.StateStep.Tick:
@@ -525,11 +525,11 @@ namespace Paris.Game.Actor {
                         if (isTargetAlive) {
                             // Move somehow to the target.
                             cz = GetTargetPlayer().Position.X;
-                            ShouldChangeDirectionToGoToState((byte)Character.States.Walk);
+                            ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                         }
                         else if (Math.Abs(Position.X - GetSpotPosition().X) > float.Epsilon) {
                             cz = GetSpotPosition().X;
-                            ShouldChangeDirectionToGoToState((byte)Character.States.Walk);
+                            ShouldChangeDirectionToGoToState((byte)BossStates.Walk);
                         }
                     }
                     break;

@@ -212,8 +212,8 @@ namespace Paris.Game.Actor
 
                     if (IsVisibleOnScreen)
                     {
-                        AudioManager.Singleton.PlaySound(Sounds.sfx_boss2p_start_jump);
-                        AudioManager.Singleton.PlaySound(Sounds.sfx_boss2p_jumping);
+                        AudioManager.Singleton.PlaySound((int)SndID.VK_JumpJunior);
+                        AudioManager.Singleton.PlaySound((int)SndID.VK_JumpSenior);
                     }
                     break;
                 case FSM.StateStep.Tick:
@@ -283,8 +283,8 @@ namespace Paris.Game.Actor
 
                     if (IsVisibleOnScreen)
                     {
-                        AudioManager.Singleton.PlaySound(Sounds.sfx_boss2p_land);
-                        AudioManager.Singleton.PlaySound(Sounds.sfx_boss2p_end_jump);
+                        AudioManager.Singleton.PlaySound((int)SndID.VK_LandJunior);
+                        AudioManager.Singleton.PlaySound((int)SndID.VK_LandSenior);
                     }
 
                     // Restores normal gravity limits after the jump changed MaxSpeed.

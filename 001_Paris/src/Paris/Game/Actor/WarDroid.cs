@@ -20,25 +20,25 @@ namespace Paris.Game.Actor
 	public class WarDroid : Boss
 	{
 		#region Attributes
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Class")]
 		[global::System.ComponentModel.DisplayName("BigBulletDmgRaw")]
 		[global::System.ComponentModel.Description("Big Bullet Raw Damage")]
 		public float BigBulletDmgRaw { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Class")]
 		[global::System.ComponentModel.DisplayName("BigBulletDmgElm")]
 		[global::System.ComponentModel.Description("Big Bullet Elm Damage")]
 		public float BigBulletDmgElm { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Class")]
 		[global::System.ComponentModel.DisplayName("PuffDmgRaw")]
 		[global::System.ComponentModel.Description("Puff Raw Damage")]
 		public float PuffDmgRaw { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.All)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Class")]
 		[global::System.ComponentModel.DisplayName("PuffDmgElm")]
 		[global::System.ComponentModel.Description("Puff Elm Damage")]
@@ -285,7 +285,7 @@ namespace Paris.Game.Actor
 					{
 						if (IsWalking)
 						{
-							m_fsm.ChangeState((byte)BossStates.Idle);
+							m_fsm.ChangeState((byte)States.Idle);
 						}
 					}
 				}
@@ -602,7 +602,7 @@ namespace Paris.Game.Actor
 							if (Animator.CurrentAnimation == (int)WardroidAnimList.RapidFireBegin)
 								++Animator.CurrentAnimation;
 							else if (Animator.CurrentAnimation == (int)WardroidAnimList.RapidFireEnd)
-								m_fsm.ChangeState((byte)BossStates.Idle);
+								m_fsm.ChangeState((byte)States.Idle);
 						}
 						break;
 					}
@@ -979,7 +979,7 @@ namespace Paris.Game.Actor
 				Animator.CurrentAnimation = (int)WardroidAnimList.WarDroidDie;
 				MegaBigExplosionFX.SpawnWithActor(this, 45, null, BigExplosionFX.Patterns.WardroidDeath);
 				// A death entered from Pause does not count toward the enemies-stopped stat.
-				if (m_fsm.PreviousState != (byte)BossStates.Pause)
+				if (m_fsm.PreviousState != (byte)BossStates.WaitToEnter)
 					StatsManagerBase.Singleton.IncrementStatAll((int)PlayerStats.EnemiesStopped, 1);
 			}
 			else if (stateStep == FSM.StateStep.Tick)

@@ -1,5 +1,6 @@
 using System.IO;
 using Microsoft.Xna.Framework;
+using Paris.Engine.Controller;
 using Paris.Game.Data;
 using Paris.System.Input;
 

@@ -3,6 +3,7 @@
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Input;
     using NLog;
+    using Paris.Engine.System.Input;
     using Paris.Game.Data;
     using Paris.System.Input;
     #pragma warning disable 0660, 0661

@@ -7,6 +7,6 @@ namespace Paris.Game.Data
 		/// <summary>
 		/// Uses the AbsoluteZeroGun animation from the base magazine.
 		/// </summary>
-		public override int AnimationID { get { return (int)GunAnimList.AbsoluteZeroGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazineabsolutezero; } }
 	}
 }

@@ -104,12 +104,12 @@ namespace Paris.Game.Data
 
   /// <summary>
   /// Each source is capped at 20, so the result is at most 40, the Decorator requirement; 35
-  /// furniture and 5 artifacts give 20 + 5 = 25.
+  /// banners and 5 ornaments crafted give 20 + 5 = 25.
   /// </summary>
   public static int GetDecoratorProgression(SaveGame i_save)
   {
-   int furnitureProgression = (int)ParisMath.Clamp(i_save.Stats[(int)GameStatsID.FurnitureRecycled].GetValue(), 0, 20);
-   int artifactProgression = (int)ParisMath.Clamp(i_save.Stats[(int)GameStatsID.ArtifactsRecycled].GetValue(), 0, 20);
+   int furnitureProgression = (int)ParisMath.Clamp(i_save.Stats[(int)GameStatsID.BannersCrafted].GetValue(), 0, 20);
+   int artifactProgression = (int)ParisMath.Clamp(i_save.Stats[(int)GameStatsID.OrnamentsCrafted].GetValue(), 0, 20);
 
    return artifactProgression + furnitureProgression;
   }
@@ -147,13 +147,13 @@ namespace Paris.Game.Data
   }
 
   /// <summary>
-  /// Counts missions below Heist whose last entry in CompletedWithBolt45 is true; null or empty
+  /// Counts ranks whose last entry in CompletedWithBolt45 is true; null or empty
   /// rows count as zero.
   /// </summary>
   public static int GetPistolProProgression(SaveGame i_save)
   {
    int count = 0;
-   for(int i = 0; i < (int)MissionID.Heist; ++i)
+   for(int i = 0; i < (int)Ranks.Count; ++i)
    {
     // The length check comes before reading the last element so an empty row does not throw.
     if(i_save.CompletedWithBolt45[i] != null && i_save.CompletedWithBolt45[i].Length > 0 &&
@@ -170,7 +170,7 @@ namespace Paris.Game.Data
   public static int GetSpeedRunnerProgression(SaveGame i_save)
   {
    int count = 0;
-   for(int i = 0; i < (int)MissionID.Heist; ++i)
+   for(int i = 0; i < (int)Ranks.Count; ++i)
    {
     // Missions with no info row are skipped; MissionCompletionCount and BestTime must have at
     // least as many columns as MISSION_INFO for each mission kept.

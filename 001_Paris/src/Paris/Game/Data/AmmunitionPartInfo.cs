@@ -83,7 +83,7 @@ namespace Paris.Game.Data
 
         public virtual SndID SoundFX
         {
-            get { return SndID.Invalid; }
+            get { return SndID.None; }
         }
 
         public virtual ProjectileSettingType ProjectileSetting

@@ -13,8 +13,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.Antiacid };
 		private static readonly ModFX[] m_sideEffects = { ModFX.LightningRod };
 
-		public override int NameLocID { get { return (int)LocID.MENU_ANTIDOTE; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_ANTIDOTE_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModAntidote; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModAntidoteDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }
@@ -33,7 +33,7 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly MaterialRequirement[] m_mats = { new MaterialRequirement( ItemType.DragonFruit, 8 ), new MaterialRequirement( ItemType.Silicon, 2 ), new MaterialRequirement( ItemType.RegularSpring, 2 ), new MaterialRequirement( ItemType.BurningBlood, 1 ) };
 
-		public override int DescriptionLocID { get { return (int)LocID.MENU_ANTIDOTE_PLUS_DESC; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModAntidotePlusDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		/// <summary>
 		/// The shared empty array, which clears the inherited LightningRod side effect.

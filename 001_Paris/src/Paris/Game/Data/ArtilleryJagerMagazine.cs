@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class ArtilleryJagerMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.ArtilleryJagerGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazineartilleryjager; } }
 		/// <summary>
 		/// Returns a new array on each get, so callers can change it without affecting others.
 		/// </summary>

@@ -567,11 +567,11 @@ namespace Paris.Game.Data {
         /// "itmBannerKickstarter15Name".
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         /// <summary>
@@ -596,12 +596,12 @@ namespace Paris.Game.Data {
         /// description. Only the artwork tells the tiers apart.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
             // This uses the shared Kickstarter15 description, as every other tier does.
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -622,11 +622,11 @@ namespace Paris.Game.Data {
         /// This uses the shared Kickstarter15 name, as do all backer tiers.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -646,11 +646,11 @@ namespace Paris.Game.Data {
         /// This uses the shared name key; no "itmBannerKickstarter80Name" lookup is made.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -670,11 +670,11 @@ namespace Paris.Game.Data {
         /// This uses the shared name key, as do the other tiers.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -694,11 +694,11 @@ namespace Paris.Game.Data {
         /// This uses the shared name key, as do the other tiers.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -718,11 +718,11 @@ namespace Paris.Game.Data {
         /// This uses the shared name key, as do the other tiers.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -742,11 +742,11 @@ namespace Paris.Game.Data {
         /// This uses the shared name key, as do the other tiers.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {
@@ -766,11 +766,11 @@ namespace Paris.Game.Data {
         /// This uses the shared name key, as do the other tiers.
         /// </summary>
         public override int NameLocID {
-            get { return (int)LocID.itmKickstarter15Name; }
+            get { return (int)LocID.itmBannerKickstarterName; }
         }
 
         public override int DescriptionLocID {
-            get { return (int)LocID.itmKickstarter15Desc; }
+            get { return (int)LocID.itmBannerKickstarterDesc; }
         }
 
         public override float Price {

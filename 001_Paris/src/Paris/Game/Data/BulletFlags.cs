@@ -31,4 +31,15 @@ namespace Paris.Game.Data
         DeflectOtherProjectiles = 1 << 14,
         DoesntBounceOnJumpThru = 1 << 15
     }
+
+    public static class BulletFlagsExtensions
+    {
+        /// <summary>
+        /// The flags with i_flagsToRemove cleared.
+        /// </summary>
+        public static BulletFlags Remove(this BulletFlags i_flags, BulletFlags i_flagsToRemove)
+        {
+            return i_flags & ~i_flagsToRemove;
+        }
+    }
 }

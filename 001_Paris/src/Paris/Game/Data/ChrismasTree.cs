@@ -40,7 +40,7 @@ namespace Paris.Game.Data
 		/// Gets the type of the animation to attack with.
 		/// </summary>
 		/// <value>The type of the knife animation.</value>
-		public override int KnifeAnim { get { return (int)KnifeAnimList.Knife107; } }
+		public override int KnifeAnim { get { return (int)KnivesAnimList.Christmas; } }
 		/// <summary>
 		/// Gets the required rank.
 		/// </summary>

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class CobrettiMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.CobrettiGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinecobretti; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

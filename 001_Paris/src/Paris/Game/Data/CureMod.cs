@@ -12,8 +12,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { ModFX.AttackDown };
 
-		public override int NameLocID { get { return (int)LocID.MENU_CURE; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_CURE_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModCure; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModCureDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

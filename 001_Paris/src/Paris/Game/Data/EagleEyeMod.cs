@@ -14,8 +14,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.LethalWeapon };
 		private static readonly ModFX[] m_sideEffects = { ModFX.DefenseDown };
 
-		public override int NameLocID { get { return (int)LocID.MENU_EAGLE_EYE; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_EAGLE_EYE_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModEagleEye; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModEagleEyeDescription; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

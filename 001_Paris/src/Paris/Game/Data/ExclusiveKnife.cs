@@ -26,7 +26,7 @@ namespace Paris.Game.Data
 		/// Gets the type of the animation to attack with.
 		/// </summary>
 		/// <value>The type of the knife animation.</value>
-		public override int KnifeAnim { get { return (int)KnifeAnimList.ExclusiveKnife; } }
+		public override int KnifeAnim { get { return (int)KnivesAnimList.Ultrahard; } }
 
 		/// <summary>
 		/// Gets what kind of materials this knife requires.

@@ -12,8 +12,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.Generous };
 		private static readonly ModFX[] m_sideEffects = { ModFX.Coward };
 
-		public override int NameLocID { get { return (int)LocID.MENU_FELLOWSHIP; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_FELLOWSHIP_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModFellowship; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModFellowshipDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

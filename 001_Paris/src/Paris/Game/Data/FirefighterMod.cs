@@ -13,8 +13,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.Fireproof };
 		private static readonly ModFX[] m_sideEffects = { ModFX.Chilly };
 
-		public override int NameLocID { get { return (int)LocID.MENU_FIREFIGHTER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_FIREFIGHTER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModFirefighter; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModFirefighterDescription; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

@@ -8,7 +8,7 @@ namespace Paris.Game.Data {
 	public class FirefighterPlusMod : FirefighterMod {
 		private static readonly MaterialRequirement[] m_mats = { new MaterialRequirement( ItemType.Aramid, 8 ), new MaterialRequirement( ItemType.Silicon, 2 ), new MaterialRequirement( ItemType.RegularSpring, 2 ), new MaterialRequirement( ItemType.SapphireCore, 1 ) };
 
-		public override int DescriptionLocID { get { return (int)LocID.MENU_FIREFIGHTER_PLUS_DESC; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModFirefighterPlusDescription; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		/// <summary>
 		/// The shared empty array, which clears the inherited Chilly side effect.

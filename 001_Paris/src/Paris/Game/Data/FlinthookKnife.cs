@@ -22,7 +22,7 @@ namespace Paris.Game.Data
 		/// ElementalType.Count is used as the element type together with zero elemental damage.
 		/// </summary>
 		public override ElementalType ElmType { get { return ElementalType.Count; } }
-		public override int KnifeAnim { get { return (int)KnifeAnimList.Knife108; } }
+		public override int KnifeAnim { get { return (int)KnivesAnimList.Flinthookanchor; } }
 
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class FreedomFighterMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.FreedomFighterGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinefreedomfighter; } }
 		/// <summary>
 		/// Returns a new array on each get, so callers cannot share or mutate one instance.
 		/// </summary>

@@ -170,7 +170,27 @@ namespace Paris.Game.Data
 
             //New Stats
 			new StatInfo( "STAT_BANNERSCRAFTED", StatType.Int ),
-            new StatInfo("STAT_ORNAMENTSCRAFTED", StatType.Int)
+            new StatInfo("STAT_ORNAMENTSCRAFTED", StatType.Int),
+            new StatInfo("STAT_VKLIBERATION", StatType.Int),
+            new StatInfo("STAT_ARMORCREATION", StatType.Int),
+            new StatInfo("STAT_KICKSTARTERGUN", StatType.Int),
+            new StatInfo("STAT_GHOSTGUN", StatType.Int),
+            new StatInfo("STAT_MACGUN", StatType.Int),
+            new StatInfo("STAT_NEILGUN", StatType.Int),
+            new StatInfo("STAT_SHEGUN", StatType.Int),
+            new StatInfo("STAT_VKGUN", StatType.Int),
+            new StatInfo("STAT_COUNTNOMELEEROUNDS", StatType.Int),
+            new StatInfo("STAT_COUNTDEATHBARRELS", StatType.Int),
+            new StatInfo("STAT_COUNTMISSROUNDS", StatType.Int),
+            new StatInfo("STAT_COUNTCQCPROJKILLED", StatType.Int),
+            new StatInfo("STAT_SAMEBARMELEE", StatType.Int),
+            new StatInfo("STAT_REFILLSHIELD", StatType.Int),
+            new StatInfo("STAT_COLORMATCH", StatType.Int),
+            new StatInfo("STAT_HEADSHOT", StatType.Int),
+            new StatInfo("STAT_SAMEBARRELOAD", StatType.Int),
+            new StatInfo("STAT_OVERKILL", StatType.Int),
+            new StatInfo("STAT_DEFUSEKILLS", StatType.Int),
+            new StatInfo("STAT_STASHES", StatType.Int)
 		};
 	}
 }

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class GhostMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.GhostGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazineghost; } }
 		/// <summary>
 		/// Lowers LeadShot by 10 and raises Homing by 10; returns a new array each get.
 		/// </summary>

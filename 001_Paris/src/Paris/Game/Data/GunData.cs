@@ -365,8 +365,8 @@ namespace Paris.Game.Data
                     // to a whole number.
                     for(int i = 0; i < (int)PartStats.Count; ++i)
                     {
-                        if(i != (int)PartStats.FRT &&
-                           i != (int)PartStats.REL &&
+                        if(i != (int)PartStats.SPD &&
+                           i != (int)PartStats.RLD &&
                            i != (int)PartStats.WT)
                         {
                             mComputedStats[i] = (float)Math.Round(mComputedStats[i]);

@@ -12,8 +12,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.BonusBullet, ModFX.DoubleBullet };
 		private static readonly ModFX[] m_sideEffects = { ModFX.ElementalDown };
 
-		public override int NameLocID { get { return (int)LocID.MENU_GUNNER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_GUNNER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModGunner; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModGunnerDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

@@ -13,8 +13,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { ModFX.Flammable };
 
-		public override int NameLocID { get { return (int)LocID.MENU_HEATER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_HEATER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModHeater; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModHeaterDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

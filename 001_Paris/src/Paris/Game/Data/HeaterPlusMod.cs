@@ -8,7 +8,7 @@ namespace Paris.Game.Data {
 	public class HeaterPlusMod : HeaterMod {
 		private static readonly MaterialRequirement[] m_mats = { new MaterialRequirement( ItemType.ScarletPelt, 4 ), new MaterialRequirement( ItemType.Titanium, 3 ), new MaterialRequirement( ItemType.Silicon, 2 ), new MaterialRequirement( ItemType.Afterburner, 1 ) };
 
-		public override int DescriptionLocID { get { return (int)LocID.MENU_HEATER_PLUS_DESC; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModHeaterPlusDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		/// <summary>
 		/// The shared empty array, which clears the inherited Flammable side effect.

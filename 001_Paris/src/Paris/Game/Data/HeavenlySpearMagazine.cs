@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class HeavenlySpearMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.HeavenlySpearGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazineheavenlyspear; } }
 		/// <summary>
 		/// Swaps the default active reload profile for EasyPerfect.
 		/// </summary>

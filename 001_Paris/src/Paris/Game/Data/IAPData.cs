@@ -27,10 +27,10 @@ namespace Paris.Game.Data
 		/// </summary>
 		public static readonly IAPInfo[] IAP_INFO = new IAPInfo[]
 		{
-			new IAPInfo( "BackerKnife", "245800", IAPType.Item ),
-			new IAPInfo( "BackerKnifeGun", "245801", IAPType.Item ),
-			new IAPInfo( "FlinthookGame", "401710", IAPType.Item ),
-			new IAPInfo( "FlinthookDLC", "245802", IAPType.Item ),
+			new IAPInfo( "BackerKnife", "245800", IAPType.Entitlement ),
+			new IAPInfo( "BackerKnifeGun", "245801", IAPType.Entitlement ),
+			new IAPInfo( "FlinthookGame", "401710", IAPType.Entitlement ),
+			new IAPInfo( "FlinthookDLC", "245802", IAPType.Entitlement ),
 		};
 	}
 }

@@ -136,14 +136,14 @@ namespace Paris.Game.Data
             // false.
             switch (i_stat)
             {
-                case PartStats.DMG:
+                case PartStats.POW:
                 case PartStats.ELM:
                 case PartStats.RNG:
                 case PartStats.SPD:
-                case PartStats.MAG:
+                case PartStats.CAP:
                 case PartStats.ACC:
                     return true;
-                case PartStats.CLP:
+                case PartStats.RLD:
                 case PartStats.WT:
                 default:
                     return false;
@@ -363,16 +363,16 @@ namespace Paris.Game.Data
                 {
                     // The receiver fills MAG and RNG only while they are still zero, so a magazine
                     // or barrel read earlier is not overwritten. Clip always adds.
-                    if (returnVal[(int)PartStats.MAG] == 0.0f)
-                        returnVal[(int)PartStats.MAG] = part.Stats[(int)PartStats.MAG];
-                    returnVal[(int)PartStats.CLP] += part.Stats[(int)PartStats.CLP];
+                    if (returnVal[(int)PartStats.CAP] == 0.0f)
+                        returnVal[(int)PartStats.CAP] = part.Stats[(int)PartStats.CAP];
+                    returnVal[(int)PartStats.RLD] += part.Stats[(int)PartStats.RLD];
                     if (returnVal[(int)PartStats.RNG] == 0.0f)
                         returnVal[(int)PartStats.RNG] = part.Stats[(int)PartStats.RNG];
                 }
                 else if (part is MagazinePartInfo)
                 {
-                    returnVal[(int)PartStats.MAG] = part.Stats[(int)PartStats.MAG];
-                    returnVal[(int)PartStats.CLP] += part.Stats[(int)PartStats.CLP];
+                    returnVal[(int)PartStats.CAP] = part.Stats[(int)PartStats.CAP];
+                    returnVal[(int)PartStats.RLD] += part.Stats[(int)PartStats.RLD];
                 }
                 else if (part is BarrelPartInfo)
                 {
@@ -388,7 +388,7 @@ namespace Paris.Game.Data
             if (mag != null && i_items[(int)WeaponParts.Receiver] != ItemType.None)
             {
                 float default_capacity = ItemData.GetItemInfo<ReceiverPartInfo>(i_items[(int)WeaponParts.Receiver]).DefaultCapacity;
-                float total_capacity = returnVal[(int)PartStats.MAG];
+                float total_capacity = returnVal[(int)PartStats.CAP];
                 float total_power = returnVal[(int)PartStats.POW];
                 returnVal[(int)PartStats.POW] = (float)Math.Ceiling((total_power * default_capacity) / ((total_capacity + default_capacity) / 2.0f));
             }

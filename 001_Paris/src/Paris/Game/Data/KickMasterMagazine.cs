@@ -5,7 +5,7 @@ namespace Paris.Game.Data
 	// Kickmaster
 	public class KickMasterMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.KickMasterGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinekickmaster; } }
 		/// <summary>
 		/// Swaps the default active reload profile for Easy.
 		/// </summary>

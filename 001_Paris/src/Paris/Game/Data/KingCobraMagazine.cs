@@ -8,6 +8,6 @@ namespace Paris.Game.Data
 		/// <summary>
 		/// Only the animation differs from the base magazine.
 		/// </summary>
-		public override int AnimationID { get { return (int)GunAnimList.KingCobraGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinekingcobra; } }
 	}
 }

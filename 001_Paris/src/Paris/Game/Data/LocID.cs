@@ -4292,6 +4292,15 @@ namespace Paris.Game.Data
         npcRadioTalk4Psv,
         netErrJustDisconnectedAdhoc,
         netErrJoinFailed,
+        MSN_THEFALLENCONTINENT,
+        MSN_CALLOUTTOCALIGO,
+        MSN_DESPOTSNIGHTMARE,
+        MSN_SETTINGTHEAKIAANDBAKU,
+        MSN_ARETURNTOTEPUI,
+        MIS_TOWNGATE,
+        mnuModTypeFloor,
+        mnuUnlockProficiency,
+        FoodDebuff,
 
         [Browsable(false)]
         Count,

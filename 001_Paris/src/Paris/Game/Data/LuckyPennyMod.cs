@@ -10,8 +10,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.Lucky };
 		private static readonly ModFX[] m_sideEffects = { ModFX.Poor };
 
-		public override int NameLocID { get { return (int)LocID.MENU_LUCKY_PENNY; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_LUCKY_PENNY_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModLuckyPenny; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModLuckyPennyDescription; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class Mach20Magazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.Mach20Gun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinemach20; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class MagmastormMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.MagmastormGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinemagmastorm; } }
 		/// <summary>
 		/// Large is lowered by only 5 here, not 10; the array is fresh on each get.
 		/// </summary>

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class MandragoraMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.MandragoraGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinemandragora; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

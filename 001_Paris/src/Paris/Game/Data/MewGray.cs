@@ -53,7 +53,7 @@ namespace Paris.Game.Data
                 // Adds a random offset to Cat_Fire_1. This relies on the fire sounds being
                 // consecutive values in SndID.
                 int rand = ParisMath.GetRandom(0, 1);
-                return (SndID)(SndID.GunSpecial_Cat_Fire_1 + rand);
+                return (SndID)(SndID.GunSpecial_Cat_Shot01 + rand);
             }
         }
         #endregion

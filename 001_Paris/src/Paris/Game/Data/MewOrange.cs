@@ -59,7 +59,7 @@ namespace Paris.Game.Data
                 // The random offset is added to Cat_Fire_1, so the fire sound IDs must stay
                 // adjacent in SndID.
                 int rand = ParisMath.GetRandom(0, 1);
-                return (SndID)(SndID.GunSpecial_Cat_Fire_1 + rand);
+                return (SndID)(SndID.GunSpecial_Cat_Shot01 + rand);
             }
         }
         #endregion

@@ -12,8 +12,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { };
 
-		public override int NameLocID { get { return (int)LocID.MENU_MICRO_COMPUTER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_MICRO_COMPUTER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModMicroComputer; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModMicroComputerDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

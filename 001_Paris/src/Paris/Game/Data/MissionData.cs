@@ -1544,13 +1544,13 @@ namespace Paris.Game.Data
             {
                 switch(Scene2d.Active.TypeOfLevel)
                 {
-                    case(Scene2d.LevelType.Camp):
+                    case(Scene2d.LevelType.HQ):
                         return MissionData.AREA_CAMP;
 
-                    case(Scene2d.LevelType.HuntingGround):
+                    case(Scene2d.LevelType.HuntingGrounds):
                         return MissionData.AREA_HUNTINGGROUNDS;
 
-                    case (Scene2d.LevelType.Normal):
+                    case (Scene2d.LevelType.Level):
                         if (MissionData.CurrentMission != null)
                         {
                             // The title is a LocID value, so ToString gives the enum member name,
@@ -1583,7 +1583,7 @@ namespace Paris.Game.Data
             // area.
             if(!i_bPressAToContinue)
             {
-                manager.LoadingType = MissionData.CurrentMission != null ? Engine.Context.ContextManager.LoadingAnimType.Bottom : Engine.Context.ContextManager.LoadingAnimType.Center;
+                manager.LoadingType = Engine.Context.ContextManager.LoadingAnimType.Normal;
                 manager.LoadingText = 3467;
             }
             // Only the host of a connected session reopens the session to joining players on the
@@ -1597,7 +1597,7 @@ namespace Paris.Game.Data
             // Single-player start is requested only when the caller waits for a button press and
             // player 0 is not on keyboard and mouse. The ending branch below forces this back to
             // false.
-            bool bStartAsSinglePlayer = i_bPressAToContinue && PlayerManager.Singleton.Players[0].Controller.GetControllerType() != Paris.System.Input.ParisInputType.KeyMouse;
+            bool bStartAsSinglePlayer = i_bPressAToContinue && PlayerManager.Singleton.Players[0].Controller.GetControllerType() != Paris.System.Input.ParisInputType.Keyboard;
 
             string c_contextAddress = HQ_SCENE;
             float fadeTime = 1.0f;
@@ -1642,7 +1642,7 @@ namespace Paris.Game.Data
 
             // GameExit is broadcast before the context switch, while the old level's objects can
             // still receive it.
-            MessageSystem.Singleton.SendMessage(null, (int)BasicMessages.GameExit);
+            MessageSystem.Singleton.SendMessage(null, (int)MessageType.GameExit);
             // Only the game-specific context manager keeps mission info. The base manager is
             // switched without this update.
             if (manager as GameContextManager != null)
@@ -1662,11 +1662,11 @@ namespace Paris.Game.Data
         public static void GoToHuntingGrounds()
         {
             Engine.Context.ContextManager manager = Engine.Context.ContextManager.Singleton;
-            manager.LoadingType = Engine.Context.ContextManager.LoadingAnimType.Center;
+            manager.LoadingType = Engine.Context.ContextManager.LoadingAnimType.Normal;
             manager.LoadingText = 3467;
             
             AudioManager.Singleton.StopMusic(false);            
-            MessageSystem.Singleton.SendMessage(null, (int)BasicMessages.GameExit);
+            MessageSystem.Singleton.SendMessage(null, (int)MessageType.GameExit);
             if(((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected && ((NetworkManagerBase)NetworkManagerBase.Singleton).IsHost)
             {
                 ((NetworkManagerBase)NetworkManagerBase.Singleton).AllowPlayersToJoin = false;

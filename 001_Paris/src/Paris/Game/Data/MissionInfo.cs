@@ -37,7 +37,7 @@ namespace Paris.Game.Data
     public class MissionInfo
     {
         /// <summary>
-        /// Takes literal strings. Title and description ids are set to MISC_NONE, so TitleString
+        /// Takes literal strings. Title and description ids are set to None, so TitleString
         /// and Description return these strings as they are. The leaderboard key stays empty, so no
         /// leaderboard is ever registered for this mission.
         /// </summary>
@@ -47,10 +47,24 @@ namespace Paris.Game.Data
                             MissionType i_primaryMission, MissionType[] i_secondaryMissions, MissionType i_secretMission,
                             MissionLootItem[] i_lootTable,LocID i_requirement,string i_sMusicTrack)
         {
-            Init((int)LocID.MISC_NONE, l_missionTitle, (int)LocID.MISC_NONE, l_missionDescription, i_level,
+            Init((int)LocID.None, l_missionTitle, (int)LocID.None, l_missionDescription, i_level,
                                                             i_sSceneName, i_fTimeLimit, i_fTimeToBeat,
                                                             i_primaryMission, i_secondaryMissions, i_secretMission,
                                                             i_lootTable, (int)i_requirement, i_sMusicTrack);
+        }
+
+        /// <summary>
+        /// A mission with no prerequisite and no music of its own ("" plays nothing).
+        /// </summary>
+        public MissionInfo(LocID l_missionTitle, LocID l_missionDescription, Level i_level, 
+                            string i_sSceneName, float i_fTimeLimit, float i_fTimeToBeat,
+                            MissionType i_primaryMission, MissionType[] i_secondaryMissions, MissionType i_secretMission,
+                            MissionLootItem[] i_lootTable) : this( l_missionTitle, l_missionDescription, i_level, 
+                                                            i_sSceneName, i_fTimeLimit, i_fTimeToBeat,
+                                                            i_primaryMission, i_secondaryMissions, i_secretMission,
+                                                            i_lootTable, LocID.None, "")
+        {
+
         }
 
         /// <summary>
@@ -62,7 +76,7 @@ namespace Paris.Game.Data
                             MissionLootItem[] i_lootTable, LocID i_requirement, string i_sMusicTrack) : this( l_missionTitle, l_missionDescription, i_level, 
                                                             i_sSceneName, i_fTimeLimit, i_fTimeToBeat,
                                                             i_primaryMission, i_secondaryMissions, i_secretMission,
-                                                            i_lootTable, i_requirement, i_sMusicTrack, (MinimapOverride)null)
+                                                            i_lootTable, i_requirement, i_sMusicTrack, (MinimapOverride?)null)
         {
 
         }
@@ -71,10 +85,10 @@ namespace Paris.Game.Data
         public MissionInfo(LocID l_missionTitle, LocID l_missionDescription, Level i_level, 
                             string i_sSceneName, float i_fTimeLimit, float i_fTimeToBeat,
                             MissionType i_primaryMission, MissionType[] i_secondaryMissions, MissionType i_secretMission,
-                            MissionLootItem[] i_lootTable, LocID i_requirement, string i_sMusicTrack, MinimapOverride minimapOverride )
+                            MissionLootItem[] i_lootTable, LocID i_requirement, string i_sMusicTrack, MinimapOverride? minimapOverride )
         {
-            // Every "MSN" in the enum name is removed, for example MSN_THEFALLENCONTINENT gives
-            // TIMEATTACK__THEFALLENCONTINENT. Renaming the LocID changes the leaderboard key.
+            // Every "MSN" in the enum name is removed, for example msnGunsNBlades gives
+            // TIMEATTACK_GUNSNBLADES. Renaming the LocID changes the leaderboard key.
             m_sLeaderboardKey = "TIMEATTACK_" + l_missionTitle.ToString().ToUpper().Replace("MSN","");
 
             m_mapOverride = minimapOverride;
@@ -87,12 +101,12 @@ namespace Paris.Game.Data
 
         public int Title { get; private set; }
         /// <summary>
-        /// MISC_NONE marks a literal title: the stored string is used instead of a lookup.
+        /// None marks a literal title: the stored string is used instead of a lookup.
         /// </summary>
-        public string TitleString { get { return (Title == (int)LocID.MISC_NONE) ? m_sTitleLoc:LocManager.Singleton.GetString(Title); } }
+        public string TitleString { get { return (Title == (int)LocID.None) ? m_sTitleLoc:LocManager.Singleton.GetString(Title); } }
         public string MusicTrack { get; private set; }
         public int MissionRequirement { get; private set; }
-        public bool HasRequirement { get { return MissionRequirement != (int)LocID.MISC_NONE; } }
+        public bool HasRequirement { get { return MissionRequirement != (int)LocID.None; } }
         public float Timer { get; private set; }
         public MissionLootItem[] LootTable { get; private set; }
         /// <summary>
@@ -101,7 +115,7 @@ namespace Paris.Game.Data
         /// </summary>
         public float CompletionTime { get { return TimeLimit - Timer; } }
         public bool TimeUp { get; private set; }
-        public string Description { get { return (m_iDescriptionLocId == (int)LocID.MISC_NONE) ? m_sDescription : LocManager.Singleton.GetString(m_iDescriptionLocId); } }
+        public string Description { get { return (m_iDescriptionLocId == (int)LocID.None) ? m_sDescription : LocManager.Singleton.GetString(m_iDescriptionLocId); } }
         /// <summary>
         /// Indexes LEVEL_NAME_LOC_ID by the Level value, so that table must have an entry for every
         /// Level.
@@ -152,9 +166,9 @@ namespace Paris.Game.Data
             {
                 for ( int i = 0; i < i_secondaryMissions.Length; ++i )
                 {
-                    // Only index 0 becomes OptionalMission1; every later secondary mission shares
-                    // OptionalMission2.
-                    i_secondaryMissions[i].Priority = i == 0 ? MissionPriority.OptionalMission1 : MissionPriority.OptionalMission2;
+                    // Only index 0 becomes SubMissionA; every later secondary mission shares
+                    // SubMissionB.
+                    i_secondaryMissions[i].Priority = i == 0 ? MissionPriority.SubMissionA : MissionPriority.SubMissionB;
                 }
             }
             if(i_secretMission != null)
@@ -170,7 +184,7 @@ namespace Paris.Game.Data
         public void InitLeaderboard()
         {
             if ( m_sLeaderboardKey.Length > 0 )
-                m_iLeaderboardID = LeaderboardManagerBase.Singleton.Add(new Engine.Leaderboard( 0, m_sLeaderboardKey, LeaderboardBase.SortMode.SortDesc, LeaderboardBase.DisplayType.TimeSeconds));
+                m_iLeaderboardID = LeaderboardManagerBase.Singleton.Add(new Engine.Leaderboard( 0, m_sLeaderboardKey, LeaderboardBase.SortMode.Descending, LeaderboardBase.DisplayType.TimeSeconds));
 
         }
 
@@ -214,7 +228,7 @@ namespace Paris.Game.Data
 
             if(m_mapOverride != null)
             {
-                Engine.Scene.Scene2d.MinimapOverride.Add(m_mapOverride);
+                Engine.Scene.Scene2d.MinimapOverride.Add(m_mapOverride.Value);
             }
 
             var h = PlayerManager.Singleton.HostPlayer;
@@ -250,15 +264,15 @@ namespace Paris.Game.Data
             }
 
             ContextManager i_context = ContextManager.Singleton;
-            i_context.LoadingType = ContextManager.LoadingAnimType.Mission;
-            i_context.LoadingText = LocID.HQ_LOADING_MISSION;
+            i_context.LoadingType = ContextManager.LoadingAnimType.MovingOut;
+            i_context.LoadingText = (int)LocID.mnuMovingOutToDestination;
 
             AudioManager.Singleton.StopMusic(false);
 
 
             // Sent before the context switch, so listeners close out the current level before the
             // scene changes.
-            MessageSystem.Singleton.SendMessage(null, (int)MsgType.LevelEnded, null, false, false);
+            MessageSystem.Singleton.SendMessage(null, (int)MessageType.LevelEnded, null, false, false);
 
 
             if(i_context is GameContextManager)
@@ -391,7 +405,7 @@ namespace Paris.Game.Data
                     Boolean bPlayedTime = Timer <= 60.0;
                     Timer -= (float)(i_fDeltaTime);
                     if ( !bPlayedTime && Timer <= 60.0 )
-                        AudioManager.Singleton.PlaySound( (int)GameAudioCue.Alert_TimeLimitRemaining );
+                        AudioManager.Singleton.PlaySound( (int)SndID.AlarmTimer );
                     if ( Timer <= 0 )
                     {
                         TimeUp = true;
@@ -404,7 +418,7 @@ namespace Paris.Game.Data
         }
 
         string  m_sTitleLoc = "";
-        int m_iDescriptionLocId = (int)LocID.MISC_NONE;
+        int m_iDescriptionLocId = (int)LocID.None;
         string  m_sDescription = "";
         Level m_level = Level.HQ;
         string m_sSceneName = "";
@@ -415,6 +429,6 @@ namespace Paris.Game.Data
         int m_iLeaderboardID = -1;
         string m_sLeaderboardKey = "";
 
-        MinimapOverride m_mapOverride = null;
+        MinimapOverride? m_mapOverride = null;
     };
 }

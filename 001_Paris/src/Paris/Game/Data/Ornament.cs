@@ -108,14 +108,14 @@ namespace Paris.Game.Data
 	{
 		public OrnamentCheeseburger()
 		{
-			// Each requirement is an item type plus an unsigned count. The lists here run from the
+			// Each requirement is an item type plus a count. The lists here run from the
 			// smallest count to the largest.
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.DragonFruit, 5u),
-				new MaterialRequirement(ItemType.Bone, 10u),
-				new MaterialRequirement(ItemType.SmallMeat, 15u),
-				new MaterialRequirement(ItemType.Polymer, 20u)
+				new MaterialRequirement(ItemType.DragonFruit, 5),
+				new MaterialRequirement(ItemType.Bone, 10),
+				new MaterialRequirement(ItemType.SmallMeat, 15),
+				new MaterialRequirement(ItemType.Polymer, 20)
 			};
 			// Recruit, like Private and the other ranks, is turned into a price through
 			// PRICE_FOR_RANKS on each read of Price.
@@ -130,10 +130,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.DragonFruit, 5u),
-				new MaterialRequirement(ItemType.Papaya, 10u),
-				new MaterialRequirement(ItemType.SmallMeat, 15u),
-				new MaterialRequirement(ItemType.Wood, 20u)
+				new MaterialRequirement(ItemType.DragonFruit, 5),
+				new MaterialRequirement(ItemType.Papaya, 10),
+				new MaterialRequirement(ItemType.SmallMeat, 15),
+				new MaterialRequirement(ItemType.Wood, 20)
 			};
 			this.mRank = Ranks.Recruit;
 			this.Animation = TentornamentsAnimList.Pizza;
@@ -146,10 +146,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.RustyPin, 5u),
-				new MaterialRequirement(ItemType.Brass, 10u),
-				new MaterialRequirement(ItemType.Aluminum, 15u),
-				new MaterialRequirement(ItemType.Polymer, 20u)
+				new MaterialRequirement(ItemType.RustyPin, 5),
+				new MaterialRequirement(ItemType.Brass, 10),
+				new MaterialRequirement(ItemType.Aluminum, 15),
+				new MaterialRequirement(ItemType.Polymer, 20)
 			};
 			this.mRank = Ranks.Recruit;
 			this.Animation = TentornamentsAnimList.Pinwheel;
@@ -162,10 +162,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.Glass, 5u),
-				new MaterialRequirement(ItemType.Fabric, 5u),
-				new MaterialRequirement(ItemType.BladeShard, 5u),
-				new MaterialRequirement(ItemType.Steel, 40u)
+				new MaterialRequirement(ItemType.Glass, 5),
+				new MaterialRequirement(ItemType.Fabric, 5),
+				new MaterialRequirement(ItemType.BladeShard, 5),
+				new MaterialRequirement(ItemType.Steel, 40)
 			};
 			this.mRank = Ranks.Private;
 			this.Animation = TentornamentsAnimList.Minerhelmet;
@@ -178,10 +178,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.SulfuricAcid, 5u),
-				new MaterialRequirement(ItemType.Lithium, 10u),
-				new MaterialRequirement(ItemType.Lead, 10u),
-				new MaterialRequirement(ItemType.Brass, 30u)
+				new MaterialRequirement(ItemType.SulfuricAcid, 5),
+				new MaterialRequirement(ItemType.Lithium, 10),
+				new MaterialRequirement(ItemType.Lead, 10),
+				new MaterialRequirement(ItemType.Brass, 30)
 			};
 			this.mRank = Ranks.Private;
 			this.Animation = TentornamentsAnimList.Snailshell;
@@ -194,10 +194,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.RustyPin, 5u),
-				new MaterialRequirement(ItemType.BronzeCoin, 10u),
-				new MaterialRequirement(ItemType.Brass, 15u),
-				new MaterialRequirement(ItemType.Copper, 25u)
+				new MaterialRequirement(ItemType.RustyPin, 5),
+				new MaterialRequirement(ItemType.BronzeCoin, 10),
+				new MaterialRequirement(ItemType.Brass, 15),
+				new MaterialRequirement(ItemType.Copper, 25)
 			};
 			this.mRank = Ranks.Private;
 			this.Animation = TentornamentsAnimList.Weathervane;
@@ -212,9 +212,9 @@ namespace Paris.Game.Data
 			// so callers must not assume four entries.
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.RustyBolt, 10u),
-				new MaterialRequirement(ItemType.Rubber, 10u),
-				new MaterialRequirement(ItemType.Wood, 40u)
+				new MaterialRequirement(ItemType.RustyBolt, 10),
+				new MaterialRequirement(ItemType.Rubber, 10),
+				new MaterialRequirement(ItemType.Wood, 40)
 			};
 			this.mRank = Ranks.Corporal;
 			this.Animation = TentornamentsAnimList.Haniwa;
@@ -227,10 +227,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.BlitzhoundFang, 5u),
-				new MaterialRequirement(ItemType.BlitzhoundPaw, 5u),
-				new MaterialRequirement(ItemType.IronMuzzle, 5u),
-				new MaterialRequirement(ItemType.Lead, 45u)
+				new MaterialRequirement(ItemType.BlitzhoundFang, 5),
+				new MaterialRequirement(ItemType.BlitzhoundPaw, 5),
+				new MaterialRequirement(ItemType.IronMuzzle, 5),
+				new MaterialRequirement(ItemType.Lead, 45)
 			};
 			this.mRank = Ranks.Corporal;
 			this.Animation = TentornamentsAnimList.Minik9;
@@ -243,10 +243,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.Wood, 15u),
-				new MaterialRequirement(ItemType.Copper, 15u),
-				new MaterialRequirement(ItemType.RustyBolt, 15u),
-				new MaterialRequirement(ItemType.BronzeCoin, 15u)
+				new MaterialRequirement(ItemType.Wood, 15),
+				new MaterialRequirement(ItemType.Copper, 15),
+				new MaterialRequirement(ItemType.RustyBolt, 15),
+				new MaterialRequirement(ItemType.BronzeCoin, 15)
 			};
 			this.mRank = Ranks.Corporal;
 			this.Animation = TentornamentsAnimList.Treasure;
@@ -259,10 +259,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.Lead, 5u),
-				new MaterialRequirement(ItemType.StainlessSteel, 10u),
-				new MaterialRequirement(ItemType.Chromium, 20u),
-				new MaterialRequirement(ItemType.Fiberglass, 30u)
+				new MaterialRequirement(ItemType.Lead, 5),
+				new MaterialRequirement(ItemType.StainlessSteel, 10),
+				new MaterialRequirement(ItemType.Chromium, 20),
+				new MaterialRequirement(ItemType.Fiberglass, 30)
 			};
 			this.mRank = Ranks.Sergeant;
 			this.Animation = TentornamentsAnimList.Buddha;
@@ -277,8 +277,8 @@ namespace Paris.Game.Data
 			// here.
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.Bone, 5u),
-				new MaterialRequirement(ItemType.SmallMeat, 60u)
+				new MaterialRequirement(ItemType.Bone, 5),
+				new MaterialRequirement(ItemType.SmallMeat, 60)
 			};
 			this.mRank = Ranks.Sergeant;
 			this.Animation = TentornamentsAnimList.Meat;
@@ -291,10 +291,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.RustySpring, 5u),
-				new MaterialRequirement(ItemType.Brass, 10u),
-				new MaterialRequirement(ItemType.Phosphorus, 15u),
-				new MaterialRequirement(ItemType.Copper, 35u)
+				new MaterialRequirement(ItemType.RustySpring, 5),
+				new MaterialRequirement(ItemType.Brass, 10),
+				new MaterialRequirement(ItemType.Phosphorus, 15),
+				new MaterialRequirement(ItemType.Copper, 35)
 			};
 			this.mRank = Ranks.Sergeant;
 			this.Animation = TentornamentsAnimList.Genielamp;
@@ -308,10 +308,10 @@ namespace Paris.Game.Data
 			// Amounts need not be multiples of 5. This list uses 2, 4 and 14.
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.RubyEye, 2u),
-				new MaterialRequirement(ItemType.BlitzhoundPaw, 4u),
-				new MaterialRequirement(ItemType.RegularPin, 14u),
-				new MaterialRequirement(ItemType.Pelt, 50u)
+				new MaterialRequirement(ItemType.RubyEye, 2),
+				new MaterialRequirement(ItemType.BlitzhoundPaw, 4),
+				new MaterialRequirement(ItemType.RegularPin, 14),
+				new MaterialRequirement(ItemType.Pelt, 50)
 			};
 			this.mRank = Ranks.Lieutenant;
 			this.Animation = TentornamentsAnimList.Cat;
@@ -324,9 +324,9 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.Diamond, 5u),
-				new MaterialRequirement(ItemType.RegularPin, 10u),
-				new MaterialRequirement(ItemType.Glass, 55u)
+				new MaterialRequirement(ItemType.Diamond, 5),
+				new MaterialRequirement(ItemType.RegularPin, 10),
+				new MaterialRequirement(ItemType.Glass, 55)
 			};
 			this.mRank = Ranks.Lieutenant;
 			this.Animation = TentornamentsAnimList.Diamond;
@@ -339,10 +339,10 @@ namespace Paris.Game.Data
 		{
 			this.mMaterials = new MaterialRequirement[]
 			{
-				new MaterialRequirement(ItemType.QualityBrass, 5u),
-				new MaterialRequirement(ItemType.QualityFabric, 10u),
-				new MaterialRequirement(ItemType.Ceramic, 15u),
-				new MaterialRequirement(ItemType.Fiberglass, 40u)
+				new MaterialRequirement(ItemType.QualityBrass, 5),
+				new MaterialRequirement(ItemType.QualityFabric, 10),
+				new MaterialRequirement(ItemType.Ceramic, 15),
+				new MaterialRequirement(ItemType.Fiberglass, 40)
 			};
 			this.mRank = Ranks.Lieutenant;
 			this.Animation = TentornamentsAnimList.Manekineko;

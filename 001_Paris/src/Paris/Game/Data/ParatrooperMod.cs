@@ -12,8 +12,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { };
 
-		public override int NameLocID { get { return (int)LocID.MENU_PARATROOPER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_PARATROOPER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModParatrooper; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModParatrooperDescription; } }
 		/// <summary>
 		/// Overrides the rank formula, so the weight stays 1.2 whatever RequiredRank is.
 		/// </summary>

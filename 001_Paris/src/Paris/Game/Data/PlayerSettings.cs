@@ -349,10 +349,10 @@ namespace Paris.Game.Data
 		};
 		public static readonly int[] PLAYER_NAMES = new int[]
 		{
-			(int)LocID.cskTxt_PlayerOne, //2320,
-			(int)LocID.cskTxt_PlayerTwo,//2321,
-			(int)LocID.shopTxt_PlayerThree,//3896,
-			(int)LocID.shopTxt_PlayerFour//3897
+			(int)LocID.playerKing, //2320,
+			(int)LocID.playerEmpress,//2321,
+			(int)LocID.playerTwo,//3896,
+			(int)LocID.playerBot//3897
 		};
 
 		/// <summary>
@@ -547,28 +547,28 @@ namespace Paris.Game.Data
 		/// </summary>
 		public static readonly int[] RANK_LOC_ID =
 		{
-			(int)LocID.armLvlPrivate,   //243
-			(int)LocID.armLvlCorporal, //244
-			(int)LocID.armLvlSgt, //245
-			(int)LocID.armLvlSocLtr,  //246
-			(int)LocID.armLvlLt,  //247
-			(int)LocID.armLvlSocCapt,  //248
-			(int)LocID.armLvlCapt,  //249
-			(int)LocID.armLvlSocMjr,  //250
-			(int)LocID.armLvlMjr, //251
-			(int)LocID.armLvlSocLtCol,  //252
-			(int)LocID.armLvlSocLtCol  //252
+			(int)LocID.rnkRecruit,   //243
+			(int)LocID.rnkPrivate, //244
+			(int)LocID.rnkCorporal, //245
+			(int)LocID.rnkSergeant,  //246
+			(int)LocID.rnkLieutenant,  //247
+			(int)LocID.rnkCaptain,  //248
+			(int)LocID.rnkMajor,  //249
+			(int)LocID.rnkLieutenantColonel,  //250
+			(int)LocID.rnkColonel, //251
+			(int)LocID.rnkGeneral,  //252
+			(int)LocID.rnkGeneral  //252
 		};
 		/// <summary>
 		/// One text per Weight tier, in the same order as WEIGHTINFO.
 		/// </summary>
 		public static readonly int[] WEIGHT_DESCRIPTION_LOC_ID =
 		{
-			(int)LocID.QM_Medic_Weight,		//931,
-			(int)LocID.QM_Rifleman_Weight,	//932,
-			(int)LocID.QM_HvyRifleman_Weight, //933
-			(int)LocID.QM_Scout_Weight, //934
-			(int)LocID.QM_HvyScout_Weight, //935
+			(int)LocID.mnuEquipLoadLightestDesc,		//931,
+			(int)LocID.mnuEquipLoadLightDesc,	//932,
+			(int)LocID.mnuEquipLoadNormalDesc, //933
+			(int)LocID.mnuEquipLoadHeavyDesc, //934
+			(int)LocID.mnuEquipLoadHeavyestDesc, //935
 		};
 		#endregion
 	}

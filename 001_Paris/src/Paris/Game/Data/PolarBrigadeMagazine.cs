@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class PolarBrigadeMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.PolarBrigadeGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinepolarbrigade; } }
 		/// <summary>
 		/// Lowers LeadShot by 10 and raises Fragment by 13; returns a new array each get.
 		/// </summary>

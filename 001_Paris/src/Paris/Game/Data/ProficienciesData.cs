@@ -83,62 +83,62 @@ namespace Paris.Game.Data
         switch( i_proficiency )
         {
           case ProficiencyType.BruteForce:
-            if( i_player.CurrentSave.Stats[(int)StatsType.CountNoMeleeRounds].GetValue() >= 10 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.CountNoMeleeRounds].GetValue() >= 10 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.Chemistry:
-            if( i_player.CurrentSave.Stats[(int)StatsType.CountDeathBarrels].GetValue() >= 30 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.CountDeathBarrels].GetValue() >= 30 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.CQC:
-            if( i_player.CurrentSave.Stats[(int)StatsType.CountMissRounds].GetValue() >= 50 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.CountMissRounds].GetValue() >= 50 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.ElementalCQC:
-            if( i_player.CurrentSave.Stats[(int)StatsType.CountCQCProjKilled].GetValue() >= 20 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.CountCQCProjKilled].GetValue() >= 20 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.GunFu:
-            if( i_player.CurrentSave.Stats[(int)StatsType.SameBarMelee].GetValue() >= 15 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.SameBarMelee].GetValue() >= 15 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.Medicine:
-            if( i_player.CurrentSave.Stats[(int)StatsType.RefillShield].GetValue() >= 20 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.RefillShield].GetValue() >= 20 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.SelectiveFire:
-            if( i_player.CurrentSave.Stats[(int)StatsType.ColorMatch].GetValue() >= 25 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.ColorMatch].GetValue() >= 25 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.Sniping:
-            if( i_player.CurrentSave.Stats[(int)StatsType.HeadShot].GetValue() >= 20 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.HeadShot].GetValue() >= 20 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.Speedloading:
-            if( i_player.CurrentSave.Stats[(int)StatsType.SameBarReload].GetValue() >= 20 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.SameBarReload].GetValue() >= 20 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.TriggerMastery:
-            if( i_player.CurrentSave.Stats[(int)StatsType.OverKill].GetValue() >= 20 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.OverKill].GetValue() >= 20 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.WeightLifting:
-            if( i_player.CurrentSave.Stats[(int)StatsType.DefuseKills].GetValue() >= 20 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.DefuseKills].GetValue() >= 20 )
               return LockState.Unlocked;
             break;
 
           case ProficiencyType.Storage:
-            if( i_player.CurrentSave.Stats[(int)StatsType.Stashes].GetValue() >= 30 )
+            if( i_player.CurrentSave.Stats[(int)GameStatsID.Stashes].GetValue() >= 30 )
               return LockState.Unlocked;
             break;
 

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class PulsarMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.PulsarGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinepulsar; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

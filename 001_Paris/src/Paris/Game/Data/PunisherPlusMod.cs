@@ -8,7 +8,7 @@ namespace Paris.Game.Data {
 	public class PunisherPlusMod : PunisherMod {
 		private static readonly MaterialRequirement[] m_mats = { new MaterialRequirement( ItemType.Silicon, 4 ), new MaterialRequirement( ItemType.QualityPin, 2 ), new MaterialRequirement( ItemType.TitanCrankshaft, 2 ), new MaterialRequirement( ItemType.ElectronTank, 1 ) };
 
-		public override int DescriptionLocID { get { return (int)LocID.MENU_PUNISHER_PLUS_DESC; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModPunisherPlusDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		/// <summary>
 		/// The shared empty array, which clears the inherited Hunger side effect.

@@ -20,7 +20,7 @@ namespace Paris.Game.Data
             // The float is kept at 100 for this upgrade, as on most guns here.
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

@@ -19,7 +19,7 @@ namespace Paris.Game.Data
             ELMType = ElementalType.Incendiary;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100)
             };
             // No MaterialNeededByPart is set, so part costs stay as GunData's constructor leaves
             // them.

@@ -19,7 +19,7 @@ namespace Paris.Game.Data
             // Assigned before ELMType; order among these setters does not matter.
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100)
             };
             ELMType = ElementalType.Caustic;
             MaterialsNeeded = new MaterialRequirement[4]

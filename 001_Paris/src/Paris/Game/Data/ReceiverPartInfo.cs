@@ -73,15 +73,15 @@ namespace Paris.Game.Data
 
 
                     // The magazine's RS share is taken out below so it is not counted twice.
-                    float magCapacityBonusValue = (DefaultMagazine != null) ? DefaultMagazine.Stats[(int)PartStats.RS] : 0.0f;
+                    float magCapacityBonusValue = (DefaultMagazine != null) ? DefaultMagazine.Stats[(int)PartStats.RLD] : 0.0f;
 
                     mComputedStats[(int)PartStats.POW] = Gun.Stats[(int)PartStats.POW] * GetPartRatio(PartStats.POW);
                     mComputedStats[(int)PartStats.ELM] = Gun.Stats[(int)PartStats.ELM] * GetPartRatio(PartStats.ELM);
                     // A fitted barrel owns BC, so the receiver reports zero for it.
-                    mComputedStats[(int)PartStats.BC] = Gun.GunParts.Any(g => g is BarrelPartInfo) ? 0.0f : Gun.Stats[(int) PartStats.BC];
-                    mComputedStats[(int)PartStats.FC] = Gun.Stats[(int)PartStats.FC];
+                    mComputedStats[(int)PartStats.RNG] = Gun.GunParts.Any(g => g is BarrelPartInfo) ? 0.0f : Gun.Stats[(int) PartStats.RNG];
+                    mComputedStats[(int)PartStats.SPD] = Gun.Stats[(int)PartStats.SPD];
                     // Example: gun RS 12 with a magazine RS 4 gives the receiver 8.
-                    mComputedStats[(int)PartStats.RS] = Gun.Stats[(int)PartStats.RS] - magCapacityBonusValue;
+                    mComputedStats[(int)PartStats.RLD] = Gun.Stats[(int)PartStats.RLD] - magCapacityBonusValue;
                     // IsSubclassOf matches only types derived from the machine gun base. Those
                     // keep the gun's full capacity.
                     if(GetType().IsSubclassOf(typeof(MachinGunReceiverPartInfo)))

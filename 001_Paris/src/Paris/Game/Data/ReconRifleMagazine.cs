@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class ReconRifleMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.ReconRifleGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinereconrifle; } }
 		/// <summary>
 		/// Swaps the default active reload profile for Easy.
 		/// </summary>

@@ -20,7 +20,7 @@ namespace Paris.Game.Data
             ELMType = ElementalType.Cryogenic;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

@@ -12,8 +12,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { ModFX.Heartburn };
 
-		public override int NameLocID { get { return (int)LocID.MENU_RESISTOR; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_RESISTOR_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModResistor; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModResistorDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

@@ -19,7 +19,7 @@ namespace Paris.Game.Data
             ELMType = ElementalType.Electrical;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100)
             };
             // Last requirement is a single FuelCell.
             MaterialsNeeded = new MaterialRequirement[4]

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class Reyder47Magazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.Reyder47Gun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinereyder47; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

@@ -13,8 +13,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { ModFX.Jinx };
 
-		public override int NameLocID { get { return (int)LocID.MENU_RICH; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_RICH_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModRich; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModRichDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

@@ -37,7 +37,7 @@ namespace Paris.Game.Data
 		/// </summary>
 		public override Game.Data.Ranks RequiredRank { get{ return Ranks.Major; } }
 		public override float Price { get{ return 1149.95f; } }
-		public override int AnimationID { get { return (int)GunAnimList.STANAGGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinestanag; } }
 		public override float[] Stats { get { return m_stats; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override GunType GunType { get { return GunType.AssaultRifle; } }

@@ -18,7 +18,7 @@ namespace Paris.Game.Data
             GunType = GunType.Shotgun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100)
             };
             // Four whole-gun materials, no per-part list.
             MaterialsNeeded = new MaterialRequirement[4]

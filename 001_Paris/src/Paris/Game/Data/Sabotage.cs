@@ -19,8 +19,8 @@ namespace Paris.Game.Data
             // Two entries, each with its own float; both are 100 here.
             AmmoUpgrades = new AmmunitionTypeUpgrade[2]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f),
-            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100),
+            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class SabotageMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.SabotageGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinesabotage; } }
 		/// <summary>
 		/// Swaps the default active reload profile for EasyPerfect.
 		/// </summary>

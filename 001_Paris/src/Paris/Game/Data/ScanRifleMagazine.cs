@@ -7,6 +7,6 @@ namespace Paris.Game.Data
 		/// <summary>
 		/// Only the animation differs from the base magazine.
 		/// </summary>
-		public override int AnimationID { get { return (int)GunAnimList.ScanRifleGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinescanrifle; } }
 	}
 }

@@ -18,7 +18,7 @@ namespace Paris.Game.Data
             GunType = GunType.MachineGun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100)
             };
             // Four whole-gun materials, no per-part list.
             MaterialsNeeded = new MaterialRequirement[4]

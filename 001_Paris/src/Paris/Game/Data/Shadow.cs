@@ -18,7 +18,7 @@ namespace Paris.Game.Data
             GunType = GunType.SubMachineGun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Bounce, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Bounce, 100)
             };
             // Three whole-gun materials; no element or per-part list is set.
             MaterialsNeeded= new MaterialRequirement[3]

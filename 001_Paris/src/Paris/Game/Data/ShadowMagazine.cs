@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class ShadowMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.ShadowGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazineshadow; } }
 		/// <summary>
 		/// Lowers LeadShot by 10 and raises Bounce by 14; returns a new array each get.
 		/// </summary>

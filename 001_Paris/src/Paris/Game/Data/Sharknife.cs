@@ -18,7 +18,7 @@ namespace Paris.Game.Data
 		public override float RawDamage { get { return 900; } }
 		public override float ELMDamage { get { return 300; } }
 		public override ElementalType ElmType { get { return ElementalType.Electrical; } }
-		public override int KnifeAnim { get { return (int)KnifeAnimList.Sharknife; } }
+		public override int KnifeAnim { get { return (int)KnivesAnimList.Sharknife; } }
 
 		/// <summary>
 		/// Returns the same static array on every call, so callers share one instance.

@@ -19,7 +19,7 @@ namespace Paris.Game.Data
             ELMType = ElementalType.Electrical;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

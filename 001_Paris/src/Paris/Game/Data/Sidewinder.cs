@@ -20,7 +20,7 @@ namespace Paris.Game.Data
             GunType = GunType.SubMachineGun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Homing, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Homing, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

@@ -29,19 +29,19 @@ namespace Paris.Game.Data
         protected override void ComputeStats()
         {
             mComputedStats = new float[8];
-            mComputedStats[(int)Stat.AmmTypes] = 0f;
-            mComputedStats[(int)Stat.FireRate] = this.Gun.Stats[(int)Stat.FireRate] * this.GetPartRatio(PartStats.ELM);
-            mComputedStats[(int)Stat.Power] = 0f;
-            mComputedStats[(int)Stat.Precision] = 0f;
-            mComputedStats[(int)Stat.Reload] = 0f;
-            mComputedStats[(int)Stat.Ergonomy] = 0f;
-            mComputedStats[(int)Stat.Accuracy] = this.Gun.Stats[(int)Stat.Accuracy] * this.GetPartRatio(PartStats.ACC);
-            mComputedStats[(int)Stat.Weight] = this.Gun.Stats[(int)Stat.Weight] * this.GetPartRatio(PartStats.WT);
+            mComputedStats[(int)PartStats.POW] = 0f;
+            mComputedStats[(int)PartStats.ELM] = this.Gun.Stats[(int)PartStats.ELM] * this.GetPartRatio(PartStats.ELM);
+            mComputedStats[(int)PartStats.RNG] = 0f;
+            mComputedStats[(int)PartStats.SPD] = 0f;
+            mComputedStats[(int)PartStats.RLD] = 0f;
+            mComputedStats[(int)PartStats.CAP] = 0f;
+            mComputedStats[(int)PartStats.ACC] = this.Gun.Stats[(int)PartStats.ACC] * this.GetPartRatio(PartStats.ACC);
+            mComputedStats[(int)PartStats.WT] = this.Gun.Stats[(int)PartStats.WT] * this.GetPartRatio(PartStats.WT);
 
             BarrelPartInfo barrel = this.Gun.GunParts.Where(g => g is BarrelPartInfo).FirstOrDefault() as BarrelPartInfo;
             if (barrel != null)
             {
-                mComputedStats[(int)Stat.Accuracy] -= barrel.Stats[(int)Stat.Accuracy] * this.GetPartRatio(PartStats.ACC);
+                mComputedStats[(int)PartStats.ACC] -= barrel.Stats[(int)PartStats.ACC] * this.GetPartRatio(PartStats.ACC);
             }
         }
 	}

@@ -20,8 +20,8 @@ namespace Paris.Game.Data
             // Upgrade floats written as 100f, same value as 100.0f elsewhere.
             AmmoUpgrades = new AmmunitionTypeUpgrade[2]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100f),
-            new AmmunitionTypeUpgrade(AmmunitionType.Bounce, 100f)
+            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100),
+            new AmmunitionTypeUpgrade(AmmunitionType.Bounce, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

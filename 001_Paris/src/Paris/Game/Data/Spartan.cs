@@ -19,8 +19,8 @@ namespace Paris.Game.Data
             // The Pierce upgrade float is 90, unlike the usual 100.
             AmmoUpgrades = new AmmunitionTypeUpgrade[2]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f),
-            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 90.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100),
+            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 90)
             };
             MaterialsNeeded = new MaterialRequirement[4]
             {

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class SpecOpsRifleMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.SpecOpsRifleGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinespecopsrifle; } }
 		/// <summary>
 		/// Raises Large by 9 while lowering LeadShot by 10; fresh array on each get.
 		/// </summary>

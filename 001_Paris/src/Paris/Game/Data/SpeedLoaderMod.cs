@@ -14,8 +14,8 @@ namespace Paris.Game.Data {
 		/// </summary>
 		private static readonly ModFX[] m_sideEffects = { ModFX.TriggerLazy };
 
-		public override int NameLocID { get { return (int)LocID.MENU_SPEED_LOADER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_SPEED_LOADER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModSpeedloader; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModSpeedloaderDesc; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class SpitfireMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.SpitfireGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinespitfire; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

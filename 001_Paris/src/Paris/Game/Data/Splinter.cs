@@ -20,8 +20,8 @@ namespace Paris.Game.Data
             // Two upgrades; each entry is kept independently.
             AmmoUpgrades = new AmmunitionTypeUpgrade[2]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Fragment, 100.0f),
-            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Fragment, 100),
+            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100)
             };
             // Four whole-gun materials, including DepletedUranium.
             MaterialsNeeded = new MaterialRequirement[4]

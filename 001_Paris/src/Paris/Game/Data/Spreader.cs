@@ -18,8 +18,8 @@ namespace Paris.Game.Data
             GunType = GunType.Shotgun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[2]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100.0f),
-            new AmmunitionTypeUpgrade(AmmunitionType.Fragment, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100),
+            new AmmunitionTypeUpgrade(AmmunitionType.Fragment, 100)
             };
             // Three whole-gun materials, no element set.
             MaterialsNeeded = new MaterialRequirement[3]

@@ -10,8 +10,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.SpeedUp };
 		private static readonly ModFX[] m_sideEffects = { ModFX.DefenseDown };
 
-		public override int NameLocID { get { return (int)LocID.MENU_SPRINTER; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_SPRINTER_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModSprinter; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModSprinterDesc; } }
 		/// <summary>
 		/// A fixed weight instead of the rank formula. SprinterPlusMod repeats the same value.
 		/// </summary>

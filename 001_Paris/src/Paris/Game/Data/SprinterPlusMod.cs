@@ -8,7 +8,7 @@ namespace Paris.Game.Data {
 	public class SprinterPlusMod : SprinterMod {
 		private static readonly MaterialRequirement[] m_mats = { new MaterialRequirement( ItemType.QualityFabric, 6 ), new MaterialRequirement( ItemType.Leather, 2 ), new MaterialRequirement( ItemType.Silicon, 2 ), new MaterialRequirement( ItemType.RegularSpring, 2 ) };
 
-		public override int DescriptionLocID { get { return (int)LocID.MENU_SPRINTER_PLUS_DESC; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModSprinterPlusDesc; } }
 		/// <summary>
 		/// Kept at 0.5. Without this override the inherited getter would still return 0.5.
 		/// </summary>

@@ -7,6 +7,6 @@ namespace Paris.Game.Data
 		/// <summary>
 		/// Reuses the STANAGGun animation without any other STANAG data.
 		/// </summary>
-		public override int AnimationID { get { return (int)GunAnimList.STANAGGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinestanag; } }
 	}
 }

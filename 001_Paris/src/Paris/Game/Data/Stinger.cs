@@ -18,7 +18,7 @@ namespace Paris.Game.Data
             GunType = GunType.SubMachineGun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Pierce, 100)
             };
             // Four whole-gun materials, including TitanPlate.
             MaterialsNeeded = new MaterialRequirement[4]

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class StingerMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.StingerGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinestinger; } }
 		/// <summary>
 		/// Raises Pierce by 9 and lowers LeadShot by 10; fresh array on each get.
 		/// </summary>

@@ -8,6 +8,6 @@ namespace Paris.Game.Data
 		/// Draws at Over priority instead of the base Under priority.
 		/// </summary>
 		public override float Priority { get { return GunPartPriority.Over.GetValue(); } }
-		public override int AnimationID { get { return (int)GunAnimList.StrikerGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinestriker; } }
 	}
 }

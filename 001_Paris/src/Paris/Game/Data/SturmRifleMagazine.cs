@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class SturmRifleMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.SturmGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinesturmrifle; } }
 		/// <summary>
 		/// Returns a fresh array on every get, with Large and LeadShot both at -10.
 		/// </summary>

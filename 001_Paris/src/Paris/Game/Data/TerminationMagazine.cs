@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class TerminationMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.TerminationGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinetermination; } }
 		/// <summary>
 		/// Swaps the default active reload profile for Easy.
 		/// </summary>

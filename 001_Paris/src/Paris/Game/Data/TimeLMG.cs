@@ -24,8 +24,8 @@ namespace Paris.Game.Data
             // Two upgrades, Large and LeadShot.
             AmmoUpgrades = new AmmunitionTypeUpgrade[2]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100.0f),
-            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Large, 100),
+            new AmmunitionTypeUpgrade(AmmunitionType.LeadShot, 100)
             };
             MaterialsNeeded = new MaterialRequirement[3]
             {

@@ -8,7 +8,7 @@ namespace Paris.Game.Data
 		/// Draws at Over priority instead of Under, and also lowers Large and LeadShot by 10 each.
 		/// </summary>
 		public override float Priority { get { return GunPartPriority.Over.GetValue(); } }
-		public override int AnimationID { get { return (int)GunAnimList.TommyGunGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinetommygun; } }
 		public override AmmunitionTypeUpgrade[] AmmTypeUpgrade
 		{
 			get

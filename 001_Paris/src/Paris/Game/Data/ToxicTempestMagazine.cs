@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class ToxicTempestMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.ToxicTempestGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinetoxictempest; } }
 		/// <summary>
 		/// Returns a new array on each get, lowering both Large and LeadShot by 10.
 		/// </summary>

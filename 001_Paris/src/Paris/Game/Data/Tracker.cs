@@ -18,7 +18,7 @@ namespace Paris.Game.Data
             GunType = GunType.HandGun;
             AmmoUpgrades = new AmmunitionTypeUpgrade[1]
             {
-            new AmmunitionTypeUpgrade(AmmunitionType.Homing, 100.0f)
+            new AmmunitionTypeUpgrade(AmmunitionType.Homing, 100)
             };
             // Last requirement is a single IronMuzzle.
             MaterialsNeeded = new MaterialRequirement[4]

@@ -4,7 +4,7 @@ namespace Paris.Game.Data
 {
 	public class TributeMagazine : MagazinePartInfo
 	{
-		public override int AnimationID { get { return (int)GunAnimList.TributeGun; } }
+		public override int AnimationID { get { return (int)MagazineAnimList.Magazinetribute; } }
 		/// <summary>
 		/// Swaps the default active reload profile for EasyPerfect.
 		/// </summary>

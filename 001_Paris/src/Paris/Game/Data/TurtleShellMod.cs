@@ -13,8 +13,8 @@ namespace Paris.Game.Data {
 		private static readonly ModFX[] m_skills = { ModFX.DefenseUp };
 		private static readonly ModFX[] m_sideEffects = { ModFX.Clumsy };
 
-		public override int NameLocID { get { return (int)LocID.MENU_TURTLE_SHELL; } }
-		public override int DescriptionLocID { get { return (int)LocID.MENU_TURTLE_SHELL_DESC; } }
+		public override int NameLocID { get { return (int)LocID.itmModTurtleShell; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModTurtleShellDescription; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		public override ModFX[] Skills { get { return m_skills; } }
 		public override ModFX[] SideEffects { get { return m_sideEffects; } }

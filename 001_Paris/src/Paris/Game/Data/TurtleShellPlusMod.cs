@@ -8,7 +8,7 @@ namespace Paris.Game.Data {
 	public class TurtleShellPlusMod : TurtleShellMod {
 		private static readonly MaterialRequirement[] m_mats = { new MaterialRequirement( ItemType.Ceramic, 5 ), new MaterialRequirement( ItemType.QualityPin, 2 ), new MaterialRequirement( ItemType.Silicon, 2 ), new MaterialRequirement( ItemType.TurtleShell, 1 ) };
 
-		public override int DescriptionLocID { get { return (int)LocID.MENU_TURTLE_SHELL_PLUS_DESC; } }
+		public override int DescriptionLocID { get { return (int)LocID.itmModTurtleShellPlusDescription; } }
 		public override MaterialRequirement[] MaterialsNeeded { get { return m_mats; } }
 		/// <summary>
 		/// The shared empty array, which clears the inherited Clumsy side effect.

@@ -396,7 +396,7 @@ namespace Paris.Game.HUD
 
                             // Shaky!
                         Scene2d.Active.ApplyGeneralCameraShake(new Vector2(0, 10), 0.3f);
-                        AudioManager.Singleton.PlaySound(SoundEffectID.missionComplete_show);
+                        AudioManager.Singleton.PlaySound((int)SndID.MissionStamp);
                     }
                         break;
 
@@ -411,7 +411,7 @@ namespace Paris.Game.HUD
                         // Flash banner
                     case BannerState.Flash:
                     {
-                        AudioManager.Singleton.PlaySound(i_missionStatus == MissionStatus.Completed ? SoundEffectID.missionComplete_sucessfulFlash : SoundEffectID.missionComplete_failedFlash);
+                        AudioManager.Singleton.PlaySound(i_missionStatus == MissionStatus.Completed ? (int)SndID.ObjectiveComplete : (int)SndID.CantDo);
                         m_missionBannerState++;
                         m_fLocalTimer = MISSIONBANNER_TIMING[(int) m_missionBannerState];
                     }
@@ -488,7 +488,7 @@ namespace Paris.Game.HUD
 
                     // Idle waits until the scene reports a level type. Any level type other than
                     // these three leaves the HUD in Idle.
-                    if(Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Normal)
+                    if(Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
                     {
                         m_fsm.ChangeState((int) States.OnMission);
                     }
@@ -496,7 +496,7 @@ namespace Paris.Game.HUD
                     {
                         m_fsm.ChangeState((int)States.InHQ);
                     }
-                    else if(Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Hunting)
+                    else if(Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HuntingGrounds)
                     {
                         m_fsm.ChangeState((int)States.Hunting);
                     }
@@ -729,7 +729,7 @@ namespace Paris.Game.HUD
                         mission.UpdateLeaderboard();
                     }
 
-                    StatsManagerBase.Singleton.IncrementStatAll(PlayerStats.MISSION_SUCCESS, 1.0f);
+                    StatsManagerBase.Singleton.IncrementStatAll((int)GameStatsID.MissionComplete, 1.0f);
                     break;
                 case FSM.StateStep.Tick:
                     UpdateMissionCompletion(i_fDeltaTime, MissionStatus.Completed);
@@ -755,7 +755,7 @@ namespace Paris.Game.HUD
 
                         AudioManager.Singleton.PlayMusic("12_Mission_Failed", false, false);
 
-                        StatsManagerBase.Singleton.IncrementStatAll(PlayerStats.MISSION_FAILURE, 1.0f);
+                        StatsManagerBase.Singleton.IncrementStatAll((int)GameStatsID.MissionFail, 1.0f);
                     }
                     break;
                 case FSM.StateStep.Tick:

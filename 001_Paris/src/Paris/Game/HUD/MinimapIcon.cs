@@ -7,7 +7,7 @@ namespace Paris.Game.HUD
 {
     public class MinimapIcon : GameObject2d
     {
-		[GameObjectAttributes()]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		[global::System.ComponentModel.Category("Instance")]
 		[global::System.ComponentModel.Description("Animation Set")]
 		[FilePath("2d\\Animations\\", "JSON (.json)|*.json")]
@@ -17,7 +17,7 @@ namespace Paris.Game.HUD
 			set { m_animatedObject.AnimationSetPath = value; }
 		}
 
-        [GameObjectAttributes()]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [global::System.ComponentModel.Category("Instance")]
         [global::System.ComponentModel.Description("Animation to play")]
         public int AnimationID
@@ -54,7 +54,7 @@ namespace Paris.Game.HUD
 
         public override Rectangle GetSelectionZone()
         {
-            Rectangle i_zone = m_animatedObject.GetCurrentFrameRect(true);
+            Rectangle i_zone = m_animatedObject.GetCurrentFrameRect();
             // Frames 2 pixels wide or narrower are widened to a 10x10 box, so the icon can still
             // be selected in the editor.
             if (i_zone.Width <= 2)

@@ -691,14 +691,14 @@ namespace Paris.Game.HUD
 					{
 						Intro.InTitleScreen = true;
 
-						AudioManager.Singleton.StopMusic();
+						AudioManager.Singleton.StopMusic(false);
 						ContextManager.Singleton.SwitchToContext("2d\\Level\\Scene2d\\Intro", 1.0f, Color.Black, false, false, null);
 					}
 
 					else
 					{
-						ParisInputType pressType = InputManager.Singleton.SomeonePressedStart();
-						if (pressType != ParisInputType.NONE)
+						ParisInputType pressType = InputManager.Singleton.SomeonePressedStart(false);
+						if (pressType != ParisInputType.None)
 						{
 							PressedStart(pressType);
 						}
@@ -713,8 +713,8 @@ namespace Paris.Game.HUD
 					// Copyright text
 
                     int font = 0;
-                    renderer.DrawTextAligned(font, TITLESCREEN_COPY_LINE2_POS + TITLESCREEN_COPY_LINE_SHADOW_OFFSET, TITLESCREEN_COPY_LINE_2, Color.Black, Renderer.Alignement.Center);
-					renderer.DrawTextAligned(font, TITLESCREEN_COPY_LINE2_POS, TITLESCREEN_COPY_LINE_2, TITLESCREEN_TEXT_COLOR, Renderer.Alignement.Center);
+                    renderer.DrawTextAligned(font, TITLESCREEN_COPY_LINE2_POS + TITLESCREEN_COPY_LINE_SHADOW_OFFSET, TITLESCREEN_COPY_LINE_2, Color.Black, Renderer.Alignement.Centered);
+					renderer.DrawTextAligned(font, TITLESCREEN_COPY_LINE2_POS, TITLESCREEN_COPY_LINE_2, TITLESCREEN_TEXT_COLOR, Renderer.Alignement.Centered);
 
 
 
@@ -722,7 +722,7 @@ namespace Paris.Game.HUD
 					// hides for the last 0.5 seconds.
 					if (m_fBlinkTimer > BLINK_OUT_DURATION)
 					{
-						Renderer.Singleton.DrawTextAligned(0, TITLESCREEN_PRESSSTART_POS, LocManager.Singleton.GetString(EngineStrings.PRESS_START), Color.White, Renderer.Alignement.Center);
+						Renderer.Singleton.DrawTextAligned(0, TITLESCREEN_PRESSSTART_POS, LocManager.Singleton.GetString((int)LocID.mnuPressStart), Color.White, Renderer.Alignement.Centered);
 					}
 
 					break;

@@ -11,6 +11,7 @@ using Paris.Game.Data;
 using System.Linq;
 using Paris.Engine;
 using Microsoft.Xna.Framework;
+using Paris.Engine.Controller;
 
 namespace Paris.Game.Menu
 {
@@ -93,7 +94,7 @@ namespace Paris.Game.Menu
                 {
                     
                    MissionData.GoToHQ(false);
-                   ((GameContextManager)ContextManager.Singleton).LoadingType = ContextManager.LoadingAnimType.MoneyShield;
+                   ((GameContextManager)ContextManager.Singleton).LoadingType = ContextManager.LoadingAnimType.Normal;
                 }
             }
             else if (PlayerManager.Singleton.Players.Count < 4)
@@ -101,7 +102,7 @@ namespace Paris.Game.Menu
                 // A press from an input device already in use is ignored, so one device cannot add
                 // two players.
                 ParisInputType type = InputManager.Singleton.SomeonePressedA(false, true);
-                if (type != ParisInputType.NoInput)
+                if (type != ParisInputType.None)
                 {
                     Boolean inputAlreadyPlaying = false;
                     foreach (PlayerInfo player in PlayerManager.Singleton.Players)

@@ -563,7 +563,7 @@ namespace Paris.Game.Menu
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    m_buttonDisplay.ActiveButtons = MenuButtons.None;
+                    m_buttonDisplay.ActiveButtons = 0;
                     break;
                 case FSM.StateStep.Tick:
                     break;
@@ -614,7 +614,7 @@ namespace Paris.Game.Menu
             {
                 case FSM.StateStep.Constructor:
                     {
-                        m_buttonDisplay.ActiveButtons = MenuButtons.None;
+                        m_buttonDisplay.ActiveButtons = 0;
 
                         if (m_playerInfo != null)
 
@@ -830,7 +830,7 @@ namespace Paris.Game.Menu
                             bool l_Accept;
                             // Keyboard players confirm with Enter and cancel with Escape, because
                             // the other keys are being typed into the name.
-                            if (m_menu.Ctrl.GetControllerType() == ParisInputType.KeyboardController)
+                            if (m_menu.Ctrl.GetControllerType() == ParisInputType.Keyboard)
                                 l_Accept = InputManager.Singleton.IsKeyJustPressed(Keys.Enter);
                             else
                                 l_Accept = m_menu.Ctrl.Accept();
@@ -859,7 +859,7 @@ namespace Paris.Game.Menu
                             else
                             {
                                 bool l_Cancel;
-                                if (m_menu.Ctrl.GetControllerType() == ParisInputType.KeyboardController)
+                                if (m_menu.Ctrl.GetControllerType() == ParisInputType.Keyboard)
                                     l_Cancel = InputManager.Singleton.IsKeyJustPressed(Keys.Escape);
                                 else
                                     l_Cancel = m_menu.Ctrl.Cancel();

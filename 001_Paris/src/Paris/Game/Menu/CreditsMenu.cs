@@ -213,7 +213,7 @@ namespace Paris.Game.Menu
         {
             // Enter is read here only for a real input device; emulated input goes through Accept
             // instead.
-            if ( m_menu.Ctrl.GetControllerType() != ParisInputType.Emulated )
+            if ( m_menu.Ctrl.GetControllerType() != ParisInputType.Network )
             {
                 if ( InputManager.Singleton.IsKeyJustPressed( Keys.Enter ) )
                 {
@@ -253,7 +253,7 @@ namespace Paris.Game.Menu
             Vector2 renderPos = m_terminal.Position2D - new Vector2( 0, 26 );
             for ( int i = m_terminalStringsToDisplay.Count - 1; -1 < i; --i )
             {
-                renderer.DrawText( (int)GameFonts.FontType.ComputerFontSmall, renderPos, m_terminalStringsToDisplay[i], Color.White );
+                renderer.DrawText( (int)FontData.FontType.ComputerFontSmall, renderPos, m_terminalStringsToDisplay[i], Color.White );
                 renderPos -= new Vector2( 0, 8 );
             }
 
@@ -282,17 +282,17 @@ namespace Paris.Game.Menu
             Renderer renderer = Renderer.Singleton;
 
             // Render Category
-            renderer.DrawTextAligned( (int)GameFonts.FontType.MenuFont, CREDITS_POS, "CREDITS", Color.White, Renderer.Alignement.Center );
+            renderer.DrawTextAligned( (int)FontData.FontType.MenuFont, CREDITS_POS, "CREDITS", Color.White, Renderer.Alignement.Centered );
             
             Vector2 renderPos = CATEGORY_POS;
-            renderer.DrawTextAligned( (int)GameFonts.FontType.MenuFont, renderPos, CreditsData.TEAM[m_iCurrentNameCatefory].CategoryName, accentColor, Renderer.Alignement.Center );
+            renderer.DrawTextAligned( (int)FontData.FontType.MenuFont, renderPos, CreditsData.TEAM[m_iCurrentNameCatefory].CategoryName, accentColor, Renderer.Alignement.Centered );
 
             // Render Names
             foreach ( var info in CreditsData.TEAM[m_iCurrentNameCatefory].Info )
             {
                 renderPos += NAME_OFFSET;
                 // Entries flagged as titles use the accent colour.
-                renderer.DrawTextAligned( (int)GameFonts.FontType.MenuFont, renderPos, info.Name, info.Title ? accentColor : textColor, Renderer.Alignement.Center );
+                renderer.DrawTextAligned( (int)FontData.FontType.MenuFont, renderPos, info.Name, info.Title ? accentColor : textColor, Renderer.Alignement.Centered );
             }
             
         }

@@ -48,7 +48,7 @@ namespace Paris.Game.Menu
         {
             base.Init();
 
-            bool bUsesController = m_controller.GetControllerType() >= ParisInputType.XBox360 && m_controller.GetControllerType() <= ParisInputType.PS3;
+            bool bUsesController = m_controller.GetControllerType() >= ParisInputType.Controller1 && m_controller.GetControllerType() <= ParisInputType.Controller4;
 
             m_slides = new Texture2D[HOWTOPLAY_SLIDES_CONTROLLER.Length];
 

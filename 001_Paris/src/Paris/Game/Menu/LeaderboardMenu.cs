@@ -288,8 +288,8 @@ namespace Paris.Game.Menu
             Renderer renderer = Renderer.Singleton;
             // Headers and arrows are drawn in every state. The rows, the selection bar and the
             // filter prompt are drawn only when idle.
-            renderer.DrawTextAligned(0, LEADERBOARD_LEADERBOARD_TITLE, LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].Name, Color.White, Renderer.Alignement.Middle);
-            renderer.DrawTextAligned(0, LEADERBOARD_LEADERBOARD_HEADER_RANK_POS, LocManager.Singleton.GetString(925).ToUpper(), LEADERBOARD_HEADER_COLOR, Renderer.Alignement.Middle);
+            renderer.DrawTextAligned(0, LEADERBOARD_LEADERBOARD_TITLE, LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].Name, Color.White, Renderer.Alignement.Centered);
+            renderer.DrawTextAligned(0, LEADERBOARD_LEADERBOARD_HEADER_RANK_POS, LocManager.Singleton.GetString(925).ToUpper(), LEADERBOARD_HEADER_COLOR, Renderer.Alignement.Centered);
             renderer.DrawText(0, LEADERBOARD_LEADERBOARD_HEADER_GAMERTAG_POS, LocManager.Singleton.GetString(10), LEADERBOARD_HEADER_COLOR);
             renderer.DrawTextAligned(0, LEADERBOARD_LEADERBOARD_HEADER_SCORE_POS, LocManager.Singleton.GetString(11), LEADERBOARD_HEADER_COLOR, Renderer.Alignement.Right);
 
@@ -320,9 +320,9 @@ namespace Paris.Game.Menu
                         // A negative rank means the entry carries no rank of its own. The rank is
                         // then worked out from the block start: base 50 at index 3 shows as 54.
                         if (LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].HighScores[i].m_iRank >= 0)
-                            renderer.DrawTextAligned(0, position, LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].HighScores[i].m_iRank.ToString(), color, Renderer.Alignement.Middle);
+                            renderer.DrawTextAligned(0, position, LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].HighScores[i].m_iRank.ToString(), color, Renderer.Alignement.Centered);
                         else
-                            renderer.DrawTextAligned(0, position, (manager.Leaderboards[(int)m_showingLeaderBoard].FetchedBaseRank + i + 1).ToString(), color, Renderer.Alignement.Middle);
+                            renderer.DrawTextAligned(0, position, (manager.Leaderboards[(int)m_showingLeaderBoard].FetchedBaseRank + i + 1).ToString(), color, Renderer.Alignement.Centered);
                         
                         renderer.DrawText(0, position + LEADERBOARD_HIGHSCORE_GAMERTAG_OFFSET, LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].HighScores[i].m_sName, color);
                         renderer.DrawTextAligned(0, position + LEADERBOARD_HIGHSCORE_SCORE_OFFSET, LeaderboardManagerBase.Singleton.Leaderboards[(int)m_showingLeaderBoard].HighScores[i].m_value.ToString(), color, Renderer.Alignement.Right);

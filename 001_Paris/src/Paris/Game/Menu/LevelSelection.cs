@@ -27,7 +27,7 @@ namespace Paris.Game.Menu
         private int m_iSelection;
         private Vector2 m_levelSelectionPos = LEVELSELECTION_BASE_POS;
 
-        public LevelSelection() : base(MenuButtons.CANCEL, "")
+        public LevelSelection() : base(MenuButtons.Cancel, "")
         {            
         }
 

@@ -30,7 +30,7 @@ namespace Paris.Game.Menu
 
         private AnimatedObject2d m_loadingAnim = new AnimatedObject2d();
 
-		public LoadingScreen() : base(Control.MenuButtons.BACK, "")
+		public LoadingScreen() : base(Control.MenuButtons.Back, "")
 		{
 		}
 

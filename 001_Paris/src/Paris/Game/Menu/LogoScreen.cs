@@ -96,7 +96,7 @@ namespace Paris.Game.Menu
             base.Tick(i_fDeltaTime);
 
             ContextManager manager = ContextManager.Singleton;
-            if(manager.Fadestate == FadeState.Idle)
+            if(manager.Fadestate == FadeState.FadedIn)
             {
                 // Starts the sound only once per logo, after the fade-in ends, so it lines up with
                 // the fully visible logo.
@@ -129,7 +129,7 @@ namespace Paris.Game.Menu
                     }
                 }
             }
-            else if (manager.Fadestate == FadeState.Outted)
+            else if (manager.Fadestate == FadeState.FadedOut)
             {
                 LoadNextLogo();
                 manager.RequestFadeIn(1);

@@ -6,7 +6,6 @@ using System.Text;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Paris;
@@ -28,6 +27,7 @@ using Paris.System.FSM;
 using Paris.System.Input;
 using MKMenuControl = Paris.Game.Menu.Control;
 using Audio = Paris.Engine.Audio;
+using Paris.Engine.System.Input;
 
 namespace Paris.Game.Menu
 {
@@ -100,7 +100,7 @@ namespace Paris.Game.Menu
 
         };
 
-        private const string MKDOTCOM = "http://updates.example/";
+        private static readonly string MKDOTCOM = WebServices.URL;
         private const string WEB_UPDATE_PATH = "WebUpdates/Latest.txt";
         private const string TICKER_UPDATE_PATH = "WebUpdates/Ticker.txt";
 
@@ -340,7 +340,7 @@ namespace Paris.Game.Menu
             for (int i = 0; i < Math.Min(SOCIAL_MEDIA_NAMES.Length, SOCIAL_MEDIA_LINK.Length); i++)
             {
                 TextSelectionItem itemSelection = new TextSelectionItem(SOCIAL_MEDIA_NAMES[i],
-                    FontData.FontType.SmallSharpKnife, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.White);
+                    (int)FontData.FontType.SmallSharpKnife, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.White);
                 itemSelection.Tag = SOCIAL_MEDIA_LINK[i];
                 itemSelection.SelectCallback = SelectSocial;
 
@@ -352,10 +352,10 @@ namespace Paris.Game.Menu
 
             // From here on, item indices are read as BaseGameKeys values (UpdateKeyMappings,
             // ChangeKey). So this loop adds one item per key, in enum order.
-            for (int i = (int)BaseGameKeys.LEFT; i < (int)BaseGameKeys.COUNT; i++)
+            for (int i = (int)BaseGameKeys.Up; i < (int)GameKeysData.GameKeys.Count; i++)
             {
                 m_keyboardMappingSelection.Add(new StringValueSelectionItem(GameKeysData.KEY_LOC_IDS[i],
-                    FontData.FontType.SmallSharpKnife,
+                    (int)FontData.FontType.SmallSharpKnife,
                     KEY_VALUE_OFFSET, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray));
             }
 
@@ -363,13 +363,13 @@ namespace Paris.Game.Menu
             m_helpAndOptionsSelection.Visible = false;
 
             m_helpAndOptionsSelection.Add(new TextSelectionItem(LocID.mnuHowToPlay,
-                FontData.FontType.SmallSharpKnife,
+                (int)FontData.FontType.SmallSharpKnife,
                 HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray));
             
             OptionSelectionItem selectLanguage = new OptionSelectionItem(LocID.mnuLanguage,
-                FontData.FontType.SmallSharpKnife, (int)OPTIONS_VALUE_OFFSET.X, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray);
+                (int)FontData.FontType.SmallSharpKnife, (int)OPTIONS_VALUE_OFFSET.X, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray);
             selectLanguage.ShowArrows = false;
-            selectLanguage.AlignOptions = Renderer.Alignement.Center;
+            selectLanguage.AlignOptions = Renderer.Alignement.Centered;
             m_helpAndOptionsSelection.Add(selectLanguage);
             
             // Option index equals the position in LanguageList. StateHelpAndOptions swaps it
@@ -377,9 +377,9 @@ namespace Paris.Game.Menu
             foreach (LocManager.LanguageInfo languageInfo in LocManager.Singleton.LanguageList)
                 selectLanguage.AddOption(languageInfo.LanguageName);
 
-            OptionSelectionItem selectionDisplayMode = new OptionSelectionItem(LocID.mnuDisplayMode, FontData.FontType.SmallSharpKnife, (int)OPTIONS_VALUE_OFFSET.X, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray);
+            OptionSelectionItem selectionDisplayMode = new OptionSelectionItem(LocID.mnuDisplayMode, (int)FontData.FontType.SmallSharpKnife, (int)OPTIONS_VALUE_OFFSET.X, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray);
             selectionDisplayMode.ShowArrows = false;
-            selectionDisplayMode.AlignOptions = Renderer.Alignement.Center;
+            selectionDisplayMode.AlignOptions = Renderer.Alignement.Centered;
             m_helpAndOptionsSelection.Add(selectionDisplayMode);
             // Option 0 is windowed and 1 is fullscreen. StateHelpAndOptions maps Fullscreen to and
             // from these values.
@@ -388,19 +388,19 @@ namespace Paris.Game.Menu
 
             // Volumes show as whole percent: a stored 0.75 shows as 75%.
             m_helpAndOptionsSelection.Add(new FloatValueSelectionItem(LocID.mnuMusicVolume,
-                FontData.FontType.SmallSharpKnife, OPTIONS_VALUE_OFFSET, "{0}%", 
+                (int)FontData.FontType.SmallSharpKnife, OPTIONS_VALUE_OFFSET, "{0}%", 
                 HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray));
             m_helpAndOptionsSelection.Add(new FloatValueSelectionItem(LocID.mnuSndVolume,
-                FontData.FontType.SmallSharpKnife, OPTIONS_VALUE_OFFSET, "{0}%",
+                (int)FontData.FontType.SmallSharpKnife, OPTIONS_VALUE_OFFSET, "{0}%",
                 HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray));
             m_helpAndOptionsSelection.Add(new TextSelectionItem(LocID.mnuKeyboardMapping,
-                FontData.FontType.SmallSharpKnife,
+                (int)FontData.FontType.SmallSharpKnife,
                 HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray));
 
-            OptionSelectionItem faceToFaceSelection = new OptionSelectionItem(LocID.mnuFaceToFace, FontData.FontType.
+            OptionSelectionItem faceToFaceSelection = new OptionSelectionItem(LocID.mnuFaceToFace, (int)FontData.FontType.
                 SmallSharpKnife, (int)OPTIONS_VALUE_OFFSET.X, HUDSubMenu.TEXT_COLOR_GREEN, Color.White, Color.Gray);
             faceToFaceSelection.ShowArrows = false;
-            faceToFaceSelection.AlignOptions = Renderer.Alignement.Center;
+            faceToFaceSelection.AlignOptions = Renderer.Alignement.Centered;
             m_helpAndOptionsSelection.Add(faceToFaceSelection);
             // Option 0 is no and 1 is yes, matching TwoPlayerFaceToFaceMode in
             // StateHelpAndOptions.
@@ -700,7 +700,7 @@ namespace Paris.Game.Menu
         {
             // Item i shows key (BaseGameKeys)i. Tag keeps the Keys value and Value its display
             // name.
-            for (int i = 0; i < (int)BaseGameKeys.COUNT; i++)
+            for (int i = 0; i < (int)GameKeysData.GameKeys.Count; i++)
             {
                 StringValueSelectionItem item = (StringValueSelectionItem)m_keyboardMappingSelection.Items[i];
                 Keys key = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)i);
@@ -759,7 +759,7 @@ namespace Paris.Game.Menu
                     return true;
                 case States.KeyboardMapping:
                     // Key rebinding is refused while the controller type is Emulated.
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Emulated)
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
                     {
                         m_fsm.ChangeState((byte)States.KeyboardMappingChangeKey);
                         return true;
@@ -792,7 +792,7 @@ namespace Paris.Game.Menu
                     m_fsm.ChangeState((byte)States.Main);
                     return true;
                 case States.KeyboardMapping:
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Emulated)
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
                     {
                         m_keyboardMappingSelection.Visible = false;
                         m_fsm.ChangeState((byte)States.HelpAndOptions);
@@ -803,7 +803,7 @@ namespace Paris.Game.Menu
                     }
                     break;
                 case States.KeyboardMappingChangeKey:
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Emulated)
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
                     {
                         m_fsm.ChangeState((byte)States.KeyboardMapping);
                         return true;
@@ -903,7 +903,7 @@ namespace Paris.Game.Menu
 
             base.Render();
 
-            Renderer.Singleton.DrawTextAligned(0, new Vector2(470, 16), ms_version, Color.White, Renderer.Alignement.Center);
+            Renderer.Singleton.DrawTextAligned(0, new Vector2(470, 16), ms_version, Color.White, Renderer.Alignement.Centered);
         }
 
         /// <summary>
@@ -1061,9 +1061,9 @@ namespace Paris.Game.Menu
 
                     // Re-read on every Enter, including the return from ChangeKey, so the
                     // shortcuts follow any key just rebound.
-                    m_backButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.ATTACK);
-                    m_confirmButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.BACK);
-                    m_menuActionButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.JUMP);
+                    m_backButton = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Cancel);
+                    m_confirmButton = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Confirm);
+                    m_menuActionButton = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.MenuAction);
                     break;
 
                 case FSM.StateStep.Tick:
@@ -1073,7 +1073,7 @@ namespace Paris.Game.Menu
                         m_fsm.ChangeState((byte)States.KeyboardMappingChangeKey);
                     }
                     else if ((m_menuActionButton != Keys.None && InputManager.Singleton.IsKeyJustPressed(m_menuActionButton))
-                        || (m_menu.Ctrl.GetControllerType() != ParisInputType.Emulated && ((PlayerController)m_menu.Ctrl).PressedFilter()))
+                        || (m_menu.Ctrl.GetControllerType() != ParisInputType.Network && ((PlayerController)m_menu.Ctrl).PressedFilter()))
                     {
                         InputManager.KeyboardCfg.Reset();
                         UpdateKeyMappings();
@@ -1085,7 +1085,7 @@ namespace Paris.Game.Menu
                         m_fsm.ChangeState((byte)States.HelpAndOptions);
                         InputManager.Singleton.Reset();
                     }
-                    else if (m_controller.GetControllerType() != ParisInputType.Emulated)
+                    else if (m_controller.GetControllerType() != ParisInputType.Network)
                     {
                         if (InputManager.Singleton.IsKeyJustPressed(PlayerController.Config.MenuUp))
                             m_keyboardMappingSelection.PressedUp();
@@ -1109,7 +1109,7 @@ namespace Paris.Game.Menu
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    ActiveButtons = MenuButtons.None;
+                    ActiveButtons = 0;
                     StringValueSelectionItem item = (StringValueSelectionItem)m_keyboardMappingSelection.SelectedItem;
                     item.Value = LocUtils.GetText(LocID.mnuEnterNewKey);
                     break;

@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using Paris.System.Input;
 
 using Paris.Engine;
 using Paris.Engine.Audio;
@@ -12,12 +13,12 @@ using Paris.Engine.System.Achievements;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.System.Networking;
 
-using GamepadButtons = Paris.Engine.GUI.GamepadButtons;
 
 using Paris.Game.HUD.SubMenu;
 using Paris.Game.Controller;
 using Paris.Game.Actor;
 using Paris.Game.Menu.Control;
+using Paris.Game.Data;
 
 using Paris.System.FSM;
 
@@ -167,12 +168,12 @@ namespace Paris.Game.Menu
                     // The select and cancel sounds play only when the override reports that it
                     // handled the input.
                     if (Accept(false))
-                        AudioManager.Singleton.PlaySound((int)SfxId.sys_selectSelect);
+                        AudioManager.Singleton.PlaySound((int)SndID.ConfirmButton);
                 }
                 else if (m_controller.Cancel())
                 {
                     if (Cancel())
-                        AudioManager.Singleton.PlaySound((int)SfxId.sys_selectCancel);
+                        AudioManager.Singleton.PlaySound((int)SndID.CancelButton);
                 }
             }
         }
@@ -207,7 +208,7 @@ namespace Paris.Game.Menu
 
             // Restores the default pad type so later rendering outside this menu is not left with
             // this player's glyphs.
-            renderer.ButtonRender.CurrentPadType = GamePadButtonType.XBox360;
+            renderer.ButtonRender.CurrentPadType = GamePadButtonType.Xbox360;
         }
 
         protected virtual void PressedUp()

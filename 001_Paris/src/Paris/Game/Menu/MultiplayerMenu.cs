@@ -116,7 +116,7 @@ namespace Paris.Game.Menu
                 if(m_lobbyListControl.Items.Count > 0)
                     m_lobbyListControl.Render();
                 else
-                    Renderer.Singleton.DrawTextAligned(0, MULTIMENU_POS, "No Games Available", Color.Red, Renderer.Alignement.Center);
+                    Renderer.Singleton.DrawTextAligned(0, MULTIMENU_POS, "No Games Available", Color.Red, Renderer.Alignement.Centered);
             }
         }
 

@@ -144,10 +144,10 @@ namespace Paris.Game.Menu
 
             // The batch is restarted on the active camera viewport with back-to-front sorting so
             // the body (depth 0.3), eyes (0.1) and gun (0.2) layer by depth.
-            if ( Scene.Scene2d.Active != null )
+            if ( Engine.Scene.Scene2d.Active != null )
             {
                 renderer.End();
-                renderer.Begin( false, Vector2.Zero, SpriteSortMode.BackToFront, Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f );
+                renderer.Begin( false, Vector2.Zero, SpriteSortMode.BackToFront, Engine.Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f );
             }
 
             // render characters
@@ -163,12 +163,12 @@ namespace Paris.Game.Menu
                 }
             }
 
-            if ( Scene.Scene2d.Active != null )
+            if ( Engine.Scene.Scene2d.Active != null )
             {
                 renderer.End();
                 // The second restart closes the character batch before the gun is drawn, so the
                 // gun is always drawn after the body and eyes.
-                renderer.Begin( false, Vector2.Zero, SpriteSortMode.BackToFront, Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f, null );
+                renderer.Begin( false, Vector2.Zero, SpriteSortMode.BackToFront, Engine.Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f, null );
             }
 
             // render gun
@@ -180,12 +180,12 @@ namespace Paris.Game.Menu
                 }
             }
 
-            if ( Scene.Scene2d.Active != null )
+            if ( Engine.Scene.Scene2d.Active != null )
             {
                 renderer.End();
                 // Deferred sorting here keeps the arrow in submission order, drawn over everything
                 // before it.
-                renderer.Begin( false, Vector2.Zero, SpriteSortMode.Deferred, Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f );
+                renderer.Begin( false, Vector2.Zero, SpriteSortMode.Deferred, Engine.Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f );
             }
 
             // display arrow

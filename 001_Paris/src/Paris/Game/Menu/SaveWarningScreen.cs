@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework.Input;
 
 using Paris.Game.Controller;
 
+using Paris.Engine;
 using Paris.Engine.Types;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
@@ -36,7 +37,7 @@ namespace Paris.Game.Menu
         private bool m_bDone = false;
 
         public SaveWarningScreen()
-            :base(MenuButtons.None, "")
+            :base(0, "")
         {}
 
         public override void Init()

@@ -17,7 +17,6 @@ using Paris.Engine.Graphics;
 using Paris.Engine.System.Achievements;
 using Paris.Engine.Types;
 
-using GamepadButtons = Paris.Engine.GUI.GamepadButtons;
 
 using Paris.Game.Menu.Control;
 using Paris.Game.Controller;
@@ -76,7 +75,7 @@ namespace Paris.Game.Menu
             string sDir = ParisContentManager.RawDataMode ? ParisContentManager.RawDataPath + "\\" : "Content\\";
             //Command files are expected to be located here
             sDir = sDir + "Audio\\Music\\";
-            DirectoryInfo dir = new DirectoryInfo(sDir);
+            DirectoryInfo dir = new DirectoryInfo(Path.Combine(global::System.AppContext.BaseDirectory, sDir.Replace('\\', '/')));
             foreach (FileInfo file in dir.GetFiles())
             {
                 string ext = Path.GetExtension(file.FullName);
@@ -152,9 +151,9 @@ namespace Paris.Game.Menu
             else 
             {
 		        m_sfxId.Value--;
-		        // Sound ids wrap within 0 to SfxId.count - 1.
+		        // Sound ids wrap within 0 to SndID.Custom - 1.
 		        if (m_sfxId.Value < 0)
-			        m_sfxId.Value = (int)SfxId.count-1;
+			        m_sfxId.Value = (int)SndID.Custom-1;
 	        }
         }
 
@@ -171,7 +170,7 @@ namespace Paris.Game.Menu
             else
             {
                 m_sfxId.Value++;
-                if (m_sfxId.Value >= (int)SfxId.count)
+                if (m_sfxId.Value >= (int)SndID.Custom)
                     m_sfxId.Value = 0;
             }
         }
@@ -187,12 +186,12 @@ namespace Paris.Game.Menu
                                      m_soundSelection.Position2D + m_soundSelection.Items[0].Position2D + new Vector2(120,0), 
                                      m_musicList[m_iCurrentSong],
                                      Color.White, 
-                                     Renderer.Alignement.Center);
+                                     Renderer.Alignement.Centered);
             renderer.DrawTextAligned(0, 
                                      m_soundSelection.Position2D + m_soundSelection.Items[1].Position2D + new Vector2(120,0), 
                                      m_sfxId.StringValue, 
                                      Color.White, 
-                                     Renderer.Alignement.Center);
+                                     Renderer.Alignement.Centered);
 
             // Half the text width, truncated, plus 10 pixels, so the arrows sit just outside the
             // centred value; e.g. text 50 wide gives 35.

@@ -56,7 +56,7 @@ namespace Paris.Game.Menu
         private AnimatedObject2d m_title = new AnimatedObject2d();
         private AnimatedObject2d m_pressStart = new AnimatedObject2d();
 
-        public TitleScreen() : base(MenuButtons.CONFIRM, TITLESCREEN_BG)
+        public TitleScreen() : base(MenuButtons.Confirm, TITLESCREEN_BG)
         {
             
         }
@@ -144,7 +144,7 @@ namespace Paris.Game.Menu
                     }
 
                     ParisInputType i = InputManager.Singleton.SomeonePressedStart(false);
-                    if (i != ParisInputType.NONE)
+                    if (i != ParisInputType.None)
                     {
                         PressedStart(i);
                     }
@@ -185,12 +185,12 @@ namespace Paris.Game.Menu
             m_pressStart.Render();
             // The black copy, one pixel lower, is drawn first so the white text lands on top of
             // its shadow.
-            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE1_POS + TITLESCREEN_COPY_LINE_SHADOW_OFFSET, TITLESCREEN_COPY_LINE_1, Color.Black, Renderer.Alignement.CENTER);
-            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE1_POS, TITLESCREEN_COPY_LINE_1, TITLESCREEN_TEXT_COLOR, Renderer.Alignement.CENTER);
+            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE1_POS + TITLESCREEN_COPY_LINE_SHADOW_OFFSET, TITLESCREEN_COPY_LINE_1, Color.Black, Renderer.Alignement.Centered);
+            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE1_POS, TITLESCREEN_COPY_LINE_1, TITLESCREEN_TEXT_COLOR, Renderer.Alignement.Centered);
 
 
-            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE2_POS + TITLESCREEN_COPY_LINE_SHADOW_OFFSET, TITLESCREEN_COPY_LINE_2, Color.Black, Renderer.Alignement.CENTER);
-            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE2_POS, TITLESCREEN_COPY_LINE_2, TITLESCREEN_TEXT_COLOR, Renderer.Alignement.CENTER);
+            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE2_POS + TITLESCREEN_COPY_LINE_SHADOW_OFFSET, TITLESCREEN_COPY_LINE_2, Color.Black, Renderer.Alignement.Centered);
+            rend.DrawTextAligned(emptyint, TITLESCREEN_COPY_LINE2_POS, TITLESCREEN_COPY_LINE_2, TITLESCREEN_TEXT_COLOR, Renderer.Alignement.Centered);
         }
     }
 }

@@ -9,6 +9,7 @@ using Paris.Engine.Context;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Networking;
 using Paris.Engine.System.Networking.Packets;
+using static Paris.PrioritySettings;
 
 namespace Paris.Engine.Graphics.Playfield
 {
@@ -269,7 +270,7 @@ namespace Paris.Engine.Graphics.Playfield
                     {
                         if ((pGameObject.Active && pGameObject.ShouldUpdateNetwork) || pGameObject.ForceNetworkSync)
                         {
-                            NetworkManager.Singleton.PacketMan.Write(PacketBase.PacketType.GameObject, pGameObject, pGameObject.SendReliable);
+                            NetworkManager.Singleton.PacketMan.Write((byte)PacketType.GameObject, pGameObject, pGameObject.SendReliable);
                             pGameObject.ForceNetworkSync = false;
                         }
                     }

@@ -1,4 +1,5 @@
 using Paris.System.FSM;
+using Paris.Engine.Controller;
 
 namespace Paris.Engine.Scene.HUD
 {

@@ -44,6 +44,10 @@ namespace Paris.Engine.System.Achievements
 
         float m_fLocalTimer = 0.0f;
         static AchievementManager ms_singleton = null;
+        /// <summary>
+        /// Taken by the saves and menus that read or copy the players' achievement lock states.
+        /// </summary>
+        object m_threadLock = new object();
         int m_iCurrentUnlockedAchievement = 0;
 		#endregion
 
@@ -66,6 +70,10 @@ namespace Paris.Engine.System.Achievements
         public List<Achievement> Achievements
         {
             get { return m_achievementList; }
+        }
+        public object ThreadLock
+        {
+            get { return m_threadLock; }
         }
         public bool CanShowInStartMenu
         {
@@ -122,7 +130,7 @@ namespace Paris.Engine.System.Achievements
                         // and never get a notice box.
                         p.Save.AchievementLockState[i_achievementID] = (host.PlayerNetID == i_playerNetID) ? LockState.JustUnlocked : LockState.Unlocked;
 
-                        MessageSystem.Singleton.SendMessage(null, Messaging.Message.MessageType.Unlock, new UnlockMessage(p.PlayerNetID, m_achievementList[i_achievementID].Icon, LocManager.Singleton.GetString(m_iAchievementUnlockedTextID), m_achievementList[i_achievementID].Name), false, false);
+                        MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(p.PlayerNetID, m_achievementList[i_achievementID].Icon, LocManager.Singleton.GetString(m_iAchievementUnlockedTextID), m_achievementList[i_achievementID].Name), false, false);
                     }
                 }
             }
@@ -159,6 +167,17 @@ namespace Paris.Engine.System.Achievements
             m_textureBox = ContextManager.Singleton.LoadContent<Texture2D>(AM_BOX_TEXTURE, true);
 
             SteamWorks.Singleton.InitAchievements();
+        }
+
+        /// <summary>
+        /// At exit: hands the unlocked achievements and stats to Steam one last time and lets the
+        /// notice box texture go.
+        /// </summary>
+        public void Uninit()
+        {
+            SteamWorks.Singleton.StoreStats();
+            m_fsm.SetState((int)States.Idle);
+            m_textureBox = null;
         }
 
         public void ShowSystemMenu()

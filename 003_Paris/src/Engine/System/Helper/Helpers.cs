@@ -171,5 +171,21 @@ namespace Paris.Engine.System.Helper
             return result;
         }
 
+        /// <summary>
+        /// The colour made translucent by i_fAlpha (0 transparent, 1 opaque); colours are
+        /// premultiplied, so every channel is scaled.
+        /// </summary>
+        public static Color WithAlpha(this Color i_color, float i_fAlpha)
+        {
+            return i_color * i_fAlpha;
+        }
+
+        /// <summary>
+        /// Same with the alpha given as a byte, 255 being opaque.
+        /// </summary>
+        public static Color WithAlpha(this Color i_color, byte i_alpha)
+        {
+            return i_color * (i_alpha / 255.0f);
+        }
     }
 }

@@ -255,6 +255,7 @@ namespace Paris.Engine.System.Networking
                 // Lobbies are capped at four players, matching the four player slots used
                 // throughout.
                 var maxPlayers = Math.Min(i_iMaxPlayers, 4);
+                m_gameType = i_gameType;
                 SteamWorks.ParisSteamNetworking_CreateSteamLobby((byte)i_gameType, maxPlayers);
                 LaunchGame();
             }

@@ -27,6 +27,17 @@ namespace Paris.Engine.System.Networking
         /// </summary>
         protected NetworkSessionState m_gameState;
 
+        /// <summary>
+        ///    The type of the session this instance hosts.
+        /// </summary>
+        protected NetworkGameType m_gameType = DEFAULT_GAMETYPE;
+
+        /// <summary>
+        ///    The platform's network manager (Steam), created and initialized on first access.
+        /// </summary>
+        public static NetworkManagerBase Singleton
+        { get { return NetworkManager.Singleton; } }
+
         public PacketManager PacketMan
         { get { return m_packetManager; } }
 
@@ -130,6 +141,11 @@ namespace Paris.Engine.System.Networking
         {
             get { return m_gameState; }
             set { m_gameState = value; }
+        }
+
+        public NetworkGameType GameType
+        {
+            get { return m_gameType; }
         }
 
         public virtual bool ShouldUpdateNetwork
@@ -450,7 +466,7 @@ namespace Paris.Engine.System.Networking
                 i_playerID != byte.MaxValue)
             {
                 // Sent as reliable (true) so that every client gets the removal.
-                PacketMan.Write(PacketType.PlayerSpawn, i_playerID, true);
+                PacketMan.Write((byte)PacketType.KickPlayer, i_playerID, true);
             }
         }
 

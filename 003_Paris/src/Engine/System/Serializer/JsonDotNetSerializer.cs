@@ -34,7 +34,6 @@ namespace Paris.Engine.System.Serializer
 
             // Using converters ...
             mSerializer.Converters.Add(new TilesConverter());
-            mSerializer.Converters.Add(new GameObject2dConverter());
             mSerializer.Converters.Add(new RectangleConverter());
             mSerializer.Converters.Add(new VectorConverter());
             mSerializer.Converters.Add(new ClassPropertyInfoConverter());

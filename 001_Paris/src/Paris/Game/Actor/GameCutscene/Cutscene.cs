@@ -1344,14 +1344,14 @@ namespace Paris.Game.Actor.GameCutscene
 
             private bool mPlayRevesed = false;
 
-            public Animation(string cast, int animationid, Cutscene.Activity.BlockType block, bool playReversed=false)
+            public Animation(string cast, int animationid, Cutscene.Activity.BlockType block = Cutscene.Activity.BlockType.None, bool playReversed=false)
                 : base(cast, block)
             {
                 mSequenceIDs = new int[] { animationid };
                 mPlayRevesed = playReversed;
             }
 
-            public Animation(string cast, int[] animations, Cutscene.Activity.BlockType block)
+            public Animation(string cast, int[] animations, Cutscene.Activity.BlockType block = Cutscene.Activity.BlockType.None)
                 : base(cast, block)
             {
                 this.mSequenceIDs = animations;
@@ -1896,7 +1896,7 @@ namespace Paris.Game.Actor.GameCutscene
             public Vector2 Position { get; set; }
             public Vector2 Speed { get; set; }
 
-            public Move(string cast, float time, Vector2 speed, int animationid, Activity.BlockType block)
+            public Move(string cast, float time, Vector2 speed, int animationid, Activity.BlockType block = Activity.BlockType.None)
                 : base(cast, block)
             {
                 mRelative = true;
@@ -1904,13 +1904,13 @@ namespace Paris.Game.Actor.GameCutscene
                 Init(Vector2.Zero, speed, animationid, animationid, animationid);
             }
 
-            public Move(string cast, Vector2 targetpos, Vector2 speed, int animationid, Activity.BlockType block)
+            public Move(string cast, Vector2 targetpos, Vector2 speed, int animationid, Activity.BlockType block = Activity.BlockType.None)
                 : base(cast, block)
             {
                 Init(targetpos, speed, animationid, animationid, animationid);
             }
 
-            public Move(string cast, Vector2 targetpos, Vector2 speed, int startAnim, int cycleAnim, int endAnim, Activity.BlockType block)
+            public Move(string cast, Vector2 targetpos, Vector2 speed, int startAnim, int cycleAnim, int endAnim, Activity.BlockType block = Activity.BlockType.None)
                 : base(cast, block)
             {
                 Init(targetpos, speed, startAnim, cycleAnim, endAnim);
@@ -2243,14 +2243,14 @@ namespace Paris.Game.Actor.GameCutscene
                 set;
             }
 
-            public CameraPan(Vector2 target, float duration, Activity.BlockType block)
+            public CameraPan(Vector2 target, float duration, Activity.BlockType block = Activity.BlockType.None)
                 : base("", block)
             {
                 mTargetPos = target;
                 mDuration = duration;
             }
 
-            public CameraPan(Vector2 target, Vector2 speed, Activity.BlockType block)
+            public CameraPan(Vector2 target, Vector2 speed, Activity.BlockType block = Activity.BlockType.None)
                 : base("", block)
             {
                 mTargetPos = target;

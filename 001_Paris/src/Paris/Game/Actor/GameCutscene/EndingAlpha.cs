@@ -21,7 +21,7 @@ namespace Paris.Game.Actor.GameCutscene
             base.Init();
 			AddOrUpdateCast("alpha", new Guid("84d9861f-5ebc-421e-8c6e-d7a29fed8717"));
 			var actor = AddTextCast("text");
-            actor.Alignment = Renderer.Alignement.Center;
+            actor.Alignment = Renderer.Alignement.Centered;
             actor.Font = FontData.FontType.SharpKnifeIntro;
             actor.Scale = 2f;
         }

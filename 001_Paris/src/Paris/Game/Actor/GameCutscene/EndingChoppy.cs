@@ -48,7 +48,7 @@ namespace Paris.Game.Actor.GameCutscene
 					Position,
 					Text,
 					COLORS[(int)Style],
-					Renderer.Alignement.LeftTop
+					Renderer.Alignement.Left
 				);
 			}
 			
@@ -59,7 +59,7 @@ namespace Paris.Game.Actor.GameCutscene
         {
             base.Init();
 			var actor = AddTextCast("text");
-			actor.Alignment = Renderer.Alignement.Center;
+			actor.Alignment = Renderer.Alignement.Centered;
             actor.Font = FontData.FontType.SharpKnifeIntro;
             actor.Scale = 3f;
 

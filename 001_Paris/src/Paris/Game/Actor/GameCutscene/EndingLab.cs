@@ -37,12 +37,12 @@ namespace Paris.Game.Actor.GameCutscene
 			var temple = Scene2d.Active.GetGameObjectsOfType<EndingTemple>().FirstOrDefault();
             var activities = new Cutscene.Activity[]
             {
-            	new CameraFade(CameraFade.Types.Out, 0, BlockType.Block),
+            	new CameraFade(CameraFade.Types.Out, 0, Activity.BlockType.Block),
 				new Visibility("mandrakes2",false),
                 new CameraLock(Zone),
                 new CameraTeleport(new Vector2(-142, Zone.Top)),
                 new CameraPan(new Vector2(Zone.Left, Zone.Top), new Vector2(-18, 0)),
-                new CameraFade(CameraFade.Types.In, 1, BlockType.Block),
+                new CameraFade(CameraFade.Types.In, 1, Activity.BlockType.Block),
 
                 new Wait(1.5f),
 #region SHOOT PLASTICO
@@ -60,7 +60,7 @@ namespace Paris.Game.Actor.GameCutscene
                 
 				new Teleport("prime3", new Vector2(330, -1), false),
 				new Visibility("prime3",true),
-                new Move("prime3", new Vector2(144, -1), new Vector2(-120, 0), 19, 19, 20, BlockType.Block),
+                new Move("prime3", new Vector2(144, -1), new Vector2(-120, 0), 19, 19, 20, Activity.BlockType.Block),
 
                 new Wait(1.75f),
 				new Visibility("mandrakes",false),
@@ -78,7 +78,7 @@ namespace Paris.Game.Actor.GameCutscene
 
                 new Wait(5.5f),
 #endregion
-                new CameraFade(CameraFade.Types.Out, 1f, BlockType.Block),
+                new CameraFade(CameraFade.Types.Out, 1f, Activity.BlockType.Block),
                 new Wait(1),
                 new StartCutscene(temple),
             };

@@ -41,15 +41,15 @@ namespace Paris.Game.Actor.GameCutscene
 			var camp = Scene2d.Active.GetGameObjectsOfType<EndingCamp>().FirstOrDefault();
             var activities = new Cutscene.Activity[]
             {
-            	new CameraFade(CameraFade.Types.Out, 0, BlockType.Block),
+            	new CameraFade(CameraFade.Types.Out, 0, Activity.BlockType.Block),
                 new CameraLock(Zone),
                 new CameraTeleport(new Vector2(-240, -382)),
                 new CameraPan(new Vector2(-240, -238), new Vector2(0, 18)),
-                new CameraFade(CameraFade.Types.In, 1, BlockType.Block),
+                new CameraFade(CameraFade.Types.In, 1, Activity.BlockType.Block),
                 new Wait(3.0f),
 #region THE smiths
                 new Animation("sister1",new[] {12,13}),
-                new Animation("anvil", new[] { 2, 3 } , BlockType.Block),
+                new Animation("anvil", new[] { 2, 3 } , Activity.BlockType.Block),
                 new Animation("sister1", new[] { 11, 13 }),
                 new Wait(1.0f),
                 new Animation("sister2", 14),
@@ -69,7 +69,7 @@ namespace Paris.Game.Actor.GameCutscene
                 new Animation("conzell", 3),
                 new Wait(4.0f),
 #endregion
-                new CameraFade(CameraFade.Types.Out, 1, BlockType.Block),
+                new CameraFade(CameraFade.Types.Out, 1, Activity.BlockType.Block),
                 new Wait(1),
                 new StartCutscene(camp),
 			};

@@ -32,7 +32,7 @@ namespace Paris.Game.Actor.GameCutscene
 			var mandrake = Scene2d.Active.GetGameObjectsOfType<EndingMandrakes>().FirstOrDefault();
             var activities = new Cutscene.Activity[]
             {
-            	new CameraFade(CameraFade.Types.Out, 0, BlockType.Block),
+            	new CameraFade(CameraFade.Types.Out, 0, Activity.BlockType.Block),
 				new Teleport("arc", new Vector2(0, 0)),
 				new Animation("arc", 3),
                 new Teleport("arcfx", new Vector2(0, 0)),
@@ -43,20 +43,20 @@ namespace Paris.Game.Actor.GameCutscene
                 new CameraFade(CameraFade.Types.In, 1),
 #region SHAMANS
                 new Wait(2f),
-				new Animation("shaman", new[] { 1, 2 }, BlockType.Block),
+				new Animation("shaman", new[] { 1, 2 }, Activity.BlockType.Block),
 				new Animation("arc", 4),
                 new Wait(2.0f),
                 new Visibility("arcfx",true),
                 new Animation("arc",1),
-				new Animation("arcfx", new[] { 1, 2}, BlockType.Block),
+				new Animation("arcfx", new[] { 1, 2}, Activity.BlockType.Block),
 				new Wait(1.5f),
                 new Animation("shaman", new[] { 3, 0 }),
 				new Animation("arc",0),
-				new Animation("arcfx", 3, BlockType.Block),
+				new Animation("arcfx", 3, Activity.BlockType.Block),
                 new Visibility("arcfx",false),
                 new Wait(2.0f),
 #endregion
-                new CameraFade(CameraFade.Types.Out, 1f, BlockType.Block),
+                new CameraFade(CameraFade.Types.Out, 1f, Activity.BlockType.Block),
                 new Wait(1),
                 new StartCutscene(mandrake),
             };

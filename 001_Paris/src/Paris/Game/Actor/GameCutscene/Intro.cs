@@ -228,7 +228,7 @@ namespace Paris.Game.Actor.GameCutscene
 
 			TextCast textCast;
 			textCast = AddTextCast("text");
-			textCast.Alignment = Alignement.Center;
+			textCast.Alignment = Alignement.Centered;
 			textCast.Font = FontData.FontType.SharpKnifeIntro;
 		}
 

@@ -40,10 +40,10 @@ namespace Paris.Game.Actor.Objects
 		protected enum BobbyStates
 		{
 			/// <summary>
-			/// Custom states are numbered from NUM_STATES so they never clash with the base NPC
+			/// Custom states are numbered from States.Custom so they never clash with the base NPC
 			/// state ids.
 			/// </summary>
-			PutHelm = NUM_STATES,
+			PutHelm = States.Custom,
 			Count
 		};
 		public override int IdleAnimation
@@ -156,7 +156,7 @@ namespace Paris.Game.Actor.Objects
 					break;
 				case F.StateStep.Tick:
 					if (Animator.Finished)
-						mFsm.ChangeState(NPCState.Idle);
+						mFsm.ChangeState((byte)States.Idle);
 					break;
 				case F.StateStep.Destructor:
 					break;

@@ -47,7 +47,7 @@ namespace Paris.Game.Actor.Objects
 
         protected enum States
         {
-            Idle = FSM.States.Custom,
+            Idle = 0,
             Deploy,
             ShieldUp,
             ShieldDown,
@@ -476,14 +476,14 @@ namespace Paris.Game.Actor.Objects
                                     || Animator.CurrentFrameID == 15)
                             && Animator.HasJustChangedFrame
                             && Scene2d.Active.IsVisibleOnScreen(visiRect))
-                            AudioManager.Singleton.PlaySound((int)AudioData.SoundID.E4100_S09_SFX01);
+                            AudioManager.Singleton.PlaySound((int)SndID.BossShieldServo);
 
                         if (Animator.Finished)
                         {
                             m_fsm.ChangeState((byte)States.ShieldUp);
 
                             if (Scene2d.Active.IsVisibleOnScreen(visiRect))
-                                AudioManager.Singleton.PlaySound((int)AudioData.SoundID.E4100_S08_SFX01);
+                                AudioManager.Singleton.PlaySound((int)SndID.BossShieldActivate);
                         }
                     }
                     break;
@@ -594,7 +594,7 @@ namespace Paris.Game.Actor.Objects
                         Rectangle camRect = this.GetVisibilityZone();
                         Rectangle visiRect = new Rectangle(camRect.X - ShieldWidth, camRect.Y, camRect.Width + ShieldWidth, camRect.Height + ShieldHeight);
                         if (Scene2d.Active.IsVisibleOnScreen(visiRect))
-                            AudioManager.Singleton.PlaySound((int)AudioData.SoundID.E4100_S08_SFX02);
+                            AudioManager.Singleton.PlaySound((int)SndID.BossShieldDeactivate);
                         break;
                     }
                 case Paris.System.FSM.FSM.StateStep.Tick:
@@ -608,7 +608,7 @@ namespace Paris.Game.Actor.Objects
                                     || Animator.CurrentFrameID == 15)
                             && Animator.HasJustChangedFrame
                             && Scene2d.Active.IsVisibleOnScreen(visiRect))
-                            AudioManager.Singleton.PlaySound((int)AudioData.SoundID.E4100_S09_SFX01);
+                            AudioManager.Singleton.PlaySound((int)SndID.BossShieldServo);
                         if (Animator.Finished)
                         {
                             m_fsm.ChangeState((byte)States.Idle);

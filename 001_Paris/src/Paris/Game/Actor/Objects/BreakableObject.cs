@@ -70,12 +70,12 @@ namespace Paris.Game.Actor.Objects
 		// Properties
 		[Category("Class")]
 		[Description("Type of breakable object")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public Paris.Game.Actor.Objects.BreakableObjectType BreakableType { get; set; }
 		
 		[Category("Class")]
 		[Description("Never deflect any bullets.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public bool NeverDeflect { get; set; }
 		
 		public bool IsMissionObjective { get; set; }
@@ -83,27 +83,27 @@ namespace Paris.Game.Actor.Objects
 		
 		[Category("Class")]
 		[Description("Debris material type to spawn when destroying the object.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public Paris.Game.Actor.Objects.DebrisFX.Materials Material { get; set; }
 		
 		[Category("Class")]
 		[Description("Type of explosion.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public Paris.Game.Actor.Objects.BigExplosionFX.Patterns ExplosionPattern { get; set; }
 		
 		[Category("Class")]
 		[Description("Quantity of debris to spawn.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public bool SpawnDebrisOnDeath { get; set; }
 		
 		[Category("Class")]
 		[Description("Amount of seconds the object will be exploding. 0 Means the object doesn't explode.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public float DeathTimer { get; set; }
 		
 		[Category("Class")]
 		[Description("If set to true, object will have gravity.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public bool HasGravity { get; set; }
 		
 		public override bool IsValidHomingTarget
@@ -137,22 +137,22 @@ namespace Paris.Game.Actor.Objects
 		
 		[Category("Class")]
 		[Description("Only C4 can damage it")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public bool OnlyDestroyableByC4 { get; set; }
 		
 		[Category("Class")]
 		[Description("Item to drop on break(Overriden by instance if instance not none)")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public Paris.Game.Data.ItemType ClassItemDrop { get; set; }
 		
 		[Category("Instance")]
 		[Description("Item to drop on break")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		public Paris.Game.Data.ItemType ItemDrop { get; set; }
 		
 		[Category("Class")]
 		[Description("Objects physically collide with it")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public bool PhysicalCollision { get; set; }
 		
 		// Methods

@@ -2,8 +2,7 @@ using Microsoft.Xna.Framework;
 using Paris.Damage;
 using Paris.Game.Data;
 using Paris.Game;
-using Paris.Game.HUD.SubMenu.NPCMenu;
-using Paris.Game.Actor.NPC;
+using Paris.Game.HUD.SubMenu;
 using Paris.AnimationData;
 
 namespace Paris.Game.Actor.Objects

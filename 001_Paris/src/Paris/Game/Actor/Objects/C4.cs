@@ -166,7 +166,7 @@ namespace Paris.Game.Actor.Objects
 					if (IsVisibleOnScreen)
 						AudioManager.Singleton.PlaySound(28);
 					// Hub levels do not use up the player's charges.
-					if (m_owner is Player && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Hub)
+					if (m_owner is Player && Scene2d.Active.TypeOfLevel != Scene2d.LevelType.HQ)
 					{
 						((Player)m_owner).DecrementC4(true);
 					}

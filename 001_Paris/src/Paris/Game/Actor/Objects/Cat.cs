@@ -27,7 +27,7 @@ namespace Paris.Game.Actor.Objects
 	{
 		protected enum CatStates
 		{
-			Sleep = NUM_STATES,
+			Sleep = States.Custom,
 			Walk,
 			Run,
 			Jump,
@@ -314,7 +314,7 @@ namespace Paris.Game.Actor.Objects
 							mFsm.ChangeState((byte)CatStates.Walk);
 						}
 						else
-							mFsm.ChangeState(NPCState.Idle);
+							mFsm.ChangeState((byte)States.Idle);
 					}
 					break;
 				case F.StateStep.Destructor:
@@ -360,11 +360,11 @@ namespace Paris.Game.Actor.Objects
 								else if (BodyComponent.PlayfieldCollision.X != 0.0f)
 								{
 									m_fWalkTimer = 0.0f;
-									m_nextState = (byte)NPCState.Idle;
+									m_nextState = (byte)States.Idle;
 								}
 								else if (m_fWalkTimer <= 0.0f)
 								{
-									m_nextState = (byte)NPCState.Idle;
+									m_nextState = (byte)States.Idle;
 								}
 								else
 									m_fWalkTimer -= i_fDeltaTime;
@@ -415,11 +415,11 @@ namespace Paris.Game.Actor.Objects
 					else if (BodyComponent.PlayfieldCollision.X != 0.0f)
 					{
 						m_fWalkTimer = 0.0f;
-						mFsm.ChangeState(NPCState.Idle);
+						mFsm.ChangeState((byte)States.Idle);
 					}
 					else if (m_fWalkTimer <= 0.0f)
 					{
-						mFsm.ChangeState(NPCState.Idle);
+						mFsm.ChangeState((byte)States.Idle);
 					}
 					break;
 				case F.StateStep.Destructor:
@@ -456,7 +456,7 @@ namespace Paris.Game.Actor.Objects
 							break;
 						case AnimationData.CatAnimList.Sleepwake:
 							if (Animator.Finished)
-								mFsm.ChangeState(NPCState.Idle);
+								mFsm.ChangeState((byte)States.Idle);
 							break;
 					}
 					break;

@@ -43,7 +43,7 @@ namespace Paris.Game.Actor.Objects
 		#region States
 		private enum ColonelStates
 		{
-			ThrowCoffee = NUM_STATES,
+			ThrowCoffee = States.Custom,
 			Count
 		};
 		#endregion
@@ -157,7 +157,7 @@ namespace Paris.Game.Actor.Objects
 					if (Animator.Finished)
 					{
 						// Talking starts only after the throw animation has finished.
-						mFsm.ChangeState((byte)NPCState.Talk);
+						mFsm.ChangeState((byte)States.Talk);
 					}
 					break;
 				case F.StateStep.Destructor:
@@ -182,7 +182,7 @@ namespace Paris.Game.Actor.Objects
                     }
                     else if(mTimer > 3.0f)
                     {
-                        mFsm.ChangeState((byte)NPCState.Idle);
+                        mFsm.ChangeState((byte)States.Idle);
                     }
                     else if (Animator.CurrentAnimation == IdleAnimation)
                     {

@@ -38,7 +38,7 @@ namespace Paris.Game.Actor.Objects
 		// Properties
 		[Category("Class")]
 		[Description("Condition for object to be visible")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassAndInstance)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		public Paris.Game.Actor.Objects.ConditionnalObject.VisibleCondition VisibilityCondition
 		{
 			get { return m_visibilityCondition; }

@@ -8,6 +8,7 @@ using Paris.Engine.Graphics.Animations;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
+using Paris.Engine.GameObject;
 using Paris.Engine.System.Helper;
 
 using Paris.Game.Actor.Projectiles;
@@ -46,16 +47,16 @@ namespace Paris.Game.Actor.Objects
 
 		#region [Properties]
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.NODE)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		[Category("Instance")]
 		[Description("Id of the ladder to move.")]
-		public GameObject.GameObjectHandle Ladder
+		public GameObjectHandle Ladder
 		{
 			get;
 			set;
 		}
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.CLASS)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[Category("Class")]
 		[Description("Ladder Offset")]
 		public Vector2 LadderOffset
@@ -64,7 +65,7 @@ namespace Paris.Game.Actor.Objects
 			set;
 		}
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.CLASS)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[Category("Class")]
 		[Description("Platform rect")]
 		public Rectangle Platform

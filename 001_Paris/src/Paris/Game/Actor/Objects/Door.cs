@@ -15,7 +15,7 @@ namespace Paris.Game.Actor.Objects
 	/// Trigger that links to another door. BackAndForth doors keep both ends pointing at each
 	/// other.
 	/// </summary>
-	public class Door : Paris.Game.Actor.Objects.AnimatedTrigger
+	public class Door : Paris.Game.AnimatedTrigger
 	{
 		// Nested Types
 		public enum DoorType
@@ -41,7 +41,7 @@ namespace Paris.Game.Actor.Objects
 		// Properties
 		[Category("Instance")]
 		[Description("Destination name shown when exiting.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		public Paris.Game.Data.LocID DestinationName { get; set; }
 		
 		public string OverrideDestinationName { get; set; }
@@ -60,7 +60,7 @@ namespace Paris.Game.Actor.Objects
 		
 		[Category("Instance")]
 		[Description("Handle to the destination door.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly, GameObjectAttributes.CopyPastePolicies.NeverCopyPaste)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance, GameObjectAttributes.CopyPastePolicies.NeverCopyPaste)]
 		public Paris.Engine.GameObject.GameObjectHandle Exit
 		{
 			get { return m_exit; }
@@ -98,7 +98,7 @@ namespace Paris.Game.Actor.Objects
 		
 		[Category("Instance")]
 		[Description("Type of connection.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		public Paris.Game.Actor.Objects.Door.DoorType Type { get; set; }
 		
 		// Methods

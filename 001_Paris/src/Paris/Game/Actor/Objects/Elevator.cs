@@ -14,6 +14,7 @@ using Paris.Engine.Scene;
 using Paris.Engine.System.Helper;
 using Paris.Game.Data;
 using Paris.System;
+using Paris.System.FSM;
 
 namespace Paris.Game.Actor.Objects
 {
@@ -30,7 +31,7 @@ namespace Paris.Game.Actor.Objects
 
 		#region Properties
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.LevelDesign)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[Category("Class")]
 		[Description("Zone that delimits the interior of the elevator.")]
 		public virtual Rectangle Boxe
@@ -164,7 +165,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			// Requests are ignored while moving; the state change happens on the next idle update,
 			// when the new floor's Y no longer matches Position.Y.
-			if (m_fsm.IsInState((byte)States.Idle))
+			if (m_fsm.IsInState((byte)PlatformStates.Idle))
 			{
 				var newFloor = FindNext(moveUp);
 
@@ -220,7 +221,7 @@ namespace Paris.Game.Actor.Objects
 
 			// A remote copy receiving a move state re-clamps carried players at once, so they are
 			// not left inside tiles between syncs.
-			if (m_fsm.IsInState((byte)MoveStates.Move))
+			if (m_fsm.IsInState((byte)PlatformStates.MoveVertical))
 			{
 				foreach (var p in mPlayers)
 					SnapPlayerInside(p);
@@ -288,7 +289,7 @@ namespace Paris.Game.Actor.Objects
 				Renderer.Singleton.DrawRectangle(GetFloorDetectZone(), Color.Yellow);
 			}
 
-			if (m_fsm.IsInState((byte)States.Idle))
+			if (m_fsm.IsInState((byte)PlatformStates.Idle))
 			{
 				var r2 = Boxe.OffsetExt(Position);
 				r2.Inflate(64, 0);
@@ -311,7 +312,7 @@ namespace Paris.Game.Actor.Objects
 			if (mMoveUp
 				&& i_bodyContact.Owner != null
 				 && i_bodyContact.Owner is Player
-				 && m_fsm.IsInState((byte)MoveStates.Move)
+				 && m_fsm.IsInState((byte)PlatformStates.MoveVertical)
 				 && !mPlayers.Contains(i_bodyContact.Owner as Player))
 			{
 				mPlayers.Add(i_bodyContact.Owner as Player);
@@ -395,11 +396,11 @@ namespace Paris.Game.Actor.Objects
 
 		#region FSM
 
-		public override void StateIdle(FSM.FSM.StateStep stateStep, float deltaTime)
+		public override void StateIdle(FSM.StateStep stateStep, float deltaTime)
 		{
 			switch (stateStep)
 			{
-				case FSM.FSM.StateStep.Constructor:
+				case FSM.StateStep.Constructor:
 					#region ENTER
 					BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
 					mIdleTimer = 0.0f;
@@ -407,11 +408,11 @@ namespace Paris.Game.Actor.Objects
 					mPlayers.Clear();
 					#endregion
 					break;
-				case FSM.FSM.StateStep.Tick:
+				case FSM.StateStep.Tick:
 					#region UPDATE
 					if (mCurrentFloor != null && mCurrentFloor.Position.Y != Position.Y)
 					{
-						m_fsm.ChangeState((byte)MoveStates.Move);
+						m_fsm.ChangeState((byte)PlatformStates.MoveVertical);
 						break;
 					}
 
@@ -426,7 +427,7 @@ namespace Paris.Game.Actor.Objects
 						{
 							if (Boxe.OffsetExt(Position).Contains(p.BodyComponent.CollisionRect.OffsetExt(p.Position)))
 							{
-								SendMessage(p, (int)EOvaeMsgId.AddToBlockingCount, null);
+								SendMessage(p, (int)MessageType.Trigger, null);
 								hasPlayerInside = true;
 							}
 
@@ -484,7 +485,7 @@ namespace Paris.Game.Actor.Objects
 					}
 					#endregion
 					break;
-				case FSM.FSM.StateStep.Destructor:
+				case FSM.StateStep.Destructor:
 					#region EXIT
 					#endregion
 					break;
@@ -492,11 +493,11 @@ namespace Paris.Game.Actor.Objects
 
 		}
 
-		public override void StateMoveVertical(FSM.FSM.StateStep stateStep, float deltaTime)
+		public override void StateMoveVertical(FSM.StateStep stateStep, float deltaTime)
 		{
 			switch (stateStep)
 			{
-				case FSM.FSM.StateStep.Constructor:
+				case FSM.StateStep.Constructor:
 				#region ENTER
 				BodyComponent.Displacement.MaxSpeed = Vector3.UnitY * (mMoveUp ? -MoveSpeed : MoveSpeed);
 
@@ -513,7 +514,7 @@ namespace Paris.Game.Actor.Objects
 				}
 			#endregion
 			break;
-				case FSM.FSM.StateStep.Tick:
+				case FSM.StateStep.Tick:
 				#region UPDATE
 				var snapRect2 = GetSnapRect();
 				//snap player inside
@@ -531,12 +532,12 @@ namespace Paris.Game.Actor.Objects
 				if ((mMoveUp && Position.Y < mCurrentFloor.Position.Y)
 					|| (!mMoveUp && Position.Y > mCurrentFloor.Position.Y))
 				{
-					m_fsm.ChangeState((byte)States.Idle);
+					m_fsm.ChangeState((byte)PlatformStates.Idle);
 				}
 
 				#endregion
 				break;
-				case FSM.FSM.StateStep.Destructor:
+				case FSM.StateStep.Destructor:
 				#region EXIT
 
 				BodyComponent.Displacement.MaxSpeed = Vector3.Zero;

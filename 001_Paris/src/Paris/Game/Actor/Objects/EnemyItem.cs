@@ -24,7 +24,7 @@ namespace Paris.Game.Actor.Objects
       private static readonly Vector3 IMPULSE = new Vector3(130, -300, 0);
       private float mTimer = 0;
 
-      [GameObjectAttributes(GameObjectAttributes.PropertyScope.LevelDesign)]
+      [GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
       [Category("Class"), Description("Base Animation.")]
       public EnemyitemsAnimList BaseAnimation { get; set; }
 
@@ -61,8 +61,8 @@ namespace Paris.Game.Actor.Objects
 
       protected override void AddStates()
       {
-         m_fsm.AddState(new FSM.FSM.State(StateFall));
-         m_fsm.AddState(new FSM.FSM.State(StateLand));
+         m_fsm.AddState(new FSM.State(StateFall));
+         m_fsm.AddState(new FSM.State(StateLand));
       }
 
       public override void Reset()

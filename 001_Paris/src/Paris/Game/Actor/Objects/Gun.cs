@@ -1,6 +1,6 @@
 namespace Paris.Game.Actor.Objects
 {
-    using System;
+    using global::System;
     using global::System.IO;
     using Paris.Damage;
     using Paris.Engine;

@@ -89,7 +89,7 @@ namespace Paris.Game.Actor.Objects
 								Animator.CurrentAnimation++;
 								UpdateAnimationRotation();
 								if(IsVisibleOnScreen)
-									AudioManager.Singleton.PlaySound((int)SoundList.SpoutInHit);
+									AudioManager.Singleton.PlaySound((int)SndID.Piston);
 							}
 							break;
 						case PistonAnimList.CutterUpIdle:

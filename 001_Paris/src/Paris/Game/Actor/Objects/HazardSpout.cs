@@ -29,7 +29,7 @@ namespace Paris.Game.Actor.Objects
 			get { return true; }
 		}
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		[global::System.ComponentModel.Category("Instance")]
 		[global::System.ComponentModel.Description("Direction where ")]
 		public Directions Direction
@@ -37,22 +37,22 @@ namespace Paris.Game.Actor.Objects
 			get { return mDirection; }
 			set { mDirection = value; UpdateAnimationRotation();  }
 		}
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Class")]
 		[global::System.ComponentModel.Description("Delay between 2 spouts.")]
 		public float SpoutDelay { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.ClassOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[global::System.ComponentModel.Category("Class")]
 		[global::System.ComponentModel.Description("Spout duration.")]
 		public float SpoutDuration { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		[global::System.ComponentModel.Category("Instance")]
 		[global::System.ComponentModel.Description("Delay added to the first idle timer.")]
 		public float StartDelay { get; set; }
 
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.InstanceOnly)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
 		[global::System.ComponentModel.Category("Instance")]
 		[global::System.ComponentModel.Description("Elemental Damage Type")]
 		public override Paris.Game.Data.ElementalType ElmType { get; set; }

@@ -269,7 +269,7 @@ namespace Paris.Game.Actor.Objects
 
             // The intro VO counts as already played unless this is a mission level with a current
             // mission, the mission is not on its intro, and PlayIntro is set.
-            m_bPlayedIntroSound = !(MissionData.CurrentMission != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.MISSION_LEVEL && !MissionData.OnIntro) || !PlayIntro;
+            m_bPlayedIntroSound = !(MissionData.CurrentMission != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level && !MissionData.OnIntro) || !PlayIntro;
             
             // Player cameras are cleared before Players is emptied, so SpawnPlayers gives every
             // local player a fresh camera.
@@ -549,7 +549,7 @@ namespace Paris.Game.Actor.Objects
             var level = scene.TypeOfLevel;
             // New local players can only join by pressing start in an offline camp, and only while
             // there are free slots.
-            if (level == Scene2d.LevelType.CAMP_LEVEL && !NetworkManagerBase.Singleton.IsConnected)
+            if (level == Scene2d.LevelType.HQ && !NetworkManagerBase.Singleton.IsConnected)
             {
                 if (PlayerManager.Singleton.Players.Count < PlayerManager.MAX_PLAYERS)
                 {
@@ -587,7 +587,7 @@ namespace Paris.Game.Actor.Objects
         /// </returns>
         public Vector3 GetSpawnPosition(int i_iPlayerId)
         {   
-            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.CAMP_LEVEL)
+            if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ)
             {
                 // In camp, a player spawns at the tent carrying their PlayerID; otherwise, or with
                 // no such tent, at the offset for that ID.

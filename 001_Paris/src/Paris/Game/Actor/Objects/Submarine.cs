@@ -24,7 +24,7 @@ namespace Paris.Game.Actor.Objects
             /// Numbering starts at the FSM custom range so these ids do not collide with base
             /// states.
             /// </summary>
-            WaitForPlayer = FSM.States.Custom,
+            WaitForPlayer = 0,
             Fade,
             Idle,
             Count,

@@ -20,7 +20,7 @@ namespace Paris.Game.Actor.Objects
             StopZoneDamage();
             BodyRawDamage = 0.0f;
             mDisplayHPWithAnalyser = false;
-            m_fsm.ChangeState((byte)StateType.State_Idle);
+            m_fsm.ChangeState((byte)States.Idle);
         }
 
         public override bool DoDamage(GameObject2d i_hurtFrom, DamageInfo i_dmg)

@@ -493,7 +493,7 @@ namespace Paris.Game.Actor.Projectiles
 			AddHitToProcessed(i_dmg.DamageID);
 
 			// I have many owners, but they forsake me...
-			SendMessage(i_hurtFrom, (int)MessageType.DidDamage);
+			SendMessage(i_hurtFrom, (int)MessageType.DidDamage, null);
 
 			return true;
 		}
@@ -610,7 +610,7 @@ namespace Paris.Game.Actor.Projectiles
 					else if (Owner != null)
 					{
 						// To give owner a chance to add bonuses to the score
-						SendMessage(Owner, (int)MessageType.DidDamage);
+						SendMessage(Owner, (int)MessageType.DidDamage, null);
 
 						// Spawns Elemental particles and applies status effects for bullets
 						GameFX.SpawnElementalFX(m_attackBoxDmgInfo as MKDamageInfo, this, i_sender as Character);

@@ -300,7 +300,7 @@ namespace Paris.Game.HUD.SubMenu
 
 			switch ((BluebellStates)m_fsm.CurrentState)
 			{
-				case (BluebellStates)HUDSubMenu.States.Main:
+				case (BluebellStates)States.Main:
 					switch ((MainMenuItems)m_mainSelection.Selection)
 					{
 						case MainMenuItems.Leave:
@@ -551,7 +551,7 @@ namespace Paris.Game.HUD.SubMenu
 					// The description dialog restarts on a cursor move (i_bShowMenu false) or when
 					// the screen is opened from Main. It is not restarted when returning from a
 					// sub-state, so text already shown is not replayed.
-					if (!i_bShowMenu || (byte)HUDSubMenu.States.Main == m_fsm.PreviousState)
+					if (!i_bShowMenu || (byte)States.Main == m_fsm.PreviousState)
 						dlg.Play(modInfo.Description, null);
 
 					// Aggregate throws on an empty sequence, hence the length check. Example:
@@ -609,7 +609,7 @@ namespace Paris.Game.HUD.SubMenu
 					m_fsm.ChangeState(m_fsm.PreviousState);
 					return true;
 				case BluebellStates.BuildMods:
-					m_fsm.ChangeState((byte)HUDSubMenu.States.Main);
+					m_fsm.ChangeState((byte)States.Main);
 					return true;
 				case BluebellStates.BuildModsDescriptions:
 					m_fsm.ChangeState(m_fsm.PreviousState);
@@ -621,7 +621,7 @@ namespace Paris.Game.HUD.SubMenu
 					m_fsm.ChangeState((byte)BluebellStates.BuildMods);
 					return true;
 				case BluebellStates.InstallMods:
-					m_fsm.ChangeState((byte)HUDSubMenu.States.Main);
+					m_fsm.ChangeState((byte)States.Main);
 					return true;
 				case BluebellStates.ChooseMod:
 					m_fsm.ChangeState((byte)BluebellStates.InstallMods);
@@ -638,8 +638,8 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
-					ActiveButtons = MenuButtons.Help | MenuButtons.Cancel;
+				case Paris.System.FSM.FSM.StateStep.Constructor:
+					ActiveButtons = MenuButtons.MenuActionY | MenuButtons.Cancel;
 
 					m_menu.Focus = m_buildModList;
 					m_talkMainWnd.Visible = false;
@@ -651,7 +651,7 @@ namespace Paris.Game.HUD.SubMenu
 
 					// The list is rebuilt only when coming from Main. Returning from confirm or
 					// slot screens keeps the cursor on the same mod.
-					if ((byte)HUDSubMenu.States.Main == m_fsm.PreviousState)
+					if ((byte)States.Main == m_fsm.PreviousState)
 					{
 						ListMods(false);
 					}
@@ -665,11 +665,11 @@ namespace Paris.Game.HUD.SubMenu
 
 					m_buildModList.Refresh();
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					if (m_buildModList.Changed)
 						SetBuildMod(false);
 					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					m_buildModList.Cursor.Visible = false;
 					break;
 			}
@@ -679,7 +679,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					ActiveButtons = MenuButtons.Cancel;
 
 					// The windows behind the popup are greyed out while it has focus. Exit
@@ -746,11 +746,11 @@ namespace Paris.Game.HUD.SubMenu
 					m_buildModDescriptionSelection.RefreshPositioning();
 					UpdateModFXDescription();
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					if (m_buildModDescriptionSelection.Changed)
 						UpdateModFXDescription();
 					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					m_buildModDescriptionDialog.Visible = false;
 					m_buildModWindow.ForcedTextColor = null;
 					m_installModWindow.ForcedTextColor = null;
@@ -763,11 +763,11 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					{
 						m_confirmSelection.ResetSelection();
 
-						ActiveButtons = MenuButtons.Help | MenuButtons.Cancel;
+						ActiveButtons = MenuButtons.MenuActionY | MenuButtons.Cancel;
 
 						m_menu.Focus = m_confirmSelection;
 						m_confirmWnd.Visible = true;
@@ -792,13 +792,10 @@ namespace Paris.Game.HUD.SubMenu
 						m_buildModDescription.Dlg.GoToEndOfBlock();
 					}
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 
 					break;
-				case Paris.System.FSM.FSM.StateStep.Cancel:
-					break;
-
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					m_confirmWnd.Visible = false;
 					m_buildModWindow.ForcedTextColor = null;
 					m_buildModInstruc.Parent.IgnoreParentForceTextColor = false;
@@ -810,11 +807,11 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					{
 						m_confirmSelection.ResetSelection();
 
-						ActiveButtons = MenuButtons.Help | MenuButtons.Cancel;
+						ActiveButtons = MenuButtons.MenuActionY | MenuButtons.Cancel;
 
 						m_menu.Focus = m_confirmSelection;
 						m_confirmWnd.Visible = true;
@@ -834,10 +831,10 @@ namespace Paris.Game.HUD.SubMenu
 						}
 					}
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 
 					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					m_confirmWnd.Visible = false;
 					m_buildModWindow.ForcedTextColor = null;
 					m_buildModInstruc.Parent.IgnoreParentForceTextColor = false;
@@ -849,7 +846,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					m_buildModEquipWindow.Visible = true;
 					m_menu.Focus = m_equipModSelection;
 					m_equipModSelection.Cursor.Visible = true;
@@ -866,10 +863,10 @@ namespace Paris.Game.HUD.SubMenu
 					m_buildModWindow.ForcedTextColor = TEXT_COLOR_GREYED;
 					m_buildModInstruc.Parent.IgnoreParentForceTextColor = true;
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 
 					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					m_buildModEquipWindow.Visible = false;
 					m_equipModGroup.Visible = false;
 					m_buildModWindow.ForcedTextColor = null;
@@ -882,14 +879,14 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					{
 						// Slots are reloaded on every entry so returning from ChooseMod or the
 						// warning shows the new contents.
 						ListModSlots();
 						// Layout, list contents and the slot cursor are reset only when coming
 						// from Main. Returning from ChooseMod keeps the highlighted slot.
-						if ((byte)HUDSubMenu.States.Main == m_fsm.PreviousState)
+						if ((byte)States.Main == m_fsm.PreviousState)
 						{
 							ListMods(true);
 							m_talkWnd.Visible = false;
@@ -906,11 +903,11 @@ namespace Paris.Game.HUD.SubMenu
 						SetBuildMod(true);
 					}
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					if (m_equipModSelection.Changed)
 						SetBuildMod(false);
 					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					// Armor and weapon are recomputed only when leaving the install flow, not on
 					// each fit.
 					m_player.UpdateArmor();
@@ -923,7 +920,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
+				case Paris.System.FSM.FSM.StateStep.Constructor:
 					m_menu.Focus = m_installModSelection;
 					m_installModSelection.Cursor.Visible = true;
 					m_equipModSelection.Cursor.Visible = false;
@@ -945,13 +942,11 @@ namespace Paris.Game.HUD.SubMenu
 						SetBuildMod(true);
 					}
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 					if (m_installModSelection.Changed)
 						SetBuildMod(false);
 					break;
-				case Paris.System.FSM.FSM.StateStep.Cancel:
-					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					// This loop starts at 1 and covers the build list, re-enabling every entry
 					// after the first.
 					for(int i = 1; i < m_buildModList.Items.Count; ++i)
@@ -966,8 +961,8 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch (i_stateStep)
 			{
-				case Paris.System.FSM.FSM.StateStep.Enter:
-					ActiveButtons = MenuButtons.Help | MenuButtons.Cancel;
+				case Paris.System.FSM.FSM.StateStep.Constructor:
+					ActiveButtons = MenuButtons.MenuActionY | MenuButtons.Cancel;
 					m_warningSelection.ResetSelection();
 
 					m_warningAmmoDialog.Visible = true;
@@ -1005,12 +1000,10 @@ namespace Paris.Game.HUD.SubMenu
 					// The warning is shown in full at once, since the player must answer it.
 					m_warningAmmoDialog.Dlg.GoToEndOfBlock();
 					break;
-				case Paris.System.FSM.FSM.StateStep.State:
+				case Paris.System.FSM.FSM.StateStep.Tick:
 
 					break;
-				case Paris.System.FSM.FSM.StateStep.Cancel:
-					break;
-				case Paris.System.FSM.FSM.StateStep.Exit:
+				case Paris.System.FSM.FSM.StateStep.Destructor:
 					m_buildModWindow.ForcedTextColor = null;
 					m_installModWindow.ForcedTextColor = null;
 					m_warningAmmoDialog.Visible = false;

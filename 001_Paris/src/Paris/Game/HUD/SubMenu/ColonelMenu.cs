@@ -262,7 +262,7 @@ namespace Paris.Game.HUD.SubMenu
 					handled = true;
 					break;
 				case ColonelStates.WaitForMission:
-					m_fsm.ChangeState((byte)NPCMenu.States.Close);
+					m_fsm.ChangeState((byte)NPCMenu.States.Idle);
 					handled = true;
 					break;
 			}
@@ -419,7 +419,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				MissionInfo missionInfo = (MissionInfo)m_missionListSelection.SelectedItem.Tag;
 				m_rankSelectionDescription.Dlg.Play(
-					string.Format( LocManager.Singleton.GetString(258), missionInfo.TypeName.ToLower()) );
+					string.Format( LocManager.Singleton.GetString(258), missionInfo.TypeName.ToLower()) , null);
 			}
 		}
 		
@@ -443,7 +443,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				m_primaryRequired.Dlg.Play(string.Format(
 					LocManager.Singleton.GetString(4042), 
-					LocManager.Singleton.GetString( PlayerSettings.RANK_LOC_ID[(int)m_player.Rank] )));
+					LocManager.Singleton.GetString( PlayerSettings.RANK_LOC_ID[(int)m_player.Rank] )), null);
 				// The dialog is skipped to the end so the full text appears at once.
 				m_primaryRequired.Dlg.GoToEndOfBlock();
 			}
@@ -460,7 +460,7 @@ namespace Paris.Game.HUD.SubMenu
 			if ( missionInfo == null )
 				return;
 			
-			m_missionDescription.Dlg.Play(missionInfo.Description);
+			m_missionDescription.Dlg.Play(missionInfo.Description, null);
 			
 			m_mainObj.OverrideString = missionInfo.MainMission.Description;
 			
@@ -505,7 +505,7 @@ namespace Paris.Game.HUD.SubMenu
 					if ( m_fsm.PreviousState == (byte)NPCMenu.States.Main )
 						m_rankSelection.ResetSelection();
 					
-                    m_rankSelectionDescription.Dlg.Play(LocManager.Singleton.GetString(242));
+                    m_rankSelectionDescription.Dlg.Play(LocManager.Singleton.GetString(242), null);
 					
 					for(int i = 0; i < (int)PlayerSettings.Rank.Count; ++i )
 					{
@@ -552,7 +552,7 @@ namespace Paris.Game.HUD.SubMenu
 					if (m_missionListSelection.Items.Count == 0 )
 						m_buttonDisplay.ActiveButtons = MenuButtons.Cancel;
 					else
-						m_buttonDisplay.ActiveButtons = MenuButtons.Accept|MenuButtons.Cancel;
+						m_buttonDisplay.ActiveButtons = MenuButtons.Confirm|MenuButtons.Cancel;
 					
 					UpdateMissionTypeDescription();
 					
@@ -563,7 +563,7 @@ namespace Paris.Game.HUD.SubMenu
 					
 					break;
 				case FSM.StateStep.Destructor:
-					m_buttonDisplay.ActiveButtons = MenuButtons.Accept|MenuButtons.Cancel;
+					m_buttonDisplay.ActiveButtons = MenuButtons.Confirm|MenuButtons.Cancel;
 					break;
 			}
 		}
@@ -605,7 +605,7 @@ namespace Paris.Game.HUD.SubMenu
 				case FSM.StateStep.Tick:
 					break;
 				case FSM.StateStep.Destructor:
-					m_buttonDisplay.ActiveButtons = MenuButtons.Accept|MenuButtons.Cancel;
+					m_buttonDisplay.ActiveButtons = MenuButtons.Confirm|MenuButtons.Cancel;
 					break;
 			}
 		}
@@ -618,7 +618,7 @@ namespace Paris.Game.HUD.SubMenu
 					// Clear pointer
 					m_menu.Focus = null;
 					// Accept to select mission - B to go back
-					ActiveButtons = MenuButtons.Accept | MenuButtons.Cancel | MenuButtons.MenuActionY;
+					ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel | MenuButtons.MenuActionY;
 					// Go to Mission Rewards
 					m_rewards.Visible = false;
 					m_buttonDisplay.SetLocID( MenuButtons.MenuActionY, LocID.mnuRewards );
@@ -649,7 +649,7 @@ namespace Paris.Game.HUD.SubMenu
 					}
 					break;
 				case FSM.StateStep.Destructor:
-					ActiveButtons = MenuButtons.Accept | MenuButtons.Cancel;
+					ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
 					break;
 			}
 		}
@@ -660,7 +660,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				case FSM.StateStep.Constructor:
 					m_confirmSelection.ResetSelection();
-					m_confirmDescription.Dlg.Play(LocManager.Singleton.GetString(896));
+					m_confirmDescription.Dlg.Play(LocManager.Singleton.GetString(896), null);
 					m_menu.Focus = m_confirmSelection;
 					m_confirmDescription.Visible = true;	
 					break;
@@ -695,12 +695,12 @@ namespace Paris.Game.HUD.SubMenu
 					// Standby ends when the player is no longer ready. For the host, it also ends
 					// when the current mission has been cleared to -1.
 					if ((!m_player.IsReadyForMission) && (!m_player.IsReadyForRecon))
-						m_fsm.ChangeState((byte)NPCMenu.States.Close);
+						m_fsm.ChangeState((byte)NPCMenu.States.Idle);
 					else
 					{
                         if (m_player.IsHost && GameInfo.Singleton.CurrentMission == -1)
                         {
-                            m_fsm.ChangeState((byte)NPCMenu.States.Close);
+                            m_fsm.ChangeState((byte)NPCMenu.States.Idle);
 						}
 						else
 						{

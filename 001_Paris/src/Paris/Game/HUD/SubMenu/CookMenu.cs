@@ -105,7 +105,7 @@ namespace Paris.Game.HUD.SubMenu
 
             switch (m_fsm.CurrentState)
             {
-                case (byte)MenuStates.Main:
+                case (byte)States.Main:
                 {
                     switch((MainMenuItems)m_mainSelection.Selection)
                     {
@@ -160,7 +160,7 @@ namespace Paris.Game.HUD.SubMenu
                         ItemType main = (ItemType) m_todaysSpecialSelection.SelectedItem.Tag;
                         ItemType side = (ItemType) m_todaysSpecialSelectionSide.SelectedItem.Tag;
                         m_player.Invntry.Cook(m_player, main, side);
-                        m_fsm.ChangeState((int)MenuStates.Main);
+                        m_fsm.ChangeState((int)States.Main);
                     }
                     else
                     {
@@ -185,7 +185,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 case (byte)CookStates.TodaysSpecial:
                 {
-                    m_fsm.ChangeState((int)MenuStates.Main);
+                    m_fsm.ChangeState((int)States.Main);
                     return true;
                 }
                 case (byte)CookStates.TodaysSpecialSide:
@@ -250,7 +250,7 @@ namespace Paris.Game.HUD.SubMenu
                 }
                 else
                 {
-                    m_todaysSpecialItemDescription.Dlg.Play(itemInfo.Description);
+                    m_todaysSpecialItemDescription.Dlg.Play(itemInfo.Description, null);
                     m_todaysSpecialMainAni.Animator.CurrentAnimation = (int)itemInfo.PickupAnim;
                 }
             }
@@ -266,7 +266,7 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         m_todaysSpecialSideAni.Visible = true;
                         m_todaysSpecialSideAni.Animator.CurrentAnimation = (int)itemInfoSide.PickupAnim;
-                        m_todaysSpecialItemDescription.Dlg.Play(itemInfoSide.Description);
+                        m_todaysSpecialItemDescription.Dlg.Play(itemInfoSide.Description, null);
                         fPrice += itemInfoSide.Price;
                         fChanceBoost += itemInfoSide.FoodSkillChance;
                         fHPBoost += itemInfoSide.HPBoost;
@@ -339,7 +339,7 @@ namespace Paris.Game.HUD.SubMenu
                         // The list is only rebuilt when coming from Main. Coming back from the
                         // side state keeps the current list and cursor, so the chosen main stays
                         // selected.
-                        if (m_fsm.PreviousState == (byte)MenuStates.Main)
+                        if (m_fsm.PreviousState == (byte)States.Main)
                         {
                             m_todaysSpecialSelection.Clear();
                             // This scans every item type index up to ITEM_TYPE_COUNT; ItemQty has
@@ -361,7 +361,7 @@ namespace Paris.Game.HUD.SubMenu
                                 }
                             }
                         }
-                        m_todaysSpecialInstruc.Dlg.Play(LocManager.Singleton.GetString(3554));
+                        m_todaysSpecialInstruc.Dlg.Play(LocManager.Singleton.GetString(3554), null);
                         SetDishInfo();
                         m_todaysSpecialSelection.Refresh();
                         break;
@@ -420,7 +420,7 @@ namespace Paris.Game.HUD.SubMenu
                                 }
                             }
 
-                            m_todaysSpecialInstruc.Dlg.Play(LocManager.Singleton.GetString(3555));
+                            m_todaysSpecialInstruc.Dlg.Play(LocManager.Singleton.GetString(3555), null);
                             SetDishInfo();
                         }
                         // Refresh runs on every entry, including the return from the confirm
@@ -461,9 +461,9 @@ namespace Paris.Game.HUD.SubMenu
                         // null for None and its Name cannot be read. The HP and chance values are
                         // the totals SetDishInfo last showed.
                         if (itemTypeSide == ItemType.None)
-                            m_todaysSpecialConfirmDialog.Dlg.Play(String.Format(LocManager.Singleton.GetString(3586), itemInfoMain.Name, m_todaysSpecialHP.Value, m_todaysSpecialChance.Value));
+                            m_todaysSpecialConfirmDialog.Dlg.Play(String.Format(LocManager.Singleton.GetString(3586), itemInfoMain.Name, m_todaysSpecialHP.Value, m_todaysSpecialChance.Value), null);
                         else
-                            m_todaysSpecialConfirmDialog.Dlg.Play(String.Format(LocManager.Singleton.GetString(3587), itemInfoMain.Name, m_todaysSpecialHP.Value, m_todaysSpecialChance.Value, itemInfoSide.Name));
+                            m_todaysSpecialConfirmDialog.Dlg.Play(String.Format(LocManager.Singleton.GetString(3587), itemInfoMain.Name, m_todaysSpecialHP.Value, m_todaysSpecialChance.Value, itemInfoSide.Name), null);
                         // This shows the whole confirm text at once, so the player does not wait
                         // for it to play out before answering.
                         m_todaysSpecialConfirmDialog.Dlg.GoToEndOfBlock();

@@ -55,7 +55,7 @@ namespace Paris.Game.HUD.SubMenu
             renderer.DrawText((int)FontData.FontType.Game, i_vPos + Position2D, m_sPartType, TEXT_COLOR_YELLOW);
             // The part name is centred on the offset point; the type label is drawn left-aligned
             // at the row position.
-            renderer.DrawTextAligned((int)FontData.FontType.Game, i_vPos + Position2D + m_vPartNameOffset, m_sPartName, TEXT_COLOR, Renderer.Alignement.CENTER);
+            renderer.DrawTextAligned((int)FontData.FontType.Game, i_vPos + Position2D + m_vPartNameOffset, m_sPartName, TEXT_COLOR, Renderer.Alignement.Centered);
         }
 
         private WeaponParts m_weaponPart = WeaponParts.Count;

@@ -121,7 +121,7 @@ namespace Paris.Game.HUD.SubMenu
         private void PlayLine()
         {
             // Start the dialog text
-            m_dialogText.Dlg.Play(LocUtils.GetText(CutsceneData.CUTSCENES[(int)m_currentCutscene][m_iCurrentLine].DialogLine));
+            m_dialogText.Dlg.Play(LocUtils.GetText(CutsceneData.CUTSCENES[(int)m_currentCutscene][m_iCurrentLine].DialogLine), null);
 
             // Set the portraits
             int iLeftPortrait = m_portraitLeft.Animator.CurrentAnimation;
@@ -259,12 +259,12 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     ActiveButtons = MenuButtons.Confirm;
                     m_window.Visible = true;
                     break;
 
-                case FSM.StateStep.Process:
+                case FSM.StateStep.Tick:
                     if (m_transceiverWindow.Visible)
                     {
                         if (m_currentFrequency == 0)
@@ -279,7 +279,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     m_window.Visible = false;
                     break;
             }
@@ -289,24 +289,24 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch (i_stateStep)
             {
-                case FSM.StateStep.Start:
+                case FSM.StateStep.Constructor:
                     ActiveButtons = 0;
                     m_fLocalTimer = 1.0f;
                     break;
 
-                case FSM.StateStep.Process:
+                case FSM.StateStep.Tick:
                     m_fLocalTimer -= i_fDeltaTime;
                     if (m_fLocalTimer <= 0.0f)
                         Close();
                     break;
 
-                case FSM.StateStep.PostProcess:
+                case FSM.StateStep.Render:
                     Color boxColor = Color.Black;
                     boxColor.A = (byte)(255.0f * (m_fLocalTimer / 1.0f));
                     Renderer.Singleton.DrawBox(new Rectangle(0, 0, (int)Constants.GAME_SCREENSIZE.X, (int)Constants.GAME_SCREENSIZE.Y), boxColor);
                     break;
 
-                case FSM.StateStep.End:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

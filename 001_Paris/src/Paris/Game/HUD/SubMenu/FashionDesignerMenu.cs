@@ -70,12 +70,12 @@ namespace Paris.Game.HUD.SubMenu
 																				26	/* mnuLeave      */};
 		
 		/// <summary>
-		/// Values start at NPCMenuStates.Custom so these states never collide with the base menu
+		/// Values start at States.Custom so these states never collide with the base menu
 		/// states; Custom is exposed again for further subclasses to extend from.
 		/// </summary>
 		protected enum FashionDesignerStates
 		{
-			EditName = (int)NPCMenuStates.Custom,
+			EditName = (int)States.Custom,
             OutfitColor,
 			CraftOrnament,
 			ConfirmCraft,
@@ -179,7 +179,7 @@ namespace Paris.Game.HUD.SubMenu
 
 			switch (l_currFSMState)
 			{
-				case (FashionDesignerStates)NPCMenuStates.ShowingMain:
+				case (FashionDesignerStates)States.Main:
 					{
 						MainMenuItems l_currSelection = (MainMenuItems)m_mainSelection.Selection;
 						switch (l_currSelection)
@@ -226,7 +226,7 @@ namespace Paris.Game.HUD.SubMenu
                                 RefreshEquipped();
 
 								// update in-game ornament
-								MessageSystem.Singleton.SendMessage(null, MessageType.MessageType_CampSiteCraft);
+								MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent);
 							}
 							else
 								m_fsm.ChangeState((byte)FashionDesignerStates.ConfirmCraft);
@@ -235,17 +235,17 @@ namespace Paris.Game.HUD.SubMenu
 					}
 				case FashionDesignerStates.EditName:
 					{
-						InputController l_ctrl = m_player.Controller;
+						MainController l_ctrl = m_player.Controller;
 						// With keyboard and mouse, Enter is read in StateEditName's Update step
 						// instead, so Accept ignores it here to avoid committing the name twice.
-						if (l_ctrl.GetControllerType() != ParisInputType.KeyboardMouse)
+						if (l_ctrl.GetControllerType() != ParisInputType.Keyboard)
 						{
 							m_player.CurrentSave.PlayerName = m_nameEditor.Value;
 
 							// update in-game ornament
-							MessageSystem.Singleton.SendMessage(null, MessageType.MessageType_CampSiteCraft);
+							MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent);
 
-							m_fsm.ChangeState((byte)NPCMenuStates.ShowingMain);
+							m_fsm.ChangeState((byte)States.Main);
 							return true;
 						}
 					}
@@ -280,16 +280,16 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				case FashionDesignerStates.OutfitColor:
                 case FashionDesignerStates.CraftOrnament:
-					m_fsm.ChangeState((byte)NPCMenuStates.ShowingMain);
+					m_fsm.ChangeState((byte)States.Main);
 					return true;
 				case FashionDesignerStates.EditName:
 					{
-						Controller.InputController l_ctrl = m_menu.Ctrl;
+						Engine.Controller.BaseController l_ctrl = m_menu.Ctrl;
 						// Keyboard and mouse users cancel with Escape, handled in StateEditName,
 						// so typed input is not cut short by the generic cancel.
-						if (l_ctrl.GetControllerType() != ParisInputType.KeyboardMouse)
+						if (l_ctrl.GetControllerType() != ParisInputType.Keyboard)
 						{
-							m_fsm.ChangeState((byte)NPCMenuStates.ShowingMain);
+							m_fsm.ChangeState((byte)States.Main);
 						}
 					}
 					return true;
@@ -448,7 +448,7 @@ namespace Paris.Game.HUD.SubMenu
 						{
 							// KeyboardMouse->exit menu validate name
 							bool l_bValidate = false;
-							if (m_menu.Ctrl.GetControllerType() == ParisInputType.KeyboardMouse)
+							if (m_menu.Ctrl.GetControllerType() == ParisInputType.Keyboard)
 								l_bValidate = InputManager.Singleton.IsKeyJustPressed(Keys.Enter);
 
 							if (l_bValidate)
@@ -456,9 +456,9 @@ namespace Paris.Game.HUD.SubMenu
 								m_player.CurrentSave.PlayerName = m_nameEditor.Value;
 
 								// update in-game ornament
-								MessageSystem.Singleton.SendMessage(null, MessageType.MessageType_CampSiteCraft);
+								MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent);
 
-								m_fsm.ChangeState((byte)NPCMenuStates.ShowingMain);
+								m_fsm.ChangeState((byte)States.Main);
 								
 								// mark inputs invalid
 								InputManager.Singleton.Reset();
@@ -466,12 +466,12 @@ namespace Paris.Game.HUD.SubMenu
 							else
 							{
 								bool l_bCancel = false;
-								if (m_menu.Ctrl.GetControllerType() == ParisInputType.KeyboardMouse)
+								if (m_menu.Ctrl.GetControllerType() == ParisInputType.Keyboard)
 									l_bCancel = InputManager.Singleton.IsKeyJustPressed(Keys.Escape);
 
 								if (l_bCancel)
 								{
-									m_fsm.ChangeState((byte)NPCMenuStates.ShowingMain);
+									m_fsm.ChangeState((byte)States.Main);
 
 									// mark inputs invalid
 									InputManager.Singleton.Reset();
@@ -540,7 +540,7 @@ namespace Paris.Game.HUD.SubMenu
 						m_menu.Focus = m_craftItemSelection;
 
 						// rebuild only if entering from main menu
-						if (m_fsm.PreviousState == (byte)NPCMenuStates.ShowingMain)
+						if (m_fsm.PreviousState == (byte)States.Main)
 						{
 							BuildCraftList();
 						}

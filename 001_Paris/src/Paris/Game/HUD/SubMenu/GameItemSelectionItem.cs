@@ -331,9 +331,9 @@ namespace Paris.Game.HUD.SubMenu
                 if( m_displayType != DisplayType.None )
                 {
                     if( Equipped )
-                        renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, LocManager.Singleton.GetString( 1300 ), HUDSubMenu.TEXT_COLOR_ORANGE, Renderer.Alignement.Center );
+                        renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, LocManager.Singleton.GetString( 1300 ), HUDSubMenu.TEXT_COLOR_ORANGE, Renderer.Alignement.Centered );
                     else
-                        renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, "" + m_value, textColor, Renderer.Alignement.Center );
+                        renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, "" + m_value, textColor, Renderer.Alignement.Centered );
                 }
 
                 // Determine whether or not to draw "new" label

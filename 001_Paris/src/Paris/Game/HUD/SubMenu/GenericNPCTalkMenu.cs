@@ -75,7 +75,7 @@ namespace Paris.Game.HUD.SubMenu
                                 else
                                 {
                                     // Need Money
-                                    m_descriptionDlg.Dlg.Play(LocUtils.GetText(LocID.npcTributeJoTalkNoAchieve));
+                                    m_descriptionDlg.Dlg.Play(LocUtils.GetText(LocID.npcTributeJoTalkNoAchieve), null);
                                     return;
                                 }
                             }
@@ -99,11 +99,11 @@ namespace Paris.Game.HUD.SubMenu
             }
 
             // Set text
-            if (!showTutorial) m_descriptionDlg.Dlg.Play(GetText(m_gift));
-            else m_descriptionDlg.Dlg.Play(LocUtils.GetText(LinkedNPC.Tutorial));
+            if (!showTutorial) m_descriptionDlg.Dlg.Play(GetText(m_gift), null);
+            else m_descriptionDlg.Dlg.Play(LocUtils.GetText(LinkedNPC.Tutorial), null);
 
             // Adjust next button for # of lines in text block
-            if (m_descriptionDlg.Dlg.OnLastBlock) m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuConfirm);
+            if (m_descriptionDlg.Dlg.OnLastLineOfDialog) m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuConfirm);
             else m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuNext);
         }
 
@@ -213,10 +213,10 @@ namespace Paris.Game.HUD.SubMenu
             }
 
             // If more blocks available, advance
-            if (!(m_descriptionDlg.Dlg.OnLastBlock))
+            if (!(m_descriptionDlg.Dlg.OnLastLineOfDialog))
             {
                 m_descriptionDlg.Dlg.Advance();
-                if (m_descriptionDlg.Dlg.OnLastBlock) m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuConfirm);
+                if (m_descriptionDlg.Dlg.OnLastLineOfDialog) m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuConfirm);
                 else m_buttonDisplay.SetLocID(MenuButtons.Confirm, LocID.mnuNext);
                 return true;
             }
@@ -230,7 +230,7 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         if (m_player.Invntry.Money >= 75000.0f)
                         {
-                            AudioManager.Singleton.PlaySound(SoundSlot.Cash);
+                            AudioManager.Singleton.PlaySound((int)SndID.Coins);
                             m_player.Invntry.Money -= 75000.0f;
                             AchievementManager.Singleton.UnlockAchievement(AchievementID.Kickstarter, m_player.PlayerNetID);
                         }

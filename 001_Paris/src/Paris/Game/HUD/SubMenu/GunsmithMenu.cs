@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Audio;
 using Paris.Engine.Context;
-using Paris.Engine.Graphics.Renderer;
+using static Paris.Engine.Graphics.Renderer;
 using Paris.Engine.Messaging;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.System.Localisation;
@@ -278,7 +278,7 @@ namespace Paris.Game.HUD.SubMenu
             m_weaponPartsSelection = (SelectionMenuControl)m_menu.GetGameObjectByName( WEAPON_PARTS_SELECTION );
             // The category list is filled in WeaponParts order starting at Receiver. Other code
             // casts the list index straight to WeaponParts, so this order must match the enum.
-            for( int i = (int)WeaponParts.Receiver; i < (int)WeaponParts.TotalCount; ++i )
+            for( int i = (int)WeaponParts.Receiver; i < (int)WeaponParts.Count; ++i )
             {
                 m_weaponPartsSelection.Add( new TextSelectionItem( LocUtils.GetText( ItemData.GetWeaponPartName( (WeaponParts)i ) ).ToUpper(), 0, TEXT_COLOR_YELLOW, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED ) );
                 m_weaponPartsEquipped[i] = (MenuTextControl)m_menu.GetGameObjectByName( WEAPON_PARTS_EQUIPPED + ((int)i).ToString() );
@@ -303,10 +303,10 @@ namespace Paris.Game.HUD.SubMenu
             TextSelectionItem allBuildPartFilter = new TextSelectionItem( LocID.mnuAll, 6, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED, TEXT_COLOR_GREYED );
             m_buildPartFilterSelection.Add( allBuildPartFilter );
             TextSelectionItem ownedBuildPartFilter = new TextSelectionItem( LocID.mnuOwned, 6, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED, TEXT_COLOR_GREYED );
-            ownedBuildPartFilter.Alignement = Alignement.CENTER;
+            ownedBuildPartFilter.Alignement = Alignement.Centered;
             m_buildPartFilterSelection.Add( ownedBuildPartFilter );
             TextSelectionItem notOwnedBuildPartFilter = new TextSelectionItem( LocID.mnuNotOwned, 6, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED, TEXT_COLOR_GREYED );
-            notOwnedBuildPartFilter.Alignement = Alignement.RIGHT;
+            notOwnedBuildPartFilter.Alignement = Alignement.Right;
             m_buildPartFilterSelection.Add( notOwnedBuildPartFilter );
             m_buildPartFilterSelection.RefreshPositioning();
             m_buildPartStatsFilter = (ButtonControl)m_menu.GetGameObjectByName( BUILD_PARTS_STATS_FILTER );
@@ -433,7 +433,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                     // Go back to the main menu
                 case GunSmithStates.WeaponMain:
-                    m_fsm.ChangeState( (byte)NPCStates.Main );
+                    m_fsm.ChangeState( (byte)States.Main );
                     return true;
 
                     // Go back to weapon categories
@@ -462,7 +462,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     // Cancel upgrade armor
                 case GunSmithStates.UpgradeBodyArmor:
-                    m_fsm.ChangeState( (byte)NPCStates.Main );
+                    m_fsm.ChangeState( (byte)States.Main );
                     return true;
 
                 case GunSmithStates.ArmorMissingRequirements:
@@ -494,7 +494,7 @@ namespace Paris.Game.HUD.SubMenu
                 // The main menu state belongs to the base class, and its value is shared with this
                 // enum through the cast. GunSmithStates starts at 2 so it does not collide with
                 // the base states.
-                case (GunSmithStates)NPCStates.Main:
+                case (GunSmithStates)States.Main:
                     switch( (MainMenuItems)m_mainSelection.Selection )
                     {
                         case MainMenuItems.Leave:       // Close
@@ -544,7 +544,7 @@ namespace Paris.Game.HUD.SubMenu
                     if( m_warningSelection.Selection == 0 )
                     {
                         var selectedItem = (GameItemSelectionItem)m_partListSelection.SelectedItem;
-                        AudioManager.Singleton.PlaySound( (int)AudioID.Buy );
+                        AudioManager.Singleton.PlaySound( (int)SndID.Coins );
                         // Only a real part has ItemInfo. The empty "none" entry skips this write,
                         // so for it only the ammo reset happens.
                         if( selectedItem.ItemInfo != null )
@@ -579,7 +579,7 @@ namespace Paris.Game.HUD.SubMenu
                                 // gets a warning.
                                 if( CanKeepAmmoType() )
                                 {
-                                    AudioManager.Singleton.PlaySound( (int)AudioID.Buy );
+                                    AudioManager.Singleton.PlaySound( (int)SndID.Coins );
                                     m_player.Invntry.EquippedWeapon[(int)wpnType] = ((GameItemSelectionItem)m_partListSelection.SelectedItem).ItmType;
                                     m_player.UpdateWeapon( true );
                                     SetPartInfo( false );
@@ -620,7 +620,7 @@ namespace Paris.Game.HUD.SubMenu
                     // "No".
                     if( m_bNoMoreArmorUpgrades || m_upgradeArmorSelection.Selection == 1 )
                     {
-                        m_fsm.ChangeState( (byte)NPCStates.Main );
+                        m_fsm.ChangeState( (byte)States.Main );
                     }
                     else
                     {
@@ -664,15 +664,15 @@ namespace Paris.Game.HUD.SubMenu
                         {
                             // The page shown is 1-based (1..15), so page 3 writes SavedSets[2].
                             // The equipped loadout is copied slot by slot into that set.
-                            for( int i = 0; i < (int)WeaponParts.TotalCount; ++i )
+                            for( int i = 0; i < (int)WeaponParts.Count; ++i )
                                 m_player.Invntry.SavedSets[((int)m_gunSetPageID.Value - 1)][i] = m_player.Invntry.EquippedWeapon[i];
                             SendMessage( m_player, (uint)MessageID.UpdateWpnStats, null );
                             MessageSystem.Singleton.SendMessage( null, MessageID.UpdateEquippedGuns, null, false, false );
                         }
                         else
                         {
-                            AudioManager.Singleton.PlaySound( (int)AudioID.Buy );
-                            for( int i = 0; i < (int)WeaponParts.TotalCount; ++i )
+                            AudioManager.Singleton.PlaySound( (int)SndID.Coins );
+                            for( int i = 0; i < (int)WeaponParts.Count; ++i )
                                 m_player.Invntry.EquippedWeapon[i] = m_player.Invntry.SavedSets[((int)m_gunSetPageID.Value - 1)][i];
 
                             // A loaded set may contain ammunition its parts no longer fire, for
@@ -771,7 +771,7 @@ namespace Paris.Game.HUD.SubMenu
 
             // The part name rows always list the stored set, even in the save window, so the
             // player sees what would be overwritten.
-            for( int i = 0; i < (int)WeaponParts.TotalCount; ++i )
+            for( int i = 0; i < (int)WeaponParts.Count; ++i )
             {
                 if( m_player.Invntry.SavedSets[setIndex][i] == ItemType.None )
                 {
@@ -800,7 +800,7 @@ namespace Paris.Game.HUD.SubMenu
                 m_gunSetPartStats.SetElementalStats( newElementalStats, newElementalStats, ammoInfo.ELMType );
                 m_gunSetAmmunitionTypes.SetAmmoType( newAmmoType, null );
                 m_gunSetAmmunitionTypes.SetAmmoTypeUpgrade( ammoInfo.PrimaryAmmoType, ammoInfo.SecondaryAmmoType );
-                m_gunSetSubClass.Dlg.Play( LocManager.Singleton.GetString( ItemData.GUNTYPE_LOC_ID[(int)recInfo.GunType] ) );
+                m_gunSetSubClass.Dlg.Play( LocManager.Singleton.GetString( ItemData.GUNTYPE_LOC_ID[(int)recInfo.GunType] ) , null);
                 m_gunSetSubClass.Dlg.GoToEndOfBlock();
             }
             else
@@ -818,13 +818,13 @@ namespace Paris.Game.HUD.SubMenu
 
         private void UpdateWeaponMainDescription()
         {
-            m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( WEAPON_MENU_DESCRIPTION_LOC[m_mainWeaponSelection.Selection] ) );
+            m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( WEAPON_MENU_DESCRIPTION_LOC[m_mainWeaponSelection.Selection] ) , null);
         }
 
 
         private void UpdateWeaponPartsDescription()
         {
-            m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( WEAPON_PARTS_MENU_DESCRIPTION_LOC[m_weaponPartsSelection.Selection] ) );
+            m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( WEAPON_PARTS_MENU_DESCRIPTION_LOC[m_weaponPartsSelection.Selection] ) , null);
         }
 
 
@@ -878,8 +878,8 @@ namespace Paris.Game.HUD.SubMenu
                 // A copy is used so the test does not change the equipped loadout. The candidate
                 // part is placed into the copy, and the check asks whether the current ammo still
                 // fits.
-                ItemType[] itemSet = new ItemType[(int)WeaponParts.TotalCount];
-                for( int i = 0; i < (int)WeaponParts.TotalCount; ++i )
+                ItemType[] itemSet = new ItemType[(int)WeaponParts.Count];
+                for( int i = 0; i < (int)WeaponParts.Count; ++i )
                 {
                     itemSet[i] = m_player.Invntry.EquippedWeapon[i];
                 }
@@ -898,7 +898,7 @@ namespace Paris.Game.HUD.SubMenu
 
             if( !m_player.IsIgnoringRequirement )
             {
-                AudioManager.Singleton.PlaySound( (int)AudioID.Buy );
+                AudioManager.Singleton.PlaySound( (int)SndID.Coins );
 
                 // Money and materials are taken without checks here. Callers must call
                 // HasRequirementsToBuildArmor first.
@@ -924,10 +924,10 @@ namespace Paris.Game.HUD.SubMenu
             {
                 GunPartInfo itemInfo = (GunPartInfo)selectedItem.ItemInfo;
                 ReceiverPartInfo currentReceiverInfo = ItemData.GetItemInfo<ReceiverPartInfo>( m_player.Invntry.EquippedWeapon[(int)WeaponParts.Receiver] );
-                ItemType[] currentWeapon = new ItemType[(int)WeaponParts.TotalCount];
+                ItemType[] currentWeapon = new ItemType[(int)WeaponParts.Count];
                 WeaponParts whichWeaponPart = itemInfo == null ? (WeaponParts)m_weaponPartsSelection.Selection : itemInfo.PartType;
 
-                for( int i = 0; i < (int)WeaponParts.TotalCount; ++i )
+                for( int i = 0; i < (int)WeaponParts.Count; ++i )
                 {
                     // "Compare parts" keeps only the selected slot, so the figures are that part's
                     // own contribution. The other mode keeps the full loadout, so the figures are
@@ -1026,8 +1026,8 @@ namespace Paris.Game.HUD.SubMenu
                 ReceiverPartInfo recInfo = ItemData.GetItemInfo<ReceiverPartInfo>( m_player.Invntry.EquippedWeapon[(int)WeaponParts.Receiver] );
                 GunPartInfo currElementPartInfo = ItemData.GetItemInfo<GunPartInfo>( m_player.Invntry.EquippedWeapon[(int)( itemInfo == null ? (WeaponParts)m_weaponPartsSelection.Selection : itemInfo.PartType )] );
                 GunType previousGunType = recInfo.GunType;
-                ItemType[] curSet = new ItemType[(int)WeaponParts.TotalCount];
-                for( int i = 0; i < (int)WeaponParts.TotalCount; ++i )
+                ItemType[] curSet = new ItemType[(int)WeaponParts.Count];
+                for( int i = 0; i < (int)WeaponParts.Count; ++i )
                     curSet[i] = m_player.Invntry.EquippedWeapon[i];
                 curSet[(int)( itemInfo == null ? (WeaponParts)m_weaponPartsSelection.Selection : itemInfo.PartType )] = selectedItem.ItmType;
 
@@ -1038,7 +1038,7 @@ namespace Paris.Game.HUD.SubMenu
                 if( !i_bCheckPreviousState || m_fsm.PreviousState != (byte)GunSmithStates.HelpBuildParts )
                 {
                     if( selectedItem.ItmType != ItemType.None )
-                        m_buildPartInstruc.Dlg.Play( selectedItem.ItemInfo.Description );
+                        m_buildPartInstruc.Dlg.Play( selectedItem.ItemInfo.Description , null);
                     else
                         m_buildPartInstruc.Dlg.Stop();
                 }
@@ -1051,7 +1051,7 @@ namespace Paris.Game.HUD.SubMenu
                 m_buildPartType.Visible = true;
                 if( itemInfo != null && itemInfo.PartType != WeaponParts.Ammunition )
                 {
-                    m_buildPartType.Dlg.Play( LocManager.Singleton.GetString( ItemData.GUNTYPE_LOC_ID[(int)itemInfo.GunType] ) );
+                    m_buildPartType.Dlg.Play( LocManager.Singleton.GetString( ItemData.GUNTYPE_LOC_ID[(int)itemInfo.GunType] ) , null);
                     m_buildPartType.Dlg.GoToEndOfBlock();
                     m_buildPartType.Visible = true;
                 }
@@ -1227,17 +1227,14 @@ namespace Paris.Game.HUD.SubMenu
             base.StateMain( i_stateStep, i_fDeltaTime );
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     m_partListSelection.Cursor.Visible = true;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1247,8 +1244,8 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
-                    ActiveButtons = MenuButtons.Select | MenuButtons.Cancel;
+                case FSM.StateStep.Constructor:
+                    ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
                     m_menu.Focus = m_mainWeaponSelection;
                     m_talkMainWnd.Visible = false;
                     m_talkWnd.Visible = true;
@@ -1258,13 +1255,10 @@ namespace Paris.Game.HUD.SubMenu
                     UpdateWeaponMainDescription();
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     m_mainWeaponMenu.Visible = false;
                     break;
             }
@@ -1275,8 +1269,8 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
-                    ActiveButtons = MenuButtons.Select | MenuButtons.Cancel;
+                case FSM.StateStep.Constructor:
+                    ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
                     m_menu.Focus = m_weaponPartsSelection;
                     m_talkMainWnd.Visible = false;
                     m_talkWnd.Visible = true;
@@ -1299,12 +1293,9 @@ namespace Paris.Game.HUD.SubMenu
                     UpdateBuildRelatedVisibility();
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if( m_weaponPartsSelection.Changed )
                         UpdateBuildRelatedVisibility();
-                    break;
-
-                case FSM.StateStep.INPUT:
                     // The Deposit button opens the related-parts list only when the button is
                     // shown for the selected category.
                     if( m_buildRelatedParts.Visible && m_player.Controller.Deposit() )
@@ -1314,7 +1305,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     break;
 
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     m_weaponPartsMenu.Visible = false;
                     break;
             }
@@ -1325,8 +1316,8 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
-                    ActiveButtons = MenuButtons.Select | MenuButtons.Cancel | MenuButtons.MenuActionY | MenuButtons.MenuActionX;
+                case FSM.StateStep.Constructor:
+                    ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel | MenuButtons.MenuActionY | MenuButtons.MenuActionX;
                     m_buildPartMoney.Value = m_player.Invntry.Money;
                     m_buildPartMenu.Visible = true;
                     m_menu.Focus = m_partListSelection;
@@ -1376,7 +1367,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_buildPartFilterSelection.IsMenuFocus = m_buildPartFilterSelection.Visible;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     if( m_buildPartCategory.Text != LocID.mnuBuildRelatedPart )
                     {
                         Vector2 menuDirection = m_player.Controller.GetMenuDirection( true );
@@ -1398,10 +1389,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     m_buildPartFilterSelection.IsMenuFocus = false;
                     break;
             }
@@ -1412,12 +1400,12 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     MoveConfirmDialog( BUILD_PARTS_CONFIRM_POS );
                     m_confirmWnd.Visible = true;
                     m_confirmSelection.ResetSelection();
                     m_menu.Focus = m_confirmSelection;
-                    ActiveButtons = MenuButtons.Select | MenuButtons.Cancel;
+                    ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
                     m_buildPartMenu.ForcedTextColor = TEXT_COLOR_GREYED;
                     // The instruction box stays at full colour while the rest of the window is
                     // greyed, so the confirm question can still be read.
@@ -1431,18 +1419,15 @@ namespace Paris.Game.HUD.SubMenu
                         // Only parts with ItemInfo reach this state. The "none" entry is always
                         // considered owned, so it never requires a build.
                         string formattedText = string.Format( LocUtils.GetText( LocID.mnuInstructConfirmBuildPart ), itemInfo.Name, LocUtils.GetText( ItemData.GetWeaponPartName( itemInfo.PartType ) ).ToLower() );
-                        m_buildPartInstruc.Dlg.Play( formattedText );
+                        m_buildPartInstruc.Dlg.Play( formattedText , null);
                     }
 
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     m_partListSelection.Cursor.Visible = true;
                     m_buildPartInstruc.Parent.IgnoreParentForceTextColor = false;
                     m_buildPartMenu.ForcedTextColor = null;
@@ -1457,7 +1442,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     ActiveButtons = MenuButtons.Cancel;
                     m_buildPartMenu.ForcedTextColor = TEXT_COLOR_GREYED;
                     // Help is used from both the part window and the set windows, so both are
@@ -1469,13 +1454,10 @@ namespace Paris.Game.HUD.SubMenu
                     m_menu.Focus = null;
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     m_helpBuildPartWindow.Visible = false;
                     m_gunSetWindow.ForcedTextColor = null;
                     m_buildPartMenu.ForcedTextColor = null;
@@ -1488,8 +1470,8 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
-                    ActiveButtons = MenuButtons.Select | MenuButtons.Cancel;
+                case FSM.StateStep.Constructor:
+                    ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
                     m_buildPartMenu.ForcedTextColor = TEXT_COLOR_GREYED;
                     m_warningSelection.ResetSelection();
                     m_warningAmmoDialog.Visible = true;
@@ -1511,18 +1493,15 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         formattedText = string.Format( LocUtils.GetText( LocID.mnuWarnIncompatibleAmmo ), ammoInfo.Name, itemInfo.Name, LocUtils.GetText( ItemData.GetWeaponPartName( wpnType ) ).ToLower() );
                     }
-                    m_warningAmmoDialog.Dlg.Play( formattedText );
+                    m_warningAmmoDialog.Dlg.Play( formattedText , null);
                     m_warningAmmoDialog.Dlg.GoToEndOfBlock();
 
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     m_buildPartMenu.ForcedTextColor = null;
                     m_warningAmmoDialog.Visible = false;
                     break;
@@ -1534,7 +1513,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = m_upgradeArmorSelection;
                     m_talkMainWnd.Visible = false;
                     m_talkWnd.Visible = true;
@@ -1548,7 +1527,7 @@ namespace Paris.Game.HUD.SubMenu
                     BodyArmorType currentArmorType = (BodyArmorType)( (int)m_player.Invntry.BodyArmor + 1 );
                     // A target at or past TotalCount means the highest level is already worn, so
                     // only the max-level text is shown.
-                    m_bNoMoreArmorUpgrades = currentArmorType >= BodyArmorType.TotalCount;
+                    m_bNoMoreArmorUpgrades = currentArmorType >= BodyArmorType.Count;
 
                     if( m_bNoMoreArmorUpgrades )
                     {
@@ -1580,13 +1559,10 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }
@@ -1596,9 +1572,9 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch( i_stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
                     {
-                        ActiveButtons = MenuButtons.Select | MenuButtons.Cancel | MenuButtons.MenuActionY | MenuButtons.MenuActionX;
+                        ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel | MenuButtons.MenuActionY | MenuButtons.MenuActionX;
                         m_menu.Focus = null;
                         m_gunSetWindow.Visible = true;
                         // The page is reset only when the window is opened fresh. Returning from
@@ -1616,10 +1592,10 @@ namespace Paris.Game.HUD.SubMenu
                         break;
                     }
 
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					break;
 
-				case FSM.StateStep.RELEASE:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1629,9 +1605,9 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch( i_stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
                     {
-                        ActiveButtons = MenuButtons.Select | MenuButtons.Cancel | MenuButtons.MenuActionY | MenuButtons.MenuActionX;
+                        ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel | MenuButtons.MenuActionY | MenuButtons.MenuActionX;
                         m_menu.Focus = null;
                         m_gunSetWindow.Visible = true;
                         if( m_fsm.PreviousState == (byte)GunSmithStates.WeaponMain )
@@ -1645,10 +1621,10 @@ namespace Paris.Game.HUD.SubMenu
                         break;
                     }
 
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					break;
 
-				case FSM.StateStep.RELEASE:
+				case FSM.StateStep.Destructor:
 					break;
 			}
 		}
@@ -1658,12 +1634,12 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			switch( i_stateStep )
 			{
-				case FSM.StateStep.INIT:
+				case FSM.StateStep.Constructor:
                     {
                         MoveConfirmDialog( BUILD_PARTS_CONFIRM_POS );
                         m_confirmWnd.Visible = true;
                         m_confirmSelection.ResetSelection();
-                        ActiveButtons = MenuButtons.Select | MenuButtons.Cancel;
+                        ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
                         m_menu.Focus = m_confirmSelection;
                         if( m_fsm.PreviousState == (byte)GunSmithStates.GunSetSave )
                         {
@@ -1678,10 +1654,10 @@ namespace Paris.Game.HUD.SubMenu
                         break;
                     }
 
-				case FSM.StateStep.UPDATE:
+				case FSM.StateStep.Tick:
 					break;
 
-				case FSM.StateStep.RELEASE:
+				case FSM.StateStep.Destructor:
 					m_confirmWnd.Visible = false;
 					break;
             }
@@ -1692,7 +1668,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             switch( i_stateStep )
             {
-                case FSM.StateStep.INIT:
+                case FSM.StateStep.Constructor:
                     m_menu.Focus = null;
                     m_upgradeErrorDialog.Visible = true;
                     m_upgradeArmorSelection.Visible = false;
@@ -1704,13 +1680,10 @@ namespace Paris.Game.HUD.SubMenu
                         m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuInstructUpgradeArmorInsufficientStock ) );
                     break;
 
-                case FSM.StateStep.UPDATE:
+                case FSM.StateStep.Tick:
                     break;
 
-                case FSM.StateStep.INPUT:
-                    break;
-
-                case FSM.StateStep.RELEASE:
+                case FSM.StateStep.Destructor:
                     break;
             }
         }

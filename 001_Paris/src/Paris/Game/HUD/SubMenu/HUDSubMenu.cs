@@ -16,6 +16,7 @@ using Paris.Menu;
 using Paris.Engine.Audio;
 using Paris.System.FSM;
 using Paris.System.Input;
+using Paris.Engine.Controller;
 
 namespace Paris.Game.HUD.SubMenu
 {
@@ -24,6 +25,11 @@ namespace Paris.Game.HUD.SubMenu
 	/// </summary>
 	public class HUDSubMenu : ParisObject
 	{
+		/// <summary>
+		/// Font of the HUD texts.
+		/// </summary>
+		public const int FONT_ID = (int)FontData.FontType.Game;
+
 		protected static readonly Vector2 DROP_SHADOW_OFFSET = new Vector2( 1, 1 ) ;
 		protected static readonly Color DROP_SHADOW_COLOR = new Color( 0, 0, 0 ) ;
 
@@ -214,11 +220,11 @@ namespace Paris.Game.HUD.SubMenu
 					// only when the override returns true.
 					if (pItemCtrl.Accept())
 					{
-						if (Accept()) AudioManager.Singleton.PlaySound((int)InterfaceSounds.ParisSnd_Interface_ButtonLeftSelect);
+						if (Accept()) AudioManager.Singleton.PlaySound((int)SndID.ConfirmButton);
 					}
 					else if (pItemCtrl.Cancel())
 					{
-						if (Cancel()) AudioManager.Singleton.PlaySound((int)InterfaceSounds.ParisSnd_Interface_ButtonRightClose);
+						if (Cancel()) AudioManager.Singleton.PlaySound((int)SndID.CancelButton);
 					}
 					else if (pItemCtrl.Help())
 					{

@@ -65,9 +65,9 @@ namespace Paris.Game.HUD.SubMenu
             renderer.DrawText( 0, i_vPos + Position2D, "" + m_slotID, TEXT_COLOR_YELLOW );
             // An empty slot shows "--", and ItemInfo is not read in that case.
             if( m_itemType == ItemType.None )
-                renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, "--", TEXT_COLOR, Renderer.Alignement.Center );
+                renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, "--", TEXT_COLOR, Renderer.Alignement.Centered );
             else
-                renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, text.Name, TEXT_COLOR, Renderer.Alignement.Center );
+                renderer.DrawTextAligned( 0, i_vPos + Position2D + m_vValueOffset, text.Name, TEXT_COLOR, Renderer.Alignement.Centered );
         }
     }
 }

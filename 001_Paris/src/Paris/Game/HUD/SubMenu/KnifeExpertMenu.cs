@@ -117,10 +117,10 @@ namespace Paris.Game.HUD.SubMenu
             TextSelectionItem filterAll = new TextSelectionItem(LocID.mnuAll, 6, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED, TEXT_COLOR_GREYED);
             m_forgeKnifeFilterSelection.Add(filterAll);
             TextSelectionItem filterOwned = new TextSelectionItem(LocID.mnuOwned, 6, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED, TEXT_COLOR_GREYED);
-            filterOwned.Alignement = Renderer.Alignement.West;
+            filterOwned.Alignement = Renderer.Alignement.Left;
             m_forgeKnifeFilterSelection.Add(filterOwned);
             TextSelectionItem filterNotOwned = new TextSelectionItem(LocID.mnuNotOwned, 6, TEXT_COLOR_YELLOW, TEXT_COLOR_GREYED, TEXT_COLOR_GREYED);
-            filterNotOwned.Alignement = Renderer.Alignement.East;
+            filterNotOwned.Alignement = Renderer.Alignement.Right;
             m_forgeKnifeFilterSelection.Add(filterNotOwned);
             m_forgeKnifeFilterSelection.RefreshPositioning();
         }
@@ -141,7 +141,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 // The base MainMenu value is cast because this switch is typed on the derived
                 // state enum.
-                case (KnifeExpertStates)MenuStates.MainMenu:
+                case (KnifeExpertStates)States.Main:
                 {
                     switch ((MainMenuItems)m_mainSelection.Selection)
                     {
@@ -215,7 +215,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 case KnifeExpertStates.ForgeKnife:
                 {
-                    m_fsm.ChangeState((byte)MenuStates.MainMenu);
+                    m_fsm.ChangeState((byte)States.Main);
                     return true;
                 }
                 case KnifeExpertStates.ForgeConfirm:
@@ -317,7 +317,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_forgeKnifeMats.SetRequirements(info.MaterialsNeeded, m_player.Invntry);
                 m_forgeKnifeName.Text = (LocID)info.NameLocID;
                 m_forgeKnifeAnim.Animator.CurrentAnimation = info.KnifeAnim;
-                m_forgeKnifeDescription.Dlg.Play(LocManager.Singleton.GetString(info.DescriptionLocID));
+                m_forgeKnifeDescription.Dlg.Play(LocManager.Singleton.GetString(info.DescriptionLocID), null);
             }
         }
 
@@ -343,7 +343,7 @@ namespace Paris.Game.HUD.SubMenu
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    ActiveButtons = MenuButtons.ConfirmCancel;
+                    ActiveButtons = (MenuButtons.Confirm | MenuButtons.Cancel);
                     m_forgeWnd.Visible = true;
                     m_talkMainWnd.Visible = false;
                     m_menu.Focus = m_forgeKnifeSelection;
@@ -351,7 +351,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_forgeKnifeMoney.Value = m_player.Invntry.Money;
                     // The list is rebuilt only when coming from the main menu. Returning from the
                     // confirm step keeps the current list and selection.
-                    if (m_fsm.PreviousState == (int)MenuStates.MainMenu)
+                    if (m_fsm.PreviousState == (int)States.Main)
                     {
                         BuildKnifeList();
                         m_forgeKnifeSelection.ResetSelection();
@@ -391,7 +391,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_confirmSelection.ResetSelection();
                     GameItemSelectionItem item = (GameItemSelectionItem)m_forgeKnifeSelection.SelectedItem;
                     // Puts the knife's localized name into the confirm prompt string.
-                    m_forgeKnifeDescription.Dlg.Play(string.Format(LocManager.Singleton.GetString(1301), LocManager.Singleton.GetString(item.ItemInfo.NameLocID)));
+                    m_forgeKnifeDescription.Dlg.Play(string.Format(LocManager.Singleton.GetString(1301), LocManager.Singleton.GetString(item.ItemInfo.NameLocID)), null);
                     break;
 
                 case FSM.StateStep.Tick:

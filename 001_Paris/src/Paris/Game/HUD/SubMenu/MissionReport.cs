@@ -303,7 +303,7 @@ namespace Paris.Game.HUD.SubMenu
             i_player.Invntry.Money += m_totalReward.Value;
 
             //Update Stats
-            StatsManagerBase.Singleton.IncrementStat(m_player.CurrentSave, (int)SaveStat.TotalCurrency, m_totalReward.Value);
+            StatsManagerBase.Singleton.IncrementStat(m_player.CurrentSave, (int)GameStatsID.MoneyCollected, m_totalReward.Value);
 
             //Do random part
             SelectLoot(bTimeBetter);
@@ -336,7 +336,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_player.CurrentSave.CompletedWithoutFirstAid[rank][mission] = true;
 
                 bool bAllDefault = true;
-                for (int i=0; i<(int)WeaponType.LAST;i++)
+                for (int i=0; i<(int)WeaponParts.Count;i++)
                 {
                     if (m_player.Invntry.EquippedWeapon[i] != Inventory.DEFAULT_GUN[i])
                         bAllDefault = false;
@@ -408,7 +408,7 @@ namespace Paris.Game.HUD.SubMenu
             }
 
             //Video Unlock
-            for (int i = 0; i < (int)Files.LAST; ++i)
+            for (int i = 0; i < CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT.Length; ++i)
             {
                 if (i_player.CurrentSave.CutsceneLockState[i] == LockState.Locked && (int)CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT[i] == i_mission.Title)
                 {
@@ -512,7 +512,7 @@ namespace Paris.Game.HUD.SubMenu
                         AchievementManager.Singleton.UnlockAchievement(2, m_player.PlayerNetID);
                     }
                     //Sugar daddy
-                    float fCurrencyAmmassed = m_player.CurrentSave.Stats[(int)SaveStat.TotalCurrency].GetValue();
+                    float fCurrencyAmmassed = m_player.CurrentSave.Stats[(int)GameStatsID.MoneyCollected].GetValue();
                     if (fCurrencyAmmassed >= AchievementsData.ACHIEVEMENTINFO[13].m_iRequirement)
                         AchievementManager.Singleton.UnlockAchievement(13, m_player.PlayerNetID);
                     //My Super Sweet 16
@@ -527,7 +527,7 @@ namespace Paris.Game.HUD.SubMenu
                     //Wonder Child
                     if (!MissionData.OnIntro)
                     {
-                        for (int i = 0; i < (int)WeaponType.LAST; ++i)
+                        for (int i = 0; i < (int)WeaponParts.Count; ++i)
                         {
                             // The current loadout is recorded for this mission before the
                             // comparison, so the check includes the run just finished.
@@ -543,7 +543,7 @@ namespace Paris.Game.HUD.SubMenu
                             // comparison.
                             for (int currmission = 1; currmission < MissionData.MISSION_INFO[rank].Length && bSame; ++currmission)
                             {
-                                for (int gunslot = 0; gunslot < (int)WeaponType.LAST && bSame; ++gunslot)
+                                for (int gunslot = 0; gunslot < (int)WeaponParts.Count && bSame; ++gunslot)
                                 {
                                     if (m_player.CurrentSave.MissionClearGun[rank][0][gunslot] != m_player.CurrentSave.MissionClearGun[rank][currmission][gunslot])
                                         bSame = false;

@@ -220,8 +220,8 @@ namespace Paris.Game.HUD.SubMenu
     {
       switch (i_stateStep)
       {
-        case Paris.System.FSM.FSM.StateStep.ENTER:
-          ActiveButtons = MenuButtons.NONE;
+        case Paris.System.FSM.FSM.StateStep.Constructor:
+          ActiveButtons = 0;
           if (LinkedNPC != null)
           {
             // Entering idle tells the NPC the talk ended and drops the link, so a later entry
@@ -230,11 +230,9 @@ namespace Paris.Game.HUD.SubMenu
             LinkedNPC = null;
           }
           break;
-        case Paris.System.FSM.FSM.StateStep.EXIT:
+        case Paris.System.FSM.FSM.StateStep.Tick:
           break;
-        case Paris.System.FSM.FSM.StateStep.TICK:
-          break;
-        case Paris.System.FSM.FSM.StateStep.CUSTOM_STEP:
+        case Paris.System.FSM.FSM.StateStep.Destructor:
           if (LinkedNPC != null)
           {
             LinkedNPC.MenuEvent(Event.Enter);
@@ -246,7 +244,7 @@ namespace Paris.Game.HUD.SubMenu
     {
       switch (i_stateStep)
       {
-        case Paris.System.FSM.FSM.StateStep.ENTER:
+        case Paris.System.FSM.FSM.StateStep.Constructor:
 
           // Refreshes the talk item's alert before the window is shown, so the exclamation is
           // right on the first frame.
@@ -258,7 +256,7 @@ namespace Paris.Game.HUD.SubMenu
 
 
           //enable buttons
-          ActiveButtons = MenuButtons.ACCEPT | MenuButtons.CANCEL;
+          ActiveButtons = MenuButtons.Confirm | MenuButtons.Cancel;
 
           UpdateMainDescription();
 
@@ -273,11 +271,9 @@ namespace Paris.Game.HUD.SubMenu
           m_menu.Focus = (MenuObject)m_mainSelection;
 
           break;
-        case Paris.System.FSM.FSM.StateStep.EXIT:
+        case Paris.System.FSM.FSM.StateStep.Destructor:
           break;
-        case Paris.System.FSM.FSM.StateStep.TICK:
-          break;
-        case Paris.System.FSM.FSM.StateStep.CUSTOM_STEP:
+        case Paris.System.FSM.FSM.StateStep.Tick:
           break;
       }
     }

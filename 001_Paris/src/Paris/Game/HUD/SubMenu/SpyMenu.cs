@@ -188,7 +188,7 @@ namespace Paris.Game.HUD.SubMenu
 
 			// Back is offered only for a defeated entry; on an undefeated one only the action
 			// button is listed.
-			ActiveButtons = m_enemyList.SelectedItem.Disabled ? MenuButtons.MenuActionX : MenuButtons.MenuActionX | MenuButtons.MenuBack;
+			ActiveButtons = m_enemyList.SelectedItem.Disabled ? MenuButtons.MenuActionX : MenuButtons.MenuActionX | MenuButtons.Back;
 			if (m_enemyList.SelectedItem.Disabled)
 			{
 				m_enemyAnim.Visible = false;

@@ -21,6 +21,7 @@ using Paris.Game.Menu.Control;
 using Paris.Menu;
 using Paris.System.FSM;
 using Paris.System.Input;
+using Paris.Engine.System.Input;
 
 namespace Paris.Game.HUD.SubMenu
 {
@@ -83,15 +84,15 @@ namespace Paris.Game.HUD.SubMenu
         /// </summary>
         private static readonly int[] MAINMENU_LOC_ID = new int[(int)(MainMenuItems.Count)]
         {
-            LocID.mnuResume,
-            LocID.mnuVoiceChat,
-            LocID.mnuLeaderboard,
-            LocID.mnuAchievements,
-            LocID.mnuSettings,
-            LocID.mnuKeyboardMapping,
-            LocID.mnuFullGame,
-            LocID.mnuLeaveGame,
-            LocID.mnuExitFromGame,
+            (int)LocID.mnuResume,
+            (int)LocID.mnuVoiceChat,
+            (int)LocID.mnuLeaderboard,
+            (int)LocID.mnuAchievements,
+            (int)LocID.mnuSettings,
+            (int)LocID.mnuKeyboardMapping,
+            (int)LocID.mnuFullGame,
+            (int)LocID.mnuLeaveGame,
+            (int)LocID.mnuExitFromGame,
         };
 
         private const string GAME_MENU = "Menu\\Project\\StartMenu";
@@ -275,7 +276,7 @@ namespace Paris.Game.HUD.SubMenu
 
             // One row for each BaseGameKeys value, in enum order; UpdateKeyMappings and the
             // change-key state index rows by that enum.
-            for (int i = 0; i < (int)BaseGameKeys.Count; ++i)
+            for (int i = 0; i < (int)GameKeysData.GameKeys.Count; ++i)
             {
                 m_keyboardMappingSelection.Add(new StringValueSelectionItem(
                     GameKeysData.KEY_LOC_IDS[i],
@@ -396,7 +397,7 @@ namespace Paris.Game.HUD.SubMenu
                 {
                     // For keyboard-only players, the mapping state's own Execute step already
                     // handles confirm, so doing it here as well would switch state twice.
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.KeyboardOnly)
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard)
                     {
                         m_fsm.ChangeState((byte)StartStates.KeyboardMappingChangeKey);
                         return true;
@@ -455,7 +456,7 @@ namespace Paris.Game.HUD.SubMenu
             // multiplayer level; leaving would otherwise remove the only player.
             m_selection.Items[(int)MainMenuItems.LeaveGame].Disabled =
                 l_iLocalPlayerCount <= 1 &&
-                (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Multiplayer || !NetworkManagerBase.Singleton.IsConnected);
+                (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.HQ || !NetworkManagerBase.Singleton.IsConnected);
             m_selection.ResetSelection();
 
             m_menu.Ctrl = m_player.Controller;
@@ -463,8 +464,8 @@ namespace Paris.Game.HUD.SubMenu
             // Vibration and quick item select are shown only for controller types between
             // XBox360Controller and Xbox360OneController inclusive, which assumes those enum
             // values are contiguous.
-            bool isValidController = (int)m_player.Controller.GetControllerType() >= (int)ParisInputType.XBox360Controller &&
-                (int)m_player.Controller.GetControllerType() <= (int)ParisInputType.Xbox360OneController;
+            bool isValidController = (int)m_player.Controller.GetControllerType() >= (int)ParisInputType.Controller1 &&
+                (int)m_player.Controller.GetControllerType() <= (int)ParisInputType.Controller4;
 
             m_optionsSelection.Items[(int)PlayerOptions.Vibration].Hidden = !isValidController;
             // Face-to-face is always hidden here, whatever the controller.
@@ -485,7 +486,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 m_selection.Items[(int)MainMenuItems.LeaveGame].Disabled = 
                     PlayerSpawner.Singleton.Players.Count <= 1 &&
-                (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Multiplayer || !NetworkManagerBase.Singleton.IsConnected);
+                (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.HQ || !NetworkManagerBase.Singleton.IsConnected);
 
                 // Move the cursor away so the selection does not stay on an item that has just
                 // become disabled.
@@ -526,7 +527,7 @@ namespace Paris.Game.HUD.SubMenu
 
         private void UpdateKeyMappings()
         {
-            for (int i = 0; i < (int)BaseGameKeys.Count; ++i)
+            for (int i = 0; i < (int)GameKeysData.GameKeys.Count; ++i)
             {
                 StringValueSelectionItem l_item = (StringValueSelectionItem)m_keyboardMappingSelection.Items[i];
 
@@ -680,7 +681,7 @@ namespace Paris.Game.HUD.SubMenu
                         bool vibration = ((OptionSelectionItem)m_optionsSelection.Items[(int)PlayerOptions.Vibration]).Value == 1;
                         // AllowRumble is indexed by controller type, so only types up to
                         // Xbox360OneController are used as an index.
-                        if ((int)m_player.Controller.GetControllerType() <= (int)ParisInputType.Xbox360OneController)
+                        if ((int)m_player.Controller.GetControllerType() <= (int)ParisInputType.Controller4)
                         {
                             if (vibration != InputManager.Singleton.AllowRumble[(int)m_player.Controller.GetControllerType()])
                             {
@@ -730,9 +731,9 @@ namespace Paris.Game.HUD.SubMenu
                     // the keys that confirm, reset and go back inside this screen. If a player
                     // remaps them, the new keys only take effect the next time the screen is
                     // entered.
-                    m_backButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.Jump);
-                    m_confirmButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.Slash);
-                    m_menuActionButton = InputManager.KeyboardCfg.GetConfigKey(BaseGameKeys.MenuControlNextButton);
+                    m_backButton = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Cancel);
+                    m_confirmButton = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Confirm);
+                    m_menuActionButton = InputManager.KeyboardCfg.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.MenuAction);
                 }
                     break;
                 case FSM.StateStep.Tick: // [P] FSM method
@@ -745,7 +746,7 @@ namespace Paris.Game.HUD.SubMenu
                         m_fsm.ChangeState((byte)StartStates.KeyboardMappingChangeKey);
                     }
                     else if ((m_menuActionButton != Keys.None && InputManager.Singleton.IsKeyJustPressed(m_menuActionButton)) ||
-                             (m_menu.Ctrl.GetControllerType() != ParisInputType.KeyboardOnly &&
+                             (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard &&
                               ((PlayerController)m_menu.Ctrl).PressedFilter() // when mapping a key, the "GenericXButton" was pressed
                             )
                     )
@@ -758,7 +759,7 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         m_fsm.ChangeState((byte)StartStates.Main);
                     }
-                    else if (m_menu.Ctrl.GetControllerType() != ParisInputType.KeyboardOnly)
+                    else if (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard)
                     {
                         if (InputManager.Singleton.IsKeyJustPressed(PlayerController.Config.MenuUp))
                             m_keyboardMappingSelection.PressedUp();
@@ -789,7 +790,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 case FSM.StateStep.Constructor: // [P] FSM method
                 {
-                    ActiveButtons = MenuButtons.None;
+                    ActiveButtons = 0;
                     StringValueSelectionItem l_item = (StringValueSelectionItem)m_keyboardMappingSelection.SelectedItem;
                     l_item.Value = LocUtils.GetText(LocID.mnuEnterNewKey);
                 }

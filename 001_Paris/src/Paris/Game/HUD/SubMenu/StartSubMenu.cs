@@ -18,7 +18,7 @@ using Paris.Game.Actor;
 using Paris.Engine.Menu.Control;
 using Paris.Engine.Audio;
 using Paris.Engine.Graphics.Playfield;
-using Paris.Engine.Graphics.Playfield.GameObjectLayer;
+using static Paris.Engine.Graphics.Playfield.GameObjectLayer;
 using Paris.Engine.System.Localisation;
 using Paris.System.Input;
 using Paris.Game.Controller;
@@ -568,14 +568,14 @@ namespace Paris.Game.HUD.SubMenu
 			}
 			// The mission entry is disabled outside combat levels or without a current mission.
 			// With no active scene it is left enabled.
-			m_mainSelection.Items[(int)MainMenuItems.MissionInfo].Disabled = Scene2d.Active != null && (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Combat || MissionData.CurrentMission == null);
+			m_mainSelection.Items[(int)MainMenuItems.MissionInfo].Disabled = Scene2d.Active != null && (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.Level || MissionData.CurrentMission == null);
 			m_mainAreaName = (MenuTextControl)m_menu.GetGameObjectByName(MAIN_AREA_NAME);
 			m_minimap = (MiniMapControl)m_menu.GetGameObjectByName(MAIN_MINIMAP);
 
 			MissionInfo mi = MissionData.CurrentMission;
-			if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Training)
+			if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.None)
 				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuNowIn), LocManager.Singleton.GetString((int)LocID.lvlTraining)).ToUpper();
-			else if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Mainframe || mi == null)
+			else if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ || mi == null)
 				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuNowIn), LocManager.Singleton.GetString((int)LocID.mainframe)).ToUpper();
 			else
 				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuNowIn), mi.LocationName).ToUpper();
@@ -829,7 +829,7 @@ namespace Paris.Game.HUD.SubMenu
 					m_secondaryView.Visible = flag;
 
 					MissionInfo mission = MissionData.CurrentMission;
-					if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Combat && mission != null)
+					if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level && mission != null)
 					{
 						// All three completion texts share this colour, which follows only the
 						// main mission's completion.
@@ -837,15 +837,15 @@ namespace Paris.Game.HUD.SubMenu
 						if (mission.MainMission.Completed)
 							TextColor = TEXT_COLOR;
 
-						renderer.DrawTextAligned((int)AssetID.fntMenuText, m_secondaryMainObj.Position2D + new Vector2(134.0f, 12.0f), mission.MainMission.Completion, TextColor, Renderer.Alignement.MiddleCenter);
+						renderer.DrawTextAligned((int)FontData.FontType.MenuFont, m_secondaryMainObj.Position2D + new Vector2(134.0f, 12.0f), mission.MainMission.Completion, TextColor, Renderer.Alignement.Centered);
 
 						if (mission.SecondaryMissions != null)
 						{
 							if (mission.SecondaryMissions.Length > 0)
-								renderer.DrawTextAligned((int)AssetID.fntMenuText, m_secondaryObjA.Position2D + new Vector2(134.0f, 12.0f), mission.SecondaryMissions[0].Completion, TextColor, Renderer.Alignement.MiddleCenter);
+								renderer.DrawTextAligned((int)FontData.FontType.MenuFont, m_secondaryObjA.Position2D + new Vector2(134.0f, 12.0f), mission.SecondaryMissions[0].Completion, TextColor, Renderer.Alignement.Centered);
 
 							if (mission.SecondaryMissions.Length > 1)
-								renderer.DrawTextAligned((int)AssetID.fntMenuText, m_secondaryObjB.Position2D + new Vector2(134.0f, 12.0f), mission.SecondaryMissions[1].Completion, TextColor, Renderer.Alignement.MiddleCenter);
+								renderer.DrawTextAligned((int)FontData.FontType.MenuFont, m_secondaryObjB.Position2D + new Vector2(134.0f, 12.0f), mission.SecondaryMissions[1].Completion, TextColor, Renderer.Alignement.Centered);
 						}
 					}
 				}
@@ -939,7 +939,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			if (m_activeSkillList.SelectedItem != null && m_activeSkillList.SelectedItem.Tag != null)
 			{
-				m_activeSkillDescription.Dlg.Play((String)m_activeSkillList.SelectedItem.Tag);
+				m_activeSkillDescription.Dlg.Play((String)m_activeSkillList.SelectedItem.Tag, null);
 			}
 			else
 				m_activeSkillDescription.Dlg.Stop();
@@ -985,11 +985,11 @@ namespace Paris.Game.HUD.SubMenu
 
 			m_rankIcon.Render(i_vPos, 0.0f, (int)i_player.Rank, 0, 0, false, false, Color.White);
 
-			int fontId = (int)AssetID.fntMenuText;
+			int fontId = (int)FontData.FontType.MenuFont;
 			renderer.DrawText(fontId, i_vPos + new Vector2(12.0f, 6.0f), i_player.PlayerName, Color.White);
 
 			// i_playerNetId indexes PLAYER_ID and PLAYER_COLORS, so it must stay within 0 to 3.
-			renderer.DrawTextAligned(fontId, i_vPos + new Vector2(102.0f, 6.0f), PLAYER_ID[i_playerNetId], Color.White, Renderer.Alignement.MiddleLeft);
+			renderer.DrawTextAligned(fontId, i_vPos + new Vector2(102.0f, 6.0f), PLAYER_ID[i_playerNetId], Color.White, Renderer.Alignement.Left);
 
 			renderer.DrawTexture(m_playerCircle, Vector2.Zero, Vector2.Zero, i_vPos + new Vector2(90.0f, -1.0f), Vector2.Zero, PlayerSettings.PLAYER_COLORS[i_playerNetId]);
 		}
@@ -1009,12 +1009,12 @@ namespace Paris.Game.HUD.SubMenu
 
 			// Enable objectives if in combat level
 			MissionInfo mi = MissionData.CurrentMission;
-			if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Combat && mi != null)
+			if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level && mi != null)
 			{
 				m_secondaryMissionView.Visible = true;
 
 				// GoToEndOfBlock shows each objective text in full at once.
-				m_secondaryMainObj.Dlg.Play(m_missionInfoMainDesc.OverrideString);
+				m_secondaryMainObj.Dlg.Play(m_missionInfoMainDesc.OverrideString, null);
 				m_secondaryMainObj.Dlg.GoToEndOfBlock();
 
 				// Objective B requires at least two secondary missions, and objective A at least
@@ -1026,12 +1026,12 @@ namespace Paris.Game.HUD.SubMenu
 				m_secondaryObjB.Visible = subB;
 				if (subA)
 				{
-					m_secondaryObjA.Dlg.Play(m_missionInfoSubADesc.OverrideString);
+					m_secondaryObjA.Dlg.Play(m_missionInfoSubADesc.OverrideString, null);
 					m_secondaryObjA.Dlg.GoToEndOfBlock();
 				}
 				if (subB)
 				{
-					m_secondaryObjB.Dlg.Play(m_missionInfoSubBDesc.OverrideString);
+					m_secondaryObjB.Dlg.Play(m_missionInfoSubBDesc.OverrideString, null);
 					m_secondaryObjB.Dlg.GoToEndOfBlock();
 				}
 			}
@@ -1126,7 +1126,7 @@ namespace Paris.Game.HUD.SubMenu
 					// mission-failure event and closes the menu.
 					if (m_quitWarningSelection.Selection == 0)
 					{
-						SendMessageAll((int)EventIDs.EVENT_UPDATE_MISSION_FAILURES, null, true, true);
+						SendMessageAll((int)MessageType.QuitMission, null, true, true);
 						Close();
 					}
 					else
@@ -1186,7 +1186,7 @@ namespace Paris.Game.HUD.SubMenu
 				case States.TransceiverMain:
 					// Cycling callers is only allowed in combat levels. Elsewhere the selection
 					// stays on the call chosen in Show.
-					if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Combat)
+					if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
 					{
 						int iNewCaller = m_iTransceiverNPCSelection + 1;
 						// Steps forward to the next available call and wraps to index 0 after the
@@ -1214,7 +1214,7 @@ namespace Paris.Game.HUD.SubMenu
 			switch ((States)m_fsm.CurrentState)
 			{
 				case States.TransceiverMain:
-					if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Combat)
+					if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
 					{
 						int iNewCaller = m_iTransceiverNPCSelection - 1;
 						// The mirror of the down-press loop: steps backward, wraps to Count - 1
@@ -1256,13 +1256,13 @@ namespace Paris.Game.HUD.SubMenu
 				FillInventory();
 
 				m_fsm.SetState((int)States.Main);
-				AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_OPEN);
+				AudioManager.Singleton.PlaySound((int)SndID.Submenu);
 			}
 			else
 			{
 				// Outside combat the selection starts on the tribute code, since cycling is
 				// disabled there and no other call can be reached.
-				m_iTransceiverNPCSelection = Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Combat ? 0 : (int)TransceiverCall.TributeCode;
+				m_iTransceiverNPCSelection = Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level ? 0 : (int)TransceiverCall.TributeCode;
 				// Only the host may use the tribute code. The NeoBot call is offered while a
 				// living, unfound boss exists in the scene, and NeoGeorge is offered exactly when
 				// NeoBot is not.
@@ -1320,7 +1320,7 @@ namespace Paris.Game.HUD.SubMenu
 				// The description is shown once a proficiency is past State0, or when requirements
 				// are ignored. Otherwise the text for its Condition is shown.
 				LocID locId = (m_player.IsIgnoringRequirement || lssi.State != LockState.State0) ? pi.Description : pi.Condition;
-				m_proficienciesDescription.Dlg.Play(LocUtils.GetText(locId));
+				m_proficienciesDescription.Dlg.Play(LocUtils.GetText(locId), null);
 			}
 			else
 				m_proficienciesDescription.Dlg.Stop();
@@ -1338,7 +1338,7 @@ namespace Paris.Game.HUD.SubMenu
 				else
 					m_fsm.ChangeState((int)States.TransceiverTalk);
 
-				AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_ENTER);
+				AudioManager.Singleton.PlaySound((int)SndID.ConfirmButton);
 				return true;
 			}
 			else
@@ -1355,7 +1355,7 @@ namespace Paris.Game.HUD.SubMenu
 				m_iTransceiverNPCSelection = i_newCaller;
 				m_transceiverCaller.Text = TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Name;
 
-				m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Description));
+				m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Description), null);
 
 				// The calls from Tweedy upward start on animation NPC + 1. StateTransceiverMain
 				// switches them to animation NPC once the dialog line ends. The standard calls use
@@ -1371,7 +1371,7 @@ namespace Paris.Game.HUD.SubMenu
 			// Cancel is always offered. Accept is offered only for the standard calls below
 			// Tweedy, matching HandleTransceiverMainMenu, which rejects the rest. This runs even
 			// when the caller is unchanged, so the buttons are re-applied on every call.
-			ActiveButtons = (MenuButtons)((int)MenuButtons.Cancel | (m_iTransceiverNPCSelection >= (int)TransceiverCall.Tweedy ? 0 : (int)MenuButtons.Accept));
+			ActiveButtons = (MenuButtons)((int)MenuButtons.Cancel | (m_iTransceiverNPCSelection >= (int)TransceiverCall.Tweedy ? 0 : (int)MenuButtons.Confirm));
 		}
 		#endregion
 
@@ -1398,10 +1398,10 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				case FSM.StateStep.Constructor:
 					{
-						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
+						ActiveButtons = MenuButtons.Cancel | MenuButtons.Confirm;
 						// The minimap scroll button is not offered with the SmartTouch controller
 						// type.
-						if (m_menu.Ctrl.GetControllerType() != ParisInputType.SmartTouch)
+						if (m_menu.Ctrl.GetControllerType() != ParisInputType.Touch)
 							ActiveButtons |= MenuButtons.ScrollMinimap;
 
 						m_mainWindow.Visible = true;
@@ -1456,7 +1456,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				case FSM.StateStep.Constructor:
 					{
-						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
+						ActiveButtons = MenuButtons.Cancel | MenuButtons.Confirm;
 						m_menu.Focus = m_inventorySectionSelection;
 						m_inventorySectionWindow.Visible = true;
 						// The section cursor is kept when backing out of the item list and reset
@@ -1497,7 +1497,7 @@ namespace Paris.Game.HUD.SubMenu
 						// An empty section has no selected item, so the description is stopped
 						// instead of being read from a null item.
 						if (m_inventorySelection.Items.Count > 0)
-							m_inventoryDescription.Dlg.Play(LocManager.Singleton.GetString(((GameItemSelectionItem)m_inventorySelection.SelectedItem).ItemInfo.DescriptionLocID));
+							m_inventoryDescription.Dlg.Play(LocManager.Singleton.GetString(((GameItemSelectionItem)m_inventorySelection.SelectedItem).ItemInfo.DescriptionLocID), null);
 						else
 							m_inventoryDescription.Dlg.Stop();
 					}
@@ -1506,7 +1506,7 @@ namespace Paris.Game.HUD.SubMenu
 				case FSM.StateStep.Tick:
 					{
 						if (m_inventorySelection.Changed == true)
-							m_inventoryDescription.Dlg.Play(LocManager.Singleton.GetString(((GameItemSelectionItem)m_inventorySelection.SelectedItem).ItemInfo.DescriptionLocID));
+							m_inventoryDescription.Dlg.Play(LocManager.Singleton.GetString(((GameItemSelectionItem)m_inventorySelection.SelectedItem).ItemInfo.DescriptionLocID), null);
 					}
 					break;
 
@@ -1582,7 +1582,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				case FSM.StateStep.Constructor:
 					{
-						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
+						ActiveButtons = MenuButtons.Cancel | MenuButtons.Confirm;
 						m_menu.Focus = m_quitWarningSelection;
 						m_quitWarningSelection.ResetSelection();
 						m_quitWarningDialog.Visible = true;
@@ -1661,7 +1661,7 @@ namespace Paris.Game.HUD.SubMenu
 
 						// Weapon info
 						m_statusWeaponName.OverrideString = ItemData.GetGunName(m_player.Invntry.EquippedWeapon);
-						m_statusWeaponWt.Value = ItemData.CalculatePartsStats(m_player.Invntry.EquippedWeapon)[(int)GunStats.Weight];
+						m_statusWeaponWt.Value = ItemData.CalculatePartsStats(m_player.Invntry.EquippedWeapon)[(int)PartStats.Weight];
 						// Builds a format such as "{0}/30", so an ammo value of 12 displays as
 						// "12/30".
 						m_statusWeaponAmmo.Format = "{0}/" + m_player.Weapon.MaxAmmo.ToString();
@@ -1795,7 +1795,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				case FSM.StateStep.Constructor:
 					{
-						ActiveButtons = MenuButtons.Cancel | MenuButtons.Accept;
+						ActiveButtons = MenuButtons.Cancel | MenuButtons.Confirm;
 						m_menu.Focus = null;
 						m_transceiverWindow.Visible = true;
 						m_transceiverMenuArrows.Visible = true;
@@ -1819,7 +1819,7 @@ namespace Paris.Game.HUD.SubMenu
 						//Set npc
 						m_transceiverNPC.Animator.CurrentAnimation = 0;
 						m_transceiverCaller.Text = TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Name;
-						m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Description));
+						m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Description), null);
 					}
 					break;
 
@@ -1842,10 +1842,10 @@ namespace Paris.Game.HUD.SubMenu
 								m_transceiverNPC.Animator.CurrentAnimation = (int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].NPC;
 							// This runs on every Update tick while the state is active, not once
 							// on entry.
-							AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
+							AudioManager.Singleton.PlaySound((int)SndID.RadioMonitor_Loop);
 						}
 						else
-							AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_OOTHLF);
+							AudioManager.Singleton.PlaySound((int)SndID.RadioNoiseLoop);
 					}
 					break;
 
@@ -1870,13 +1870,13 @@ namespace Paris.Game.HUD.SubMenu
 					{
 						ActiveButtons = MenuButtons.Cancel;
 						m_transceiverNPC.Animator.CurrentAnimation = (int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].NPC;
-						m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Fail));
+						m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Fail), null);
 					}
 					break;
 
 				case FSM.StateStep.Tick:
 					{
-						AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
+						AudioManager.Singleton.PlaySound((int)SndID.RadioMonitor_Loop);
 					}
 					break;
 
@@ -1897,13 +1897,13 @@ namespace Paris.Game.HUD.SubMenu
 					{
 						m_menu.Focus = m_transceiverDialog;
 						m_transceiverNPC.Animator.CurrentAnimation = (int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].NPC;
-						m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Talk));
+						m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Talk), null);
 					}
 					break;
 
 				case FSM.StateStep.Tick:
 					{
-						AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
+						AudioManager.Singleton.PlaySound((int)SndID.RadioMonitor_Loop);
 						if (m_transceiverDialog.Dlg.OnEndOfLine)
 						{
 							// The confirm question follows automatically once the talk line has
@@ -1934,13 +1934,13 @@ namespace Paris.Game.HUD.SubMenu
 						m_transceiverQuestion.Visible = true;
 						// The confirm text takes the call's battery cost as its {0} argument.
 						m_transceiverQuestion.Dlg.Play(string.Format(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Confirm),
-							TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].BPCost));
+							TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].BPCost), null);
 					}
 					break;
 
 				case FSM.StateStep.Tick:
 					{
-						AudioManager.Singleton.PlaySound((int)AudioCueID.SFX_MENU_HOF);
+						AudioManager.Singleton.PlaySound((int)SndID.RadioMonitor_Loop);
 					}
 					break;
 

@@ -74,7 +74,7 @@ namespace Paris.Game.Menu.Control
 		public override Rectangle GetSelectionZone( Vector2 i_vPos, bool i_bCentered)
 		{
 			// The position arguments are ignored; the zone comes from the current frame alone.
-			Rectangle zone = Animator.GetCurrentFrameRect(true);
+			Rectangle zone = Animator.GetCurrentFrameRect();
 			return zone;
 		}
 	}

@@ -1,7 +1,7 @@
 using System;
 using Paris.Engine;
 using Paris.Engine.Graphics;
-using Paris.Engine.Graphics.ButtonRender;
+using static Paris.Engine.Graphics.ButtonRender;
 using Paris.Engine.System;
 using Paris.Engine.System.Localisation;
 
@@ -10,6 +10,7 @@ using Paris.Menu;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Paris.System.Input;
 namespace Paris.Game.Menu.Control
 {
 	/// <summary>
@@ -29,7 +30,7 @@ namespace Paris.Game.Menu.Control
 		Vector2 m_vDropShadow = Vector2.Zero;
 		TextCase m_textCase = TextCase.Normal;
 		BRButtons m_button = BRButtons.XBOX_A;
-		GamePadButtonType m_buttonType = GamePadButtonType.Xbox;
+		GamePadButtonType m_buttonType = GamePadButtonType.Xbox360;
 
 		public ButtonControl()
 		{
@@ -109,7 +110,7 @@ namespace Paris.Game.Menu.Control
 			// combined button and label width.
 			switch(Alignement)
 			{
-				case Renderer.Alignement.Center:
+				case Renderer.Alignement.Centered:
 				{
 					vPos.X -= fWidth * 0.5f;
 				}break;
@@ -190,7 +191,7 @@ namespace Paris.Game.Menu.Control
 			Rectangle region = new Rectangle( (int)Position.X, (int)(Position.Y - vTextSize.Y), (int)fWidth, (int)Renderer.Singleton.ButtonRender.MeasureButton( ButtonType, Button, (int)TextFont).Y);
 			switch(Alignement)
 			{
-				case Renderer.Alignement.Center:
+				case Renderer.Alignement.Centered:
 				{
 					region.X -= (int)(fWidth * 0.5f);
 				}break;

@@ -1,12 +1,13 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Paris.System.Input;
 
 using Paris.Engine;
 using Paris.Engine.System;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.Graphics;
-using Paris.Engine.Graphics.ButtonRender;
+using static Paris.Engine.Graphics.ButtonRender;
 using Paris.Game.Data;
 
 namespace Paris.Game.Menu.Control
@@ -25,7 +26,7 @@ namespace Paris.Game.Menu.Control
 
 		int[] m_buttonLocID = null;
 
-		GamePadButtonType m_buttonType = GamePadButtonType.Xbox;
+		GamePadButtonType m_buttonType = GamePadButtonType.Xbox360;
 		public ButtonDisplay()
 		{
 			// Each of the 22 slots maps a bit index of MenuButtons to a string ID; unset slots
@@ -38,7 +39,7 @@ namespace Paris.Game.Menu.Control
 			get { return m_buttonType; }
 			set { m_buttonType = value; }
 		}
-		private MenuButtons m_activeButtons = MenuButtons.None;
+		private MenuButtons m_activeButtons = 0;
 		public MenuButtons ActiveButtons
 		{
 			get { return m_activeButtons; }

@@ -12,7 +12,7 @@ namespace Paris.Game.Menu.Control
     /// Menu entry with a lock icon: Locked disables it, Unlocked shows a "new" icon, and Selected
     /// (seen) hides the icon.
     /// </summary>
-    public class LockStateSelectionItem : Paris.Engine.SelectionItem
+    public class LockStateSelectionItem : SelectionItem
     {
         #region const
         static readonly Vector2 ITEM_ICON_OFFSET = new Vector2(12, 8);
@@ -131,7 +131,7 @@ namespace Paris.Game.Menu.Control
                     break;
             }
             Renderer.Singleton.DrawTextAligned((int)m_font, i_vPos + Position2D, text, color,
-                        (i_bCentered ? Renderer.Alignement.Center : Renderer.Alignement.Left));
+                        (i_bCentered ? Renderer.Alignement.Centered : Renderer.Alignement.Left));
         }
     }
 }

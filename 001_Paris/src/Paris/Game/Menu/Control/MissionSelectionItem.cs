@@ -217,7 +217,7 @@ namespace Paris.Game.Menu.Control
                 m_stateIcon.Render();
             }
 
-            Renderer.Singleton.DrawTextAligned((int)FontData.FontType.Game, i_vPos + Position2D, m_sText, currentColor, i_bCentered ? Renderer.Alignement.CENTER : Renderer.Alignement.LEFT);
+            Renderer.Singleton.DrawTextAligned((int)FontData.FontType.Game, i_vPos + Position2D, m_sText, currentColor, i_bCentered ? Renderer.Alignement.Centered : Renderer.Alignement.Left);
         }
 
 		/// <summary>

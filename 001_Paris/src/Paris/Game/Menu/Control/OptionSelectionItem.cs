@@ -29,7 +29,7 @@ namespace Paris.Game.Menu.Control
 		Texture2D		m_arrow				= null;
         int m_optionOffset = 0;
         bool m_bDisplayArrows = true;
-        Renderer.Alignement m_optionAlignement = Renderer.Alignement.CENTER;
+        Renderer.Alignement m_optionAlignement = Renderer.Alignement.Centered;
         bool m_bChanged = false;
 
         Vector2 m_arrowOffset = new Vector2(0, 8);

@@ -88,9 +88,9 @@ namespace Paris.Game.Menu.Control
             }
 
             if (m_netId == 255)
-                Renderer.Singleton.DrawTextAligned((int)m_font, i_vPos + Position2D, LocManager.Singleton.GetString(3883), currentTextColor, i_bCentered ? Renderer.Alignement.CENTER : Renderer.Alignement.LEFT);
+                Renderer.Singleton.DrawTextAligned((int)m_font, i_vPos + Position2D, LocManager.Singleton.GetString(3883), currentTextColor, i_bCentered ? Renderer.Alignement.Centered : Renderer.Alignement.Left);
             else
-                Renderer.Singleton.DrawTextAligned((int)m_font, i_vPos + Position2D, m_name, currentTextColor, i_bCentered ? Renderer.Alignement.CENTER : Renderer.Alignement.LEFT);
+                Renderer.Singleton.DrawTextAligned((int)m_font, i_vPos + Position2D, m_name, currentTextColor, i_bCentered ? Renderer.Alignement.Centered : Renderer.Alignement.Left);
         }
     }
 }

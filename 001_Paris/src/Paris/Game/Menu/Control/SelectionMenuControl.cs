@@ -144,7 +144,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Number of items shown at the same time. If set to 0, all items will be shown
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Number of items displayed in the menu(0 to show all)")]
         public int MaxShownItems
         {
@@ -155,7 +155,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Are the items aligned on an imaginary vertical line
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Item alignement")]
         public bool Centered
         {
@@ -166,7 +166,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Animation set for the cursor
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Animation set for the cursor"), FilePath("2d\\Animations\\", "JSON (.json)|*.json")]
         public string CursorAnim 
         { 
@@ -186,7 +186,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Line offset between items
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Line offset between items.")]
         public Vector2 Offset
         {
@@ -197,7 +197,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Cursor Offset from selection
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Cursor Offset from selection.")]
         public Vector2 CursorOffset
         {
@@ -259,7 +259,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Scroll texture file path
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Scroll texture file path"), FilePath("", "PNG (.png)|*.png")]
         public string ScrollArrowPath
         {
@@ -286,7 +286,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Arrow offset
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Arrow offset from base position")]
         public Vector2 ArrowOffset
         {
@@ -297,7 +297,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Allow the selecting of disabled elements
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Allow selecting disabled items.")]
         public bool AllowSelectingDisabled
         {
@@ -308,7 +308,7 @@ namespace Paris.Game.Menu.Control
         /// <summary>
         /// Sound played when the cursor moves
         /// </summary>
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.OBJECT)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance)]
         [Category("Instance"), Description("Draw text with this font.")]
         public SndID MoveSound
         {
@@ -768,7 +768,7 @@ namespace Paris.Game.Menu.Control
 
             for (int i = 0; i < basePosition; ++i)
             {
-                Renderer.Singleton.DrawTextAligned(0, position, "Item " + (i+1).ToString(), Color.White, Centered ? Renderer.Alignement.XMIDLE : Renderer.Alignement.XLEFT);
+                Renderer.Singleton.DrawTextAligned(0, position, "Item " + (i+1).ToString(), Color.White, Centered ? Renderer.Alignement.Centered : Renderer.Alignement.Left);
                 position += Offset;
             }
             if (m_scrollArrow != null)

@@ -34,10 +34,10 @@ namespace Paris.Game.Mission.MissionTypes
             base.Reset();
             m_iKillCount.Value = 0;
 
-            if (Scene.Scene2d.Active != null)
+            if (Engine.Scene.Scene2d.Active != null)
             {
                 // An exact type match here, whereas kills also count subclasses of EnemyType.
-                foreach (Enemy target in Scene.Scene2d.Active.GetGameObjectsOfType<Enemy>().Where(go => go.GetType() == EnemyType))
+                foreach (Enemy target in Engine.Scene.Scene2d.Active.GetGameObjectsOfType<Enemy>().Where(go => go.GetType() == EnemyType))
                 {
                     // Bosses and secret missions never show target markers on the minimap.
                     if (IsSecret == false && !(target is Boss))
@@ -61,7 +61,7 @@ namespace Paris.Game.Mission.MissionTypes
                             // The update message is sent only for kills short of the goal; the
                             // final kill is left to Tick to complete.
                             if (m_iKillCount.Value < m_iKillsNeeded)
-                                SendMessageAll((int)MessageType.ObjectiveUpdate, null);
+                                SendMessageAll((int)MessageType.MissionUpdate, null);
                         }
                         break;
                     }

@@ -1,5 +1,6 @@
 using System;
 using Paris.Engine;
+using Paris.Game.Data;
 using Paris.Engine.Messaging;
 using Paris.Game.Actor;
 using Paris.Engine.Scene;
@@ -62,7 +63,7 @@ namespace Paris.Game.Mission.MissionTypes
                             if (m_iCaptureCount.Value >= m_iCountNeeded)
                                 Completed = true;
                             else
-                                SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                                SendMessageAll((Int32)MessageType.MissionUpdate, null);
                         }
                     }
                     break;
@@ -98,12 +99,12 @@ namespace Paris.Game.Mission.MissionTypes
 
         public override String Description
         {
-            get { return String.Format(LocManager.Singleton.GetString((Int32)LocID.CaptureMissionString), LocManager.Singleton.GetString(m_iEnemyNameLocID)); }
+            get { return String.Format(LocManager.Singleton.GetString((Int32)LocID.mnuMissionCaptureDescription), LocManager.Singleton.GetString(m_iEnemyNameLocID)); }
         }
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionTypeCapture);}
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeCapture);}
         }
 
         public override String Completion

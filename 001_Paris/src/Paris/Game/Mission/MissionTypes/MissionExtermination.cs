@@ -1,5 +1,6 @@
 using System;
 using Paris.Engine;
+using Paris.Game.Data;
 using Paris.Engine.Messaging;
 using Paris.Game.Actor;
 using Paris.Engine.Scene;
@@ -54,7 +55,7 @@ namespace Paris.Game.Mission.MissionTypes
                     // The last kill skips this message because setting Completed below already
                     // sends one.
                     if (!m_exterminationZone.AllEnemiesDead)
-                        SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                        SendMessageAll((Int32)MessageType.MissionUpdate, null);
                 }
                 if (m_exterminationZone != null && m_exterminationZone.AllEnemiesDead)
                 {
@@ -65,12 +66,12 @@ namespace Paris.Game.Mission.MissionTypes
 
         public override String Description
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.ExterminationDescription); }            
+            get { return LocManager.Singleton.GetString((Int32)LocID.mnuMissionExtermination); }            
         }
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionTypeExtermination);}
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeExtermination);}
         }
 
         public override String Completion

@@ -81,7 +81,7 @@ namespace Paris.Game.Mission.MissionTypes
                                 Completed = true;
                             }
                             else
-                                SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                                SendMessageAll((Int32)MessageType.MissionUpdate, null);
                         }
                     }
                     break;
@@ -140,16 +140,16 @@ namespace Paris.Game.Mission.MissionTypes
             get {
 
                 if (m_iItemNameLocID == -1)
-                    return String.Format(LocManager.Singleton.GetString((Int32)LocID.MissionCollectStringLoc), m_iItemCount, ItemData.GetItemInfo(m_itemType).Name);
+                    return String.Format(LocManager.Singleton.GetString((Int32)LocID.mnuMissionGatherDescription), m_iItemCount, ItemData.GetItemInfo(m_itemType).Name);
                 else
-                    return String.Format(LocManager.Singleton.GetString((Int32)LocID.MissionCollectStringLoc), m_iItemCount, LocManager.Singleton.GetString(m_iItemNameLocID));
+                    return String.Format(LocManager.Singleton.GetString((Int32)LocID.mnuMissionGatherDescription), m_iItemCount, LocManager.Singleton.GetString(m_iItemNameLocID));
                 
             }
         }
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionTypeGathering); }
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeGathering); }
         }
 
         public override String Completion

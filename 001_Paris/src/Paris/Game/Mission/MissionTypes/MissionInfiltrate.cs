@@ -50,7 +50,7 @@ namespace Paris.Game.Mission.MissionTypes
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionInfiltration);}
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeInfiltration);}
         }
 
         public override String Completion

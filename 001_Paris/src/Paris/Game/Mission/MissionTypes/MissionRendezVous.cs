@@ -1,5 +1,6 @@
 using System;
 using Paris.Engine;
+using Paris.Game.Data;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Localisation;
@@ -64,12 +65,12 @@ namespace Paris.Game.Mission.MissionTypes
 
         public override String Description
         {
-            get { return String.Format(LocManager.Singleton.GetString((Int32)LocID.MissionRendezVousDescription), LocManager.Singleton.GetString(m_npcLocID)); }
+            get { return String.Format(LocManager.Singleton.GetString((Int32)LocID.mnuMissionRendezVousDescription), LocManager.Singleton.GetString(m_npcLocID)); }
         }
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionTypeRendezVous); }
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeRendezVous); }
         }
 
         public override String Completion

@@ -1,5 +1,6 @@
 using System;
 using Paris.Engine;
+using Paris.Game.Data;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Localisation;
@@ -88,7 +89,7 @@ namespace Paris.Game.Mission.MissionTypes
                         if (m_iHostagesFreed >= m_iHostagesToFree)
                             Completed = true;
                         else
-                            SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                            SendMessageAll((Int32)MessageType.MissionUpdate, null);
                         break;
                 }
             }
@@ -100,9 +101,9 @@ namespace Paris.Game.Mission.MissionTypes
         {
             // A goal of 0 or 1 uses the singular string with no count.
             if (m_iHostagesToFree <= 1)
-                m_sDescription = LocManager.Singleton.GetString((Int32)LocID.HostageRescueString1);
+                m_sDescription = LocManager.Singleton.GetString((Int32)LocID.mnuMissionRescueDescription);
             else
-                m_sDescription=string.Format( LocManager.Singleton.GetString((Int32)LocID.HostageRescueString2), m_iHostagesToFree );
+                m_sDescription=string.Format( LocManager.Singleton.GetString((Int32)LocID.mnuMissionRescueDescriptionPlural), m_iHostagesToFree );
         }
 
         public override String Description
@@ -112,7 +113,7 @@ namespace Paris.Game.Mission.MissionTypes
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionTypeHostageRescue); }
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeRescue); }
         }
 
         public override String Completion

@@ -1,5 +1,6 @@
 using System;
 using Paris.Engine;
+using Paris.Game.Data;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Localisation;
@@ -75,7 +76,7 @@ namespace Paris.Game.Mission.MissionTypes
                             m_iKillCount++;
                             // Sent for every kill, including the final one that Tick then turns
                             // into completion.
-                            SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                            SendMessageAll((Int32)MessageType.MissionUpdate, null);
                         }
                     }
                     break;
@@ -85,12 +86,12 @@ namespace Paris.Game.Mission.MissionTypes
 
         public override String Description
         {
-            get { return String.Format(LocManager.Singleton.GetString((Int32)LocID.SabotageString1), m_iKillsNeeded, LocManager.Singleton.GetString(m_iObjectNameLocID)); }
+            get { return String.Format(LocManager.Singleton.GetString((Int32)LocID.mnuMissionSabotageDescription), m_iKillsNeeded, LocManager.Singleton.GetString(m_iObjectNameLocID)); }
         }
 
         public override String MsnType
         {
-            get { return LocManager.Singleton.GetString((Int32)LocID.MissionTypeSabotage); }
+            get { return LocManager.Singleton.GetString((Int32)LocID.msnTypeSabotage); }
         }
 
         public override String Completion

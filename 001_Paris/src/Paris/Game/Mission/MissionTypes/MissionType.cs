@@ -72,7 +72,7 @@ namespace Paris.Game.Mission.MissionTypes
                 if (m_bCompleted != value)
                 {
                     m_bCompleted = value;
-                    SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                    SendMessageAll((Int32)MessageType.MissionUpdate, null);
                 }
             }
         }
@@ -85,7 +85,7 @@ namespace Paris.Game.Mission.MissionTypes
                 if (m_bFailed != value)
                 {
                     m_bFailed = value;
-                    SendMessageAll((Int32)MessageType.MissionStateChange, null);
+                    SendMessageAll((Int32)MessageType.MissionUpdate, null);
                 }
             }
         }

@@ -23,11 +23,11 @@ namespace Paris.Engine.System.Networking.HandlePackets.Packets
             // ends the read loop.
             if (i_packetReader.BaseStream.Position >= m_dataEndPos)
             {
-                // Only the host sends SyncRemote, once all player IDs have been read.
+                // Only the host sends the synched player IDs back, once all of them have been read.
                 if (NetworkManager.Singleton.IsHost)
                 {
                     // Tell our clients they can sync their remote entities container now
-                    NetworkManager.Singleton.PacketMan.Write(ParisPacketType.SyncRemote, null, true);
+                    NetworkManager.Singleton.PacketMan.Write((byte)PacketType.SynchPlayerManager, null, true);
                 }              
                 return false;
             }

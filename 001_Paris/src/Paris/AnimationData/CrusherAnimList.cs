@@ -1,0 +1,10 @@
+namespace Paris.AnimationData
+{
+	/// <summary>
+	/// The crusher hazard's animations.
+	/// </summary>
+	public enum CrusherAnimList
+	{
+		Idle
+	}
+}

@@ -1,0 +1,18 @@
+using Paris.Engine.System.Networking;
+using Paris.Game.System.Network.Packets;
+
+namespace Paris.Game.Data
+{
+	/// <summary>
+	/// The game's packets, registered after the engine's; a packet's id is its place in the list.
+	/// </summary>
+	public static class GamePacketData
+	{
+		public static readonly PacketBase[] GAMEPACKETS = new PacketBase[]
+		{
+			new PacketShootProjectile(),
+			new PacketShootGrenade(),
+			new PacketUseTransceiver(),
+		};
+	}
+}
