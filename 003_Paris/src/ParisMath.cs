@@ -294,6 +294,25 @@ namespace Paris
         }
 
         /// <summary>
+        /// Z is kept as it is, only X and Y are brought inside the rectangle.
+        /// </summary>
+        public static Vector3 Clamp(this Vector3 value, Rectangle rect)
+        {
+            Vector2 clamped = Clamp(new Vector2(value.X, value.Y), rect);
+            return new Vector3(clamped.X, clamped.Y, value.Z);
+        }
+
+        public static float Floor(this float value)
+        {
+            return (float)Math.Floor(value);
+        }
+
+        public static Vector2 Round(Vector2 value)
+        {
+            return new Vector2((float)Math.Round(value.X), (float)Math.Round(value.Y));
+        }
+
+        /// <summary>
         /// With a mask of several bits, they are cleared only when all of them are set; otherwise
         /// all are set. For example, 0b0101 with 0b0011 gives 0b0111.
         /// </summary>
@@ -383,6 +402,11 @@ namespace Paris
         public static Vector3 ToVector3(this Point pts)
         {
             return new Vector3(pts.X, pts.Y, 0);
+        }
+
+        public static Vector3 Offset(this Vector3 vect, Vector3 offset)
+        {
+            return vect + offset;
         }
 
         public static Vector3 Offset(this Vector3 vect, float X, float Y)
@@ -475,6 +499,40 @@ namespace Paris
             rect.X = (int)(pos.X - rect.Width / 2f);
             rect.Y = (int)(pos.Y - rect.Height / 2f);
             return rect;
+        }
+
+        /// <summary>
+        /// Top left corner of the rectangle.
+        /// </summary>
+        public static Vector2 Origin2D(Rectangle rect)
+        {
+            return new Vector2(rect.X, rect.Y);
+        }
+
+        public static Vector2 Size(Rectangle rect)
+        {
+            return new Vector2(rect.Width, rect.Height);
+        }
+
+        /// <summary>
+        /// The rectangle rotated a quarter turn around the origin (0, 0): a point (x, y) goes to
+        /// (-y, x), so (0, 0, 10, 4) gives (-4, 0, 4, 10).
+        /// </summary>
+        public static Rectangle Rotate90D(Rectangle rect)
+        {
+            return new Rectangle(-(rect.Y + rect.Height), rect.X, rect.Height, rect.Width);
+        }
+
+        /// <summary>
+        /// The smallest rectangle holding both the rectangle and the point (x, y).
+        /// </summary>
+        public static Rectangle Union(this Rectangle rect, float x, float y)
+        {
+            int left = Math.Min(rect.Left, (int)x);
+            int top = Math.Min(rect.Top, (int)y);
+            int right = Math.Max(rect.Right, (int)x);
+            int bottom = Math.Max(rect.Bottom, (int)y);
+            return new Rectangle(left, top, right - left, bottom - top);
         }
 
         public static int Surface(this Rectangle rect)

@@ -88,7 +88,7 @@ namespace Paris
         {
 			var lbs = new LeaderboardManager();
 			lbs.Init ("YOUR_LEADERBOARD_APP_ID", "YOUR_LEADERBOARD_SECRET");
-			for(int i = 0; i < (int)LeaderBoardId.QTY; i ++)
+			for(int i = 0; i < (int)LeaderboardData.LeaderboardType.Count; i ++)
 				lbs.Add(new Leaderboard(	LeaderboardData.LEADERBOARDINFO[i].m_iName,
 										LeaderboardData.LEADERBOARDINFO[i].m_sKey,
 										LeaderboardData.LEADERBOARDINFO[i].m_sortMode,
@@ -395,7 +395,7 @@ namespace Paris
 
             foreach (var info in AchievementsData.ACHIEVEMENTINFO)
                 AchievementManager.Singleton.Add((int)info.m_name, (int)info.m_description, info.m_iPoints, info.m_sIcon, info.m_sID);
-            AchievementManager.Singleton.Init((int)AchievementId.NUMACHIEVEMENTS);
+            AchievementManager.Singleton.Init((int)AchievementID.Count);
             #endregion
 			
 			NetworkManagerBase.Singleton.PacketMan.AddGamePackets (GamePacketData.GAMEPACKETS);

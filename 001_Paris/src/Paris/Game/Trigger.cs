@@ -75,8 +75,8 @@ namespace Paris.Game
 
             // The trigger is of no collision type itself and only tests against LevelTrigger
             // bodies.
-            BodyComponent.CollisionType = CollisionMask.None;
-            BodyComponent.CollideWith = CollisionMask.LevelTrigger;
+            BodyComponent.CollisionType = CollisionMask.NONE;
+            BodyComponent.CollideWith = CollisionMask.PLAYER;
 
             BodyComponent.Position = Position;
 

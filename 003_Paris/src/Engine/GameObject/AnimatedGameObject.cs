@@ -22,6 +22,10 @@ namespace Paris.Engine.GameObject
             {
                 return m_animatedObject;
             }
+            protected set
+            {
+                m_animatedObject = value;
+            }
         }
 
         virtual public Vector3 AnimationOffset

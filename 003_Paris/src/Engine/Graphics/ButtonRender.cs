@@ -1,6 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
-using Paris.System.Input;
+using Microsoft.Xna.Framework.Input;
 
 namespace Paris.Engine.Graphics
 {

@@ -62,12 +62,13 @@ namespace Paris.Engine.Physic
             TileLayer l_collisionLayer = Scene2d.Active.Playfield.CollisionLayer;
 
             // Tile collision runs for all bodies before any body-versus-body resolution. Body
-            // pushes therefore see positions that tiles have already corrected.
+            // pushes therefore see positions that tiles have already corrected. A body collides
+            // with tiles while it collides with anything and names tiles in CollideWithTiles.
             for (int i = 0; i < m_rigidBodies.Count; i++)
             {
                 RigidBody l_bodyA = m_rigidBodies[i];
 
-                if (l_bodyA.Enabled && l_bodyA.CollideWith.Has(CollisionMask.PLAYFIELD))
+                if (l_bodyA.Enabled && l_bodyA.CollideWith != CollisionMask.NONE && l_bodyA.CollideWithTiles != PlayfieldMask.NONE)
                 {
                     l_bodyA.DoPlayfieldCollision(l_collisionLayer);
                 }
@@ -87,9 +88,12 @@ namespace Paris.Engine.Physic
                     RigidBody l_bodyB = m_rigidBodies[j];
                     CollisionMask l_cmB = l_bodyB.CollideWith;
 
-                    // A's CollisionType must share a bit with B's CollideWith. This test is not
+                    // A's CollisionType must share a bit with B's CollideWith, or A must be a
+                    // playfield body whose PlayfieldType is among the tiles B collides with (a
+                    // platform is solid for whatever its tiles would stop). This test is not
                     // symmetric, so A may collide with B while B ignores A.
-                    if (!l_bodyB.Enabled || l_cmB == CollisionMask.NONE || l_bodyB == l_bodyA || (l_cmA & l_cmB) == 0) continue;
+                    bool l_bTileLike = l_cmA.Has(CollisionMask.PLAYFIELD) && l_bodyB.CollideWithTiles.HasSome(l_bodyA.PlayfieldType);
+                    if (!l_bodyB.Enabled || l_cmB == CollisionMask.NONE || l_bodyB == l_bodyA || ((l_cmA & l_cmB) == 0 && !l_bTileLike)) continue;
 
                     Rectangle l_boundsA = l_bodyA.CollisionRect;
                     Rectangle l_boundsB = l_bodyB.CollisionRect;

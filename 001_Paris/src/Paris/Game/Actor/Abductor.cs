@@ -9,6 +9,7 @@ using Paris.Engine.Messaging;
 using Paris.Engine.Audio;
 using Paris.Engine.System.Networking;
 using Paris.Game.Data;
+using Paris.AnimationData;
 
 namespace Paris.Game.Actor
 {
@@ -46,7 +47,7 @@ namespace Paris.Game.Actor
                 // In the editor the pose changes at once, so the chosen hostage is visible while
                 // placing the actor.
                 if (ContextManager.Singleton.EditorMode)
-                    Animator.CurrentAnimation = (m_bMaleHostage ? (int)KillerHumansAnim.MaleNormal : (int)KillerHumansAnim.FemaleNormal);
+                    Animator.CurrentAnimation = (m_bMaleHostage ? (int)AbductorAnimList.IdleMale : (int)AbductorAnimList.IdleFemale);
             }
         }
         private bool m_bHostageAlive = true;
@@ -234,7 +235,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleNormal : (int)KillerHumansAnim.FemaleNormal;
+                    Animator.CurrentAnimation = m_bMaleHostage ? (int)AbductorAnimList.IdleMale : (int)AbductorAnimList.IdleFemale;
                     // Each return to idle restarts the 3-second hold before the hostage is moved
                     // aside. A target must also be found, or the enemy keeps waiting with the
                     // timer at or below zero.
@@ -263,9 +264,9 @@ namespace Paris.Game.Actor
                     m_bShot = false;
                     m_iBulletsToShoot = BULLETS_TO_SHOOT;
                     if (m_bHostageAlive && !m_bHostageSaved)
-                        Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleAim : (int)KillerHumansAnim.FemaleAim;
+                        Animator.CurrentAnimation = m_bMaleHostage ? (int)AbductorAnimList.ShootMale : (int)AbductorAnimList.ShootFemale;
                     else
-                        Animator.CurrentAnimation = (int)KillerHumansAnim.Aim;
+                        Animator.CurrentAnimation = (int)AbductorAnimList.Shoot;
                     break;
                 case FSM.StateStep.Tick:
                     // The bullet fires on the frame change into frame 1. m_bShot stops it from
@@ -311,7 +312,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:                    
-                    Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleArrest2 : (int)KillerHumansAnim.FemaleArrest2;
+                    Animator.CurrentAnimation = m_bMaleHostage ? (int)AbductorAnimList.MovebackHostageMale : (int)AbductorAnimList.MovebackHostageFemale;
                     break;
                 case FSM.StateStep.Tick:
                     if (Animator.Finished)
@@ -326,10 +327,10 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleArrest : (int)KillerHumansAnim.FemaleArrest;
+                    Animator.CurrentAnimation = m_bMaleHostage ? (int)AbductorAnimList.MoveHostageMale : (int)AbductorAnimList.MoveHostageFemale;
                     // The enemy turns toward the target player before stepping the hostage aside,
                     // so the shot goes the right way.
-                    if (TargetPlayerID != Player.UNKNOWN_INDEX)
+                    if (TargetPlayerID != Paris.Engine.System.PlayerManager.INVALID_ID)
                         HorizontalFlipped = EnemyManager.Singleton.GetPlayer(TargetPlayerID).Position.X < Position.X;                           
                     break;
                 case FSM.StateStep.Tick:
@@ -348,13 +349,13 @@ namespace Paris.Game.Actor
                      // The host broadcasts the damage message only on a fresh entry into this
                      // state, so re-entering from HostageDie does not send a second message.
                      if (m_fsm.PreviousState != (byte)AbductorStates.HostageDie && NetworkManager.Singleton.IsHost)
-                        SendMessageAll(PARIS_MSG_DO_DAMAGE);
+                        SendMessageAll((int)MessageType.AbductorHostageDied, null);
                     if (IsVisibleOnScreen)
                     {
                         AudioManager.Singleton.PlaySound(m_bMaleHostage ? (int)SndID.AnimalExclameMark : (int)SndID.HurtImpact);
                         AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);                        
                     }
-                    Animator.CurrentAnimation = m_bMaleHostage ? (int)KillerHumansAnim.MaleDieEx : (int)KillerHumansAnim.FemaleDieEx;
+                    Animator.CurrentAnimation = m_bMaleHostage ? (int)AbductorAnimList.HostageMaleDie : (int)AbductorAnimList.HostageFemaleDie;
                     // The flag is cleared after the animation choice, which still uses the
                     // hostage's gender. From here on Shoot and StateDead use the hostage-free
                     // animations.
@@ -390,10 +391,10 @@ namespace Paris.Game.Actor
                             AudioManager.Singleton.PlaySound(m_bMaleHostage ? (int)SndID.AnimalExclameMark : (int)SndID.HurtImpact);
                             AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);                            
                         }                        
-                        Animator.CurrentAnimation = (m_bMaleHostage ? (int)KillerHumansAnim.MaleDie : (int)KillerHumansAnim.FemaleDie);
+                        Animator.CurrentAnimation = (m_bMaleHostage ? (int)AbductorAnimList.DieWithHostageMale : (int)AbductorAnimList.DieWithHostageFemale);
                     }
                     else
-                        Animator.CurrentAnimation = (int)KillerHumansAnim.DieEx;
+                        Animator.CurrentAnimation = (int)AbductorAnimList.Die;
 
                     // The freed hostage spawns 10 units ahead of the facing and faces back toward
                     // the abductor. A null spawn, such as an exhausted pool, is skipped.
@@ -401,7 +402,7 @@ namespace Paris.Game.Actor
                     {
                         Vector3 pos = Position;
                         pos.X += IsFacingRight ? HOSTAGE_OFFSET : -HOSTAGE_OFFSET;
-                        Hostage hostage = (Hostage)GameObjectPoolManager.Singleton.SpawnObject(m_bMaleHostage? MALEHOSTAGE_TEMPLATE : FEMALEHOSTAGE_TEMPLATE, pos);
+                        Hostage hostage = (Hostage)GameObjectPoolManager.Singleton.SpawnObject(m_bMaleHostage? MALEHOSTAGE_TEMPLATE : FEMALEHOSTAGE_TEMPLATE, pos, false, false);
                         if (hostage != null)
                         {
                             hostage.HorizontalFlipped = !IsFacingRight;

@@ -31,10 +31,10 @@ namespace Paris.Game.Actor
     public enum AnimalStates : int
     {
       /// <summary>
-      /// Numbering continues after StateDying so these state ids do not collide with the states the
+      /// Numbering continues after the Enemy states so these state ids do not collide with the states the
       /// base class registers.
       /// </summary>
-      Walk = StateDying + 1,
+      Walk = (int)EnemyStates.Custom,
       Graze,
       Turn,
       Surprised,
@@ -166,7 +166,7 @@ namespace Paris.Game.Actor
 
       if( BodyComponent != null )
       {
-        BodyComponent.CollisionType = CollisionMask.Enemy;
+        BodyComponent.CollisionType = CollisionMask.ENEMY;
         BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
         BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
       }
@@ -219,7 +219,7 @@ namespace Paris.Game.Actor
     public override CollisionMask GetVulnerabilityType()
     {
       // A fading animal cannot be hit, so it cannot die a second time while it fades out.
-      return m_fsm.IsInState( (byte)AnimalStates.Disapear ) ? CollisionMask.None : base.GetVulnerabilityType();
+      return m_fsm.IsInState( (byte)AnimalStates.Disapear ) ? CollisionMask.NONE : base.GetVulnerabilityType();
     }
 
     #endregion
@@ -407,7 +407,7 @@ namespace Paris.Game.Actor
 
             // Drops SolidPlatform collision so a running animal can pass through one-way platforms
             // while still stopping at solid tiles.
-            BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Remove( PlayfieldMask.SolidPlatform ).Add( PlayfieldMask.Solid );
+            BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Remove( PlayfieldMask.FALLTHRU ).Add( PlayfieldMask.PHYSICALS );
           }
           break;
 
@@ -530,7 +530,7 @@ namespace Paris.Game.Actor
 
             if( mTimer > DISAPEAR_TIMER )
             {
-              m_fsm.ChangeState( (byte)StateDying );
+              m_fsm.ChangeState( (byte)States.Dead );
             }
 
             // The blink interval shrinks as time passes: 0.1 at t=0, 0.05 at t=1 and 0.025 at t=3,

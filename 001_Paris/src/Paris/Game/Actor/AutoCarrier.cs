@@ -157,7 +157,7 @@ namespace Paris.Game.Actor
 
             if (stateStep == FSM.StateStep.Constructor)
             {
-                DamageInfo dmg = new MKDamageInfo(
+                MKDamageInfo dmg = new MKDamageInfo(
                     this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.PROJECTILE);
 
                 Player target = GetTargetPlayer();
@@ -165,7 +165,7 @@ namespace Paris.Game.Actor
                 // direction.
                 var posTarget = (null != target)
                                     ? target.GetVulnerabilityBox().Center.ToVector3()
-                                    : Position + SHOOT_OFFSET.InvertFacing(IsFacingRight).OffsetZ(20);
+                                    : Position + SHOOT_OFFSET.InvertFacing(IsFacingRight).Offset(0, 0, 20);
 
                 Vector3 dir = (posTarget) - (Position + SHOOT_OFFSET.InvertFacing(IsFacingRight));
                 dir.Normalize();

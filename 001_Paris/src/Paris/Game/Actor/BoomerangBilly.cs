@@ -196,7 +196,7 @@ namespace Paris.Game.Actor
                 case Paris.System.FSM.FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = 2 + (mIsStanding ? 0 : 3);
 
-                    if (TargetPlayerID != PlayerInGame.PLAYER_NONE && LookAt)
+                    if (TargetPlayerID != Paris.Engine.System.PlayerManager.INVALID_ID && LookAt)
                         Animator.HorizontalFlipped = !IsTargetOnRight();
                     break;
                 case Paris.System.FSM.FSM.StateStep.Tick:

@@ -129,7 +129,7 @@ namespace Paris.Game.Actor
 
         public override void ProcessMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param)
         {
-            if (i_messageType == ListOfMessages.MessageDamage)
+            if (i_messageType == (int)MessageType.DidDamage)
             {
                 MKDamageExtraInfo dmgInfo = i_param as MKDamageExtraInfo;
                 if (dmgInfo != null)
@@ -252,7 +252,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     {
-                        float angle = ParisMath.SnapAngleToQuarterTau(ParisMath.Angle(mCrushDirection));
+                        float angle = ParisMath.SnapAngleToHalfPi(ParisMath.Angle(mCrushDirection));
                         Vector3 direction = ParisMath.Vector3FromAngle(angle);
 
                         BodyComponent.Displacement.Acceleration = CRUSH_ACCEL;

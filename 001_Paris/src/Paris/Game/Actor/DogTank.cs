@@ -832,7 +832,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankDie;
 
-                    MegaBigExplosionFX.SpawnWithActor(this, (int)SndID.Explosion2, null, BigExplosionFX.Patterns.DogTankDeath);
+                    MegaBigExplosionFX.SpawnWithActor(this, Animator.CurrentAnimationFrameCount - 1, null, BigExplosionFX.Patterns.DogTankDeath);
 
                     // Add boss to stat system
                     if ((byte)m_fsm.PreviousState != (byte)States.Dead)

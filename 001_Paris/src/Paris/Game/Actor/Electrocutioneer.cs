@@ -20,7 +20,7 @@ namespace Paris.Game.Actor
     {
         public enum ElectrocutioneerStates : int
         {
-            Electrocute = EnemyStates.Custom,
+            Electrocute = (int)EnemyStates.Custom,
             Turn,
 
             Count,

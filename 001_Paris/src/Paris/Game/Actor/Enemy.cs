@@ -95,7 +95,7 @@ namespace Paris.Game.Actor
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
 		[Category("Class"), DisplayName("DamageElemental"), Description("Elemental damage dealt.")]
 		public float ElementalDamage { get; set; }
-		public override GameRenderPriority.GamePriority GamePriority { get { return GameRenderPriority.GamePriority.Character; } }
+		public override GameRenderPriority.GamePriority GamePriority { get { return GameRenderPriority.GamePriority.Enemies; } }
 		public virtual bool IsCaptured { get { return IsStunned; } }
 		public bool IsCaptureMissionTarget { get; set; }
 		/// <summary>
@@ -381,7 +381,7 @@ namespace Paris.Game.Actor
 
 			MaxHP = AdjustMaxHPForMultiplayer(MaxHP);
 
-			m_fPriority = GetRenderPriority() + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.Character);
+			m_fPriority = GetRenderPriority() + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.Enemies);
 
 			GameStatsID killType = GameStatsID.Count;
 			// The kill stat is looked up by name: the last part of the file path plus "Kills". If
@@ -400,21 +400,21 @@ namespace Paris.Game.Actor
             base.CreateBody();
 			if (BodyComponent != null)
 			{
-				BodyComponent.CollideWith = CollisionMask.Player;
-				BodyComponent.CollisionType = CollisionMask.Enemy;
-				BodyComponent.CollideWithTiles = PlayfieldMask.Ground | PlayfieldMask.TallGround;
+				BodyComponent.CollideWith = CollisionMask.PLAYER;
+				BodyComponent.CollisionType = CollisionMask.ENEMY;
+				BodyComponent.CollideWithTiles = PlayfieldMask.AI | PlayfieldMask.AI;
 
 			}
 		}
 
 		public override CollisionMask GetAttackBoxType()
 		{
-			return CollisionMask.AttackBox | CollisionMask.Hitable; 
+			return CollisionMask.PLAYER | CollisionMask.HOSTAGE; 
 		}
 
 		public override CollisionMask GetVulnerabilityType()
 		{
-			return CollisionMask.Enemy;
+			return CollisionMask.ENEMY;
 		}
 
 		protected override void AddStates()
@@ -433,7 +433,7 @@ namespace Paris.Game.Actor
 			m_fsm.SetState((byte)States.Idle);
 			if (BodyComponent != null)
 			{
-                BodyComponent.CollideWithTiles = PlayfieldMask.Ground | PlayfieldMask.TallGround;
+                BodyComponent.CollideWithTiles = PlayfieldMask.AI | PlayfieldMask.AI;
                 BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                 BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
 				BodyComponent.Reset();
@@ -837,7 +837,7 @@ namespace Paris.Game.Actor
                     mPreJumpPlayfieldMask = BodyComponent.CollideWithTiles;
                     // During the jump only plain ground collides, so the body can pass TallGround;
                     // the earlier mask is put back once the fall animation ends.
-                    BodyComponent.CollideWithTiles = PlayfieldMask.Ground;
+                    BodyComponent.CollideWithTiles = PlayfieldMask.AI;
 
                     break;
 				case FSM.StateStep.Tick:

@@ -136,8 +136,8 @@ namespace Paris.Game.Actor
 						// ends at the centre of the player's vulnerability box. A hit by RayCast
 						// means a wall blocks the line of sight.
 						RayCastInfo rayCastInfo = new RayCastInfo(enemy.Position2D + VIEW_OFFSET, ParisMath.ToVector2(playerAttemptPoint),
-																	DirectionTests.All, PlayfieldMask.LevelOnly,
-																	CollisionMask.AllCollidable);
+																	DirectionTests.All, PlayfieldMask.PHYSICALS,
+																	CollisionMask.ALL);
 						// Fall-through platforms do not block sight.
 						rayCastInfo.IgnoreFallThru = true;
 
@@ -211,8 +211,8 @@ namespace Paris.Game.Actor
 					{
 						Vector2 playerAttemptPoint = ParisMath.ToVector2(player.GetVulnerabilityBox().Center);
 						RayCastInfo rayCastInfo = new RayCastInfo(ParisMath.ToVector2(viewOrigin), playerAttemptPoint,
-																	DirectionTests.All, PlayfieldMask.LevelOnly,
-																	CollisionMask.AllCollidable);
+																	DirectionTests.All, PlayfieldMask.PHYSICALS,
+																	CollisionMask.ALL);
 						rayCastInfo.IgnoreFallThru = true;
 						Vector2 v;
 						if (thruwall || !Scene2d.Active.Playfield.CollisionLayer.RayCast(rayCastInfo, out v))

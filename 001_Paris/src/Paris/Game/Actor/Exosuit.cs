@@ -346,7 +346,7 @@ namespace Paris.Game.Actor
 
             if ( BodyComponent != null )
             {
-                BodyComponent.CollideWith |= CollisionMask.Destructible;
+                BodyComponent.CollideWith |= CollisionMask.ENEMY;
             }
         }
 
@@ -609,7 +609,7 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetAttackBoxType()
         {
-            return base.GetAttackBoxType() | CollisionMask.Destructible;
+            return base.GetAttackBoxType() | CollisionMask.ENEMY;
         }
         #endregion
 

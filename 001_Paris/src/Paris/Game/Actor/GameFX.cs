@@ -285,8 +285,8 @@ namespace Paris.Game.Actor
 
                 if (this.IsCollidingWithPlayfield)
                 {
-                    BodyComponent.CollideWith = CollisionMask.Playfield;
-                    BodyComponent.CollideWithTiles = PlayfieldMask.CollisionMap;
+                    BodyComponent.CollideWith = CollisionMask.PLAYFIELD;
+                    BodyComponent.CollideWithTiles = PlayfieldMask.PHYSICALS;
                 }
             }
         }

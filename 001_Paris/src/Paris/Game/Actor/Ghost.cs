@@ -107,7 +107,7 @@ namespace Paris.Game.Actor
             BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
             BodyComponent.Displacement.Speed = Vector3.Zero;
             // No body collision, which lets it move through walls and other objects.
-            BodyComponent.CollideWith = CollisionMask.None;
+            BodyComponent.CollideWith = CollisionMask.NONE;
 
             mWaitTimer = 0;
             mShootTimer = 0;
@@ -118,7 +118,7 @@ namespace Paris.Game.Actor
 
         public override void ProcessMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param)
         {
-            if (i_messageType == (int)GameMessages.Damage)
+            if (i_messageType == (int)MessageType.DidDamage)
             {
                 // Damage only interrupts flying: it rests in Idle for HURT_DELAY (1.5 s) before it
                 // can chase again.
@@ -135,7 +135,7 @@ namespace Paris.Game.Actor
         private bool IsInPhysicalTiles()
         {
             Rectangle rect = BodyComponent.CollisionRect;
-            return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.Platform, ParisMath.OffsetExt(rect, Position));
+            return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.FALLTHRU, ParisMath.OffsetExt(rect, Position));
         }
 
         public override void StateIdle(Paris.System.FSM.FSM.StateStep i_stateStep, float i_fDeltaTime)
@@ -225,7 +225,7 @@ namespace Paris.Game.Actor
                 case Paris.System.FSM.FSM.StateStep.Destructor:
                     // Clearing the target on every exit, including Turn and Shoot, makes the next
                     // Fly entry check the view zone again before chasing.
-                    TargetPlayerID = PlayerInGame.PLAYER_NONE;
+                    TargetPlayerID = Paris.Engine.System.PlayerManager.INVALID_ID;
                     break;
             }
         }

@@ -24,7 +24,7 @@ namespace Paris.Game.Actor
     {
         protected enum GrenadeGordonStates : int
         {
-            Shoot = EnemyStates.Custom,
+            Shoot = (int)EnemyStates.Custom,
 
             Count,
             /// <summary>

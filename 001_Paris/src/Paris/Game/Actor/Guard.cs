@@ -6,6 +6,7 @@ using Paris.Engine.Audio;
 using Paris.Engine.Graphics;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
+using Paris.Engine.Physic;
 using Paris.System.FSM;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -21,7 +22,7 @@ namespace Paris.Game.Actor
             /// StateStanding right after base.AddStates for the byte cast of Standing to find it.
             /// Count and Custom let a subclass append its own states after this one.
             /// </summary>
-            Standing = EnemyStates.Custom,
+            Standing = (int)EnemyStates.Custom,
             Count,
             Custom = Count,
         }
@@ -105,7 +106,7 @@ namespace Paris.Game.Actor
             Rectangle collisionRect = this.BodyComponent.CollisionRect;
             // The body's collision rectangle is moved to the probe point, so cover counts only if
             // a physical tile overlaps a body-sized area there.
-            return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(Physic.PlayfieldMask.PHYSICAL, collisionRect.OffsetExt(position));
+            return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.PHYSICALS, collisionRect.OffsetExt(position));
         }
 
         public override void StateIdle(FSM.StateStep i_stateStep, float i_fDeltaTime)

@@ -1336,7 +1336,7 @@ namespace Paris.Game.Actor
                     foreach (var s in this.mTurrets) s.Visible = false;
                     // Only the floor is collided with while falling, and standard gravity is
                     // applied.
-                    this.BodyComponent.CollideWithTiles = PlayfieldMask.BottomXAxis;
+                    this.BodyComponent.CollideWithTiles = PlayfieldMask.PHYSICALS;
                     this.BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                     this.BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
                     break;
@@ -1526,7 +1526,7 @@ namespace Paris.Game.Actor
                             // higher, stronger lobs (475 at -π/4). For example, throw 0 leaves at
                             // about (285, -93).
                             int power = noPlayerIdx % 2 == 0 ? 300 : 475;
-                            float angle = noPlayerIdx % 2 == 0 ? -(ParisMath.PI / 10f) : -(ParisMath.PI / 4f);
+                            float angle = noPlayerIdx % 2 == 0 ? -(ParisMath.Pi / 10f) : -(ParisMath.Pi / 4f);
 
                             Vector3 speed = ParisMath.Vector3FromAngle( angle ) * (float)power;
                             // Throws 2 and 3 go to the other side; their offsets in
@@ -1635,7 +1635,7 @@ namespace Paris.Game.Actor
                     }
 
                     // Only floor collision is kept while the jet dies.
-                    this.BodyComponent.CollideWithTiles = PlayfieldMask.BottomXAxis;
+                    this.BodyComponent.CollideWithTiles = PlayfieldMask.PHYSICALS;
 
                     // All parts are hidden, because the death animation draws the whole jet.
                     foreach (var o in mSubItems) o.Animation.Visible = false;

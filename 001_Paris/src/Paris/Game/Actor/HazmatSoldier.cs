@@ -14,7 +14,7 @@ namespace Paris.Game.Actor
     {
         protected enum HazmatSoldierStates
         {
-            Shoot = EnemyStates.Custom,
+            Shoot = (int)EnemyStates.Custom,
             Count,
             Custom = Count
         }

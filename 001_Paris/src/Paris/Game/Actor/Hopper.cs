@@ -84,7 +84,7 @@ namespace Paris.Game.Actor
             if (BodyComponent!=null)
             {
                 // Only Attack and PlayerColl tiles stop this body.
-                BodyComponent.CollideWithTiles = PlayfieldMask.Attack | PlayfieldMask.PlayerColl;
+                BodyComponent.CollideWithTiles = PlayfieldMask.BULLET | PlayfieldMask.PLAYER;
                 
             }
         }
@@ -130,7 +130,7 @@ namespace Paris.Game.Actor
                     mTimer = 0f;
                     // The target is cleared on entry, so a player must be found again after each
                     // landing before the next jump.
-                    TargetPlayerID = PlayerInGame.PLAYER_NONE;
+                    TargetPlayerID = Paris.Engine.System.PlayerManager.INVALID_ID;
                     break;
                 case Paris.System.FSM.FSM.StateStep.Tick:
                     mTimer += i_fDeltaTime;

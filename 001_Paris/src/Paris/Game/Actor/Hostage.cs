@@ -199,15 +199,15 @@ namespace Paris.Game.Actor
 
             if (null != BodyComponent)
             {
-                BodyComponent.CollisionType = CollisionMask.Enemy;
-                BodyComponent.CollideWith = CollisionMask.None;
+                BodyComponent.CollisionType = CollisionMask.ENEMY;
+                BodyComponent.CollideWith = CollisionMask.NONE;
 
                 // Hanging hostages need level collision to detect the platform they land on at the
                 // end of the fall.
                 if (HangingHostage)
                 {
-                    BodyComponent.CollideWith |= CollisionMask.LevelCollision; // to pick platform
-                    BodyComponent.PlayfieldType = PlayfieldMask.LevelBackground;
+                    BodyComponent.CollideWith |= CollisionMask.PLAYFIELD; // to pick platform
+                    BodyComponent.PlayfieldType = PlayfieldMask.NONE;
                 }
 
                 // Outside the editor, multiplayer levels replace the collision box with a wide,
@@ -228,13 +228,13 @@ namespace Paris.Game.Actor
             // in NPC range.
             if (CanTalk && null != BodyComponent)
             {
-                BodyComponent.CollisionType |= CollisionMask.NpcCollision;
-                BodyComponent.CollideWith |= CollisionMask.CharacterMask;
+                BodyComponent.CollisionType |= CollisionMask.HOSTAGE;
+                BodyComponent.CollideWith |= CollisionMask.PLAYER;
             }
         }
 
         // Override of the base class method
-        public override CollisionMask GetVulnerabilityType() { return CollisionMask.Enemy; }
+        public override CollisionMask GetVulnerabilityType() { return CollisionMask.ENEMY; }
 
         public override void JustSpawned()
         {
@@ -430,7 +430,7 @@ namespace Paris.Game.Actor
                     {
                         m_bFreed = true;
 
-                        SendMessageAll((uint)ExtranetMessage.HostageFreed, null);
+                        SendMessageAll((int)MessageType.Freed, null);
                     }
                     break;
                 case FSM.FSM.StateStep.Tick:
@@ -461,7 +461,7 @@ namespace Paris.Game.Actor
 
                     Renderer renderer = Renderer.Singleton;
                     string sThankYou = LocManager.Singleton.GetString((int)LocID.gameThankYou);
-                    renderer.DrawTextAligned((int)TextZorder.SubMenu, m_thankYouPos, sThankYou, FNA.Color.White, Renderer.Alignement.Centered);
+                    renderer.DrawTextAligned((int)HUDSubMenu.FONT_ID, m_thankYouPos, sThankYou, FNA.Color.White, Renderer.Alignement.Centered);
                     break;
                 case FSM.FSM.StateStep.Tick:
                     // Leaving for IdleFree only happens when the thank-you animation ends; the

@@ -23,6 +23,15 @@ namespace Paris.Game.Actor
 
         }
 
+        /// <summary>
+        /// Animation indices of the looper's animation set.
+        /// </summary>
+        protected enum AnimState
+        {
+            WALK,
+            DEATH
+        }
+
         protected override bool GoDirectlyToDeath
 		{
 			get{ return false; }
@@ -203,7 +212,7 @@ namespace Paris.Game.Actor
         {
             // The ray starts with the first direction's end; each loop pass overwrites End before
             // casting.
-            RayCastInfo rayCastInfo = new RayCastInfo(Position2D, Position2D + LATCH_DIRECTIONS[0], PlayfieldMask.ENEMY, CollisionMask.PLAYER);
+            RayCastInfo rayCastInfo = new RayCastInfo(Position2D, Position2D + LATCH_DIRECTIONS[0], PlayfieldMask.AI, CollisionMask.PLAYER);
             // Rays reach past half the larger body side by LATCH_DISTANCE. Example: a 24x16 box
             // gives 12 + 32 = 44.
             float latchMaxDist = Math.Max(BodyComponent.CollisionRect.Width / 2, BodyComponent.CollisionRect.Height / 2) + LATCH_DISTANCE;
@@ -268,7 +277,7 @@ namespace Paris.Game.Actor
                     Tile tile = layer.TileMap[(int)vTile.X][(int)vTile.Y];
 
                     // if we're still going, stop and start moving after updating where we should be
-                    if (tile.CollidableWithTile(PlayfieldMask.ENEMY))
+                    if (tile.CollidableWithTile(PlayfieldMask.AI))
                     {
                         // Keeps the perpendicular coordinate of the current position; the
                         // component along travel comes from the tile grid below.
@@ -293,9 +302,9 @@ namespace Paris.Game.Actor
                         // counts as an outside corner.
                         if (!bLatchTileCollide)
                         {
-                            bLatchTileCollide = nextTile.CollidableWithTile(PlayfieldMask.ENEMY);
+                            bLatchTileCollide = nextTile.CollidableWithTile(PlayfieldMask.AI);
                         }
-                        else if (!nextTile.CollidableWithTile(PlayfieldMask.ENEMY))
+                        else if (!nextTile.CollidableWithTile(PlayfieldMask.AI))
                         {
                             Vector2 tilePos = i_vPos * new Vector2(Math.Abs(vDir.Y), Math.Abs(vDir.X));
                             // get the position in coord that we should be on the wall
@@ -475,7 +484,7 @@ namespace Paris.Game.Actor
                         BodyComponent.FallThru = false;
                         // While falling the body is re-enabled to collide with tiles so it can
                         // land.
-                        BodyComponent.CollideWithTiles = PlayfieldMask.PLAYER | PlayfieldMask.ENEMY | PlayfieldMask.ITEM | PlayfieldMask.PROJECTILE;
+                        BodyComponent.CollideWithTiles = PlayfieldMask.PLAYER | PlayfieldMask.AI | PlayfieldMask.AI | PlayfieldMask.BULLET;
 						BodyComponent.CollideWith = CollisionMask.PLAYER;
                         BodyComponent.Displacement.Enabled = true;
                     }

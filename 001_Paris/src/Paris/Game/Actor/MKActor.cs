@@ -8,11 +8,6 @@ using Paris.Game.Actor.Projectiles;
 using Paris.Game.Actor;
 using Paris.Game.Actor.Objects;
 using PAI = Paris.AnimationData.PlayerAnimList;
-using NPCAI = Paris.AnimationData.NPCAnimList;
-using EAI = Paris.AnimationData.EnemyAnimList;
-using BBAI = Paris.AnimationData.BabyBunAnimList;
-using BYAI = Paris.AnimationData.BouncerAnimList;
-using TRAI = Paris.AnimationData.TurretAnimList;
 using Paris.Game.HUD;
 using Microsoft.Xna.Framework;
 

@@ -30,11 +30,11 @@ namespace Paris.Game.Actor
 		protected enum MandrakeStates
 		{
 			/// <summary>
-			/// Custom states are numbered from Enemy.StateCount so their byte values never collide
+			/// Custom states are numbered from EnemyStates.Custom so their byte values never collide
 			/// with the base enemy states; the order here must match the order of AddState calls in
 			/// AddStates.
 			/// </summary>
-			Buried = Enemy.StateCount,
+			Buried = (int)EnemyStates.Custom,
 			Walk,
 			Attack,
 			Turn,
@@ -309,8 +309,8 @@ namespace Paris.Game.Actor
 					// Acrobatic mandrakes stop colliding with holes and land on platforms instead,
 					// so their leaps can reach one-way platforms.
 					if( MandrakeVariant == Variant.Acrobatic )
-                        BodyComponent.CollideWithTiles = (BodyComponent.CollideWithTiles.Remove(PlayfieldMask.HOLE)).
-                            Add(PlayfieldMask.PLATFORM);
+                        BodyComponent.CollideWithTiles = (BodyComponent.CollideWithTiles.Remove(PlayfieldMask.LIQUID)).
+                            Add(PlayfieldMask.FALLTHRU);
 					break;
 
 				case FSM.StateStep.Tick:

@@ -129,7 +129,7 @@ namespace Paris.Game.Actor
             MetalWolfProjectile.Allocate(30);
             MegaBigExplosionFX.AllocateInstances(1);
             GameObjectPoolManager.Singleton.AddPool("Bullets\\EnemyBullet", 15);
-            this.UpdateViewZone((float)this.ViewDistance);
+            this.UpdateViewZone(this.ViewDistance);
         }
         public override void Uninit()
         {
@@ -349,7 +349,7 @@ namespace Paris.Game.Actor
                                 switch (Animator.CurrentFrameID)
                                 {
                                     case 0:
-                                        dmg = new MKDamageInfo(this, PUPPY_RAW_DMG, PUPPY_ELM_DMG, ElementalDamageType);
+                                        MKDamageInfo dmg = new MKDamageInfo(this, PUPPY_RAW_DMG, PUPPY_ELM_DMG, ElementalDamageType);
                                         MetalWolfProjectile.Spawn(Position + ParisMath.InvertFacing(PUPPY_FALL_OFFSET, IsFacingRight), 
                                             MetalWolfProjectile.Types.FlyingPuppy, dmg, IsFacingRight);
                                         dmg = new MKDamageInfo(this, PUPPY_RAW_DMG, PUPPY_ELM_DMG, ElementalDamageType);
@@ -917,7 +917,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     // The explosion is spawned before the Death animation is set.
-                    MegaBigExplosionFX.SpawnWithActor(this, S2Texture.explosion_gunars_death, null, BigExplosionFX.Patterns.MunsterLanderDeath);
+                    MegaBigExplosionFX.SpawnWithActor(this, Animator.AnimationData.AnimationList[(int)MetalwoofAnimList.Death].frame.Count - 1, null, BigExplosionFX.Patterns.MunsterLanderDeath);
                     
                     Animator.CurrentAnimation = (int)MetalwoofAnimList.Death;
                     break;

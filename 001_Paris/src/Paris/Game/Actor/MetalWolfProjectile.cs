@@ -119,9 +119,9 @@ namespace Paris.Game.Actor
             base.CreateBody();
             if (BodyComponent != null)
             {
-                BodyComponent.CollideWithTiles = PlayfieldMask.Floor | PlayfieldMask.Wall;
-                BodyComponent.CollideWith = CollisionMask.Player;
-                BodyComponent.CollisionType = CollisionMask.VulnerabilityBox;
+                BodyComponent.CollideWithTiles = PlayfieldMask.PHYSICALS | PlayfieldMask.PHYSICALS;
+                BodyComponent.CollideWith = CollisionMask.PLAYER;
+                BodyComponent.CollisionType = CollisionMask.ENEMY;
             }
         }
 
@@ -146,7 +146,7 @@ namespace Paris.Game.Actor
             if (m_fsm.IsInState((byte)MetalWolfProjectileStates.Dead)) return;
             
             if (mBulletType == Types.Bone && IsVisibleOnScreen)
-                AudioManager.Singleton.PlaySound(AudioIDs.MW_BONE_EXPLODE);
+                AudioManager.Singleton.PlaySound((int)SndID.Explosion);
 
             // UseExplosionFX also forces the explosion path when exploding is false, so missiles
             // and bones explode even when they die from range or walls.
@@ -181,19 +181,19 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetAttackBoxType()
         {
-            return CollisionMask.CharacterAttackBox;
+            return CollisionMask.PLAYER;
         }
 
         public override CollisionMask GetVulnerabilityType()
         {
-            return CollisionMask.VulnerabilityBox;
+            return CollisionMask.ENEMY;
         }
 
         public override GameRenderPriority.GamePriority GamePriority
         {
             get
             {
-                return GameRenderPriority.GamePriority.Middle0;
+                return GameRenderPriority.GamePriority.EnemyProjectile;
             }
         }
 

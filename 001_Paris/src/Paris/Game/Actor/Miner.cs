@@ -29,10 +29,10 @@ namespace Paris.Game.Actor
         protected enum MinerStates
         {
             /// <summary>
-            /// Numbered from Enemy.StateCount; the order must match the AddState calls in
+            /// Numbered from EnemyStates.Custom; the order must match the AddState calls in
             /// AddStates.
             /// </summary>
-            Emerge = Enemy.StateCount,
+            Emerge = (int)EnemyStates.Custom,
             Move,
             Stab,
             Turn,

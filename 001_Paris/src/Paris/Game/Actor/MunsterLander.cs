@@ -320,7 +320,7 @@ namespace Paris.Game.Actor
                     if (Animator.Finished && Animator.CurrentAnimation != (int)MunsterlanderbodyAnimList.Spawn)
                     {
                         Animator.HorizontalFlipped = Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.LandingLeft;
-                        m_fsm.ChangeState((byte)base.DefaultState);
+                        m_fsm.ChangeState((byte)States.Idle);
                     }
                     else if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.Spawn
                             && Math.Abs((mDog.Position2D - base.Position2D).X) < SMALL_DOG_JUMP_DISTANCE)
@@ -438,7 +438,7 @@ namespace Paris.Game.Actor
                 && Animator.HasJustChangedFrame
                 && Animator.CurrentFrameID == JUMP_SHOOT_FRAME_ID)
             {
-                DamageInfo dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, BULLET_ELM_TYPE, DamageType.Projectile, false);
+                MKDamageInfo dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, BULLET_ELM_TYPE, DamageType.Projectile, false);
                 Vector3 pos = Position + ParisMath.InvertFacing(JUMP_SHOOT_OFFSET, IsFacingRight);
 
                 // The pool entry was sized to 6 in Init. The cast and SetType assume the spawn
@@ -586,7 +586,7 @@ namespace Paris.Game.Actor
                             }
                             else if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == DOGBULLET_FRAME_ID)
                             {
-                                DamageInfo dmg = new MKDamageInfo(this, DOGBULLET_RAW_DMG, DOGBULLET_ELM_DMG, DOGBULLET_ELM_TYPE, DamageType.Projectile, false);
+                                MKDamageInfo dmg = new MKDamageInfo(this, DOGBULLET_RAW_DMG, DOGBULLET_ELM_DMG, DOGBULLET_ELM_TYPE, DamageType.Projectile, false);
                                 Vector3 pos = Position + ParisMath.InvertFacing(DOGBULLET_OFFSET, IsFacingRight);
 
                                 mDogProjectile = (Projectiles.MunsterLanderProjectile)GameObjectPoolManager.Singleton.SpawnObject("Bullets\\MunsterLanderProjectile", pos, false, false);
@@ -741,7 +741,7 @@ namespace Paris.Game.Actor
                     {
                         mPoopDistance = 0f;
 
-                        DamageInfo dmg = new MKDamageInfo(this, POOP_RAW_DMG, POOP_ELM_DMG, POOP_ELM_TYPE, DamageType.Projectile, false);
+                        MKDamageInfo dmg = new MKDamageInfo(this, POOP_RAW_DMG, POOP_ELM_DMG, POOP_ELM_TYPE, DamageType.Projectile, false);
                         Vector3 pos = Position + ParisMath.InvertFacing(POOP_OFFSET, IsFacingRight);
                         Projectiles.MunsterLanderProjectile poop = (Projectiles.MunsterLanderProjectile)GameObjectPoolManager.Singleton.SpawnObject("Bullets\\MunsterLanderProjectile", pos, false, false);
                         poop.SetType(Projectiles.MunsterLanderProjectile.Types.Poop, dmg, this);

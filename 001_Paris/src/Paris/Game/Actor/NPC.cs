@@ -217,7 +217,7 @@ namespace Paris.Game.Actor
             base.Init();
 
             // Only the player is collided with, so OnCollision only ever sees player bodies.
-            BodyComponent.CollideWith = CollisionMask.Player;
+            BodyComponent.CollideWith = CollisionMask.PLAYER;
 
             if (!String.IsNullOrEmpty(mCampAnim.AnimationSetPath))
                 mCampAnim.Init();

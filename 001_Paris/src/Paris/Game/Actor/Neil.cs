@@ -894,7 +894,7 @@ namespace Paris.Game.Actor
 
                     mBoulder.HitSound = 206;
 
-                    mBoulder.BodyComponent.CollideWith = mBoulder.BodyComponent.CollideWith.Remove(CollisionMask.Player);
+                    mBoulder.BodyComponent.CollideWith = mBoulder.BodyComponent.CollideWith.Remove(CollisionMask.PLAYER);
 
                     Animator.HorizontalFlipped = Position.X > GetMiddlePos().X;
                     break;
@@ -927,7 +927,7 @@ namespace Paris.Game.Actor
                                     mBoulder.BodyComponent.Enabled = true;
                                     mBoulder.Position = Position + ParisMath.InvertFacing(BOULDER_OFFSET, IsFacingRight);
                                     mBoulder.BodyComponent.Displacement.MaxSpeed = ParisMath.InvertFacing(Vector3.UnitX, IsFacingRight) * BOULDER_SPEED;
-                                    mBoulder.BodyComponent.CollideWith = mBoulder.BodyComponent.CollideWith.Add(CollisionMask.Player);
+                                    mBoulder.BodyComponent.CollideWith = mBoulder.BodyComponent.CollideWith.Add(CollisionMask.PLAYER);
 
                                     if (IsVisibleOnScreen)
                                         AudioManager.Singleton.PlaySound(242);

@@ -234,7 +234,7 @@ namespace Paris.Game.Actor
 		{
 			Rectangle lCollRect = BodyComponent.CollisionRect;
 
-			return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.Floor_Jump_Thru,
+			return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.FALLTHRU,
 				lCollRect.OffsetExt(Position));
 		}
 
@@ -242,7 +242,7 @@ namespace Paris.Game.Actor
 		{
 			// Check if the target is under the Patrol.
 			if (EnemyManager.Singleton.FindTarget(Position, UnderDetectionBox.OffsetExt(Position), true) != 
-				byte.MaxValue && PlayfieldMaskStandingOn(PlayfieldMask.Floor_Jump_Thru))
+				byte.MaxValue && PlayfieldMaskStandingOn(PlayfieldMask.FALLTHRU))
 			{
 				// Check if there is no trigger above.
 				Rectangle lBox = UnderDetectionBox.OffsetExt(this);
@@ -443,7 +443,7 @@ namespace Paris.Game.Actor
 			base.StateLand(stateStep, deltaTime);
 
 			if (stateStep == FSM.StateStep.Constructor)
-				BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Add(PlayfieldMask.Floor);
+				BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Add(PlayfieldMask.PHYSICALS);
 		}
 
 		public override void StateDead(FSM.StateStep i_stateStep, float i_fDeltaTime)

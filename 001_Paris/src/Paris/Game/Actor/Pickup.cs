@@ -140,7 +140,7 @@ namespace Paris.Game.Actor
         {
             get
             {
-                return GameRenderPriority.GamePriority.GROUND_BONUS;
+                return GameRenderPriority.GamePriority.Pickups;
             }
         }
 
@@ -405,7 +405,7 @@ namespace Paris.Game.Actor
 
             // Reset puts the collision type back to Item in case it was changed while the pickup
             // was in use.
-            BodyComponent.CollisionType = CollisionMask.Item;
+            BodyComponent.CollisionType = CollisionMask.PICKUP;
 
             m_minimapIconSupply.Reset();
             m_minimapIconMaterial.Reset();
@@ -445,9 +445,9 @@ namespace Paris.Game.Actor
         public override void CreateBody()
         {
             base.CreateBody();
-            BodyComponent.CollisionType = CollisionMask.Item;
-            BodyComponent.CollideWith = CollisionMask.PlayerCollider;
-            BodyComponent.CollideWithTiles = PlayfieldMask.Ground;
+            BodyComponent.CollisionType = CollisionMask.PICKUP;
+            BodyComponent.CollideWith = CollisionMask.PLAYER;
+            BodyComponent.CollideWithTiles = PlayfieldMask.AI;
         }
 
         public override void ProcessMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param)

@@ -35,13 +35,6 @@ using Paris.Damage;
 
 namespace Paris.Game.Actor
 {
-    [TypeConverter(typeof(GameObject2dConverter))]
-    [XmlInclude(typeof(Vector3))]
-    [XmlInclude(typeof(Rectangle))]
-    [XmlInclude(typeof(List<Vector2>))]
-    [XmlInclude(typeof(List<Vector3>))]
-    [XmlInclude(typeof(List<Rectangle>))]
-    [XmlInclude(typeof(List<PropertyVector2>))]
     public partial class Player : Character
     {
         //------------------------------------------------------------------------
@@ -83,7 +76,7 @@ namespace Paris.Game.Actor
                 }
             }
 
-            Paris.Engine.Effects.FX fx = GameObjectPoolManager.Singleton.SpawnObject("FX\\HealFX", this.Position + PlayerSettings.HEALFX_OFFSET) as Paris.Engine.Effects.FX;
+            Paris.Engine.Effects.FX fx = GameObjectPoolManager.Singleton.SpawnObject("FX\\HealFX", this.Position + PlayerSettings.HEALFX_OFFSET, false, false) as Paris.Engine.Effects.FX;
             if (fx != null)
             {
                 fx.Link = this;
@@ -346,7 +339,7 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetVulnerabilityType()
         {
-            return CollisionMask.Players;
+            return CollisionMask.PLAYER;
         }
 
         public override Rectangle GetAttackBox()
@@ -360,9 +353,9 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetAttackBoxType()
         {
-            CollisionMask l_result = CollisionMask.Enemies | CollisionMask.RenderObject | CollisionMask.Objects;
+            CollisionMask l_result = CollisionMask.ENEMY | CollisionMask.HOSTAGE;
             if (IsMeleeAttacking && Animator.CurrentFrameID >= 3  && Animator.CurrentFrameID <= 6)
-                l_result.Add(CollisionMask.RenderObject);
+                l_result.Add(CollisionMask.HOSTAGE);
 
             return l_result;
         }
@@ -373,7 +366,7 @@ namespace Paris.Game.Actor
             l_collision.X += (int)Position.X;
             l_collision.Y += (int)Position.Y;
             Vector2 l_normal = Vector2.Zero;
-            return !Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield(l_collision, PlayfieldMask.SolidCollider, true, false, out l_normal);
+            return !Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield(l_collision, PlayfieldMask.PLAYER, true, false, out l_normal);
         }
 
         private void TeleportTo(Vector2 i_vNewPos)
@@ -394,7 +387,7 @@ namespace Paris.Game.Actor
 
         public override bool OnCollision(RigidBody i_bodyContact)
         {
-            if (i_bodyContact.CollisionType.IsSet(CollisionMask.Ladder))
+            if (i_bodyContact.CollisionType.Has(CollisionMask.LADDER))
             {
                 if (!ThrowingGrenade())
                 {
@@ -537,9 +530,9 @@ namespace Paris.Game.Actor
 
             if (BodyComponent != null)
             {
-                BodyComponent.CollisionType = CollisionMask.Players;
-                BodyComponent.CollideWith = CollisionMask.EnemyAttack | CollisionMask.Ladder;
-                BodyComponent.CollideWithTiles = PlayfieldMask.SolidCollider;
+                BodyComponent.CollisionType = CollisionMask.PLAYER;
+                BodyComponent.CollideWith = CollisionMask.ENEMY | CollisionMask.LADDER;
+                BodyComponent.CollideWithTiles = PlayfieldMask.PLAYER;
             }
         }
 
@@ -730,7 +723,7 @@ namespace Paris.Game.Actor
             if (i_supplyItem != ItemType.None)
             {
                 // The crate spawns 8 units above the given position.
-                BreakableObject l_transceiverSupply = GameObjectPoolManager.Singleton.SpawnObject("Objects\\TransceiverSupplyCrate", pos + new Vector3(0, -8, 0), true) as BreakableObject;
+                BreakableObject l_transceiverSupply = GameObjectPoolManager.Singleton.SpawnObject("Objects\\TransceiverSupplyCrate", pos + new Vector3(0, -8, 0), true, true) as BreakableObject;
 
                 if (l_transceiverSupply != null)
                 {

@@ -125,10 +125,9 @@ namespace Paris.Game.Actor
                 if (m_availablePickup == m_droppedC4 || m_availablePickup.DoPickup(this))
                 {
                     if (m_availablePickup.BodyComponent != null) m_availablePickup.BodyComponent.Enabled = false;
-                    // This sends USE instead of pickup, so the full-backpack check is not repeated
-                    // each frame.
-                    SendMessage(m_availablePickup, (int)PlayerCollisionType.USE, null, true, true); // use instead of pickup so it doesn't repeatedly
-                    // check if there is room and thus cause this message to pop all the time.
+                    // The room check was done by DoPickup above; the item itself only takes the
+                    // Pickup message.
+                    SendMessage(m_availablePickup, (int)MessageType.Pickup, null, true, true);
                 }
                 else if (i_bShowMessage && PersonalHUD != null)
                 {
@@ -393,7 +392,7 @@ namespace Paris.Game.Actor
 								}
 
 								NetworkManagerBase.Singleton.PacketMan.Write((byte)NetMessageType.Start, null, true);
-								SendMessageAll((int)PlayerCollisionType.START, null, true, true);
+								SendMessageAll((int)MessageType.StartingMission, null, true, true);
 								m_bStartingUp = true;
 							}
 						}
@@ -583,7 +582,7 @@ namespace Paris.Game.Actor
         {
             // In a menu every buffered action is zeroed, so presses made before opening a menu are
             // not acted on after closing it.
-            for (int i = 0; i < (int)BackBufferActions.Max; ++i)
+            for (int i = 0; i < (int)BackBufferActions.Count; ++i)
             {
                 // Ignore mid-menu actions but clear buffer states.
                 if (InMenu)

@@ -55,7 +55,7 @@ namespace Paris.Game.Actor
                     // The first liquid tile found wins; the method returns right after positioning
                     // the splash, so the hide branch below only runs when no overlapped tile is
                     // liquid.
-                    if ( ( mask & PlayfieldMask.Liquid ) != 0 )
+                    if ( ( mask & PlayfieldMask.LIQUID ) != 0 )
                     {
                         // The entry effect is chosen only when the surface splash becomes visible,
                         // so the animation stays fixed while the character remains in the same
@@ -66,11 +66,11 @@ namespace Paris.Game.Actor
 
                             // Ether is tested before lava, so a tile carrying both flags gives the
                             // green variant; plain water is the fallback.
-                            if ( ( mask & PlayfieldMask.Liquid_Ether ) != 0  ) 
+                            if ( ( mask & PlayfieldMask.SLUDGE ) != 0  ) 
                             {
                                 eSplashAnim = SplasheffectsAnimList.EnterWaterGreen;
                             }
-                            else if ( ( mask & PlayfieldMask.Liquid_Lava ) != 0 )
+                            else if ( ( mask & PlayfieldMask.LAVA ) != 0 )
                             {
                                 eSplashAnim = SplasheffectsAnimList.EnterLava;
                             }
@@ -146,9 +146,9 @@ namespace Paris.Game.Actor
 
 		private Vector3 GetMeleeOffset()
 		{
-            // Melee animations are indexed from Punch, and offset frames start at animation frame
+            // Melee animations are indexed from Melee, and offset frames start at animation frame
             // 3, which matches the first frame the melee weapon is drawn in Render.
-            int iAnimId     = ( int )m_currentAnim - ( int )Anims.Punch;
+            int iAnimId     = ( int )m_currentAnim - ( int )Anims.Melee;
             int iFrameId    = Animator.CurrentFrameID - 3;
 
             // Any out-of-range animation or frame falls back to index 0 instead of throwing.
@@ -228,7 +228,7 @@ namespace Paris.Game.Actor
 
             // Splash and knife hit effects share one priority: the first character band plus the
             // particle offset, so they do not follow this player's own priority.
-            float fFXPriority = PrioritySettings.GetRenderPriority( PrioritySettings.Priority.Character1 ) + GameRenderPriority.GetRenderPriority( GameRenderPriority.GamePriority.Particle );
+            float fFXPriority = PrioritySettings.GetRenderPriority( PrioritySettings.Priority.Character1 ) + GameRenderPriority.GetRenderPriority( GameRenderPriority.GamePriority.FX );
 
             m_splashFX.Render( fFXPriority );
 
@@ -245,16 +245,16 @@ namespace Paris.Game.Actor
                 // frame.
                 m_sWoundedTimerText.Length = 0;
                 // Shows the remaining seconds rounded up, e.g. 2.3 displays "3".
-                m_sWoundedTimerText.Concat( ( int )Math.Ceiling( ( double )m_fWoundedTimer ) );
+                m_sWoundedTimerText.Append( ( int )Math.Ceiling( ( double )m_fWoundedTimer ) );
                 float fDecimals = ParisMath.GetDecimals( m_fWoundedTimer );
                 // As the fractional part falls toward zero the text drifts by the extra offset and
                 // fades out, e.g. at 2.25 it is a quarter opaque and three quarters along the
                 // drift.
                 Vector2 vExtra = Player.WOUNDED_TIMER_OFFSET_EXTRA * ( 1f - fDecimals );
-                Color color = new Color( 255, 255, 255, ( byte )( 255.0f * fDecimals ) );
-                Renderer.Singleton.DrawTextAligned( ( byte )PlayerHud.HUDLayerID.HUD,
+                Color color = new Color( 255, 255, 255, ( int )( 255.0f * fDecimals ) );
+                Renderer.Singleton.DrawTextAligned( ( int )Paris.Game.HUD.SubMenu.HUDSubMenu.FONT_ID,
                     Position2D + WOUNDED_TIMER_OFFSET + vExtra,
-                    m_sWoundedTimerText,
+                    m_sWoundedTimerText.ToString(),
                     color,
                     Renderer.Alignement.Centered );
             }
@@ -407,7 +407,7 @@ namespace Paris.Game.Actor
 					
 					if( go != null )
 					{
-						( go as Pickup ).SetItem( ItemType.DirtCubeItem ); 
+						( go as Pickup ).SetItem( new ItemType[] { ItemType.DirtCubeItem } ); 
 					}
 				}
                 

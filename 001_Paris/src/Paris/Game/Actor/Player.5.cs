@@ -293,7 +293,7 @@ namespace Paris.Game.Actor
                         {
                             DesiredState = PlayerStates.Climb;
                         }
-                        else if( !InMenu && CurrentSelection == PlayerItemSelection.Transceiver && Controller.UseItem() )
+                        else if( !InMenu && CurrentSelection == PlayerItemSelection.Transceiver && Controller.UseItem( false ) )
                         {
                             PersonalHUD.ShowTransceiver();
                         }

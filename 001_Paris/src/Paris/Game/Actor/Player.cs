@@ -325,7 +325,7 @@ namespace Paris.Game.Actor
                 // The priority is PlayerPriorityUp offset by the slot. For example, slot 2 draws
                 // two steps above PlayerPriorityUp, and the followed player always sits at the +4
                 // step.
-                return GameRenderPriority.GamePriority.PlayerPriorityUp + playerID;
+                return GameRenderPriority.GamePriority.Player1 + playerID;
             }
         }
 

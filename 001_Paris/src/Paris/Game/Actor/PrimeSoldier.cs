@@ -1179,7 +1179,7 @@ namespace Paris.Game.Actor
 					mPreJumpPlayfieldMask = BodyComponent.CollideWithTiles;
 					// Tile collision switches from the DepthC layer to DepthB for the jump. The
 					// previous mask is restored when the soldier grabs a copter.
-					BodyComponent.CollideWithTiles = mPreJumpPlayfieldMask.Remove(PlayfieldMask.DepthC).Add(PlayfieldMask.DepthB);
+					BodyComponent.CollideWithTiles = mPreJumpPlayfieldMask.Remove(PlayfieldMask.PHYSICALS).Add(PlayfieldMask.PHYSICALS);
 				}
 			}
 			else

@@ -178,7 +178,7 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetVulnerabilityType()
         {
-            return CollisionMask.None;
+            return CollisionMask.NONE;
         }
 
         public void Explode()

@@ -67,8 +67,8 @@ namespace Paris.Game.Actor
         {
             base.CreateBody();
 
-            BodyComponent.PlayfieldType = PlayfieldMask.Floor | PlayfieldMask.RewardShield;
-            BodyComponent.CollisionType |= CollisionMask.Solid;
+            BodyComponent.PlayfieldType = PlayfieldMask.PHYSICALS | PlayfieldMask.PHYSICALS;
+            BodyComponent.CollisionType |= CollisionMask.PLAYFIELD;
         }
 
         // Overrides Collidable2d

@@ -106,7 +106,7 @@ namespace Paris.Game.Actor {
                 MKDamageInfo mkdmg = dmg as MKDamageInfo;
                 if (mkdmg.ElmType == ElementalType.Caustic && mkdmg.ElementalDamage > 0f) {
                     this.m_fsm.ChangeState((int)ShieldGuardStates.ShieldDie);
-                    this.SendMessage(hurtFrom, MarkMessageList.FurthurHurtByPlayer, new MKDamageExtraInfo(mkdmg));
+                    this.SendMessage(hurtFrom, (int)MessageType.DidDamage, new MKDamageExtraInfo(mkdmg));
                     return true;
                 } else {
                     // Apply penalty to the delay timer

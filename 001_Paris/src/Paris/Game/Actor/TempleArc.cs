@@ -61,7 +61,7 @@ namespace Paris.Game.Actor
 
       float mFloorPosition;
 
-      Cutscene mGameCutscene;
+      GameCutscene.Cutscene mGameCutscene;
 
       AnimatedObject2d mFX = new AnimatedObject2d();
 
@@ -125,8 +125,8 @@ namespace Paris.Game.Actor
       public override void CreateBody()
       {
          base.CreateBody();
-         BodyComponent.PlayfieldType = PlayfieldMask.Down | PlayfieldMask.UpDown;
-         BodyComponent.CollisionType |= CollisionMask.Mask_01;
+         BodyComponent.PlayfieldType = PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS;
+         BodyComponent.CollisionType |= CollisionMask.PLAYFIELD;
       }
 
       protected override void AddStates()

@@ -439,12 +439,12 @@ namespace Paris.Game.Actor
         /// use. Reset sets it to Length, and an index picked from the easy table (8 entries) can
         /// exceed the hard table (7 entries).
         /// </summary>
-        private int CurrentAttackPattern { get { AttackBlockTypes[][] pattern = GetPatterns(); return Paris.Engine.Math.ParisMath.Clamp(mAttackPattern, 0, pattern.Length - 1); } }
+        private int CurrentAttackPattern { get { AttackBlockTypes[][] pattern = GetPatterns(); return ParisMath.Clamp(mAttackPattern, 0, pattern.Length - 1); } }
         /// <summary>
         /// The block index is clamped to the current pattern's length, because mCurrentAttackBlock
         /// is moved past the end while previewing.
         /// </summary>
-        private int CurrentAttackBlock { get { AttackBlockTypes[][] pattern = GetPatterns(); int CountBlock = pattern[CurrentAttackPattern].Length; return Paris.Engine.Math.ParisMath.Clamp(mCurrentAttackBlock, 0, CountBlock - 1); } }
+        private int CurrentAttackBlock { get { AttackBlockTypes[][] pattern = GetPatterns(); int CountBlock = pattern[CurrentAttackPattern].Length; return ParisMath.Clamp(mCurrentAttackBlock, 0, CountBlock - 1); } }
         #endregion
 
         /// <summary>
@@ -529,14 +529,14 @@ namespace Paris.Game.Actor
             // at map depth rather than at the boss's own depth.
             mDummy = new DummyClassForHax(this);
             mDummy.Init();
-            Scene.Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
+            Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
 
             mDoor.AnimationSetPath = "2d\\Animations\\GameObjects\\Boss\\Tinycom\\Tinycom_Doors\\Tinycom_Doors";
             mDoor.Init();
 
-            mFloorPart = Scene.Scene2d.Active.GetGameObjectsOfType<BasicAnimatedGameObject>().Select(x => x.Animator).FirstOrDefault(x => x.AnimationSetPath == "2d\\Animations\\Cutscene\\ArcCell\\Arccell");
+            mFloorPart = Scene2d.Active.GetGameObjectsOfType<BasicAnimatedGameObject>().Select(x => x.Animator).FirstOrDefault(x => x.AnimationSetPath == "2d\\Animations\\Cutscene\\ArcCell\\Arccell");
 
-            mGameCutscene = Scene.Scene2d.Active.GetGameObjectsOfType<GameCutscene.ComputerCrash>().FirstOrDefault();
+            mGameCutscene = Scene2d.Active.GetGameObjectsOfType<GameCutscene.ComputerCrash>().FirstOrDefault();
 
             for (int i = 0; i < mScreens.GetLength(0); ++i) for (int j = 0; j < mScreens.GetLength(1); ++j) mScreens[i, j] = new LittleScreen(Animator, new Point(i, j));
 
@@ -569,7 +569,7 @@ namespace Paris.Game.Actor
             UpdateViewZone(ViewDistance);
 
             // This moves the point where loot drops 48 px to the left of the usual pickup offset.
-            m_dropLootOffset = Paris.Engine.Math.ParisMath.Offset(Pickup.PICKUP_DROP_OFFSET, -48, 0);
+            m_dropLootOffset = ParisMath.Offset(Pickup.PICKUP_DROP_OFFSET, -48, 0);
         }
 
         public override void Uninit()
@@ -615,10 +615,10 @@ namespace Paris.Game.Actor
 
             // If the scene no longer holds the helper object, it is added again; otherwise the
             // wall would stop rendering after a reset.
-            if (!Scene.Scene2d.Active.GameObject2dList.Any(x => x.m_gameObject == mDummy))
+            if (!Scene2d.Active.GameObject2dList.Any(x => x.m_gameObject == mDummy))
             {
                 mDummy.Init();
-                Scene.Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
+                Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
             }
 
             Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.TurningOn;
@@ -789,9 +789,9 @@ namespace Paris.Game.Actor
                 if (!mFirstForm && Math.Abs((spot.ToVector3() - mExcept).LengthSquared()) < (10f * 10f)) { }
                 else
                 {
-                    mDoor.Visible = (Scene.Scene2d.Active.IsVisibleOnScreen(doorRect.OffsetExt(spot)));
+                    mDoor.Visible = (Scene2d.Active.IsVisibleOnScreen(doorRect.OffsetExt(spot)));
 
-                    mDoor.Render(spot, GetRenderPriority(), 0, 0, 0);
+                    mDoor.Render(spot, GetRenderPriority(), 0, 0, 0, mDoor.HorizontalFlipped, mDoor.VerticalFlipped, mDoor.AnimColor);
 
                     if (mFloorPart != null)
                         mFloorPart.Render(Engine.Math.ParisMath.Offset(spot, 0, 17), GetRenderPriority());
@@ -816,7 +816,7 @@ namespace Paris.Game.Actor
         {
             // Animator.Visible is set here from the wall's on-screen test, and RenderScreen draws
             // nothing unless it is true.
-            Animator.Visible = Scene.Scene2d.Active.IsVisibleOnScreen(ScreenRect);
+            Animator.Visible = Scene2d.Active.IsVisibleOnScreen(ScreenRect);
 
             if (mScreensVisible && Animator.Visible)
             {
@@ -958,7 +958,7 @@ namespace Paris.Game.Actor
                     // The active plug is picked at random from index 1 or 2.
                     mPlug = mPlugs[1 + (int)GetRandom() % 2];
 
-                    if (!Context.ContextManager.Singleton.EditorMode)
+                    if (!ContextManager.Singleton.EditorMode)
                     {
                         for (int i = 0; i < 4; ++i)
                         {
@@ -1468,7 +1468,7 @@ namespace Paris.Game.Actor
                                         // choose whether the missile sound plays.
                                         Rectangle vizone = new Rectangle(GetVisibilityZone().X - (int)MISSILE_OFFSET, GetVisibilityZone().Y, GetVisibilityZone().Width, GetVisibilityZone().Height);
 
-                                        if(Scene.Scene2d.Active.IsVisibleOnScreen(vizone))
+                                        if(Scene2d.Active.IsVisibleOnScreen(vizone))
                                             AudioManager.Singleton.PlaySound((int)SndID.TinyComMissileAppear);
                                     }
                                     else if (node is StompNode)

@@ -100,12 +100,12 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetAttackBoxType()
         {
-            return CollisionMask.Spike;
+            return CollisionMask.PLAYER;
         }
 
         public override CollisionMask GetVulnerabilityType()
         {
-            return CollisionMask.GreenSpike | CollisionMask.StickReceiver | CollisionMask.Pendulum;
+            return CollisionMask.ENEMY | CollisionMask.ENEMY | CollisionMask.ENEMY;
         }
 
         public override float GetRenderPriority()

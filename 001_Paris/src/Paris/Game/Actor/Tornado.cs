@@ -109,7 +109,7 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetVulnerabilityType()
         {
-            return CollisionMask.AttactBox;
+            return CollisionMask.PLAYER;
         }
 
         public void StateFly(FSM.StateStep stateStep, float deltaTime)

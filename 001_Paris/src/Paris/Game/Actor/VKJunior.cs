@@ -338,11 +338,11 @@ namespace Paris.Game.Actor {
             // The search starts one collision-box height above the feet, roughly at body height.
             Vector3 searchPos = Position - Vector3.UnitY * CollisionBox.Height;
             TargetPlayerID = EnemyManager.Singleton.FindTarget(searchPos, GetFightZone(), false);
-            return TargetPlayerID != Player.INVALID_PLAYER_ID;
+            return TargetPlayerID != Paris.Engine.System.PlayerManager.INVALID_ID;
         }
 
         private float GetDistanceToPlayer() {
-            if (TargetPlayerID != Player.INVALID_PLAYER_ID)
+            if (TargetPlayerID != Paris.Engine.System.PlayerManager.INVALID_ID)
                 return Math.Abs(GetTargetPlayer().Position.X - Position.X);
             return float.MaxValue;
         }
@@ -1077,7 +1077,7 @@ namespace Paris.Game.Actor {
                     // Tile collision is turned off so the boss can leave and re-enter through the
                     // top of the screen. It is restored from this saved mask after the last dive.
                     mPreviousMask = BodyComponent.CollideWithTiles;
-                    BodyComponent.CollideWithTiles = PlayfieldMask.None;
+                    BodyComponent.CollideWithTiles = PlayfieldMask.NONE;
                     break;
                 case FSM.StateStep.Tick:
                     switch (mSubState) {
@@ -1291,7 +1291,7 @@ namespace Paris.Game.Actor {
                                             AudioManager.Singleton.PlaySound(255); // summon_portal_end 
 
                                         #region truc
-                                        Senior.ChangeState(VKSenior.SeniorStates.Idle);
+                                        Senior.ChangeState((VKSenior.SeniorStates)States.Idle);
                                         #endregion
                                     }
                                 }
@@ -1361,7 +1361,7 @@ namespace Paris.Game.Actor {
                             var effect = Animator.HorizontalFlipped
                                              ? SpriteEffects.FlipHorizontally
                                              : SpriteEffects.None;
-                            var priority = PrioritySettings.GetRenderPriority(ObjectPriority) + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.LayerThree);
+                            var priority = PrioritySettings.GetRenderPriority(ObjectPriority) + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.FX);
                             Renderer.Singleton.DrawTexture(mSummon.AnimationData.Texture.First(),
                                                            ParisMath.Origin2D(localAtkBox),
                                                            ParisMath.Size(localAtkBox), offsetPos,
@@ -1473,7 +1473,7 @@ namespace Paris.Game.Actor {
         public override void StateDead(FSM.StateStep stateStep, float deltaTime) {
             if (stateStep == FSM.StateStep.Constructor) {
                 Animator.CurrentAnimation = (int)JuniorAnimList.DeadFlash;
-                Senior.ChangeState(VKSenior.SeniorStates.Dead);
+                Senior.ChangeState((VKSenior.SeniorStates)States.Dead);
                 mArc.GotoDeadState();
                 if (IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound(275); // Invulnerable monster die!

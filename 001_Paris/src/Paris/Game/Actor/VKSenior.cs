@@ -181,7 +181,7 @@ namespace Paris.Game.Actor
 		public override CollisionMask GetAttackBoxType()
 		{
 			return base.GetAttackBoxType() |
-				CollisionMask.Enemies;
+				CollisionMask.ENEMY;
 		}
 
 		protected override Rectangle GetDamageZone()

@@ -99,7 +99,7 @@ namespace Paris.Game.Actor
 
         public override CollisionMask GetAttackBoxType()
         {
-            return base.GetAttackBoxType() | CollisionMask.ViolenceKing;
+            return base.GetAttackBoxType() | CollisionMask.PLAYER;
         }
 
         protected override Rectangle GetDamageZone()

@@ -276,7 +276,7 @@ namespace Paris.Game.Actor
 		}
 		public override void ProcessMessage(ParisObject sender, int messageType, MessageExtraInfo param)
 		{
-			if (messageType == (int)MsgType.GotZoneDamage)
+			if (messageType == (int)MessageType.DidDamage)
 			{
 				var mkParam = param as MKDamageExtraInfo;
 				if (mkParam != null)
@@ -860,7 +860,7 @@ namespace Paris.Game.Actor
 								if (mTimer > 0.4f && Animator.Finished)
 								{
 									Animator.CurrentAnimation = JumpAnimation + 3;
-									BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Add(PlayfieldMask.Top).Remove(PlayfieldMask.Bottom);
+									BodyComponent.CollideWithTiles = BodyComponent.CollideWithTiles.Add(PlayfieldMask.FALLTHRU).Remove(PlayfieldMask.PHYSICALS);
 									BodyComponent.Displacement.Enabled = true;
 									BodyComponent.Displacement.Speed = PlayerSettings.GRAVITY_MAX * 2;
 									BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX * 2;

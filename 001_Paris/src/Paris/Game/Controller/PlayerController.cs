@@ -321,7 +321,7 @@ namespace Paris.Game.Controller
             }
 
             // only write out direction, timer doubles stay on this side of the fence
-            i_packetWriter.Write( PlayerController.DirToByte(dir) );
+            i_packetWriter.Write( DirToByte(dir) );
         }
 
         public override bool Disconnected()

@@ -462,7 +462,7 @@ namespace Paris.Game.HUD
 			// Update players
 			if (!m_bReachedSpot)
 			{
-				m_fPlayerPos += PlayerSettings.WEIGHTINFO[(int)WeightIndex.Normal].m_fRunSpeed * i_fDeltaTime;
+				m_fPlayerPos += PlayerSettings.WEIGHTINFO[(int)PlayerSettings.Weight.Normal].m_fRunSpeed * i_fDeltaTime;
 				// The players run in from x = -240, which ShowLogo sets, and stop at the screen
 				// centre. Only then do the logo and the background layers start moving.
 				if (m_fPlayerPos >= Constants.GAME_SCREENSIZE.X / 2)
@@ -481,7 +481,7 @@ namespace Paris.Game.HUD
 					// Wrapping by one texture width keeps the position in the range 0 to the
 					// width, so the tiling loop in RenderUnderGame always starts at or left of the
 					// screen edge.
-					m_fLayerPos[i] += PlayerSettings.WEIGHTINFO[(int)WeightIndex.Normal].m_fRunSpeed * i_fDeltaTime * m_playfieldSpeed[i];
+					m_fLayerPos[i] += PlayerSettings.WEIGHTINFO[(int)PlayerSettings.Weight.Normal].m_fRunSpeed * i_fDeltaTime * m_playfieldSpeed[i];
 					if (m_fLayerPos[i] > m_playfieldLayers[i].Width)
 						m_fLayerPos[i] -= m_playfieldLayers[i].Width;
 				}
@@ -523,7 +523,7 @@ namespace Paris.Game.HUD
 					enemy.Active = false;
 
 				else
-					enemy.DoDamage(null, new MKDamageInfo(null, 5000.0f, 5000.0f, ElementalType.Incendiary, DamageType.Melee, false));
+					enemy.DoDamage(null, new MKDamageInfo(null, 5000.0f, 5000.0f, ElementalType.Incendiary, DamageType.Normal, false));
 			}
 		}
 

@@ -127,7 +127,7 @@ namespace Paris.Game.Menu
 
             // Gamepads 1 to 4 show the pad button icon for the filter prompt. Every other
             // controller type gets the key icon.
-            if (m_controller.GetControllerType() >= MenuController.ControllerType.Gamepad1 && m_controller.GetControllerType() <= MenuController.ControllerType.Gamepad4)
+            if (m_controller.GetControllerType() >= ParisInputType.Controller1 && m_controller.GetControllerType() <= ParisInputType.Controller4)
                 m_filterButton = ContextManager.Singleton.LoadContent<Texture2D>(LEADERBOARD_FILTER_BUTTON);
             else
                 m_filterButton = ContextManager.Singleton.LoadContent<Texture2D>(LEADERBOARD_FILTER_KEY);
@@ -358,7 +358,7 @@ namespace Paris.Game.Menu
         {
             LeaderboardManagerBase manager = LeaderboardManagerBase.Singleton;
             LeaderboardBase current = manager.Leaderboards[(int)m_showingLeaderBoard];
-            if(current.FetchType == LeaderboardManagerBase.FilterType.Top)
+            if(current.FetchType == LeaderboardManagerBase.FilterType.Overall)
             {
                 m_iSelection = 0;
                 m_iShowingStart = 0;
@@ -418,7 +418,7 @@ namespace Paris.Game.Menu
                         Vector2 mousePosition = InputManager.Singleton.GetMousePosition();
                         float mouseSpeed = 0;
                         if (m_controller != null)
-                            InputManager.Singleton.GetMouseDeltaPosition((int)m_controller.GetControllerType()).Length();
+                            InputManager.Singleton.GetMouseDeltaPosition().Length();
                         if (InputManager.Singleton.IsMouseLeftJustReleased())
                         {
                             // Each arrow's hit box is its drawn position plus its texture size.

@@ -758,7 +758,7 @@ namespace Paris.Game.Menu
                     m_fsm.ChangeState((byte)States.HowToPlayPage);
                     return true;
                 case States.KeyboardMapping:
-                    // Key rebinding is refused while the controller type is Emulated.
+                    // Key rebinding is refused while the controller type is Network (emulated input).
                     if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
                     {
                         m_fsm.ChangeState((byte)States.KeyboardMappingChangeKey);

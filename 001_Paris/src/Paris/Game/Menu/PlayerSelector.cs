@@ -168,7 +168,7 @@ namespace Paris.Game.Menu
                 renderer.End();
                 // The second restart closes the character batch before the gun is drawn, so the
                 // gun is always drawn after the body and eyes.
-                renderer.Begin( false, Vector2.Zero, SpriteSortMode.BackToFront, Engine.Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f, null );
+                renderer.Begin( false, Vector2.Zero, SpriteSortMode.BackToFront, Engine.Scene.Scene2d.Active.CurrentCamera.RenderViewport, 1.0f );
             }
 
             // render gun

@@ -203,7 +203,7 @@ namespace Paris.Game.Actor.GameCutscene
 
             // The small subtraction places the cutscene just in front of the object layer at
             // cutscene priority. ActorFade masks draw a further 0.001 lower.
-            RenderPriority = Paris.Game.Actor.PrioritySettings.GetRenderPriority(PrioritySettings.Priority.Cutscene) + Paris.Game.Actor.GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.Object) - 0.0019999999f;
+            RenderPriority = Paris.Game.Actor.PrioritySettings.GetRenderPriority(PrioritySettings.Priority.Cutscene) + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.BreakableObject) - 0.0019999999f;
             base.Init();
         }
 
@@ -1405,7 +1405,7 @@ namespace Paris.Game.Actor.GameCutscene
             Types mType;
             float mAlpha;
 
-            public ActorFade(string castName, Types type, float duration, Activity.BlockType block)
+            public ActorFade(string castName, Types type, float duration, Activity.BlockType block = Activity.BlockType.None)
                 : base(castName, block)
             {
                 mDuration = duration;
@@ -2195,7 +2195,7 @@ namespace Paris.Game.Actor.GameCutscene
             float mDuration;
             Color mColor;
 
-            public CameraFade(Types type, float duration, Color color, Activity.BlockType block)
+            public CameraFade(Types type, float duration, Color color, Activity.BlockType block = Activity.BlockType.None)
                 : base("", block)
             {
                 mColor = color;
@@ -2203,7 +2203,7 @@ namespace Paris.Game.Actor.GameCutscene
                 mDuration = duration;
             }
 
-            public CameraFade(Types type, float duration, Activity.BlockType block)
+            public CameraFade(Types type, float duration, Activity.BlockType block = Activity.BlockType.None)
                 : this(type, duration, Color.Black, block)
             {
 

@@ -49,7 +49,7 @@ namespace Paris.Game.Actor.GameCutscene
 			var choppy = Scene2d.Active.GetGameObjectsOfType<EndingChoppy>().FirstOrDefault();
 			// blockWait and inst are shorthand names so that nearly every step below can be marked
 			// as non-blocking.
-			var blockWait = BlockType.Block;
+			var blockWait = Cutscene.Activity.BlockType.Block;
 			var inst = Cutscene.Activity.BlockType.None;
 			var activities = new Cutscene.Activity[]
 			{

@@ -59,7 +59,7 @@ namespace Paris.Game.Actor.GameCutscene
                 new Wait(2.0f),
                 new Animation("mandrake2", new[] { 27, 8, 10 }),
                 new Wait(0.25f),
-                new Move("mega", new Vector2(-32, 0), new Vector2(-55, 0), 2, 2),
+                new Move("mega", new Vector2(-32, 0), new Vector2(-55, 0), 2, 2, 2),
                 new Move("follow1", new Vector2(-32, 0), new Vector2(-55, 0), 30),
                 new Move("follow2", new Vector2(-32, 0), new Vector2(-55, 0), 30),
                 new Move("follow3", new Vector2(-32, 0), new Vector2(-55, 0), 30),

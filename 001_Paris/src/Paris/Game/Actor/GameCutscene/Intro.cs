@@ -6,7 +6,6 @@ using Paris.Engine.Context;
 using Paris.System.Input;
 using Paris.Engine.Audio;
 using Paris.Game.Data;
-using Paris.Game.Actor.Enemy;
 using Paris.Engine.Graphics.Renderer;
 using System.Threading;
 using System.Diagnostics;

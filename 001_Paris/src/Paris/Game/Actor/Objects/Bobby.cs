@@ -9,11 +9,6 @@ using Paris.Engine.Messaging;
 using Paris.Game.Data;
 using Paris.Engine;
 using PAI = Paris.AnimationData.PlayerAnimList;
-using NPCAI = Paris.AnimationData.NPCAnimList;
-using EAI = Paris.AnimationData.EnemyAnimList;
-using BBAI = Paris.AnimationData.BabyBunAnimList;
-using BYAI = Paris.AnimationData.BouncerAnimList;
-using TRAI = Paris.AnimationData.TurretAnimList;
 using Paris.Game.HUD;
 using Paris.Engine.System;
 
@@ -43,7 +38,7 @@ namespace Paris.Game.Actor.Objects
 			/// Custom states are numbered from States.Custom so they never clash with the base NPC
 			/// state ids.
 			/// </summary>
-			PutHelm = States.Custom,
+			PutHelm = (int)States.Custom,
 			Count
 		};
 		public override int IdleAnimation

@@ -56,6 +56,16 @@ namespace Paris.Game.Actor.Objects
             Custom = Count
         }
 
+        /// <summary>
+        /// Animation indices of the shield's animation set.
+        /// </summary>
+        protected enum Anims
+        {
+            Inactive,
+            Deploy,
+            ShieldUp
+        }
+
         int m_iShieldWidth = 80;
         float m_fShieldHeight = 0;
  
@@ -172,9 +182,9 @@ namespace Paris.Game.Actor.Objects
             topShield.Position = Position - m_vShieldOffset;
 
             // Each body both is and collides with TAG_5 only.
-            leftShield.CollisionType = leftShield.CollideWith = CollisionMask.TAG_5;
-            rightShield.CollisionType = rightShield.CollideWith = CollisionMask.TAG_5;
-            topShield.CollisionType = topShield.CollideWith = CollisionMask.TAG_5;
+            leftShield.CollisionType = leftShield.CollideWith = CollisionMask.TRIGGER;
+            rightShield.CollisionType = rightShield.CollideWith = CollisionMask.TRIGGER;
+            topShield.CollisionType = topShield.CollideWith = CollisionMask.TRIGGER;
 
             m_bodies.Add(leftShield);
             m_bodies.Add(rightShield);
@@ -221,7 +231,7 @@ namespace Paris.Game.Actor.Objects
                         .ToList();
 
             // Registers for player death so dead players leave the kill list.
-            LinkMessage((int)Messages.MessageIds.PLAYER_DEAD);
+            LinkMessage((int)MessageType.Died);
         }
 
         public override void Reset()
@@ -292,7 +302,7 @@ namespace Paris.Game.Actor.Objects
                 for (int i = 0; i < mPlayers.Count; ++i)
                 {
                     Player player = mPlayers[i];
-                    SendMessage(player, (byte)Messages.MessageIds.KILL_PLAYER);
+                    SendMessage(player, (int)MessageType.DidDamage, null);
                 }
             }
         }
@@ -300,7 +310,7 @@ namespace Paris.Game.Actor.Objects
         public override void ProcessMessage(ParisObject sender, int messageType, Paris.Engine.Messaging.MessageExtraInfo param)
         {
             // Removes the player so no more kill messages follow this frame.
-            if (sender is Player && messageType == (int)Messages.MessageIds.PLAYER_DEAD)
+            if (sender is Player && messageType == (int)MessageType.Died)
             {
                 mPlayers.Remove(sender as Player);
             }

@@ -42,7 +42,7 @@ namespace Paris.Game.Actor.Objects
 		// Fields
 		private AnimatedObject2d m_objectiveArrow;
 		private float m_fStartCollidingAtPos;
-		protected Paris.Game.Actor.Objects.MegaBigExplosionFX mExplosion;
+		protected Paris.Game.Actor.MegaBigExplosionFX mExplosion;
 		private List<Paris.Game.Actor.Boss> mBosses;
 		private int m_fxCount;
 		private AnimatedObject2d m_minimapIcon = new AnimatedObject2d();
@@ -84,12 +84,12 @@ namespace Paris.Game.Actor.Objects
 		[Category("Class")]
 		[Description("Debris material type to spawn when destroying the object.")]
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
-		public Paris.Game.Actor.Objects.DebrisFX.Materials Material { get; set; }
+		public Paris.Game.Actor.DebrisFX.Materials Material { get; set; }
 		
 		[Category("Class")]
 		[Description("Type of explosion.")]
 		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Class)]
-		public Paris.Game.Actor.Objects.BigExplosionFX.Patterns ExplosionPattern { get; set; }
+		public Paris.Game.Actor.BigExplosionFX.Patterns ExplosionPattern { get; set; }
 		
 		[Category("Class")]
 		[Description("Quantity of debris to spawn.")]
@@ -233,7 +233,7 @@ namespace Paris.Game.Actor.Objects
 				// lands only on the ground.
 				BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
 				BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
-				BodyComponent.CollideWith = CollisionMask.Ground;
+				BodyComponent.CollideWith = CollisionMask.PLAYFIELD;
 			}
 			m_fsm.SetState((byte)0);
 			// An object with 1 HP breaks on any hit, so its HP bar is hidden. StateIdle Enter
@@ -312,7 +312,7 @@ namespace Paris.Game.Actor.Objects
 		{
 			if (BodyComponent != null)
 			{
-				BodyComponent.CollideWith = CollisionMask.None;
+				BodyComponent.CollideWith = CollisionMask.NONE;
 				m_fStartCollidingAtPos = i_fPosY;
 			}
 		}
@@ -324,16 +324,16 @@ namespace Paris.Game.Actor.Objects
 			{
 				// Breakables collide with nothing by default. HasGravity in Reset, or a later
 				// StartCollidingAtPos, enables ground collision.
-				BodyComponent.CollideWith = CollisionMask.None;
-				BodyComponent.CollisionType = CollisionMask.Breakable;
+				BodyComponent.CollideWith = CollisionMask.NONE;
+				BodyComponent.CollisionType = CollisionMask.ENEMY;
 				if (PhysicalCollision)
 				{
-					BodyComponent.CollisionType |= CollisionMask.Ground;
-					BodyComponent.PlayfieldType = PlayfieldMask.Solid | PlayfieldMask.Platform;
+					BodyComponent.CollisionType |= CollisionMask.PLAYFIELD;
+					BodyComponent.PlayfieldType = PlayfieldMask.PHYSICALS | PlayfieldMask.FALLTHRU;
 					if (HasGravity)
-						BodyComponent.PlayfieldType |= PlayfieldMask.Heavy;
+						BodyComponent.PlayfieldType |= PlayfieldMask.PHYSICALS;
 				}
-				BodyComponent.CollideWithTiles = PlayfieldMask.Solid;
+				BodyComponent.CollideWithTiles = PlayfieldMask.PHYSICALS;
 			}
 		}
 		
@@ -367,7 +367,7 @@ namespace Paris.Game.Actor.Objects
 		
 		public override Paris.Engine.Physic.CollisionMask GetVulnerabilityType()
 		{
-			return CollisionMask.Breakable;
+			return CollisionMask.ENEMY;
 		}
 		
 		public void Break()
@@ -411,9 +411,9 @@ namespace Paris.Game.Actor.Objects
 					mDisplayHPWithAnalyser = true;
 					break;
 				case FSM.StateStep.Tick:
-					if (BodyComponent != null && BodyComponent.CollideWith == CollisionMask.None && Position.Y > m_fStartCollidingAtPos)
+					if (BodyComponent != null && BodyComponent.CollideWith == CollisionMask.NONE && Position.Y > m_fStartCollidingAtPos)
 					{
-						BodyComponent.CollideWith = CollisionMask.Ground;
+						BodyComponent.CollideWith = CollisionMask.PLAYFIELD;
 						m_bPlayLandSound = true;
 					}
 					// The landing sound plays once, on the first frame with vertical playfield

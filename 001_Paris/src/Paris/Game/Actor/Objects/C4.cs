@@ -131,7 +131,7 @@ namespace Paris.Game.Actor.Objects
 		
 		public override Paris.Engine.Physic.CollisionMask GetAttackBoxType()
 		{
-			return CollisionMask.Breakable | CollisionMask.Enemy;
+			return CollisionMask.ENEMY | CollisionMask.ENEMY;
 		}
 		
 		public void Detonate()

@@ -8,11 +8,6 @@ using Paris.Game.HUD.SubMenu;
 using F = Paris.System.FSM.FSM;
 using Paris.Game.Data;
 using PAI = Paris.AnimationData.PlayerAnimList;
-using NPCAI = Paris.AnimationData.NPCAnimList;
-using EAI = Paris.AnimationData.EnemyAnimList;
-using BBAI = Paris.AnimationData.BabyBunAnimList;
-using BYAI = Paris.AnimationData.BouncerAnimList;
-using TRAI = Paris.AnimationData.TurretAnimList;
 using Paris.Game.HUD;
 using Paris.Engine.Physic;
 using Paris.Engine.Messaging;
@@ -27,7 +22,7 @@ namespace Paris.Game.Actor.Objects
 	{
 		protected enum CatStates
 		{
-			Sleep = States.Custom,
+			Sleep = (int)States.Custom,
 			Walk,
 			Run,
 			Jump,
@@ -66,9 +61,9 @@ namespace Paris.Game.Actor.Objects
 		{
 			base.Init();
 			// The cat blocks nothing itself. It only checks against the player and the walls.
-			BodyComponent.CollisionType = CollisionMask.None;
-			BodyComponent.CollideWith = CollisionMask.Player;
-			BodyComponent.PlayfieldType = PlayfieldMask.Wall;
+			BodyComponent.CollisionType = CollisionMask.NONE;
+			BodyComponent.CollideWith = CollisionMask.PLAYER;
+			BodyComponent.PlayfieldType = PlayfieldMask.PHYSICALS;
 			BodyComponent.Displacement.Enabled = true;
 
 			mFsm.AddState(new F.State(StateSleep));

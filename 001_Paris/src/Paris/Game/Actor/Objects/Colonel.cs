@@ -9,11 +9,6 @@ using Paris.Engine;
 using Paris.Game.HUD;
 using Paris.Engine.Audio;
 using PAI = Paris.AnimationData.PlayerAnimList;
-using NPCAI = Paris.AnimationData.NPCAnimList;
-using EAI = Paris.AnimationData.EnemyAnimList;
-using BBAI = Paris.AnimationData.BabyBunAnimList;
-using BYAI = Paris.AnimationData.BouncerAnimList;
-using TRAI = Paris.AnimationData.TurretAnimList;
 
 namespace Paris.Game.Actor.Objects
 {
@@ -43,7 +38,7 @@ namespace Paris.Game.Actor.Objects
 		#region States
 		private enum ColonelStates
 		{
-			ThrowCoffee = States.Custom,
+			ThrowCoffee = (int)States.Custom,
 			Count
 		};
 		#endregion

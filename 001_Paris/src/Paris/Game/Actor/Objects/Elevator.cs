@@ -339,7 +339,7 @@ namespace Paris.Game.Actor.Objects
 			// the player's.
 			var movingRect = player.BodyComponent.CollisionRect.OffsetExt(player.Position + (BodyComponent.Displacement.Speed * 0.033333335f));
 
-			return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.Physical, movingRect);
+			return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.PHYSICALS, movingRect);
 		}
 
 		void SnapPlayerInside(Player player)

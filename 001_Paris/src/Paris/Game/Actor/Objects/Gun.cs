@@ -275,7 +275,7 @@ namespace Paris.Game.Actor.Objects
                 if (ReloadSpeed != 0)
                 {
                     GunData gun = m_partInfo[0].Gun;
-                    AudioManager.Singleton.PlaySound((int)gun.GetSoundForReload(m_isGunComplete), (int)((Player)m_owner).PlayerInfo.PlayerID);
+                    AudioManager.Singleton.PlaySound((int)gun.GetSoundForReload(m_isGunComplete));
 
                     if (ReloadSpeed > 4.0f && m_owner is Player)
                     {
@@ -312,7 +312,7 @@ namespace Paris.Game.Actor.Objects
         public void PlayOutOfAmmo()
         {
             GunData gun = m_partInfo[0].Gun;
-            AudioManager.Singleton.PlaySound((int)gun.GetSoundForOutOfAmmo(m_isGunComplete), (int)((Player)m_owner).PlayerInfo.PlayerID);
+            AudioManager.Singleton.PlaySound((int)gun.GetSoundForOutOfAmmo(m_isGunComplete));
         }
 
         public float GetReloadPercentage()
@@ -806,10 +806,10 @@ namespace Paris.Game.Actor.Objects
             Vector2 vRayDir = vRayEnd - vRayStart;
             DirectionTests directionTests = default(DirectionTests);
             if (vShotOffset.X != 0)
-                directionTests |= DirectionTests.X_Positive | DirectionTests.X_Negative;
+                directionTests |= DirectionTests.Right | DirectionTests.Left;
             if (vShotOffset.Y != 0)
-                directionTests |= DirectionTests.Y_Positive | DirectionTests.Y_Negative;
-            RayCastInfo RayInfo = new RayCastInfo(vRayStart, vRayEnd, directionTests, PlayfieldMask.Lvl_Player, CollisionMask.PassThru | CollisionMask.Blocking | CollisionMask.Platform);
+                directionTests |= DirectionTests.Bottom | DirectionTests.Top;
+            RayCastInfo RayInfo = new RayCastInfo(vRayStart, vRayEnd, directionTests, PlayfieldMask.PLAYER, CollisionMask.PLAYFIELD | CollisionMask.PLAYFIELD | CollisionMask.PLAYFIELD);
             Vector2 vCollisionPoint = Vector2.Zero;
             if (Scene2d.Active.CollisionManager.RayCast(RayInfo, out vCollisionPoint))
             {

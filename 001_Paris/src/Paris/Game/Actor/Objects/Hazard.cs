@@ -55,7 +55,7 @@ namespace Paris.Game.Actor.Objects {
         /// </summary>
         /// <returns>AttackBox Type</returns>
         public override CollisionMask GetAttackBoxType() {
-            return CollisionMask.Enemy;
+            return CollisionMask.ENEMY;
         }
 
         /// <summary>

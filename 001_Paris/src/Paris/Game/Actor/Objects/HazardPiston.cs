@@ -20,7 +20,7 @@ namespace Paris.Game.Actor.Objects
 		}
 		public override CollisionMask GetVulnerabilityType()
 		{
-			return CollisionMask.Solid;
+			return CollisionMask.PLAYFIELD;
 		}
 
 		public override Rectangle GetVulnerabilityBox()

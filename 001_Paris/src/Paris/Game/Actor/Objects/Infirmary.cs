@@ -42,7 +42,7 @@ namespace Paris.Game.Actor.Objects {
             if (!ContextManager.Singleton.EditorMode) {
                 // Casts 64 units straight down. If nothing is hit within that distance, the
                 // position stays as it is.
-                var ray = new RayCastInfo(Position2D, Position2D + Vector2.UnitY * 64, PlayfieldMask.Floor | PlayfieldMask.Ceiling | PlayfieldMask.Wall, CollisionMask.StaticObject);
+                var ray = new RayCastInfo(Position2D, Position2D + Vector2.UnitY * 64, PlayfieldMask.PHYSICALS | PlayfieldMask.PHYSICALS | PlayfieldMask.PHYSICALS, CollisionMask.PLAYFIELD);
                 Vector2 res;
                 if (Scene2d.Active.CollisionManager.RayCast(ray, out res))
                     Position2D = res;

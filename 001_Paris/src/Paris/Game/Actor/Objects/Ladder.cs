@@ -31,8 +31,8 @@ namespace Paris.Game.Actor.Objects {
         // Ladders are collidable by ladder triggers
         public override void Init() {
             base.Init();
-            BodyComponent.CollisionType = CollisionMask.Ladder;
-            BodyComponent.CollideWith = CollisionMask.None;
+            BodyComponent.CollisionType = CollisionMask.LADDER;
+            BodyComponent.CollideWith = CollisionMask.NONE;
             var r = BodyComponent.CollisionRect;
             // Adds one pixel above the collision rect, so an actor standing right at the top edge
             // still touches the ladder.

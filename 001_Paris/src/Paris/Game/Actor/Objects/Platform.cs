@@ -134,15 +134,15 @@ namespace Paris.Game.Actor.Objects
             // Linking collided bodies fills LinkedBodies, which the weight checks and riders
             // depend on.
             this.BodyComponent.LinkWithCollidedObjects = true;
-            this.BodyComponent.PlayfieldType = PlayfieldMask.Tile;
+            this.BodyComponent.PlayfieldType = PlayfieldMask.PHYSICALS;
             // A jump-through platform can be entered from below; otherwise it blocks on every
             // side.
             if (JumpThrough)
-                this.BodyComponent.PlayfieldType |= PlayfieldMask.FallThru;
+                this.BodyComponent.PlayfieldType |= PlayfieldMask.FALLTHRU;
 
-            this.BodyComponent.CollisionType = CollisionMask.Block;
-            this.BodyComponent.CollideWithTiles = PlayfieldMask.None;
-            this.BodyComponent.CollideWith = CollisionMask.None;
+            this.BodyComponent.CollisionType = CollisionMask.PLAYFIELD;
+            this.BodyComponent.CollideWithTiles = PlayfieldMask.NONE;
+            this.BodyComponent.CollideWith = CollisionMask.NONE;
         }
 
         public override bool ShouldUpdateNetwork

@@ -71,7 +71,7 @@ namespace Paris.Game.Actor.Objects
         {
             get
             {
-                return GameRenderPriority.GamePriority.Player;
+                return GameRenderPriority.GamePriority.Player1;
             }
         }
 
@@ -569,7 +569,7 @@ namespace Paris.Game.Actor.Objects
 
                         foreach (var gameObject in Scene2d.Active.GameObject2dList)
                         {
-                            if (gameObject.m_gameObject is Objects.Player)
+                            if (gameObject.m_gameObject is Player)
                                 vPlayerPos = gameObject.m_gameObject.Position;
                         }
                         PlayerManager.Singleton.AddPlayer(input);
@@ -668,7 +668,7 @@ namespace Paris.Game.Actor.Objects
                         {
                             // The false argument here and the GUID below mirror the two branches;
                             // only networked IDs index PlayerGUIDs.
-                            player = (Player)GameObjectPoolManager.Singleton.SpawnObject(playerTemplate, GetSpawnPosition(newPlayerInfo.PlayerID), false);
+                            player = (Player)GameObjectPoolManager.Singleton.SpawnObject(playerTemplate, GetSpawnPosition(newPlayerInfo.PlayerID), false, false);
                         }
                         else
                         {
@@ -775,7 +775,7 @@ namespace Paris.Game.Actor.Objects
         /// <returns></returns>
         private Paris.Engine.Scene.GameCamera2d GetCamera()
         {
-            return (Paris.Engine.Scene.GameCamera2d)GameObjectPoolManager.Singleton.SpawnObject("GameCamera\\GameCamera", Position, false);
+            return (Paris.Engine.Scene.GameCamera2d)GameObjectPoolManager.Singleton.SpawnObject("GameCamera\\GameCamera", Position, false, false);
         }
 
         /// <summary>

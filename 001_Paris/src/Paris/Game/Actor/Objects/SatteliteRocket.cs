@@ -2,6 +2,7 @@ using System.Linq;
 
 using Paris.Engine;
 using Paris.Engine.Graphics.Animations;
+using Paris.AnimationData;
 using Microsoft.Xna.Framework.Graphics;
 using Paris.Engine.Audio;
 using Paris.Engine.System;
@@ -31,7 +32,7 @@ namespace Paris.Game.Actor.Objects
         /// </summary>
         public override bool IsValidHomingTarget
         {
-            get { return Animator.CurrentAnimation == (int)RocketAnims.Idle; }
+            get { return Animator.CurrentAnimation == (int)SatelliterocketAnimList.Idle; }
         }
 
         public override void Init()
@@ -47,7 +48,7 @@ namespace Paris.Game.Actor.Objects
             {
                 case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
-                        Animator.CurrentAnimation = (int)RocketAnims.Inactive;
+                        Animator.CurrentAnimation = (int)SatelliterocketAnimList.Retract;
                         BodyComponent.Enabled = false;
                         mDisplayHPWithAnalyser = false;
                         break;
@@ -60,7 +61,7 @@ namespace Paris.Game.Actor.Objects
                         // 255 is the value the manager returns when no enemy is found in the zone.
                         if (EnemyManager.Singleton.FindTarget(Zone.Center.ToVector3(), Zone, false) != 255)
                         {
-                            Animator.CurrentAnimation = (int)RocketAnims.Idle;
+                            Animator.CurrentAnimation = (int)SatelliterocketAnimList.Idle;
                             BodyComponent.Enabled = true;
                             mDisplayHPWithAnalyser = true;
 
@@ -83,7 +84,7 @@ namespace Paris.Game.Actor.Objects
             {
                 case Paris.System.FSM.FSM.StateStep.Constructor:
                     {
-                        Animator.CurrentAnimation = (int)RocketAnims.Idle;
+                        Animator.CurrentAnimation = (int)SatelliterocketAnimList.Idle;
                         // Holding the last Idle frame keeps the rocket looking intact while its
                         // explosion plays.
                         Animator.CurrentFrameID = Animator.CurrentAnimationFrameCount - 1;
@@ -92,20 +93,20 @@ namespace Paris.Game.Actor.Objects
                     }
                 case Paris.System.FSM.FSM.StateStep.Tick:
                     {
-                        if (Animator.CurrentAnimation == (int)RocketAnims.Idle)
+                        if (Animator.CurrentAnimation == (int)SatelliterocketAnimList.Idle)
                         {
                             // Switch to the wreck only after the explosion is gone or was never
                             // created.
                             if (mExplosion == null || !mExplosion.Active)
-                                Animator.CurrentAnimation = (int)RocketAnims.Destroyed;
+                                Animator.CurrentAnimation = (int)SatelliterocketAnimList.DestroyedIdle;
                         }
-                        else if (Animator.CurrentAnimation == (int)RocketAnims.Destroyed)
+                        else if (Animator.CurrentAnimation == (int)SatelliterocketAnimList.DestroyedIdle)
                         {
                             // One second, set on entry, before the Destroyed animation gives way
                             // to Dead.
                             m_fLocalTimer -= deltaTime;
                             if (m_fLocalTimer < 0.0f)
-                                Animator.CurrentAnimation = (int)RocketAnims.Dead;
+                                Animator.CurrentAnimation = (int)SatelliterocketAnimList.DestroyedIdle;
                         }
                         break;
                     }

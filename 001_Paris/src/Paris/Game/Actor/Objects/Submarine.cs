@@ -21,14 +21,23 @@ namespace Paris.Game.Actor.Objects
         protected new enum SubmarineStates
         {
             /// <summary>
-            /// Numbering starts at the FSM custom range so these ids do not collide with base
-            /// states.
+            /// Numbering starts at 0: Actor2d registers no states of its own.
             /// </summary>
             WaitForPlayer = 0,
             Fade,
             Idle,
             Count,
             Custom = Count
+        }
+
+        /// <summary>
+        /// Animation indices of the submarine's animation set.
+        /// </summary>
+        protected enum Anims
+        {
+            Idle,
+            Stand,
+            FadeOut
         }
 
         public enum ReactionTypes

@@ -176,8 +176,8 @@ namespace Paris.Game.Actor.Projectiles
             base.Reset();
             if(BodyComponent != null)
             {
-                BodyComponent.CollideWithTiles = PlayfieldMask.Standard;
-                BodyComponent.CollideWith = CollisionMask.PlayerInteraction;
+                BodyComponent.CollideWithTiles = PlayfieldMask.PHYSICALS;
+                BodyComponent.CollideWith = CollisionMask.PLAYER;
                 BodyComponent.Displacement.Enabled = true;
             }
             m_fsm.SetState((byte)States.Idle);
@@ -190,13 +190,13 @@ namespace Paris.Game.Actor.Projectiles
             m_fsm.AddState(new FSM.State(StateExplode));  // 1
         }
 
-        public override Paris.Engine.GameRenderPriority.GamePriority GamePriority
+        public override GameRenderPriority.GamePriority GamePriority
         {
             get 
             {
                 // Player grenades draw in the player projectile layer. Grenades with no owner or
                 // an enemy owner draw in the neutral layer.
-                return Owner is Player ? GameRenderPriority.GamePriority.ProjectilePlayer : GameRenderPriority.GamePriority.ProjectileNeutral; 
+                return Owner is Player ? GameRenderPriority.GamePriority.PlayerProjectile : GameRenderPriority.GamePriority.EnemyProjectile; 
             }
         }
 
@@ -240,10 +240,10 @@ namespace Paris.Game.Actor.Projectiles
             {
                 CollisionMask mask = Owner.GetAttackBoxType();
                 // Removes the Knife bit so a grenade hit is not treated as a knife hit.
-                mask &= ~CollisionMask.Knife;  //grenades trump the knife
+                mask &= ~CollisionMask.NONE;  //grenades trump the knife
                 return mask;
             }
-            else return CollisionMask.None;
+            else return CollisionMask.NONE;
         }
 
         public override void AttackBoxCollided(GameObject2d i_attackee)

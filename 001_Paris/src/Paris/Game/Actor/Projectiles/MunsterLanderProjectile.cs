@@ -201,10 +201,10 @@ namespace Paris.Game.Actor.Projectiles
             {
                 // Compares raw animation indices. 2 and 5/1 must stay in line with
                 // MunsterlanderprojectilesAnimList.
-                if (Animator.CurrentAnimation == 2) return GameRenderPriority.GamePriority.ProjectileMunsterLanderDog;
-                else if (Animator.CurrentAnimation == 5 || Animator.CurrentAnimation == 1) return GameRenderPriority.GamePriority.ProjectileMunsterLanderPoop;
+                if (Animator.CurrentAnimation == 2) return GameRenderPriority.GamePriority.EnemyProjectile;
+                else if (Animator.CurrentAnimation == 5 || Animator.CurrentAnimation == 1) return GameRenderPriority.GamePriority.EnemyProjectile;
 
-                return GameRenderPriority.GamePriority.ProjectileNeutral; 
+                return GameRenderPriority.GamePriority.EnemyProjectile; 
             }
         }
 
@@ -215,7 +215,7 @@ namespace Paris.Game.Actor.Projectiles
 
         public override CollisionMask GetVulnerabilityType()
         {
-            return CollisionMask.None;
+            return CollisionMask.NONE;
         }
 
         public void SetType(Types type, MKDamageInfo dmg, MunsterLander munster)

@@ -152,7 +152,7 @@ namespace Paris.Game.Actor.Projectiles
 		{
 			get
 			{
-				return IsFriendly ? GameRenderPriority.GamePriority.PlayerProjectiles : GameRenderPriority.GamePriority.EnemyProjectiles;
+				return IsFriendly ? GameRenderPriority.GamePriority.PlayerProjectile : GameRenderPriority.GamePriority.EnemyProjectile;
 			}
 		}
 
@@ -207,7 +207,7 @@ namespace Paris.Game.Actor.Projectiles
 						m_ObjPriority = PrioritySettings.Priority.LVL_NEUTRAL_OBJECT;
 
 						// Bullet shouldn't collide with jump-thru tiles
-						BodyComponent.CollideWithTiles &= ~PlayfieldMask.JumpThru;
+						BodyComponent.CollideWithTiles &= ~PlayfieldMask.FALLTHRU;
 					}
 					else
 					{
@@ -218,8 +218,8 @@ namespace Paris.Game.Actor.Projectiles
 						// Bullet shouldn't normaly collide with unpassable background tiles
 						// but will scrape along floor tiles for the sake of better management
 						// of glitches.  It's also needed by some of the homing implementations.
-						BodyComponent.CollideWithTiles |= PlayfieldMask.JumpThru;
-						BodyComponent.CollideWithTiles |= PlayfieldMask.Physical;
+						BodyComponent.CollideWithTiles |= PlayfieldMask.FALLTHRU;
+						BodyComponent.CollideWithTiles |= PlayfieldMask.PHYSICALS;
 					}
 				}
 			}
@@ -452,10 +452,10 @@ namespace Paris.Game.Actor.Projectiles
 			if (BodyComponent != null)
 			{
 				// We don't detect bounds because we won't produce landing particles
-				BodyComponent.CollideWithTiles = PlayfieldMask.JumpThru | PlayfieldMask.Physical;
-				BodyComponent.CollideWith = CollisionMask.Player;
+				BodyComponent.CollideWithTiles = PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS;
+				BodyComponent.CollideWith = CollisionMask.PLAYER;
 
-				BodyComponent.CollisionType = CollisionMask.Destroyable;
+				BodyComponent.CollisionType = CollisionMask.ENEMY;
 			}
 		}
 
@@ -464,11 +464,11 @@ namespace Paris.Game.Actor.Projectiles
 		{
 			// Friendly and hostile shots use different attack-box masks, so each only hits the
 			// opposite side.
-			CollisionMask mask = CollisionMask.Projectile | (IsFriendly ? CollisionMask.AttackBoxMainFrameHero : CollisionMask.AttackBoxMainFrame);
+			CollisionMask mask = CollisionMask.PROJECTILE | (IsFriendly ? CollisionMask.ENEMY : CollisionMask.PLAYER);
 
 			// if can destroy... we gotta send it as destroyable too
 			if (DeflectOtherProjectiles)
-				mask |= CollisionMask.Destroyable;
+				mask |= CollisionMask.ENEMY;
 
 			return mask;
 		}
@@ -476,7 +476,7 @@ namespace Paris.Game.Actor.Projectiles
 
 		public override CollisionMask GetVulnerabilityType()
 		{
-			return CollisionMask.Destroyable;
+			return CollisionMask.ENEMY;
 		}
 
 
@@ -646,7 +646,7 @@ namespace Paris.Game.Actor.Projectiles
 			IsFriendly = i_bFriendly;
 
 			if (BodyComponent != null)
-				BodyComponent.CollideWith = CollisionMask.Player;
+				BodyComponent.CollideWith = CollisionMask.PLAYER;
 		}
 
 
@@ -708,9 +708,9 @@ namespace Paris.Game.Actor.Projectiles
 					// bullets spawned in mid-air... bounce on everything
 					// 384 is the minimum speed Pocket D possesses while airborne...
 					if (i_vSpeed.Y <= 384 && !Data.BulletData.GetInfo(m_projectileSettings).Flags.HasFlag(BulletFlags.DoesntBounceOnJumpThru))
-						BodyComponent.CollideWithTiles = PlayfieldMask.JumpThru | PlayfieldMask.Background | PlayfieldMask.Physical;
+						BodyComponent.CollideWithTiles = PlayfieldMask.FALLTHRU | PlayfieldMask.BULLETKILL | PlayfieldMask.PHYSICALS;
 					else
-						BodyComponent.CollideWithTiles = PlayfieldMask.JumpThru | PlayfieldMask.Physical;
+						BodyComponent.CollideWithTiles = PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS;
 				}
 
 				// Give pocket D gravity for rolling grenades...
@@ -726,7 +726,7 @@ namespace Paris.Game.Actor.Projectiles
 			else
 			{
 				// This path uses BodyComponent without a null check, unlike the bouncing branch.
-				BodyComponent.CollideWithTiles = PlayfieldMask.JumpThru | PlayfieldMask.Physical;
+				BodyComponent.CollideWithTiles = PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS;
 				disp.Acceleration = Vector3.Zero;
 				disp.MaxSpeed = i_vSpeed;
 			}
@@ -791,7 +791,7 @@ namespace Paris.Game.Actor.Projectiles
 			PrioritySettings.Priority priority = ObjectPriority;
 
 			// Exploders are done showing off in this priority...
-			m_fExplodePriority = PrioritySettings.GetRenderPriority(priority) + GameRenderPriority.GetRenderPriority( GameRenderPriority.GamePriority.StarsBelow ); 
+			m_fExplodePriority = PrioritySettings.GetRenderPriority(priority) + GameRenderPriority.GetRenderPriority( GameRenderPriority.GamePriority.FX ); 
 		}
 
 		public override float GetRenderPriority()
@@ -966,7 +966,7 @@ namespace Paris.Game.Actor.Projectiles
 				Rectangle rect = BodyComponent.CollisionRect;
 				// Checks the collision rectangle at the shot's current position against
 				// jump-through and physical tiles.
-				return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.JumpThru | PlayfieldMask.Physical, ParisMath.OffsetExt(rect, Position));
+				return Scene2d.Active.Playfield.CollisionLayer.HasCollidableTileOfType(PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS, ParisMath.OffsetExt(rect, Position));
 			}
 
 			return false;
@@ -990,10 +990,10 @@ namespace Paris.Game.Actor.Projectiles
 			switch (snapAngle)
 			{
 				case DirectionSnap.QuarterPi:
-					angle = ParisMath.SnapAngleToEightTau(angle);
+					angle = ParisMath.SnapAngleToQuarterPi(angle);
 					break;
 				case DirectionSnap.HalfPi:
-					angle = ParisMath.SnapAngleToQuarterTau(angle);
+					angle = ParisMath.SnapAngleToHalfPi(angle);
 					break;
 				case DirectionSnap.Pi:
 					angle = 0f; // North, East, South, West order to give natural flip effect

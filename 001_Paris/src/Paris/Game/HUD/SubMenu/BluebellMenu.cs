@@ -162,7 +162,7 @@ namespace Paris.Game.HUD.SubMenu
 			
 			// There is one slot row per armor mod slot, numbered from 1 for display. ListModSlots
 			// later fills in the slot contents by index.
-			for (int i = 0; i < Armor.MOD_COUNT; ++i)
+			for (int i = 0; i < Inventory.MAX_MOD_SLOTS; ++i)
 			{
 				m_equipModSelection.Add(new ItemSlotSelectionItem(i + 1, ItemType.None, MODS_PART_OFFSET));
 			}
@@ -203,7 +203,7 @@ namespace Paris.Game.HUD.SubMenu
 		/// </summary>
 		private void EquipMod(bool i_bSound)
 		{
-			if (i_bSound) AudioManager.Singleton.PlaySound((int)SoundData.Sound.BarriquandRepairDiscussion);
+			if (i_bSound) AudioManager.Singleton.PlaySound((int)SndID.Equip);
 
 			GameItemSelectionItem itm = null;
 			if (m_fsm.CurrentState == (byte)BluebellStates.BuildModSelectEquipSlot)
@@ -238,15 +238,15 @@ namespace Paris.Game.HUD.SubMenu
 		/// </summary>
 		private bool CanKeepAmmoType()
 		{
-			ItemType[] saveMods = new ItemType[Armor.MOD_COUNT];
-			for (int i = 0; i < Armor.MOD_COUNT; ++i)
+			ItemType[] saveMods = new ItemType[Inventory.MAX_MOD_SLOTS];
+			for (int i = 0; i < Inventory.MAX_MOD_SLOTS; ++i)
 				saveMods[i] = m_player.Invntry.Mods[i];
 
 			EquipMod(false);
 
-			bool bCanKeepAmmoType = ItemData.GunHasStatsForAmmoType(m_player.Invntry.EquippedWeapon, m_player.Invntry.EquippedWeapon[(int)Armor.Part.Ammo], m_player.Invntry);
+			bool bCanKeepAmmoType = ItemData.GunHasStatsForAmmoType(m_player.Invntry.EquippedWeapon, m_player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition], m_player.Invntry);
 
-			for (int i = 0; i < Armor.MOD_COUNT; ++i)
+			for (int i = 0; i < Inventory.MAX_MOD_SLOTS; ++i)
 				m_player.Invntry.Mods[i] = saveMods[i];
 
 			return bCanKeepAmmoType;
@@ -325,7 +325,7 @@ namespace Paris.Game.HUD.SubMenu
 						if (0 == m_warningSelection.Selection)
 						{
 							EquipMod(true);
-							m_player.Invntry.EquippedWeapon[(int)Armor.Part.Ammo] = ItemType.SoftPointRounds;
+							m_player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition] = ItemType.SoftPointRounds;
 							m_player.UpdateWeapon(true);
 						}
 
@@ -463,7 +463,7 @@ namespace Paris.Game.HUD.SubMenu
 		/// </summary>
 		private void ListModSlots()
 		{
-			for (int i = 0; i < Armor.MOD_COUNT; ++i)
+			for (int i = 0; i < Inventory.MAX_MOD_SLOTS; ++i)
 			{
 				ItemSlotSelectionItem itm = (ItemSlotSelectionItem)m_equipModSelection.Items[i];
 				itm.ItmType = m_player.Invntry.Mods[i];
@@ -970,7 +970,7 @@ namespace Paris.Game.HUD.SubMenu
 
 					// The message names the currently loaded ammo. A null mod entry (unequip) uses
 					// the shorter text without a mod name.
-					ItemInfo ammoInfo = ItemData.GetItemInfo(m_player.Invntry.EquippedWeapon[(int)Armor.Part.Ammo]);
+					ItemInfo ammoInfo = ItemData.GetItemInfo(m_player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition]);
 					GameItemSelectionItem itm = null;
 					// The build list is used only when the check runs in BuildModSelectEquipSlot.
 					// Otherwise the owned-mods selection is used.

@@ -173,8 +173,8 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			bool l_bHandled = base.Accept();
 
-			// The state enum extends NPCMenuStates from Custom upward, so base states such as
-			// ShowingMain are reached by casting NPCMenuStates values to this enum.
+			// The state enum extends States from Custom upward, so base states such as
+			// Main are reached by casting States values to this enum.
 			FashionDesignerStates l_currFSMState = (FashionDesignerStates)m_fsm.CurrentState;
 
 			switch (l_currFSMState)

@@ -642,7 +642,7 @@ namespace Paris.Game.HUD.SubMenu
                     // material list.
                     if(m_confirmSelection.Selection == 0)
                     {
-                        AudioManager.Singleton.PlaySound(Engine.Audio.SFX.Select_Item);
+                        AudioManager.Singleton.PlaySound((int)SndID.ConfirmButton);
                         if(!m_player.IsIgnoringRequirement)
                         {
                             m_player.Invntry.Money -= m_buyMatPrice.Value;
@@ -667,7 +667,7 @@ namespace Paris.Game.HUD.SubMenu
                 // Overwrites the selected backpack slot with the chosen type and quantity,
                 // replacing whatever it held.
                 case ShopKeeperStates.PickSupplyItemQty:
-                    AudioManager.Singleton.PlaySound(Engine.Audio.SFX.General_Sell);
+                    AudioManager.Singleton.PlaySound((int)SndID.Coins);
                     GameItemSelectionItem supplySelection = (GameItemSelectionItem)m_supplyBoxSelection.SelectedItem;
                     m_player.Invntry.EquippedItems[m_backPackSelection.Selection].ItmType = supplySelection.ItmType;
                     m_player.Invntry.EquippedItems[m_backPackSelection.Selection].QTY = (int)m_supplyBoxQtyValue.Value;
@@ -719,7 +719,7 @@ namespace Paris.Game.HUD.SubMenu
                 // so the deposit must follow the increment.
                 case ShopKeeperStates.BuySelectQty:
                     GameItemSelectionItem itemToBuy = (GameItemSelectionItem)m_buySelection.SelectedItem;
-                    AudioManager.Singleton.PlaySound(Engine.Audio.SFX.Select_Item);
+                    AudioManager.Singleton.PlaySound((int)SndID.ConfirmButton);
                     if (!m_player.IsIgnoringRequirement)
                     {
                         m_player.Invntry.Money -= m_buyTotalMoney.Value;

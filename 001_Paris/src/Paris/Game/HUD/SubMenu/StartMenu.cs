@@ -462,7 +462,7 @@ namespace Paris.Game.HUD.SubMenu
             m_menu.Ctrl = m_player.Controller;
 
             // Vibration and quick item select are shown only for controller types between
-            // XBox360Controller and Xbox360OneController inclusive, which assumes those enum
+            // Controller1 and Controller4 inclusive, which assumes those enum
             // values are contiguous.
             bool isValidController = (int)m_player.Controller.GetControllerType() >= (int)ParisInputType.Controller1 &&
                 (int)m_player.Controller.GetControllerType() <= (int)ParisInputType.Controller4;
@@ -680,7 +680,7 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         bool vibration = ((OptionSelectionItem)m_optionsSelection.Items[(int)PlayerOptions.Vibration]).Value == 1;
                         // AllowRumble is indexed by controller type, so only types up to
-                        // Xbox360OneController are used as an index.
+                        // Controller4 are used as an index.
                         if ((int)m_player.Controller.GetControllerType() <= (int)ParisInputType.Controller4)
                         {
                             if (vibration != InputManager.Singleton.AllowRumble[(int)m_player.Controller.GetControllerType()])

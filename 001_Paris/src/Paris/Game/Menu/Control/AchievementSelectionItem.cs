@@ -57,7 +57,7 @@ namespace Paris.Game.Menu.Control
                 // it.
                 lock (AchievementManager.Singleton.ThreadLock)
                 {
-                    Unlocked = i_player.CurrentSave.AchievementLockState[m_achievementID] != AchievementLockState.Locked;
+                    Unlocked = i_player.CurrentSave.AchievementLockState[m_achievementID] != Engine.LockState.Locked;
                     // Unlocked rows show a full bar; others are clamped to 0..requirement so the
                     // bar cannot overflow.
                     if (Unlocked)

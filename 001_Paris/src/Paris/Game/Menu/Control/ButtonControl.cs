@@ -10,7 +10,6 @@ using Paris.Menu;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using Paris.System.Input;
 namespace Paris.Game.Menu.Control
 {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using Paris.System.Input;
 
 using Paris.Engine;
 using Paris.Engine.System;

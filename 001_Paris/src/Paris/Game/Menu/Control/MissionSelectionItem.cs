@@ -9,6 +9,7 @@ using Paris.Game.HUD.SubMenu;
 using Paris.Engine;
 using Paris.Engine.Graphics;
 using Paris.Engine.Graphics.Animations;
+using Paris.AnimationData;
 
 
 namespace Paris.Game.Menu.Control
@@ -117,7 +118,7 @@ namespace Paris.Game.Menu.Control
                     // locked.
                     if( m_iRank == (int)playerRank && (int)playerRank < 10 && ( ( m_iRank == 9 && ( m_save.m_iRankPoints >= MissionData.GENERAL_PRIMARY_UNLOCK ) ) || m_save.m_iRankPoints == MissionData.RANK_RP_REQUIREMENT[(int)playerRank + 1] - 1 ) && MissionData.MISSION_INFO[m_iRank] != null && MissionData.MISSION_INFO[m_iRank].Length != 0 && m_save.MissionLockState[m_iRank][MissionData.MISSION_INFO[m_iRank].Length - 1] != LockState.LOCKED )
                     {
-                        m_stateIcon.CurrentAnimation = (int)MissionState.IconState.SUMMIT;
+                        m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Primary;
                     }
                     else if( MissionData.MISSION_INFO[m_iRank] != null && m_iRank <= (int)playerRank )
                     {
@@ -141,10 +142,10 @@ namespace Paris.Game.Menu.Control
 
                         if( completedKeyMissions )
                         {
-                            if( beatMissions ) m_stateIcon.CurrentAnimation = (int)MissionState.IconState.COMPLETE_BEATEN;
-                            else m_stateIcon.CurrentAnimation = (int)MissionState.IconState.COMPLETE;
+                            if( beatMissions ) m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Star;
+                            else m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Done;
                         }
-                        else if( missionAvailable ) m_stateIcon.CurrentAnimation = (int)MissionState.IconState.NEW;
+                        else if( missionAvailable ) m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.New;
                         else m_stateIcon.Visible = false;
                     }
                     else
@@ -188,22 +189,22 @@ namespace Paris.Game.Menu.Control
 				if( m_save.PlayerInventory.IsIgnoringRequirement )
                     m_stateIcon.Visible = false;
 				else if( Disabled )
-                    m_stateIcon.CurrentAnimation = (int)MissionState.IconState.LOCKED;
+                    m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Locked;
 				else if( m_save.MissionCompletionCount[m_iRank][m_iMissionID] > 0 && ( !m_bPrimaryMission || m_iRank < (int)PlayerSettings.GetRank(m_save.m_iRankPoints) ) )
 				{
 					// If the player has beaten the target time, then show the icon
-					if( m_save.BestTime[m_iRank][m_iMissionID] > 0 && m_save.BestTime[m_iRank][m_iMissionID] < MissionData.MISSION_INFO[m_iRank][m_iMissionID].TimeToBeat ) m_stateIcon.CurrentAnimation = (int)MissionState.IconState.COMPLETE_BEATEN;
+					if( m_save.BestTime[m_iRank][m_iMissionID] > 0 && m_save.BestTime[m_iRank][m_iMissionID] < MissionData.MISSION_INFO[m_iRank][m_iMissionID].TimeToBeat ) m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Star;
 					// Otherwise just show that its complete
-					else m_stateIcon.CurrentAnimation = (int)MissionState.IconState.COMPLETE;
+					else m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Done;
 				}
 				else if ( m_bPrimaryMission ) {
-					m_stateIcon.CurrentAnimation = (int)MissionState.IconState.SUMMIT;
+					m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Primary;
 					currentColor = HUDSubMenu.TEXT_COLOR_RED;
 				}
 				else if ( m_isKeyMission ) 
-					m_stateIcon.CurrentAnimation = (int)MissionState.IconState.KEY;
+					m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Keymissions;
 				else if ( m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.NEW_UNLOCK )
-					m_stateIcon.CurrentAnimation = (int)MissionState.IconState.NEW;
+					m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.New;
 				else
 					m_stateIcon.Visible = false;
 			}
