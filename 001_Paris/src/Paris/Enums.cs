@@ -166,6 +166,32 @@ namespace Paris
 
         GameExit,
 
+        Checkpoint,
+
+        Save,
+
+        AirstrikeRequest,
+
+        PickupCleanup,
+
+        DeflectKnife,
+
+        VictoryComplete,
+
+        ChangeSelectedItem,
+
+        HUDMessageTap,
+
+        DroppedC4,
+
+        RiotShieldDestroyed,
+
+        ApplyEquipment,
+
+        PlayerStatUpdate,
+
+        BossROFMutation,
+
         Count
     }
 }

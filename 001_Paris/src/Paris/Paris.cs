@@ -285,7 +285,7 @@ namespace Paris
 			
             m_content		    =	new ParisContentManager(Services, "Content");
             m_contextManager    =	new GameContextManager(this);
-            m_renderer		    =	Renderer.CreateSingleton(this);
+            m_renderer		    =	Renderer.CreateSingleton(this, SettingsSaveGame.StartWindowed);
 			
 			InputManager.KeyboardCfg = new PlayerController.MKKeyboardConfig();
 

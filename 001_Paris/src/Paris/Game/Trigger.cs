@@ -107,7 +107,7 @@ namespace Paris.Game
             if (i_goOwner != null)
             {
                 // Sent before the target fires, so the contacting object learns of the hit first.
-                SendMessage(i_goOwner, (int)MessageType.TriggerCollision, null);
+                SendMessage(i_goOwner, (int)MessageType.Trigger, null);
             }
 
             ITriggerable triggerObj = Target.Object as ITriggerable;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Paris.Engine.Context;
 #if !MANGLE
 using Microsoft.Xna.Framework.Audio;
@@ -143,6 +144,98 @@ namespace Paris.Engine.Audio
             }
         }
 
+        /// <summary>
+        /// Name of the song playing (or last asked for), "" when none.
+        /// </summary>
+        public string CurrentSongName
+        {
+            get { return m_songFilename; }
+        }
+
+        #region Voice chat
+
+        /// <summary>
+        /// LastVoiceHeard when no player is speaking.
+        /// </summary>
+        public const byte NO_VOICE = 255;
+
+        /// <summary>
+        /// A player counts as speaking for this long (seconds) after their voice was last heard.
+        /// </summary>
+        private const float VOICE_SPEAKING_TIME = 0.5f;
+
+        private HashSet<byte> m_mutedVoices = new HashSet<byte>();
+        private Dictionary<byte, float> m_voiceTimers = new Dictionary<byte, float>();
+        private bool m_bVoiceChatEnabled = true;
+        private byte m_lastVoiceHeard = NO_VOICE;
+
+        public bool VoiceChatEnabled
+        {
+            get { return m_bVoiceChatEnabled; }
+            set { m_bVoiceChatEnabled = value; }
+        }
+
+        /// <summary>
+        /// Mutes the voice of every player, whatever each one's own setting.
+        /// </summary>
+        public bool MuteAll { get; set; }
+
+        /// <summary>
+        /// Network id of the player heard last, while they are speaking; NO_VOICE otherwise.
+        /// </summary>
+        public byte LastVoiceHeard
+        {
+            get { return m_lastVoiceHeard; }
+        }
+
+        public void SetMuted(byte i_netId, bool i_bMuted)
+        {
+            if (i_bMuted)
+                m_mutedVoices.Add(i_netId);
+            else
+                m_mutedVoices.Remove(i_netId);
+        }
+
+        public bool IsMuted(byte i_netId)
+        {
+            return MuteAll || m_mutedVoices.Contains(i_netId);
+        }
+
+        public bool IsSpeaking(byte i_netId)
+        {
+            float timer;
+            return m_voiceTimers.TryGetValue(i_netId, out timer) && timer < VOICE_SPEAKING_TIME;
+        }
+
+        /// <summary>
+        /// Called when voice data of a player arrives; ignored while voice chat is off or the
+        /// player is muted.
+        /// </summary>
+        public void VoiceHeard(byte i_netId)
+        {
+            if (!m_bVoiceChatEnabled || IsMuted(i_netId))
+                return;
+
+            m_voiceTimers[i_netId] = 0.0f;
+            m_lastVoiceHeard = i_netId;
+        }
+
+        private void TickVoices(float i_fDeltaTime)
+        {
+            List<byte> ids = new List<byte>(m_voiceTimers.Keys);
+            foreach (byte id in ids)
+            {
+                m_voiceTimers[id] += i_fDeltaTime;
+            }
+
+            if (m_lastVoiceHeard != NO_VOICE && !IsSpeaking(m_lastVoiceHeard))
+            {
+                m_lastVoiceHeard = NO_VOICE;
+            }
+        }
+
+        #endregion
+
         public bool IsMusicPlaying
         {
             get
@@ -219,9 +312,23 @@ namespace Paris.Engine.Audio
                 else
                     m_currentSong.Tick(i_fDeltaTime);
             }
+
+            TickVoices(i_fDeltaTime);
         }
         public virtual void Uninit()
         {
+        }
+
+        /// <summary>
+        /// The sound effect of an id, null when sounds are not loaded or the id is unknown.
+        /// </summary>
+        public SFX GetSFX(int i_soundID)
+        {
+            if (m_sfx != null && i_soundID >= 0 && i_soundID < m_sfx.Length)
+            {
+                return m_sfx[i_soundID];
+            }
+            return null;
         }
 
         public bool IsSoundPlaying(int i_soundID)

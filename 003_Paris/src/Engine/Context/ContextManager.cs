@@ -300,6 +300,46 @@ namespace Paris.Engine.Context
 			set { ms_bThreadedLoad = value; }
 		}
 
+		/// <summary>
+		/// Set by a tool that builds objects only to write them out: they then load no content.
+		/// </summary>
+		public bool Serializing { get; set; }
+
+		/// <summary>
+		/// What a loading context waits for in WaitUntilPoolManagerIsInitialized.
+		/// </summary>
+		public enum PreloadingState
+		{
+			/// <summary>
+			/// The global assets the game HUD and its pools use.
+			/// </summary>
+			GameHud,
+		}
+
+		/// <summary>
+		/// Blocks the calling (loading) thread until the global asset preloading has finished, so
+		/// the assets the given stage needs are in the global content manager. Returns at once
+		/// when no preloading runs or when called from the preloading thread itself.
+		/// </summary>
+		public void WaitUntilPoolManagerIsInitialized( PreloadingState i_state )
+		{
+			Thread preloading = m_globalLoadingThread;
+			if ( preloading != null && preloading != Thread.CurrentThread )
+			{
+				log.Trace( "Waiting for global preloading ({0}).", i_state );
+				preloading.Join();
+			}
+		}
+
+		/// <summary>
+		/// The assemblies holding the engine and game types; the game compiles the engine into
+		/// its own assembly, so this is that one assembly.
+		/// </summary>
+		public static List<Assembly> GetAssemblyList()
+		{
+			return new List<Assembly>() { typeof( ContextManager ).Assembly };
+		}
+
 		public bool Loading
 		{
 			// Also true for the one frame after loading finishes, because Tick returns early on
@@ -645,7 +685,7 @@ namespace Paris.Engine.Context
 			}
 		}
 
-		private void RenderLoading()
+		protected virtual void RenderLoading()
 		{
 			Renderer renderer = Renderer.Singleton;
 

@@ -83,6 +83,18 @@ namespace Paris.Engine.DialogSystem
             set { m_bSilent = value; }
         }
 
+        /// <summary>
+        /// Sound id played as each letter appears (not for spaces, not while Silent); -1 plays
+        /// none.
+        /// </summary>
+        public int TextSound
+        {
+            get { return m_iTextSound; }
+            set { m_iTextSound = value; }
+        }
+
+        private int m_iTextSound = -1;
+
         public float TextSpeed
         {
             set { m_fTextSpeed = value; }
@@ -109,7 +121,7 @@ namespace Paris.Engine.DialogSystem
 
         public Color TextColor
         {
-            private get { return m_vTextColor; }
+            get { return m_vTextColor; }
             set { m_vTextColor = value; }
         }
 
@@ -641,6 +653,11 @@ namespace Paris.Engine.DialogSystem
                             if (!m_bDone && m_sDialog[m_iCurrentBlock * m_iNbLinesPerBox + m_iCurrentLine][m_iCurrentLetter] != ' ')
                             {
                                 m_fDelayLetter = m_fTextSpeed;
+
+                                if (!m_bSilent && m_iTextSound >= 0)
+                                {
+                                    Paris.Engine.Audio.AudioManager.Singleton.PlaySound(m_iTextSound);
+                                }
                             }
                         }
 

@@ -102,8 +102,14 @@ namespace Paris.Engine.Graphics
     {
         private Color m_cFadeColor = Color.Black;
 
+        /// <summary>
+        /// Draw depth of the fade box; 0.1 unless set.
+        /// </summary>
+        public float Priority { get; set; }
+
         public ColorFadeFX()
         {
+            Priority = 0.1f;
         }
 
         public override void Render(Vector2 i_vStart, Vector2 i_vEnd)
@@ -141,7 +147,7 @@ namespace Paris.Engine.Graphics
                             break;
                         }
                 }
-                renderer.DrawBox(new Rectangle((int)i_vStart.X, (int)i_vStart.Y, (int)i_vEnd.X, (int)i_vEnd.Y), fadeColor);
+                renderer.DrawBox(new Rectangle((int)i_vStart.X, (int)i_vStart.Y, (int)i_vEnd.X, (int)i_vEnd.Y), fadeColor, Priority);
             }
         }
     }

@@ -106,6 +106,30 @@ namespace Paris.Engine.Graphics
 
         private Viewport m_viewPort;
 
+        private ButtonRender m_buttonRender = new ButtonRender();
+        public ButtonRender ButtonRender { get { return m_buttonRender; } }
+
+        /// <summary>
+        /// Keyboard key shown for each menu button (in ButtonRender.BRButtons bit order) when the
+        /// menus are driven from the keyboard; given to Init.
+        /// </summary>
+        public int[] KeyboardButtons { get; private set; }
+
+        /// <summary>
+        /// The face-to-face choice of the two player options (players sharing one screen from
+        /// opposite sides), kept here for the option menus and Settings.cfg.
+        /// </summary>
+        public bool TwoPlayerFaceToFaceMode { get; set; }
+
+        /// <summary>
+        /// The viewport Begin draws into when given none: the one SetViewport built, else the
+        /// device's.
+        /// </summary>
+        public Viewport CurrentViewport
+        {
+            get { return (m_viewPort.Width > 0) ? m_viewPort : GraphicsDevice.Viewport; }
+        }
+
         private Microsoft.Xna.Framework.Game m_game;
 
         private AnimatedObject2d m_mouseCursor;
@@ -229,6 +253,12 @@ namespace Paris.Engine.Graphics
             // The half pixel offset is put before the projection so texel centres line up with
             // pixel centres under point sampling.
             m_alphaTestFX.Projection = m_halfPixelOffset * l_screenProj;
+        }
+
+        public void Init(int[] i_keyboardButtons)
+        {
+            KeyboardButtons = i_keyboardButtons;
+            Init();
         }
 
         public void LoadFonts(String[] i_fontList)

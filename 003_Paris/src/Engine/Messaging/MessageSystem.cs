@@ -43,7 +43,7 @@ namespace Paris.Engine.Messaging
         /// The packet gets the sender and type but not i_param. Senders that are not GameObject2d
         /// go as null.
         /// </summary>
-        public void SendMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param, bool i_bSendOverNetwork, bool i_bReliable)
+        public void SendMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param = null, bool i_bSendOverNetwork = false, bool i_bReliable = false)
         {
             if (i_messageType < m_links.Count)
             {

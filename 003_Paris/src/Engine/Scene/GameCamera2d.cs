@@ -184,7 +184,13 @@ namespace Paris.Engine.Scene
             }
         }
 
-        public GameObject2d MustFrameActor { set { m_mustFrameActor = value; } }
+        public GameObject2d MustFrameActor { get { return m_mustFrameActor; } set { m_mustFrameActor = value; } }
+
+        /// <summary>
+        /// Set while the camera's player also has a secondary view (a second screen); the HUD
+        /// then draws its sub menus there instead of over the game.
+        /// </summary>
+        public bool HasSecondaryView { get; set; }
         public bool IsShaking { get { return m_fShakeTimer > 0f; } }
         public Vector2 ShakeOffset { get { return m_vShakeOffset; } }
 
@@ -254,7 +260,7 @@ namespace Paris.Engine.Scene
         {
             if (m_gameHUD != null)
             {
-                m_gameHUD.Render();
+                m_gameHUD.RenderMainHUDForCamera();
             }
             
             m_fadeFX.Render(Vector2.Zero, Size / Zoom);

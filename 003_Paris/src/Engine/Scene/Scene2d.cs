@@ -1129,6 +1129,39 @@ namespace Paris.Engine.Scene
         }
         
         /// <summary>
+        /// Adds an already built object to the scene's object list, as it is (no Init).
+        /// </summary>
+        public void AddGameObject(GameObjectData i_gameObjectData)
+        {
+            GameObject2dList.Add(i_gameObjectData);
+        }
+
+        /// <summary>
+        /// The scene's objects of type T (or deriving from it), in list order.
+        /// </summary>
+        public IEnumerable<T> GetGameObjectsOfType<T>() where T : class
+        {
+            return GameObject2dList.Select(data => data.m_gameObject).OfType<T>();
+        }
+
+        /// <summary>
+        /// True when one of the scene's cameras sees part of the zone.
+        /// </summary>
+        public bool IsVisibleOnScreen(Microsoft.Xna.Framework.Rectangle i_zone)
+        {
+            foreach (GameCamera2d camera in GameCameras)
+            {
+                Microsoft.Xna.Framework.Rectangle screenZone = camera.GetScreenZone();
+                if (screenZone.Intersects(i_zone) || screenZone.Contains(i_zone))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
         /// Removes a game object from the game object layer
         /// </summary>
         /// <param name="i_pGameObject">The game object to remove</param>

@@ -515,7 +515,7 @@ namespace Paris.Game.Actor
         case FSM.StateStep.Constructor:
           {
             Animator.Paused = true;
-            Animator.BlinkType = AnimatedObject2d.BlinkTypes.Alpha;
+            Animator.BlinkType = AnimatedObject2d.BlinkTypes.Visibility;
             Animator.BlinkTime = 0.1f;
             mTimer = 0;
 

@@ -5,7 +5,6 @@ using Paris.Engine.Audio;
 using Paris.Engine.Messaging;
 using Paris.Engine.Scene;
 using Paris.Game.Data;
-using Paris.Game.Data.DropData;
 using NLog;
 using Paris.Engine.Physic;
 using Paris.System.FSM;

@@ -122,7 +122,7 @@ namespace Paris.Game.Actor
                 {
                     if (m_iDeathSequenceID < FlashSequence.Count && FlashSequence[m_iDeathSequenceID].RenderBossOverFlash)
                     {
-                        return PrioritySettings.Priority.OverFlash;
+                        return PrioritySettings.Priority.OverPlayfield;
                     }
                 }
 
@@ -248,7 +248,7 @@ namespace Paris.Game.Actor
             m_overlay.CurrentAnimationTexture = 1;
             m_overlay.AnimColor = Color.Transparent;
             m_overlay.BlinkColor = HURT_FLASH_COLOR;
-            m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.HitCounter;
+            m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.ColorSwap;
 
             m_fEscapeTimer = EscapeDelay;
             m_bEscapedOnce = false;

@@ -566,7 +566,7 @@ namespace Paris.Game.Actor
 					// Vector2.Zero from RenderHPPosition means no HP text is drawn.
 					if( renderPosition != Vector2.Zero ) {
 						Renderer.Singleton.DrawTextAligned(
-							FontData.FontType.SharpKnifeNumbersOutline,
+							(int)FontData.FontType.SharpKnifeNumbersOutline,
 							renderPosition,
 							mAnalyserCurrent + "/" + mAnalyserMax,
 							Color.White,
@@ -907,8 +907,8 @@ namespace Paris.Game.Actor
 							if( FlashOnDeath && m_fDeathDuration < CHARACTER_DEATH_FLASH_DURATION ) {
 								m_fDeathDuration += i_fDeltaTime;
 
-								if( Animator.BlinkType != AnimatedObject2d.BlinkTypes.FadeInAndOut )
-									Animator.BlinkType = AnimatedObject2d.BlinkTypes.FadeInAndOut;
+								if( Animator.BlinkType != AnimatedObject2d.BlinkTypes.Visibility )
+									Animator.BlinkType = AnimatedObject2d.BlinkTypes.Visibility;
 								// Blink time is 0.1 / (t + 2): 0.05 s at t = 0 and about 0.029 s
 								// at t = 1.5, so the blinking speeds up until the flash ends.
 								Animator.BlinkTime = 1.0f / ( m_fDeathDuration + 2.0f ) * 0.1f;

@@ -280,7 +280,7 @@ namespace Paris.Game.Actor
         void Shoot()
         {
             bool shootingMinis = m_fsm.CurrentState == (byte)DogTankStates.ShootSmallMissiles;
-            ProjectileSettingType type = shootingMinis ? ProjectileSettingType.DogTankSmallMissile : ProjectileSettingType.DogTankMissile;
+            ProjectileSettingType type = shootingMinis ? ProjectileSettingType.DogTankSmall : ProjectileSettingType.DogTankLarge;
             
             int anglesCount = shootingMinis ? MINISHOT_ANGLE.Length : SHOT_ANGLE.Length;
             // The shot index counts up as m_iShotsToFire counts down. Example: 10 main angles with

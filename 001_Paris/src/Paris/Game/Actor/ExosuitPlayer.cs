@@ -177,7 +177,7 @@ namespace Paris.Game.Actor
             m_overlay.CurrentAnimationTexture = 4;
             m_overlay.AnimColor = Color.Transparent;
             m_overlay.BlinkColor = Boss.HURT_FLASH_COLOR;
-            m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.AlwaysBlink;
+            m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.Visibility;
             // Body contact damage is the default attack. Punch and slash swap it out in their Init
             // and put it back in their Exit.
             m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.None, false);

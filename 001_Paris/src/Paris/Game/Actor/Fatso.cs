@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.Messaging;
 using Paris.Game.Data;
-using Paris.Game.Data.DropData;
 using Paris.Engine.Audio;
 using Paris.Engine.Physic;
 using Paris.Damage;

@@ -243,7 +243,7 @@ namespace Paris.Game.Actor
             // Counts down once per floor hit. With MaxBounceTimes 0 the first decrement gives -1,
             // so the == 0 check never stops the FX.
             mCurrentBounceCount = MaxBounceTimes;
-            this.Animator.BlinkType = AnimatedObject2d.BlinkTypes.Off;
+            this.Animator.BlinkType = AnimatedObject2d.BlinkTypes.None;
 
             // Warns because without either flag nothing in Tick stops this FX after it comes to
             // rest.
@@ -393,8 +393,8 @@ namespace Paris.Game.Actor
                 if (Animator.Paused)
                 {
                     mTimer -= i_fDeltaTime;
-                    if (Animator.BlinkType != AnimatedObject2d.BlinkTypes.Color3)
-                        Animator.BlinkType = AnimatedObject2d.BlinkTypes.Color3;
+                    if (Animator.BlinkType != AnimatedObject2d.BlinkTypes.ColorSwap)
+                        Animator.BlinkType = AnimatedObject2d.BlinkTypes.ColorSwap;
                     // Blinking speeds up as the timer runs out: the blink time goes down from 0.15
                     // toward 0.
                     Animator.BlinkTime = 0.15f * mTimer / FlashDuration;

@@ -6,7 +6,6 @@ using Paris.Game.Data;
 using Paris.Engine.Physic;
 using Paris.Damage;
 using Paris.Engine.Scene;
-using Paris.Game.Data.DropData;
 using Paris.Engine.Audio;
 using Paris.System.FSM;
 

@@ -3,7 +3,6 @@ using Paris.Engine;
 using Paris.Engine.Messaging;
 using Paris.System.FSM;
 using Paris.Game.Data;
-using Paris.Game.Data.DropData;
 using Paris.Engine.Physic;
 using Microsoft.Xna.Framework.Graphics;
 

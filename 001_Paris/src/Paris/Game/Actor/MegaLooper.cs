@@ -86,7 +86,7 @@ namespace Paris.Game.Actor
             m_overlay.CurrentAnimationTexture = 1;
             m_overlay.AnimColor = Color.Transparent;
             m_overlay.BlinkColor = Boss.HURT_FLASH_COLOR;
-            m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.Multiply;
+            m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.ColorSwap;
 
             // Picks the closest BossShield by squared distance. With no shield in the scene,
             // mFightZone keeps its earlier value, an empty rectangle at first.

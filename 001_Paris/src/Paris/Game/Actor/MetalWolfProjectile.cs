@@ -220,7 +220,7 @@ namespace Paris.Game.Actor
                 return false;
 
             base.AddHitToProcessed(dmg.DamageID);
-            SendMessage(hurtFrom, MessageType.DeflectKnife, null);
+            SendMessage(hurtFrom, (int)MessageType.DeflectKnife, null);
 
             return true;
         }

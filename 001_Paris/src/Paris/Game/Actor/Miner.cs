@@ -293,7 +293,7 @@ namespace Paris.Game.Actor
                     {
                         m_fsm.ChangeState( (byte)MinerStates.Taunt );
                     }
-                    else if( BodyComponent.PlayfieldCollision.X != 0 || ( Animator.HorizontalFlipped == IsTargetOnRight() && !Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield( GetRectangleBetween(), PlayfieldMask.ALL, false, false, out v ) ) )
+                    else if( BodyComponent.PlayfieldCollision.X != 0 || ( Animator.HorizontalFlipped == IsTargetOnRight() && !Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield( GetRectangleBetween(), PlayfieldMask.ALL, false, out v ) ) )
                     {
                         m_fsm.ChangeState( (byte)MinerStates.Turn );
                     }

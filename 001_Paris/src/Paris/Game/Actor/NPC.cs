@@ -230,9 +230,9 @@ namespace Paris.Game.Actor
             mFsm.AddState(new FSM.State(StateTalk));
             mFsm.AddState(new FSM.State(StateGoodBye));
             
-            LinkMessage((int)MessageType.MissionCompleted);
-            LinkMessage((int)MessageType.StartTutorial);
-            LinkMessage((int)MessageType.LevelCleared);
+            LinkMessage((int)MessageType.Win);
+            LinkMessage((int)MessageType.StartingMission);
+            LinkMessage((int)MessageType.LevelEnded);
 
             Types npcType;
             // For a subclass, NpcType comes from the class name, for example RadioOperator. If the
@@ -397,8 +397,8 @@ namespace Paris.Game.Actor
 
             switch ((MessageType)i_messageType)
             {
-                case MessageType.MissionCompleted:
-                case MessageType.StartingLevelCleared:
+                case MessageType.Win:
+                case MessageType.LevelEnded:
                 case MessageType.StartingMission:
                     // Disabling the body stops further collisions, so players can no longer reach
                     // this NPC once the mission ends.

@@ -242,7 +242,7 @@ namespace Paris.Game.Actor
 		{
 			// Check if the target is under the Patrol.
 			if (EnemyManager.Singleton.FindTarget(Position, UnderDetectionBox.OffsetExt(Position), true) != 
-				byte.MaxValue && PlayfieldMaskStandingOn(PlayfieldMask.FALLTHRU))
+				byte.MaxValue && IsOverFallThru())
 			{
 				// Check if there is no trigger above.
 				Rectangle lBox = UnderDetectionBox.OffsetExt(this);

@@ -72,7 +72,7 @@ namespace Paris.Game.Actor
                 // player don't broadcast the same heal again.
                 if (PlayerInfo.IsLocalPlayer)
                 {
-                    NetworkManagerBase.Singleton.PacketMan.Write(PacketTag.PACKET_MESSAGE, teamHealInfo, true);
+                    NetworkManagerBase.Singleton.PacketMan.Write((byte)GamePacketType.TeamHeal, teamHealInfo, true);
                 }
             }
 
@@ -366,7 +366,7 @@ namespace Paris.Game.Actor
             l_collision.X += (int)Position.X;
             l_collision.Y += (int)Position.Y;
             Vector2 l_normal = Vector2.Zero;
-            return !Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield(l_collision, PlayfieldMask.PLAYER, true, false, out l_normal);
+            return !Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield(l_collision, PlayfieldMask.PLAYER, true, out l_normal);
         }
 
         private void TeleportTo(Vector2 i_vNewPos)
@@ -420,7 +420,7 @@ namespace Paris.Game.Actor
             this.Controller.Reset();
             // Only players not on mouse and keyboard get a camera bound here. The follow offset
             // combines the base camera offset with the current sight offset.
-            if (Controller.GetControllerType() != ParisInputType.MOUSE_KEYBOARD)                
+            if (Controller.GetControllerType() != ParisInputType.Keyboard)                
             {
                 // Camera position
                 // if it's the camera's player, attach it to the protagonist
@@ -515,9 +515,9 @@ namespace Paris.Game.Actor
 
                 // Update Controller Light color
                 ParisInputType l_controllertype = Controller.GetControllerType();
-                // Controller types below COUNT map directly onto a PlayerIndex for the light bar
+                // Controller types below Keyboard (the four controllers) map directly onto a PlayerIndex for the light bar
                 // color.
-                if (PlayerNetID != 255 && l_controllertype < ParisInputType.COUNT)
+                if (PlayerNetID != 255 && l_controllertype < ParisInputType.Keyboard)
                     GamePad.SetLightBarEXT((PlayerIndex)l_controllertype, PlayerSettings.PLAYER_COLORS[PlayerNetID]);
 
                 ApplySettings();
@@ -698,13 +698,13 @@ namespace Paris.Game.Actor
             {           
                 // The packet goes to peers and the message is raised locally, so both sides react
                 // to the same call.
-                NetworkManagerBase.Singleton.PacketMan.Write(PacketTag.USE_TRANSCEIVER, i_transceiverCaller, true);
+                NetworkManagerBase.Singleton.PacketMan.Write((byte)GamePacketType.UseTransceiver, i_transceiverCaller, true);
                 PacketUseTransceiver.SendMessage(i_transceiverCaller);
 
                 if (i_transceiverCaller == TransceiverCall.Operator)
                     DesiredState = PlayerStates.Teleport;
                 else if(i_transceiverCaller == TransceiverCall.Bobby)
-                    SendMessageAll((int)MessageType.AirstrikeRequest);
+                    SendMessageAll((int)MessageType.AirstrikeRequest, null);
 
                 // Calls whose supply item is None spawn no crate.
                 SpawnSupplyCrate(TransceiverData.TRANSCEIVERCALL_INFO[(int)i_transceiverCaller].SupplyItem);

@@ -281,7 +281,7 @@ namespace Paris.Game.Actor
             // Ready up !
             if (PlayerInfo != null && PlayerInfo.PlayerNetID != 0xFF && PlayerInfo.IsLocalPlayer && !m_bSentReady)
             {
-                NetworkManagerBase.Singleton.PacketMan.Write((byte)NetMessageType.PlayerReady, PlayerInfo.PlayerNetID);
+                NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.PlayerReady, PlayerInfo.PlayerNetID, true);
                 PlayerManager.Singleton.MarkPlayerReady(PlayerInfo.PlayerNetID);
                 m_bSentReady = true;
             }
@@ -438,7 +438,7 @@ namespace Paris.Game.Actor
                     if (m_bRequestedNetworkSave && PlayerInfo != null && PlayerInfo.PlayerNetID != 0xFF)
                     {
                         if (PlayerInfo.IsLocalPlayer)
-                            NetworkManagerBase.Singleton.PacketMan.Write((byte)NetMessageType.PlayerSave, PlayerInfo);
+                            NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.Savegame, PlayerInfo, true);
 
                         m_bRequestedNetworkSave = false;
                     }
@@ -654,7 +654,7 @@ namespace Paris.Game.Actor
         {
             if (m_bRequestedNetworkSave && PlayerInfo != null && PlayerInfo.PlayerNetID != 0xFF && NetworkManagerBase.Singleton.IsConnected)
             {
-                NetworkManagerBase.Singleton.PacketMan.Write((byte)NetMessageType.PlayerSave, PlayerInfo);
+                NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.Savegame, PlayerInfo, true);
                 m_bRequestedNetworkSave = false;
             }
 

@@ -228,7 +228,7 @@ namespace Paris.Game.Actor
 
             // Splash and knife hit effects share one priority: the first character band plus the
             // particle offset, so they do not follow this player's own priority.
-            float fFXPriority = PrioritySettings.GetRenderPriority( PrioritySettings.Priority.Character1 ) + GameRenderPriority.GetRenderPriority( GameRenderPriority.GamePriority.FX );
+            float fFXPriority = PrioritySettings.GetRenderPriority( PrioritySettings.Priority.Default ) + GameRenderPriority.GetRenderPriority( GameRenderPriority.GamePriority.FX );
 
             m_splashFX.Render( fFXPriority );
 
@@ -304,7 +304,7 @@ namespace Paris.Game.Actor
 			}
 			
 			// Show ladder information
-			if ( m_fsm.IsInState( ( byte ) PlayerState.Ladder ) && m_nearLadder != null )
+			if ( m_fsm.IsInState( ( byte ) PlayerStates.Climb ) && m_nearLadder != null )
 			{
 				Vector2 v1 = new Vector2( m_nearLadder.Center, m_nearLadder.Bottom );
 				

@@ -470,7 +470,7 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					IsMeleeAttacking = false;
-					PlayAnimation((m_bSuccess ? Anims.MissionSucceeded : Anims.MissionEnded), false);
+					PlayAnimation((m_bSuccess ? Anims.Victory : Anims.Fail), false);
 					m_fLocalTimer = 0.0f;
 
 

@@ -350,7 +350,7 @@ namespace Paris.Game.Actor
             get
             {
                 if (m_currentAnim == Anims.WalkInDoor)
-                    return PrioritySettings.Priority.Unimportant;
+                    return PrioritySettings.Priority.BottomMost;
                 else
                     return base.ObjectPriority;
             }
@@ -817,7 +817,7 @@ namespace Paris.Game.Actor
                 // Rumble and quick-item settings are stored per pad, so they are applied only when
                 // the controller maps to pad index One to Four. Double-tap-to-roll is stored per
                 // player ID and is applied for every controller type.
-                bool bControllerFree = Controller.GetControllerType() >= Microsoft.Xna.Framework.PlayerIndex.One && Controller.GetControllerType() <= Microsoft.Xna.Framework.PlayerIndex.Four;
+                bool bControllerFree = Controller.GetControllerType() >= Paris.System.Input.ParisInputType.Controller1 && Controller.GetControllerType() <= Paris.System.Input.ParisInputType.Controller4;
 
                 if (bControllerFree)
                 {

@@ -52,7 +52,7 @@ namespace Paris.Game.Actor
           {
             if( Animator.Finished )
             {
-              m_fsm.ChangeState( (byte)StateDying );
+              m_fsm.ChangeState( (byte)States.Dead );
             }
           }
           break;

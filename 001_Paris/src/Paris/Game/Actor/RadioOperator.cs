@@ -13,7 +13,7 @@ namespace Paris.Game.Actor
             // Marked as loaded straight away, so Tick never re-checks. Visibility depends only on
             // network access and game ownership, not on any save.
             m_bPlayerWasLoadedToSetVisibility = true;
-            return NetworkManagerBase.Singleton.CanConnect(0) && SteamWorks.Singleton.OwnsGame;
+            return NetworkManagerBase.Singleton.CanConnect && SteamWorks.Singleton.OwnsGame;
         }
 
         public override void StateMenu(FSM.StateStep stateStep, float deltaTime)

@@ -33,7 +33,7 @@ namespace Paris.Game.Actor
 
             public override PrioritySettings.Priority ObjectPriority
             {
-                get { return PrioritySettings.Priority.Map; }
+                get { return PrioritySettings.Priority.UnderPlayfield; }
             }
 
             public override void Render()
@@ -794,7 +794,7 @@ namespace Paris.Game.Actor
                     mDoor.Render(spot, GetRenderPriority(), 0, 0, 0, mDoor.HorizontalFlipped, mDoor.VerticalFlipped, mDoor.AnimColor);
 
                     if (mFloorPart != null)
-                        mFloorPart.Render(Engine.Math.ParisMath.Offset(spot, 0, 17), GetRenderPriority());
+                        mFloorPart.Render(ParisMath.Offset(spot, 0, 17), GetRenderPriority());
 
                     // Render plugs
                     for (int i = 0; i < 4; ++i)
@@ -821,7 +821,7 @@ namespace Paris.Game.Actor
             if (mScreensVisible && Animator.Visible)
             {
                 Rectangle rect = ScreenRect;
-                float priority = PrioritySettings.GetRenderPriority(PrioritySettings.Priority.Map);
+                float priority = PrioritySettings.GetRenderPriority(PrioritySettings.Priority.UnderPlayfield);
 
                 for (int k = 0; k < mScreens.GetLength(0); ++k)
                 {

@@ -148,6 +148,7 @@ namespace Paris.Game.Actor {
         }
 
         protected override byte TransformState { get { return (byte)VKJuniorStates.Transform; } }
+        protected override byte JumpArcState { get { return (byte)VKJuniorStates.JumpOnArc; } }
 
         public override bool DeflectsBulletWhenHit {
             get {

@@ -63,6 +63,11 @@ namespace Paris.Game.Actor
 			get { return (byte)SeniorStates.Transform; }
 		}
 
+		protected override byte JumpArcState
+		{
+			get { return (byte)SeniorStates.JumpOnArc; }
+		}
+
 		protected override byte WalkArmoredAnim
 		{
 			get { return (byte)AnimationData.SeniorAnimList.WalkArmoured; }

@@ -26,6 +26,10 @@ namespace Paris.Game.Actor
 
         protected abstract byte WalkArmoredAnim { get; }
         protected abstract byte TransformState { get; }
+        /// <summary>
+        /// FSM index under which the subclass registered StateJumpOnArc.
+        /// </summary>
+        protected abstract byte JumpArcState { get; }
         public abstract bool DeflectsAttackedBullet { get; }
         public abstract bool DeflectsBulletWhenHit { get; }
 
@@ -91,7 +95,7 @@ namespace Paris.Game.Actor
         {
             base.Tick(i_fDeltaTime);
 
-            if (m_fsm.IsInState((byte)JumpArcState))
+            if (m_fsm.IsInState(JumpArcState))
                 BodyComponent.Displacement.MaxSpeed = new Vector3(BodyComponent.Displacement.MaxSpeed.X, 0.0f, 0.0f);
             else if (mArc.IsOnArc(this))
                 BodyComponent.Displacement.MaxSpeed = new Vector3(BodyComponent.Displacement.MaxSpeed.X, BodyComponent.Displacement.MaxSpeed.Y, 0.0f);

@@ -8,7 +8,7 @@ namespace Paris.Game.Controller
     /// </summary>
     public class MenuController
     {
-        ParisInputType m_controllerType = ParisInputType.Gamepad1;
+        ParisInputType m_controllerType = ParisInputType.Controller1;
         bool m_bAvailable = true;
 
         public MenuController(ParisInputType i_controllerType)
@@ -35,11 +35,11 @@ namespace Paris.Game.Controller
             {
                 return InputManager.Singleton.IsKeyJustPressed(Microsoft.Xna.Framework.Input.Keys.Enter);
             }
-            else if (m_controllerType >= ParisInputType.Gamepad1 && m_controllerType <= ParisInputType.Gamepad4)
+            else if (m_controllerType >= ParisInputType.Controller1 && m_controllerType <= ParisInputType.Controller4)
             {
                 // A or Start confirms; both are edge-triggered, so a held button counts once.
-                return (InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Gamepad1, Microsoft.Xna.Framework.Input.Buttons.A) ||
-                        InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Gamepad1, Microsoft.Xna.Framework.Input.Buttons.Start));
+                return (InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Controller1, Microsoft.Xna.Framework.Input.Buttons.A) ||
+                        InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Controller1, Microsoft.Xna.Framework.Input.Buttons.Start));
             }
             // Any other input type never selects.
             return false;
@@ -50,11 +50,11 @@ namespace Paris.Game.Controller
             {
                 return InputManager.Singleton.IsKeyJustPressed(Microsoft.Xna.Framework.Input.Keys.Escape);
             }
-            else if (m_controllerType >= ParisInputType.Gamepad1 && m_controllerType <= ParisInputType.Gamepad4)
+            else if (m_controllerType >= ParisInputType.Controller1 && m_controllerType <= ParisInputType.Controller4)
             {
                 // B or the Back button cancels, edge-triggered as well.
-                return (InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Gamepad1, Microsoft.Xna.Framework.Input.Buttons.B) ||
-                        InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Gamepad1, Microsoft.Xna.Framework.Input.Buttons.Back));
+                return (InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Controller1, Microsoft.Xna.Framework.Input.Buttons.B) ||
+                        InputManager.Singleton.IsButtonJustPressed((int)m_controllerType - (int)ParisInputType.Controller1, Microsoft.Xna.Framework.Input.Buttons.Back));
             }
             // Any other input type never cancels.
             return false;

@@ -259,7 +259,7 @@ namespace Paris.Game.Controller
         // MEMBER    
         //--------------------------------------------------------------------------------------------------------------
 
-        private ParisInputType m_iControllerType    = ParisInputType.Player1;
+        private ParisInputType m_iControllerType    = ParisInputType.Controller1;
         private int m_iControllerIndex              = 0; // gamepad index
 
         private bool m_bDoubleTapRight              = false;
@@ -328,10 +328,10 @@ namespace Paris.Game.Controller
         {
             switch ( m_iControllerType )
             {
-                case ParisInputType.Player1:
-                case ParisInputType.Player2:
-                case ParisInputType.Player3:
-                case ParisInputType.Player4:
+                case ParisInputType.Controller1:
+                case ParisInputType.Controller2:
+                case ParisInputType.Controller3:
+                case ParisInputType.Controller4:
                     return InputManager.Singleton.IsDisconnected(m_iControllerIndex);
                 default:
                     break;
@@ -348,9 +348,9 @@ namespace Paris.Game.Controller
         {
             // Relies on Player1..Player4 being consecutive, so the offset gives PlayerIndex
             // One..Four.
-            if( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
-                return (PlayerIndex)( m_iControllerType - ParisInputType.Player1 );
+                return (PlayerIndex)( m_iControllerType - ParisInputType.Controller1 );
             }
 
             return base.GetPlayerIndex();
@@ -450,7 +450,7 @@ namespace Paris.Game.Controller
             Vector2 dir = Vector2.Zero;
             float mouse_ret_mod = 1.0f;
 
-            if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
                 // When quick items are mapped to the D-pad, the D-pad no longer moves the player.
                 // Likewise below, a Thumbstick mapping removes the left stick from movement. This
@@ -604,7 +604,7 @@ namespace Paris.Game.Controller
         {
             // Here the raw enum value is passed as the gamepad index, unlike the other methods,
             // which use m_iControllerIndex.
-            if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
                 return InputManager.Singleton.IsButtonJustPressed( (int) m_iControllerType, Buttons.RightStick );
 
             // steam controller
@@ -874,7 +874,7 @@ namespace Paris.Game.Controller
             }
 
             // With no quick-item mapping, gamepads fall through to the base behaviour.
-            if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
                 if (QuickItemSettings[(int)m_iControllerIndex] == QuickItemMapping.DPad)
                     return InputManager.Singleton.IsButtonJustPressed(m_iControllerIndex, Buttons.DPadUp);
@@ -895,7 +895,7 @@ namespace Paris.Game.Controller
                 return InputManager.Singleton.SteamCtrlMgr.IsButtonJustPressed((int)m_iControllerType - (int)ParisInputType.SteamCtrl1, 14);
             }
 
-            if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
                 if (QuickItemSettings[(int)m_iControllerIndex] == QuickItemMapping.DPad)
                     return InputManager.Singleton.IsButtonJustPressed(m_iControllerIndex, Buttons.DPadLeft);
@@ -916,7 +916,7 @@ namespace Paris.Game.Controller
                 return InputManager.Singleton.SteamCtrlMgr.IsButtonJustPressed((int)m_iControllerType - (int)ParisInputType.SteamCtrl1, 15);
             }
 
-            if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
                 if (QuickItemSettings[(int)m_iControllerIndex] == QuickItemMapping.DPad)
                     return InputManager.Singleton.IsButtonJustPressed(m_iControllerIndex, Buttons.DPadRight);
@@ -937,7 +937,7 @@ namespace Paris.Game.Controller
                 return InputManager.Singleton.SteamCtrlMgr.IsButtonJustPressed((int)m_iControllerType - (int)ParisInputType.SteamCtrl1, 13);
             }
 
-            if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
                 if (QuickItemSettings[(int)m_iControllerIndex] == QuickItemMapping.DPad)
                     return InputManager.Singleton.IsButtonJustPressed(m_iControllerIndex, Buttons.DPadDown);
@@ -1178,7 +1178,7 @@ namespace Paris.Game.Controller
             {
                 return InputManager.Singleton.SteamCtrlMgr.IsButtonJustPressed((int)m_iControllerType - (int)ParisInputType.SteamCtrl1, 24);
             }
-            else if ( m_iControllerType >= ParisInputType.Player1 && m_iControllerType <= ParisInputType.Player4 )
+            else if ( m_iControllerType >= ParisInputType.Controller1 && m_iControllerType <= ParisInputType.Controller4 )
             {
                 return InputManager.Singleton.IsButtonJustPressed( m_iControllerIndex, Buttons.X );
             }
@@ -1462,7 +1462,7 @@ namespace Paris.Game.Controller
                 }
             } 
 
-            else if ( m_iControllerType <= ParisInputType.Player4 )
+            else if ( m_iControllerType <= ParisInputType.Controller4 )
             {
                 Buttons b = InputManager.Singleton.ControllerPressedKey( (int)m_iControllerType );
                 // A result of zero or below means no button was pressed this frame, so the attempt

@@ -32,6 +32,7 @@ namespace Paris.Engine.Graphics.Animations
 		float m_delay;
 		float m_fRotation;
 		float m_fCurrentTimeInAnim;
+		float m_fPlaySpeed = 1.0f;
 		float m_blinkTimer;
 		bool m_blinkState;
 		int m_blinkOriginalTexture;
@@ -117,7 +118,17 @@ namespace Paris.Engine.Graphics.Animations
         public AnimatedObject2dData AnimationData
         {
             get { return m_animationData; }
+            set { m_animationData = value; }
         }
+
+		/// <summary>
+		/// Speed the frames play at: 1 is the data's frame durations, 2 twice as fast.
+		/// </summary>
+		public float PlaySpeed
+		{
+			get { return m_fPlaySpeed; }
+			set { m_fPlaySpeed = value; }
+		}
 		public Color AnimColor
 		{
 			get { return m_color; }
@@ -352,7 +363,7 @@ namespace Paris.Engine.Graphics.Animations
 		{
 			get { return m_bChangedFrames; }
 		}
-		public bool Visible
+		public virtual bool Visible
 		{
 			get { return m_bVisible; }
 			set
@@ -466,7 +477,7 @@ namespace Paris.Engine.Graphics.Animations
 			return (fCurrentFramesDuration / fAnimDuration);
 		}
 
-		public void Tick(float i_fDeltaTime)
+		public virtual void Tick(float i_fDeltaTime)
 		{
 			if (BlinkType != BlinkTypes.None)
 			{
@@ -494,7 +505,7 @@ namespace Paris.Engine.Graphics.Animations
 				// wraps on the next tick only if that flag was set.
 				bool m_bPreviouslyFinished = m_bFinished;
 				m_bFinished = false;
-				m_delay -= (i_fDeltaTime);
+				m_delay -= (i_fDeltaTime * m_fPlaySpeed);
 				
 				if (m_delay < 0)
 				{
@@ -590,7 +601,7 @@ namespace Paris.Engine.Graphics.Animations
 			Render(m_position, i_fPriority, i_iCurrentAnimation, i_iCurrentFrame, i_animationTexture, m_bHorizontalFlipped, m_bVerticalFlipped, i_color);
 		}
 
-		public void Render(Vector2 i_vPos, float i_fPriority, int i_iCurrentAnimation, int i_iCurrentFrame, int i_animationTexture, bool i_bHorizontalFlip, bool i_bVerticalFlip, Color i_color)
+		public virtual void Render(Vector2 i_vPos, float i_fPriority, int i_iCurrentAnimation, int i_iCurrentFrame, int i_animationTexture, bool i_bHorizontalFlip, bool i_bVerticalFlip, Color i_color)
 		{
 			if (Visible)
 			{

@@ -37,6 +37,18 @@ namespace Paris.Engine.Graphics.Animations
             m_animationList = new List<Animation>();
         }
 
+        /// <summary>
+        /// Drawing scale of every frame; 1 draws the frames at their size.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public float Scale
+        {
+            get { return m_fScale; }
+            set { m_fScale = value; }
+        }
+
+        private float m_fScale = 1.0f;
+
         public List<Animation>      AnimationList
         {
             get { return m_animationList; }
@@ -127,6 +139,10 @@ namespace Paris.Engine.Graphics.Animations
                         spriteEffect |= SpriteEffects.FlipVertically;
                     }
 
+                    // The destination is the source size times Scale; the origin is in source
+                    // pixels, so the sprite grows around its anchor.
+                    Vector2 vDestSize = i_vSize * Scale;
+
                     // Overide normal texture if we found an active animation state texture
                     if (i_overrideTexture != null && i_iCurrentAnimationTexture == 0)
                     {
@@ -134,7 +150,7 @@ namespace Paris.Engine.Graphics.Animations
                                                        vRectPos,
                                                        i_vSize,
                                                        i_vPos,
-                                                       i_vSize,
+                                                       vDestSize,
                                                        i_fRotation,
                                                        vTexCenter,
                                                        spriteEffect,
@@ -149,7 +165,7 @@ namespace Paris.Engine.Graphics.Animations
                                                        vRectPos,
                                                        i_vSize,
                                                        i_vPos,
-                                                       i_vSize,
+                                                       vDestSize,
                                                        i_fRotation,
                                                        vTexCenter,
                                                        spriteEffect,

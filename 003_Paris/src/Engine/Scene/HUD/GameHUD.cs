@@ -113,6 +113,22 @@ namespace Paris.Engine.Scene.HUD
             m_fsm.Render();
         }
 
+        /// <summary>
+        /// What a camera draws of its HUD; the HUD's own Render unless a HUD adds to it.
+        /// </summary>
+        public virtual void RenderMainHUDForCamera()
+        {
+            Render();
+        }
+
+        /// <summary>
+        /// Drawn on the secondary view of a camera that has one; face to face, that view is seen
+        /// by the player on the other side.
+        /// </summary>
+        public virtual void RenderSecondaryView(bool i_bFaceToFaceMode)
+        {
+        }
+
         public virtual void RenderOverDrapes()
         {
         }

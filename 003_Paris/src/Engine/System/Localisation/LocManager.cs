@@ -46,6 +46,69 @@ namespace Paris.Engine.System.Localisation
             }
         }
         /// <summary>
+        /// One selectable language: the name of its string table (CodeName), the name shown in
+        /// the options (LanguageName) and the font its text needs (FontName).
+        /// </summary>
+        public class LanguageInfo
+        {
+            public string CodeName;
+            public string LanguageName;
+            public string FontName;
+        }
+
+        private List<LanguageInfo> m_languageList = new List<LanguageInfo>();
+
+        /// <summary>
+        /// The languages given to Init, in the order of their indexes (CurrentLanguage).
+        /// </summary>
+        public List<LanguageInfo> LanguageList
+        {
+            get { return m_languageList; }
+        }
+
+        /// <summary>
+        /// String table name of the current language, "" before a language is set.
+        /// </summary>
+        public string LanguageCodeName
+        {
+            get { return (m_languages != null && m_iCurrentLanguage >= 0 && m_iCurrentLanguage < m_languages.Length) ? m_languages[m_iCurrentLanguage] : ""; }
+        }
+
+        /// <summary>
+        /// Switches to the language with this string table name; an unknown name changes nothing.
+        /// </summary>
+        public void SetLanguage(string i_sCodeName)
+        {
+            if (m_languages != null)
+            {
+                int index = global::System.Array.IndexOf(m_languages, i_sCodeName);
+                if (index >= 0)
+                {
+                    CurrentLanguage = index;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Initializes the Manager with the display name of each language and the font (an index
+        /// in i_fontList) its text uses.
+        /// </summary>
+        public void Init(string[] l_languages, string[] i_languageNames, int[] i_languageFonts, string[] i_fontList, int i_startLanguage)
+        {
+            m_languageList.Clear();
+            for (int i = 0; i < l_languages.Length; ++i)
+            {
+                LanguageInfo info = new LanguageInfo();
+                info.CodeName = l_languages[i];
+                info.LanguageName = (i < i_languageNames.Length) ? i_languageNames[i] : l_languages[i];
+                info.FontName = (i < i_languageFonts.Length && i_languageFonts[i] < i_fontList.Length) ? i_fontList[i_languageFonts[i]] : "";
+                m_languageList.Add(info);
+            }
+
+            Init(l_languages, i_startLanguage);
+        }
+
+        /// <summary>
         /// Initializes the Manager
         /// </summary>
         /// <param name="l_languages">An array of all supported languages to be encountered, in XML file

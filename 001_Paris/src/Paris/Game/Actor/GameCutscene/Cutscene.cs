@@ -98,11 +98,11 @@ namespace Paris.Game.Actor.GameCutscene
             {
                 mFwsd = forward;
             }
-            public override Paris.Game.Actor.PrioritySettings.Priority ObjectPriority
+            public override Paris.PrioritySettings.Priority ObjectPriority
             {
                 get
                 {
-                    return global::Paris.Game.Actor.PrioritySettings.Priority.HUD;
+                    return global::Paris.PrioritySettings.Priority.OverPlayfield;
                 }
             }
             public override void Render()
@@ -203,7 +203,7 @@ namespace Paris.Game.Actor.GameCutscene
 
             // The small subtraction places the cutscene just in front of the object layer at
             // cutscene priority. ActorFade masks draw a further 0.001 lower.
-            RenderPriority = Paris.Game.Actor.PrioritySettings.GetRenderPriority(PrioritySettings.Priority.Cutscene) + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.BreakableObject) - 0.0019999999f;
+            RenderPriority = Paris.PrioritySettings.GetRenderPriority(PrioritySettings.Priority.TopMost) + GameRenderPriority.GetRenderPriority(GameRenderPriority.GamePriority.BreakableObject) - 0.0019999999f;
             base.Init();
         }
 
@@ -2478,7 +2478,7 @@ namespace Paris.Game.Actor.GameCutscene
                 var character = Scene.Active.GetGameObjectsOfType<T>().FirstOrDefault();
                 // Only the host sends the death message, so clients do not send it twice.
                 if (character != null && NetworkManagerBase.Singleton.IsHost)
-                    MessageSystem.Singleton.SendMessage(character, MessageSystem.ObjectMessage.Died, null, true, true);
+                    MessageSystem.Singleton.SendMessage(character, (int)MessageType.Died, null, true, true);
             }
 
             public override bool IsDone

@@ -35,7 +35,7 @@ namespace Paris.Game.Actor.GameCutscene
 			/// </summary>
 			private static readonly Color[]	COLORS = new Color[]	{ Color.White, Color.White };
 			private static readonly int[]	HEIGHTS = new int[]		{ 14, 14 };
-			private static readonly int[]	FONTS = new int[]		{ (int)Renderer.FontType.PixelNormal14, (int)Renderer.FontType.NormalTwo};
+			private static readonly int[]	FONTS = new int[]		{ (int)FontData.FontType.Game, (int)FontData.FontType.MenuFont};
 
 			public Styles		Style;
 			public string		Text;

@@ -6,7 +6,7 @@ using Paris.Engine.Context;
 using Paris.System.Input;
 using Paris.Engine.Audio;
 using Paris.Game.Data;
-using Paris.Engine.Graphics.Renderer;
+using static Paris.Engine.Graphics.Renderer;
 using System.Threading;
 using System.Diagnostics;
 using System.Collections.Concurrent;
@@ -672,9 +672,9 @@ namespace Paris.Game.Actor.GameCutscene
 				return;
 			}
 
-			// Any start press except the one this type excludes skips the intro and does the same
+			// Any start press skips the intro and does the same
 			// work as GotoIntro.
-			if(InputManager.Singleton.SomeonePressedStart(false,true) != ParisInputType.Right_dark_triangle
+			if(InputManager.Singleton.SomeonePressedStart(false,true) != ParisInputType.None
 				)
 			{
 						AudioManager.Singleton.StopMusic(false);

@@ -81,7 +81,7 @@ namespace Paris.Game.Actor.Objects
 			m_missionArrow.AnimationSetPath = TALKARROW;
 			m_missionArrow.Visible = false;
 
-			LinkMessage((int)NpcActorMessageType.StartMission);
+			LinkMessage((int)MessageType.StartingMission);
 
 			// Add states
 			mFsm.AddState(new F.State(StatePutHelm));

@@ -21,13 +21,6 @@ using Paris.Damage;
 
 namespace Paris.Game.Actor.Objects
 {
-    public interface IBossShieldActivator
-    {
-        bool IsFighting { get; }
-        bool IsCaptured { get; }
-        Vector3 DetectionPosition { get; }
-    }
-
     /// <summary>
     /// Boss arena shield: when a fighting, uncaptured boss enters its zone it deploys, raises
     /// beams, blocks TAG_5 bodies, keeps players inside and sends them kill messages; it drops once

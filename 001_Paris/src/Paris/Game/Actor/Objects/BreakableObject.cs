@@ -113,9 +113,9 @@ namespace Paris.Game.Actor.Objects
 			get { return base.IsValidHomingTarget && m_objectiveArrow != null; }
 		}
 		
-		public override Paris.Engine.GameRenderPriority.GamePriority GamePriority
+		public override Paris.GameRenderPriority.GamePriority GamePriority
 		{
-			get { return default(Paris.Engine.GameRenderPriority.GamePriority); }
+			get { return default(Paris.GameRenderPriority.GamePriority); }
 		}
 		
 		public override bool ShouldUpdateNetwork

@@ -113,8 +113,8 @@ namespace Paris.Game.Actor.Objects
                if (Animator.Finished)
                {
                   mTimer += deltaTime;
-                  if (Animator.BlinkType != AnimatedObject2d.BlinkTypes.Limit)
-                     Animator.BlinkType = AnimatedObject2d.BlinkTypes.Limit;
+                  if (Animator.BlinkType != AnimatedObject2d.BlinkTypes.Visibility)
+                     Animator.BlinkType = AnimatedObject2d.BlinkTypes.Visibility;
                   // With a duration of 2 this gives 1/3 × 0.1 ≈ 0.033 s per blink.
                   Animator.BlinkTime = 1 / (DISAPEAR_DURATION + 1) * 0.1f;
                   if (mTimer > DISAPEAR_DURATION)

@@ -32,9 +32,9 @@ namespace Paris.Game.Actor.Objects
             base.Init();
             m_gun.Init();
 
-            // A ReloadWeapons broadcast marks the display stale so the next Tick rebuilds it from
+            // An inventory validation broadcast marks the display stale so the next Tick rebuilds it from
             // the save.
-            LinkMessage((int)GlobalMessageType.ReloadWeapons);
+            LinkMessage((int)MessageType.Local_Inventory_Validate);
         }
 
         public override void Uninit()
@@ -47,7 +47,7 @@ namespace Paris.Game.Actor.Objects
         {
             base.ProcessMessage(i_sender, i_messageType, i_param);
 
-            if (i_messageType == (int)GlobalMessageType.ReloadWeapons)
+            if (i_messageType == (int)MessageType.Local_Inventory_Validate)
                 m_bRequireUpdate = true;
         }
 

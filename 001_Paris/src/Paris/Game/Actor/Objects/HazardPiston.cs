@@ -109,7 +109,7 @@ namespace Paris.Game.Actor.Objects
 						case PistonAnimList.CutterDown:
 							if (Animator.Finished)
 							{
-								mFsm.ChangeState((byte)States.Idle);
+								mFsm.ChangeState((byte)HazardSpoutStates.Idle);
 							}
 							break;
 						default:

@@ -540,9 +540,9 @@ namespace Paris.Game.Actor.Objects
 
         public void Cheat()
         {
-            var input = Paris.System.Input.InputManager.Singleton.SomeonePressedStart();
-            // Device_LastUsedInput means no start press this frame.
-            if (input == Paris.System.Input.ParisInputType.Device_LastUsedInput) return;
+            var input = Paris.System.Input.InputManager.Singleton.SomeonePressedStart(false);
+            // None means no start press this frame.
+            if (input == Paris.System.Input.ParisInputType.None) return;
 
             // In an offline camp, a new local player joins by pressing start.
             var scene = Scene2d.Active;
@@ -686,14 +686,14 @@ namespace Paris.Game.Actor.Objects
 
                         // Tents are updated only after the player is in Players, since a tent
                         // finds its player through GetPlayerByNetID.
-                        MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent);
+                        MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent, null, false, false);
 
                         // We will wait until the level has loaded before spawning the mid game joining player.
                         if (i_bIsNewMidGameSpawn)
                             player.WaitForGameLoad();
 
                         if (i_bIsNewMidGameSpawn)
-                            MessageSystem.Singleton.SendMessage(null, (int)MessageType.PlayerJoined, new JoinLeaveGameExtraInfo(newPlayerInfo));
+                            MessageSystem.Singleton.SendMessage(null, (int)MessageID.JoinGame, new JoinLeaveGameExtraInfo(newPlayerInfo), false, false);
 
                         // The host will need to tell this machine when to actually start synching up the 
                         if (newPlayerInfo.IsNetworkPlayer)
@@ -829,7 +829,7 @@ namespace Paris.Game.Actor.Objects
                     i_player.Camera = null;
                 }
 
-                MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent);
+                MessageSystem.Singleton.SendMessage(null, (int)MessageType.UpdateTent, null, false, false);
             }
         }
 

@@ -85,8 +85,8 @@ namespace Paris.Game.Actor.Objects
             // Joins, leaves and explicit updates all refresh the tent; PlayerSpawner sends
             // UpdateTent after a spawn or a removal.
             LinkMessage((int)MessageType.UpdateTent);
-            LinkMessage((int)MessageType.PlayerJoined);
-            LinkMessage((int)MessageType.PlayerLeft);
+            LinkMessage((int)MessageID.JoinGame);
+            LinkMessage((int)MessageID.LeaveGame);
         }
 
         public override void Uninit()
@@ -181,8 +181,8 @@ namespace Paris.Game.Actor.Objects
 
             switch (i_messageType)
             {
-                case (int)MessageType.PlayerJoined:
-                case (int)MessageType.PlayerLeft:
+                case (int)MessageID.JoinGame:
+                case (int)MessageID.LeaveGame:
                 case (int)MessageType.UpdateTent:
                     UpdateFromPlayer();
                     break;
@@ -198,7 +198,7 @@ namespace Paris.Game.Actor.Objects
             {
                 door.Position2D = ParisMath.Offset(Position2D, DoorOffset);
                 // The door's priority is set one step above the tent's in the editor.
-                door.InstancePriority = (Paris.Engine.Graphics.Playfield.PrioritySettings.Priority)((int)ObjectPriority + 1);
+                door.InstancePriority = (PrioritySettings.Priority)((int)ObjectPriority + 1);
             }
         }
     }

@@ -206,7 +206,7 @@ namespace Paris.Game.Actor.Projectiles
             {
                 // Exploding grenades get a higher update priority. StateExplode calls
                 // UpdatePriority so the change takes effect.
-                if (m_fsm.IsInState((byte)States.Explode)) return PrioritySettings.Priority.core6;
+                if (m_fsm.IsInState((byte)States.Explode)) return PrioritySettings.Priority.Top;
                 return base.ObjectPriority;
             }
         }
@@ -285,7 +285,7 @@ namespace Paris.Game.Actor.Projectiles
                 {
                     // Sent after the state is fully set up so the packet carries final values.
                     // Clients receive the throw with sendOverNetwork false, so it is not re-sent.
-                    NetworkManagerBase.Singleton.PacketMan.Write(UdpPacketLabel.ShootGrenade, new ShootGrenadeExtraInfo(gren), false);
+                    NetworkManagerBase.Singleton.PacketMan.Write((byte)GamePacketType.ShootGrenade, new ShootGrenadeExtraInfo(gren), false);
                 }
             }
 

@@ -204,7 +204,7 @@ namespace Paris.Game.Actor.Projectiles
 					// prioritize other MAPOBJECT over bullets as well
 					if (value)
 					{
-						m_ObjPriority = PrioritySettings.Priority.LVL_NEUTRAL_OBJECT;
+						m_ObjPriority = PrioritySettings.Priority.Bottom;
 
 						// Bullet shouldn't collide with jump-thru tiles
 						BodyComponent.CollideWithTiles &= ~PlayfieldMask.FALLTHRU;

@@ -1804,16 +1804,16 @@ namespace Paris.Game.HUD.SubMenu
 						switch (m_player.Type)
 						{
 							case PlayerType.Empress:
-								m_transceiverPlayer.Animator.CurrentAnimation = (int)Playfield.Characters.Empress + 1;
+								m_transceiverPlayer.Animator.CurrentAnimation = (int)PlayerType.Empress + 1;
 								break;
 							case PlayerType.King:
-								m_transceiverPlayer.Animator.CurrentAnimation = (int)Playfield.Characters.King + 1;
+								m_transceiverPlayer.Animator.CurrentAnimation = (int)PlayerType.King + 1;
 								break;
 							case PlayerType.Playertwo:
-								m_transceiverPlayer.Animator.CurrentAnimation = (int)Playfield.Characters.Player_Two + 1;
+								m_transceiverPlayer.Animator.CurrentAnimation = (int)PlayerType.Playertwo + 1;
 								break;
 							case PlayerType.PlayerBot:
-								m_transceiverPlayer.Animator.CurrentAnimation = (int)Playfield.Characters.Player_Bot + 1;
+								m_transceiverPlayer.Animator.CurrentAnimation = (int)PlayerType.PlayerBot + 1;
 								break;
 						}
 						//Set npc

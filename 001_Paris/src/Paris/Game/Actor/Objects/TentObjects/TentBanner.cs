@@ -27,7 +27,7 @@ namespace Paris.Game.Actor.Objects.TentObjects
         {
             base.Init();
 
-            LinkMessage((int)GlobalMessageType.ReloadWeapons);
+            LinkMessage((int)MessageType.Local_Inventory_Validate);
         }
 
         public override void Reset()
@@ -69,8 +69,8 @@ namespace Paris.Game.Actor.Objects.TentObjects
         {
             base.ProcessMessage(i_sender, i_messageType, i_param);
 
-            // Banners refresh on the same broadcast used for weapon reloads.
-            if (i_messageType == (int)GlobalMessageType.ReloadWeapons)
+            // Banners refresh on the inventory validation broadcast.
+            if (i_messageType == (int)MessageType.Local_Inventory_Validate)
                 m_bRequireUpdate = true;
         }
 
