@@ -210,6 +210,14 @@ namespace Paris
         /// Returns 0 to 2pi, with only a.Y choosing the side. For example, (0, -1) against UnitX
         /// gives 3pi/2. A zero vector on either side gives 0.
         /// </summary>
+        /// <summary>
+        /// Angle of the X and Y components; Z is left out.
+        /// </summary>
+        public static float Angle(this Vector3 i_vector)
+        {
+            return Angle(new Vector2(i_vector.X, i_vector.Y));
+        }
+
         public static float AngleFrom(this Vector2 a, Vector2 b)
         {
             if (a == Vector2.Zero || b == Vector2.Zero)
@@ -307,7 +315,7 @@ namespace Paris
             return (float)Math.Floor(value);
         }
 
-        public static Vector2 Round(Vector2 value)
+        public static Vector2 Round(this Vector2 value)
         {
             return new Vector2((float)Math.Round(value.X), (float)Math.Round(value.Y));
         }

@@ -192,6 +192,16 @@ namespace Paris
 
         BossROFMutation,
 
+        ActivateMissionCompletion,
+
+        DeactivateMissionCompletion,
+
+        PushDialog,
+
+        SkipCurrentScene,
+
+        Cinematic,
+
         Count
     }
 }

@@ -31,9 +31,9 @@ namespace Paris.Menu
         /// The three arrays are indexed by PartStats; Init must run before any SetStats or Render,
         /// because the slots start null.
         /// </summary>
-        private FloatString[]   m_partStats     = new FloatString[(int)PartStats.TOTAL];
-		private FloatString[]	m_newStats		= new FloatString[(int)PartStats.TOTAL];
-		private ChangeType[]	m_changeType	= new ChangeType[(int)PartStats.TOTAL];
+        private FloatString[]   m_partStats     = new FloatString[(int)PartStats.Count];
+		private FloatString[]	m_newStats		= new FloatString[(int)PartStats.Count];
+		private ChangeType[]	m_changeType	= new ChangeType[(int)PartStats.Count];
         
         private FloatString[]   m_oldElmStats   = new FloatString[(int)ElementalType.Count];
         private FloatString[]   m_newElmStats   = new FloatString[(int)ElementalType.Count];
@@ -78,7 +78,7 @@ namespace Paris.Menu
             base.Init();
 
             // Construct strings
-            for(int i = 0 ; i < (int)PartStats.TOTAL ; i++)
+            for(int i = 0 ; i < (int)PartStats.Count ; i++)
             {
                 m_partStats[i] = new FloatString();
 				m_newStats[i] = new FloatString();
@@ -91,15 +91,15 @@ namespace Paris.Menu
             
             // These slots reuse localized format strings; every other stat keeps the FloatString
             // default format.
-            m_partStats[(int)PartStats.Rate].Format = LocManager.Singleton.GetString((int)LocID.plyDmg);
-            m_partStats[(int)PartStats.Recoil].Format = LocManager.Singleton.GetString((int)LocID.plyYield);
-            m_partStats[(int)PartStats.Accuracy].Format = "{0:0.##}%";
-            m_partStats[(int)PartStats.Weight].Format = LocManager.Singleton.GetString((int)LocID.plyWeight);
+            m_partStats[(int)PartStats.SPD].Format = LocManager.Singleton.GetString((int)LocID.mnuSPDValue);
+            m_partStats[(int)PartStats.RLD].Format = LocManager.Singleton.GetString((int)LocID.mnuRLDValue);
+            m_partStats[(int)PartStats.ACC].Format = "{0:0.##}%";
+            m_partStats[(int)PartStats.WT].Format = LocManager.Singleton.GetString((int)LocID.mnuWTValue);
             
-			m_newStats[(int)PartStats.Rate].Format = LocManager.Singleton.GetString((int)LocID.plyDmg);
-			m_newStats[(int)PartStats.Recoil].Format = LocManager.Singleton.GetString((int)LocID.plyYield);
-			m_newStats[(int)PartStats.Accuracy].Format = "{0:0.##}%";
-			m_newStats[(int)PartStats.Weight].Format = LocManager.Singleton.GetString((int)LocID.plyWeight);
+			m_newStats[(int)PartStats.SPD].Format = LocManager.Singleton.GetString((int)LocID.mnuSPDValue);
+			m_newStats[(int)PartStats.RLD].Format = LocManager.Singleton.GetString((int)LocID.mnuRLDValue);
+			m_newStats[(int)PartStats.ACC].Format = "{0:0.##}%";
+			m_newStats[(int)PartStats.WT].Format = LocManager.Singleton.GetString((int)LocID.mnuWTValue);
         }
 
         public void SetElementalStats( float[] i_oldStats, float[] i_newStats, ElementalType i_activatedElementalType )
@@ -122,10 +122,10 @@ namespace Paris.Menu
             KnifeInfo kBase = ItemData.GetItemInfo<KnifeInfo>( i_baseKnife);
             KnifeInfo kNew = ItemData.GetItemInfo<KnifeInfo>( i_newKnife);
        
-            m_partStats[(int)PartStats.Damage].Value = (int)kBase.RawDamage;
-            m_partStats[(int)PartStats.Weight].Value = kBase.Weight;
-            m_newStats[(int)PartStats.Damage].Value = (int)kNew.RawDamage;
-            m_newStats[(int)PartStats.Weight].Value = kNew.Weight;
+            m_partStats[(int)PartStats.POW].Value = (int)kBase.RawDamage;
+            m_partStats[(int)PartStats.WT].Value = kBase.Weight;
+            m_newStats[(int)PartStats.POW].Value = (int)kNew.RawDamage;
+            m_newStats[(int)PartStats.WT].Value = kNew.Weight;
 
             float[] oldElmStats = new float[(int)ElementalType.Count];
             float[] newElmStats = new float[(int)ElementalType.Count];
@@ -145,7 +145,7 @@ namespace Paris.Menu
         
         private void UpdateChangeType()
         {
-			for(int i = 0 ; i < (int)PartStats.TOTAL ; i++)
+			for(int i = 0 ; i < (int)PartStats.Count ; i++)
 			{
                 // Worst is the default: a stat is None when the displayed strings match, and
                 // Better when the value moved in the direction ItemData says is good.
@@ -180,40 +180,40 @@ namespace Paris.Menu
 
                 // The range value is used as an index into the abbreviation table, so it must be a
                 // whole number within that table.
-                m_partStats[(int)PartStats.Range].StringValue = LocManager.Singleton.GetString(ItemData.GUNRANGEABBR_LOC_ID[(int)m_partStats[(int)PartStats.Range].Value]);
+                m_partStats[(int)PartStats.RNG].StringValue = LocManager.Singleton.GetString(ItemData.GUNRANGEABBR_LOC_ID[(int)m_partStats[(int)PartStats.RNG].Value]);
                 
                 if( i_bSemiAuto == true)
                 {
                     // Semi-auto weapons show "--" for rate, and the value is zeroed so the
                     // comparison treats both sides alike.
-                    m_partStats[(int)PartStats.Rate].Value = 0;
-                    m_partStats[(int)PartStats.Rate].StringValue = "--";
+                    m_partStats[(int)PartStats.SPD].Value = 0;
+                    m_partStats[(int)PartStats.SPD].StringValue = "--";
                 }
 
 				if(i_newStats != null)
 				{
-                	m_newStats[(int)PartStats.Range].StringValue = LocManager.Singleton.GetString(ItemData.GUNRANGEABBR_LOC_ID[(int)m_newStats[(int)PartStats.Range].Value]);
+                	m_newStats[(int)PartStats.RNG].StringValue = LocManager.Singleton.GetString(ItemData.GUNRANGEABBR_LOC_ID[(int)m_newStats[(int)PartStats.RNG].Value]);
 
 					if( i_bSemiAuto == true )
 					{
-						m_newStats[(int)PartStats.Rate].Value = 0;
-						m_newStats[(int)PartStats.Rate].StringValue = "--";
+						m_newStats[(int)PartStats.SPD].Value = 0;
+						m_newStats[(int)PartStats.SPD].StringValue = "--";
 					}
 				}
 
                 // Elemental damage shows only when an element is set and the base value is above
                 // 1; otherwise it shows "--".
-                if (i_elmType != ElementalType.Count && i_stats != null && i_stats[(int)PartStats.ElmDmg] > 1.0f)
+                if (i_elmType != ElementalType.Count && i_stats != null && i_stats[(int)PartStats.ELM] > 1.0f)
                 {
-                    m_partStats[(int)PartStats.ElmDmg].Format = ItemData.ELEMENT_SYMBOL[(int)i_elmType] + " +{0}";
-                    m_newStats[(int)PartStats.ElmDmg].Format = ItemData.ELEMENT_SYMBOL[(int)i_elmType] + " +{0}";
+                    m_partStats[(int)PartStats.ELM].Format = ItemData.ELEMENT_SYMBOL[(int)i_elmType] + " +{0}";
+                    m_newStats[(int)PartStats.ELM].Format = ItemData.ELEMENT_SYMBOL[(int)i_elmType] + " +{0}";
                     m_activeElmType = i_elmType;
                 }
                 else
                 {
-                    m_partStats[(int)PartStats.ElmDmg].StringValue = "--";
+                    m_partStats[(int)PartStats.ELM].StringValue = "--";
                     if (i_newStats != null)
-                        m_newStats[(int)PartStats.ElmDmg].StringValue = "--";
+                        m_newStats[(int)PartStats.ELM].StringValue = "--";
                     m_activeElmType = ElementalType.Count;
                 }
             }
@@ -257,14 +257,14 @@ namespace Paris.Menu
 			
         	int iRenderedStatIndex = 0;
 
-            int count = (int)PartStats.TOTAL;
+            int count = (int)PartStats.Count;
 			for (int i = 0 ; i < count ; i++)
 			{	
-			    if (NewDisplayMode && i == (int)PartStats.ElmDmg) // don't show elemental
+			    if (NewDisplayMode && i == (int)PartStats.ELM) // don't show elemental
 					continue;
                 if (m_bKnifeDisplay &&
-                    (i != (int)PartStats.Damage
-                        && i != (int)PartStats.Weight))
+                    (i != (int)PartStats.POW
+                        && i != (int)PartStats.WT))
 					continue;
 
 				// The old layout wraps into a second column after four rendered stats, starting
@@ -302,7 +302,7 @@ namespace Paris.Menu
 					Color valueTextColor = TEXT_COLOR;
 					// The elemental value takes its element's colour only when an element is
 					// active.
-					if (i == (int)PartStats.ElmDmg && m_activeElmType != ElementalType.Count)
+					if (i == (int)PartStats.ELM && m_activeElmType != ElementalType.Count)
 						valueTextColor = ItemData.ELMDMG_COLOR[(int)m_activeElmType];
 
 					rend.DrawTextAligned( 0, drawPos + STATS_VALUE_OFFSET, m_partStats[i].ToString(), valueTextColor, Renderer.Alignement.Right);

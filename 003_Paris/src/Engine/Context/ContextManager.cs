@@ -143,7 +143,7 @@ namespace Paris.Engine.Context
 			Normal,
 			MovingOut
 		}
-		private LoadingAnimType m_loadingAnimType;
+		protected LoadingAnimType m_loadingAnimType;
 
 		private static bool ms_bThreadedLoad = true;
 
@@ -240,7 +240,7 @@ namespace Paris.Engine.Context
 		private string m_sNextContext = "";
 		private LoadingState m_loadingState = LoadingState.None;
 
-		private AnimatedObject2d m_loadingAnimation = new AnimatedObject2d();
+		protected AnimatedObject2d m_loadingAnimation = new AnimatedObject2d();
 		private AnimatedObject2d m_loadingAnimationTruck = new AnimatedObject2d();
 
 		private Popup m_popup = new Popup();

@@ -17,6 +17,59 @@ namespace Paris.System.Helper
             return (float)(i_from + (i_to - i_from) * EaseInOut(i_linearStep, i_easeInType, i_easeOutType));
         }
 
+        /// <summary>
+        /// The value between i_from and i_to, easing in (slow start) along the whole step.
+        /// </summary>
+        public static float EaseIn(double i_from, double i_to, double i_linearStep, EasingType i_type)
+        {
+            return (float)(i_from + (i_to - i_from) * EaseIn(i_linearStep, i_type));
+        }
+
+        /// <summary>
+        /// The value between i_from and i_to, easing out (slow end) along the whole step.
+        /// </summary>
+        public static float EaseOut(double i_from, double i_to, double i_linearStep, EasingType i_type)
+        {
+            return (float)(i_from + (i_to - i_from) * EaseOut(i_linearStep, i_type));
+        }
+
+        public static float EaseIn(double i_linearStep, EasingType i_type)
+        {
+            switch (i_type)
+            {
+                case EasingType.Step:
+                    return i_linearStep < 0.5 ? 0 : 1;
+                case EasingType.Linear:
+                    return (float)i_linearStep;
+                case EasingType.Sine:
+                    return (float)(Math.Sin(i_linearStep * Math.PI / 2 - Math.PI / 2) + 1);
+                case EasingType.Quadratic:
+                    return (float)Math.Pow(i_linearStep, 2);
+                case EasingType.Cubic:
+                    return (float)Math.Pow(i_linearStep, 3);
+                case EasingType.Quartic:
+                    return (float)Math.Pow(i_linearStep, 4);
+                case EasingType.Quintic:
+                    return (float)Math.Pow(i_linearStep, 5);
+                case EasingType.Back:
+                    return (float)(i_linearStep * i_linearStep * ((BACK_OVERSHOOT + 1) * i_linearStep - BACK_OVERSHOOT));
+            }
+            return (float)i_linearStep;
+        }
+
+        /// <summary>
+        /// The ease-in curve mirrored: EaseOut(s) = 1 - EaseIn(1 - s).
+        /// </summary>
+        public static float EaseOut(double i_linearStep, EasingType i_type)
+        {
+            return 1.0f - EaseIn(1.0 - i_linearStep, i_type);
+        }
+
+        /// <summary>
+        /// How far Back goes past its ends (the usual 1.70158, about 10 percent).
+        /// </summary>
+        private const double BACK_OVERSHOOT = 1.70158;
+
         public static float EaseInOut(double i_linearStep, EasingType i_easeInType, EasingType i_easeOutType)
         {
             return i_linearStep < 0.5 ? EaseInOut(i_linearStep, i_easeInType) : EaseInOut(i_linearStep, i_easeOutType);
@@ -40,6 +93,8 @@ namespace Paris.System.Helper
                     return PowerEaseInOut(i_linearStep, 4);
                 case EasingType.Quintic:
                     return PowerEaseInOut(i_linearStep, 5);
+                case EasingType.Back:
+                    return i_linearStep < 0.5 ? EaseIn(i_linearStep * 2, EasingType.Back) / 2 : 0.5f + EaseOut(i_linearStep * 2 - 1, EasingType.Back) / 2;
             }
             return (float)i_linearStep;
         }

@@ -11,6 +11,10 @@ namespace Paris.System.Helper
         Quadratic,
         Cubic,
         Quartic,
-        Quintic
+        Quintic,
+        /// <summary>
+        /// Backs off past the start before moving on (overshoots the end when easing out).
+        /// </summary>
+        Back
     }
 }

@@ -127,6 +127,24 @@ namespace Paris.System.Helper
             return i_sPath;
         }
 
+        /// <summary>
+        /// The name with every character a file name cannot hold replaced by '_', e.g. "a:b"
+        /// gives "a_b".
+        /// </summary>
+        public static string RemoveInvalidCharacters(string i_sName)
+        {
+            char[] invalid = global::System.IO.Path.GetInvalidFileNameChars();
+            char[] result = i_sName.ToCharArray();
+            for (int i = 0; i < result.Length; ++i)
+            {
+                if (global::System.Array.IndexOf(invalid, result[i]) >= 0)
+                {
+                    result[i] = '_';
+                }
+            }
+            return new string(result);
+        }
+
         #endregion
     }
 }

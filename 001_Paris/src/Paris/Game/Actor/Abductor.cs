@@ -196,7 +196,7 @@ namespace Paris.Game.Actor
                 }
                 // Gib damage still reaches the abductor even when the hostage takes the hit, so an
                 // explosive can kill both at once.
-                if (!cancelledDamageDone || i_dmg.TypeOfDamage == DamageType.Gib)
+                if (!cancelledDamageDone || i_dmg.TypeOfDamage == DamageType.Normal)
                     bDamageDone = base.DoDamage(i_hurtFrom, i_dmg);
                 if (m_bDamageDoneLocally)
                 {                                   

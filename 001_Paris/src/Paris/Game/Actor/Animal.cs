@@ -496,12 +496,12 @@ namespace Paris.Game.Actor
           Player player = PlayerSpawner.Singleton.GetPlayerByID( m_iLastDamageFrom );
           if( player != null )
           {
-            int animalsKilled = (int)StatsManagerBase.Singleton.IncrementStat( player.CurrentSave, StatsType.CountAnimalsKilled, 1 );
+            int animalsKilled = (int)StatsManagerBase.Singleton.IncrementStat( player.CurrentSave, (int)GameStatsID.AnimalKills, 1 );
             // The threshold is read from the achievement table, so editing that table changes when
             // this achievement unlocks.
-            if( animalsKilled >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementsType.SlicedBy1729].m_iRequirement )
+            if( animalsKilled >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.Poacher].m_iRequirement )
             {
-              AchievementManager.Singleton.UnlockAchievement( AchievementsType.SlicedBy1729, player.PlayerNetID );
+              AchievementManager.Singleton.UnlockAchievement( (int)AchievementID.Poacher, player.PlayerNetID );
             }
           }
         }

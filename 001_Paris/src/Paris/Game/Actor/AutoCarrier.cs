@@ -158,7 +158,7 @@ namespace Paris.Game.Actor
             if (stateStep == FSM.StateStep.Constructor)
             {
                 MKDamageInfo dmg = new MKDamageInfo(
-                    this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.PROJECTILE);
+                    this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.Normal);
 
                 Player target = GetTargetPlayer();
                 // With no target the aim point is the muzzle pushed 20 along Z, giving a fallback

@@ -264,7 +264,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)Capygirl_riderAnimList.WalkCycle;
+                    Animator.CurrentAnimation = (int)Capygirl_riderAnimList.Walk;
                     SetWalkSpeed(0f, WALK_SPEED);
                     break;
                 
@@ -358,7 +358,7 @@ namespace Paris.Game.Actor
 
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)Capygirl_riderAnimList.DamagedAir;
+                Animator.CurrentAnimation = (int)Capygirl_riderAnimList.Die;
 
                 // spawn capybara
                 CapyBara capybara = GameObjectPoolManager.Singleton.SpawnObject(CAPY_PROJECT, Position, false, false) as CapyBara;

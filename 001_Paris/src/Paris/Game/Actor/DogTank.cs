@@ -354,7 +354,7 @@ namespace Paris.Game.Actor
                     // The body is disabled while locked, so it takes no physics or collision until
                     // the fight starts.
                     m_bodyComponent.Enabled = false;
-                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankLocked;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankCrate;
                     break;
                 case FSM.StateStep.Tick:
                     if (IsPlayerInZone(GetFightZone()))
@@ -376,7 +376,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankNormal;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankIdle;
                     mTimer = 0;
                     break;
                 case FSM.StateStep.Tick:
@@ -547,11 +547,11 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Render:
                     if (Animator.CurrentAnimation == (byte)DogtankAnimList.DogTankShootCycle)
                     {
-                        Animator.Render(mMaskRenderPriority, (byte)DogtankAnimList.DogTankShootMask, Animator.CurrentFrameID);
+                        Animator.Render(mMaskRenderPriority, (byte)DogtankAnimList.DogTankShootCycleMask, Animator.CurrentFrameID);
                         // The overlay is placed one step further in front of the mask, keeping the
                         // order missile, mask, overlay.
                         m_overlay.Render(mMaskRenderPriority - 0.0009999999f,
-                            (byte)DogtankAnimList.DogTankShootMask, Animator.CurrentFrameID);
+                            (byte)DogtankAnimList.DogTankShootCycleMask, Animator.CurrentFrameID);
                     }
                     break;
                 case FSM.StateStep.Destructor:
@@ -564,7 +564,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankMinisShooting;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankSmallmissileShoot;
                     // Small missiles have no separate opening shot, so the counter starts at the
                     // full length. The first Shoot call then uses index 4 - 4 = 0.
                     m_iShotsToFire = MINISHOT_ANGLE.Length;
@@ -750,7 +750,7 @@ namespace Paris.Game.Actor
         {
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankChargeBegin;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankDash;
                 Xdest = GetSideZonePosX(false, true);
                 // The base walk Init runs first, and the charge animation and speed are then
                 // applied over what it set.
@@ -772,7 +772,7 @@ namespace Paris.Game.Actor
             switch(i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankBarking;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankBark;
                     // mTimer is reused here as a loop counter rather than seconds. With a value of
                     // 2, the bark animation plays three times before moving on.
                     mTimer = 2f;
@@ -819,7 +819,7 @@ namespace Paris.Game.Actor
 
             if (i_stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankWalkCycle;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankWalk;
                 SetWalkSpeed(0f, WALK_SPEED);
             }
         }
@@ -837,7 +837,7 @@ namespace Paris.Game.Actor
                     // Add boss to stat system
                     if ((byte)m_fsm.PreviousState != (byte)States.Dead)
                     {
-                        MKStats.Singleton.IncrementStatAll(StatID.DafneBoss);
+                        StatsManagerBase.Singleton.IncrementStatAll((int)GameStatsID.DogTankBossKill, 1);
                     }
                     break;
                 case FSM.StateStep.Tick:
@@ -862,7 +862,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     base.StateEnter(i_stateStep, i_fDeltaTime);
-                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankEnter;
+                    Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankAwake;
                     break;
                 case FSM.StateStep.Tick:
                     if (IsVisibleOnScreen && Animator.CurrentFrameID == 22 && Animator.HasJustChangedFrame)
@@ -890,7 +890,7 @@ namespace Paris.Game.Actor
         {
             base.StateTurn(stateStep, deltaTime);
             if (stateStep == FSM.StateStep.Constructor)
-                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnBegin;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurn;
             else if (stateStep == FSM.StateStep.Tick)
             {
                 if (IsVisibleOnScreen && Animator.CurrentFrameID == 12 && Animator.HasJustChangedFrame)
@@ -902,7 +902,7 @@ namespace Paris.Game.Actor
         {
             base.StateExit(stateStep, deltaTime);
             if (stateStep == FSM.StateStep.Constructor)
-                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankTurnEnd;
+                Animator.CurrentAnimation = (byte)DogtankAnimList.DogTankExit;
             else if (stateStep == FSM.StateStep.Tick)
             {
                 if (IsVisibleOnScreen && Animator.CurrentFrameID == 11 && Animator.HasJustChangedFrame)

@@ -189,7 +189,7 @@ namespace Paris.Game.Actor
 		{
 			get
 			{
-				if (NetworkManagerBase.Singleton != null && NetworkManagerBase.Singleton.CurrentNetState == NetworkSessionState.InGame)
+				if (NetworkManagerBase.Singleton != null && NetworkManagerBase.Singleton.CurrentNetState == NetworkSessionState.Playing)
 				{
 					// While in game, dead enemies are sent only by the peer that dealt the killing
 					// damage; live ones only by the host and only within player reach.
@@ -241,7 +241,7 @@ namespace Paris.Game.Actor
 
 		protected override MKDamageInfo GetShootDmg()
 		{
-			return new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.Physical, false);
+			return new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.Normal, false);
 		}
 
 		protected Projectile ShootElementalPuff(Vector3 offset, Vector3 speed, MKDamageInfo dmg)
@@ -451,7 +451,7 @@ namespace Paris.Game.Actor
 
 		protected virtual void StartZoneDamage()
 		{
-			StartZoneDamage(CollisionBox, new MKDamageInfo(this, BodyRawDamage, BodyElementalDamage, BodyElementalDamageType, DamageType.Physical, false));
+			StartZoneDamage(CollisionBox, new MKDamageInfo(this, BodyRawDamage, BodyElementalDamage, BodyElementalDamageType, DamageType.Normal, false));
 		}
 
 		public override bool DoDamage(GameObject2d i_hurtFrom, DamageInfo i_dmg)
@@ -725,13 +725,13 @@ namespace Paris.Game.Actor
 
 							if (!(this is Animal))
 							{
-								var totalKills = (int)StatsManagerBase.Singleton.IncrementStat(player.CurrentSave, (int)GameStatsID.Kills, 1);
+								var totalKills = (int)StatsManagerBase.Singleton.IncrementStat(player.CurrentSave, (int)GameStatsID.EnemyKills, 1);
 
-								if (totalKills >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementsData.Achievement.FirstKill].m_iRequirement)
-									AchievementManager.Singleton.UnlockAchievement((int)AchievementsData.Achievement.FirstKill, player.PlayerNetID);
+								if (totalKills >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.Executioner].m_iRequirement)
+									AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Executioner, player.PlayerNetID);
 
-								if (totalKills >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementsData.Achievement.Killmaster].m_iRequirement)
-									AchievementManager.Singleton.UnlockAchievement((int)AchievementsData.Achievement.Killmaster, player.PlayerNetID);
+								if (totalKills >= AchievementsData.ACHIEVEMENTINFO[(int)AchievementID.GrimReaper].m_iRequirement)
+									AchievementManager.Singleton.UnlockAchievement((int)AchievementID.GrimReaper, player.PlayerNetID);
 							}
 						}
 					}

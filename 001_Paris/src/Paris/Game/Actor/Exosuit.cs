@@ -220,7 +220,7 @@ namespace Paris.Game.Actor
 
         public override int JumpAnimation
         {
-            get { return (int)ExosuitAnimList.Jump; }
+            get { return (int)ExosuitAnimList.JumpA; }
         }
 
         public override byte JumpState
@@ -441,7 +441,7 @@ namespace Paris.Game.Actor
             {
                 if ( m_fChainLengthRatio > 0.0f )
                 {
-                    Rectangle rect = Animator.AnimationData.AnimationList[(int)ExosuitAnimList.PunchChain].frame[0].rect;
+                    Rectangle rect = Animator.AnimationData.AnimationList[(int)ExosuitAnimList.Claw].frame[0].rect;
                     Vector2 rectSize = new Vector2( rect.Width, rect.Height );
                     float curveLength = GetChainLength( m_fChainLengthRatio );
                     Vector2 extentToAdd = new Vector2( curveLength, 0.0f );
@@ -492,7 +492,7 @@ namespace Paris.Game.Actor
 
                 float renderPriority = GetRenderPriority();
 
-                Rectangle rect = Animator.AnimationData.AnimationList[(int)ExosuitAnimList.PunchChain].frame[0].rect;
+                Rectangle rect = Animator.AnimationData.AnimationList[(int)ExosuitAnimList.Claw].frame[0].rect;
                 Vector2 rectSize = new Vector2( rect.Width, rect.Height );
                 Vector2 rectCenter = new Vector2( rect.Width / 2, rect.Height / 2 );
 
@@ -512,17 +512,17 @@ namespace Paris.Game.Actor
 
                 #endregion
 
-                Animator.AnimationData.Render( Position2D + offset + extentToAdd + centerOffset, (int)ExosuitAnimList.PunchChain, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority );
+                Animator.AnimationData.Render( Position2D + offset + extentToAdd + centerOffset, (int)ExosuitAnimList.Claw, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority );
 
                 if ( IsUnderFlashRatio && m_overlay.IsBlinking || m_colorFXStep < 1.0f )
                 {
                     Color fxColor = m_colorFXStep < 1.0f ? m_colorFX : m_overlay.BlinkColor;
 
-                    Animator.AnimationData.Render( Position2D + offset + extentToAdd + centerOffset, (int)ExosuitAnimList.PunchChain, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority, fxColor );
+                    Animator.AnimationData.Render( Position2D + offset + extentToAdd + centerOffset, (int)ExosuitAnimList.Claw, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority, fxColor );
                 }
 
                 //continue to draw the chain until we reach the start again
-                Rectangle parentRect = Animator.AnimationData.AnimationList[(int)ExosuitAnimList.ChainChain].frame[0].rect;
+                Rectangle parentRect = Animator.AnimationData.AnimationList[(int)ExosuitAnimList.Chain].frame[0].rect;
                 // Links are laid back from the fist toward the body. One extra link width is added
                 // so the run overlaps the body end instead of leaving a gap.
                 float distForChainLinksToRender = Math.Abs( extentToAdd.X ) - rectCenter.X + parentRect.Width;
@@ -540,12 +540,12 @@ namespace Paris.Game.Actor
                 {
                     distForChainLinksToRender -= midSectionRectSize.X;
                     // Links go slightly behind the fist so the fist covers the join.
-                    Animator.AnimationData.Render( Position2D + offset + midSectionDist, (int)ExosuitAnimList.ChainChain, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority - 0.0009999999f );
+                    Animator.AnimationData.Render( Position2D + offset + midSectionDist, (int)ExosuitAnimList.Chain, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority - 0.0009999999f );
                     if ( IsUnderFlashRatio && m_overlay.IsBlinking || m_colorFXStep < 1.0f )
                     {
                         Color fxColor = m_colorFXStep < 1.0f ? m_colorFX : m_overlay.BlinkColor;
 
-                        Animator.AnimationData.Render( Position2D + offset + midSectionDist, (int)ExosuitAnimList.ChainChain, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority - 0.0009999999f, fxColor );
+                        Animator.AnimationData.Render( Position2D + offset + midSectionDist, (int)ExosuitAnimList.Chain, 0, Animator.CurrentAnimationTexture, !bFacingRight, false, 0.0f, renderPriority - 0.0009999999f, fxColor );
                     }
 
                     midSectionDist.X -= ( bFacingRight ? midSectionRectSize.X : -midSectionRectSize.X );
@@ -553,7 +553,7 @@ namespace Paris.Game.Actor
 
                 // Only during PunchA is the chain-hand overlay synced to the current frame; in
                 // other punch animations animation 0, frame 0 is passed.
-                int punchAnimID = (Animator.CurrentAnimation == (int)ExosuitAnimList.PunchA) ? (int)ExosuitAnimList.Overlay_ChainHand : 0;
+                int punchAnimID = (Animator.CurrentAnimation == (int)ExosuitAnimList.PunchA) ? (int)ExosuitAnimList.ArmOverlayA : 0;
                 int punchFrameID = (Animator.CurrentAnimation == (int)ExosuitAnimList.PunchA) ? Animator.CurrentFrameID : 0;
 
                 // Add hand
@@ -739,7 +739,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     BodyComponent.Enabled = false;
-                    Animator.CurrentAnimation = (int)ExosuitAnimList.Cinematic;
+                    Animator.CurrentAnimation = (int)ExosuitAnimList.Still;
                     break;
 
                 case FSM.StateStep.Tick:
@@ -963,7 +963,7 @@ namespace Paris.Game.Actor
                                     // extend, so the punch does no damage during the wind-up.
                                     // DamageID is set to Int32.MinValue for every new damage info
                                     // here.
-                                    m_attackBoxDmgInfo = new MKDamageInfo( this, (float)FulguropointDmg, (float)FulguropointDmgElm, ElementalDamageType, DamageType.Melee, false );
+                                    m_attackBoxDmgInfo = new MKDamageInfo( this, (float)FulguropointDmg, (float)FulguropointDmgElm, ElementalDamageType, DamageType.Normal, false );
                                     m_attackBoxDmgInfo.DamageID = Int32.MinValue;
                                     if ( IsVisibleOnScreen )
                                         AudioManager.Singleton.PlaySound( 74 );
@@ -1017,7 +1017,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.SwordattackA;
-                    m_attackBoxDmgInfo = new MKDamageInfo( this, (float)SwordDmgRaw, (float)SwordDmgElm, ElementalDamageType, DamageType.Melee, false );
+                    m_attackBoxDmgInfo = new MKDamageInfo( this, (float)SwordDmgRaw, (float)SwordDmgElm, ElementalDamageType, DamageType.Normal, false );
                     m_attackBoxDmgInfo.DamageID = Int32.MinValue;
                     break;
 
@@ -1077,7 +1077,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     Animator.CurrentAnimation = (int)ExosuitAnimList.SwordplantA;
-                    m_attackBoxDmgInfo = new MKDamageInfo( this, (float)SwordDmgRaw, (float)SwordDmgElm, ElementalDamageType, DamageType.Melee, false );
+                    m_attackBoxDmgInfo = new MKDamageInfo( this, (float)SwordDmgRaw, (float)SwordDmgElm, ElementalDamageType, DamageType.Normal, false );
                     m_attackBoxDmgInfo.DamageID = Int32.MinValue;
                     break;
 
@@ -1109,7 +1109,7 @@ namespace Paris.Game.Actor
                                     }
 
                                     // Elemental FX
-                                    MKDamageInfo dmgInfo = new MKDamageInfo( this, (float)SwordPlantDmgRaw, (float)SwordPlantDmgElm, ElementalDamageType, DamageType.Fire );
+                                    MKDamageInfo dmgInfo = new MKDamageInfo( this, (float)SwordPlantDmgRaw, (float)SwordPlantDmgElm, ElementalDamageType, DamageType.Normal );
                                     // Two puffs, one each way. A fresh copy of the damage info is
                                     // made after each shot so the two puffs don't share one
                                     // instance.
@@ -1123,22 +1123,22 @@ namespace Paris.Game.Actor
                                     // extra sound.
                                     switch ( (int)ElementalDamageType )
                                     {
-                                        case (int)ElementalType.Fire:
+                                        case (int)ElementalType.Incendiary:
                                             if ( IsVisibleOnScreen )
                                                 AudioManager.Singleton.PlaySound( 86 );
                                             break;
 
-                                        case (int)ElementalType.Ice:
+                                        case (int)ElementalType.Cryogenic:
                                             if ( IsVisibleOnScreen )
                                                 AudioManager.Singleton.PlaySound( 151 );
                                             break;
 
-                                        case (int)ElementalType.Poison:
+                                        case (int)ElementalType.Caustic:
                                             if ( IsVisibleOnScreen )
                                                 AudioManager.Singleton.PlaySound( 33 );
                                             break;
 
-                                        case (int)ElementalType.Electric:
+                                        case (int)ElementalType.Electrical:
                                             if ( IsVisibleOnScreen )
                                                 AudioManager.Singleton.PlaySound( 56 );
                                             break;
@@ -1180,7 +1180,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     if ( UpdateTarget( false ) )
                         HorizontalFlipped = !IsTargetOnRight();
-                    Animator.CurrentAnimation = (int)ExosuitAnimList.Enter;
+                    Animator.CurrentAnimation = (int)ExosuitAnimList.Appear;
                     break;
 
                 case FSM.StateStep.Tick:
@@ -1202,7 +1202,7 @@ namespace Paris.Game.Actor
             switch ( i_stateStep )
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)ExosuitAnimList.Exit;
+                    Animator.CurrentAnimation = (int)ExosuitAnimList.Retreat;
                     break;
 
                 case FSM.StateStep.Tick:
@@ -1301,7 +1301,7 @@ namespace Paris.Game.Actor
             base.StateDead( i_stateStep, i_fDeltaTime );
             if ( i_stateStep == FSM.StateStep.Constructor )
             {
-                Animator.CurrentAnimation = (int)ExosuitAnimList.Death;
+                Animator.CurrentAnimation = (int)ExosuitAnimList.Die;
 
                 if ( IsVisibleOnScreen )
                     AudioManager.Singleton.PlaySound( 63 );

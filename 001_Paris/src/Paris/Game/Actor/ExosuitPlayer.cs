@@ -180,7 +180,7 @@ namespace Paris.Game.Actor
             m_overlay.BlinkType = AnimatedObject2d.BlinkTypes.Visibility;
             // Body contact damage is the default attack. Punch and slash swap it out in their Init
             // and put it back in their Exit.
-            m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.None, false);
+            m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.Normal, false);
             m_fsm.SetState((byte)ExosuitPlayerStates.ExoIdle);
         }
 
@@ -286,7 +286,7 @@ namespace Paris.Game.Actor
                 float length = GetChainLength(chainLengthRatio);
                 float depth = GetRenderPriority();
 
-                Rectangle chainPiece = Animator.AnimationData.AnimationList[(int)Exosuit_emptyAnimList.PunchChain_hit].frame[0].rect;
+                Rectangle chainPiece = Animator.AnimationData.AnimationList[(int)Exosuit_emptyAnimList.Claw].frame[0].rect;
                 Vector2 chainPieceSize = new Vector2(chainPiece.Width, chainPiece.Height);
                 Vector2 chainPieceOriginTopLeft = new Vector2(chainPiece.Width / 2, chainPiece.Height / 2);
                 Vector2 chainPieceSpeed = new Vector2(length, 0);
@@ -303,10 +303,10 @@ namespace Paris.Game.Actor
                 }
 
                 //render head
-                Animator.AnimationData.Render(Position2D + topLeftOffsetRelativToSpawn + chainPieceSpeed + topLeftOffsetRelativeToChainPiece, (int)Exosuit_emptyAnimList.PunchChain_head, 0, Animator.CurrentAnimationTexture,
+                Animator.AnimationData.Render(Position2D + topLeftOffsetRelativToSpawn + chainPieceSpeed + topLeftOffsetRelativeToChainPiece, (int)Exosuit_emptyAnimList.Claw, 0, Animator.CurrentAnimationTexture,
                 !faceRight, false, 0f, depth);
 
-                Rectangle link = Animator.AnimationData.AnimationList[(int)Exosuit_emptyAnimList.PunchChain].frame[0].rect;
+                Rectangle link = Animator.AnimationData.AnimationList[(int)Exosuit_emptyAnimList.Chain].frame[0].rect;
                 // Length still to be covered with links, measured from the head back toward the
                 // suit. It includes one extra link width so the chain reaches the launch point.
                 float todo = Math.Abs(chainPieceSpeed.X) - chainPieceOriginTopLeft.X + link.Width;
@@ -321,7 +321,7 @@ namespace Paris.Game.Actor
                 {
                     todo -= linkSize.X;
                     //render link
-                    Animator.AnimationData.Render(Position2D + topLeftOffsetRelativToSpawn + accumulated, (int)Exosuit_emptyAnimList.PunchChain, 0, Animator.CurrentAnimationTexture,
+                    Animator.AnimationData.Render(Position2D + topLeftOffsetRelativToSpawn + accumulated, (int)Exosuit_emptyAnimList.Chain, 0, Animator.CurrentAnimationTexture,
                     !faceRight, false, 0f, depth - 0.001f);
                     accumulated.X -= faceRight ? linkSize.X : -linkSize.X;
                 }
@@ -357,7 +357,7 @@ namespace Paris.Game.Actor
                 // retraction, so the default attack box is used.
                 if (chainLengthRatio > 0)
                 {
-                    Rectangle chainPiece = Animator.AnimationData.AnimationList[(int)Exosuit_emptyAnimList.PunchChain_hit].frame[0].rect;
+                    Rectangle chainPiece = Animator.AnimationData.AnimationList[(int)Exosuit_emptyAnimList.Claw].frame[0].rect;
                     Vector2 chainPieceSize = new Vector2(chainPiece.Width, chainPiece.Height);
 
                     float length = GetChainLength(chainLengthRatio);
@@ -590,7 +590,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Falling;
+                    Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.JumpD;
                     break;
 
                 case FSM.StateStep.Tick:
@@ -626,7 +626,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Land;
+                    Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.JumpE;
                     // Horizontal speed is stopped so the suit does not slide during the landing
                     // animation.
                     StopXSpeed();
@@ -657,7 +657,7 @@ namespace Paris.Game.Actor
                     StopXSpeed();
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.PunchA;
                     chainLengthRatio = 0;
-                    m_attackBoxDmgInfo = new MKDamageInfo(this, PUNCH_DMG, 0f, ElementalType.Count, DamageType.None, false);
+                    m_attackBoxDmgInfo = new MKDamageInfo(this, PUNCH_DMG, 0f, ElementalType.Count, DamageType.Normal, false);
                     break;
 
                 case FSM.StateStep.Tick:
@@ -707,7 +707,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Destructor:
                     // Body contact damage and a retracted chain are restored however the punch
                     // ends, including when it is interrupted by a hurt state.
-                    m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.None, false);
+                    m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.Normal, false);
                     chainLengthRatio = 0;
                     break;
 
@@ -723,7 +723,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     StopXSpeed();
                     Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.SwordAttackA;
-                    m_attackBoxDmgInfo = new MKDamageInfo(this, SLASH_DMG, 0f, ElementalType.Count, DamageType.None, false);
+                    m_attackBoxDmgInfo = new MKDamageInfo(this, SLASH_DMG, 0f, ElementalType.Count, DamageType.Normal, false);
                     break;
 
                 case FSM.StateStep.Tick:
@@ -766,7 +766,7 @@ namespace Paris.Game.Actor
 
                 case FSM.StateStep.Destructor:
                     // Body contact damage is restored however the slash ends.
-                    m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.None, false);
+                    m_attackBoxDmgInfo = new MKDamageInfo(this, BODY_DMG, 0f, ElementalType.Count, DamageType.Normal, false);
                     break;
                 default:
                     break;
@@ -788,7 +788,7 @@ namespace Paris.Game.Actor
                         BodyComponent.Displacement.Acceleration = new Vector3(0, BodyComponent.Displacement.Acceleration.Y, BodyComponent.Displacement.Acceleration.Z);
                         BodyComponent.Displacement.MaxSpeed = new Vector3(impulse.X, BodyComponent.Displacement.MaxSpeed.Y, BodyComponent.Displacement.MaxSpeed.Z);
                         BodyComponent.Displacement.Speed = impulse;
-                        Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.FrontHurt;
+                        Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Hurt;
 
                         if (IsVisibleOnScreen)
                         {
@@ -827,7 +827,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case Paris.System.FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.FatalDeath;
+                    Animator.CurrentAnimation = (int)Exosuit_emptyAnimList.Death;
                     MegaBigExplosionFX.SpawnWithActor(this, 12, null, BigExplosionFX.Patterns.ExosuitDeath);
                     // The last frame is held, then the body is hidden once the animation finishes,
                     // leaving only the explosion.

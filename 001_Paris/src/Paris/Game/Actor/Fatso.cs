@@ -128,7 +128,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case Paris.System.FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Belltap;
+                    Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Bellyclap;
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound((int)SndID.FatsoClaps);
                     break;
@@ -211,7 +211,7 @@ namespace Paris.Game.Actor
 
             if (i_stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Dead;
+                Animator.CurrentAnimation = (int)AnimationData.FatsoAnimList.Death;
             }
         }
     }

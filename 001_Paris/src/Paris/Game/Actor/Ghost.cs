@@ -143,7 +143,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case Paris.System.FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Idle;
+                    Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Fly;
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
                     break;
                 case Paris.System.FSM.FSM.StateStep.Tick:
@@ -168,7 +168,7 @@ namespace Paris.Game.Actor
             base.StateDead(stateStep, deltaTime);
             if(stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Dead;
+                Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Die;
             }
         }
 
@@ -177,7 +177,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case Paris.System.FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Idle;
+                    Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Fly;
                     break;
 
                 case Paris.System.FSM.FSM.StateStep.Tick:
@@ -276,7 +276,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
-                    Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Turn;
+                    Animator.CurrentAnimation = (int)AnimationData.GhostAnimList.Fly;
                     break;
                 case FSM.StateStep.Tick:
                     if (Animator.Finished)

@@ -780,7 +780,7 @@ namespace Paris.Game.Actor
 
                         MKDamageInfo dmg = new MKDamageInfo(
                             this, Harrier.BOMB_RAM_DMG, Harrier.BOMB_ELM_DMG, Harrier.BOMB_ELM_TYPE,
-                            DamageType.Melee, false);
+                            DamageType.Normal, false);
                         // A zero offset and zero speed are passed, so the bomb starts at the jet's
                         // own position.
                         this.Shoot(Vector3.Zero, Vector3.Zero, ProjectileSettingType.HarrierBomb, dmg);
@@ -837,7 +837,7 @@ namespace Paris.Game.Actor
                     // The engine flames deal damage
                     this.m_attackBoxDmgInfo = new MKDamageInfo(
                         this, Harrier.ENGINE_RAW_DAMAGE, Harrier.ENGINE_ELM_DAMAGE,
-                        Harrier.ENGINE_ELM_TYPE, DamageType.Ballistic);
+                        Harrier.ENGINE_ELM_TYPE, DamageType.Normal);
                     // Special damage id make be able to make repeat damage
                     // but still unable to damage more than once actroes
                     // frames.
@@ -1405,7 +1405,7 @@ namespace Paris.Game.Actor
 
                         //Smooth position On Y
                         Vector3 posi = this.Position;
-                        posi.Y = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Quad, EasingType.Quint);
+                        posi.Y = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Quadratic, EasingType.Quintic);
                         this.Position = posi;
 
                         // Strafe once arrived
@@ -1464,7 +1464,7 @@ namespace Paris.Game.Actor
                     this.mLerpTime = ParisMath.Clamp(this.mLerpTime + (deltaTime / this.mTimer), 0f, 1f);
 
                     Vector3 posi = this.Position;
-                    posi.X = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Quad, EasingType.Quint);
+                    posi.X = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Quadratic, EasingType.Quintic);
                     this.Position = posi;
 
                     this.CycleEngineAnim();
@@ -1520,7 +1520,7 @@ namespace Paris.Game.Actor
                         {
                             MKDamageInfo dmg = new MKDamageInfo(
                                 this, BARON_GRENADE_RAW_DMG, BARON_GRENADE_ELM_DMG,
-                                BARON_GRENADE_ELM_TYPE, DamageType.Ballistic);
+                                BARON_GRENADE_ELM_TYPE, DamageType.Normal);
 
                             // Even throws are short, flat lobs (300 at -π/10); odd throws are
                             // higher, stronger lobs (475 at -π/4). For example, throw 0 leaves at
@@ -1644,8 +1644,8 @@ namespace Paris.Game.Actor
                     if (m_fsm.PreviousState != (byte)States.Dead
                         && this.IsBaron)
                     {
-                        StatsManagerBase.Singleton.IncrementStatAll(CharacterStat.KilledBosses);
-                        AchievementManager.Singleton.UnlockAchievementAll(Achievements.A100_KillBoss);
+                        StatsManagerBase.Singleton.IncrementStatAll((int)GameStatsID.HarrierBossKill, 1);
+                        AchievementManager.Singleton.UnlockAchievementAll((int)AchievementID.BaronBashing);
                     }
                     break;
 

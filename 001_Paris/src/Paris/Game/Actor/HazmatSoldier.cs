@@ -127,7 +127,7 @@ namespace Paris.Game.Actor
                                 // A fresh damage info is created for each burst, so the attack box
                                 // deals damage only during the loop and end animations. It is
                                 // cleared before returning to idle.
-                                m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.ENEMY);
+                                m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.Normal);
                                 // The int.MinValue DamageID applies to every hit of this burst.
                                 m_attackBoxDmgInfo.DamageID = int.MinValue;
                             }
@@ -163,7 +163,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)HazmatsoldierAnimList.Death;
+                    Animator.CurrentAnimation = (int)HazmatsoldierAnimList.FlamethrowerDeath;
                     if (IsVisibleOnScreen)
                     {
                         // The looping flame sound is stopped only when the soldier dies on screen.

@@ -60,7 +60,7 @@ namespace Paris.Game.Actor
 
         public override int JumpAnimation
         {
-            get { return (int)AnimationData.HopperAnimList.Jump; }
+            get { return (int)AnimationData.HopperAnimList.JumpA; }
         }
 
         public override byte JumpState
@@ -160,7 +160,7 @@ namespace Paris.Game.Actor
                 BodyComponent.Displacement.Speed = Vector3.Zero;
                 BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
 
-                Animator.CurrentAnimation = (int)AnimationData.HopperAnimList.Dead;
+                Animator.CurrentAnimation = (int)AnimationData.HopperAnimList.Die;
             }
         }
     }

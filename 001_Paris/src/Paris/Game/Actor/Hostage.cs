@@ -281,7 +281,7 @@ namespace Paris.Game.Actor
                     // is credited.
                     if (-1 != iPlayerId)
                     {
-                        StatsManagerBase.Singleton.IncrementStat(iPlayerId, StatsManagerBase.StatType.HostagesSaved, 1);
+                        StatsManagerBase.Singleton.IncrementStat(iPlayerId, (int)GameStatsID.HostagesSaved, 1);
                     }
 
                     // Show the whiteflash on hurtflash
@@ -375,7 +375,7 @@ namespace Paris.Game.Actor
                     if (m_fsm.IsInState((byte)HostageStates.Talk))
                     {   // back to idle
                         if (NpcName == LocID.npcGunsmith)
-                            Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithIdleLoop;
+                            Animator.CurrentAnimation = (int)GunsmithhostageAnimList.Idle;
                         else
                             Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithParachuteBeingfreedA;
                     }
@@ -391,9 +391,9 @@ namespace Paris.Game.Actor
             {
                 case FSM.FSM.StateStep.Constructor:
                     if (HangingHostage)
-                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHangingIdleLoop;
+                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHostageIdletied;
                     else
-                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithParachuteIdleLoop;
+                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithParachuteTied;
                     break;
                 case FSM.FSM.StateStep.Tick:
                     break;
@@ -407,7 +407,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithTalkingLoopA;
+                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.Talk;
                     break;
                 case FSM.FSM.StateStep.Tick:
                     if (Animator.Finished)
@@ -423,7 +423,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithIdleLoop;
+                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.Idle;
                     // The freed flag guards the HostageFreed message so it is sent once, even
                     // though IdleFree is entered again after every talk.
                     if (false == m_bFreed)
@@ -445,7 +445,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithTalkingFinishG;
+                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHostageThankyou;
 
                     // The text anchor is fixed on Enter, 2 pixels above the top of the first
                     // frame, so it does not move with later animation frames.
@@ -460,7 +460,7 @@ namespace Paris.Game.Actor
                     // draw thank you !
 
                     Renderer renderer = Renderer.Singleton;
-                    string sThankYou = LocManager.Singleton.GetString((int)LocID.gameThankYou);
+                    string sThankYou = LocManager.Singleton.GetString((int)LocID.npcHostageThanks);
                     renderer.DrawTextAligned((int)HUDSubMenu.FONT_ID, m_thankYouPos, sThankYou, FNA.Color.White, Renderer.Alignement.Centered);
                     break;
                 case FSM.FSM.StateStep.Tick:
@@ -497,7 +497,7 @@ namespace Paris.Game.Actor
                                 }
 
                                 if (allSaved == true)
-                                    AchievementManager.Singleton.UnlockAchievement((int)(AchievementManager.AchievementID.Challenge_PoorGenius), (int)player.PlayerNetID);
+                                    AchievementManager.Singleton.UnlockAchievement((int)(AchievementID.Liberator), (int)player.PlayerNetID);
                             }
                         }
                     }
@@ -569,9 +569,9 @@ namespace Paris.Game.Actor
             {
                 case FSM.FSM.StateStep.Constructor:
                     if (NpcName == LocID.npcGunsmith)
-                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithLaughing;
+                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.Talk;
                     else
-                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHangingIdleLoop;
+                        Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHostageIdletied;
                     break;
                 case FSM.FSM.StateStep.Tick:
                     // Talk only ends once the Quit menu event has switched to BeingfreedA and that
@@ -590,11 +590,11 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHangingIdleLoop;
+                    Animator.CurrentAnimation = (int)GunsmithhostageAnimList.GunsmithHostageIdletied;
                     // The death clip holds on its last frame instead of looping back.
                     Animator.CycleOnLastFrame = true;
                     if (IsVisibleOnScreen)
-                        AudioManager.Singleton.PlaySound((int)SndID.dieHostage);
+                        AudioManager.Singleton.PlaySound((int)SndID.VO_MaleHostage_Death);
                     break;
                 case FSM.FSM.StateStep.Tick:
                     break;

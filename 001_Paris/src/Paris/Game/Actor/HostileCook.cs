@@ -71,7 +71,7 @@ namespace Paris.Game.Actor
             switch (stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)CookhostileAnimList.Idle;
+                    Animator.CurrentAnimation = (int)CookhostileAnimList.CookIdle;
                     mTimer = 0f;
                     break;
                 case FSM.StateStep.Tick:
@@ -97,7 +97,7 @@ namespace Paris.Game.Actor
 
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)CookhostileAnimList.RecoverDeath;
+                Animator.CurrentAnimation = (int)CookhostileAnimList.CookDie;
 
                 if (IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound((int)SndID.PatrolDeath);

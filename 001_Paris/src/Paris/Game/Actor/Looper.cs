@@ -426,7 +426,7 @@ namespace Paris.Game.Actor
                         StopZoneDamage();
                         // Contact damage is carried by the attack box only while rolling; EXIT
                         // clears it.
-                        m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.UNSPECIFIED, false);
+                        m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.Normal, false);
                         // int.MinValue gives this damage info a fixed id of its own.
                         m_attackBoxDmgInfo.DamageID = int.MinValue;
                     }

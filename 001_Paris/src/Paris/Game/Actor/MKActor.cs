@@ -46,7 +46,7 @@ namespace Paris.Game.Actor
 			m_ExtraDamageZones = null;
 			// The collision manager is told on both start and stop so it does not keep the old
 			// zone for this object.
-			Engine.Scene.Scene2d.Active.CollisionManager.InvalidateGameObject(this);
+			Engine.Scene.Scene2d.Active.CollisionManager.InvalidateCollisionCache(this);
 		}
 		protected void AddExtraZoneDamage(Rectangle rect)
 		{
@@ -56,7 +56,7 @@ namespace Paris.Game.Actor
 		}
 		protected void StopZoneDamage()
 		{
-			Engine.Scene.Scene2d.Active.CollisionManager.InvalidateGameObject(this);
+			Engine.Scene.Scene2d.Active.CollisionManager.InvalidateCollisionCache(this);
 			m_zoneDmg = null;
 			m_ExtraDamageZones = null;
 		}

@@ -204,7 +204,7 @@ namespace Paris.Game.Actor
                     // Outside the editor, and unless SkipIntro is set, it waits showing LastFrame
                     // until the transformation plays.
                     if (!ContextManager.Singleton.EditorMode && !SkipIntro)
-                        Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.LastFrame;
+                        Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Corpse;
                     else
                         Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Idle;
                     // No body until the fight starts; StateIntro's Leave or the SkipIntro path
@@ -247,9 +247,9 @@ namespace Paris.Game.Actor
                     if (mTimer > 2)
                     {  
                         // The animation is set once; later ticks wait for it to finish.
-                        if (Animator.CurrentAnimation != (int)Paris.AnimationData.MegamandrakeAnimList.Transformation)
+                        if (Animator.CurrentAnimation != (int)Paris.AnimationData.MegamandrakeAnimList.Intro)
                         {
-                            Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Transformation;
+                            Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Intro;
                             if (IsVisibleOnScreen)
                                 AudioManager.Singleton.PlaySound(183);
                         }
@@ -444,7 +444,7 @@ namespace Paris.Game.Actor
             // Enter.
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Splash;
+                Animator.CurrentAnimation = (int)Paris.AnimationData.MegamandrakeAnimList.Die;
                 if (IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound(184);
             }

@@ -190,11 +190,11 @@ namespace Paris.Game.Actor
             // DEFLECT
             bool bDeflect = false;
             // When attacking forward and hit by something from the front
-            bDeflect |= Animator.CurrentAnimation == (int)MetalwoofAnimList.Run_Cycle && IsAttackingFront(hurtFrom);
+            bDeflect |= Animator.CurrentAnimation == (int)MetalwoofAnimList.Run && IsAttackingFront(hurtFrom);
             // When summoning clones
-            bDeflect |= Animator.CurrentAnimation == (int)MetalwoofAnimList.Summon_Cycle_Real;
+            bDeflect |= Animator.CurrentAnimation == (int)MetalwoofAnimList.SummonCycle;
             // During the intro, once he has landed
-            bDeflect |= (Animator.CurrentAnimation == (int)MetalwoofAnimList.Start) && Animator.CurrentFrameID >= 21;
+            bDeflect |= (Animator.CurrentAnimation == (int)MetalwoofAnimList.Intro) && Animator.CurrentFrameID >= 21;
 
             if (bDeflect)
             {
@@ -440,7 +440,7 @@ namespace Paris.Game.Actor
                             {
                                 IgnoreBullet = false;
                                 StartZoneDamage();
-                                Animator.CurrentAnimation = (int)MetalwoofAnimList.MultiTeleport_Cycle;
+                                Animator.CurrentAnimation = (int)MetalwoofAnimList.RunEnergyfield;
                                 mSubState++;
                             }
                             break;
@@ -487,7 +487,7 @@ namespace Paris.Game.Actor
                     else
                     {
                         mSubState = 2;
-                        Animator.CurrentAnimation = (int)MetalwoofAnimList.Summon_EndReal;
+                        Animator.CurrentAnimation = (int)MetalwoofAnimList.SummonBegin;
                         if (IsVisibleOnScreen)
                             AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                     }
@@ -522,7 +522,7 @@ namespace Paris.Game.Actor
                             case MetalwoofAnimList.SummonCycleClone:
                                 // Clones leave as soon as the real dog leaves Summon_Cycle_Real,
                                 // which keeps both clones in step with the boss.
-                                if (Animator.CurrentAnimation != (int)MetalwoofAnimList.Summon_Cycle_Real)
+                                if (Animator.CurrentAnimation != (int)MetalwoofAnimList.SummonCycle)
                                 {
                                     summon.CurrentAnimation = (int)MetalwoofAnimList.SummonEndClone;
                                 }
@@ -559,7 +559,7 @@ namespace Paris.Game.Actor
                             {
                                 mSubState++;
                                 StartZoneDamage();
-                                Animator.CurrentAnimation = (int)MetalwoofAnimList.Summon_EndReal;
+                                Animator.CurrentAnimation = (int)MetalwoofAnimList.SummonBegin;
                                 if (IsVisibleOnScreen)
                                     AudioManager.Singleton.PlaySound((int)SndID.MetalWoofTeleportOut);
                             }
@@ -568,7 +568,7 @@ namespace Paris.Game.Actor
                             if (Animator.Finished)
                             {
                                 mSubState++;
-                                Animator.CurrentAnimation = (int)MetalwoofAnimList.Summon_Cycle_Real;
+                                Animator.CurrentAnimation = (int)MetalwoofAnimList.SummonCycle;
                                 IgnoreBullet = false;
                                 foreach (AnimatedObject2d summon in mSummons)
                                 {
@@ -584,7 +584,7 @@ namespace Paris.Game.Actor
                             if (mTimer > SUMMON_DURATION)
                             {
                                 mSubState++;
-                                Animator.CurrentAnimation = (int)MetalwoofAnimList.Summon_End;
+                                Animator.CurrentAnimation = (int)MetalwoofAnimList.SummonEnd;
                                 // Zone damage is started again here, but it was already started in
                                 // sub-state 1.
                                 StartZoneDamage();
@@ -626,11 +626,11 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     IgnoreBullet = false;
-                    Animator.CurrentAnimation = (int)MetalwoofAnimList.Run_Cycle;
+                    Animator.CurrentAnimation = (int)MetalwoofAnimList.Run;
                     SetWalkSpeed(0, RUN_SPEED);
                     break;
                 case FSM.StateStep.Tick:
-                    if (Animator.CurrentAnimation == (int)MetalwoofAnimList.Run_Cycle)
+                    if (Animator.CurrentAnimation == (int)MetalwoofAnimList.Run)
                     {
                         float dist = IsFacingRight ? fightZone.Right - Position.X : Position.X - fightZone.Left;
                         float speed = BodyComponent.Displacement.MaxSpeed.X;
@@ -718,7 +718,7 @@ namespace Paris.Game.Actor
                             if (Animator.Finished)
                             {
                                 StartZoneDamage();
-                                Animator.CurrentAnimation = (int)MetalwoofAnimList.Rush_Cycle;
+                                Animator.CurrentAnimation = (int)MetalwoofAnimList.RunClone;
                                 SetWalkSpeed(0, RUN_SPEED);
                                 mSubState++;
                             }
@@ -785,7 +785,7 @@ namespace Paris.Game.Actor
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)MetalwoofAnimList.Walk;
+                    Animator.CurrentAnimation = (int)MetalwoofAnimList.Run;
                     SetWalkSpeed(0, RUN_SPEED);
                     break;
                 case FSM.StateStep.Destructor: break;
@@ -817,7 +817,7 @@ namespace Paris.Game.Actor
 
                     if (mFirstTime)
                         // Lower plane sequence
-                        Animator.CurrentAnimation = (int)MetalwoofAnimList.Start;
+                        Animator.CurrentAnimation = (int)MetalwoofAnimList.Intro;
                     else
                         Animator.CurrentAnimation = (int)MetalwoofAnimList.TeleportIn;
                     break;
@@ -917,9 +917,9 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     // The explosion is spawned before the Death animation is set.
-                    MegaBigExplosionFX.SpawnWithActor(this, Animator.AnimationData.AnimationList[(int)MetalwoofAnimList.Death].frame.Count - 1, null, BigExplosionFX.Patterns.MunsterLanderDeath);
+                    MegaBigExplosionFX.SpawnWithActor(this, Animator.AnimationData.AnimationList[(int)MetalwoofAnimList.Die].frame.Count - 1, null, BigExplosionFX.Patterns.MunsterLanderDeath);
                     
-                    Animator.CurrentAnimation = (int)MetalwoofAnimList.Death;
+                    Animator.CurrentAnimation = (int)MetalwoofAnimList.Die;
                     break;
                 case FSM.StateStep.Destructor: break;
             }

@@ -279,8 +279,8 @@ namespace Paris.Game.Actor
                 // Clears the collision flags so the fall does not end at once on the contact that
                 // was just recorded.
                 BodyComponent.ResetPlayfieldCollision();
-                if (Animator.CurrentAnimation != (int)MetalwolfbulletAnimList.ProjectilePuppyC)
-                    Animator.CurrentAnimation = (int)MetalwolfbulletAnimList.ProjectilePuppyC;
+                if (Animator.CurrentAnimation != (int)MetalwolfbulletAnimList.ProjectilePuppyA)
+                    Animator.CurrentAnimation = (int)MetalwolfbulletAnimList.ProjectilePuppyA;
                 // Fall's In step uses the new MaxSpeed as its starting velocity, so MaxSpeed has
                 // to be set before this change.
                 m_fsm.ChangeState((byte)MetalWolfProjectileStates.Fall);
@@ -331,7 +331,7 @@ namespace Paris.Game.Actor
                     CollisionBox = ParisMath.Flip(Animator.CurrentFrame.AttackBox, IsFacingRight);
                     // Box size changed, so the collision manager must rebuild this object's
                     // entries.
-                    Scene2d.Active.CollisionManager.InvalidateGameObject(this);
+                    Scene2d.Active.CollisionManager.InvalidateCollisionCache(this);
 
                     break;
             }
@@ -400,7 +400,7 @@ namespace Paris.Game.Actor
                 //-------------------------------------------------------------------------------
                 case FSM.StateStep.Constructor:
                     //-------------------------------------------------------------------------------
-                    Animator.CurrentAnimation = (int)MetalwolfbulletAnimList.ProjectilePuppyE;
+                    Animator.CurrentAnimation = (int)MetalwolfbulletAnimList.ProjectilePuppyB;
                     // The walking puppy hits using its attack box while walking.
                     CollisionBox = Animator.CurrentFrame.AttackBox;
                    

@@ -121,7 +121,7 @@ namespace Paris.Game.Actor
 
             m_fStabDelay = 0;
             m_bKilledPlayer = false;
-            this.m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.NONE, false);
+            this.m_attackBoxDmgInfo = new MKDamageInfo(this, RawDamage, ElementalDamage, ElementalDamageType, DamageType.Normal, false);
             // Int32.MinValue is used as the attack box's damage ID.
             this.m_attackBoxDmgInfo.DamageID = Int32.MinValue;
         }

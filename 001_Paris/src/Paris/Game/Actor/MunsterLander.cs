@@ -258,8 +258,8 @@ namespace Paris.Game.Actor
                     // StateActivating.
                     BodyComponent.Enabled = false;
 
-                    Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Spawn;
-                    mDog.CurrentAnimation = (int)MunsterlanderdogAnimList.Spawn;
+                    Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Unactivated;
+                    mDog.CurrentAnimation = (int)MunsterlanderdogAnimList.DogIdle;
                     mDog.SetPosition(Position2D + ParisMath.InvertFacing(SMALL_DOG_OFFSET, this.IsFacingRight));
                     mDog.HorizontalFlipped = Animator.HorizontalFlipped;
 
@@ -304,33 +304,33 @@ namespace Paris.Game.Actor
                     // The small dog turns around here so it walks back toward the body during
                     // Spawn.
                     mDog.HorizontalFlipped = !mDog.HorizontalFlipped;
-                    mDog.CurrentAnimation = (int)MunsterlanderdogAnimList.Walk;
+                    mDog.CurrentAnimation = (int)MunsterlanderdogAnimList.DogRun;
                     break;
 
                 case FSM.StateStep.Render:
                     // The dog is drawn separately only while the body still plays Spawn. Once a
                     // landing animation starts it is no longer rendered here.
-                    if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.Spawn)
+                    if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.Unactivated)
                         mDog.Render();
                     break;
 
                 case FSM.StateStep.Tick:
                     // Landing has finished. Only LandingLeft leaves the body flipped, because the
                     // landing was played unflipped.
-                    if (Animator.Finished && Animator.CurrentAnimation != (int)MunsterlanderbodyAnimList.Spawn)
+                    if (Animator.Finished && Animator.CurrentAnimation != (int)MunsterlanderbodyAnimList.Unactivated)
                     {
-                        Animator.HorizontalFlipped = Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.LandingLeft;
+                        Animator.HorizontalFlipped = Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.StartupLeft;
                         m_fsm.ChangeState((byte)States.Idle);
                     }
-                    else if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.Spawn
+                    else if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.Unactivated
                             && Math.Abs((mDog.Position2D - base.Position2D).X) < SMALL_DOG_JUMP_DISTANCE)
                     {
-                        Animator.CurrentAnimation = this.IsFacingRight ? (int)MunsterlanderbodyAnimList.LandingRight : (int)MunsterlanderbodyAnimList.LandingLeft;
+                        Animator.CurrentAnimation = this.IsFacingRight ? (int)MunsterlanderbodyAnimList.StartupRight : (int)MunsterlanderbodyAnimList.StartupLeft;
                         Animator.HorizontalFlipped = false;
                         BodyComponent.Enabled = true;
                     }
-                    else if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.LandingRight
-                        || Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.LandingLeft)
+                    else if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.StartupRight
+                        || Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.StartupLeft)
                     {
                         // The landing sound fires once, on the tick frame 4 is entered.
                         if (IsVisibleOnScreen
@@ -416,7 +416,7 @@ namespace Paris.Game.Actor
             base.StateFall(stateStep, deltaTime);
 
             // special gravity when exploding
-            if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.GroundedDead)
+            if (Animator.CurrentAnimation == (int)MunsterlanderbodyAnimList.Die)
             {
                 BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                 BodyComponent.Displacement.Speed = Vector3.Zero;
@@ -438,7 +438,7 @@ namespace Paris.Game.Actor
                 && Animator.HasJustChangedFrame
                 && Animator.CurrentFrameID == JUMP_SHOOT_FRAME_ID)
             {
-                MKDamageInfo dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, BULLET_ELM_TYPE, DamageType.Projectile, false);
+                MKDamageInfo dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, BULLET_ELM_TYPE, DamageType.Normal, false);
                 Vector3 pos = Position + ParisMath.InvertFacing(JUMP_SHOOT_OFFSET, IsFacingRight);
 
                 // The pool entry was sized to 6 in Init. The cast and SetType assume the spawn
@@ -488,7 +488,7 @@ namespace Paris.Game.Actor
 
             if (i_stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.WalkRight;
+                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Walk;
                 SetWalkSpeed(0f, WALK_SPEED, 0f);
             }
         }
@@ -499,7 +499,7 @@ namespace Paris.Game.Actor
 
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.WalkTurn;
+                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Turn;
             }
         }
 
@@ -509,7 +509,7 @@ namespace Paris.Game.Actor
 
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Start;
+                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Enter;
                 Animator.HorizontalFlipped = !FaceRightOnStart;
             }
         }
@@ -519,7 +519,7 @@ namespace Paris.Game.Actor
             base.StateExit(stateStep, deltaTime);
 
             if (stateStep == FSM.StateStep.Constructor)
-                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Stop;
+                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Exit;
         }
 
         public override void StateDead(FSM.StateStep stateStep, float deltaTime)
@@ -527,7 +527,7 @@ namespace Paris.Game.Actor
             base.StateDead(stateStep, deltaTime);
             if (stateStep == FSM.StateStep.Constructor)
             {
-                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Dead;
+                Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Die;
 
                 MegaBigExplosionFX.SpawnWithActor(this, 128, (List<DieSequenceFlashFrame>)null, BigExplosionFX.Patterns.MunsterLanderDeath);
 
@@ -586,7 +586,7 @@ namespace Paris.Game.Actor
                             }
                             else if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == DOGBULLET_FRAME_ID)
                             {
-                                MKDamageInfo dmg = new MKDamageInfo(this, DOGBULLET_RAW_DMG, DOGBULLET_ELM_DMG, DOGBULLET_ELM_TYPE, DamageType.Projectile, false);
+                                MKDamageInfo dmg = new MKDamageInfo(this, DOGBULLET_RAW_DMG, DOGBULLET_ELM_DMG, DOGBULLET_ELM_TYPE, DamageType.Normal, false);
                                 Vector3 pos = Position + ParisMath.InvertFacing(DOGBULLET_OFFSET, IsFacingRight);
 
                                 mDogProjectile = (Projectiles.MunsterLanderProjectile)GameObjectPoolManager.Singleton.SpawnObject("Bullets\\MunsterLanderProjectile", pos, false, false);
@@ -645,7 +645,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     // The beam deals melee-type damage through the attack box for as long as this
                     // state lasts. It is built fresh on each entry.
-                    m_attackBoxDmgInfo = new MKDamageInfo(this, BEAM_RAW_DMG, BEAM_ELM_DMG, BEAM_ELM_TYPE, DamageType.Melee, false);
+                    m_attackBoxDmgInfo = new MKDamageInfo(this, BEAM_RAW_DMG, BEAM_ELM_DMG, BEAM_ELM_TYPE, DamageType.Normal, false);
                     m_attackBoxDmgInfo.DamageID = int.MinValue;
                     Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.LaserBegin;
                     mTimer = 0f;
@@ -719,7 +719,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     SetWalkSpeed(0f, WALK_SPEED, 0f);
-                    Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.WalkRight;
+                    Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Walk;
 
                     int halfWidth = BodyComponent.CollisionRect.Width / 2;
                     // The walk target is the far edge of the fight zone in the facing direction.
@@ -741,7 +741,7 @@ namespace Paris.Game.Actor
                     {
                         mPoopDistance = 0f;
 
-                        MKDamageInfo dmg = new MKDamageInfo(this, POOP_RAW_DMG, POOP_ELM_DMG, POOP_ELM_TYPE, DamageType.Projectile, false);
+                        MKDamageInfo dmg = new MKDamageInfo(this, POOP_RAW_DMG, POOP_ELM_DMG, POOP_ELM_TYPE, DamageType.Normal, false);
                         Vector3 pos = Position + ParisMath.InvertFacing(POOP_OFFSET, IsFacingRight);
                         Projectiles.MunsterLanderProjectile poop = (Projectiles.MunsterLanderProjectile)GameObjectPoolManager.Singleton.SpawnObject("Bullets\\MunsterLanderProjectile", pos, false, false);
                         poop.SetType(Projectiles.MunsterLanderProjectile.Types.Poop, dmg, this);
@@ -782,7 +782,7 @@ namespace Paris.Game.Actor
                     Animator.HorizontalFlipped = !wasFacingRight;
 
                     SetWalkSpeed(0f, RUN_SPEED, 0f);
-                    Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.DashRight;
+                    Animator.CurrentAnimation = (int)MunsterlanderbodyAnimList.Run;
                     
                     int halfWidth = BodyComponent.CollisionRect.Width / 2;
                     // Same edge targeting as WalkNPoop, at RUN_SPEED (240) instead of 150.

@@ -885,7 +885,7 @@ namespace Paris.Game.Actor
                     // The boulder starts one screen height above the boss and falls. Player
                     // collision is removed so it cannot hurt anyone while it is only a prop.
                     Vector3 spawnPos = Position + Vector3.UnitY * -Constants.GAME_SCREENSIZE.Y;
-                    var dmg = new MKDamageInfo(this, BOULDER_DMG_RAW, BOULDER_DMG_ELM, ElementalDamageType, DamageType.Impact);
+                    var dmg = new MKDamageInfo(this, BOULDER_DMG_RAW, BOULDER_DMG_ELM, ElementalDamageType, DamageType.Normal);
                     mBoulder = Projectile.Spawn(this, spawnPos, (PlayerSettings.GRAVITY_MAX), dmg, ProjectileSettingType.NeilBoulder, false);
 
                     // The collision box is made equal to the attack box, relative to the
@@ -992,7 +992,7 @@ namespace Paris.Game.Actor
                 && Animator.HasJustChangedFrame
                 && METEOR_FRAMES.Contains(Animator.CurrentFrameID))
             {
-                var dmg = new MKDamageInfo(this, METEOR_DMG_RAW, METEOR_DMG_ELM, ElementalType.Incendiary, DamageType.Impact);
+                var dmg = new MKDamageInfo(this, METEOR_DMG_RAW, METEOR_DMG_ELM, ElementalType.Incendiary, DamageType.Normal);
 
                 // One meteor is fired on each of frames 1, 3 and 5, at angles pi/8 * (count + 1):
                 // 22.5, 45 and 67.5 degrees. mBulletCount is reset when the fall starts.
@@ -1430,7 +1430,7 @@ namespace Paris.Game.Actor
                                 playerIndex = (playerIndex + 1) % playersAlive.Count;
                             }
 
-                            var dmg = new MKDamageInfo(this, GAZ_DMG_RAW, GAZ_DMG_ELM, ElementalType.Caustic, DamageType.Impact);
+                            var dmg = new MKDamageInfo(this, GAZ_DMG_RAW, GAZ_DMG_ELM, ElementalType.Caustic, DamageType.Normal);
                             Vector3 pos = Position + ParisMath.InvertFacing(GAZ_LOCS[i], IsFacingRight);
                             Vector3 dir = target - pos;
                             dir.Normalize();
@@ -1488,7 +1488,7 @@ namespace Paris.Game.Actor
                         if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 3)
                         {
                             Vector3 pos = ParisMath.ToVector3(GetVulnerabilityBox().Center) + Vector3.UnitY * 16;
-                            var dmg = new MKDamageInfo(this, BLOOD_DMG_RAW, BLOOD_DMG_ELM, ElementalDamageType, DamageType.Impact);
+                            var dmg = new MKDamageInfo(this, BLOOD_DMG_RAW, BLOOD_DMG_ELM, ElementalDamageType, DamageType.Normal);
                             var projectile = Projectile.Spawn(this, pos, (PlayerSettings.GRAVITY_MAX) * 0.5f, dmg, ProjectileSettingType.NeilBlood, false);
                             projectile.CollisionBox = ParisMath.OffsetExt(projectile.GetAttackBox(), -projectile.Position);
 
@@ -1555,7 +1555,7 @@ namespace Paris.Game.Actor
                         {
                             bool right = i >= 2;
                             Vector3 pos = Position + PROJECT_OFFSETS[right ? 1 : 0];
-                            var dmg = new MKDamageInfo(this, SEED_DMG_RAW, SEED_DMG_ELM, ElementalType.Count, DamageType.Impact)
+                            var dmg = new MKDamageInfo(this, SEED_DMG_RAW, SEED_DMG_ELM, ElementalType.Count, DamageType.Normal)
                             {
                                 DamageID = int.MinValue,
                             };

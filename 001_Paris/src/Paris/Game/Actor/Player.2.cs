@@ -126,7 +126,7 @@ namespace Paris.Game.Actor
                     {
                         // This achievement requires a solo run with no damage taken, outside the
                         // intro.
-                        if (m_bSuccess && !MissionData.OnIntro && !m_bWasHurtDuringMission && PlayerManager.Singleton.Players.Count == 1) AchievementManager.Singleton.UnlockAchievement((int)Achievements.COWBOY_MODE, (int)PlayerInfo.PlayerNetID);
+                        if (m_bSuccess && !MissionData.OnIntro && !m_bWasHurtDuringMission && PlayerManager.Singleton.Players.Count == 1) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Untouchable, (int)PlayerInfo.PlayerNetID);
 
                         if (IsFailureMission(l_mission))
                         {
@@ -763,7 +763,7 @@ namespace Paris.Game.Actor
         {
             if (i_sender != null)
             {
-                MKDamageInfo l_dmg = new MKDamageInfo(this, NetworkIdleDisconnectTime, 100, ElementalType.Incendiary, DamageType.Explosive, false);
+                MKDamageInfo l_dmg = new MKDamageInfo(this, NetworkIdleDisconnectTime, 100, ElementalType.Incendiary, DamageType.Normal, false);
                 Vector3 l_vPos = i_sender.Position;
                 for (int i = Scene2d.Active.GameObject2dList.Count - 1; i >= 0; --i)
                 {

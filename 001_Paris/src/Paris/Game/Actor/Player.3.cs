@@ -157,7 +157,7 @@ namespace Paris.Game.Actor
 				Weapon.UpdateGun(Invntry.EquippedWeapon, stats, Invntry, i_bReload);
 
                 float meleeBoost = 0;
-                float gunWeight = stats[(int)PartStat.Weight];
+                float gunWeight = stats[(int)PartStats.WT];
 
                 float weight = ItemData.CalculateModWeight(Invntry.Mods);
 
@@ -307,7 +307,7 @@ namespace Paris.Game.Actor
                 if (!InMenu)
                 {
                     if (PlayerInfo != null)
-                        InputManager.Singleton.SteamCtrlMgr.SetActionSet((int)PlayerInfo.Controller.GetControllerType() - 7);
+                        InputManager.Singleton.SteamCtrlMgr.SetActionSet((int)PlayerInfo.Controller.GetControllerType() - (int)ParisInputType.SteamCtrl1);
 
                     UpdateControlBackBuffer(i_fDeltaTime);
 
@@ -876,7 +876,7 @@ namespace Paris.Game.Actor
             // The frame's displacement is divided by 24000 before being recorded. Only X counts,
             // and it is signed, so moving left reduces the stat.
             Vector3 normalizedDistanceTraveled = (Position - m_vPreviousPos) / 24000;
-            StatsManagerBase.Singleton.IncrementStat(CurrentSave, (int)PlayerStatType.DISTANCE_TRAVELLED, normalizedDistanceTraveled.X);
+            StatsManagerBase.Singleton.IncrementStat(CurrentSave, (int)GameStatsID.DistanceTravelled, normalizedDistanceTraveled.X);
         }
 		#endregion
 	}

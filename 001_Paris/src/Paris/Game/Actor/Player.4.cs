@@ -752,14 +752,14 @@ namespace Paris.Game.Actor
                 {   
                     CurrentSave.ProficiencyLockState[ i ] = ProficienciesData.IsProficiencyUnlocked( this, ( ProficiencyType ) i );
 
-                    if( CurrentSave.ProficiencyLockState[ i ] == LockState.LOCKED )
+                    if( CurrentSave.ProficiencyLockState[ i ] == LockState.Locked )
                     {
                         bAllUnlocked = false;
                     }
                 }
 
                 if( bAllUnlocked )
-                    AchievementManager.Singleton.UnlockAchievement( ( byte )AchievementID.WorldTraveler, ( int )PlayerInfo.PlayerNetID );
+                    AchievementManager.Singleton.UnlockAchievement( ( byte )AchievementID.JackOfAllTrades, ( int )PlayerInfo.PlayerNetID );
             }
         }
 
@@ -840,12 +840,12 @@ namespace Paris.Game.Actor
 
                         if ( item is MaterialInfo )
                         {
-                            int iCount = ( int )StatsManagerBase.Singleton.IncrementStat( CurrentSave, ( int )StatsID.MaterialsCollected, 1 );
+                            int iCount = ( int )StatsManagerBase.Singleton.IncrementStat( CurrentSave, ( int )GameStatsID.MaterialsPickedUp, 1 );
 
                             // Unlocks once the collected count goes strictly past the requirement.
-                            if( iCount > AchievementsData.ACHIEVEMENTINFO[ ( int )AchievementID.HackOfAllTrade ].m_iRequirement )
+                            if( iCount > AchievementsData.ACHIEVEMENTINFO[ ( int )AchievementID.Hoarder ].m_iRequirement )
 					        {
-						        AchievementManager.Singleton.UnlockAchievement( ( byte )AchievementID.HackOfAllTrade, ( int )PlayerInfo.PlayerNetID );
+						        AchievementManager.Singleton.UnlockAchievement( ( byte )AchievementID.Hoarder, ( int )PlayerInfo.PlayerNetID );
 					        }
                         }
 

@@ -290,9 +290,9 @@ namespace Paris.Game.Actor
 							// that total reaches the required count.
 							int iNewValue = (int)StatsManagerBase.Singleton.IncrementStat(CurrentSave, 5, 1 );
 
-							if ( iNewValue >= AchievementsData.ACHIEVEMENTINFO[(int)(Achievementid.DEFIBRILLATOR)].m_iRequirement )
+							if ( iNewValue >= AchievementsData.ACHIEVEMENTINFO[(int)(AchievementID.Medic)].m_iRequirement )
 							{
-								AchievementManager.Singleton.UnlockAchievement( (int)(Achievementid.DEFIBRILLATOR), PlayerInfo.PlayerNetID );
+								AchievementManager.Singleton.UnlockAchievement( (int)(AchievementID.Medic), PlayerInfo.PlayerNetID );
 							}
 
 							SendMessage( m_woundedPlayer, 26, null, true, true );

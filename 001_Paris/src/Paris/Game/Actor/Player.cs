@@ -954,7 +954,7 @@ namespace Paris.Game.Actor
 
                 if (isMissionLobby && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
                 {
-                    CurrentSave.CutsceneLockState[44] = LockState.Visited;
+                    CurrentSave.CutsceneLockState[44] = LockState.Unlocked;
 
                     // Return CS_45:
                     return Cutscenes.CS45;
@@ -966,7 +966,7 @@ namespace Paris.Game.Actor
                 {
                     if (CurrentSave.CutsceneLockState[i] == LockState.JustUnlocked)
                     {
-                        CurrentSave.CutsceneLockState[i] = LockState.Visited;
+                        CurrentSave.CutsceneLockState[i] = LockState.Unlocked;
 
                         // Return the first unlocked cutscene
                         if (i != 0 || MissionData.OnIntro)
@@ -1082,7 +1082,7 @@ namespace Paris.Game.Actor
                 // effect.
                 fElementalDmg *= fModFactorElemental;
 
-                MKDamageInfo dmgInfo = new MKDamageInfo(this, fBaseDmg, fElementalDmg, elementalType, Paris.Damage.DamageType.Projectile);
+                MKDamageInfo dmgInfo = new MKDamageInfo(this, fBaseDmg, fElementalDmg, elementalType, Paris.Damage.DamageType.Normal);
                 Grenade.Throw(this, Position + vOffset, vDir, grenadeType, dmgInfo, true, 1f);
             }
         }
@@ -1100,7 +1100,7 @@ namespace Paris.Game.Actor
                         Invntry.EquippedItems[i].QTY > 0)
                     {
                         // Stat
-                        StatsManagerBase.Singleton.IncrementStat(CurrentSave, Stat.SelfRevives);
+                        StatsManagerBase.Singleton.IncrementStat(CurrentSave, (int)GameStatsID.SelfRevive, 1);
 
                         Invntry.UseEquippedItem(this, i, true);
                         InitEquipement();

@@ -583,8 +583,8 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					base.StateEnter(stateStep, deltaTime);
-					Animator.CurrentAnimation = (int)AcidAnimList.Spawn;
-					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidSpawn);
+					Animator.CurrentAnimation = (int)AcidAnimList.TeleportIn;
+					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.Teleport_DOWN);
 					HorizontalFlipped = !FaceRightOnStart;
 					break;
 
@@ -719,7 +719,7 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					SetWalkSpeed(0, 0, 0);
-					Animator.CurrentAnimation = (int)AcidAnimList.AttackB;
+					Animator.CurrentAnimation = (int)AcidAnimList.Melee;
 					// DamageID int.MinValue is shared by every swing, presumably so the attack box
 					// counts as one continuous hit source.
 					m_attackBoxDmgInfo = new MKDamageInfo(this, MELEE_RAW_DMG, MELEE_ELM_DMG, ElementalDamageType) { DamageID = int.MinValue };
@@ -731,9 +731,9 @@ namespace Paris.Game.Actor
 						&& Animator.HasJustChangedFrame)
 					{
 						if (ElementalDamageType == ElementalType.Electrical)
-							AudioManager.Singleton.PlaySound((int)SndID.Slash3);
+							AudioManager.Singleton.PlaySound((int)SndID.KnifeAttackElectric);
 						else
-							AudioManager.Singleton.PlaySound((int)SndID.Slash8);
+							AudioManager.Singleton.PlaySound((int)SndID.KnifeAttackThick);
 					}
 
 					if (HP <= 0 && AllIntroDone)
@@ -768,7 +768,7 @@ namespace Paris.Game.Actor
 					{
 						Animator.HorizontalFlipped = Position.X > GetFightZone().Center.X;
 					}
-					Animator.CurrentAnimation = (int)AcidAnimList.AttackA;
+					Animator.CurrentAnimation = (int)AcidAnimList.Shot;
 					mBulletCount = 0;
 					mTimer = 0;
 					break;
@@ -790,7 +790,7 @@ namespace Paris.Game.Actor
 							mBulletCount++;
 							var dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, ElementalDamageType);
 							Shoot(BulletOffset, new Vector3(BULLET_SPEED, 0, 0), ProjectileSettingType.Patrol, dmg);
-							if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidFire);
+							if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierShoot);
 						}
 						if (ElementalDamageType == ElementalType.Electrical)
 						{
@@ -798,7 +798,7 @@ namespace Paris.Game.Actor
 							{
 								var dmg = new MKDamageInfo(this, BULLET_RAW_DMG, BULLET_ELM_DMG, ElementalDamageType);
 								Shoot(BulletOffset, new Vector3(BULLET_SPEED, 0, 0), ProjectileSettingType.Patrol, dmg);
-								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidFire);
+								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierShoot);
 							}
 						}
 					}
@@ -844,9 +844,9 @@ namespace Paris.Game.Actor
 								var frame = Animator.CurrentFrameID;
 
 								if (frame == 5 && Animator.HasJustChangedFrame)
-									AudioManager.Singleton.PlaySound((int)SndID.PowerWaveBegin);
+									AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierPowerWave_Pound);
 								else if (frame >= 5)
-									AudioManager.Singleton.PlaySound((int)SndID.BossPowerOn);
+									AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierPowerWave_Loop);
 							}
 
 							if (Animator.Finished == true)
@@ -874,7 +874,7 @@ namespace Paris.Game.Actor
 						case AcidAnimList.PowerWaveCycle:
 							mTimer += deltaTime;
 
-							if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.BossPowerOn);
+							if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierPowerWave_Loop);
 
 							if (mBulletCount >= mPowerwaveBulletCount)
 							{
@@ -886,7 +886,7 @@ namespace Paris.Game.Actor
 								mTimer = 0;
 								mBulletCount++;
 
-								var dmg = new MKDamageInfo(this, POWERWAVE_BALLS_RAW_DMG, POWERWAVE_BALLS_ELM_DMG, ElementalDamageType, DamageType.Player);
+								var dmg = new MKDamageInfo(this, POWERWAVE_BALLS_RAW_DMG, POWERWAVE_BALLS_ELM_DMG, ElementalDamageType, DamageType.Normal);
 								for (int i = 0; i < 2; ++i)
 								{
 									ShootElementalPuff(Vector3.Zero, ParisMath.InvertFacing(BulletData.EXOSUIT_PUFF_SPEED, i == 0), dmg);
@@ -909,7 +909,7 @@ namespace Paris.Game.Actor
 						case AcidAnimList.PowerWaveEnd:
 							if (Animator.Finished)
 							{
-								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.EquipBreak2);
+								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierPowerWave_Tail);
 								GotoNextState();
 							}
 							break;
@@ -963,7 +963,7 @@ namespace Paris.Game.Actor
 							{
 								SetWalkSpeed(DASH_ACCEL, DASH_SPEED, 0);
 								Animator.CurrentAnimation++;
-								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.BladeIn);
+								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDash);
 							}
 							break;
 
@@ -1065,7 +1065,7 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					SetWalkSpeed(0, 0, 0);
-					Animator.CurrentAnimation = (int)AcidAnimList.HoldShootBegin;
+					Animator.CurrentAnimation = (int)AcidAnimList.GrenadeFire;
 					mTimer = 0;
 					mBulletCount = 0;
 					break;
@@ -1080,7 +1080,7 @@ namespace Paris.Game.Actor
 					{
 						if (Animator.HasJustChangedFrame == true && Animator.CurrentFrameID == GrenadeFrame)
 						{
-							var dmg = new MKDamageInfo(this, GRENADE_RAW_DMG, GRENADE_ELM_DMG, ElementalDamageType, DamageType.Player, false);
+							var dmg = new MKDamageInfo(this, GRENADE_RAW_DMG, GRENADE_ELM_DMG, ElementalDamageType, DamageType.Normal, false);
 							Vector3 position = Position + ParisMath.InvertFacing(GrenadeOffset, IsFacingRight);
 							// Indexed by ElementalDamageType, so this order must match the enum.
 							GrenadeTypes grenadeType = GRENADE_TYPES[(int)ElementalDamageType];
@@ -1096,7 +1096,7 @@ namespace Paris.Game.Actor
 								if (ElementalDamageType == ElementalType.Electrical)
 									AudioManager.Singleton.PlaySound((int)SndID.ElectricAttack);
 								else
-									AudioManager.Singleton.PlaySound((int)SndID.GrenadeOut1);
+									AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierThrow);
 							}
 
 							mBulletCount++;
@@ -1127,8 +1127,8 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					IsIntroDone = true;
-					if (Animator.CurrentAnimation != (int)AcidAnimList.HoldWaitB)
-						Animator.CurrentAnimation = (int)AcidAnimList.HoldWaitB;
+					if (Animator.CurrentAnimation != (int)AcidAnimList.Hang)
+						Animator.CurrentAnimation = (int)AcidAnimList.Hang;
 					mTimer = 0;
 					break;
 
@@ -1193,7 +1193,7 @@ namespace Paris.Game.Actor
 			if (stateStep == FSM.StateStep.Tick)
 			{
 				if (IsVisibleOnScreen && Animator.CurrentAnimation == JumpAnimation && Animator.Finished)
-					AudioManager.Singleton.PlaySound((int)SndID.SuitJump);
+					AudioManager.Singleton.PlaySound((int)SndID.ExosuitJumpShort);
 
 				if (AttachToCopters())
 				{
@@ -1225,7 +1225,7 @@ namespace Paris.Game.Actor
 		{
 			if (stateStep == FSM.StateStep.Constructor)
 			{
-				if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.SuitJump);
+				if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.ExosuitJumpShort);
 			}
 
 			base.StateLand(stateStep, deltaTime);
@@ -1281,7 +1281,7 @@ namespace Paris.Game.Actor
 
 			if (stateStep == FSM.StateStep.Constructor)
 			{
-				Animator.CurrentAnimation = (int)AcidAnimList.WalkB;
+				Animator.CurrentAnimation = (int)AcidAnimList.Run;
 				SetWalkSpeed(0, WALK_SPEED, 0);
 			}
 			else if (stateStep == FSM.StateStep.Tick)
@@ -1399,10 +1399,10 @@ namespace Paris.Game.Actor
 								{
 									var zone = GetFightZone();
 									int dir = IsFacingRight ? zone.Right : zone.Left;
-									var dmg = new MKDamageInfo(this, TORNADO_RAW_DMG, TORNADO_ELM_DMG, ElementalType.Cryogenic, DamageType.Player);
+									var dmg = new MKDamageInfo(this, TORNADO_RAW_DMG, TORNADO_ELM_DMG, ElementalType.Cryogenic, DamageType.Normal);
 									mTornado = Tornado.Spawn(Position, dir, dmg);
 
-									if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.GenericT2);
+									if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.Tornado);
 								}
 							}
 							break;
@@ -1482,8 +1482,8 @@ namespace Paris.Game.Actor
 
 			if (stateStep == FSM.StateStep.Constructor)
 			{
-				Animator.CurrentAnimation = (int)AcidAnimList.Disappear;
-				if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidDead);
+				Animator.CurrentAnimation = (int)AcidAnimList.TeleportOut;
+				if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldiersTeleportDeath);
 			}
 		}
 
@@ -1507,12 +1507,12 @@ namespace Paris.Game.Actor
 					// A dying soldier is drawn above its living partners during the linked death.
 					mPriorityOveride = 0.002f;
 					Animator.CurrentAnimation = (int)AcidAnimList.DeathBegin;
-					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidReviveCharge);
+					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathBegin);
 				}
 				else
 				{
-					Animator.CurrentAnimation = (int)AcidAnimList.Disappear;
-					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidDead);
+					Animator.CurrentAnimation = (int)AcidAnimList.TeleportOut;
+					if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldiersTeleportDeath);
 				}
 				// Called after the animation is chosen so the base enter logic applies to the
 				// selected death animation.
@@ -1545,9 +1545,9 @@ namespace Paris.Game.Actor
 							Animator.CurrentAnimation++;
 							if (IsVisibleOnScreen)
 							{
-								if (this.ElementalDamageType == ElementalType.Electrical) AudioManager.Singleton.PlaySound((int)SndID.AcidDeath2);
-								else if (this.ElementalDamageType == ElementalType.Caustic) AudioManager.Singleton.PlaySound((int)SndID.AcidDeath);
-								else if (this.ElementalDamageType == ElementalType.Incendiary) AudioManager.Singleton.PlaySound((int)SndID.AcidDeath3);
+								if (this.ElementalDamageType == ElementalType.Electrical) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathLoop_Electric);
+								else if (this.ElementalDamageType == ElementalType.Caustic) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathLoop_Acid);
+								else if (this.ElementalDamageType == ElementalType.Incendiary) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathLoop_Fire);
 							}
 						}
 						break;
@@ -1557,9 +1557,9 @@ namespace Paris.Game.Actor
 						{
 							if (IsVisibleOnScreen)
 							{
-								if (this.ElementalDamageType == ElementalType.Electrical) AudioManager.Singleton.PlaySound((int)SndID.AcidDeath2);
-								else if (this.ElementalDamageType == ElementalType.Caustic) AudioManager.Singleton.PlaySound((int)SndID.AcidDeath);
-								else if (this.ElementalDamageType == ElementalType.Incendiary) AudioManager.Singleton.PlaySound((int)SndID.AcidDeath3);
+								if (this.ElementalDamageType == ElementalType.Electrical) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathLoop_Electric);
+								else if (this.ElementalDamageType == ElementalType.Caustic) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathLoop_Acid);
+								else if (this.ElementalDamageType == ElementalType.Incendiary) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldierDeathLoop_Fire);
 							}
 
 							// Copters blow up only once every other soldier has reached the death
@@ -1577,7 +1577,7 @@ namespace Paris.Game.Actor
 								if (mTimer > 1)
 								{
 									Animator.CurrentAnimation++;
-									if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidCoreCriticalWarning);
+									if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AlarmTimer);
 								}
 							}
 						}
@@ -1587,7 +1587,7 @@ namespace Paris.Game.Actor
 							if (mTimer > 2)
 							{
 								Animator.CurrentAnimation = (int)AcidAnimList.DeathEnd;
-								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.AcidDead);
+								if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound((int)SndID.PrimeSoldiersTeleportDeath);
 							}
 						}
 						break;

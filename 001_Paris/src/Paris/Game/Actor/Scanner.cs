@@ -108,7 +108,7 @@ namespace Paris.Game.Actor
 
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation = (int)AnimList.Walk;
+                base.Animator.CurrentAnimation = (int)AnimList.Slow;
                 base.SetWalkSpeed(0.0f, NORMAL_SPEED); // Set the scanner's walking speed
                 break;
             case FSM.StateStep.Tick: {
@@ -128,7 +128,7 @@ namespace Paris.Game.Actor
         public void StateRun(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation = (int)AnimList.Shoot;
+                base.Animator.CurrentAnimation = (int)AnimList.Fast;
                 base.SetWalkSpeed(0.0f, FAST_SPEED); // Set the scanner's walking speed
                 break;
             case FSM.StateStep.Tick: {

@@ -138,7 +138,7 @@ namespace Paris.Game.Actor {
             switch(i_stateStep) {
 
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation = (int)AnimList.Idle;
+                base.Animator.CurrentAnimation = (int)AnimList.Emerge;
                 break;
 
             case FSM.StateStep.Tick:
@@ -163,8 +163,7 @@ namespace Paris.Game.Actor {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
 
-                // Reuses this animation as the retreat into the shell.
-                base.Animator.CurrentAnimation = (int)AnimList.DieTransitionBack;
+                base.Animator.CurrentAnimation = (int)AnimList.Withdraw;
                 base.SetWalkSpeed(0.0f, 0.0f);
                 break;
             case FSM.StateStep.Tick:
@@ -212,7 +211,7 @@ namespace Paris.Game.Actor {
         public void StateWalk(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = (int)AnimList.Transition;
+                base.Animator.CurrentAnimation  = (int)AnimList.Move;
                 this.m_fLocalTimer              = WALK_DURATION;
                 this.SetWalkSpeed(0.0f, WALK_SPEED);
                 break;
@@ -236,7 +235,7 @@ namespace Paris.Game.Actor {
 
             switch(stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation = (int)SnailAnimList.AnimTurn;
+                base.Animator.CurrentAnimation = (int)SnailAnimList.Turn;
                 break;
             case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
@@ -254,7 +253,7 @@ namespace Paris.Game.Actor {
         public override void StateDead(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             base.StateDead(i_stateStep, i_fDeltaTime);
             if (i_stateStep == FSM.StateStep.Constructor) {
-                base.Animator.CurrentAnimation = (int)AnimList.Dead;
+                base.Animator.CurrentAnimation = (int)AnimList.Death;
                 if (base.IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound((int)SndID.SnailDeath);
             }

@@ -288,7 +288,7 @@ namespace Paris.Game.Actor
 
       public void SetArcFlashing(bool enableFlash)
       {
-         Animator.CurrentAnimation = enableFlash ? (int)ArcAnimList.Idle_Red : (int)ArcAnimList.Idle;
+         Animator.CurrentAnimation = enableFlash ? (int)ArcAnimList.Flash : (int)ArcAnimList.Normal;
       }
 
       /// <summary>
@@ -363,7 +363,7 @@ namespace Paris.Game.Actor
          {
             case FSM.StateStep.Constructor:
                mFX.Visible = false;
-               Animator.CurrentAnimation = (int)ArcAnimList.Idle;
+               Animator.CurrentAnimation = (int)ArcAnimList.Normal;
                SetWalkSpeed(0, 0, 0);
                break;
             case FSM.StateStep.Tick:
@@ -379,7 +379,7 @@ namespace Paris.Game.Actor
          switch (stateStep)
          {
             case FSM.StateStep.Constructor:
-               Animator.CurrentAnimation = (int)ArcAnimList.Hidden;
+               Animator.CurrentAnimation = (int)ArcAnimList.Drained;
 
                // The body is off while hidden, so the brothers are added to the list by some other
                // path until both are on.
@@ -413,7 +413,7 @@ namespace Paris.Game.Actor
                mFX.CurrentAnimation = (int)ArcfxAnimList.Power;
                mTimer = 0;
                mDisplayHPWithAnalyser = true;
-               Animator.CurrentAnimation = (int)ArcAnimList.Idle_Red;
+               Animator.CurrentAnimation = (int)ArcAnimList.Flash;
                break;
             case FSM.StateStep.Tick:
                mTimer += deltaTime;
@@ -609,7 +609,7 @@ namespace Paris.Game.Actor
                // Make sure Violence Kings on arc
                mHover = true;
                mIgnoreBullets = true;
-               Animator.CurrentAnimation = (int)ArcAnimList.Idle_Red;
+               Animator.CurrentAnimation = (int)ArcAnimList.Flash;
 
                mTarget = new Vector3(Position.X, mFloorPosition - 64, 0);
                BodyComponent.Displacement.Enabled = true;
@@ -626,7 +626,7 @@ namespace Paris.Game.Actor
                // since the hover flag is then cleared.
                if (mJunior.Animator.CurrentFrameID > 128 && mHover)
                {
-                  Animator.CurrentAnimation = (int)ArcAnimList.Hidden;
+                  Animator.CurrentAnimation = (int)ArcAnimList.Drained;
                   mHover = false;
                   BodyComponent.Displacement.Speed = Vector3.Zero;
                   BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;

@@ -621,7 +621,7 @@ namespace Paris.Game.Actor
                 Scene2d.Active.AddGameObject(new Engine.Graphics.Playfield.GameObjectLayer.GameObjectData(mDummy));
             }
 
-            Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.TurningOn;
+            Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.IndexStartup;
 
             mDoor.Reset();
             mDoor.Visible = true;
@@ -1106,7 +1106,7 @@ namespace Paris.Game.Actor
                             new Vector3(48, -32, 0),
                         };
 
-                        MKDamageInfo dmg = new MKDamageInfo(this, FIRSTFORM_ELECTRIC_PUFF_RAW_DMG, FIRSTFORM_ELECTRIC_PUFF_ELM_DMG, ElementalType.Electrical, DamageType.EXPLOSION);
+                        MKDamageInfo dmg = new MKDamageInfo(this, FIRSTFORM_ELECTRIC_PUFF_RAW_DMG, FIRSTFORM_ELECTRIC_PUFF_ELM_DMG, ElementalType.Electrical, DamageType.Normal);
 
                         for (int i = 0; i < 2; ++i)
                         {
@@ -1155,7 +1155,7 @@ namespace Paris.Game.Actor
                             if (mTimer > 2.0f)
                             {
                                 mTimer = 0f;
-                                mPlug.Animator.CurrentAnimation = (int)AnimationData.Tinycom_plugAnimList.TinycomEmptyIdle;
+                                mPlug.Animator.CurrentAnimation = (int)AnimationData.Tinycom_plugAnimList.TinycomCloningplugDestroyedIdle;
                             }
                             break;
                         case AnimationData.Tinycom_plugAnimList.TinycomCloningplugDestroyed:
@@ -1173,7 +1173,7 @@ namespace Paris.Game.Actor
                         default:
                             if (!mExplosionFX.Active)
                             {
-                                mPlug.Animator.CurrentAnimation = (int)AnimationData.Tinycom_plugAnimList.TinycomCloningplugDestroying;
+                                mPlug.Animator.CurrentAnimation = (int)AnimationData.Tinycom_plugAnimList.TinycomCloningplugDestroyed;
                                 Rectangle plugBox = mPlug.GetVulnerabilityBox();
                                 DebrisFX.Spawn(DebrisFX.Materials.Metal, 32, 500, plugBox, -Vector3.UnitY, (float)(Math.PI * 2.0));
                                 DebrisFX.Spawn(DebrisFX.Materials.Glass, 32, 500, plugBox, -Vector3.UnitY, (float)(Math.PI * 2.0));
@@ -1204,8 +1204,8 @@ namespace Paris.Game.Actor
 
                     // The first entry uses the TurningOn animation and later entries use Opening;
                     // mIsIntroDone is set in Exit.
-                    Animator.CurrentAnimation = (mIsIntroDone) ? ((int)Paris.AnimationData.Tinycom_screenAnimList.Opening) :
-                        ((int)Paris.AnimationData.Tinycom_screenAnimList.TurningOn);
+                    Animator.CurrentAnimation = (mIsIntroDone) ? ((int)Paris.AnimationData.Tinycom_screenAnimList.IndexIdle) :
+                        ((int)Paris.AnimationData.Tinycom_screenAnimList.IndexStartup);
                     UpdateLittleScreenAnimations();
 
                     ShowParts = false;
@@ -1231,18 +1231,18 @@ namespace Paris.Game.Actor
                             // TurningOn is held for 1 s after the door finishes and is then
                             // replaced by TurningOff. Any other finished animation leads to
                             // Opening and Idle.
-                            if(Animator.CurrentAnimation == (int)AnimationData.Tinycom_screenAnimList.TurningOn)
+                            if(Animator.CurrentAnimation == (int)AnimationData.Tinycom_screenAnimList.IndexStartup)
                             {
                                 mTimer += deltaTime;
                                 if(mTimer > 1.0f)
                                 {
-                                    Animator.CurrentAnimation = (int)AnimationData.Tinycom_screenAnimList.TurningOff;
+                                    Animator.CurrentAnimation = (int)AnimationData.Tinycom_screenAnimList.IndexOff;
                                     UpdateLittleScreenAnimations();
                                 }
                             }
                             else if (Animator.Finished)
                             {
-                                Animator.CurrentAnimation = (int)AnimationData.Tinycom_screenAnimList.Opening;
+                                Animator.CurrentAnimation = (int)AnimationData.Tinycom_screenAnimList.IndexIdle;
                                 UpdateLittleScreenAnimations();
                                 m_fsm.ChangeState((byte)States.Idle);
                             }
@@ -1461,7 +1461,7 @@ namespace Paris.Game.Actor
                                             missilePos = new Vector3((missileNode.MissileFromLeft) ? (fightZone.Left + MISSILE_OFFSET) : (fightZone.Right - MISSILE_OFFSET), yCor, 0);
                                         float   missileVel = MISSILE_SPEED * ((missileNode.MissileFromLeft) ? (1) : (-1));
 
-                                        MKDamageInfo dmg = new MKDamageInfo(this, MISSILE_DMG_RAW, MISSILE_DMG_ELM, ElementalDamageType, DamageType.EXPLOSION);
+                                        MKDamageInfo dmg = new MKDamageInfo(this, MISSILE_DMG_RAW, MISSILE_DMG_ELM, ElementalDamageType, DamageType.Normal);
                                         mSpawnedMissiles.Add(TinyComMissile.Spawn(missilePos, missileVel, dmg));
 
                                         // This shifts the door's visibility zone by 44 px to
@@ -1485,7 +1485,7 @@ namespace Paris.Game.Actor
                                             TinyComPlug plug = mPlugs[i];
                                             if (stomp)
                                             {
-                                                MKDamageInfo dmg = new MKDamageInfo(this, STOMP_PLUG_DMG_RAW, STOMP_PLUG_DMG_ELM, ElementalType.Electrical, DamageType.EXPLOSION)
+                                                MKDamageInfo dmg = new MKDamageInfo(this, STOMP_PLUG_DMG_RAW, STOMP_PLUG_DMG_ELM, ElementalType.Electrical, DamageType.Normal)
                                                 {
                                                     DamageID = Int32.MinValue
                                                 };
@@ -1596,7 +1596,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     {
-                        Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.IndexHurt;
+                        Animator.CurrentAnimation = (int)Paris.AnimationData.Tinycom_screenAnimList.IndexStunned;
                         UpdateLittleScreenAnimations();
                         if (IsVisibleOnScreen)
                             AudioManager.Singleton.PlaySound((int)SndID.Explosion);
@@ -1682,7 +1682,7 @@ namespace Paris.Game.Actor
                             // After death, a BlackSpot frame is drawn 16, 80 px into the wall,
                             // just in front of the boss.
                             Animator.SetPosition(new Vector3(rect.X + 16, rect.Y + 80, 0));
-                            Animator.Render(GetRenderPriority() + 0.001f, (int)AnimationData.Tinycom_screenAnimList.BlackSpot, 0);
+                            Animator.Render(GetRenderPriority() + 0.001f, (int)AnimationData.Tinycom_screenAnimList.Blackscreen, 0);
                         }
                     }
                     break;

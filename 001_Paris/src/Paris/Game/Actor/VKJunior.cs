@@ -213,7 +213,7 @@ namespace Paris.Game.Actor {
 
         public override float JumpDistance { get { return 0; } }
 
-        public override int JumpAnimation { get { return (int)JuniorAnimList.Jump; } }
+        public override int JumpAnimation { get { return (int)JuniorAnimList.JumpBegin; } }
 
         public override byte JumpState { get { return (byte)VKJuniorStates.Jump; } }
 
@@ -450,7 +450,7 @@ namespace Paris.Game.Actor {
                 // The boss enters one screen height above its spot and falls under gravity until
                 // it hits the playfield.
                 Position = GetSpotPosition() - Vector3.UnitY * Constants.GAME_SCREENSIZE.Y;
-                Animator.CurrentAnimation = (int)JuniorAnimList.Land;
+                Animator.CurrentAnimation = (int)JuniorAnimList.JumpCycle;
                 base.StateEnter(stateStep, deltaTime);
                 BodyComponent.Displacement.MaxSpeed = PlayerSettings.GRAVITY_MAX;
                 BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
@@ -459,14 +459,14 @@ namespace Paris.Game.Actor {
             else if (stateStep == FSM.StateStep.Tick) {
                 // Zone damage fires only when the landing animation finishes, not at the moment of
                 // impact.
-                if (Animator.CurrentAnimation == (int)JuniorAnimList.LandLimit) {
+                if (Animator.CurrentAnimation == (int)JuniorAnimList.JumpEnd) {
                     if (Animator.Finished) {
                         StartZoneDamage();
                         m_fsm.ChangeState((byte)Character.States.Idle);
                     }
                 }
                 else if (BodyComponent.HasCollidedWithPlayfieldOnY) {
-                    Animator.CurrentAnimation = (int)JuniorAnimList.LandLimit;
+                    Animator.CurrentAnimation = (int)JuniorAnimList.JumpEnd;
                     if (IsVisibleOnScreen) {
                         AudioManager.Singleton.PlaySound(280); // shake_ground
                         AudioManager.Singleton.PlaySound(281); // Fast ground shake!
@@ -493,7 +493,7 @@ namespace Paris.Game.Actor {
         public void StateIdleFirstForm(FSM.StateStep stateStep, float deltaTime) {
             switch (stateStep) {
                 case FSM.StateStep.Constructor:
-                    Animator.CurrentAnimation = (int)JuniorAnimList.Stance;
+                    Animator.CurrentAnimation = (int)JuniorAnimList.Idle;
                     SetWalkSpeed(0, 0, 0);
                     if (m_fsm.PreviousState != (byte)BossStates.Enter || m_fsm.PreviousState != (byte)BossStates.WaitToEnter)
                         mTimer = 0;
@@ -634,7 +634,7 @@ namespace Paris.Game.Actor {
             switch (stateStep) {
                 case FSM.StateStep.Constructor:
                     mAttackCount++;
-                    Animator.CurrentAnimation = (int)JuniorAnimList.Throw;
+                    Animator.CurrentAnimation = (int)JuniorAnimList.SpreadAttack;
                     m_attackBoxDmgInfo = new MKDamageInfo(this, AXE_DAMAGE, AXE_ELM_DMG, ElementalDamageType, DamageType.Normal, false);
                     break;
                 case FSM.StateStep.Tick:
@@ -751,7 +751,7 @@ namespace Paris.Game.Actor {
             switch (stateStep) {
                 case FSM.StateStep.Constructor:
                     Animator.HorizontalFlipped = true;
-                    Animator.CurrentAnimation = (int)JuniorAnimList.Stance;
+                    Animator.CurrentAnimation = (int)JuniorAnimList.Idle;
                     // The HP value on entry seeds mTimer; from then on, each tick overwrites both
                     // with the refill progress.
                     mTimer = HP;
@@ -776,7 +776,7 @@ namespace Paris.Game.Actor {
                             MaxHP = (int)mTimer;
                     }
 
-                    if (Animator.CurrentAnimation == (int)JuniorAnimList.StanceEnd) {
+                    if (Animator.CurrentAnimation == (int)JuniorAnimList.Powerup) {
                         if (IsVisibleOnScreen && Animator.CurrentFrameID == 5 && Animator.HasJustChangedFrame)
                             AudioManager.Singleton.PlaySound(12); // ground_small
 
@@ -784,7 +784,7 @@ namespace Paris.Game.Actor {
                             m_fsm.ChangeState((byte)Character.States.Idle);
                     }
                     else if (AreBothOnArc) {
-                        Animator.CurrentAnimation = (int)JuniorAnimList.StanceEnd;
+                        Animator.CurrentAnimation = (int)JuniorAnimList.Powerup;
                     }
                     break;
                 case FSM.StateStep.Destructor:
@@ -1074,7 +1074,7 @@ namespace Paris.Game.Actor {
                     mSubState = 0;
                     mAttackCount = 0;
 
-                    Animator.CurrentAnimation = (int)JuniorAnimList.SkyHighPreCast;
+                    Animator.CurrentAnimation = (int)JuniorAnimList.JumpArmouredBegin;
                     // Tile collision is turned off so the boss can leave and re-enter through the
                     // top of the screen. It is restored from this saved mask after the last dive.
                     mPreviousMask = BodyComponent.CollideWithTiles;
@@ -1083,7 +1083,7 @@ namespace Paris.Game.Actor {
                 case FSM.StateStep.Tick:
                     switch (mSubState) {
                         case 0:
-                            if (Animator.CurrentAnimation == (int)JuniorAnimList.SkyHighPreCast &&
+                            if (Animator.CurrentAnimation == (int)JuniorAnimList.JumpArmouredBegin &&
                                 Animator.Finished) {
                                 mArc.RemoveFromArc(this);
 
@@ -1100,7 +1100,7 @@ namespace Paris.Game.Actor {
 
                                 // The first dive waits until the boss is off-screen and Senior has
                                 // reached its sky-dive animation.
-                                if (Senior.Animator.CurrentAnimation == (int)SeniorAnimList.SkyHighAttackSenior)
+                                if (Senior.Animator.CurrentAnimation == (int)SeniorAnimList.SkyhighSheildCycle)
                                     mSubState++;
                             }
                             break;
@@ -1131,7 +1131,7 @@ namespace Paris.Game.Actor {
                             // since acceleration is zero here.
                             Position = positionList[mAttackCount];
 
-                            Animator.CurrentAnimation = (int)JuniorAnimList.SkyHighAttackSenior;
+                            Animator.CurrentAnimation = (int)JuniorAnimList.SkyhighDiveDown;
                             Animator.HorizontalFlipped = BodyComponent.Displacement.MaxSpeed.X < 0;
                             BodyComponent.Displacement.Enabled = true;
 
@@ -1156,8 +1156,8 @@ namespace Paris.Game.Actor {
                                     // above its arc spot and falls back onto the arc under
                                     // gravity.
                                     Position = mArc.GetJumpTarget(this) - Constants.GAME_SCREENSIZE.Y / 2 * Vector3.UnitY;
-                                    Animator.CurrentAnimation = (int)JuniorAnimList.SkyHighDone;
-                                    Senior.Animator.CurrentAnimation = (int)SeniorAnimList.SkyHighAttackJunior;
+                                    Animator.CurrentAnimation = (int)JuniorAnimList.JumpArmouredCycle;
+                                    Senior.Animator.CurrentAnimation = (int)SeniorAnimList.SkyhighSheildEnd;
                                     mSubState++;
                                 }
                                 else {
@@ -1168,7 +1168,7 @@ namespace Paris.Game.Actor {
                         case 3:
                             if (mArc.IsOnArc(this)) {
                                 BodyComponent.Displacement.Enabled = false;
-                                Animator.CurrentAnimation = (int)JuniorAnimList.SkyHighReady;
+                                Animator.CurrentAnimation = (int)JuniorAnimList.JumpArmouredEnd;
                                 mSubState++;
                             }
                             break;
@@ -1412,7 +1412,7 @@ namespace Paris.Game.Actor {
                             if (HasWalkedToTarget) {
                                 Position2D = new Vector2(cz, Position.Y);
                                 SetWalkSpeed(0, 0, 0);
-                                Animator.CurrentAnimation = (int)JuniorAnimList.ArcRamStart;
+                                Animator.CurrentAnimation = (int)JuniorAnimList.DashBegin;
                                 mSubState++;
                             }
                             break;
@@ -1473,7 +1473,7 @@ namespace Paris.Game.Actor {
 
         public override void StateDead(FSM.StateStep stateStep, float deltaTime) {
             if (stateStep == FSM.StateStep.Constructor) {
-                Animator.CurrentAnimation = (int)JuniorAnimList.DeadFlash;
+                Animator.CurrentAnimation = (int)JuniorAnimList.Death;
                 Senior.ChangeState((VKSenior.SeniorStates)States.Dead);
                 mArc.GotoDeadState();
                 if (IsVisibleOnScreen)

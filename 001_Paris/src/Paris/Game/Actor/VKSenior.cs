@@ -91,7 +91,7 @@ namespace Paris.Game.Actor
 
 		public override int JumpAnimation
 		{
-			get { return (int)AnimationData.SeniorAnimList.JyumpCycle; }
+			get { return (int)AnimationData.SeniorAnimList.JumpCycle; }
 		}
 
 		public override byte JumpState
@@ -488,7 +488,7 @@ namespace Paris.Game.Actor
 								{
 									// The cycle holds until the brother reaches SummonHandsUp,
 									// keeping both summons in step.
-									if (mBrother.Animator.CurrentAnimation == (int)AnimationData.JuniorAnimList.SummonHandsUp)
+									if (mBrother.Animator.CurrentAnimation == (int)AnimationData.JuniorAnimList.SummonCycle)
 										++Animator.CurrentAnimation;
 									break;
 								}

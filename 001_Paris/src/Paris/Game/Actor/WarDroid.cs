@@ -118,7 +118,7 @@ namespace Paris.Game.Actor
 		{
 			get { return mJumpDistance; }
 		}
-		public override int JumpAnimation { get { return (int)WardroidAnimList.LandingFwd; } }
+		public override int JumpAnimation { get { return (int)WardroidAnimList.JumpA; } }
 		public override byte JumpState { get { return (byte)WarDroidStates.Jump; } }
 		protected enum WarDroidStates
 		{
@@ -498,7 +498,7 @@ namespace Paris.Game.Actor
 						if (!IsFacingRight)
 							speed *= -1;
 
-						Animator.CurrentAnimation = bWalkToPlayer ? (int)WardroidAnimList.WalkFwd : (int)WardroidAnimList.WalkBwd;
+						Animator.CurrentAnimation = bWalkToPlayer ? (int)WardroidAnimList.WalkForward : (int)WardroidAnimList.WalkBackward;
 						BodyComponent.Displacement.MaxSpeed = new Vector3(speed, 0, 0);
 						break;
 					}
@@ -522,8 +522,8 @@ namespace Paris.Game.Actor
 						else if (Animator.HasJustChangedFrame)
 						{
 							// Play footstep
-							if ((Animator.CurrentAnimation == (int)WardroidAnimList.WalkFwd && (Animator.CurrentFrameID == FOOTSTEP_FRM_1 || Animator.CurrentFrameID == FOOTSTEP_FRM_2)) ||
-								(Animator.CurrentAnimation == (int)WardroidAnimList.WalkBwd && (Animator.CurrentFrameID == FOOTSTEP_BACK_FRM_1 || Animator.CurrentFrameID == FOOTSTEP_BACK_FRM_2)))
+							if ((Animator.CurrentAnimation == (int)WardroidAnimList.WalkForward && (Animator.CurrentFrameID == FOOTSTEP_FRM_1 || Animator.CurrentFrameID == FOOTSTEP_FRM_2)) ||
+								(Animator.CurrentAnimation == (int)WardroidAnimList.WalkBackward && (Animator.CurrentFrameID == FOOTSTEP_BACK_FRM_1 || Animator.CurrentFrameID == FOOTSTEP_BACK_FRM_2)))
 							{
 								PlayFootstep();
 							}
@@ -573,7 +573,7 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					{
-						Animator.CurrentAnimation = (int)WardroidAnimList.RapidFireBegin;
+						Animator.CurrentAnimation = (int)WardroidAnimList.ShootBegin;
 						mSpawnBullet = 0;
 						break;
 					}
@@ -582,7 +582,7 @@ namespace Paris.Game.Actor
 						// One bullet per RapidFireLoop cycle on SHOOT_FRAME. The burst ends after
 						// BULLET_BURST_COUNT successful spawns by moving to the next animation;
 						// failed spawns do not count.
-						if (Animator.HasJustChangedFrame && Animator.CurrentAnimation == (int)WardroidAnimList.RapidFireLoop && Animator.CurrentFrameID == SHOOT_FRAME)
+						if (Animator.HasJustChangedFrame && Animator.CurrentAnimation == (int)WardroidAnimList.ShootCycle && Animator.CurrentFrameID == SHOOT_FRAME)
 						{
 							Vector3 bulletDir = BULLET_SPEED * SHOOT_ANGLE_VECTOR;
 							var bullet = Shoot(SHOOT_OFFSET, bulletDir, ProjectileSettingType.WarDroid, null);
@@ -599,9 +599,9 @@ namespace Paris.Game.Actor
 						{
 							// This relies on RapidFireBegin, RapidFireLoop and RapidFireEnd being
 							// consecutive in the animation list.
-							if (Animator.CurrentAnimation == (int)WardroidAnimList.RapidFireBegin)
+							if (Animator.CurrentAnimation == (int)WardroidAnimList.ShootBegin)
 								++Animator.CurrentAnimation;
-							else if (Animator.CurrentAnimation == (int)WardroidAnimList.RapidFireEnd)
+							else if (Animator.CurrentAnimation == (int)WardroidAnimList.ShootEnd)
 								m_fsm.ChangeState((byte)States.Idle);
 						}
 						break;
@@ -641,7 +641,7 @@ namespace Paris.Game.Actor
 									}
 									else if (Animator.HasJustChangedFrame && Animator.CurrentFrameID == 17)
 									{
-										var dmg = new MKDamageInfo(this, BigBulletDmgRaw, BigBulletDmgElm, ElementalDamageType, DamageType.Bullet, false);
+										var dmg = new MKDamageInfo(this, BigBulletDmgRaw, BigBulletDmgElm, ElementalDamageType, DamageType.Normal, false);
 										var shot = Shoot(BIG_BULLET_OFFSET, BIG_BULLET_SPEED, ProjectileSettingType.WardroidBig, dmg);
 										if (shot != null)
 										{
@@ -722,7 +722,7 @@ namespace Paris.Game.Actor
 										Vector3 grenadeVel = new Vector3(30, -300, 0);
 										for (int i = 0; i < 3; ++i)
 										{
-											var dmg = new MKDamageInfo(this, GRENADE_RAW_DMG, GRENADE_ELM_DMG, ElementalType.Incendiary, DamageType.Bullet);
+											var dmg = new MKDamageInfo(this, GRENADE_RAW_DMG, GRENADE_ELM_DMG, ElementalType.Incendiary, DamageType.Normal);
 											Grenade.Throw(this, Position + ParisMath.InvertFacing(GRENADE_OFFSET, IsFacingRight), ParisMath.InvertFacing(grenadeVel, IsFacingRight), GrenadeTypes.Ball, dmg, false, 1f);
 											grenadeVel.X += WALK_SPEED;
 										}
@@ -842,7 +842,7 @@ namespace Paris.Game.Actor
 							// Keeps only the vertical part of the max speed, removing horizontal
 							// drift while hovering.
 							if (mIsElementalAttack) BodyComponent.Displacement.MaxSpeed *= Vector3.UnitY;
-							Animator.CurrentAnimation = (int)WardroidAnimList.JumpFwd;
+							Animator.CurrentAnimation = (int)WardroidAnimList.JumpD;
 							BodyComponent.Displacement.Enabled = false;
 							if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(19);
 							break;
@@ -850,7 +850,7 @@ namespace Paris.Game.Actor
 					case FSM.StateStep.Tick:
 						{
 							mTimer += deltaTime;
-							if (Animator.CurrentAnimation == (int)WardroidAnimList.JumpFwd)
+							if (Animator.CurrentAnimation == (int)WardroidAnimList.JumpD)
 							{
 								// Trail sniff sound
 								if (IsVisibleOnScreen && !AudioManager.Singleton.IsSoundPlaying(19)) AudioManager.Singleton.PlaySound(20);
@@ -897,7 +897,7 @@ namespace Paris.Game.Actor
 						// one instance.
 						if (mIsElementalAttack && Animator.HasJustChangedFrame && Animator.CurrentFrameID == 1)
 						{
-							var dmg = new MKDamageInfo(this, PuffDmgRaw, PuffDmgElm, ElementalDamageType, DamageType.Bullet);
+							var dmg = new MKDamageInfo(this, PuffDmgRaw, PuffDmgElm, ElementalDamageType, DamageType.Normal);
 							for (int i = 0; i < 2; ++i)
 							{
 								ShootElementalPuff(Vector3.Zero, ParisMath.InvertFacing(BulletData.EXOSUIT_PUFF_SPEED, i == 0), dmg);
@@ -905,10 +905,10 @@ namespace Paris.Game.Actor
 							}
 							switch (ElementalDamageType)
 							{
-								case ElementalType.Gel: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(86); break;
-								case ElementalType.Cryo: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(151); break;
-								case ElementalType.Shock: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(33); break;
-								case ElementalType.Incendiary: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(56); break;
+								case ElementalType.Incendiary: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(86); break;
+								case ElementalType.Cryogenic: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(151); break;
+								case ElementalType.Caustic: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(33); break;
+								case ElementalType.Electrical: if (IsVisibleOnScreen) AudioManager.Singleton.PlaySound(56); break;
 							}
 
 						}
@@ -927,7 +927,7 @@ namespace Paris.Game.Actor
 			base.StateTurn(stateStep, deltaTime);
 			if (stateStep == FSM.StateStep.Constructor)
 			{
-				Animator.CurrentAnimation = (int)WardroidAnimList.TurnA;
+				Animator.CurrentAnimation = (int)WardroidAnimList.Turn;
 			}
 			else if (stateStep == FSM.StateStep.Tick)
 			{
@@ -953,7 +953,7 @@ namespace Paris.Game.Actor
 			if (stateStep == FSM.StateStep.Constructor)
 			{
 				mLastPattern = -1;
-				Animator.CurrentAnimation = (int)WardroidAnimList.StartRight;
+				Animator.CurrentAnimation = (int)WardroidAnimList.Enter;
 			}
 			else if (stateStep == FSM.StateStep.Destructor)
 			{
@@ -968,7 +968,7 @@ namespace Paris.Game.Actor
 			base.StateExit(stateStep, deltaTime);
 			if (stateStep == FSM.StateStep.Constructor)
 			{
-				Animator.CurrentAnimation = (int)WardroidAnimList.ExitRight;
+				Animator.CurrentAnimation = (int)WardroidAnimList.Exit;
 			}
 		}
 		public override void StateDead(FSM.StateStep stateStep, float deltaTime)
@@ -976,11 +976,11 @@ namespace Paris.Game.Actor
 			base.StateDead(stateStep, deltaTime);
 			if (stateStep == FSM.StateStep.Constructor)
 			{
-				Animator.CurrentAnimation = (int)WardroidAnimList.WarDroidDie;
+				Animator.CurrentAnimation = (int)WardroidAnimList.Die;
 				MegaBigExplosionFX.SpawnWithActor(this, 45, null, BigExplosionFX.Patterns.WardroidDeath);
-				// A death entered from Pause does not count toward the enemies-stopped stat.
+				// A death entered from Pause does not count toward the boss-kill stat.
 				if (m_fsm.PreviousState != (byte)BossStates.WaitToEnter)
-					StatsManagerBase.Singleton.IncrementStatAll((int)PlayerStats.EnemiesStopped, 1);
+					StatsManagerBase.Singleton.IncrementStatAll((int)GameStatsID.WarDroidBossKill, 1);
 			}
 			else if (stateStep == FSM.StateStep.Tick)
 			{

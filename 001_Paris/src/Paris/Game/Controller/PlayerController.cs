@@ -491,7 +491,7 @@ namespace Paris.Game.Controller
             // The mouse delta is used only when no directional input is held, and its Y is negated
             // so that upward mouse motion gives positive Y like the stick. mouse_ret_mod is 1, so
             // the result is not scaled.
-            if ( i_bGetMouseDelta && ( m_iControllerType == ParisInputType.Keyboard || m_iControllerType == ParisInputType.Mouse ) && dir == Vector2.Zero)
+            if ( i_bGetMouseDelta && m_iControllerType == ParisInputType.Keyboard && dir == Vector2.Zero)
             {
                 dir = InputManager.Singleton.GetMouseDeltaPosition((int) m_iControllerType);
                 dir.Y = -dir.Y;
@@ -1106,7 +1106,7 @@ namespace Paris.Game.Controller
                 if ( !SuspendKeyboardController )
                     return InputManager.Singleton.IsMouseLeftJustReleased();
             }
-            else if ( m_iControllerType == ParisInputType.Mouse )
+            else if ( m_iControllerType == ParisInputType.Keyboard )
                 return InputManager.Singleton.IsMouseLeftJustReleased();
 
             return false;

@@ -136,7 +136,7 @@ namespace Paris.Game.HUD
             // Link messages
             LinkMessage((int) MessageType.ActivateMissionCompletion);
             LinkMessage((int)MessageType.DeactivateMissionCompletion);
-            LinkMessage((int) MessageType.PlayerDeath);
+            LinkMessage((int) MessageType.Died);
             LinkMessage((int) MessageType.DeadForGood);
             LinkMessage((int) MessageType.UseSharedTry);
             LinkMessage((int) MessageType.UseTransceiver);
@@ -564,7 +564,7 @@ namespace Paris.Game.HUD
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    SendMessageAll((int) MessageType.DoingVictory, null);
+                    SendMessageAll((int) MessageType.Win, null);
                     break;
                 case FSM.StateStep.Tick:
                     // Go to the next state when every player is done with the victory IGC
@@ -581,7 +581,7 @@ namespace Paris.Game.HUD
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    SendMessageAll((int) MessageType.DoingFail, null);
+                    SendMessageAll((int) MessageType.Lose, null);
                     break;
                 case FSM.StateStep.Tick:
                     // The failure path waits on the same every-player check that the victory path
@@ -751,7 +751,7 @@ namespace Paris.Game.HUD
                     {
                         m_missionBannerState = BannerState.Show;
                         m_fLocalTimer = MISSIONBANNER_TIMING[(int) m_missionBannerState];
-                        SendMessageAll((int) MessageType.DoingFail, null);
+                        SendMessageAll((int) MessageType.Lose, null);
 
                         AudioManager.Singleton.PlayMusic("12_Mission_Failed", false, false);
 
@@ -775,7 +775,7 @@ namespace Paris.Game.HUD
             switch (i_stateStep)
             {
                 case FSM.StateStep.Constructor:
-                    SendMessageAll((int) MessageType.DoingMissionReport, null);
+                    SendMessageAll((int) MessageType.ShowMissionReport, null);
                     break;
                 case FSM.StateStep.Tick:
                     break;

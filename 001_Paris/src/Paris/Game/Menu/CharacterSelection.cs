@@ -86,7 +86,7 @@ namespace Paris.Game.Menu
             {
                 // Offline play shows the intro cutscene unless the host's first cutscene is
                 // locked; otherwise the game goes to HQ.
-                if (NetworkManager.Singleton.IsConnected == false && ((SaveGame)PlayerManager.Singleton.HostPlayer.Save).CutsceneLockState[0] != LockState.Lock)
+                if (NetworkManager.Singleton.IsConnected == false && ((SaveGame)PlayerManager.Singleton.HostPlayer.Save).CutsceneLockState[0] != LockState.Locked)
                 {
                     ContextManager.Singleton.SwitchToContext("2d\\Level\\Scene2d\\Intro", 1, Color.Black, false, false, (BaseController)null);
                 }

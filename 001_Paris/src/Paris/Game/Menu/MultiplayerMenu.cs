@@ -175,7 +175,7 @@ namespace Paris.Game.Menu
 
         private void CreateGame(SelectionItem i_selection)
         {
-            NetworkManagerBase.Singleton.HostGame(NetworkGameType.Ranked, 4);
+            NetworkManagerBase.Singleton.HostGame(NetworkGameType.Public, 4);
         }
 
         private void GoToFindGame(SelectionItem i_selection)

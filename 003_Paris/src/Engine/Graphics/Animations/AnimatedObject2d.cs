@@ -561,7 +561,16 @@ namespace Paris.Engine.Graphics.Animations
 
 		public Rectangle GetCurrentFrameRect()
 		{
-			Vector2 v2Pos = m_position;
+			return GetCurrentFrameRect(true);
+		}
+
+		/// <summary>
+		/// The current frame's rectangle placed at the animator's position, or, with
+		/// i_bWorldPosition false, relative to it (around the origin).
+		/// </summary>
+		public Rectangle GetCurrentFrameRect(bool i_bWorldPosition)
+		{
+			Vector2 v2Pos = i_bWorldPosition ? m_position : Vector2.Zero;
 			if (m_animationData != null)
 			{
 				AnimatedObject2dData.Animation currAnim = m_animationData.AnimationList[m_currentAnimation];
@@ -589,6 +598,19 @@ namespace Paris.Engine.Graphics.Animations
 		public void Render(float i_fPriority)
 		{
 			Render(i_fPriority, CurrentAnimation, CurrentFrameID);
+		}
+
+		/// <summary>
+		/// Draws the current frame at i_vPos instead of the animator's position.
+		/// </summary>
+		public void Render(Vector2 i_vPos, float i_fPriority)
+		{
+			Render(i_vPos, i_fPriority, m_currentAnimation, m_currentFrame);
+		}
+
+		public void Render(Vector2 i_vPos, float i_fPriority, int i_iCurrentAnimation, int i_iCurrentFrame)
+		{
+			Render(i_vPos, i_fPriority, i_iCurrentAnimation, i_iCurrentFrame, m_currentAnimationTexture, m_bHorizontalFlipped, m_bVerticalFlipped, m_color);
 		}
 
 		public void Render(float i_fPriority, int i_iCurrentAnimation, int i_iCurrentFrame)

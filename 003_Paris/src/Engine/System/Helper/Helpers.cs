@@ -160,6 +160,24 @@ namespace Paris.Engine.System.Helper
         }
 
         /// <summary>
+        /// X, Y then Z as singles, the order ReadVector3 reads them back.
+        /// </summary>
+        public static void Write(this BinaryWriter i_writer, Vector3 i_vector)
+        {
+            i_writer.Write(i_vector.X);
+            i_writer.Write(i_vector.Y);
+            i_writer.Write(i_vector.Z);
+        }
+
+        public static Vector3 ReadVector3(this BinaryReader i_reader)
+        {
+            float x = i_reader.ReadSingle();
+            float y = i_reader.ReadSingle();
+            float z = i_reader.ReadSingle();
+            return new Vector3(x, y, z);
+        }
+
+        /// <summary>
         /// Value is limited to classes so that null can serve as the default.
         /// </summary>
         public static Value GetValueOrDefault<Key, Value>(this Dictionary<Key, Value> dict, Key key, Value defaultValue = null) where Value : class

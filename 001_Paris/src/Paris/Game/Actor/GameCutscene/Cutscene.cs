@@ -1094,7 +1094,7 @@ namespace Paris.Game.Actor.GameCutscene
                 if (string.IsNullOrEmpty(mTrackName))
                     AudioManager.Singleton.StopMusic(false);
                 else
-                    AudioManager.Singleton.PlayMusic(mTrackName, mLoop, fadeIn: false);
+                    AudioManager.Singleton.PlayMusic(mTrackName, mLoop, false);
             }
 
             public override bool IsDone
@@ -2022,7 +2022,7 @@ namespace Paris.Game.Actor.GameCutscene
                     if (mTarget.Position.Y == mTargetHeight)
                     {
                         if (Story.IsVisibleOnScreen)
-                            AudioManager.Singleton.PlaySound((int)global::Paris.Game.Data.SndID.Thud);
+                            AudioManager.Singleton.PlaySound((int)global::Paris.Game.Data.SndID.LandHeavyGround);
                         mTarget.Animator.CurrentAnimation = mLandAnim;
                     }
                 }

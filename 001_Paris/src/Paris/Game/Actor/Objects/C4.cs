@@ -162,7 +162,7 @@ namespace Paris.Game.Actor.Objects
 					BodyComponent.Displacement.MaxSpeed = Vector3.Zero;
 					BodyComponent.Displacement.Speed = Vector3.Zero;
 					m_fx = BigExplosionFX.Spawn(Position, BigExplosionFX.Patterns.BigWardroidBullet);
-					m_attackBoxDmgInfo = new MKDamageInfo(m_owner, RAW_DMG, ELM_DMG, ELM_TYPE, DamageType.Explosive, false);
+					m_attackBoxDmgInfo = new MKDamageInfo(m_owner, RAW_DMG, ELM_DMG, ELM_TYPE, DamageType.Normal, false);
 					if (IsVisibleOnScreen)
 						AudioManager.Singleton.PlaySound(28);
 					// Hub levels do not use up the player's charges.

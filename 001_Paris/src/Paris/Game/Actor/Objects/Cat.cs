@@ -234,7 +234,7 @@ namespace Paris.Game.Actor.Objects
 			switch (i_stateStep)
 			{
 				case F.StateStep.Constructor:
-					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Jumpwindup;
+					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.JumpA;
 					// The hop always covers 32 units sideways.
 					float fDestX = Position.X + (IsFacingRight ? 32 : -32);
 					BodyComponent.Displacement.Speed = new Vector3(0.0f, m_fHopImpulse, 0.0f);
@@ -252,19 +252,19 @@ namespace Paris.Game.Actor.Objects
                     BodyComponent.Displacement.Enabled = false;
 					break;
 				case F.StateStep.Tick:
-					if (Animator.CurrentAnimation == (int)AnimationData.CatAnimList.Jumpwindup)
+					if (Animator.CurrentAnimation == (int)AnimationData.CatAnimList.JumpA)
 					{
 						if (Animator.Finished)
 						{
                             BodyComponent.Displacement.Enabled = true;
-							Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Jumploop;
+							Animator.CurrentAnimation = (int)AnimationData.CatAnimList.JumpB;
 						}
 					}
 					else if (BodyComponent.Displacement.Speed.Y >= -80.0f)
 					{
-						if (Animator.CurrentAnimation == (int)AnimationData.CatAnimList.Jumploop )
-							Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Falllop;
-						else if (Animator.Finished && Animator.CurrentAnimation == (int)AnimationData.CatAnimList.Falllop )
+						if (Animator.CurrentAnimation == (int)AnimationData.CatAnimList.JumpB )
+							Animator.CurrentAnimation = (int)AnimationData.CatAnimList.JumpC;
+						else if (Animator.Finished && Animator.CurrentAnimation == (int)AnimationData.CatAnimList.JumpC )
 							mFsm.ChangeState((byte)CatStates.Fall);
 					}
 					break;
@@ -279,7 +279,7 @@ namespace Paris.Game.Actor.Objects
 			switch (i_stateStep)
 			{
 				case F.StateStep.Constructor:
-					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Jumprelease;
+					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.JumpD;
 					break;
 				case F.StateStep.Tick:
 					// Any vertical contact with the playfield counts as landing.
@@ -297,7 +297,7 @@ namespace Paris.Game.Actor.Objects
 			switch (i_stateStep)
 			{
 				case F.StateStep.Constructor:
-					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.LandImpact;
+					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.JumpE;
 					break;
 				case F.StateStep.Tick:
 					if (Animator.Finished)
@@ -391,7 +391,7 @@ namespace Paris.Game.Actor.Objects
 			switch (i_stateStep)
 			{
 				case F.StateStep.Constructor:
-					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Walkloop;
+					Animator.CurrentAnimation = (int)AnimationData.CatAnimList.Walk;
 					BodyComponent.Displacement.MaxSpeed = new Vector3(
 							   Animator.HorizontalFlipped ? -30.0f : 30.0f, 
 							   BodyComponent.Displacement.MaxSpeed.Y,0.0f);

@@ -60,7 +60,7 @@ namespace Paris.Game.Actor.Objects
 		
 		[Category("Instance")]
 		[Description("Handle to the destination door.")]
-		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance, GameObjectAttributes.CopyPastePolicies.NeverCopyPaste)]
+		[GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance, GameObjectAttributes.CopyPastePolicies.Excluded)]
 		public Paris.Engine.GameObject.GameObjectHandle Exit
 		{
 			get { return m_exit; }

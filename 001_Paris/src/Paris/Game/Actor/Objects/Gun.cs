@@ -560,7 +560,7 @@ namespace Paris.Game.Actor.Objects
             else if(i_bMiss)
                 fRawPower /= 2;
 
-            MKDamageInfo info = new MKDamageInfo(m_owner, fRawPower, i_fElemPower, ElmType, DamageType.DT_Projectile, bCriticized);
+            MKDamageInfo info = new MKDamageInfo(m_owner, fRawPower, i_fElemPower, ElmType, DamageType.Normal, bCriticized);
             info.IsMissed = i_bMiss;
             Projectile blt = Projectile.Spawn(m_owner, i_vShotStartPos, i_vBulletSpeed, info, m_projectileSetting, true);
             if (!i_bFiredAlready)
@@ -651,7 +651,7 @@ namespace Paris.Game.Actor.Objects
                 AudioManager.Singleton.PlaySound((int)gun.GetSoundForShoot(m_isGunComplete));
 
                 AmmunitionPartInfo ammo = m_partInfo[5] as AmmunitionPartInfo;
-                if (ammo != null && ammo.SoundFX != SndID.Invalid)
+                if (ammo != null && ammo.SoundFX != SndID.None)
                     AudioManager.Singleton.PlaySound((int)ammo.SoundFX);
             }
 

@@ -57,7 +57,7 @@ namespace Paris.Game.Actor.Objects
 					mTimer = 0.0f;
 					// The editor shows the extended pose so level designers can see its reach.
 					if (!Paris.Engine.Context.ContextManager.Singleton.EditorMode)
-						Animator.CurrentAnimation = (int)PistonAnimList.Idle;
+						Animator.CurrentAnimation = (int)PistonAnimList.CutterUpIdle;
 					else
 						Animator.CurrentAnimation = (int)PistonAnimList.CutterUpIdle;
 					UpdateAnimationRotation();						

@@ -75,7 +75,7 @@ namespace Paris.Game.Actor.Objects
                 mWasInReach = inReach;
                 // The collision manager has to drop its cached state for this object when the
                 // reach state changes. Otherwise it would keep the old attack box and mask.
-                Scene2d.Active.CollisionManager.InvalidateGameObject(this);
+                Scene2d.Active.CollisionManager.InvalidateCollisionCache(this);
             }
         }
 

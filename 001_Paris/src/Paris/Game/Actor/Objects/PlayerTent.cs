@@ -47,7 +47,7 @@ namespace Paris.Game.Actor.Objects
         [global::System.ComponentModel.Description("Player ID associated with this tent.")]
         public int PlayerID { get; set; }
 
-        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance, GameObjectAttributes.CopyPastePolicies.NewInstanceOnlyIfCopyPasted)]
+        [GameObjectAttributes(GameObjectAttributes.PropertyScope.Instance, GameObjectAttributes.CopyPastePolicies.Excluded)]
         [global::System.ComponentModel.Category("Instance")]
         [global::System.ComponentModel.Description("Handle to the destination door.")]
         public GameObjectHandle Door { get; set; }

@@ -97,7 +97,7 @@ namespace Paris.Game.Actor.Projectiles
                                 // animation; the sound therefore plays a single time.
                                 Animator.CurrentAnimation++;
                                 if (IsVisibleOnScreen)
-                                    AudioManager.Singleton.PlaySound((int)SndID.PoopExplode);
+                                    AudioManager.Singleton.PlaySound((int)SndID.MunsterlanderPoopBomb);
                             }
                             break;
                         case MunsterlanderprojectilesAnimList.PoopbombExplode:
@@ -152,7 +152,7 @@ namespace Paris.Game.Actor.Projectiles
                         case MunsterlanderprojectilesAnimList.UpwardAttackProjectileB:
                             //Play an impact sound when "hitting" the ground
                             if (IsVisibleOnScreen && (Animator.CurrentFrameID == 17 || Animator.CurrentFrameID == 21) && Animator.HasJustChangedFrame)
-                                AudioManager.Singleton.PlaySound((int)SndID.Projectile03);
+                                AudioManager.Singleton.PlaySound((int)SndID.LandMediumGround);
 
                             if (Animator.Finished)
                             {

@@ -739,7 +739,7 @@ namespace Paris.Game.Actor.Projectiles
 				1.0f,  //Damage
 				0.0f,  // Elemental Damage
 				ElementalType.Count,  // Elemental Type
-				IsPiercing ? DamageType.Piercing : DamageType.Normal,
+				IsPiercing ? DamageType.Pierce : DamageType.Normal,
 				false);
 			else
 			{

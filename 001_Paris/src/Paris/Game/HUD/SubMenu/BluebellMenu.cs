@@ -135,7 +135,7 @@ namespace Paris.Game.HUD.SubMenu
 				LockStateSelectionItem selectionItem = new LockStateSelectionItem((LocID)MAIN_MENU_LOC[i], FontData.FontType.Game, TEXT_COLOR, TEXT_COLOR, TEXT_COLOR_GREYED, TextCase.Uppercase);
 				// The Tag holds the description string id for this entry.
 				selectionItem.Tag = MAIN_MENU_DESCRIPTION_LOC[i];
-				selectionItem.State = LockState.Discovered;
+				selectionItem.State = LockState.Unlocked;
 
 				m_mainSelection.Add(selectionItem);
 			}
@@ -661,7 +661,7 @@ namespace Paris.Game.HUD.SubMenu
 					// it.
 					m_buildModMoney.Value = m_player.Invntry.Money;
 
-					m_buildModInstruc.Dlg.Play(LocManager.Singleton.GetString((int)LocID.cmuNootSelectMod), null);
+					m_buildModInstruc.Dlg.Play(LocManager.Singleton.GetString((int)LocID.mnuBuildModInstruct), null);
 
 					m_buildModList.Refresh();
 					break;
@@ -785,7 +785,7 @@ namespace Paris.Game.HUD.SubMenu
 						if (null != itm)
 						{
 							ModInfo modInfo = (ModInfo)itm.ItemInfo;
-							m_buildModInstruc.Dlg.Play(String.Format(LocManager.Singleton.GetString((int)LocID.cmuNootOfferBuild), modInfo.Name), null);
+							m_buildModInstruc.Dlg.Play(String.Format(LocManager.Singleton.GetString((int)LocID.mnuBuildModConfirm), modInfo.Name), null);
 						}
 						// The description jumps to its end so it does not keep typing under the
 						// popup.
@@ -827,7 +827,7 @@ namespace Paris.Game.HUD.SubMenu
 							ModInfo modInfo = (ModInfo)itm.ItemInfo;
 							// The second format argument is a lowercased localized word inserted
 							// into the equip prompt.
-							m_buildModInstruc.Dlg.Play(String.Format(LocManager.Singleton.GetString((int)LocID.cmuNootConfirmEquip), modInfo.Name, LocManager.Singleton.GetString((int)LocID.cmuNootYourPlease).ToLower()), null);
+							m_buildModInstruc.Dlg.Play(String.Format(LocManager.Singleton.GetString((int)LocID.mnuEquipConfirm), modInfo.Name, LocManager.Singleton.GetString((int)LocID.mnuSlot).ToLower()), null);
 						}
 					}
 					break;
@@ -894,7 +894,7 @@ namespace Paris.Game.HUD.SubMenu
 							m_equipModGroup.Visible = true;
 							m_equipModSelection.ResetSelection();
 							m_equipModSelection.Position2D = INSTALL_MODS_EQUIP_MODS_POS;
-							m_installModInstruc.Dlg.Play(LocManager.Singleton.GetString((int)LocID.cmuNootSelectModify), null);
+							m_installModInstruc.Dlg.Play(LocManager.Singleton.GetString((int)LocID.mnuInstallModInstruct), null);
 						}
 
 						m_menu.Focus = m_equipModSelection;

@@ -161,7 +161,7 @@ namespace Paris.Game.HUD.SubMenu
 				LockStateSelectionItem item = new LockStateSelectionItem((LocID)MAIN_MENU_LOC[i], FontData.FontType.Game, 
 					HUDSubMenu.TEXT_COLOR, HUDSubMenu.TEXT_COLOR, HUDSubMenu.TEXT_COLOR_GREYED, TextCase.Uppercase);	
 				item.Tag = MAIN_MENU_DESCRIPTION_LOC[i];
-				item.State = Engine.LockState.Discovered;
+				item.State = Engine.LockState.Unlocked;
 				m_mainSelection.Add(item);
 			}		
 			#endregion

@@ -55,7 +55,7 @@ namespace Paris.Game.HUD.SubMenu
                 LockStateSelectionItem item = new LockStateSelectionItem((Data.LocID)MAIN_MENU_LOC[i],
                     FontData.FontType.Game, TEXT_COLOR, TEXT_COLOR, TEXT_COLOR_GREYED, TextCase.Uppercase);
                 item.Tag = MAIN_MENU_DESCRIPTION_LOC[i];
-                item.State = LockState.Clickable;
+                item.State = LockState.Unlocked;
                 m_mainSelection.Add(item);
             }
 

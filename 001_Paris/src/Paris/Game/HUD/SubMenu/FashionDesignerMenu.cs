@@ -133,7 +133,7 @@ namespace Paris.Game.HUD.SubMenu
 				LockStateSelectionItem l_mainSelectionLine = new LockStateSelectionItem((LocID)MAIN_MENU_LOC[l_iItemIter], FontData.FontType.Game,
 																																						TEXT_COLOR, TEXT_COLOR, TEXT_COLOR_GREYED, TextCase.Uppercase);
 				l_mainSelectionLine.Tag = MAIN_MENU_DESCRIPTION_LOC[l_iItemIter];
-				l_mainSelectionLine.State = LockState.LockState_Open;
+				l_mainSelectionLine.State = LockState.Unlocked;
 				m_mainSelection.Add(l_mainSelectionLine);
 			}
 			
@@ -501,7 +501,7 @@ namespace Paris.Game.HUD.SubMenu
                         {
                             LockState[] l_unlockedStates = new LockState[m_player.CurrentSave.ColorPalettesStates.Length];
                             for (int i = 0; i < l_unlockedStates.Length; ++i)
-                                l_unlockedStates[i] = LockState.LockState_Open;
+                                l_unlockedStates[i] = LockState.Unlocked;
                             m_outfitColorSelector.SetLockState(l_unlockedStates);
                         }
                         else
@@ -555,12 +555,12 @@ namespace Paris.Game.HUD.SubMenu
 						m_fashionExtraInfo.Visible = true;
                         if (m_mainSelection.Selection == (int)MainMenuItems.CraftOrnaments)
                         {
-                            m_fashionExtraInfo.Dlg.Play(LocManager.Singleton.GetString((int)LocID.dlgCraftOrnament), null);
+                            m_fashionExtraInfo.Dlg.Play(LocManager.Singleton.GetString((int)LocID.mnuSelectOrnament), null);
                             m_craftSelectionName.Text = LocID.mnuCraftOrnament;
                         }
                         else
                         {
-                            m_fashionExtraInfo.Dlg.Play(LocManager.Singleton.GetString((int)LocID.dlgCraftBanner), null);
+                            m_fashionExtraInfo.Dlg.Play(LocManager.Singleton.GetString((int)LocID.mnuSelectBanner), null);
                             m_craftSelectionName.Text = LocID.mnuCraftBanner;
                         }
 						RefreshEquipped();

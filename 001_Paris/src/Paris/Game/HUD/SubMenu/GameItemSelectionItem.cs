@@ -68,8 +68,8 @@ namespace Paris.Game.HUD.SubMenu
                         {
                             // Animation 1 is the "new" icon and 0 the plain one; the icon only
                             // shows while the shop lock state is New.
-                            m_itemStateIcon.CurrentAnimation = i_inventory.ItemLockState[ (int)i_itemType ] == LockState.New ? 1 : 0;
-                            m_itemStateIcon.Visible = i_inventory.ItemLockState[ (int)i_itemType ] == LockState.New;
+                            m_itemStateIcon.CurrentAnimation = i_inventory.ItemLockState[ (int)i_itemType ] == LockState.JustUnlocked ? 1 : 0;
+                            m_itemStateIcon.Visible = i_inventory.ItemLockState[ (int)i_itemType ] == LockState.JustUnlocked;
                         }
                         else
                         {
@@ -284,9 +284,9 @@ namespace Paris.Game.HUD.SubMenu
                 // In inventory lists, an item still Locked is promoted to New the first time it is
                 // shown, so newly acquired items get flagged.
                 if( m_displayType != DisplayType.Price && state == LockState.Locked )
-                    state = LinkedInventory.ItemInventoryState[(int)ItmType ] = LockState.New;
+                    state = LinkedInventory.ItemInventoryState[(int)ItmType ] = LockState.JustUnlocked;
 
-                if( i_bSelected && state == LockState.New )
+                if( i_bSelected && state == LockState.JustUnlocked )
                 {
                     state = LockState.Unlocked;
 
@@ -300,7 +300,7 @@ namespace Paris.Game.HUD.SubMenu
                 {
                     m_itemStateIcon.CurrentAnimation = 0;
                 }
-                else if( m_itemStateIcon.CurrentAnimation != 1 && state == LockState.New )
+                else if( m_itemStateIcon.CurrentAnimation != 1 && state == LockState.JustUnlocked )
                 {
                     m_itemStateIcon.CurrentAnimation = 1;
                 }

@@ -63,7 +63,7 @@ namespace Paris.Game.HUD.SubMenu
                     case NPC.GiftType.Kickstarter:
                         lock (AchievementManager.Singleton.ThreadLock)
                         {
-                            if (i_player.CurrentSave.AchievementLockState[(int)AchievementID.Kickstarter] == LockState.Unlocked)
+                            if (i_player.CurrentSave.AchievementLockState[(int)AchievementID.KickstarterContributor] == LockState.Unlocked)
                             {
                                 if (i_player.Invntry.Money >= 75000.0f)
                                 {
@@ -167,7 +167,7 @@ namespace Paris.Game.HUD.SubMenu
             if (this.LinkedNPC is NPC)
                 IsMissionObjective = (LinkedNPC as NPC).IsMissionObjective;
 
-            MessageSystem.Singleton.SendMessage(LinkedNPC as ParisObject, MessageType.Advance, null, true, IsMissionObjective);
+            MessageSystem.Singleton.SendMessage(LinkedNPC as ParisObject, (int)MessageType.DoneTalking, null, true, IsMissionObjective);
 
             if (m_gift != NPC.GiftType.None)
             {
@@ -180,7 +180,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_player.Invntry.ItemQty[(int)ItemType.TimeLMGCrankCover] = 1;
 
                     // Tell player about new item
-                    MessageSystem.Singleton.SendMessage(null, MessageType.Unlock, new UnlockMessage(m_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuUnlockedGunParts), LocUtils.GetText(LocID.mnuUnlockedGunPartsInfo)));
+                    MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuUnlockedGunParts), LocUtils.GetText(LocID.mnuUnlockedGunPartsInfo)));
                 }
                 else if (m_gift != NPC.GiftType.Kickstarter)
                 {
@@ -189,7 +189,7 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         m_player.Invntry.ItemQty[(int)PartType] = 1;
 
-                        MessageSystem.Singleton.SendMessage(null, MessageType.Unlock, new UnlockMessage(m_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuUnlockedGunPart), string.Format(LocUtils.GetText(LocID.mnuUnlockedGunPartInfo), ItemData.GetItemInfo(PartType).Name)));
+                        MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuUnlockedGunPart), string.Format(LocUtils.GetText(LocID.mnuUnlockedGunPartInfo), ItemData.GetItemInfo(PartType).Name)));
                     }
                 }
 
@@ -232,7 +232,7 @@ namespace Paris.Game.HUD.SubMenu
                         {
                             AudioManager.Singleton.PlaySound((int)SndID.Coins);
                             m_player.Invntry.Money -= 75000.0f;
-                            AchievementManager.Singleton.UnlockAchievement(AchievementID.Kickstarter, m_player.PlayerNetID);
+                            AchievementManager.Singleton.UnlockAchievement(AchievementID.KickstarterContributor, m_player.PlayerNetID);
                         }
                     }
                 }

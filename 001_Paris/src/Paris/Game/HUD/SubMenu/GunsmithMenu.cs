@@ -39,15 +39,15 @@ namespace Paris.Game.HUD.SubMenu
         }
 
 
-        private static readonly int[] MAIN_MENU_LOC = {(int)LocID.mnuWeapon, (int)LocID.mnuArmor,
-                                                       (int)LocID.GUN_SMITH_NAME,
+        private static readonly int[] MAIN_MENU_LOC = {(int)LocID.mnuWeapon, (int)LocID.mnuBodyArmor,
+                                                       (int)LocID.mnuTalk,
                                                        (int)LocID.mnuLeave};
-        private static readonly int[] MAIN_MENU_DESCRIPTION_LOC = {(int)LocID.mnuSWeapon, (int)LocID.mnuSArmor, (int)LocID.mnuSTalk, (int)LocID.mnuSLeave};
+        private static readonly int[] MAIN_MENU_DESCRIPTION_LOC = {(int)LocID.mnuWeaponDescription, (int)LocID.mnuBodyArmorDescription, (int)LocID.mnuTalkDescription, (int)LocID.mnuLeaveDescription};
 
-        private static readonly int[] WEAPON_MENU_LOC = {(int)LocID.mnuCustomizeWpnOrAddonsAndAttach, (int)LocID.mnuEquipSet, (int)LocID.mnuSaveSet};
-        private static readonly int[] WEAPON_MENU_DESCRIPTION_LOC = {(int)LocID.mnuSCustomizeWpn, (int)LocID.mnuEquipASet, (int)LocID.mnuSaveASet};
-        private static readonly int[] WEAPON_PARTS_MENU_DESCRIPTION_LOC = {(int)LocID.mnuSCustomizeWpn, (int)LocID.mnuCustomizeWpnBarrel, (int)LocID.mnuSCustomizeWpnMaga,
-                                                                           (int)LocID.mnuSCustomizeWpnReceiver, (int)LocID.mnuSCustomizeWpnSight, (int)LocID.mnuSCustomizeWpnStock};
+        private static readonly int[] WEAPON_MENU_LOC = {(int)LocID.mnuCustomizeWeapon, (int)LocID.mnuEquipSet, (int)LocID.mnuSaveSet};
+        private static readonly int[] WEAPON_MENU_DESCRIPTION_LOC = {(int)LocID.mnuCustomizeDescription, (int)LocID.mnuEquipASet, (int)LocID.mnuSaveASet};
+        private static readonly int[] WEAPON_PARTS_MENU_DESCRIPTION_LOC = {(int)LocID.mnuCustomizeDescription, (int)LocID.mnuBarrelDescription, (int)LocID.mnuMagazineDescription,
+                                                                           (int)LocID.mnuReceiverDescription, (int)LocID.mnuSightDescription, (int)LocID.mnuStockDescription};
 
         private static readonly Vector2 BUILD_PARTS_ITEM_PRICE_OFFSET = new Vector2(152, 0);
         private static readonly Vector2 BUILD_PARTS_CONFIRM_POS = new Vector2(264, 208);
@@ -262,7 +262,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 LockStateSelectionItem sectionItem = new LockStateSelectionItem((LocID)MAIN_MENU_LOC[i], FontData.FontType.Game, TEXT_COLOR, TEXT_COLOR, TEXT_COLOR_GREYED, TextCase.Uppercase );
                 sectionItem.Tag = MAIN_MENU_DESCRIPTION_LOC[i];
-                sectionItem.State = LockState.Active;
+                sectionItem.State = LockState.Unlocked;
                 m_mainSelection.Add( sectionItem );
             }
 
@@ -1018,7 +1018,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     // Viewing a part in the list marks it as seen by setting its lock state to
                     // Active.
-                    m_player.Invntry.ItemLockState[(int)selectedItem.ItmType] = LockState.Active;
+                    m_player.Invntry.ItemLockState[(int)selectedItem.ItmType] = LockState.Unlocked;
                 }
                 else
                     m_buildPartGunName.Visible = false;
@@ -1531,7 +1531,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     if( m_bNoMoreArmorUpgrades )
                     {
-                        m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSUpgradeArmorMaxLevel ) );
+                        m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNoMoreUpgrade ) );
                         m_upgradeArmorMats.Clear();
                         m_upgradeArmorNextText.Visible = false;
                     }
@@ -1551,7 +1551,7 @@ namespace Paris.Game.HUD.SubMenu
                         // Returning from the error dialog keeps the description that was shown
                         // before, instead of restarting the price text.
                         if( m_fsm.PreviousState != (byte)GunSmithStates.ArmorMissingRequirements )
-                            m_descriptionDlg.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuSUpgradeArmor ), BodyArmorData.ARMORINFO[(int)currentArmorType].Price ) );
+                            m_descriptionDlg.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuUpgradeArmorInstruct ), BodyArmorData.ARMORINFO[(int)currentArmorType].Price ) );
 
                         BodyArmorInfo armorInfo = BodyArmorData.ARMORINFO[(int)currentArmorType];
                         m_upgradeArmorMats.SetRequirements( armorInfo.MaterialsNeeded, m_player.Invntry );
@@ -1586,7 +1586,7 @@ namespace Paris.Game.HUD.SubMenu
                         // they were.
                         if( m_fsm.PreviousState != (byte)GunSmithStates.HelpBuildParts )
                         {
-                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuInstructGunSmithSaveSet ) );
+                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSaveSetInstructions ) );
                             SetGunSetInfo();
                         }
                         break;
@@ -1615,7 +1615,7 @@ namespace Paris.Game.HUD.SubMenu
 						m_gunSetTitle.Text = LocID.mnuEquipSet;
                         if( m_fsm.PreviousState != (byte)GunSmithStates.HelpBuildParts )
 						{
-							m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuInstructGunSmithEquipSet ) );
+							m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuEquipSetInstructions ) );
                             SetGunSetInfo();
 						}
                         break;
@@ -1643,13 +1643,13 @@ namespace Paris.Game.HUD.SubMenu
                         m_menu.Focus = m_confirmSelection;
                         if( m_fsm.PreviousState == (byte)GunSmithStates.GunSetSave )
                         {
-                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuInstructGunSmithConfirmSave ) );
+                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSaveSetConfirm ) );
                         }
                         else
                         {
                             // The confirmation names the gun of the shown set, taken from the name
                             // SetGunSetInfo wrote.
-                            m_gunSetInstruc.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuInstructGunSmithConfirmEquip ), m_gunSetName.OverrideString ) );
+                            m_gunSetInstruc.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuEquipSetConfirm ), m_gunSetName.OverrideString ) );
                         }
                         break;
                     }
@@ -1675,9 +1675,9 @@ namespace Paris.Game.HUD.SubMenu
                     // The flag was set by the failed HasRequirementsToBuildArmor call that led
                     // here.
                     if( m_bInsufficientFunds )
-                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuInstructUpgradeArmorInsufficientFunds ) );
+                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNotEnoughMoney ) );
                     else
-                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuInstructUpgradeArmorInsufficientStock ) );
+                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNotEnoughMaterials ) );
                     break;
 
                 case FSM.StateStep.Tick:

@@ -174,10 +174,10 @@ namespace Paris.Game.HUD.SubMenu
 			if( i_owner != null )
 			{
 				MainController pItemCtrl = i_owner.Controller;
-				// The controller type is shifted down by 7 to get the Steam controller index this
-				// action set applies to; this assumes those types start at 7.
+				// The controller type is shifted down by SteamCtrl1 to get the Steam controller index
+				// this action set applies to.
 				if (pItemCtrl != null)
-					InputManager.Singleton.SteamCtrlMgr.SetActionSet((int)pItemCtrl.GetControllerType() - 7, 1); // Steam actionset for UI HUD - set adjusted for controller ID
+					InputManager.Singleton.SteamCtrlMgr.SetActionSet((int)pItemCtrl.GetControllerType() - (int)ParisInputType.SteamCtrl1, 1); // Steam actionset for UI HUD - set adjusted for controller ID
 
 				if (m_menu != null)
 				{

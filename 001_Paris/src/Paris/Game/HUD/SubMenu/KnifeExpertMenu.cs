@@ -98,7 +98,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 LockStateSelectionItem item = new LockStateSelectionItem((LocID)MAIN_MENU_LOC[i], FontData.FontType.Game, TEXT_COLOR, TEXT_COLOR, TEXT_COLOR_GREYED, Paris.Menu.TextCase.Uppercase);
                 item.Tag = MAIN_MENU_DESCRIPTION_LOC[i];
-                item.State = LockState.Unlock;
+                item.State = LockState.Unlocked;
                 m_mainSelection.Add(item);
             }
             m_forgeWnd = (MenuTextureControl)m_menu.GetGameObjectByName(FORGE_WINDOW);
@@ -306,7 +306,7 @@ namespace Paris.Game.HUD.SubMenu
             if (item != null)
             {
                 // Viewing a knife unlocks it in the inventory as a side effect.
-                m_player.Invntry.ItemLockState[(int)item.ItmType] = LockState.Unlock;
+                m_player.Invntry.ItemLockState[(int)item.ItmType] = LockState.Unlocked;
                 KnifeInfo info = (KnifeInfo)item.ItemInfo;
                 m_forgeKnifeStats.SetStats(m_player.Invntry.EquippedMeleeWeapon, item.ItmType);
                 // Owned knives (or None) show no materials; only unowned ones show what they still

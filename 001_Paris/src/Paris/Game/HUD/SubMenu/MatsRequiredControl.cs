@@ -91,7 +91,7 @@ namespace Paris.Game.HUD.SubMenu
 			Renderer rendererSingleton = Renderer.Singleton;
 
 			// the material list
-			rendererSingleton.DrawText(0, Position2D, LocManager.Singleton.GetString((int)LocID.mnuHUDMaterialsNeeded), TEXT_COLOR_ORANGE);	
+			rendererSingleton.DrawText(0, Position2D, LocManager.Singleton.GetString((int)LocID.mnuMaterials), TEXT_COLOR_ORANGE);	
 			// Draw Material Requirement
 			Vector2 vPosMats = Position2D + MATERIALS_LIST_START_OFFSET;
 			for (int i=0; i<m_iRequiredMatsCount; ++i)
@@ -126,7 +126,7 @@ namespace Paris.Game.HUD.SubMenu
 			for (int i = 0; i < 4; ++i)
 			{
 				Color vTextCol = TEXT_COLOR;
-				rendererSingleton.DrawText(0, vPosMats, LocManager.Singleton.GetString((int)LocID.Undefined), vTextCol);
+				rendererSingleton.DrawText(0, vPosMats, LocManager.Singleton.GetString((int)LocID.mnuNone), vTextCol);
 				rendererSingleton.DrawTextAligned(0, vPosMats + MATERIALS_LIST_NEEDED_OFFSET, "0", vTextCol, Renderer.Alignement.Right);
 				rendererSingleton.DrawTextAligned( 0, vPosMats + MATERIALS_LIST_OWNED_OFFSET, "0/", vTextCol, Renderer.Alignement.Right);
 				vPosMats.Y += MATERIALS_LIST_ITEM_OFFSET.Y;

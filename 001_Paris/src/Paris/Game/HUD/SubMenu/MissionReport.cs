@@ -396,7 +396,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 foreach (var itemkvp in ItemData.ItemInfos.Where(x => x.Value != null && x.Value.RequiredRank == i_newRank))
                 {
-                    i_player.Invntry.ItemLockState[(int)itemkvp.Value.ItemType] = LockState.New;
+                    i_player.Invntry.ItemLockState[(int)itemkvp.Value.ItemType] = LockState.JustUnlocked;
                 }
                 // At rank 10 or above, the item lock states still change, but no weapon or mission
                 // message is counted here.
@@ -412,7 +412,7 @@ namespace Paris.Game.HUD.SubMenu
             {
                 if (i_player.CurrentSave.CutsceneLockState[i] == LockState.Locked && (int)CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT[i] == i_mission.Title)
                 {
-                    i_player.CurrentSave.CutsceneLockState[i] = LockState.New;
+                    i_player.CurrentSave.CutsceneLockState[i] = LockState.JustUnlocked;
                 }
             }
   
@@ -422,7 +422,7 @@ namespace Paris.Game.HUD.SubMenu
                 // entries.
                 if (i_player.CurrentSave.ColorPalettesStates[PlayerPalettes.COLOR_TO_UNLOCK_PER_RANK[(int)i_newRank]] == LockState.Locked)
                 {
-                    i_player.CurrentSave.ColorPalettesStates[(int)PlayerPalettes.COLOR_TO_UNLOCK_PER_RANK[(int)i_newRank]] = LockState.New;
+                    i_player.CurrentSave.ColorPalettesStates[(int)PlayerPalettes.COLOR_TO_UNLOCK_PER_RANK[(int)i_newRank]] = LockState.JustUnlocked;
                     iNewColorPalettesUnlocked++;
                 }
             }
@@ -437,14 +437,14 @@ namespace Paris.Game.HUD.SubMenu
 
                     if (i_player.CurrentSave.ColorPalettesStates[index] == LockState.Locked)
                     {
-                        i_player.CurrentSave.ColorPalettesStates[index] = LockState.New;
+                        i_player.CurrentSave.ColorPalettesStates[index] = LockState.JustUnlocked;
                         iNewColorPalettesUnlocked++;
                     }
                 }
             }
 
             if (iNewColorPalettesUnlocked > 0)
-                SendMessageAll((int)MessageType.HudUnlock, new UnlockMessage(m_player.PlayerNetID, null, iNewColorPalettesUnlocked > 1 ? (int)HudMessageStringID.PlayerSkinsUnlocked : (int)HudMessageStringID.PlayerSkinUnlocked, (int)HudMessageStringID.CheckSkinMenu));
+                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, iNewColorPalettesUnlocked > 1 ? (int)HudMessageStringID.PlayerSkinsUnlocked : (int)HudMessageStringID.PlayerSkinUnlocked, (int)HudMessageStringID.CheckSkinMenu));
 
             //MissionUnlocks
             for (int i = 0; i < MissionData.MISSION_INFO.Length; ++i)
@@ -456,7 +456,7 @@ namespace Paris.Game.HUD.SubMenu
                     if (MissionData.MISSION_INFO[i][j].MissionRequirement==i_mission.Title && 
                         i_player.CurrentSave.MissionLockState[i][j] == LockState.Locked)
                     {
-                        i_player.CurrentSave.MissionLockState[i][j] = LockState.New;
+                        i_player.CurrentSave.MissionLockState[i][j] = LockState.JustUnlocked;
                         iNewMissionsUnlocked++;
                     }
                 }
@@ -474,7 +474,7 @@ namespace Paris.Game.HUD.SubMenu
                 (!MissionData.MISSION_INFO[(int)m_player.Rank][MissionData.MISSION_INFO[(int)m_player.Rank].Length-1].HasRequirement ||
                  m_player.CurrentSave.IsMissionCompleted(MissionData.MISSION_INFO[(int)m_player.Rank][MissionData.MISSION_INFO[(int)m_player.Rank].Length - 1].MissionRequirement)))
             {
-                i_player.CurrentSave.MissionLockState[(int)m_player.Rank][MissionData.MISSION_INFO[(int)m_player.Rank].Length - 1] = LockState.New;
+                i_player.CurrentSave.MissionLockState[(int)m_player.Rank][MissionData.MISSION_INFO[(int)m_player.Rank].Length - 1] = LockState.JustUnlocked;
                 iNewMissionsUnlocked = 2;
             }
             
@@ -483,10 +483,10 @@ namespace Paris.Game.HUD.SubMenu
             // A count above 1 selects the plural message. Both this message and the weapon message
             // are sent to all players.
             if (iNewMissionsUnlocked > 0)
-                SendMessageAll((int)MessageType.HudUnlock, new UnlockMessage(m_player.PlayerNetID, null, iNewMissionsUnlocked > 1 ? (int)HudMessageStringID.NewMissionsUnlocked : (int)HudMessageStringID.NewMissionUnlocked, (int)HudMessageStringID.CheckMissionMenu));
+                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, iNewMissionsUnlocked > 1 ? (int)HudMessageStringID.NewMissionsUnlocked : (int)HudMessageStringID.NewMissionUnlocked, (int)HudMessageStringID.CheckMissionMenu));
 
             if (iNewWeaponsUnlocked > 0)
-                SendMessageAll((int)MessageType.HudUnlock, new UnlockMessage(m_player.PlayerNetID, null, (int)HudMessageStringID.WeaponUpgradeUnlocked, (int)HudMessageStringID.CheckArmouryMenu));
+                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, (int)HudMessageStringID.WeaponUpgradeUnlocked, (int)HudMessageStringID.CheckArmouryMenu));
         }
 #endregion
 
@@ -504,7 +504,7 @@ namespace Paris.Game.HUD.SubMenu
                     MissionInfo currentMission = MissionData.CurrentMission;
 
                     //Papa makak
-                    if (currentMission.Title == (int)LocID.missionHOSTAGE2_subStat)
+                    if (currentMission.Title == (int)LocID.msnNoNegotiation)
                     {
                         // This assumes that secondary mission 1 of this mission is a
                         // MissionRescue. Any other type would make the cast throw.

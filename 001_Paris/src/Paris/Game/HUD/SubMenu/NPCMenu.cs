@@ -196,7 +196,7 @@ namespace Paris.Game.HUD.SubMenu
             {
               // Starts from plain unlock each time so the alert clears once no unseen lines
               // remain.
-              m_lockItem.State =  Engine.LockState.UNLOCK;
+              m_lockItem.State =  Engine.LockState.Unlocked;
               if ( (LinkedNPC != null) && (m_player != null) && LinkedNPC is NPC)
               {
                 if (((NPC)LinkedNPC).HasDialogToView(m_player.PlayerInfo.PlayerID))
@@ -206,7 +206,7 @@ namespace Paris.Game.HUD.SubMenu
                   m_lockItem.AutoResetState = false;
 
                   m_lockItem.ShowExclaimOnUnlock = true;
-                  m_lockItem.State = Engine.LockState.ALERT_UNLOCK;
+                  m_lockItem.State = Engine.LockState.JustUnlocked;
                 }
               }
             }

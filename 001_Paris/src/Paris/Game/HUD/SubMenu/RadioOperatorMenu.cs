@@ -63,8 +63,8 @@ namespace Paris.Game.HUD.SubMenu
         /// m_iSelectionMultiMode is the value being browsed in the mode selector until Accept
         /// copies it here.
         /// </summary>
-        private int                     m_iCurrentMultiMode     = (int)NetworkGameType.GAME_PUBLIC; // default is public game.
-        private int                     m_iSelectionMultiMode   = (int)NetworkGameType.GAME_PUBLIC; // default is public game.
+        private int                     m_iCurrentMultiMode     = (int)NetworkGameType.Public; // default is public game.
+        private int                     m_iSelectionMultiMode   = (int)NetworkGameType.Public; // default is public game.
 
         // Debug game list window
         private MenuTextureControl      m_dbgGameListWindow = null;
@@ -271,10 +271,10 @@ namespace Paris.Game.HUD.SubMenu
                     m_iCurrentMultiMode = m_iSelectionMultiMode;
                     ((NetworkManagerBase)NetworkManagerBase.Singleton).Disconnect();
 
-                    // Relies on GAME_OFFLINE being the highest game type; private, friends and
+                    // Relies on offline (Count) being the highest game type; private, friends and
                     // public all compare below it and go through the hosting path, while offline
                     // only disconnects.
-                    if (m_iCurrentMultiMode < (int)NetworkGameType.GAME_OFFLINE)
+                    if (m_iCurrentMultiMode < (int)NetworkGameType.Count)
                     {
                         // Walks the player list backwards because RemovePlayer shrinks it during
                         // the loop; a forward walk would skip the entry after each removal.
@@ -291,7 +291,7 @@ namespace Paris.Game.HUD.SubMenu
                         // Public mode starts a search with the same rules as the join flow before
                         // hosting, so a lobby list is being gathered while this player's own
                         // session is created.
-                        if (m_iCurrentMultiMode == (int)NetworkGameType.GAME_PUBLIC)
+                        if (m_iCurrentMultiMode == (int)NetworkGameType.Public)
                         {
                             AddFindRules();
                             ((NetworkManagerBase)NetworkManagerBase.Singleton).FindGames();
@@ -376,7 +376,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             // The shown mode comes from the live connection: the session game type when connected,
             // offline otherwise.
-            m_iCurrentMultiMode = (((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected ? (int)((NetworkManagerBase)NetworkManagerBase.Singleton).GameType : (int)NetworkGameType.GAME_OFFLINE);
+            m_iCurrentMultiMode = (((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected ? (int)((NetworkManagerBase)NetworkManagerBase.Singleton).GameType : (int)NetworkGameType.Count);
             TextSelectionItem l_mode = (TextSelectionItem)m_mainSelection.Items[0];
             // Setting LocID.Count appears to clear the localisation id so the literal Text
             // assigned below is shown as it is.
@@ -384,7 +384,7 @@ namespace Paris.Game.HUD.SubMenu
 
             // When offline and the network is not yet ready to create and join, localisation
             // string 5 is shown in place of the mode name.
-            string l_strSelectMode = (m_iCurrentMultiMode != (int)NetworkGameType.GAME_OFFLINE) || (((NetworkManagerBase)NetworkManagerBase.Singleton).IsCreateGameReady() && ((NetworkManagerBase)NetworkManagerBase.Singleton).IsJoinGameReady()) ? LocManager.Singleton.GetString((int)GAMETYPE_LOC[m_iCurrentMultiMode]) :  LocManager.Singleton.GetString(5);
+            string l_strSelectMode = (m_iCurrentMultiMode != (int)NetworkGameType.Count) || (((NetworkManagerBase)NetworkManagerBase.Singleton).IsCreateGameReady() && ((NetworkManagerBase)NetworkManagerBase.Singleton).IsJoinGameReady()) ? LocManager.Singleton.GetString((int)GAMETYPE_LOC[m_iCurrentMultiMode]) :  LocManager.Singleton.GetString(5);
             // Label text and mode name are joined with the "|[FDFFA6]" tag, which colours the mode
             // part.
             l_mode.Text = LocManager.Singleton.GetString(1515).ToUpper() + " |[FDFFA6]" + l_strSelectMode;
@@ -415,7 +415,7 @@ namespace Paris.Game.HUD.SubMenu
                     break;
                 case FSM.StateStep.Tick:
                     // avoid the mode change between the update and the passive update and ensure we are switching back from custom if needed
-                    if (m_iCurrentMultiMode != (((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected ? ((int)((NetworkManagerBase)NetworkManagerBase.Singleton).GameType) : (int)NetworkGameType.GAME_OFFLINE))
+                    if (m_iCurrentMultiMode != (((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected ? ((int)((NetworkManagerBase)NetworkManagerBase.Singleton).GameType) : (int)NetworkGameType.Count))
                         RefreshMode();
 
                     TextSelectionItem l_mode = (TextSelectionItem)m_mainSelection.Items[0];
@@ -602,10 +602,10 @@ namespace Paris.Game.HUD.SubMenu
                         // wrap, for example offline + 1 becomes private and private - 1 becomes
                         // offline.
                         m_iSelectionMultiMode += (int)(l_v.X);
-                        if (m_iSelectionMultiMode > (int)NetworkGameType.GAME_OFFLINE)
-                            m_iSelectionMultiMode = (int)NetworkGameType.GAME_PRIVATE;
-                        else if (m_iSelectionMultiMode < (int)NetworkGameType.GAME_PRIVATE)
-                            m_iSelectionMultiMode = (int)NetworkGameType.GAME_OFFLINE;
+                        if (m_iSelectionMultiMode > (int)NetworkGameType.Count)
+                            m_iSelectionMultiMode = (int)NetworkGameType.Private;
+                        else if (m_iSelectionMultiMode < (int)NetworkGameType.Private)
+                            m_iSelectionMultiMode = (int)NetworkGameType.Count;
                         m_multiMode.Text = GAMETYPE_LOC[m_iSelectionMultiMode];
                         m_descriptionDlg.Dlg.Play(LocManager.Singleton.GetString((int)GAMETYPE_LOC_DESC[m_iSelectionMultiMode]), null);
                     }

@@ -49,8 +49,8 @@ namespace Paris.Game.HUD.SubMenu
 			Custom = Count
 		}
 
-		private static readonly int[] MAIN_MENU_LOC = new int[]{ (int) LocID.mnuSpyCompendium, (int) LocID.mnuMainChat, (int) LocID.mnuMainLeave };
-		private static readonly int[] MAIN_MENU_DESCRIPTION_LOC = new int[]{ (int) LocID.mnuSpyCompendiumDesc, (int) LocID.mnuMainChatDesc, (int) LocID.mnuMainLeaveDesc };
+		private static readonly int[] MAIN_MENU_LOC = new int[]{ (int) LocID.mnuCompendium, (int) LocID.mnuTalk, (int) LocID.mnuLeave };
+		private static readonly int[] MAIN_MENU_DESCRIPTION_LOC = new int[]{ (int) LocID.mnuCompendiumDesc, (int) LocID.mnuTalkDescription, (int) LocID.mnuLeaveDescription };
 
 		public const string UNKNOWN = "???";
 
@@ -97,7 +97,7 @@ namespace Paris.Game.HUD.SubMenu
 				LockStateSelectionItem m = new LockStateSelectionItem((LocID)MAIN_MENU_LOC[i], FontData.FontType.Game,
 					TEXT_COLOR, TEXT_COLOR, TEXT_COLOR_GREYED, TextCase.Uppercase);
 				m.Tag = MAIN_MENU_DESCRIPTION_LOC[i];
-				m.State = LockState.UNLOCKED;
+				m.State = LockState.Unlocked;
 				m_mainSelection.Add(m);
 			}
 
@@ -306,7 +306,7 @@ namespace Paris.Game.HUD.SubMenu
 						// cannot be selected; when the list comes back, browsing over hidden
 						// entries is allowed again.
 						m_enemyList.AllowSelectingDisabled = m_enemyList.Visible;
-						m_buttonDisplay.SetLocID(MenuButtons.MenuActionX, m_enemyHitPoints.Visible ? LocID.mnuShowAnimation : LocID.mnuShowDetails);
+						m_buttonDisplay.SetLocID(MenuButtons.MenuActionX, m_enemyHitPoints.Visible ? LocID.mnuShowList : LocID.mnuShowDetails);
 					}
 
 					if (m_enemyList.Changed) 

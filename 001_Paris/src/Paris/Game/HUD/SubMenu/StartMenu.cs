@@ -86,13 +86,13 @@ namespace Paris.Game.HUD.SubMenu
         {
             (int)LocID.mnuResume,
             (int)LocID.mnuVoiceChat,
-            (int)LocID.mnuLeaderboard,
+            (int)LocID.mnuLeaderboards,
             (int)LocID.mnuAchievements,
-            (int)LocID.mnuSettings,
+            (int)LocID.mnuHelpAndOptions,
             (int)LocID.mnuKeyboardMapping,
-            (int)LocID.mnuFullGame,
+            (int)LocID.mnuUnlockFullGame,
             (int)LocID.mnuLeaveGame,
-            (int)LocID.mnuExitFromGame,
+            (int)LocID.mnuExitGame,
         };
 
         private const string GAME_MENU = "Menu\\Project\\StartMenu";
@@ -583,39 +583,39 @@ namespace Paris.Game.HUD.SubMenu
                         l_achItem.UpdateAchievement(m_player);
                     }
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Prisoner]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.Coronation]).UpdateAchievement(
                         m_player,
                         MissionData.GetMissionsCompletedCount(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Craftsman]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.Craftsmanship]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetCraftsmanshipProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Foodie]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.Foodie]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetFoodieProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Decorator]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.Decorator]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetDecoratorProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.MajorPain]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.MajorPain]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetMajorPainProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Pistolpro]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.PistolPro]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetPistolProProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Speedrunner]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.SpeedRunner]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetSpeedRunnerProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.BionicMerc]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.BionicMerc]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetBionicMercProgression(m_player.CurrentSave));
 
-                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementsData.Achievement.Liberator]).UpdateAchievement(
+                    ((AchievementSelectionItem)m_achievementSelection.Items[(int)AchievementID.Liberator]).UpdateAchievement(
                         m_player,
                         AchievementsData.GetLiberatorProgression(m_player.CurrentSave));
 

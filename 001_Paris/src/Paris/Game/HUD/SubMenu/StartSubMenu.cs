@@ -375,7 +375,7 @@ namespace Paris.Game.HUD.SubMenu
 			(int)LocID.mnuStatus,
 			(int)LocID.mnuProficiencies,
 			(int)LocID.mnuInventory,
-			(int)LocID.mnuMissionObj
+			(int)LocID.mnuMissionInfo
 		};
 
 		//Main menu items
@@ -574,11 +574,11 @@ namespace Paris.Game.HUD.SubMenu
 
 			MissionInfo mi = MissionData.CurrentMission;
 			if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.None)
-				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuNowIn), LocManager.Singleton.GetString((int)LocID.lvlTraining)).ToUpper();
+				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuLocation), LocManager.Singleton.GetString((int)LocID.lvlNameHQ)).ToUpper();
 			else if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ || mi == null)
-				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuNowIn), LocManager.Singleton.GetString((int)LocID.mainframe)).ToUpper();
+				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuLocation), LocManager.Singleton.GetString((int)LocID.lvlNameHQ)).ToUpper();
 			else
-				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuNowIn), mi.LocationName).ToUpper();
+				m_mainAreaName.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuLocation), mi.LocationName).ToUpper();
 
 
 			//Status window
@@ -1005,7 +1005,7 @@ namespace Paris.Game.HUD.SubMenu
 
 			//Enable the standard calls, disable the rest
 			for (int i = 0; i < m_callAvailable.Length; i++)
-				m_callAvailable[i] = i < (int)TransceiverCall.Tweedy;
+				m_callAvailable[i] = i < (int)TransceiverCall.TributeCodeCallStart;
 
 			// Enable objectives if in combat level
 			MissionInfo mi = MissionData.CurrentMission;
@@ -1157,7 +1157,7 @@ namespace Paris.Game.HUD.SubMenu
 						// Confirming the tribute code call does not use the transceiver. It opens
 						// the abandon-mission warning instead, and cancelling that warning returns
 						// here to TransceiverConfirm.
-						if (m_iTransceiverNPCSelection == (int)TransceiverCall.TributeCode)
+						if (m_iTransceiverNPCSelection == (int)TransceiverCall.Operator)
 						{
 							m_fsm.ChangeState((int)States.AbandonMission);
 						}
@@ -1262,13 +1262,13 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				// Outside combat the selection starts on the tribute code, since cycling is
 				// disabled there and no other call can be reached.
-				m_iTransceiverNPCSelection = Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level ? 0 : (int)TransceiverCall.TributeCode;
+				m_iTransceiverNPCSelection = Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level ? 0 : (int)TransceiverCall.Operator;
 				// Only the host may use the tribute code. The NeoBot call is offered while a
 				// living, unfound boss exists in the scene, and NeoGeorge is offered exactly when
 				// NeoBot is not.
-				m_callAvailable[(int)TransceiverCall.TributeCode] = m_player.IsHost;
-				m_callAvailable[(int)TransceiverCall.NeoBot] = HasUnfoundBoss();
-				m_callAvailable[(int)TransceiverCall.NeoGeorge] = !m_callAvailable[(int)TransceiverCall.NeoBot];
+				m_callAvailable[(int)TransceiverCall.Operator] = m_player.IsHost;
+				m_callAvailable[(int)TransceiverCall.CadillacBoss] = HasUnfoundBoss();
+				m_callAvailable[(int)TransceiverCall.CadillacShockBomb] = !m_callAvailable[(int)TransceiverCall.CadillacBoss];
 				m_fsm.SetState((int)States.TransceiverMain);
 			}
 		}
@@ -1319,7 +1319,7 @@ namespace Paris.Game.HUD.SubMenu
 				ProficienciesData.ProficiencyInfo pi = ProficienciesData.GetInfo((ProficiencyType)si.Tag);
 				// The description is shown once a proficiency is past State0, or when requirements
 				// are ignored. Otherwise the text for its Condition is shown.
-				LocID locId = (m_player.IsIgnoringRequirement || lssi.State != LockState.State0) ? pi.Description : pi.Condition;
+				LocID locId = (m_player.IsIgnoringRequirement || lssi.State != LockState.Locked) ? pi.Description : pi.Condition;
 				m_proficienciesDescription.Dlg.Play(LocUtils.GetText(locId), null);
 			}
 			else
@@ -1329,7 +1329,7 @@ namespace Paris.Game.HUD.SubMenu
 		private bool HandleTransceiverMainMenu()
 		{
 			//Check to see if they have a battery
-			if (m_iTransceiverNPCSelection < (int)TransceiverCall.Tweedy)
+			if (m_iTransceiverNPCSelection < (int)TransceiverCall.TributeCodeCallStart)
 			{
 				// Too few batteries for this call's BPCost leads to the fail dialog instead of the
 				// talk dialog. Either way the enter sound plays.
@@ -1360,7 +1360,7 @@ namespace Paris.Game.HUD.SubMenu
 				// The calls from Tweedy upward start on animation NPC + 1. StateTransceiverMain
 				// switches them to animation NPC once the dialog line ends. The standard calls use
 				// animation 0.
-				if (m_iTransceiverNPCSelection >= (int)TransceiverCall.Tweedy)
+				if (m_iTransceiverNPCSelection >= (int)TransceiverCall.TributeCodeCallStart)
 				{
 					m_transceiverNPC.Animator.CurrentAnimation = (int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].NPC + 1;
 				}
@@ -1371,7 +1371,7 @@ namespace Paris.Game.HUD.SubMenu
 			// Cancel is always offered. Accept is offered only for the standard calls below
 			// Tweedy, matching HandleTransceiverMainMenu, which rejects the rest. This runs even
 			// when the caller is unchanged, so the buttons are re-applied on every call.
-			ActiveButtons = (MenuButtons)((int)MenuButtons.Cancel | (m_iTransceiverNPCSelection >= (int)TransceiverCall.Tweedy ? 0 : (int)MenuButtons.Confirm));
+			ActiveButtons = (MenuButtons)((int)MenuButtons.Cancel | (m_iTransceiverNPCSelection >= (int)TransceiverCall.TributeCodeCallStart ? 0 : (int)MenuButtons.Confirm));
 		}
 		#endregion
 
@@ -1657,11 +1657,11 @@ namespace Paris.Game.HUD.SubMenu
 						// Armor info
 						m_statusArmor.Text = (LocID)BodyArmorData.ARMORINFO[(int)m_player.Invntry.BodyArmor].NameLocID;
 						
-						m_statusHP.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuHpMaxHp), m_player.HP, m_player.MaxHP);
+						m_statusHP.OverrideString = string.Format(LocManager.Singleton.GetString((int)LocID.mnuHPFormat), m_player.HP, m_player.MaxHP);
 
 						// Weapon info
 						m_statusWeaponName.OverrideString = ItemData.GetGunName(m_player.Invntry.EquippedWeapon);
-						m_statusWeaponWt.Value = ItemData.CalculatePartsStats(m_player.Invntry.EquippedWeapon)[(int)PartStats.Weight];
+						m_statusWeaponWt.Value = ItemData.CalculatePartsStats(m_player.Invntry.EquippedWeapon)[(int)PartStats.WT];
 						// Builds a format such as "{0}/30", so an ammo value of 12 displays as
 						// "12/30".
 						m_statusWeaponAmmo.Format = "{0}/" + m_player.Weapon.MaxAmmo.ToString();
@@ -1751,12 +1751,12 @@ namespace Paris.Game.HUD.SubMenu
 
 						m_player.UpdateProficiencies();
 
-						((LockStateSelectionItem)m_proficienciesSelection.Items[0]).State = LockState.State1;
+						((LockStateSelectionItem)m_proficienciesSelection.Items[0]).State = LockState.Unlocked;
 						// Rows are offset by one for the "none" entry. When the player ignores
 						// requirements, every proficiency shows as State1 whatever the save holds.
 						for (int i = 0; i < (int)ProficiencyType.Count; i++)
 						{
-							((LockStateSelectionItem)m_proficienciesSelection.Items[i + 1]).State = m_player.IsIgnoringRequirement ? LockState.State1 : m_player.CurrentSave.ProficiencyLockState[i];
+							((LockStateSelectionItem)m_proficienciesSelection.Items[i + 1]).State = m_player.IsIgnoringRequirement ? LockState.Unlocked : m_player.CurrentSave.ProficiencyLockState[i];
 						}
 
 						m_proficienciesSelection.ResetSelection();
@@ -1774,8 +1774,8 @@ namespace Paris.Game.HUD.SubMenu
 						// State1 in the save. Selection 0 is excluded because it is the "none"
 						// entry, with no lock state.
 						if (m_proficienciesSelection.SelectedItem != null && !m_proficienciesSelection.SelectedItem.Disabled &&
-							m_proficienciesSelection.Selection > 0 && m_player.CurrentSave.ProficiencyLockState[m_proficienciesSelection.Selection - 1] == LockState.State2)
-							m_player.CurrentSave.ProficiencyLockState[m_proficienciesSelection.Selection - 1] = LockState.State1;
+							m_proficienciesSelection.Selection > 0 && m_player.CurrentSave.ProficiencyLockState[m_proficienciesSelection.Selection - 1] == LockState.JustUnlocked)
+							m_player.CurrentSave.ProficiencyLockState[m_proficienciesSelection.Selection - 1] = LockState.Unlocked;
 						if (m_proficienciesSelection.Changed == true)
 							SetProficiencyInfo();
 					}
@@ -1830,10 +1830,10 @@ namespace Paris.Game.HUD.SubMenu
 						{
 							// When the code is newly entered, a random caller from the Tweedy
 							// range is shown.
-							SetTransceiverCallerInfo(ParisMath.GetRandom((int)TransceiverCall.Tweedy, (int)TransceiverCall.Golems));
+							SetTransceiverCallerInfo(ParisMath.GetRandom((int)TransceiverCall.TributeCodeCallStart, (int)TransceiverCall.JeanRambois));
 						}
 
-						if (m_iTransceiverNPCSelection >= (int)TransceiverCall.Tweedy)
+						if (m_iTransceiverNPCSelection >= (int)TransceiverCall.TributeCodeCallStart)
 						{
 							// Switches only once, from NPC + 1 to NPC, after the current dialog
 							// line has ended. The check against NPC + 1 stops it from re-assigning

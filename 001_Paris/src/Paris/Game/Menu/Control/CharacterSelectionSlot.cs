@@ -90,7 +90,7 @@ namespace Paris.Game.Menu.Control
 					{
 
 
-						m_currentSave.PlayerName = LocManager.Singleton.GetString( (int)LocID.mnuNewGame ).ToUpper();
+						m_currentSave.PlayerName = LocManager.Singleton.GetString( (int)LocID.mnuNew ).ToUpper();
 						m_rank.Visible = false;
 					}
 				}
@@ -206,7 +206,7 @@ namespace Paris.Game.Menu.Control
 
 			if( m_currentSave != null && Save.Corrupt )
 			{
-				r.DrawTextAligned( 0, vPos + NAMEEDIT_OFFSET, LocManager.Singleton.GetString( (int)LocID.txtERROR_CORRUPT ), HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Left );
+				r.DrawTextAligned( 0, vPos + NAMEEDIT_OFFSET, LocManager.Singleton.GetString( (int)LocID.mnuCorrupt ), HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Left );
 			}else
 				r.DrawTextAligned( 0, vPos + NAMEEDIT_OFFSET, Save.PlayerName, HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Left );
 

@@ -18,7 +18,7 @@ namespace Paris.Game.Menu.Control
         public HowToPlayCategoryItem(LocID i_cat, int i_page) :
             base(i_cat, 0, Color.White, Color.White, Color.White)
         {
-            m_page.Format = LocManager.Singleton.GetString((int)LocID.MENU_HOWTOPLAY_PAGE);
+            m_page.Format = LocManager.Singleton.GetString((int)LocID.htpPageFilter);
             // Pages are stored 0-based and shown 1-based.
             m_page.Value = i_page + 1;
         }
@@ -30,7 +30,7 @@ namespace Paris.Game.Menu.Control
         /// </summary>
         public override void Refresh()
         {
-            m_page.Format = LocManager.Singleton.GetString((int)LocID.MENU_HOWTOPLAY_PAGE);
+            m_page.Format = LocManager.Singleton.GetString((int)LocID.htpPageFilter);
         }
         public override void Render(Vector2 i_vPos, bool i_bSelected, bool i_bCentered)
         {

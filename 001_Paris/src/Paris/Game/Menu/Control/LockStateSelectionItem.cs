@@ -31,7 +31,7 @@ namespace Paris.Game.Menu.Control
 
         bool m_autoResetState = true;
 
-        Paris.Engine.LockState m_lockState = Paris.Engine.LockState.Selected;
+        Paris.Engine.LockState m_lockState = Paris.Engine.LockState.Unlocked;
         protected Color m_selectedColor = Color.White;
         protected Color m_unselectedColor = Color.White;
         protected Color m_disabledColor = Paris.Game.HUD.SubMenu.HUDSubMenu.TEXT_COLOR_GREYED;
@@ -80,12 +80,12 @@ namespace Paris.Game.Menu.Control
                 Disabled = false;
                 switch (m_lockState)
                 {
-                    case Paris.Engine.LockState.Selected:
+                    case Paris.Engine.LockState.Unlocked:
                         m_stateIcon.Visible = false;
                         break;
-                    case Paris.Engine.LockState.Unlocked:
+                    case Paris.Engine.LockState.JustUnlocked:
                         // ShowExclaimOnUnlock is read only when the state is set, so change it
-                        // before setting Unlocked.
+                        // before setting JustUnlocked.
                         m_stateIcon.CurrentAnimation = (ShowExclaimOnUnlock ? ICON_ANIM_UNLOCKED_EXCLAIM : ICON_ANIM_UNLOCKED);
                         break;
                     case Paris.Engine.LockState.Locked:
@@ -99,10 +99,10 @@ namespace Paris.Game.Menu.Control
         public override void Tick(bool i_bSelected, float i_fDeltaTime)
         {
             base.Tick(i_bSelected, i_fDeltaTime);
-            // The first frame an Unlocked item is highlighted, it turns into Selected (seen) and
+            // The first frame a JustUnlocked item is highlighted, it turns into Unlocked (seen) and
             // its icon goes away.
-            if (AutoResetState && i_bSelected && State == Paris.Engine.LockState.Unlocked)
-                State = Paris.Engine.LockState.Selected;
+            if (AutoResetState && i_bSelected && State == Paris.Engine.LockState.JustUnlocked)
+                State = Paris.Engine.LockState.Unlocked;
             m_stateIcon.Tick(i_fDeltaTime);
         }
         public override void Render(Vector2 i_vPos, bool i_bSelected, bool i_bCentered)

@@ -80,7 +80,7 @@ namespace Paris.Game.Menu.Control
             // Locking applies only to primary missions, and never when the inventory ignores
             // requirements; the null check on the argument comes first because m_save is read
             // afterwards.
-            Disabled = (i_save != null && !m_save.PlayerInventory.IsIgnoringRequirement) && i_bPrimaryMission && m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.LOCKED;
+            Disabled = (i_save != null && !m_save.PlayerInventory.IsIgnoringRequirement) && i_bPrimaryMission && m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.Locked;
 
             // A locked primary mission shows a generic localized label in upper case instead of
             // its own name.
@@ -116,7 +116,7 @@ namespace Paris.Game.Menu.Control
                     // player is exactly one point short of the next rank's requirement, or at rank
                     // 9 has reached the general primary unlock, and the rank's last mission is not
                     // locked.
-                    if( m_iRank == (int)playerRank && (int)playerRank < 10 && ( ( m_iRank == 9 && ( m_save.m_iRankPoints >= MissionData.GENERAL_PRIMARY_UNLOCK ) ) || m_save.m_iRankPoints == MissionData.RANK_RP_REQUIREMENT[(int)playerRank + 1] - 1 ) && MissionData.MISSION_INFO[m_iRank] != null && MissionData.MISSION_INFO[m_iRank].Length != 0 && m_save.MissionLockState[m_iRank][MissionData.MISSION_INFO[m_iRank].Length - 1] != LockState.LOCKED )
+                    if( m_iRank == (int)playerRank && (int)playerRank < 10 && ( ( m_iRank == 9 && ( m_save.m_iRankPoints >= MissionData.GENERAL_PRIMARY_UNLOCK ) ) || m_save.m_iRankPoints == MissionData.RANK_RP_REQUIREMENT[(int)playerRank + 1] - 1 ) && MissionData.MISSION_INFO[m_iRank] != null && MissionData.MISSION_INFO[m_iRank].Length != 0 && m_save.MissionLockState[m_iRank][MissionData.MISSION_INFO[m_iRank].Length - 1] != LockState.Locked )
                     {
                         m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Primary;
                     }
@@ -134,7 +134,7 @@ namespace Paris.Game.Menu.Control
                             if( m_save.MissionCompletionCount[m_iRank][i] <= 0 )
                                 completedKeyMissions = false;
 
-                            if( m_save.MissionLockState[m_iRank][i] == LockState.NEW_UNLOCK ) missionAvailable = true;
+                            if( m_save.MissionLockState[m_iRank][i] == LockState.JustUnlocked ) missionAvailable = true;
 
                             // Check for beaten missions
                             if( m_save.BestTime[m_iRank][i] <= 0 || m_save.BestTime[m_iRank][i] >= MissionData.MISSION_INFO[m_iRank][i].TimeToBeat ) beatMissions = false;
@@ -172,7 +172,7 @@ namespace Paris.Game.Menu.Control
         public void UpdateUnlockedState()
         {
             // Mark as unlocked
-            if( m_iMissionID >= 0 && m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.NEW_UNLOCK ) m_save.MissionLockState[m_iRank][m_iMissionID] = LockState.UNLOCKED;
+            if( m_iMissionID >= 0 && m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.JustUnlocked ) m_save.MissionLockState[m_iRank][m_iMissionID] = LockState.Unlocked;
         }
 
         public override void Render(Vector2 i_vPos, bool i_bSelected, bool i_bCentered)
@@ -203,7 +203,7 @@ namespace Paris.Game.Menu.Control
 				}
 				else if ( m_isKeyMission ) 
 					m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.Keymissions;
-				else if ( m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.NEW_UNLOCK )
+				else if ( m_save.MissionLockState[m_iRank][m_iMissionID] == LockState.JustUnlocked )
 					m_stateIcon.CurrentAnimation = (int)MenuitemiconAnimList.New;
 				else
 					m_stateIcon.Visible = false;
