@@ -155,35 +155,24 @@ namespace Paris.Tests
         [Fact]
         public void DlcIsNotBoughtEvenWhenMarkedBought()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
-            string tempHome = Path.Combine(Path.GetTempPath(), "PlatformTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(tempHome);
-            Environment.SetEnvironmentVariable("HOME", tempHome);
-            try
+            // An absolute company folder keeps the test's saves out of the user's home.
+            SaveSystemBase.Singleton.Init(Path.Combine(Path.GetTempPath(), "PlatformTests"), "Saves");
+            InAppPurchaseManager iap = InAppPurchaseManager.Singleton;
+            foreach (var info in IAPData.IAP_INFO)
             {
-                SaveSystemBase.Singleton.Init("TestCompany", "TestGame");
-                InAppPurchaseManager iap = InAppPurchaseManager.Singleton;
-                foreach (var info in IAPData.IAP_INFO)
-                {
-                    iap.AddIAP(info.m_sName, info.m_iapType, info.m_sID);
-                }
-                for (int i = 0; i < IAPData.IAP_INFO.Length; i++)
-                {
-                    iap.ForceBuy(i);
-                }
-                iap.Init();
-
-                iap.Tick();
-
-                for (int i = 0; i < IAPData.IAP_INFO.Length; i++)
-                {
-                    Assert.False(iap.IsBought(i));
-                }
+                iap.AddIAP(info.m_sName, info.m_iapType, info.m_sID);
             }
-            finally
+            for (int i = 0; i < IAPData.IAP_INFO.Length; i++)
             {
-                Environment.SetEnvironmentVariable("HOME", home);
-                Directory.Delete(tempHome, true);
+                iap.ForceBuy(i);
+            }
+            iap.Init();
+
+            iap.Tick();
+
+            for (int i = 0; i < IAPData.IAP_INFO.Length; i++)
+            {
+                Assert.False(iap.IsBought(i));
             }
         }
 

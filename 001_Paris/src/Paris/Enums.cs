@@ -202,6 +202,12 @@ namespace Paris
 
         Cinematic,
 
+        POIForceScriptPhase,
+
+        UpdateWpnStats,
+
+        UpdateEquippedGuns,
+
         Count
     }
 }

@@ -164,7 +164,7 @@ namespace Paris.Game
         {
             // Jumping to the end of the block shows the whole tip at once instead of revealing it
             // over time.
-            m_tip.Dlg.Play(GetTip(), null);
+            m_tip.Dlg.Play(GetTip());
             m_tip.Dlg.GoToEndOfBlock();
             // The mission-intro background only shows on a mission intro. Characters and the
             // helicopter face the other way for every other loading type.

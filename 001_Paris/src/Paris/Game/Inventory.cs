@@ -158,11 +158,6 @@ namespace Paris.Game {
             for (int i = 0; i < 6; ++i) {
                 EquippedWeapon[i] = defLoadout[i];
             }
-
-            // The bot starts with one weapon rack and one knife rack, while other players start
-            // with none.
-            ItemQty[(int)ItemType.WeaponRack] = playerType == PlayerType.PlayerBot ? 1 : 0;
-            ItemQty[(int)ItemType.KnifeRack] = playerType == PlayerType.PlayerBot ? 1 : 0;
             EquippedMeleeWeapon = ItemType.Stiletto;
         }
         public void ResetModFX() {

@@ -480,14 +480,6 @@ namespace Paris.Game
 
                         int missionId = j;
 
-                        // Older files have no slot for the Army268 mission in rank 5. Shifting the
-                        // index by one keeps the later missions lined up: old slot Army268 loads
-                        // into Army268 + 1.
-                        if( m_iVersion < SAVEGAME_CURRENTVERSION )
-                        {
-                            if( i == 5 && missionId >= (int)M05Missions.Army268 )
-                                ++missionId;
-                        }                        
 
                         // Ranks and missions the current data no longer has are skipped after
                         // their bytes have been read.

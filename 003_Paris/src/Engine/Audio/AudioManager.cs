@@ -222,6 +222,9 @@ namespace Paris.Engine.Audio
 
         private void TickVoices(float i_fDeltaTime)
         {
+            if (m_voiceTimers.Count == 0)
+                return;
+
             List<byte> ids = new List<byte>(m_voiceTimers.Keys);
             foreach (byte id in ids)
             {

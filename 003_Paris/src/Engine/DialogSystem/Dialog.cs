@@ -339,6 +339,14 @@ namespace Paris.Engine.DialogSystem
         }
 
         /// <summary>
+        /// Plays without a controller or timer: the text is shown and stays once it is out.
+        /// </summary>
+        public void Play(string i_sText)
+        {
+            Play(i_sText, (BaseController)null);
+        }
+
+        /// <summary>
         /// An empty string is ignored and leaves the dialog in its previous state. Any earlier
         /// choices and callback are dropped here; the choice overload sets them again afterwards.
         /// </summary>

@@ -6,15 +6,17 @@ namespace Paris.Engine.GameObject
 {
     /// <summary>
     /// Finds live game objects by their Guid, so links saved as ids (GameObjectHandle, network
-    /// packets) can be resolved. Objects register with GameObject2d.Register and leave on Uninit.
-    /// Locked, since contexts load on their own thread and finalizers unregister too.
+    /// packets) can be resolved. Objects register with GameObject2d.Register and leave on Uninit;
+    /// the registry only holds them weakly, so an object never uninitialized can still be
+    /// collected, and its finalizer then removes the entry. Locked, since contexts load on their
+    /// own thread and finalizers run on theirs.
     /// </summary>
     public class GameObjectRegistry
     {
         private static Logger log = LogManager.GetCurrentClassLogger();
         private static GameObjectRegistry ms_singleton = new GameObjectRegistry();
 
-        private Dictionary<Guid, GameObject2d> m_objects = new Dictionary<Guid, GameObject2d>();
+        private Dictionary<Guid, WeakReference<GameObject2d>> m_objects = new Dictionary<Guid, WeakReference<GameObject2d>>();
         private object m_lock = new object();
 
         public static GameObjectRegistry Singleton
@@ -43,15 +45,15 @@ namespace Paris.Engine.GameObject
             {
                 o_id = i_object.Id;
 
-                GameObject2d holder;
-                if (m_objects.TryGetValue(o_id, out holder) && holder != i_object)
+                GameObject2d holder = Find(o_id);
+                if (holder != null && holder != i_object)
                 {
                     Guid newId = Guid.NewGuid();
                     log.Warn("Id {0} of '{1}' is already used by '{2}', using {3} instead.", o_id, i_object.Name, holder.Name, newId);
                     o_id = newId;
                 }
 
-                m_objects[o_id] = i_object;
+                m_objects[o_id] = new WeakReference<GameObject2d>(i_object);
             }
         }
 
@@ -59,11 +61,16 @@ namespace Paris.Engine.GameObject
         {
             lock (m_lock)
             {
-                GameObject2d holder;
                 Guid id = i_object.Id;
-                if (m_objects.TryGetValue(id, out holder) && holder == i_object)
+                WeakReference<GameObject2d> entry;
+                if (m_objects.TryGetValue(id, out entry))
                 {
-                    m_objects.Remove(id);
+                    // An entry whose object is gone (being finalized) is removed as well.
+                    GameObject2d holder;
+                    if (!entry.TryGetTarget(out holder) || holder == i_object)
+                    {
+                        m_objects.Remove(id);
+                    }
                 }
             }
         }
@@ -75,10 +82,22 @@ namespace Paris.Engine.GameObject
         {
             lock (m_lock)
             {
-                GameObject2d result;
-                m_objects.TryGetValue(i_id, out result);
+                return Find(i_id);
+            }
+        }
+
+        /// <summary>
+        /// The live object registered under the id; the caller holds the lock.
+        /// </summary>
+        private GameObject2d Find(Guid i_id)
+        {
+            WeakReference<GameObject2d> entry;
+            GameObject2d result;
+            if (m_objects.TryGetValue(i_id, out entry) && entry.TryGetTarget(out result))
+            {
                 return result;
             }
+            return null;
         }
     }
 }

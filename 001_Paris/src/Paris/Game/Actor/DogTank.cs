@@ -291,8 +291,8 @@ namespace Paris.Game.Actor
             angleIndex = angleIndex.Clamp(0, anglesCount - 1);
 
             Vector3 offset = (shootingMinis ? SMALLPROJECTILE_OFFSET : PROJECTILE_OFFSET).InvertFacing(IsFacingRight);
-            Vector3 speed = (shootingMinis ? MINISHOT_SPEED[angleIndex] : PROJECTILE_SPEED).ToVector3().InvertFacing(IsFacingRight);
-            float angle = (shootingMinis ? MINISHOT_ANGLE[angleIndex] : SHOT_ANGLE[angleIndex]).DegreeToRadian();
+            Vector3 speed = new Vector3(shootingMinis ? MINISHOT_SPEED[angleIndex] : PROJECTILE_SPEED, 0, 0).InvertFacing(IsFacingRight);
+            float angle = ParisMath.DegreeToRadian(shootingMinis ? MINISHOT_ANGLE[angleIndex] : SHOT_ANGLE[angleIndex]);
             // When facing left, the speed is already mirrored, so the angle is negated as well.
             // This keeps a positive table angle aiming the same way on screen on both sides.
             if (!IsFacingRight)

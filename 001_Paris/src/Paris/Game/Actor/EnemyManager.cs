@@ -209,7 +209,7 @@ namespace Paris.Game.Actor
 					float planarPlayerDist = (player.Position - viewOrigin).LengthSquared();
 					if (nearestPlayerDist > planarPlayerDist)
 					{
-						Vector2 playerAttemptPoint = ParisMath.ToVector2(player.GetVulnerabilityBox().Center);
+						Vector2 playerAttemptPoint = player.GetVulnerabilityBox().Center.ToVector2();
 						RayCastInfo rayCastInfo = new RayCastInfo(ParisMath.ToVector2(viewOrigin), playerAttemptPoint,
 																	DirectionTests.All, PlayfieldMask.PHYSICALS,
 																	CollisionMask.ALL);

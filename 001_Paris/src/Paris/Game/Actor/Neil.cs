@@ -185,7 +185,7 @@ namespace Paris.Game.Actor
 
         public override float JumpDistance { get { return 0f; } }
 
-        public override int JumpAnimation { get { return (int)AnimationData.Neil1stformAnimList.Jump; } }
+        public override int JumpAnimation { get { return (int)AnimationData.Neil1stformAnimList.MeteoriteShootA; } }
 
         public override byte JumpState { get { return (byte)NeilStates.Jump; } }
 
@@ -558,7 +558,7 @@ namespace Paris.Game.Actor
                     mIgnoreBullet = true;
                     mDisplayHPWithAnalyser = false;
                     BodyComponent.Enabled = true;
-                    Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.Idle;
+                    Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.IdleA;
                     Animator.HorizontalFlipped = !FaceRightOnStart;
                     HP = 1;
                     MaxHP = 1;
@@ -577,7 +577,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     mDisplayHPWithAnalyser = true;
-                    Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.Hurt;
+                    Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.TransformA;
                     IsFound = true;
                     if (IsVisibleOnScreen)
                         AudioManager.Singleton.PlaySound(208); //alarm sound
@@ -974,7 +974,7 @@ namespace Paris.Game.Actor
 
             // During the meteor animation the boss freezes mid-air. Afterwards normal gravity is
             // restored once, only when it differs from the current setting.
-            if (Animator.CurrentAnimation == (int)AnimationData.Neil1stformAnimList.MeteorAttack)
+            if (Animator.CurrentAnimation == (int)AnimationData.Neil1stformAnimList.MeteoriteShootC)
             {
                 BodyComponent.Displacement.Acceleration = PlayerSettings.GRAVITY_ACCEL;
                 BodyComponent.Displacement.Speed = Vector3.Zero;
@@ -988,7 +988,7 @@ namespace Paris.Game.Actor
 
             //meteors
             if (stateStep == FSM.StateStep.Tick
-                && Animator.CurrentAnimation == (int)AnimationData.Neil1stformAnimList.MeteorAttack
+                && Animator.CurrentAnimation == (int)AnimationData.Neil1stformAnimList.MeteoriteShootC
                 && Animator.HasJustChangedFrame
                 && METEOR_FRAMES.Contains(Animator.CurrentFrameID))
             {
@@ -1014,7 +1014,7 @@ namespace Paris.Game.Actor
             {
                 case FSM.StateStep.Constructor:
                     {
-                        Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.Die;
+                        Animator.CurrentAnimation = (int)AnimationData.Neil1stformAnimList.Transform;
 
                         // The body is disabled while the first form plays its die animation. The
                         // hover target is set so the second form can start bobbing right away.

@@ -127,11 +127,6 @@ namespace Paris.Game.Actor
                         // This achievement requires a solo run with no damage taken, outside the
                         // intro.
                         if (m_bSuccess && !MissionData.OnIntro && !m_bWasHurtDuringMission && PlayerManager.Singleton.Players.Count == 1) AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Untouchable, (int)PlayerInfo.PlayerNetID);
-
-                        if (IsFailureMission(l_mission))
-                        {
-                            m_bSuccess = false;
-                        }
                     }
                     m_bMissionComplete = true; 
                     // Players that are null or on the network are marked as having already played
@@ -291,13 +286,6 @@ namespace Paris.Game.Actor
                     }
                     break;
             }
-        }
-
-        private static bool IsFailureMission(MissionInfo l_mission)
-        {
-            return (l_mission.Title == (int)TextId.MISSION_6_STORY
-                 || l_mission.Title == (int)TextId.MISSION_5_STORY
-                 || l_mission.Title == (int)TextId.MISSION_EM5_STORY);
         }
 
         public virtual void DoJump()
@@ -496,9 +484,6 @@ namespace Paris.Game.Actor
 
             if (PlayerInfo != null && PlayerInfo.IsLocalPlayer)
             {
-                if (InAppPurchaseManager.Singleton.IsBought((int)IAPBundle.AshesToAshes) || InAppPurchaseManager.Singleton.IsBought((int)IAPBundle.NewGreenland))
-                    AchievementManager.Singleton.UnlockAchievement((int)Achievements.XENO, (int)PlayerInfo.PlayerNetID);
-                
                 // This overrides the earlier request made during camera setup: local players ask
                 // for a network save only in rooms.
                 m_bRequestedNetworkSave = (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.HQ);

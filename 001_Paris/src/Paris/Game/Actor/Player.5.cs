@@ -110,8 +110,8 @@ namespace Paris.Game.Actor
             if( HasEquippedItemSelected() )
             {
 
-                ObservableCollection<InventoryItem> ItemsEquiped = Invntry.EquippedItems;
-                ItemType E_ItemType = ItemType.GenericItem;
+                Inventory.EquippedItemInfo[] ItemsEquiped = Invntry.EquippedItems;
+                ItemType E_ItemType = ItemType.None;
 
                 E_ItemType = ItemsEquiped[GetEquippedItemSlot()].ItmType;
 

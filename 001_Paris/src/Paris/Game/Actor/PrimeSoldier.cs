@@ -1524,7 +1524,7 @@ namespace Paris.Game.Actor
 				{
 					// Draws a mirrored, 25% alpha black copy just behind the sprite while the
 					// death cycle runs.
-					Animator.Render(GetRenderPriority() - 0.001f, Animator.CurrentAnimation, Animator.CurrentFrameID, Microsoft.Xna.Framework.Graphics.SpriteEffects.FlipHorizontally, Color.Black.WithAlpha(0.25f));
+					Animator.Render(Animator.Position2D, GetRenderPriority() - 0.001f, Animator.CurrentAnimation, Animator.CurrentFrameID, Animator.CurrentAnimationTexture, !Animator.HorizontalFlipped, Animator.VerticalFlipped, Color.Black.WithAlpha(0.25f));
 				}
 			}
 			else if (stateStep == FSM.StateStep.Tick)

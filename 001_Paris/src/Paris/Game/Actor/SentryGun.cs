@@ -12,7 +12,7 @@ namespace Paris.Game.Actor {
     using Paris.Damage;
     using Paris.Game.Actor.Projectiles;
 
-    using AnimList = Paris.AnimationData.SentryGunAnimList;
+    using AnimList = Paris.AnimationData.SentrygunAnimList;
 
     /// <summary>
     /// Uses separate left-facing animations rather than sprite flipping, and fires on frame 1 of
@@ -26,9 +26,9 @@ namespace Paris.Game.Actor {
         /// Indexed by SentryActions, so the order must stay Idle, Shoot, Turn, Die.
         /// </summary>
         private static readonly int[] SENTRY_ACTION_ANIM = new int[] { 
-            (int)AnimList.Idle, 
-            (int)AnimList.Shoot, 
-            (int)AnimList.Turn, 
+            (int)AnimList.IdleA, 
+            (int)AnimList.FireA, 
+            (int)AnimList.TurnA, 
             (int)AnimList.Die
         };
 

@@ -15,7 +15,7 @@ namespace Paris.Game.Actor {
     using Paris.Engine.Scene;
     using Paris.Damage;
 
-    using AnimList = Paris.AnimationData.ShieldGuardAnimList;
+    using AnimList = Paris.AnimationData.ShieldguardAnimList;
 
 
     /// <summary>
@@ -93,8 +93,8 @@ namespace Paris.Game.Actor {
             bAttackFail |= this.m_fsm.IsInState((int)States.Idle);
             // Frame limits treat the shield as still covering during early StepOut frames and late
             // StepBack frames.
-            bAttackFail |= (base.Animator.CurrentAnimation == (int)AnimList.StepOut && base.Animator.CurrentFrameID < 3);
-            bAttackFail |= (base.Animator.CurrentAnimation == (int)AnimList.StepBack && base.Animator.CurrentFrameID > 2);
+            bAttackFail |= (base.Animator.CurrentAnimation == (int)AnimList.ShieldGuardShieldopen && base.Animator.CurrentFrameID < 3);
+            bAttackFail |= (base.Animator.CurrentAnimation == (int)AnimList.ShieldGuardShieldclose && base.Animator.CurrentFrameID > 2);
             // Every block condition is dropped once the shield is gone or the hit comes from
             // behind.
             bAttackFail &= this.m_bShieldAlive;
@@ -125,7 +125,7 @@ namespace Paris.Game.Actor {
 
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = (int)AnimList.Idle;
+                base.Animator.CurrentAnimation  = (int)AnimList.ShieldGuardIdle;
                 // Same value as DELAY_SHOOT and the penalty cap below.
                 this.m_fDelayShoot              = 3.0f;
                 break;
@@ -152,7 +152,7 @@ namespace Paris.Game.Actor {
         public void StateShoot(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = this.m_bShieldAlive ? (int)AnimList.Shoot : (int)AnimList.ShootSoulless;
+                base.Animator.CurrentAnimation  = this.m_bShieldAlive ? (int)AnimList.ShieldGuardShieldshoot : (int)AnimList.ShieldGuardShoot;
                 this.m_iBulletsToShoot          = this.m_bShieldAlive ? BULLETS_TO_SHOOT : BULLETS_TO_SHOOT_BROKEN_SHIELD;
 
                 Player p = EnemyManager.Singleton.GetPlayer(this.TargetPlayerID);
@@ -201,7 +201,7 @@ namespace Paris.Game.Actor {
         public void StateReload(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = (int)AnimList.Reload;
+                base.Animator.CurrentAnimation  = (int)AnimList.ShieldGuardReload;
                 break;
             case FSM.StateStep.Tick:
                 if (base.Animator.Finished)
@@ -215,7 +215,7 @@ namespace Paris.Game.Actor {
         public void StateShieldMove(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = (int)AnimList.StepOut;
+                base.Animator.CurrentAnimation  = (int)AnimList.ShieldGuardShieldopen;
                 // 255 is the value this code treats as having no target; the facing is left
                 // unchanged then.
                 if (this.TargetPlayerID != 255)
@@ -233,7 +233,7 @@ namespace Paris.Game.Actor {
         public void StateShieldMoveBack(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = (int)AnimList.StepBack;
+                base.Animator.CurrentAnimation  = (int)AnimList.ShieldGuardShieldclose;
                 break;
             case FSM.StateStep.Tick:
                 if (base.Animator.Finished) {
@@ -248,7 +248,7 @@ namespace Paris.Game.Actor {
         public void StateShieldDie(FSM.StateStep i_stateStep, float i_fDeltaTime) {
             switch(i_stateStep) {
             case FSM.StateStep.Constructor:
-                base.Animator.CurrentAnimation  = (int)AnimList.ShieldHitPlayer;
+                base.Animator.CurrentAnimation  = (int)AnimList.ShieldGuardShieldbreak;
                 // Cleared on entry, so shots fired after this animation use the broken-shield
                 // animation and count.
                 this.m_bShieldAlive             = false;
@@ -271,7 +271,7 @@ namespace Paris.Game.Actor {
                 if (base.IsVisibleOnScreen)
                     AudioManager.Singleton.PlaySound((int)SndID.Explosion);
                 // The death animation shows whether the shield was still intact.
-                base.Animator.CurrentAnimation = (this.m_bShieldAlive ? (int)AnimList.DieSoulful : (int)AnimList.DieSoulless);
+                base.Animator.CurrentAnimation = (this.m_bShieldAlive ? (int)AnimList.ShieldGuardShielddie : (int)AnimList.ShieldGuardDie);
                 break;
             case FSM.StateStep.Tick:
                 break;

@@ -563,7 +563,7 @@ namespace Paris.Game.Actor
                switch ((ArcfxAnimList)mFX.CurrentAnimation)
                {
                   case ArcfxAnimList.Power:
-                     if (mSenior.Animator.CurrentAnimation == (int)SeniorAnim.Hop_Shield_Power_Charge)
+                     if (mSenior.Animator.CurrentAnimation == (int)SeniorAnimList.SkyhighSheildBegin)
                      {
                         mFX.CurrentAnimation = (int)ArcfxAnimList.SkyhighShieldPowerBegin;
                         mFX.Visible = true;
@@ -578,7 +578,7 @@ namespace Paris.Game.Actor
                   case ArcfxAnimList.SkyhighShieldPowerCycle:
                      if (IsVisibleOnScreen || (Animator.CurrentAnimation == (int)ArcfxAnimList.SkyhighShieldPowerBegin && Animator.CurrentFrameID >= 2))
                         AudioManager.Singleton.PlaySound((int)SndID.VK_SuperMove_QuakeLoop);
-                     if (mSenior.Animator.CurrentAnimation == (int)SeniorAnim.Hop_Shield_Power_Cycle)
+                     if (mSenior.Animator.CurrentAnimation == (int)SeniorAnimList.SkyhighSheildCycle)
                      {
                         // Moves from Cycle to End by the same enum order.
                         mFX.CurrentAnimation++;

@@ -1203,7 +1203,7 @@ namespace Paris.Game.Actor {
 
                     foreach (var portal in mPortals) {
                         portal.Visible = true;
-                        portal.CurrentAnimation = (int)PortalAnimList.StartBegin;
+                        portal.CurrentAnimation = (int)VkprojectileAnimList.PortalBegin;
                     }
 
                     if (IsVisibleOnScreen)
@@ -1228,10 +1228,10 @@ namespace Paris.Game.Actor {
                     foreach (var portal in mPortals) {
                         portal.Tick(deltaTime);
 
-                        if (portal.CurrentAnimation == (int)PortalAnimList.StartBegin && portal.Finished) {
+                        if (portal.CurrentAnimation == (int)VkprojectileAnimList.PortalBegin && portal.Finished) {
                             portal.CurrentAnimation++;
                         }
-                        else if (portal.CurrentAnimation == (int)PortalAnimList.StartEnd && portal.Finished) {
+                        else if (portal.CurrentAnimation == (int)VkprojectileAnimList.PortalEnd && portal.Finished) {
                             portal.Visible = false;
                         }
                     }
@@ -1254,7 +1254,7 @@ namespace Paris.Game.Actor {
                             // animation. mTimer only counts up while waiting.
                             if (mTimer > SUMMON_DELAY
                                 && mBrother.Animator.CurrentAnimation == (int)SeniorAnimList.SummonCycle
-                                && mPortals[0].CurrentAnimation == (int)PortalAnimList.CycleStart
+                                && mPortals[0].CurrentAnimation == (int)VkprojectileAnimList.PortalCycle
                                 ) {
                                 mSummon.Visible = true;
                                 mSummon.Tick(deltaTime);

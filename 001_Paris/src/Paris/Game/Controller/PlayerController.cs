@@ -493,7 +493,7 @@ namespace Paris.Game.Controller
             // the result is not scaled.
             if ( i_bGetMouseDelta && m_iControllerType == ParisInputType.Keyboard && dir == Vector2.Zero)
             {
-                dir = InputManager.Singleton.GetMouseDeltaPosition((int) m_iControllerType);
+                dir = InputManager.Singleton.GetMouseDeltaPosition();
                 dir.Y = -dir.Y;
             }
 
@@ -515,7 +515,7 @@ namespace Paris.Game.Controller
 
         public override Vector2 GetMouseDelta()
         {
-            return InputManager.Singleton.GetMouseDeltaPosition((int) m_iControllerType);
+            return InputManager.Singleton.GetMouseDeltaPosition();
         }
 
         public override void Tick(float i_fDeltaTime, bool i_bInMenu)

@@ -270,9 +270,9 @@ namespace Paris.Game.HUD
 				}
 
 				// Casting the increment back to the enum relies on item types being numbered one
-				// after another from AcidGrenadeItem up to AirStrikeItem.
+				// after another from AcidGrenadeItem up to the last type before Count.
 				itemType = (ItemType)itemType + 1;
-				if (itemType > ItemType.AirStrikeItem)
+				if (itemType >= ItemType.Count)
 					itemType = ItemType.AcidGrenadeItem;
 			}
 

@@ -102,6 +102,16 @@ namespace Paris.Engine.Graphics.Animations
         }
 
          // Rendering
+        public void Render(Vector2 i_vPos, int i_iCurrentAnimation, int i_iCurrentFrame, int i_iCurrentAnimationTexture, bool i_bHorizontalFlipped, bool i_bVerticalFlipped, float i_fRotation, float i_fPriority)
+        {
+            Render(i_vPos, i_iCurrentAnimation, i_iCurrentFrame, i_iCurrentAnimationTexture, i_bHorizontalFlipped, i_bVerticalFlipped, i_fRotation, i_fPriority, Color.White, null);
+        }
+
+        public void Render(Vector2 i_vPos, int i_iCurrentAnimation, int i_iCurrentFrame, int i_iCurrentAnimationTexture, bool i_bHorizontalFlipped, bool i_bVerticalFlipped, float i_fRotation, float i_fPriority, Color i_color)
+        {
+            Render(i_vPos, i_iCurrentAnimation, i_iCurrentFrame, i_iCurrentAnimationTexture, i_bHorizontalFlipped, i_bVerticalFlipped, i_fRotation, i_fPriority, i_color, null);
+        }
+
         public void Render(Vector2 i_vPos, int i_iCurrentAnimation, int i_iCurrentFrame, int i_iCurrentAnimationTexture, bool i_bHorizontalFlipped, bool i_bVerticalFlipped, float i_fRotation, float i_fPriority, Color i_color, Texture2D i_overrideTexture)
         {
             // An out-of-range frame index is clamped to the last frame, e.g. frame 7 of a 5-frame

@@ -1,6 +1,7 @@
 using System.Text;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.Context;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Paris.Engine.System.Achievements
@@ -22,6 +23,7 @@ namespace Paris.Engine.System.Achievements
 
         TestAchivementCallback m_testAchivementCallback = null;
         Texture2D m_icon = null;
+        Texture2D m_iconGrey = null;
 
         /// <summary>
         /// Name and description are localisation string ids, not text; they are resolved through
@@ -47,10 +49,24 @@ namespace Paris.Engine.System.Achievements
         /// Null until Init has loaded the texture.
         /// </summary>
         public Texture2D Icon { get { return m_icon; } }
+        /// <summary>
+        /// The icon in shades of grey, shown while the achievement is locked. Made from Icon by Init.
+        /// </summary>
+        public Texture2D IconGrey { get { return m_iconGrey; } }
 
         public void Init()
         {
             m_icon = ContextManager.Singleton.LoadContent<Texture2D>(Achievement.ACHIEVEMENT_BASE_PATH + m_sTexture, true);
+
+            Color[] pixels = new Color[m_icon.Width * m_icon.Height];
+            m_icon.GetData(pixels);
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                byte l_grey = (byte)(pixels[i].R * 0.299f + pixels[i].G * 0.587f + pixels[i].B * 0.114f);
+                pixels[i] = new Color(l_grey, l_grey, l_grey, pixels[i].A);
+            }
+            m_iconGrey = new Texture2D(m_icon.GraphicsDevice, m_icon.Width, m_icon.Height);
+            m_iconGrey.SetData(pixels);
         }
 
         public void Tick(float i_fDeltaTime)

@@ -469,7 +469,7 @@ namespace Paris.Game.Actor.GameCutscene
                     {
                         // Text positions are relative to the camera, so text stays fixed on screen
                         // as the camera moves.
-                        Vector2 textPos = Scene.Active.CurrentCamera.Position2D.Round() + Position2D;
+                        Vector2 textPos = ParisMath.Round(Scene.Active.CurrentCamera.Position2D) + Position2D;
                         Renderer.Singleton.DrawTextAligned((int)Cast.Font, textPos, LocUtils.GetText(Cast.TextID), AnimColor, Cast.Alignment, Cast.Scale);
                     }
                 }

@@ -44,7 +44,7 @@ namespace Paris.Game.Actor.GameCutscene
             base.Tick(deltaTime);
 
             // This check runs on every tick, so start works at any point in the scene.
-            if( InputManager.Singleton.SomeonePressedStart(false, true) != ParisInputType.None )
+            if( InputManager.Singleton.SomeonePressedStart(false) != ParisInputType.None )
             {
                 ContextManager.Singleton.SwitchToContext(typeof(MainMenu).AssemblyQualifiedName, 1.0f, Color.Black);
             }

@@ -125,7 +125,7 @@ namespace Paris.Game.Actor.GameCutscene
 				return;
 
 			// AHORA SE ACABA CON EL BOTON START
-			if (InputManager.Singleton.SomeonePressedStart(false, true) != ParisInputType.None)
+			if (InputManager.Singleton.SomeonePressedStart(false) != ParisInputType.None)
 			{
                 ContextManager.Singleton.SwitchToContext(typeof(MainMenu).AssemblyQualifiedName, 1f, Color.Black);
 			}

@@ -674,7 +674,7 @@ namespace Paris.Game.Actor.GameCutscene
 
 			// Any start press skips the intro and does the same
 			// work as GotoIntro.
-			if(InputManager.Singleton.SomeonePressedStart(false,true) != ParisInputType.None
+			if(InputManager.Singleton.SomeonePressedStart(false) != ParisInputType.None
 				)
 			{
 						AudioManager.Singleton.StopMusic(false);

@@ -400,8 +400,8 @@ namespace Paris.Game.Actor.Objects
                 {
                     if (beamSize.Y > y)
                         stretch.Y = y;
-                    m_shieldBeamFX.AnimationData.Render(basePos + horizontalOffset, stretch, m_shieldBeamFX.CurrentAnimation, m_shieldBeamFX.CurrentFrameID, SpriteEffects.None, true, false, 0, renderPriority, Color.White, null); 
-                    m_shieldBeamFX.AnimationData.Render(basePos + oppositeHorizontalOffset, stretch, m_shieldBeamFX.CurrentAnimation, m_shieldBeamFX.CurrentFrameID, SpriteEffects.None, false, false, 0, renderPriority, Color.White, null);
+                    m_shieldBeamFX.AnimationData.Render(basePos + horizontalOffset, stretch, m_shieldBeamFX.CurrentAnimation, m_shieldBeamFX.CurrentFrameID, 0, true, false, 0, renderPriority, Color.White, null); 
+                    m_shieldBeamFX.AnimationData.Render(basePos + oppositeHorizontalOffset, stretch, m_shieldBeamFX.CurrentAnimation, m_shieldBeamFX.CurrentFrameID, 0, false, false, 0, renderPriority, Color.White, null);
                     basePos.Y += beamSize.Y;
                 }
 
@@ -415,13 +415,13 @@ namespace Paris.Game.Actor.Objects
                 {
                     if (beamSize.Y > x)
                         stretch.Y = x;
-                    m_shieldBeamFX.AnimationData.Render(basePos, stretch, m_shieldBeamFX.CurrentAnimation, m_shieldBeamFX.CurrentFrameID, SpriteEffects.None, true, false, -1.5708f, renderPriority, Color.White, null); 
+                    m_shieldBeamFX.AnimationData.Render(basePos, stretch, m_shieldBeamFX.CurrentAnimation, m_shieldBeamFX.CurrentFrameID, 0, true, false, -1.5708f, renderPriority, Color.White, null); 
                     basePos.X += beamSize.Y;
                 }
             }
 
             m_shieldLight.Render(Position2D + horizontalOffset, renderPriority, 0, m_shieldLight.CurrentFrameID);
-            m_shieldLight.Render(Position2D + oppositeHorizontalOffset, renderPriority, 0, m_shieldLight.CurrentFrameID, SpriteEffects.None, false, false, Color.White);
+            m_shieldLight.Render(Position2D + oppositeHorizontalOffset, renderPriority, 0, m_shieldLight.CurrentFrameID, 0, false, false, Color.White);
         }
         #endregion
         #region States

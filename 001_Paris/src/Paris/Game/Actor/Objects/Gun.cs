@@ -344,7 +344,7 @@ namespace Paris.Game.Actor.Objects
                 // The bonus covers only the rounds that were missing when the press was made.
                 m_iActiveReloadBullets = MaxAmmo - Ammo;
 
-                StatsManager.Singleton.IncrementStat(save, Stats.Statistic.Counter_Reload_Perfect, 1);
+                StatsManager.Singleton.IncrementStat(save, (int)GameStatsID.ActiveReloadSuper, 1);
                 AudioManager.Singleton.PlaySound(115);
                 if (m_owner is Player)
                 {
@@ -357,7 +357,7 @@ namespace Paris.Game.Actor.Objects
             {
                 m_fReloadTimer = ReloadSpeed;
 
-                StatsManager.Singleton.IncrementStat(save, Stats.Statistic.Counter_Reload_Good, 1);
+                StatsManager.Singleton.IncrementStat(save, (int)GameStatsID.ActiveReloadSuccess, 1);
                 AudioManager.Singleton.PlaySound(116);
 
                 return ActiveReloadZone.Yellow;
@@ -367,7 +367,7 @@ namespace Paris.Game.Actor.Objects
                 m_fReloadTimer = 0.0f;
                 ActiveReloadFailed = true;
 
-                StatsManager.Singleton.IncrementStat(save, Stats.Statistic.Counter_Reload_Bad, 1);
+                StatsManager.Singleton.IncrementStat(save, (int)GameStatsID.ActiveReloadFailed, 1);
 
                 return ActiveReloadZone.Failed;
             }

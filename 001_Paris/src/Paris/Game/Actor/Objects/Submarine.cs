@@ -79,7 +79,7 @@ namespace Paris.Game.Actor.Objects
                 Color color = Microsoft.Xna.Framework.Color.Black.WithAlpha(mOverlayAlpha);
                 // The overlay is drawn just in front of the normal sprite, using the same frame,
                 // tinted black at mOverlayAlpha.
-                Animator.Render(GetRenderPriority() - 0.0009999999f, Animator.CurrentAnimation, Animator.CurrentFrameID, SpriteEffects.FlipHorizontally, color);
+                Animator.Render(GetRenderPriority() - 0.0009999999f, Animator.CurrentAnimation, Animator.CurrentFrameID, Animator.CurrentAnimationTexture, color);
             }
         }
 

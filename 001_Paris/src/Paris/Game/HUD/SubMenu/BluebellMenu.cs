@@ -214,7 +214,7 @@ namespace Paris.Game.HUD.SubMenu
 			{
 				itm = (GameItemSelectionItem)m_installModSelection.SelectedItem;
 			}
-			ItemType desiredMod = itm != null ? itm.ItmType : ItemType.ItmInvalid;
+			ItemType desiredMod = itm != null ? itm.ItmType : ItemType.None;
 
 			m_player.Invntry.Mods[m_equipModSelection.Selection] = desiredMod;
 			m_player.Invntry.ResetModFX();
@@ -266,7 +266,7 @@ namespace Paris.Game.HUD.SubMenu
 			// The weapon is refreshed without the flag used when leaving InstallMods.
 			m_player.UpdateWeapon(false);
 
-			SendMessageAll((int)CustomGameMessage.LeavingSubMenu, null);
+			SendMessageAll((int)MessageType.DoneTalking, null);
 		}
 
 		protected override void Help()

@@ -174,13 +174,13 @@ namespace Paris.Game.HUD.SubMenu
 			m_rankSelectWindow = (GroupControl)m_menu.GetGameObjectByName(RANK_SELECTION_WINDOW);
 			
 			// One item is built per rank in enum order, so an item's index equals its rank value.
-			for ( int i = 0; i < (int)PlayerSettings.Rank.Count; ++i )
+			for ( int i = 0; i < (int)Ranks.Count; ++i )
 			{
 				MissionSelectionItem item = new MissionSelectionItem(LocManager.Singleton.GetString(PlayerSettings.RANK_LOC_ID[i]).ToUpper(), i);
 				m_rankSelection.Add(item);
 			}
 			// Special Agent is unreachable (well, reachable by cheats, but is not a real rank)
-			m_rankSelection.Items[(int)PlayerSettings.Rank.SpecialAgent].Hidden = true;
+			m_rankSelection.Items[(int)Ranks.General5Star].Hidden = true;
 			
 			m_missionSelectionGroup = (GroupControl)m_menu.GetGameObjectByName(MISSION_SELECTION_GROUP);
 			m_missionListSelection = (SelectionMenuControl)m_menu.GetGameObjectByName(MISSION_SELECTION);
@@ -437,7 +437,7 @@ namespace Paris.Game.HUD.SubMenu
 			
 			// Primary Objective Msg
 			if (m_fsm.CurrentState == (byte)ColonelStates.WaitForMission &&
-				(int)m_player.Rank < (int)PlayerSettings.Rank.SpecialAgent && m_player.RankPoints == MissionData.RANK_RP_REQUIREMENT[(int)m_player.Rank + 1] - 1 &&
+				(int)m_player.Rank < (int)Ranks.General5Star && m_player.RankPoints == MissionData.RANK_RP_REQUIREMENT[(int)m_player.Rank + 1] - 1 &&
 				!(GameInfo.Singleton.CurrentMissionRank == (int)m_player.Rank &&
 				GameInfo.Singleton.CurrentMission == MissionData.MISSION_INFO[GameInfo.Singleton.CurrentMissionRank].Length - 1))
 			{
@@ -507,7 +507,7 @@ namespace Paris.Game.HUD.SubMenu
 					
                     m_rankSelectionDescription.Dlg.Play(LocManager.Singleton.GetString(242), null);
 					
-					for(int i = 0; i < (int)PlayerSettings.Rank.Count; ++i )
+					for(int i = 0; i < (int)Ranks.Count; ++i )
 					{
 						((MissionSelectionItem)m_rankSelection.Items[i]).Save = m_player.CurrentSave;
 						// Ranks above the player's own are listed but cannot be selected.

@@ -166,7 +166,7 @@ namespace Paris.Game.HUD.SubMenu
 		{
 			base.Close();
 			
-			SendMessageAll(MenuMessageType.MenuMessage_Close);
+			SendMessageAll((int)MessageType.DoneTalking, null);
 		}
 		
 		protected override bool Accept()

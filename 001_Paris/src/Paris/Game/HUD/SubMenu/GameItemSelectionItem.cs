@@ -67,7 +67,7 @@ namespace Paris.Game.HUD.SubMenu
                         if( i_inventory != null && i_itemType != ItemType.None )
                         {
                             // Animation 1 is the "new" icon and 0 the plain one; the icon only
-                            // shows while the shop lock state is New.
+                            // shows while the shop lock state is JustUnlocked.
                             m_itemStateIcon.CurrentAnimation = i_inventory.ItemLockState[ (int)i_itemType ] == LockState.JustUnlocked ? 1 : 0;
                             m_itemStateIcon.Visible = i_inventory.ItemLockState[ (int)i_itemType ] == LockState.JustUnlocked;
                         }
@@ -268,7 +268,7 @@ namespace Paris.Game.HUD.SubMenu
 
         /// <summary>
         /// Price entries track the shop's ItemLockState and the other types track
-        /// ItemInventoryState. Selecting a New entry clears it to Unlocked, which hides the icon on
+        /// ItemInventoryState. Selecting a JustUnlocked entry clears it to Unlocked, which hides the icon on
         /// the same tick.
         /// </summary>
         public override void Tick( bool i_bSelected, float i_fDeltaTime )
@@ -281,7 +281,7 @@ namespace Paris.Game.HUD.SubMenu
 
                 LockState state = m_displayType == DisplayType.Price ? LinkedInventory.ItemLockState[ (int)ItmType ] : LinkedInventory.ItemInventoryState[ (int)ItmType ];
 
-                // In inventory lists, an item still Locked is promoted to New the first time it is
+                // In inventory lists, an item still Locked is promoted to JustUnlocked the first time it is
                 // shown, so newly acquired items get flagged.
                 if( m_displayType != DisplayType.Price && state == LockState.Locked )
                     state = LinkedInventory.ItemInventoryState[(int)ItmType ] = LockState.JustUnlocked;

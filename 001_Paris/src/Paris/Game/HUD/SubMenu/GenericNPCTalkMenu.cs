@@ -175,9 +175,9 @@ namespace Paris.Game.HUD.SubMenu
                 {
                     // -- Give all three level items -- //
 
-                    m_player.Invntry.ItemQty[(int)ItemType.TimeLMGBattery] = 1;
-                    m_player.Invntry.ItemQty[(int)ItemType.TimeLMGCrank] = 1;
-                    m_player.Invntry.ItemQty[(int)ItemType.TimeLMGCrankCover] = 1;
+                    m_player.Invntry.ItemQty[(int)ItemType.TimeLMGBarrel] = 1;
+                    m_player.Invntry.ItemQty[(int)ItemType.TimeLMGReceiver] = 1;
+                    m_player.Invntry.ItemQty[(int)ItemType.TimeLMGStock] = 1;
 
                     // Tell player about new item
                     MessageSystem.Singleton.SendMessage(null, (int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, LocUtils.GetText(LocID.mnuUnlockedGunParts), LocUtils.GetText(LocID.mnuUnlockedGunPartsInfo)));
@@ -232,7 +232,7 @@ namespace Paris.Game.HUD.SubMenu
                         {
                             AudioManager.Singleton.PlaySound((int)SndID.Coins);
                             m_player.Invntry.Money -= 75000.0f;
-                            AchievementManager.Singleton.UnlockAchievement(AchievementID.KickstarterContributor, m_player.PlayerNetID);
+                            AchievementManager.Singleton.UnlockAchievement((int)AchievementID.KickstarterContributor, m_player.PlayerNetID);
                         }
                     }
                 }

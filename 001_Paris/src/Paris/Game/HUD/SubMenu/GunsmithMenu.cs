@@ -380,7 +380,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             base.Close();
             // Tells the POI script to move on when the gunsmith menu closes.
-            SendMessageAll( (uint)MessageID.POIForceScriptPhase, null );
+            SendMessageAll( (int)MessageType.DoneTalking, null );
         }
 
         protected override void AddStates()
@@ -666,8 +666,8 @@ namespace Paris.Game.HUD.SubMenu
                             // The equipped loadout is copied slot by slot into that set.
                             for( int i = 0; i < (int)WeaponParts.Count; ++i )
                                 m_player.Invntry.SavedSets[((int)m_gunSetPageID.Value - 1)][i] = m_player.Invntry.EquippedWeapon[i];
-                            SendMessage( m_player, (uint)MessageID.UpdateWpnStats, null );
-                            MessageSystem.Singleton.SendMessage( null, MessageID.UpdateEquippedGuns, null, false, false );
+                            SendMessage( m_player, (int)MessageType.PlayerStatUpdate, null );
+                            MessageSystem.Singleton.SendMessage( null, (int)MessageType.ApplyEquipment, null, false, false );
                         }
                         else
                         {
@@ -1531,7 +1531,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     if( m_bNoMoreArmorUpgrades )
                     {
-                        m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNoMoreUpgrade ) );
+                        m_descriptionDlg.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNoMoreUpgrade ), null );
                         m_upgradeArmorMats.Clear();
                         m_upgradeArmorNextText.Visible = false;
                     }
@@ -1551,7 +1551,7 @@ namespace Paris.Game.HUD.SubMenu
                         // Returning from the error dialog keeps the description that was shown
                         // before, instead of restarting the price text.
                         if( m_fsm.PreviousState != (byte)GunSmithStates.ArmorMissingRequirements )
-                            m_descriptionDlg.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuUpgradeArmorInstruct ), BodyArmorData.ARMORINFO[(int)currentArmorType].Price ) );
+                            m_descriptionDlg.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuUpgradeArmorInstruct ), BodyArmorData.ARMORINFO[(int)currentArmorType].Price ), null );
 
                         BodyArmorInfo armorInfo = BodyArmorData.ARMORINFO[(int)currentArmorType];
                         m_upgradeArmorMats.SetRequirements( armorInfo.MaterialsNeeded, m_player.Invntry );
@@ -1586,7 +1586,7 @@ namespace Paris.Game.HUD.SubMenu
                         // they were.
                         if( m_fsm.PreviousState != (byte)GunSmithStates.HelpBuildParts )
                         {
-                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSaveSetInstructions ) );
+                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSaveSetInstructions ), null );
                             SetGunSetInfo();
                         }
                         break;
@@ -1615,7 +1615,7 @@ namespace Paris.Game.HUD.SubMenu
 						m_gunSetTitle.Text = LocID.mnuEquipSet;
                         if( m_fsm.PreviousState != (byte)GunSmithStates.HelpBuildParts )
 						{
-							m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuEquipSetInstructions ) );
+							m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuEquipSetInstructions ), null );
                             SetGunSetInfo();
 						}
                         break;
@@ -1643,13 +1643,13 @@ namespace Paris.Game.HUD.SubMenu
                         m_menu.Focus = m_confirmSelection;
                         if( m_fsm.PreviousState == (byte)GunSmithStates.GunSetSave )
                         {
-                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSaveSetConfirm ) );
+                            m_gunSetInstruc.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuSaveSetConfirm ), null );
                         }
                         else
                         {
                             // The confirmation names the gun of the shown set, taken from the name
                             // SetGunSetInfo wrote.
-                            m_gunSetInstruc.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuEquipSetConfirm ), m_gunSetName.OverrideString ) );
+                            m_gunSetInstruc.Dlg.Play( string.Format( LocManager.Singleton.GetString( (int)LocID.mnuEquipSetConfirm ), m_gunSetName.OverrideString ), null );
                         }
                         break;
                     }
@@ -1675,9 +1675,9 @@ namespace Paris.Game.HUD.SubMenu
                     // The flag was set by the failed HasRequirementsToBuildArmor call that led
                     // here.
                     if( m_bInsufficientFunds )
-                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNotEnoughMoney ) );
+                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNotEnoughMoney ), null );
                     else
-                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNotEnoughMaterials ) );
+                        m_upgradeErrorDialog.Dlg.Play( LocManager.Singleton.GetString( (int)LocID.mnuNotEnoughMaterials ), null );
                     break;
 
                 case FSM.StateStep.Tick:

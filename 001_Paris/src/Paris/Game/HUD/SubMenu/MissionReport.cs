@@ -444,7 +444,7 @@ namespace Paris.Game.HUD.SubMenu
             }
 
             if (iNewColorPalettesUnlocked > 0)
-                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, iNewColorPalettesUnlocked > 1 ? (int)HudMessageStringID.PlayerSkinsUnlocked : (int)HudMessageStringID.PlayerSkinUnlocked, (int)HudMessageStringID.CheckSkinMenu));
+                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, iNewColorPalettesUnlocked > 1 ? (int)LocID.unlNewColorPalettePlural : (int)LocID.unlNewColorPalette, (int)LocID.unlNewColorSecondLine));
 
             //MissionUnlocks
             for (int i = 0; i < MissionData.MISSION_INFO.Length; ++i)
@@ -483,10 +483,10 @@ namespace Paris.Game.HUD.SubMenu
             // A count above 1 selects the plural message. Both this message and the weapon message
             // are sent to all players.
             if (iNewMissionsUnlocked > 0)
-                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, iNewMissionsUnlocked > 1 ? (int)HudMessageStringID.NewMissionsUnlocked : (int)HudMessageStringID.NewMissionUnlocked, (int)HudMessageStringID.CheckMissionMenu));
+                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, iNewMissionsUnlocked > 1 ? (int)LocID.unlNewMissionPlural : (int)LocID.unlNewMission, (int)LocID.unlNewMissionSecondLine));
 
             if (iNewWeaponsUnlocked > 0)
-                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, (int)HudMessageStringID.WeaponUpgradeUnlocked, (int)HudMessageStringID.CheckArmouryMenu));
+                SendMessageAll((int)MessageID.UnlockMessage, new UnlockMessage(m_player.PlayerNetID, null, (int)LocID.mnuUnlockedGunParts, (int)LocID.mnuUnlockedGunPartsInfo));
         }
 #endregion
 

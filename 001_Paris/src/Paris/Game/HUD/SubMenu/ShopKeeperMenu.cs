@@ -380,7 +380,7 @@ namespace Paris.Game.HUD.SubMenu
 
             // One placeholder row per backpack slot. StateSupplyBox fills in the type and quantity
             // each time it is entered.
-            for(int i = 0; i < (int)Inventory.NumEquipedItems; i++)
+            for(int i = 0; i < Inventory.MAX_EQUIPPED_ITEM; i++)
             {
                 GameItemSelectionItem item = new GameItemSelectionItem(ItemType.None, SUPPLYBOX_EQUIPPEDITEMS_VALUE_OFFSET, 0);
                 m_backPackSelection.Add(item);
@@ -831,7 +831,7 @@ namespace Paris.Game.HUD.SubMenu
                 // The backpack count sums every slot holding this type. The supply box count is
                 // owned minus that sum. Example: 9 owned, 3 in the backpack → 6 in the box.
                 int equipCount = 0;
-                for (int j = 0; j < (int)Inventory.NumEquipedItems; j++)
+                for (int j = 0; j < Inventory.MAX_EQUIPPED_ITEM; j++)
                 {
                     if (m_player.Invntry.EquippedItems[j].ItmType == item.ItmType)
                     {
@@ -1009,7 +1009,7 @@ namespace Paris.Game.HUD.SubMenu
         {
             GameItemSelectionItem item = (GameItemSelectionItem)m_buySelection.SelectedItem;
             SupplyItemInfo info = (SupplyItemInfo)item.ItemInfo;
-            for(int i = 0; i < (int)Inventory.NumEquipedItems; i++)
+            for(int i = 0; i < Inventory.MAX_EQUIPPED_ITEM; i++)
             {
                 int equippedItemIndex = i == 0 ? 1 : 0;
                 if ((m_player.Invntry.EquippedItems[i].ItmType == ItemType.None &&
@@ -1027,7 +1027,7 @@ namespace Paris.Game.HUD.SubMenu
         private int GetMaxDepositCount(ItemType i_item)
         {
             SupplyItemInfo info = ItemData.GetItemInfo<SupplyItemInfo>(i_item);
-            for(int i = 0; i < (int)Inventory.NumEquipedItems; i++)
+            for(int i = 0; i < Inventory.MAX_EQUIPPED_ITEM; i++)
             {
                 int equippedItemIndex = i == 0 ? 1 : 0;
                 if(m_player.Invntry.EquippedItems[equippedItemIndex].ItmType != i_item)
@@ -1051,7 +1051,7 @@ namespace Paris.Game.HUD.SubMenu
             GameItemSelectionItem buyItem = (GameItemSelectionItem)m_buySelection.SelectedItem;
             int depositAmount = (int)m_buyQuantityCount.Value;
             bool exitLoop = false;
-            for (int i = 0; i < (int)Inventory.NumEquipedItems && depositAmount > 0 && !exitLoop; i++)
+            for (int i = 0; i < Inventory.MAX_EQUIPPED_ITEM && depositAmount > 0 && !exitLoop; i++)
             {
                 int equippedItemIndex = i == 0 ? 1 : 0;
                 if (m_player.Invntry.EquippedItems[equippedItemIndex].ItmType != buyItem.ItmType)
@@ -1124,7 +1124,7 @@ namespace Paris.Game.HUD.SubMenu
                     m_supplyBoxSelection.ResetSelection();
 
                     // Set Backpack Contents
-                    for (int i = 0; i < (int)Inventory.NumEquipedItems; i++)
+                    for (int i = 0; i < Inventory.MAX_EQUIPPED_ITEM; i++)
                     {
                         GameItemSelectionItem item = (GameItemSelectionItem)m_backPackSelection.Items[i];
                         item.ItmType = m_player.Invntry.EquippedItems[i].ItmType;

@@ -1154,7 +1154,7 @@ namespace Paris.Game.HUD.SubMenu
 				case States.TransceiverConfirm:
 					if (m_confirmSelection.Selection == 0)
 					{
-						// Confirming the tribute code call does not use the transceiver. It opens
+						// Confirming the operator call does not use the transceiver. It opens
 						// the abandon-mission warning instead, and cancelling that warning returns
 						// here to TransceiverConfirm.
 						if (m_iTransceiverNPCSelection == (int)TransceiverCall.Operator)
@@ -1260,12 +1260,12 @@ namespace Paris.Game.HUD.SubMenu
 			}
 			else
 			{
-				// Outside combat the selection starts on the tribute code, since cycling is
+				// Outside combat the selection starts on the operator, since cycling is
 				// disabled there and no other call can be reached.
 				m_iTransceiverNPCSelection = Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level ? 0 : (int)TransceiverCall.Operator;
-				// Only the host may use the tribute code. The NeoBot call is offered while a
-				// living, unfound boss exists in the scene, and NeoGeorge is offered exactly when
-				// NeoBot is not.
+				// Only the host may call the operator. The spy boss call is offered while a
+				// living, unfound boss exists in the scene, and the spy shock bomb call exactly
+				// when the boss call is not.
 				m_callAvailable[(int)TransceiverCall.Operator] = m_player.IsHost;
 				m_callAvailable[(int)TransceiverCall.CadillacBoss] = HasUnfoundBoss();
 				m_callAvailable[(int)TransceiverCall.CadillacShockBomb] = !m_callAvailable[(int)TransceiverCall.CadillacBoss];
@@ -1357,7 +1357,7 @@ namespace Paris.Game.HUD.SubMenu
 
 				m_transceiverDialog.Dlg.Play(LocManager.Singleton.GetString((int)TransceiverData.TRANSCEIVERCALL_INFO[m_iTransceiverNPCSelection].Description), null);
 
-				// The calls from Tweedy upward start on animation NPC + 1. StateTransceiverMain
+				// The calls from TributeCodeCallStart upward start on animation NPC + 1. StateTransceiverMain
 				// switches them to animation NPC once the dialog line ends. The standard calls use
 				// animation 0.
 				if (m_iTransceiverNPCSelection >= (int)TransceiverCall.TributeCodeCallStart)
@@ -1369,7 +1369,7 @@ namespace Paris.Game.HUD.SubMenu
 			}
 
 			// Cancel is always offered. Accept is offered only for the standard calls below
-			// Tweedy, matching HandleTransceiverMainMenu, which rejects the rest. This runs even
+			// TributeCodeCallStart, matching HandleTransceiverMainMenu, which rejects the rest. This runs even
 			// when the caller is unchanged, so the buttons are re-applied on every call.
 			ActiveButtons = (MenuButtons)((int)MenuButtons.Cancel | (m_iTransceiverNPCSelection >= (int)TransceiverCall.TributeCodeCallStart ? 0 : (int)MenuButtons.Confirm));
 		}
@@ -1828,7 +1828,7 @@ namespace Paris.Game.HUD.SubMenu
 						//Check to see if we activated a new one, then cycle through all the call types
 						if (!m_bTributeCodeActive && m_bJustActivatedTributeCode)
 						{
-							// When the code is newly entered, a random caller from the Tweedy
+							// When the code is newly entered, a random caller from the tribute
 							// range is shown.
 							SetTransceiverCallerInfo(ParisMath.GetRandom((int)TransceiverCall.TributeCodeCallStart, (int)TransceiverCall.JeanRambois));
 						}
