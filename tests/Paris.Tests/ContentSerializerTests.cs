@@ -105,6 +105,30 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void ActorTemplate_ClassData_RoundTripsThroughTheActor2dChain()
+        {
+            Platform platform = new Platform();
+            platform.ClassPriority = PrioritySettings.Priority.Top;
+            platform.CollisionBox = new Rectangle(-8, -4, 16, 8);
+            platform.FallingWeight = 3;
+            platform.FallPattern = Platform.FallPatterns.Elevate;
+            platform.JumpThrough = false;
+            platform.MoveSpeed = 42.5f;
+
+            ParisObject.SerializingInstances = false;
+            WritePacked("2d\\Actor2d\\Objects\\Platform", new PlatformReadWriter(), platform);
+
+            Platform loaded = Assert.IsType<Platform>(m_content.Load<GameObject2d>("2d\\Actor2d\\Objects\\Platform"));
+
+            Assert.Equal(PrioritySettings.Priority.Top, loaded.ClassPriority);
+            Assert.Equal(new Rectangle(-8, -4, 16, 8), loaded.CollisionBox);
+            Assert.Equal(3, loaded.FallingWeight);
+            Assert.Equal(Platform.FallPatterns.Elevate, loaded.FallPattern);
+            Assert.False(loaded.JumpThrough);
+            Assert.Equal(42.5f, loaded.MoveSpeed);
+        }
+
+        [Fact]
         public void Load_SameName_ReturnsTheCachedAssetUntilUnloaded()
         {
             WritePacked("Global\\Loc\\English", new ListStringSerializer(), new List<string> { "Yes" });
