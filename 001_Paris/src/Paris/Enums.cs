@@ -19,7 +19,7 @@ namespace Paris
     };
 
     /// <summary>
-    /// Values start at 10, so the lower numbers stay free and do not clash with these.
+    /// Values start right after the engine's packets (PacketType.Custom), so they do not clash with these.
     /// </summary>
     public enum GamePacketType
     {
@@ -27,7 +27,7 @@ namespace Paris
         /// No data is associated with this one; subscribing to PacketFactory.UpdateMission with the
         /// logic you want to be executed on remote machines
         /// </summary>
-        UpdateMission = 10,
+        UpdateMission = Engine.System.Networking.PacketType.Custom,
 
         /// <summary>
         /// Used to sync fire of projectiles.  The data is setup as MKDamageInfo, 

@@ -391,7 +391,7 @@ namespace Paris.Game.Actor
 									MissionData.UpdateCurrentHuntingGround();
 								}
 
-								NetworkManagerBase.Singleton.PacketMan.Write((byte)NetMessageType.Start, null, true);
+								NetworkManagerBase.Singleton.PacketMan.Write((byte)GamePacketType.UpdateMission, null, true);
 								SendMessageAll((int)MessageType.StartingMission, null, true, true);
 								m_bStartingUp = true;
 							}

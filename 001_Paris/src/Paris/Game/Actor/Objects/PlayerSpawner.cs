@@ -677,9 +677,9 @@ namespace Paris.Game.Actor.Objects
 
                         player.HorizontalFlipped = !FaceRightOnStart;
 
-                        // Every spawn on a connected session sends END_MAP_LOAD_SYNCH.
+                        // Every spawn on a connected session tells the others this player is ready.
                         if (NetworkManagerBase.Singleton.IsConnected)
-                            NetworkManagerBase.Singleton.PacketMan.Write((byte)(int)PacketIds.END_MAP_LOAD_SYNCH, null, true);
+                            NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.PlayerReady, newPlayerInfo.PlayerNetID, true);
 
                         player.SetPlayerInfo(newPlayerInfo);
                         Players.Add(player);
@@ -702,7 +702,7 @@ namespace Paris.Game.Actor.Objects
                             // the machine that owns the player.
                             newPlayerInfo.Camera = null; // Remove the camera, the client will give us one.
                             if (i_bIsNewMidGameSpawn && NetworkManagerBase.Singleton.IsConnected && NetworkManagerBase.Singleton.IsHost)
-                                NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketIds.REQUEST_LEVEL_LOAD_FINISH_FOR_YOURSELF, null, true);
+                                NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.PlayerReady, newPlayerInfo.PlayerNetID, true);
                         }
                     }
                     else
@@ -756,7 +756,7 @@ namespace Paris.Game.Actor.Objects
                 {
                     log.Warn("Missing network player save.");
                     m_fRequestSaveDelay = 1.0f;
-                    NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketIds.START_REQUEST, new MessageInfo(null, null, 1), false);
+                    NetworkManagerBase.Singleton.PacketMan.Write((byte)PacketType.Message, new MessageInfo(null, null, 1), false);
                 }
             }
             

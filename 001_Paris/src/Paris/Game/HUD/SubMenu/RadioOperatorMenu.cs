@@ -197,10 +197,9 @@ namespace Paris.Game.HUD.SubMenu
             m_mainSelection.Items[0].Disabled = !m_player.IsLocalHost;
 
             TextSelectionItem l_mode = (TextSelectionItem)m_mainSelection.Items[0];
-            CantConnectError  l_connectError = ((NetworkManagerBase)NetworkManagerBase.Singleton).ConnectError((int)i_player.PlayerInfo.PlayerID);
             // Being already connected is counted as connectable, so a player who is online keeps
             // the normal colours and description instead of an error text.
-            if (((NetworkManagerBase)NetworkManagerBase.Singleton).CanConnect((int)i_player.PlayerInfo.PlayerID) || l_connectError == CantConnectError.MIGS_CONNECT_ERR_USER_IS_CONNECTED)
+            if (((NetworkManagerBase)NetworkManagerBase.Singleton).CanConnect || ((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected)
             {
                 l_mode.SelectedColor = HUDSubMenu.TEXT_COLOR;
                 l_mode.UnselectedColor = HUDSubMenu.TEXT_COLOR;
@@ -210,9 +209,8 @@ namespace Paris.Game.HUD.SubMenu
             {
                 l_mode.SelectedColor = HUDSubMenu.TEXT_COLOR_GREYED;
                 l_mode.UnselectedColor = HUDSubMenu.TEXT_COLOR_GREYED;
-                // The error enum value indexes MAIN_MENU_NETWORK_ERROR_LOC directly, so that table
-                // needs one entry per CantConnectError value, in enum order.
-                l_mode.Tag = MAIN_MENU_NETWORK_ERROR_LOC[(int)l_connectError];
+                // Steam not running is the one reason Steam gives for not connecting: the sign-in error.
+                l_mode.Tag = MAIN_MENU_NETWORK_ERROR_LOC[0];
             }
 
             m_descriptionDlg.Dlg.Play(LocManager.Singleton.GetString((int)l_mode.Tag), null);
@@ -241,7 +239,7 @@ namespace Paris.Game.HUD.SubMenu
                             m_fsm.ChangeState((byte)RadioOperatorStates.RefreshGameList);
                             return true;
                         case MainMenuItems.InviteFriend:
-                            ((NetworkManagerBase)NetworkManagerBase.Singleton).ShowLobbyInviteWindow((int)m_player.PlayerInfo.PlayerID);
+                            ((NetworkManagerBase)NetworkManagerBase.Singleton).ShowLobbyInviteWindow();
                             // Receiving Accept on the main list means base.Accept did not consume
                             // it; each handled item returns true so the base result is ignored.
                             return true;
@@ -249,7 +247,7 @@ namespace Paris.Game.HUD.SubMenu
                             // The state is only opened when connecting, creating and joining are
                             // all ready; otherwise the press is swallowed and the menu stays where
                             // it is.
-                            if (((NetworkManagerBase)NetworkManagerBase.Singleton).CanConnect((int)m_player.PlayerInfo.PlayerID) && 
+                            if (((NetworkManagerBase)NetworkManagerBase.Singleton).CanConnect && 
 							    ((NetworkManagerBase)NetworkManagerBase.Singleton).IsCreateGameReady() && ((NetworkManagerBase)NetworkManagerBase.Singleton).IsJoinGameReady())
                                 m_fsm.ChangeState((byte)RadioOperatorStates.SelectMultiMode);
                             return true;
@@ -320,7 +318,6 @@ namespace Paris.Game.HUD.SubMenu
         /// </summary>
         private void AddFindRules()
         {
-            ((NetworkManagerBase)NetworkManagerBase.Singleton).ClearFindRules();
 			((NetworkManagerBase)NetworkManagerBase.Singleton).AddRule("SERVER_VERSION", 2, false);
 			((NetworkManagerBase)NetworkManagerBase.Singleton).AddRule("TRIBUTE_ONLY", 0, false);
 			((NetworkManagerBase)NetworkManagerBase.Singleton).AddRule("PLAYER_RANK", (int)m_player.Rank, true);
@@ -420,7 +417,7 @@ namespace Paris.Game.HUD.SubMenu
 
                     TextSelectionItem l_mode = (TextSelectionItem)m_mainSelection.Items[0];
 
-                    if (((NetworkManagerBase)NetworkManagerBase.Singleton).CanConnect((int)m_player.PlayerInfo.PlayerID) || ((NetworkManagerBase)NetworkManagerBase.Singleton).ConnectError((int)m_player.PlayerInfo.PlayerID) == CantConnectError.MIGS_CONNECT_ERR_USER_IS_CONNECTED)
+                    if (((NetworkManagerBase)NetworkManagerBase.Singleton).CanConnect || ((NetworkManagerBase)NetworkManagerBase.Singleton).IsConnected)
                     {
                         l_mode.SelectedColor = HUDSubMenu.TEXT_COLOR;
 					    l_mode.UnselectedColor = HUDSubMenu.TEXT_COLOR;
@@ -452,11 +449,11 @@ namespace Paris.Game.HUD.SubMenu
 
                         RefreshMode();
 
-                        // Same rule as in Show: the error value indexes the error text table, and
-                        // the text is replayed only when it changes and the item is selected.
-                        if ((int)l_mode.Tag != MAIN_MENU_NETWORK_ERROR_LOC[(int)((NetworkManagerBase)NetworkManagerBase.Singleton).ConnectError((int)m_player.PlayerInfo.PlayerID)])
+                        // Same rule as in Show: the sign-in error text, replayed only when it changes
+                        // and the item is selected.
+                        if ((int)l_mode.Tag != MAIN_MENU_NETWORK_ERROR_LOC[0])
                         {
-                            l_mode.Tag = MAIN_MENU_NETWORK_ERROR_LOC[(int)((NetworkManagerBase)NetworkManagerBase.Singleton).ConnectError((int)m_player.PlayerInfo.PlayerID)];
+                            l_mode.Tag = MAIN_MENU_NETWORK_ERROR_LOC[0];
                             if (m_mainSelection.SelectedItem == l_mode)
                                 m_descriptionDlg.Dlg.Play(LocManager.Singleton.GetString((int)m_mainSelection.SelectedItem.Tag), null);
                         }
