@@ -333,6 +333,7 @@ namespace Paris
 		protected override void Initialize()
 		{
 			base.Initialize ();
+			ParisMath.Randomize((int)DateTime.Now.Ticks);
 			m_inputManager = new InputManager();
 
             m_contextManager.GlobalContentManager = m_content;
@@ -343,7 +344,6 @@ namespace Paris
 		
         void Init()
         {
-            ParisMath.Randomize((int)DateTime.Now.Ticks);
             Engine.System.Helper.Helpers.PROJECT_NAME = "MercenaryKings";
             
             m_contextManager.PreloadedGlobalAssetsNames = ParisPreloadedGlobalAssets.Assets;
