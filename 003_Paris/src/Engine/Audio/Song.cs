@@ -342,7 +342,6 @@ namespace Paris.Engine.Audio
             m_bStopping = false;
             // A zero delta pushes the current volume to the instance without advancing any fade.
             UpdateVolume(0.0f);
-            m_soundEffect.IsLooped = m_bLoop;
             m_soundEffect.Play();
         }
 

@@ -1058,6 +1058,8 @@ namespace Paris.Engine.Scene
 
             base.Render();
 
+            // The render-target loop above left the index at GameCameras.Count.
+            m_iCurrentCamera = 0;
             RenderUnderGame();
             for (m_iCurrentCamera = 0; m_iCurrentCamera < GameCameras.Count; m_iCurrentCamera++)
             {
