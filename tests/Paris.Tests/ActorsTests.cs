@@ -34,16 +34,14 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void KeyboardConfig_OnlyKeysWithASetterCanBeRebound()
+        public void KeyboardConfig_RebindingAKeyChangesTheKeyThePlayerUses()
         {
             var config = new PlayerController.MKKeyboardConfig();
 
-            config.SetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Confirm, Keys.Y);
             config.SetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Shoot, Keys.Y);
 
-            Assert.Equal(Keys.Y, config.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Confirm));
-            // Shoot has no case in SetConfigKey, so it keeps its default.
-            Assert.Equal(Keys.J, config.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Shoot));
+            Assert.Equal(Keys.Y, config.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Shoot));
+            Assert.Equal(Keys.Y, config.Shoot);
         }
 
         [Fact]
