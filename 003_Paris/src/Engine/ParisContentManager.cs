@@ -72,7 +72,9 @@ namespace Paris.Engine
             object asset;
             lock (m_loadLock)
             {
-                if (LoadedAssets.TryGetValue(i_sAssetName, out asset) && asset is T)
+                // A menu holds its controls' state (focus, shown controls, selections), so every
+                // caller reads its own copy: several HUDs may show the same menu at once.
+                if (LoadedAssets.TryGetValue(i_sAssetName, out asset) && asset is T && !(asset is GameMenu))
                 {
                     return (T)asset;
                 }
@@ -87,7 +89,7 @@ namespace Paris.Engine
             lock (m_loadLock)
             {
                 // Another thread may have loaded the same asset meanwhile: keep the first one.
-                if (LoadedAssets.TryGetValue(i_sAssetName, out asset) && asset is T)
+                if (LoadedAssets.TryGetValue(i_sAssetName, out asset) && asset is T && !(asset is GameMenu))
                 {
                     return (T)asset;
                 }
