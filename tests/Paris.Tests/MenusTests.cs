@@ -1,4 +1,9 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Paris.Engine;
+using Paris.Engine.Context;
+using Paris.Engine.Controller;
 using Paris.Game.Data;
 using Paris.Game.Menu.Control;
 using Paris.Menu;
@@ -7,8 +12,154 @@ using Xunit;
 
 namespace Paris.Tests
 {
+    [Collection("Singletons")]
     public class MenusTests
     {
+        /// <summary>Holds the given keys in the InputManager as this frame's keyboard, none held before.</summary>
+        private static void HoldKeys(params Keys[] i_keys)
+        {
+            var frame = new GameRecording.InputFrame();
+            frame.Keyboard = new KeyboardState(i_keys);
+            InputManager.Singleton.ApplyInputFrame(null, frame, new List<Keys>());
+        }
+
+        private static void HoldPad(Buttons i_button)
+        {
+            var frame = new GameRecording.InputFrame();
+            frame.GamePad[0] = new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, i_button);
+            InputManager.Singleton.ApplyInputFrame(null, frame, new List<Keys>());
+        }
+
+        /// <summary>A menu whose focus is the given control, driven by the given input.</summary>
+        private static GameMenu MakeMenu(MenuObject i_focus, ParisInputType i_input = ParisInputType.Keyboard)
+        {
+            new InputManager();
+            var controller = new BaseController();
+            controller.SetController(i_input);
+            var menu = new GameMenu();
+            menu.Add(i_focus);
+            menu.Focus = i_focus;
+            menu.Ctrl = controller;
+            return menu;
+        }
+
+        private static SelectionMenuControl MakeList(int i_count)
+        {
+            var list = new SelectionMenuControl();
+            for (int i = 0; i < i_count; ++i)
+                list.Add(new TextSelectionItem("Item" + i, 0, Color.White, Color.White, Color.Gray));
+            return list;
+        }
+
+        [Fact]
+        public void SelectionMenu_DownPastTheLastItemWrapsToTheFirst()
+        {
+            SelectionMenuControl list = MakeList(3);
+            GameMenu menu = MakeMenu(list);
+
+            HoldKeys(Keys.S);
+            menu.Tick(0.016f);
+            Assert.Equal(1, list.Selection);
+            menu.Tick(0.016f);
+            menu.Tick(0.016f);
+            Assert.Equal(0, list.Selection);
+
+            HoldKeys(Keys.W);
+            menu.Tick(0.016f);
+            Assert.Equal(2, list.Selection);
+        }
+
+        [Fact]
+        public void SelectionMenu_AcceptSelectsTheHighlightedItemAndNothingWhenAllAreDisabled()
+        {
+            SelectionMenuControl list = MakeList(2);
+            var accepted = new List<SelectionItem>();
+            foreach (SelectionItem item in list.Items)
+                item.SelectCallback = accepted.Add;
+
+            list.MoveDown();
+            list.Accept();
+            Assert.Same(list.Items[1], Assert.Single(accepted));
+
+            list.Items[0].Disabled = true;
+            list.Items[1].Disabled = true;
+            Assert.Null(list.SelectedItem);
+            list.Accept();
+            Assert.Single(accepted);
+        }
+
+        [Fact]
+        public void LockStateItem_LockedIsSkippedUntilUnlockedAndSeenWhenHighlighted()
+        {
+            var services = new GameServiceContainer();
+            new ContextManager(services) { GlobalContentManager = new ParisContentManager(services, "Content"), UseGlobalContentManager = true };
+            var list = new SelectionMenuControl();
+            var locked = new LockStateSelectionItem(LocID.mnuYes);
+            list.Add(new TextSelectionItem("Play", 0, Color.White, Color.White, Color.Gray));
+            list.Add(locked);
+            list.Add(new TextSelectionItem("Quit", 0, Color.White, Color.White, Color.Gray));
+
+            list.MoveDown();
+            Assert.Equal(2, list.Selection);
+
+            locked.State = Paris.Engine.LockState.JustUnlocked;
+            list.MoveUp();
+            Assert.Same(locked, list.SelectedItem);
+            list.Tick(0.016f);
+            Assert.Equal(Paris.Engine.LockState.Unlocked, locked.State);
+        }
+
+        [Fact]
+        public void TextEdit_KeyboardTypesLettersAndDigitsUpToMaxCharacters()
+        {
+            var field = new TextEditControl();
+            field.MaxCharacters = 3;
+            field.AllowSpaces = false;
+            GameMenu menu = MakeMenu(field);
+
+            HoldKeys(Keys.LeftShift, Keys.B);
+            menu.Tick(0.016f);
+            HoldKeys(Keys.D7, Keys.OemComma, Keys.Space);
+            menu.Tick(0.016f);
+            Assert.Equal("B7", field.Value);
+
+            HoldKeys(Keys.X);
+            menu.Tick(0.016f);
+            HoldKeys(Keys.Y);
+            menu.Tick(0.016f);
+            Assert.Equal("B7x", field.Value);
+
+            HoldKeys(Keys.Back);
+            menu.Tick(0.016f);
+            Assert.Equal("B7", field.Value);
+        }
+
+        [Fact]
+        public void TextEdit_PadStepsTheLastLetterAndWrapsAtTheAlphabetEnds()
+        {
+            var field = new TextEditControl();
+            field.MaxCharacters = 2;
+            GameMenu menu = MakeMenu(field, ParisInputType.Controller1);
+
+            HoldPad(Buttons.DPadUp);
+            menu.Tick(0.016f);
+            Assert.Equal("A", field.Value);
+            HoldPad(Buttons.DPadDown);
+            menu.Tick(0.016f);
+            Assert.Equal("Z", field.Value);
+            HoldPad(Buttons.DPadUp);
+            menu.Tick(0.016f);
+            Assert.Equal("A", field.Value);
+
+            HoldPad(Buttons.DPadRight);
+            menu.Tick(0.016f);
+            menu.Tick(0.016f);
+            Assert.Equal("AA", field.Value);
+            HoldPad(Buttons.DPadLeft);
+            menu.Tick(0.016f);
+            Assert.Equal("A", field.Value);
+        }
+
         [Fact]
         public void TextSelectionItem_ShowsLiteralTextInItsCase()
         {

@@ -81,7 +81,9 @@ namespace Paris.Engine.Save
         /// </summary>
         public void Init(string i_sCompany, string i_sGame)
         {
-            m_sSaveFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), i_sCompany, i_sGame);
+            // Create: where the documents folder does not exist yet (Linux ~/Documents), .NET
+            // would answer "" and the saves would land in the working directory.
+            m_sSaveFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create), i_sCompany, i_sGame);
             Directory.CreateDirectory(m_sSaveFolder);
             m_bInitialized = true;
         }

@@ -629,7 +629,7 @@ namespace Paris.Game.Actor
                             info.m_fHP = HP;
                             // Sends the picker, item types and HP to every listener so they can
                             // grant the item and clean up.
-                            SendMessageAll((int)MessageType.PickupCleanup, info);
+                            SendMessageAll((int)MessageType.Pickup, info);
                         }
                         break;
                     }

@@ -869,6 +869,13 @@ namespace Paris.Game.Actor
             LinkMessage((byte)MessageType.ApplyEquipment);
             LinkMessage((byte)MessageType.PlayerStatUpdate);
             LinkMessage((byte)MessageType.BossROFMutation);
+            // The broadcasts ProcessMessage handles.
+            LinkMessage((byte)MessageType.Win);
+            LinkMessage((byte)MessageType.Lose);
+            LinkMessage((byte)MessageType.ShowMissionReport);
+            LinkMessage((byte)MessageType.StartingMission);
+            LinkMessage((byte)MessageType.TeamHeal);
+            LinkMessage((byte)MessageType.Pickup);
 
             // The equipment must be set up before the palette is applied and after the weapons
             // exist.

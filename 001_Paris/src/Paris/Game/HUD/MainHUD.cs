@@ -146,6 +146,12 @@ namespace Paris.Game.HUD
             LinkMessage((int) MessageType.QuitMission);
             LinkMessage((int)MessageType.SkipCurrentScene);
             LinkMessage((int)MessageType.Cinematic);
+            // What the current mission's objectives count (ProcessMessage hands every message on to it).
+            LinkMessage((int)MessageType.Stunned);
+            LinkMessage((int)MessageType.Pickup);
+            LinkMessage((int)MessageType.DoneTalking);
+            LinkMessage((int)MessageType.Freed);
+            LinkMessage((int)MessageType.AbductorHostageDied);
 
             // Set the level
             GameInfo.Singleton.ResetLevel();
