@@ -414,8 +414,9 @@ namespace Paris.Engine.Audio
                         bytesRead += m_streams[m_iCurrentStream].Read(m_buffer, m_oggreadBuffer, 0, m_iBufferSize - bytesRead, m_bLoop);
                     }
 
-                    // Nothing is submitted once playback has been stopped.
-                    if (m_soundEffect.State != SoundState.Stopped)
+                    // Nothing is submitted once playback has been stopped, nor an empty buffer at
+                    // the end of a track that does not loop.
+                    if (m_soundEffect.State != SoundState.Stopped && bytesRead > 0)
                     {
                         m_soundEffect.SubmitBuffer(m_buffer, 0, bytesRead);
                     }
