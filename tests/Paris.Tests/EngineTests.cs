@@ -1,17 +1,25 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics.Playfield;
+using Paris.Engine.Messaging;
 using Paris.Engine.Physic;
+using Paris.Engine.Scene;
 using Paris.Engine.System.Localisation;
 using Paris.Engine.System.Serializer;
 using Paris.Engine.Types;
 using Paris.System.Helper;
+using Paris.Game.Actor;
+using Paris.Game.Mission;
+using Paris.Game.Mission.MissionTypes;
 using Xunit;
 
 namespace Paris.Tests
 {
+    [Collection("Singletons")]
     public class EngineTests
     {
         private static TileLayer MakeLayer(int i_width, int i_height)
@@ -266,6 +274,162 @@ namespace Paris.Tests
 
             loc.SetLanguage("German");
             Assert.Equal(-1, loc.CurrentLanguage);
+        }
+
+        /// <summary>
+        /// A listener that keeps what reaches it.
+        /// </summary>
+        private class Listener : ParisObject
+        {
+            public readonly List<ParisObject> Senders = new List<ParisObject>();
+            public MessageExtraInfo LastInfo;
+
+            public void Listen(int i_messageType)
+            {
+                LinkMessage(i_messageType);
+            }
+
+            public override void ProcessMessage(ParisObject i_sender, int i_messageType, MessageExtraInfo i_param)
+            {
+                Senders.Add(i_sender);
+                LastInfo = i_param;
+            }
+        }
+
+        // A message number no game object links, so other tests' messages never reach these listeners.
+        private const int PROBE_MESSAGE = 250;
+
+        [Fact]
+        public void Messages_SentToAllReachOnlyLinkedListenersWithFocus()
+        {
+            var sender = new ParisObject();
+            var linked = new Listener();
+            var unfocused = new Listener();
+            var other = new Listener();
+            linked.Listen(PROBE_MESSAGE);
+            unfocused.Listen(PROBE_MESSAGE);
+            unfocused.LoseFocus();
+            var info = new MessageExtraInfo();
+            try
+            {
+                MessageSystem.Singleton.SendMessage(sender, PROBE_MESSAGE, info);
+
+                Assert.Equal(new[] { sender }, linked.Senders);
+                Assert.Same(info, linked.LastInfo);
+                Assert.Empty(unfocused.Senders);
+                Assert.Empty(other.Senders);
+
+                // Uninit unlinks: nothing more arrives.
+                linked.Uninit();
+                MessageSystem.Singleton.SendMessage(sender, PROBE_MESSAGE, info);
+                Assert.Single(linked.Senders);
+            }
+            finally
+            {
+                linked.Uninit();
+                unfocused.Uninit();
+            }
+        }
+
+        [Fact]
+        public void Messages_SentToOneReachOnlyThatOneEvenUnlinked()
+        {
+            var sender = new ParisObject();
+            var target = new Listener();
+            var linked = new Listener();
+            linked.Listen(PROBE_MESSAGE);
+            target.LoseFocus();
+            try
+            {
+                MessageSystem.Singleton.SendMessageTo(sender, target, PROBE_MESSAGE, null, false, false);
+
+                Assert.Equal(new[] { sender }, target.Senders);
+                Assert.Empty(linked.Senders);
+            }
+            finally
+            {
+                linked.Uninit();
+            }
+        }
+
+        [Fact]
+        public void Collisions_AFallingBodyLandsOnAPlatformBody()
+        {
+            var platform = new RigidBody(null, new Rectangle(-32, 0, 64, 16));
+            platform.CollisionType = CollisionMask.PLAYFIELD;
+            platform.PlayfieldType = PlayfieldMask.PHYSICALS;
+            platform.Position = new Vector3(50, 100, 0);
+            platform.Tick(0f);
+
+            var body = new RigidBody(null, new Rectangle(-8, -16, 16, 16));
+            body.CollideWithTiles = PlayfieldMask.PLAYER;
+            body.Position = new Vector3(50, 95, 0);
+            body.Displacement.Speed = new Vector3(0, 200, 0);
+            body.Displacement.MaxSpeed = new Vector3(0, 200, 0);
+            body.Tick(0.05f);
+            Assert.Equal(105f, body.Position.Y, 3);
+
+            new CollisionManager().SolveCollision(body, platform);
+
+            Assert.Equal(100f, body.Position.Y, 3);
+            Assert.Equal(0f, body.Displacement.Speed.Y, 3);
+            Assert.Equal(new Vector3(50, 100, 0), platform.Position);
+        }
+
+        [Fact]
+        public void Collisions_APlatformNobodyStandsOnPushesNothing()
+        {
+            // The body does not collide with the platform's kind of tiles: the pair stays overlapping.
+            var platform = new RigidBody(null, new Rectangle(-32, 0, 64, 16));
+            platform.CollisionType = CollisionMask.PLAYFIELD;
+            platform.PlayfieldType = PlayfieldMask.PHYSICALS;
+            platform.Position = new Vector3(50, 100, 0);
+            platform.Tick(0f);
+
+            var ghost = new RigidBody(null, new Rectangle(-8, -16, 16, 16));
+            ghost.CollideWithTiles = PlayfieldMask.NONE;
+            ghost.Position = new Vector3(50, 95, 0);
+            ghost.Displacement.Speed = new Vector3(0, 200, 0);
+            ghost.Displacement.MaxSpeed = new Vector3(0, 200, 0);
+            ghost.Tick(0.05f);
+
+            new CollisionManager().SolveCollision(ghost, platform);
+
+            Assert.Equal(105f, ghost.Position.Y, 3);
+        }
+
+        [Fact]
+        public void Scene_ObjectsAreFoundByTypeAndByNameAsMissionsLookThemUp()
+        {
+            var scene = new Scene2d();   // a new scene is the active one
+            try
+            {
+                var patrol = new Patrol();
+                var boss = new WarDroid();
+                var zone = new ExtractionZone();
+                zone.Name = "ExtractionZone";
+                scene.AddGameObject(new GameObjectLayer.GameObjectData { m_gameObject = patrol });
+                scene.AddGameObject(new GameObjectLayer.GameObjectData { m_gameObject = boss });
+                scene.AddGameObject(new GameObjectLayer.GameObjectData { m_gameObject = zone });
+
+                Assert.Same(scene, Scene2d.Active);
+                Assert.Equal(new Enemy[] { patrol, boss }, scene.GetGameObjectsOfType<Enemy>());
+                Assert.Same(zone, scene.FindObject("ExtractionZone"));
+                Assert.Same(zone, scene.GetGameObject2dByName("ExtractionZone"));
+                Assert.Null(scene.FindObject("Nowhere"));
+
+                // An assassination marks its targets on the minimap, bosses excepted.
+                new MissionAssassination(typeof(Patrol), 1, 0, 0f).Reset();
+                new MissionAssassination(typeof(WarDroid), 1, 0, 0f).Reset();
+                Assert.True(patrol.ShowTargetMinimap);
+                Assert.False(boss.ShowTargetMinimap);
+            }
+            finally
+            {
+                // Out of the open scenes again (Uninit would need the running game's renderer).
+                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                open.Remove(scene);
+            }
         }
     }
 }

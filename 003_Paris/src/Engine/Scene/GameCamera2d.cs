@@ -260,7 +260,7 @@ namespace Paris.Engine.Scene
         {
             if (m_gameHUD != null)
             {
-                m_gameHUD.RenderMainHUDForCamera();
+                m_gameHUD.Render();
             }
             
             m_fadeFX.Render(Vector2.Zero, Size / Zoom);

@@ -1029,6 +1029,10 @@ namespace Paris.Engine.Scene
 
                 // render HUD into the render target as well (but unscaled)
                 renderer.Begin(false, Microsoft.Xna.Framework.Vector2.Zero, CurrentCamera.RenderViewport, 1.0f);
+                if (m_hud != null)
+                {
+                    m_hud.RenderMainHUDForCamera();
+                }
                 CurrentCamera.RenderHUD();
 
                 if (ContextManager.Singleton.ShowDebugInfo)

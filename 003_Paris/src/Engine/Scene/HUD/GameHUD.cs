@@ -114,11 +114,10 @@ namespace Paris.Engine.Scene.HUD
         }
 
         /// <summary>
-        /// What a camera draws of its HUD; the HUD's own Render unless a HUD adds to it.
+        /// What the scene's HUD draws into each camera's picture, under that camera's own HUD.
         /// </summary>
         public virtual void RenderMainHUDForCamera()
         {
-            Render();
         }
 
         /// <summary>
