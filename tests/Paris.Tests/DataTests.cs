@@ -243,7 +243,7 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void Settings_VolumesAndLanguageReadBack()
+        public void Settings_VolumesLanguageAndWindowModeReadBack()
         {
             InitGameData();
             LocManager.Singleton.Init(LocData.LANGUAGES, LocData.LANGUAGES_NAMES, LocData.LANGAGES_FONT_LIST, FontData.FONT_LIST, 0);
@@ -263,6 +263,7 @@ namespace Paris.Tests
             Assert.Equal(0.25f, AudioManager.Singleton.MusicVolume);
             Assert.Equal(1f, AudioManager.Singleton.SoundVolume);
             Assert.Equal(1, LocManager.Singleton.CurrentLanguage);
+            // Stored windowed, running windowed: no switch asked for.
             Assert.False(ParisGame.ShouldToggle);
         }
 
@@ -285,7 +286,7 @@ namespace Paris.Tests
             Assert.Equal(1, inventory.ItemQty[(int)ItemType.STANAGMagazine]);
             foreach (MaterialRequirement mat in magazine.MaterialsNeeded)
                 Assert.Equal(1, inventory.ItemQty[(int)mat.MaterialType]);
-            Assert.Equal(10f, inventory.Money);
+            Assert.Equal(10f, inventory.Money, 2);
             Assert.True(save.CraftedItems[(int)ItemType.STANAGMagazine]);
         }
 

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Paris.Engine;
+using Paris.Engine.Context;
 using Paris.Engine.GameObject;
 using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Messaging;
@@ -427,6 +429,45 @@ namespace Paris.Tests
             finally
             {
                 // Out of the open scenes again (Uninit would need the running game's renderer).
+                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                open.Remove(scene);
+            }
+        }
+
+        [Fact]
+        public void Pool_SpawnsFromThePoolGrowsWhenEmptyAndReusesWhatCameBack()
+        {
+            var services = new GameServiceContainer();
+            new ContextManager(services).GlobalContentManager = new ParisContentManager(services, Path.Combine(AppContext.BaseDirectory, "Content"));
+            var scene = new Scene2d();   // a new scene is the active one
+            try
+            {
+                scene.Playfield = new Playfield();
+                scene.Playfield.InitLayers();
+                GameObjectPoolManager pools = GameObjectPoolManager.Singleton;
+                Assert.Same(scene.PoolManager, pools);
+                pools.AddPool("FX\\DustFX", 1);
+                Assert.True(pools.ObjectAvailable("FX\\DustFX"));
+
+                GameObject2d first = pools.SpawnObject("FX\\DustFX", new Vector3(10, 20, 0), false, false);
+                Assert.Equal(new Vector3(10, 20, 0), first.Position);
+                Assert.Contains(scene.GameObject2dList, data => data.m_gameObject == first);
+                Assert.False(pools.ObjectAvailable("FX\\DustFX"));
+
+                // None free: the pool grows by one.
+                GameObject2d second = pools.SpawnObject("FX\\DustFX", Vector3.Zero, false, false);
+                Assert.NotSame(first, second);
+
+                // Gone inactive, the layer takes it out of the scene at its next pass and it is
+                // free again for the next spawn.
+                first.Active = false;
+                scene.Playfield.GOLayer.PostTick(0f);
+                Assert.DoesNotContain(scene.GameObject2dList, data => data.m_gameObject == first);
+                Assert.True(pools.ObjectAvailable("FX\\DustFX"));
+                Assert.Same(first, pools.SpawnObject("FX\\DustFX", Vector3.Zero, false, false));
+            }
+            finally
+            {
                 var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 open.Remove(scene);
             }
