@@ -11,9 +11,9 @@ namespace Paris.Game.Data
 	{
 		public static readonly PacketBase[] GAMEPACKETS = new PacketBase[]
 		{
-			new PacketUpdateMission(),
+			new PacketRaiseMessage(MessageType.MissionUpdate),
 			new PacketShootProjectile(),
-			new PacketQuickLine(),
+			new PacketRaiseMessage(MessageType.QuickLine),
 			new PacketShootGrenade(),
 			new PacketUseTransceiver(),
 			new PacketTeamHeal(),
