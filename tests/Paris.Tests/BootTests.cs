@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -22,12 +23,13 @@ namespace Paris.Tests
 
     /// <summary>
     /// The real game class booted under Xvfb (CI: xvfb-run -a dotnet test), from the logos to the
-    /// main menu, with frames pumped at a fixed step.
+    /// main menu, with frames pumped at a fixed step. MonoGame keeps one UI thread and one window per
+    /// process, so the test process runs one game, on one thread of its own: the first test of the
+    /// Boot collection that asks for it boots it, and the others go on from where it is.
     /// </summary>
-    [Collection("Boot")]
-    public class BootTests
+    internal static class RunningGame
     {
-        private class SteppedGame : ParisGame
+        public class SteppedGame : ParisGame
         {
             private static readonly MethodInfo ms_runUIThreadWork = typeof(Microsoft.Xna.Framework.Game).Assembly
                 .GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
@@ -41,14 +43,25 @@ namespace Paris.Tests
                 Tick(i_fDeltaTime);
                 ms_runUIThreadWork.Invoke(null, null);
                 Draw(new Microsoft.Xna.Framework.GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(i_fDeltaTime)));
+                // The context loader works on its own thread.
+                if (ContextManager.Singleton != null && ContextManager.Singleton.Loading)
+                    Thread.Sleep(5);
             }
         }
 
+        private static readonly BlockingCollection<Action> ms_work = new BlockingCollection<Action>();
+        private static SteppedGame ms_game;
+
+        /// <summary>The contexts that came up from the logos to the main menu.</summary>
+        public static readonly List<string> BootContexts = new List<string>();
+        public static bool TitleHadItsHUD;
+        public static Exception BootFailure;
+
         /// <summary>
         /// MonoGame's DesktopGL keyboard reads its pressed keys from one list that its SDL event loop
-        /// fills; the test fills it the same way a key press would.
+        /// fills; the tests fill it the same way a key press would.
         /// </summary>
-        private static List<Keys> PressedKeys()
+        public static List<Keys> PressedKeys()
         {
             FieldInfo field = typeof(Keyboard).GetFields(BindingFlags.Static | BindingFlags.NonPublic)
                 .First(f => f.FieldType == typeof(List<Keys>));
@@ -68,10 +81,78 @@ namespace Paris.Tests
         [DllImport("libc", EntryPoint = "setenv")]
         private static extern int SetNativeEnvironmentVariable(string i_sName, string i_sValue, int i_iOverwrite);
 
-        private static string Current()
+        public static string Current()
         {
             ContextManager manager = ContextManager.Singleton;
             return (manager == null || !manager.ContextLoaded || manager.Loading) ? null : manager.CurrentContextPath;
+        }
+
+        /// <summary>
+        /// Runs the action on the game's thread and waits for it; the first call boots the game to
+        /// the main menu. Returns what the action threw.
+        /// </summary>
+        public static Exception Run(Action<SteppedGame> i_action)
+        {
+            lock (ms_work)
+            {
+                if (ms_game == null && BootFailure == null)
+                {
+                    var thread = new Thread(() =>
+                    {
+                        foreach (Action work in ms_work.GetConsumingEnumerable())
+                            work();
+                    });
+                    thread.IsBackground = true;
+                    thread.Start();
+                    RunOnGameThread(Boot);
+                }
+            }
+            if (BootFailure != null)
+                return BootFailure;
+            return RunOnGameThread(() => i_action(ms_game));
+        }
+
+        private static Exception RunOnGameThread(Action i_action)
+        {
+            Exception failure = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                ms_work.Add(() =>
+                {
+                    try { i_action(); }
+                    catch (Exception e) { failure = e; }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            return failure;
+        }
+
+        private static void Boot()
+        {
+            // The game fills its item table once at start; tests run before in the same process may
+            // have filled it already.
+            ItemData.ItemInfos.Clear();
+            // No sound card on CI: OpenAL's null driver.
+            SetNativeEnvironmentVariable("ALSOFT_DRIVERS", "null", 1);
+            // The settings and saves go under HOME: a scratch one.
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string tempHome = Path.Combine(Path.GetTempPath(), "BootTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(tempHome);
+            try
+            {
+                Environment.SetEnvironmentVariable("HOME", tempHome);
+                Directory.SetCurrentDirectory(AppContext.BaseDirectory);
+                // MonoGame takes the thread that first uses it as its UI thread.
+                Microsoft.Xna.Framework.Threading.EnsureUIThread();
+                ms_game = new SteppedGame();
+                BootToMainMenu(ms_game);
+            }
+            catch (Exception e)
+            {
+                BootFailure = e;
+            }
+            Environment.SetEnvironmentVariable("HOME", home);
         }
 
         /// <summary>
@@ -79,20 +160,20 @@ namespace Paris.Tests
         /// came up. On the title, Enter goes down one frame and up the next: the first press skips
         /// the title's intro, the next one is Start.
         /// </summary>
-        private static void BootToMainMenu(SteppedGame i_game, List<string> i_seen, ref bool i_bTitleHadItsHUD)
+        private static void BootToMainMenu(SteppedGame i_game)
         {
             i_game.RunOneFrame();
-            for (int frame = 0; frame < 3000 && !i_seen.Contains(typeof(MainMenu).AssemblyQualifiedName); ++frame)
+            for (int frame = 0; frame < 3000 && !BootContexts.Contains(typeof(MainMenu).AssemblyQualifiedName); ++frame)
             {
                 i_game.Step(1.0f / 30.0f);
                 string current = Current();
-                if (current != null && (i_seen.Count == 0 || i_seen[i_seen.Count - 1] != current))
-                    i_seen.Add(current);
+                if (current != null && (BootContexts.Count == 0 || BootContexts[BootContexts.Count - 1] != current))
+                    BootContexts.Add(current);
 
                 List<Keys> keys = PressedKeys();
                 if (current == "2d\\Level\\Scene2d\\TitleScreen" && Scene2d.Active != null && Scene2d.Active.Started)
                 {
-                    i_bTitleHadItsHUD |= Scene2d.Active.HUD is TitleScreenHUD;
+                    TitleHadItsHUD |= Scene2d.Active.HUD is TitleScreenHUD;
                     if (!keys.Remove(Keys.Enter))
                         keys.Add(Keys.Enter);
                 }
@@ -100,70 +181,25 @@ namespace Paris.Tests
                 {
                     keys.Remove(Keys.Enter);
                 }
-
-                // The context loader works on its own thread.
-                if (ContextManager.Singleton != null && ContextManager.Singleton.Loading)
-                    Thread.Sleep(5);
             }
         }
+    }
 
+    [Collection("Boot")]
+    public class BootTests
+    {
         [Fact]
         public void Boot_GoesFromTheLogosThroughTheTitleToTheMainMenu()
         {
-            // The game fills its item table once at start; tests run before this one in the same
-            // process may have filled it already.
-            ItemData.ItemInfos.Clear();
-            // No sound card on CI: OpenAL's null driver.
-            SetNativeEnvironmentVariable("ALSOFT_DRIVERS", "null", 1);
-            // The settings save goes under HOME: a scratch one.
-            string home = Environment.GetEnvironmentVariable("HOME");
-            string tempHome = Path.Combine(Path.GetTempPath(), "BootTests_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(tempHome);
-
-            var seen = new List<string>();
-            bool titleHadItsHUD = false;
-            Exception failure = null;
-
-            // MonoGame takes the thread that first uses it as its UI thread, so the game lives on one.
-            var thread = new Thread(() =>
-            {
-                SteppedGame game = null;
-                try
-                {
-                    Environment.SetEnvironmentVariable("HOME", tempHome);
-                    Directory.SetCurrentDirectory(AppContext.BaseDirectory);
-                    Microsoft.Xna.Framework.Threading.EnsureUIThread();
-                    game = new SteppedGame();
-                    BootToMainMenu(game, seen, ref titleHadItsHUD);
-                }
-                catch (Exception e)
-                {
-                    failure = e;
-                }
-                try
-                {
-                    if (game != null)
-                        game.Dispose();
-                }
-                catch (Exception e)
-                {
-                    failure = failure ?? e;
-                }
-            });
-            thread.Start();
-            thread.Join();
-            Environment.SetEnvironmentVariable("HOME", home);
-            try { Directory.Delete(tempHome, true); } catch (IOException) { }
-
-            Assert.Null(failure);
+            Assert.Null(RunningGame.Run(i_game => { }));
             Assert.Equal(new[]
             {
                 "Paris.Game.Menu.LogoScreen",
                 typeof(SaveWarningScreen).AssemblyQualifiedName,
                 "2d\\Level\\Scene2d\\TitleScreen",
                 typeof(MainMenu).AssemblyQualifiedName,
-            }, seen);
-            Assert.True(titleHadItsHUD);
+            }, RunningGame.BootContexts);
+            Assert.True(RunningGame.TitleHadItsHUD);
         }
     }
 }

@@ -52,14 +52,14 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void Displacement_NoAccelerationKeepsSpeedAndDisabledDoesNotMove()
+        public void Displacement_NoAccelerationMovesAtMaxSpeedAndDisabledDoesNotMove()
         {
             var disp = new Vector3Displacement();
             disp.Speed = new Vector3(0, -200, 0);
             disp.MaxSpeed = new Vector3(0, 400, 0);
 
             disp.Tick(0.5f);
-            Assert.Equal(-200f, disp.Speed.Y, 3);
+            Assert.Equal(400f, disp.Speed.Y, 3);
 
             disp.Enabled = false;
             Vector3 before = disp.Position;

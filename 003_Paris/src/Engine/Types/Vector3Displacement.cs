@@ -6,7 +6,8 @@ namespace Paris.Engine.Types
     /// <summary>
     /// Moves a position by a speed that is pushed toward MaxSpeed, on each axis, by Acceleration
     /// per second. MaxSpeed is a signed target speed and Acceleration a rate: with an
-    /// acceleration of 0 on an axis the speed on that axis stays as it is.
+    /// acceleration of 0 on an axis the speed on that axis is MaxSpeed at once (a platform's or a
+    /// roll's constant speed, a stop when MaxSpeed is 0).
     /// </summary>
     public class Vector3Displacement
     {
@@ -64,11 +65,16 @@ namespace Paris.Engine.Types
         }
 
         /// <summary>
-        /// Moves i_fValue toward i_fTarget by at most |i_fStep|, never past the target.
+        /// Moves i_fValue toward i_fTarget by at most |i_fStep|, never past the target; a step of 0
+        /// reaches the target at once.
         /// </summary>
         private static float Approach(float i_fValue, float i_fTarget, float i_fStep)
         {
             float step = Math.Abs(i_fStep);
+            if (step == 0.0f)
+            {
+                return i_fTarget;
+            }
 
             if (i_fValue < i_fTarget)
             {
