@@ -105,9 +105,10 @@ namespace Paris.Engine.Physic
 
                     if (l_bCollide)
                     {
-                        // The owner may veto resolution by returning false. A body with no owner
-                        // always resolves.
-                        if (l_bodyA.Owner == null || l_bodyA.Owner.OnCollision(l_bodyB))
+                        // B collides with A's type, so B's owner is told of A (a trigger learns
+                        // of the player, the player of a ladder). The owner may veto resolution
+                        // by returning false. A body with no owner always resolves.
+                        if (l_bodyB.Owner == null || l_bodyB.Owner.OnCollision(l_bodyA))
                         {
                             SolveCollision(l_bodyA, l_bodyB);
                         }

@@ -118,6 +118,10 @@ namespace Paris.Engine.System
             PlayerSave save = bNetwork ? (PlayerSave)Activator.CreateInstance(SaveGameType, (int)playerID) : null;
 
             PlayerInfo player = new PlayerInfo(i_inputType, playerID, controller, save);
+            // Offline a local player's net id is its slot; online the session hands them out.
+            // Left at INVALID_ID, the spawner would take the player for a mid-game join.
+            if (!bNetwork && !NetworkManagerBase.Singleton.IsConnected)
+                player.PlayerNetID = playerID;
             m_players.Add(player);
             m_players.Sort((a, b) => a.PlayerID.CompareTo(b.PlayerID));
             return player;

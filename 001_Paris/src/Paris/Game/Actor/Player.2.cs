@@ -406,9 +406,10 @@ namespace Paris.Game.Actor
             UpdatePriority();
 
             this.Controller.Reset();
-            // Only players not on mouse and keyboard get a camera bound here. The follow offset
-            // combines the base camera offset with the current sight offset.
-            if (Controller.GetControllerType() != ParisInputType.Keyboard)                
+            // The camera is bound here for every controller: the mouse-and-keyboard input that
+            // this check once left out does not exist in this version (plain keyboard players need
+            // their camera too). The follow offset combines the base camera offset with the
+            // current sight offset.
             {
                 // Camera position
                 // if it's the camera's player, attach it to the protagonist
