@@ -194,6 +194,25 @@ namespace Paris.Engine.Scene
         public bool IsShaking { get { return m_fShakeTimer > 0f; } }
         public Vector2 ShakeOffset { get { return m_vShakeOffset; } }
 
+        /// <summary>
+        /// A camera turned off leaves the scene's views, so the cameras still on share the screen.
+        /// </summary>
+        public override bool Active
+        {
+            get { return base.Active; }
+            set
+            {
+                if (base.Active != value && Initialized && Scene2d.Active != null)
+                {
+                    if (value)
+                        Scene2d.Active.AddCamera(this);
+                    else
+                        Scene2d.Active.RemoveCamera(this);
+                }
+                base.Active = value;
+            }
+        }
+
         public override void Init()
         {
             // Reset Camera pos on init
