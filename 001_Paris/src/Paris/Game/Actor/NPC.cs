@@ -242,7 +242,7 @@ namespace Paris.Game.Actor
                 if (Enum.TryParse<Types>(GetType().Name, out npcType))
                     NpcType = npcType;
             }
-            else if (Scene2d.Active.TypeOfLevel == Scene2d.LevelType.None)
+            else if (Scene2d.Active.TypeOfLevel != Scene2d.LevelType.None)
             {
                 String name = AnimationSet.Substring(AnimationSet.LastIndexOf('\\') + 1);
                 if (Enum.TryParse<Types>(name, true, out npcType))
