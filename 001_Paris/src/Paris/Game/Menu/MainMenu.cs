@@ -514,7 +514,7 @@ namespace Paris.Game.Menu
         /// </summary>
         private void SelectSocial(SelectionItem i_selectedItem)
         {
-            Process.Start(i_selectedItem.Tag.ToString());
+            Process.Start(new ProcessStartInfo(i_selectedItem.Tag.ToString()) { UseShellExecute = true });
 
             m_fsm.ChangeState((byte)States.SocialWait);
         }
