@@ -52,12 +52,11 @@ namespace Paris.Game.Menu
             //  mouse only for now
             m_levelSelectionPos.Y = LEVELSELECTION_BASE_POS.Y - m_iSelection * m_dirStructure.SelectionOffset;
 
-            // Only mouse input types pick a row by clicking. The row comes from the list position
-            // recomputed just above, so it matches the current scroll.
+            // Only the keyboard player, who has the mouse, picks a row by clicking. The row comes
+            // from the list position recomputed just above, so it matches the current scroll.
             switch (PlayerManager.Singleton.Players[0].Input)
             {
-                case ParisInputType.MOUSE_ONLY:
-                case ParisInputType.MOUSE_AND_GAMEPAD:
+                case ParisInputType.Keyboard:
                     if (InputManager.Singleton.IsMouseLeftJustClicked())
                     {
                         m_iSelection = m_dirStructure.GetSelection(m_levelSelectionPos);
@@ -90,13 +89,15 @@ namespace Paris.Game.Menu
             }
         }
 
-        protected override void Accept(bool i_bMouseClick)
+        protected override bool Accept(bool i_bMouseClick)
         {
             base.Accept(i_bMouseClick);
             DoSelect();
+
+            return true;
         }
 
-        protected override void Cancel()
+        protected override bool Cancel()
         {
             base.Cancel();
 
@@ -110,6 +111,8 @@ namespace Paris.Game.Menu
             {
                 ContextManager.Singleton.SwitchToContext(typeof(TitleScreen).AssemblyQualifiedName, 1f, Color.Black);
             }
+
+            return true;
         }
 
         public override void Uninit()
