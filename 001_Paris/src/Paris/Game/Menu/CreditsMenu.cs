@@ -211,9 +211,9 @@ namespace Paris.Game.Menu
 
         private void TickTerminal( float i_fDeltaTime )
         {
-            // Enter is read here only for a real input device; emulated input goes through Accept
-            // instead.
-            if ( m_menu.Ctrl.GetControllerType() != ParisInputType.Network )
+            // Enter is read here only for a pad player; the keyboard player's Enter goes through
+            // Accept instead.
+            if ( m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard )
             {
                 if ( InputManager.Singleton.IsKeyJustPressed( Keys.Enter ) )
                 {

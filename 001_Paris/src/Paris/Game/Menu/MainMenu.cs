@@ -758,8 +758,9 @@ namespace Paris.Game.Menu
                     m_fsm.ChangeState((byte)States.HowToPlayPage);
                     return true;
                 case States.KeyboardMapping:
-                    // Key rebinding is refused while the controller type is Network (emulated input).
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
+                    // The keyboard's confirm is read by StateKeyboardMapping itself; taking it here
+                    // too would go back to ChangeKey as soon as a new confirm key is bound.
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard)
                     {
                         m_fsm.ChangeState((byte)States.KeyboardMappingChangeKey);
                         return true;
@@ -792,7 +793,7 @@ namespace Paris.Game.Menu
                     m_fsm.ChangeState((byte)States.Main);
                     return true;
                 case States.KeyboardMapping:
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard)
                     {
                         m_keyboardMappingSelection.Visible = false;
                         m_fsm.ChangeState((byte)States.HelpAndOptions);
@@ -803,7 +804,7 @@ namespace Paris.Game.Menu
                     }
                     break;
                 case States.KeyboardMappingChangeKey:
-                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Network)
+                    if (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard)
                     {
                         m_fsm.ChangeState((byte)States.KeyboardMapping);
                         return true;
@@ -1073,7 +1074,7 @@ namespace Paris.Game.Menu
                         m_fsm.ChangeState((byte)States.KeyboardMappingChangeKey);
                     }
                     else if ((m_menuActionButton != Keys.None && InputManager.Singleton.IsKeyJustPressed(m_menuActionButton))
-                        || (m_menu.Ctrl.GetControllerType() != ParisInputType.Network && ((PlayerController)m_menu.Ctrl).PressedFilter()))
+                        || (m_menu.Ctrl.GetControllerType() != ParisInputType.Keyboard && ((PlayerController)m_menu.Ctrl).PressedFilter()))
                     {
                         InputManager.KeyboardCfg.Reset();
                         UpdateKeyMappings();
@@ -1085,7 +1086,7 @@ namespace Paris.Game.Menu
                         m_fsm.ChangeState((byte)States.HelpAndOptions);
                         InputManager.Singleton.Reset();
                     }
-                    else if (m_controller.GetControllerType() != ParisInputType.Network)
+                    else if (m_controller.GetControllerType() != ParisInputType.Keyboard)
                     {
                         if (InputManager.Singleton.IsKeyJustPressed(PlayerController.Config.MenuUp))
                             m_keyboardMappingSelection.PressedUp();
