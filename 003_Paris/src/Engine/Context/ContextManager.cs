@@ -516,11 +516,11 @@ namespace Paris.Engine.Context
 		{
 			if ( m_loadingThread != null && m_loadingThread.ThreadState == global::System.Threading.ThreadState.Running )
 			{
-				m_loadingThread.Abort();
+				m_loadingThread.IsBackground = true;
 			}
 			if ( m_globalLoadingThread != null && m_globalLoadingThread.ThreadState == global::System.Threading.ThreadState.Running )
 			{
-				m_globalLoadingThread.Abort();
+				m_globalLoadingThread.IsBackground = true;
 			}
 			KillCurrentContext(true);
 		}
