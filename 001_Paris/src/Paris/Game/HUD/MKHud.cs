@@ -396,14 +396,15 @@ namespace Paris.Game.HUD
 
             if (m_currentMenu != null)
             {
-                m_currentMenu.Tick(m_player, i_fDeltaTime);
-
-                // A menu that went back to its idle state is closed.
-                if (m_currentMenu != null && m_currentMenu.GoBack())
+                // A menu that went back to its idle state is closed on the next frame, so the
+                // press that closed it stays the menu's (the player does not act on it).
+                if (m_currentMenu.GoBack())
                 {
                     m_currentMenu = null;
                     base.Paused = false;
                 }
+                else
+                    m_currentMenu.Tick(m_player, i_fDeltaTime);
             }
 
             foreach (SpeechBubble bubble in m_speechBubbles)
