@@ -1,0 +1,389 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Paris.Engine;
+using Paris.Engine.Context;
+using Paris.Engine.Controller;
+using Paris.Engine.Save;
+using Paris.Engine.Scene;
+using Paris.Engine.System;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Actor.Objects;
+using Paris.Game.Data;
+using Paris.Game.HUD;
+using Paris.Game.HUD.SubMenu;
+using Xunit;
+
+namespace Paris.Tests
+{
+    /// <summary>
+    /// The camp in the running game: a keyboard player with a save edited in the run (missions
+    /// done, money, materials) walks up to each NPC, talks (J) and works its menu with keys.
+    /// </summary>
+    [Collection("Boot")]
+    public class CampTests
+    {
+        private const float STEP = 1.0f / 60.0f;
+
+        private static readonly FieldInfo ms_currentMenu = typeof(MKHud).GetField("m_currentMenu", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static string State(Player i_player)
+        {
+            return ((Paris.System.FSM.FSM)ms_fsm.GetValue(i_player)).CurrentStateName;
+        }
+
+        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, int i_iFrames = 3600)
+        {
+            for (int frame = 0; frame < i_iFrames && !i_condition(); ++frame)
+                i_game.Step(STEP);
+        }
+
+        private static void Steps(RunningGame.SteppedGame i_game, int i_iFrames)
+        {
+            for (int frame = 0; frame < i_iFrames; ++frame)
+                i_game.Step(STEP);
+        }
+
+        /// <summary>Taps the key (down one frame, up the next) and lets a few frames run.</summary>
+        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
+        {
+            RunningGame.PressedKeys().Add(i_key);
+            i_game.Step(STEP);
+            RunningGame.PressedKeys().Remove(i_key);
+            Steps(i_game, 3);
+        }
+
+        private static Player CampPlayer()
+        {
+            if (RunningGame.Current() != MissionData.HQ_SCENE || PlayerSpawner.Singleton == null)
+                return null;
+            return PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null);
+        }
+
+        private static HUDSubMenu CurrentMenu(Player i_player)
+        {
+            return (HUDSubMenu)ms_currentMenu.GetValue(i_player.PersonalHUD);
+        }
+
+        /// <summary>
+        /// The keyboard player's first slot, edited as a player who has come this far would have
+        /// it: every NPC talked to once, the missions that bring the Gunsmith, the Knife expert and
+        /// the Cook done; then the camp.
+        /// </summary>
+        private static Player StartCamp(RunningGame.SteppedGame i_game, Action<SaveGame> i_edit)
+        {
+            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
+            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
+            save.m_playerType = PlayerType.King;
+            save.WontSave = false;
+            keyboardPlayer.Save = save;
+            save.Used = true;
+            for (int i = 0; i < save.NpcTalkedTo.Length; ++i)
+                save.NpcTalkedTo[i] = true;
+            i_edit(save);
+            save.RequestSave = true;
+
+            ContextManager.Singleton.SwitchToContext(MissionData.HQ_SCENE, 1, Color.Black, false, false, (BaseController)null);
+            StepUntil(i_game, () => CampPlayer() != null && State(CampPlayer()) == "StateIdle");
+            Steps(i_game, 30);
+            return CampPlayer();
+        }
+
+        /// <summary>Marks the mission with this title done once, as a mission report would.</summary>
+        private static void CompleteMission(SaveGame i_save, int i_iTitle)
+        {
+            for (int rank = 0; rank < (int)Ranks.Count; ++rank)
+                if (MissionData.MISSION_INFO[rank] != null)
+                    for (int i = 0; i < MissionData.MISSION_INFO[rank].Length; ++i)
+                        if (MissionData.MISSION_INFO[rank][i].Title == i_iTitle)
+                            i_save.MissionCompletionCount[rank][i] = 1;
+        }
+
+        /// <summary>Puts the player by the NPC and talks (J) until a menu is up.</summary>
+        private static HUDSubMenu TalkTo(RunningGame.SteppedGame i_game, Player i_player, string i_sNPC)
+        {
+            GameObject2d npc = Scene2d.Active.GetGameObject2dByName(i_sNPC);
+            i_player.Position = new Vector3(npc.Position.X - 4, i_player.Position.Y, i_player.Position.Z);
+            Steps(i_game, 10);
+            Tap(i_game, Keys.J);
+            Steps(i_game, 10);
+            return CurrentMenu(i_player);
+        }
+
+        private static readonly FieldInfo ms_menuFsm = typeof(HUDSubMenu).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+        private static readonly FieldInfo ms_nextContext = typeof(ContextManager).GetField("m_sNextContext", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static string MenuState(Player i_player)
+        {
+            HUDSubMenu menu = CurrentMenu(i_player);
+            return menu == null ? null : ((Paris.System.FSM.FSM)ms_menuFsm.GetValue(menu)).CurrentStateName;
+        }
+
+        /// <summary>Taps each key of the string in turn (W/A/S/D move, K confirms, L goes back).</summary>
+        private static void Keys_(RunningGame.SteppedGame i_game, string i_sKeys)
+        {
+            foreach (char c in i_sKeys)
+                Tap(i_game, (Keys)Enum.Parse(typeof(Keys), c.ToString()));
+        }
+
+        /// <summary>
+        /// A save a player who reached these NPCs would have: the missions that bring the
+        /// Gunsmith, the Knife expert and the Cook done, money, 30 of each material, a main and a
+        /// side dish.
+        /// </summary>
+        private static void Seasoned(SaveGame i_save)
+        {
+            CompleteMission(i_save, 271);
+            CompleteMission(i_save, 275);
+            CompleteMission(i_save, 307);
+            i_save.PlayerInventory.Money = 100000;
+            foreach (ItemInfo info in ItemData.ItemInfos.Values)
+                if (info is MaterialInfo && !(info is DishInfo))
+                    i_save.PlayerInventory.ItemQty[(int)info.ItemType] = 30;
+            i_save.PlayerInventory.ItemQty[(int)ItemType.SmallMeat] = 1;
+            i_save.PlayerInventory.ItemQty[(int)ItemType.Papaya] = 1;
+        }
+
+        [Fact]
+        public void ColonelAndBobby_TheConfirmedMissionIsStartedByBobbyWithItsLoadingScreen()
+        {
+            string afterConfirm = null, next = null;
+            int rank = -2, mission = -2;
+            bool ready = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                // Missions, the player's rank, the first mission, its briefing, yes.
+                TalkTo(i_game, player, "Colonel");
+                Keys_(i_game, "KKKKK");
+                afterConfirm = MenuState(player);
+                rank = GameInfo.Singleton.CurrentMissionRank;
+                mission = GameInfo.Singleton.CurrentMission;
+
+                // Start mission: the player is readied...
+                TalkTo(i_game, player, "Bobby");
+                Keys_(i_game, "K");
+                ready = player.IsReadyForMission;
+                // ...and the mission's loading starts once everyone (here: the one player) is.
+                StepUntil(i_game, () => (string)ms_nextContext.GetValue(ContextManager.Singleton) != "", 600);
+                next = (string)ms_nextContext.GetValue(ContextManager.Singleton);
+                // The mission scenes are another issue's: back to the camp before it loads.
+                ContextManager.Singleton.SwitchToContext(MissionData.HQ_SCENE, 1, Color.Black, false, false, (BaseController)null);
+                StepUntil(i_game, () => CampPlayer() != null && State(CampPlayer()) == "StateIdle");
+            });
+
+            Assert.Null(failure);
+            Assert.Null(afterConfirm);
+            Assert.Equal(0, rank);
+            Assert.Equal(0, mission);
+            Assert.True(ready);
+            Assert.Equal("2d\\Level\\Scene2d\\Levels\\jungle\\missions\\GunsNBlades", next);
+        }
+
+        [Fact]
+        public void ShopKeeper_BuyingASupplyPaysItsPriceAndAddsItToTheInventory()
+        {
+            float before = 0, after = 0, price = 0;
+            int qtyBefore = 0, qtyAfter = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                // Buy, supplies, the first supply, the backpack slot...
+                TalkTo(i_game, player, "ShopKeeper");
+                Keys_(i_game, "SKKKK");
+                ItemType item = ((GameItemSelectionItem)((Paris.Game.Menu.Control.SelectionMenuControl)typeof(ShopKeeperMenu).GetField("m_buySelection", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CurrentMenu(player))).SelectedItem).ItmType;
+                price = ItemData.GetItemInfo(item).Price;
+                before = player.CurrentSave.PlayerInventory.Money;
+                qtyBefore = player.CurrentSave.PlayerInventory.ItemQty[(int)item];
+                // ...one of it.
+                Keys_(i_game, "K");
+                after = player.CurrentSave.PlayerInventory.Money;
+                qtyAfter = player.CurrentSave.PlayerInventory.ItemQty[(int)item];
+                Keys_(i_game, "LLLLL");
+            });
+
+            Assert.Null(failure);
+            Assert.True(price > 0);
+            Assert.Equal(before - price, after, 2);
+            Assert.Equal(qtyBefore + 1, qtyAfter);
+        }
+
+        [Fact]
+        public void Gunsmith_CraftingAPartSpendsItsMaterialsAndMoneyAndItCanBeEquipped()
+        {
+            float before = 0, after = 0;
+            int owned = 0;
+            ItemType equipped = ItemType.None;
+            var matsBefore = new List<int>();
+            var matsAfter = new List<int>();
+            GunPartInfo part = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                part = ItemData.GetItemInfo<GunPartInfo>(ItemType.SturmRifleReceiver);
+                Inventory inventory = player.CurrentSave.PlayerInventory;
+                before = inventory.Money;
+                foreach (MaterialRequirement mat in part.MaterialsNeeded)
+                    matsBefore.Add(inventory.ItemQty[(int)mat.MaterialType]);
+                // Weapon, customize, receivers, the third receiver, build it: yes.
+                TalkTo(i_game, player, "Gunsmith");
+                Keys_(i_game, "KKKSSKK");
+                after = inventory.Money;
+                owned = inventory.ItemQty[(int)ItemType.SturmRifleReceiver];
+                foreach (MaterialRequirement mat in part.MaterialsNeeded)
+                    matsAfter.Add(inventory.ItemQty[(int)mat.MaterialType]);
+                // Owned now: confirm equips it on the gun.
+                Keys_(i_game, "K");
+                equipped = inventory.EquippedWeapon[(int)WeaponParts.Receiver];
+                Keys_(i_game, "LLLLL");
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(1, owned);
+            Assert.Equal(before - part.Price, after, 2);
+            Assert.Equal(part.MaterialsNeeded.Select((m, i) => matsBefore[i] - m.Count), matsAfter);
+            Assert.Equal(ItemType.SturmRifleReceiver, equipped);
+        }
+
+        [Fact]
+        public void KnifeExpert_ForgingAKnifePaysItsFinitePrice()
+        {
+            float before = 0, after = 0, price = 0;
+            int owned = 0;
+            List<float> speeds = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                speeds = ItemData.ItemInfos.Values.OfType<KnifeInfo>().Select(k => k.SpeedRatio).ToList();
+                Player player = StartCamp(i_game, Seasoned);
+                Inventory inventory = player.CurrentSave.PlayerInventory;
+                price = ItemData.GetItemInfo(ItemType.RunnerKnife).Price;
+                before = inventory.Money;
+                // Forge, the first knife (not owned), yes.
+                TalkTo(i_game, player, "KnifeExpert");
+                Keys_(i_game, "KKK");
+                after = inventory.Money;
+                owned = inventory.ItemQty[(int)ItemType.RunnerKnife];
+                Keys_(i_game, "LLLL");
+            });
+
+            Assert.Null(failure);
+            Assert.All(speeds, s => Assert.True(float.IsFinite(s)));
+            Assert.True(float.IsFinite(price) && price > 0);
+            Assert.Equal(1, owned);
+            Assert.Equal(before - price, after, 2);
+        }
+
+        [Fact]
+        public void Cook_OrderingTheSpecialEatsTheDishesAndGivesTheirHealthForTheNextMission()
+        {
+            float before = 0, after = 0;
+            int extraHealth = 0, meat = -1, papaya = -1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                Inventory inventory = player.CurrentSave.PlayerInventory;
+                before = inventory.Money;
+                // Today's special, the meat, papaya on the side, yes.
+                TalkTo(i_game, player, "Cook");
+                Keys_(i_game, "KKSKK");
+                after = inventory.Money;
+                extraHealth = inventory.ExtraHealth;
+                meat = inventory.ItemQty[(int)ItemType.SmallMeat];
+                papaya = inventory.ItemQty[(int)ItemType.Papaya];
+                Keys_(i_game, "LLLL");
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(0, meat);
+            Assert.Equal(0, papaya);
+            Assert.Equal(before - ItemData.GetItemInfo(ItemType.SmallMeat).Price - ItemData.GetItemInfo(ItemType.Papaya).Price, after, 2);
+            Assert.Equal((int)(ItemData.GetItemInfo<MainDishInfo>(ItemType.SmallMeat).HPBoost + ItemData.GetItemInfo<SideDishInfo>(ItemType.Papaya).HPBoost), extraHealth);
+        }
+
+        [Fact]
+        public void Nurse_BuildingAModAndFittingItIntoASlot()
+        {
+            int owned = 0;
+            ItemType fitted = ItemType.None;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                Inventory inventory = player.CurrentSave.PlayerInventory;
+                // Build mods, the second mod, build: yes, fit it: yes, the first slot.
+                TalkTo(i_game, player, "Nurse");
+                Keys_(i_game, "KSKKKK");
+                owned = inventory.ItemQty[(int)ItemType.HoarderMod];
+                fitted = inventory.Mods[0];
+                Keys_(i_game, "LLLL");
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(1, owned);
+            Assert.Equal(ItemType.HoarderMod, fitted);
+        }
+
+        [Fact]
+        public void FashionDesigner_TheColourPickedIsThePlayersPalette()
+        {
+            byte before = 0, after = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                before = player.CurrentSave.m_playerPalette;
+                // Outfit colours, the next colour.
+                TalkTo(i_game, player, "FashionDesigner");
+                Keys_(i_game, "SKD");
+                after = player.CurrentSave.m_playerPalette;
+                Keys_(i_game, "LLL");
+            });
+
+            Assert.Null(failure);
+            Assert.NotEqual(before, after);
+        }
+
+        [Fact]
+        public void RadioOperator_StaysHiddenWhileTheGameIsNotOwned()
+        {
+            HUDSubMenu menu = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                menu = TalkTo(i_game, player, "RadioOperator");
+            });
+
+            Assert.Null(failure);
+            Assert.Null(menu);
+        }
+
+        [Fact]
+        public void NPCMenu_TheLThatClosesItDoesNotRollThePlayer()
+        {
+            var states = new List<string>();
+            HUDSubMenu opened = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                opened = TalkTo(i_game, player, "Spy");
+                RunningGame.PressedKeys().Add(Keys.L);
+                for (int frame = 0; frame < 30; ++frame)
+                {
+                    i_game.Step(STEP);
+                    RunningGame.PressedKeys().Remove(Keys.L);
+                    states.Add(State(player) + (CurrentMenu(player) == null ? "" : "+menu"));
+                }
+            });
+
+            Assert.Null(failure);
+            Assert.IsType<SpyMenu>(opened);
+            Assert.Equal("StateIdle", states.Last());
+            Assert.DoesNotContain("StateRoll", states);
+        }
+    }
+}
