@@ -862,7 +862,7 @@ namespace Paris.Game.Data
 
              new MissionInfo(LocID.msnExtractionPrime, LocID.msnExtractionPrimeDescription, Level.DamMaze, @"Levels\dam\missions\ExtractionPrime", 300.0f ,210.0f,
                  new MissionInfiltrate("ExtractionZone", LocID.msnObjectiveExtractionPrime, 3000.0f) , null ,
-                 new MissionAssassination(typeof(Ghost),7,585,350.0f),
+                 new MissionAssassination(typeof(Actor.Ghost),7,585,350.0f),
                 EXTRACTIONPRIME_LOOTTABLE ,LocID.msnTheThinktank , "04_Dam_Alternate") ,
 
              new MissionInfo(LocID.msnDoomsdayDocuments, LocID.msnDoomsdayDocumentsDescription, Level.DamMaze, @"Levels\dam\missions\DoomsdayDocuments", 240.0f ,165.0f,
@@ -1120,7 +1120,7 @@ namespace Paris.Game.Data
         {
             new MissionInfo(LocID.msnTheCodeBreakers, LocID.msnTheCodeBreakersDescription, Level.TempleArea, @"Levels\temple\missions\TheCodeBreakers", 1800.0f ,570.0f,
                 new MissionGathering(ItemType.ResearchReport,1,5500.0f) , new MissionType[1]{new MissionAssassination(typeof(Exosuit),1,570,2500.0f)} ,
-                new MissionAssassination(typeof(Ghost),20,552,450.0f), THECODEBREAKERS_LOOTTABLE ,LocID.Count , "02_Temple_Alternate") ,
+                new MissionAssassination(typeof(Actor.Ghost),20,552,450.0f), THECODEBREAKERS_LOOTTABLE ,LocID.Count , "02_Temple_Alternate") ,
             
             new MissionInfo(LocID.msnStreetsOfFire, LocID.msnStreetsOfFireDescription, Level.CityPath, @"Levels\city\missions\StreetsOfFire", 900.0f ,195.0f,
                 new MissionAssassination(typeof(PrimeSoldier),1,627,5500.0f), new MissionType[1]{new MissionAssassination(typeof(Bigtank),1,543,1000.0f)}  ,
@@ -1166,7 +1166,7 @@ namespace Paris.Game.Data
 
              new MissionInfo(LocID.msnBattleForTheArk, LocID.msnBattleForTheArkDescription, Level.FacilityArea, @"Levels\facility\missions\BattleForTheArk", 1200.0f ,225.0f,
                  new MissionAssassination(typeof(PrimeSoldier),3,521, 8800.0f) , null ,
-                 new MissionAssassination(typeof(Ghost),4,587,450.0f),
+                 new MissionAssassination(typeof(Actor.Ghost),4,587,450.0f),
                 BATTLEFORTHEARK_LOOTTABLE ,LocID.Count , "05_Assembly_Line") ,
             
         };
@@ -1274,7 +1274,7 @@ namespace Paris.Game.Data
                     new MissionRendezVous(new Guid("75715b0f-9688-4524-9ae7-acede0fd7841"),2474,500.0f), LABOFHORRORS_LOOTTABLE, LocID.msnSystemShutdown, "05_Assembly_Line_Alternate")  ,
 
             new MissionInfo(LocID.msnMultiplicity, LocID.msnMultiplicityDescription, Level.FacilityMaze, @"Levels\facility\missions\Multiplicity", 1500.0f ,285.0f,
-                    new MissionExtermination("Tubes",8000.0f) , new MissionType[2]{new MissionAssassination(typeof(MetalWolf),1,611, 2000.0f),  new MissionSabotage(typeof(BreakableObject), BreakableObjectType.CloningTube,807,12,1000.0f)} ,
+                    new MissionExtermination("Tubes",8000.0f) , new MissionType[2]{new MissionAssassination(typeof(Actor.MetalWolf),1,611, 2000.0f),  new MissionSabotage(typeof(BreakableObject), BreakableObjectType.CloningTube,807,12,1000.0f)} ,
                     new MissionAssassination(typeof(SentryGunCopter),8,643,500.0f), MULTIPLICITY_LOOTTABLE, LocID.msnLabofHorrors, "05_Assembly_Line_Alternate")  ,
 
             new MissionInfo(LocID.msnMaterialRecovery, LocID.msnMaterialRecoveryDescription, Level.FacilityMaze, @"Levels\facility\missions\MaterialRecovery", 900.0f ,165.0f,
@@ -1282,11 +1282,11 @@ namespace Paris.Game.Data
                     new MissionGathering(ItemType.QualityTitanium, 6, 500.0f), MATERIALRECOVERY_LOOTTABLE, LocID.msnMultiplicity, "05_Assembly_Line_Alternate")   ,
 
             new MissionInfo(LocID.msnOperationWoof, LocID.msnOperationWoofDescription, Level.FacilityArea, @"Levels\facility\missions\OperationWoof", 900.0f ,165.0f,
-                    new MissionCapture(typeof(MetalWolf),1,611,9000.0f) , null ,
+                    new MissionCapture(typeof(Actor.MetalWolf),1,611,9000.0f) , null ,
                     new MissionGathering(ItemType.BladeCatalyst, 1, 500.0f), OPERATIONWOOF_LOOTTABLE, LocID.msnMultiplicity, "05_Assembly_Line")   ,
 
             new MissionInfo(LocID.msnDogPack, LocID.msnDogPackDescription, Level.FacilityArea, @"Levels\facility\missions\DogPack", 1800.0f ,585.0f,
-                    new MissionAssassination(typeof(MetalWolf),1,611,9000.0f), 
+                    new MissionAssassination(typeof(Actor.MetalWolf),1,611,9000.0f), 
                     new MissionType[2]{new MissionAssassination(typeof(DogTank),1,562, 1300.0f),  new MissionAssassination(typeof(MunsterLander),1,615,1300.0f)} ,
                     new MissionGathering(ItemType.GunCatalyst, 1, 500.0f), DOGPACK_LOOTTABLE, LocID.msnOperationWoof, "05_Assembly_Line")   ,
 
@@ -1404,7 +1404,7 @@ namespace Paris.Game.Data
 
              new MissionInfo(LocID.msnSavingMissZero, LocID.msnSavingMissZeroDescription, Level.JungleArea, @"Levels\jungle\missions\SavingMissZero", 900.0f ,180.0f,
                 new MissionSabotage(typeof(SatteliteRocket), BreakableObjectType.Rocket,808, 1, 11000.0f),
-                new MissionType[2]{new MissionAssassination(typeof(MetalWolf),1,611,2000.0f), new MissionAssassination(typeof(MegaMandrake),1,609,1000.0f)},
+                new MissionType[2]{new MissionAssassination(typeof(Actor.MetalWolf),1,611,2000.0f), new MissionAssassination(typeof(MegaMandrake),1,609,1000.0f)},
                 new MissionAssassination(typeof(AutoCarrier), 1, 531, 550.0f),
                 SAVINGMISSZERO_LOOTTABLE,LocID.Count, "01_Jungle"), 
 
