@@ -12,6 +12,14 @@ using Paris.Game.Actor.Objects;
 using Paris.Game.Data;
 using Paris.Game.Mission;
 using Paris.Game.Mission.MissionTypes;
+using Microsoft.Xna.Framework.Input;
+using Paris.Engine.Controller;
+using Paris.Menu;
+using Paris.Engine.Save;
+using Paris.Engine.System;
+using Paris.Game;
+using Paris.Game.HUD.SubMenu;
+using Paris.System.FSM;
 using Xunit;
 
 namespace Paris.Tests
@@ -26,6 +34,95 @@ namespace Paris.Tests
         private static T Field<T>(object i_object, string i_sName)
         {
             return (T)i_object.GetType().GetField(i_sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i_object);
+        }
+
+        private const float STEP = 1.0f / 60.0f;
+
+        /// <summary>Pumps frames until the condition holds (at most the given game time).</summary>
+        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, float i_fSeconds = 60.0f)
+        {
+            for (int frame = 0; frame < i_fSeconds * 60 && !i_condition(); ++frame)
+                i_game.Step(STEP);
+        }
+
+        private static Player SpawnedPlayer()
+        {
+            return PlayerSpawner.Singleton == null ? null : PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null);
+        }
+
+        /// <summary>
+        /// The keyboard player's character (bound and written as the character selection does),
+        /// sent by the Colonel's own call into the given mission; back when the player stands in it.
+        /// </summary>
+        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        {
+            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
+            if (keyboardPlayer.Save == null)
+            {
+                SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
+                save.m_playerType = PlayerType.King;
+                save.WontSave = false;
+                keyboardPlayer.Save = save;
+                save.Used = true;
+                save.RequestSave = true;
+            }
+            MissionData.OnIntro = false;
+            // The Colonel is in the camp.
+            if (RunningGame.Current() != MissionData.HQ_SCENE)
+            {
+                GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
+                MissionData.GoToHQ(false);
+                StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && Scene2d.Active != null && Scene2d.Active.Ready);
+            }
+            GameInfo.Singleton.CurrentMissionRank = i_iRank;
+            GameInfo.Singleton.CurrentMission = i_iMission;
+            MissionInfo mission = MissionData.CurrentMission;
+            string scene = "2d\\Level\\Scene2d\\" + Field<string>(mission, "m_sSceneName");
+            mission.GoToMission();
+            StepUntil(i_game, () => RunningGame.Current() == scene && Scene2d.Active != null && Scene2d.Active.Ready
+                                    && SpawnedPlayer() != null && State(SpawnedPlayer()) == "StateIdle");
+            return RunningGame.Current() == scene ? SpawnedPlayer() : null;
+        }
+
+        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static string State(Actor2d i_actor)
+        {
+            return ((FSM)ms_fsm.GetValue(i_actor)).CurrentStateName;
+        }
+
+        /// <summary>Holds the key down until the condition holds (at most the given game time).</summary>
+        private static void HoldUntil(RunningGame.SteppedGame i_game, Keys i_key, Func<bool> i_condition, float i_fSeconds = 60.0f)
+        {
+            RunningGame.PressedKeys().Add(i_key);
+            StepUntil(i_game, i_condition, i_fSeconds);
+            RunningGame.PressedKeys().Remove(i_key);
+        }
+
+        /// <summary>
+        /// From the completed objective through the victory, the banner and the mission report (its
+        /// window on the player's own HUD) to the camp, confirmed with the confirm key. Returns the
+        /// report as it was shown.
+        /// </summary>
+        private static MissionReport ReportAndBackToCamp(RunningGame.SteppedGame i_game, Player i_player)
+        {
+            MissionReport report = null;
+            StepUntil(i_game, () => (report = Field<HUDSubMenu>(i_player.PersonalHUD, "m_currentMenu") as MissionReport) != null, 60.0f);
+            for (int frame = 0; frame < 600 && report != null && RunningGame.Current() != MissionData.HQ_SCENE; ++frame)
+            {
+                if (!RunningGame.PressedKeys().Remove(Keys.K))
+                    RunningGame.PressedKeys().Add(Keys.K);
+                i_game.Step(STEP);
+            }
+            RunningGame.PressedKeys().Remove(Keys.K);
+            StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE);
+            return report;
+        }
+
+        private static float ReportValue(MissionReport i_report, string i_sControl)
+        {
+            return Field<FloatTextControl>(i_report, i_sControl).Value;
         }
 
         /// <summary>What in the active scene the objective looks up, or why it can't be met there.</summary>
@@ -56,7 +153,7 @@ namespace Paris.Tests
                     area.Offset((int)zone.Position.X, (int)zone.Position.Y);
                     return scene.GetGameObjectsOfType<Enemy>().Any(e => area.Contains((int)e.Position.X, (int)e.Position.Y)) ? null : "enemies in the zone";
                 case MissionSabotage sabotage:
-                    return scene.GetGameObjectsOfType<BreakableObject>().Count(b => b.BreakableType == sabotage.TargetType)
+                    return scene.GetGameObjectsOfType<BreakableObject>().Count(b => b.GetType() == Field<Type>(sabotage, "m_objectType") && b.BreakableType == sabotage.TargetType)
                         >= Field<int>(sabotage, "m_iKillsNeeded") ? null : sabotage.TargetType.ToString();
                 case MissionInfiltrate infiltrate:
                     return scene.GetGameObject2dByName(Field<string>(infiltrate, "m_sInfiltrateZone")) is ExtractionZone ? null : "infiltrate zone";
@@ -120,6 +217,30 @@ namespace Paris.Tests
             // Every mission, the intro, and the hunting grounds in its five states.
             Assert.True(unmet.Count == 0, string.Join("\n", unmet));
             Assert.Equal(MissionData.GetMissionCount() + 1 + 5, scenes.Count);
+        }
+
+        [Fact]
+        public void Missions_InfiltrateEndsWhenThePlayerReachesTheZone()
+        {
+            MissionReport report = null;
+            bool completed = false;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Lieutenant 5, Powerhouse Alpha: reach the extraction zone.
+                Player player = StartMission(i_game, 4, 5);
+                MissionInfo mission = MissionData.CurrentMission;
+                HoldUntil(i_game, Keys.D, () => mission.MainMission.Completed, 90.0f);
+                completed = mission.MainMission.Completed;
+                report = ReportAndBackToCamp(i_game, player);
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(completed);
+            Assert.NotNull(report);
+            Assert.Equal(2600.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(MissionData.HQ_SCENE, camp);
         }
     }
 }
