@@ -100,6 +100,15 @@ namespace Paris.Tests
             RunningGame.PressedKeys().Remove(i_key);
         }
 
+        /// <summary>Taps the key: down one frame, up the next.</summary>
+        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
+        {
+            RunningGame.PressedKeys().Add(i_key);
+            i_game.Step(STEP);
+            RunningGame.PressedKeys().Remove(i_key);
+            i_game.Step(STEP);
+        }
+
         /// <summary>
         /// From the completed objective through the victory, the banner and the mission report (its
         /// window on the player's own HUD) to the camp, confirmed with the confirm key. Returns the
@@ -240,6 +249,36 @@ namespace Paris.Tests
             Assert.True(completed);
             Assert.NotNull(report);
             Assert.Equal(2600.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_RendezVousEndsWhenThePlayerIsDoneTalkingToTheNPC()
+        {
+            MissionReport report = null;
+            bool completed = false;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Recruit 6, The Biologist: talk to the NPC with the mission's Id.
+                Player player = StartMission(i_game, 0, 6);
+                MissionInfo mission = MissionData.CurrentMission;
+                HoldUntil(i_game, Keys.D, () => Field<object>(player, "m_npcInRange") != null);
+                Tap(i_game, Keys.J);
+                for (int frame = 0; frame < 600 && !mission.MainMission.Completed; frame += 10)
+                {
+                    Tap(i_game, Keys.K);
+                    StepUntil(i_game, () => false, 8 * STEP);
+                }
+                completed = mission.MainMission.Completed;
+                report = ReportAndBackToCamp(i_game, player);
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(completed);
+            Assert.NotNull(report);
+            Assert.Equal(500.0f, ReportValue(report, "m_missionReward"));
             Assert.Equal(MissionData.HQ_SCENE, camp);
         }
     }
