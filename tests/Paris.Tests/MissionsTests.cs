@@ -110,6 +110,40 @@ namespace Paris.Tests
         }
 
         /// <summary>
+        /// Walks right shooting (the fire key down and up in turn, a reload now and then), and
+        /// stops to pick up (down) what lies at its feet, until the condition holds (at most the
+        /// given game time).
+        /// </summary>
+        private static void FightRightUntil(RunningGame.SteppedGame i_game, Player i_player, Func<bool> i_condition, float i_fSeconds = 90.0f)
+        {
+            List<Keys> keys = RunningGame.PressedKeys();
+            for (int frame = 0; frame < i_fSeconds * 60 && !i_condition(); ++frame)
+            {
+                keys.Remove(Keys.S);
+                if (Field<Pickup>(i_player, "m_availablePickup") != null && State(i_player) != "StatePickup")
+                {
+                    keys.Remove(Keys.D);
+                    keys.Remove(Keys.J);
+                    if (State(i_player) == "StateIdle")
+                        keys.Add(Keys.S);
+                }
+                else if (State(i_player) != "StatePickup")
+                {
+                    if (!keys.Contains(Keys.D)) keys.Add(Keys.D);
+                    if (frame % 8 == 0) keys.Add(Keys.J);
+                    if (frame % 8 == 4) keys.Remove(Keys.J);
+                    if (frame % 240 == 200) keys.Add(Keys.Space);
+                    if (frame % 240 == 204) keys.Remove(Keys.Space);
+                }
+                i_game.Step(STEP);
+            }
+            keys.Remove(Keys.S);
+            keys.Remove(Keys.D);
+            keys.Remove(Keys.J);
+            keys.Remove(Keys.Space);
+        }
+
+        /// <summary>
         /// From the completed objective through the victory, the banner and the mission report (its
         /// window on the player's own HUD) to the camp, confirmed with the confirm key. Returns the
         /// report as it was shown.
@@ -279,6 +313,37 @@ namespace Paris.Tests
             Assert.True(completed);
             Assert.NotNull(report);
             Assert.Equal(500.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_GatheringEndsWithTheItemsPickedUpAndPaysForTheSideObjectives()
+        {
+            MissionReport report = null;
+            bool completed = false, sideCompleted = false;
+            float moneyBefore = 0, moneyAfter = 0;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Recruit 3, Raw Materials: 10 lead from the crates; 4 wood and 2 glass on the side.
+                Player player = StartMission(i_game, 0, 3);
+                MissionInfo mission = MissionData.CurrentMission;
+                moneyBefore = player.Invntry.Money;
+                FightRightUntil(i_game, player, () => mission.MainMission.Completed);
+                completed = mission.MainMission.Completed;
+                sideCompleted = mission.SecondaryMissions.All(m => m.Completed);
+                report = ReportAndBackToCamp(i_game, player);
+                moneyAfter = player.Invntry.Money;
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(completed);
+            Assert.True(sideCompleted);
+            Assert.NotNull(report);
+            Assert.Equal(650.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(150.0f + 150.0f, ReportValue(report, "m_submissionsReward"));
+            Assert.Equal(moneyBefore + ReportValue(report, "m_totalReward"), moneyAfter);
             Assert.Equal(MissionData.HQ_SCENE, camp);
         }
     }
