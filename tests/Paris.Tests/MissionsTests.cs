@@ -1,0 +1,350 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Paris.Engine;
+using Paris.Engine.Context;
+using Paris.Engine.Graphics.Playfield;
+using Paris.Engine.Scene;
+using Paris.Game.Actor;
+using Paris.Game.Actor.Objects;
+using Paris.Game.Data;
+using Paris.Game.Mission;
+using Paris.Game.Mission.MissionTypes;
+using Microsoft.Xna.Framework.Input;
+using Paris.Engine.Controller;
+using Paris.Menu;
+using Paris.Engine.Save;
+using Paris.Engine.System;
+using Paris.Game;
+using Paris.Game.HUD.SubMenu;
+using Paris.System.FSM;
+using Xunit;
+
+namespace Paris.Tests
+{
+    /// <summary>
+    /// The missions of MissionData in the running game: their scenes, and each mission type played
+    /// from the camp to its report and back.
+    /// </summary>
+    [Collection("Boot")]
+    public class MissionsTests
+    {
+        private static T Field<T>(object i_object, string i_sName)
+        {
+            return (T)i_object.GetType().GetField(i_sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i_object);
+        }
+
+        private const float STEP = 1.0f / 60.0f;
+
+        /// <summary>Pumps frames until the condition holds (at most the given game time).</summary>
+        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, float i_fSeconds = 60.0f)
+        {
+            for (int frame = 0; frame < i_fSeconds * 60 && !i_condition(); ++frame)
+                i_game.Step(STEP);
+        }
+
+        private static Player SpawnedPlayer()
+        {
+            return PlayerSpawner.Singleton == null ? null : PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null);
+        }
+
+        /// <summary>
+        /// The keyboard player's character (bound and written as the character selection does),
+        /// sent by the Colonel's own call into the given mission; back when the player stands in it.
+        /// </summary>
+        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        {
+            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
+            if (keyboardPlayer.Save == null)
+            {
+                SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
+                save.m_playerType = PlayerType.King;
+                save.WontSave = false;
+                keyboardPlayer.Save = save;
+                save.Used = true;
+                save.RequestSave = true;
+            }
+            MissionData.OnIntro = false;
+            // The Colonel is in the camp.
+            if (RunningGame.Current() != MissionData.HQ_SCENE)
+            {
+                GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
+                MissionData.GoToHQ(false);
+                StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && Scene2d.Active != null && Scene2d.Active.Ready);
+            }
+            GameInfo.Singleton.CurrentMissionRank = i_iRank;
+            GameInfo.Singleton.CurrentMission = i_iMission;
+            MissionInfo mission = MissionData.CurrentMission;
+            string scene = "2d\\Level\\Scene2d\\" + Field<string>(mission, "m_sSceneName");
+            mission.GoToMission();
+            StepUntil(i_game, () => RunningGame.Current() == scene && Scene2d.Active != null && Scene2d.Active.Ready
+                                    && SpawnedPlayer() != null && State(SpawnedPlayer()) == "StateIdle");
+            return RunningGame.Current() == scene ? SpawnedPlayer() : null;
+        }
+
+        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static string State(Actor2d i_actor)
+        {
+            return ((FSM)ms_fsm.GetValue(i_actor)).CurrentStateName;
+        }
+
+        /// <summary>Holds the key down until the condition holds (at most the given game time).</summary>
+        private static void HoldUntil(RunningGame.SteppedGame i_game, Keys i_key, Func<bool> i_condition, float i_fSeconds = 60.0f)
+        {
+            RunningGame.PressedKeys().Add(i_key);
+            StepUntil(i_game, i_condition, i_fSeconds);
+            RunningGame.PressedKeys().Remove(i_key);
+        }
+
+        /// <summary>Taps the key: down one frame, up the next.</summary>
+        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
+        {
+            RunningGame.PressedKeys().Add(i_key);
+            i_game.Step(STEP);
+            RunningGame.PressedKeys().Remove(i_key);
+            i_game.Step(STEP);
+        }
+
+        /// <summary>
+        /// Walks right shooting (the fire key down and up in turn, a reload now and then), and
+        /// stops to pick up (down) what lies at its feet, until the condition holds (at most the
+        /// given game time).
+        /// </summary>
+        private static void FightRightUntil(RunningGame.SteppedGame i_game, Player i_player, Func<bool> i_condition, float i_fSeconds = 90.0f)
+        {
+            List<Keys> keys = RunningGame.PressedKeys();
+            for (int frame = 0; frame < i_fSeconds * 60 && !i_condition(); ++frame)
+            {
+                keys.Remove(Keys.S);
+                if (Field<Pickup>(i_player, "m_availablePickup") != null && State(i_player) != "StatePickup")
+                {
+                    keys.Remove(Keys.D);
+                    keys.Remove(Keys.J);
+                    if (State(i_player) == "StateIdle")
+                        keys.Add(Keys.S);
+                }
+                else if (State(i_player) != "StatePickup")
+                {
+                    if (!keys.Contains(Keys.D)) keys.Add(Keys.D);
+                    if (frame % 8 == 0) keys.Add(Keys.J);
+                    if (frame % 8 == 4) keys.Remove(Keys.J);
+                    if (frame % 240 == 200) keys.Add(Keys.Space);
+                    if (frame % 240 == 204) keys.Remove(Keys.Space);
+                }
+                i_game.Step(STEP);
+            }
+            keys.Remove(Keys.S);
+            keys.Remove(Keys.D);
+            keys.Remove(Keys.J);
+            keys.Remove(Keys.Space);
+        }
+
+        /// <summary>
+        /// From the completed objective through the victory, the banner and the mission report (its
+        /// window on the player's own HUD) to the camp, confirmed with the confirm key. Returns the
+        /// report as it was shown.
+        /// </summary>
+        private static MissionReport ReportAndBackToCamp(RunningGame.SteppedGame i_game, Player i_player)
+        {
+            MissionReport report = null;
+            StepUntil(i_game, () => (report = Field<HUDSubMenu>(i_player.PersonalHUD, "m_currentMenu") as MissionReport) != null, 60.0f);
+            for (int frame = 0; frame < 600 && report != null && RunningGame.Current() != MissionData.HQ_SCENE; ++frame)
+            {
+                if (!RunningGame.PressedKeys().Remove(Keys.K))
+                    RunningGame.PressedKeys().Add(Keys.K);
+                i_game.Step(STEP);
+            }
+            RunningGame.PressedKeys().Remove(Keys.K);
+            StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE);
+            return report;
+        }
+
+        private static float ReportValue(MissionReport i_report, string i_sControl)
+        {
+            return Field<FloatTextControl>(i_report, i_sControl).Value;
+        }
+
+        /// <summary>What in the active scene the objective looks up, or why it can't be met there.</summary>
+        private static string Unmet(MissionType i_objective)
+        {
+            Scene2d scene = Scene2d.Active;
+            switch (i_objective)
+            {
+                case MissionRescue rescue:
+                    return scene.GetGameObjectsOfType<Hostage>().Count() >= Field<int>(rescue, "m_iHostagesToFree") ? null : "hostages";
+                case MissionGathering gathering:
+                    return scene.GetGameObjectsOfType<BreakableObject>().Count(b => b.GetItemDrop() == Field<ItemType>(gathering, "m_itemType"))
+                        >= Field<int>(gathering, "m_iItemCount") ? null : "items";
+                case MissionAssassination kill:
+                    return scene.GetGameObjectsOfType<Enemy>().Count(e => kill.EnemyType.IsAssignableFrom(e.GetType()))
+                        >= Field<int>(kill, "m_iKillsNeeded") ? null : kill.EnemyType.Name;
+                case MissionCapture capture:
+                    return scene.GetGameObjectsOfType<Enemy>().Count(e => e.GetType() == capture.EnemyType)
+                        >= Field<int>(capture, "m_iCountNeeded") ? null : capture.EnemyType.Name;
+                case MissionRendezVous rendezVous:
+                    GameObjectLayer.GameObjectData npc = scene.GetGameObjectDataByID(Field<Guid>(rendezVous, "m_npcGuid"));
+                    return npc != null && npc.m_gameObject is NPC ? null : "rendezvous NPC";
+                case MissionExtermination extermination:
+                    var zone = scene.GetGameObject2dByName(Field<string>(extermination, "m_sExterminationZone")) as ExterminationZone;
+                    if (zone == null)
+                        return "extermination zone";
+                    Rectangle area = zone.Zone;
+                    area.Offset((int)zone.Position.X, (int)zone.Position.Y);
+                    return scene.GetGameObjectsOfType<Enemy>().Any(e => area.Contains((int)e.Position.X, (int)e.Position.Y)) ? null : "enemies in the zone";
+                case MissionSabotage sabotage:
+                    return scene.GetGameObjectsOfType<BreakableObject>().Count(b => b.GetType() == Field<Type>(sabotage, "m_objectType") && b.BreakableType == sabotage.TargetType)
+                        >= Field<int>(sabotage, "m_iKillsNeeded") ? null : sabotage.TargetType.ToString();
+                case MissionInfiltrate infiltrate:
+                    return scene.GetGameObject2dByName(Field<string>(infiltrate, "m_sInfiltrateZone")) is ExtractionZone ? null : "infiltrate zone";
+            }
+            return null;
+        }
+
+        [Fact]
+        public void Missions_EverySceneOfMissionDataLoadsWithWhatItsObjectivesLookUp()
+        {
+            var unmet = new List<string>();
+            var scenes = new List<string>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                var missions = MissionData.MISSION_INFO.Where(rank => rank != null).SelectMany(rank => rank).ToList();
+                missions.Add(MissionData.INTRO_LEVEL);
+                var paths = missions.Select(m => "2d\\Level\\Scene2d\\" + Field<string>(m, "m_sSceneName")).ToList();
+                paths.AddRange(MissionData.JUNGLE_LEVELS);
+                for (int i = 0; i < paths.Count; ++i)
+                {
+                    Scene2d scene;
+                    try
+                    {
+                        scene = ContextManager.Singleton.LoadContent<Scene2d>(paths[i]);
+                    }
+                    catch (Exception e)
+                    {
+                        unmet.Add(paths[i] + ": " + e.Message);
+                        continue;
+                    }
+                    try
+                    {
+                        Assert.Same(scene, Scene2d.Active);
+                        scenes.Add(paths[i]);
+                        if (scene.Playfield == null || scene.GetGameObject2dByName("PlayerSpawner") == null || scene.GetGameObject2dByName("ExtractionZone") == null && i < missions.Count)
+                            unmet.Add(paths[i] + ": playfield, spawner or extraction");
+                        if (i < missions.Count)
+                        {
+                            MissionInfo mission = missions[i];
+                            var objectives = new List<MissionType> { mission.MainMission, mission.SecretMission };
+                            objectives.AddRange(mission.SecondaryMissions ?? new MissionType[0]);
+                            foreach (MissionType objective in objectives.Where(o => o != null))
+                            {
+                                string missing = Unmet(objective);
+                                if (missing != null)
+                                    unmet.Add(paths[i] + ": " + missing);
+                            }
+                        }
+                    }
+                    finally
+                    {
+                        foreach (GameObjectLayer.GameObjectData data in scene.GameObject2dList)
+                            data.m_gameObject.Unregister();
+                        var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                        open.Remove(scene);
+                    }
+                }
+            });
+
+            Assert.Null(failure);
+            // Every mission, the intro, and the hunting grounds in its five states.
+            Assert.True(unmet.Count == 0, string.Join("\n", unmet));
+            Assert.Equal(MissionData.GetMissionCount() + 1 + 5, scenes.Count);
+        }
+
+        [Fact]
+        public void Missions_InfiltrateEndsWhenThePlayerReachesTheZone()
+        {
+            MissionReport report = null;
+            bool completed = false;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Lieutenant 5, Powerhouse Alpha: reach the extraction zone.
+                Player player = StartMission(i_game, 4, 5);
+                MissionInfo mission = MissionData.CurrentMission;
+                HoldUntil(i_game, Keys.D, () => mission.MainMission.Completed, 90.0f);
+                completed = mission.MainMission.Completed;
+                report = ReportAndBackToCamp(i_game, player);
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(completed);
+            Assert.NotNull(report);
+            Assert.Equal(2600.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_RendezVousEndsWhenThePlayerIsDoneTalkingToTheNPC()
+        {
+            MissionReport report = null;
+            bool completed = false;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Recruit 6, The Biologist: talk to the NPC with the mission's Id.
+                Player player = StartMission(i_game, 0, 6);
+                MissionInfo mission = MissionData.CurrentMission;
+                HoldUntil(i_game, Keys.D, () => Field<object>(player, "m_npcInRange") != null);
+                Tap(i_game, Keys.J);
+                for (int frame = 0; frame < 600 && !mission.MainMission.Completed; frame += 10)
+                {
+                    Tap(i_game, Keys.K);
+                    StepUntil(i_game, () => false, 8 * STEP);
+                }
+                completed = mission.MainMission.Completed;
+                report = ReportAndBackToCamp(i_game, player);
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(completed);
+            Assert.NotNull(report);
+            Assert.Equal(500.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_GatheringEndsWithTheItemsPickedUpAndPaysForTheSideObjectives()
+        {
+            MissionReport report = null;
+            bool completed = false, sideCompleted = false;
+            float moneyBefore = 0, moneyAfter = 0;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Recruit 3, Raw Materials: 10 lead from the crates; 4 wood and 2 glass on the side.
+                Player player = StartMission(i_game, 0, 3);
+                MissionInfo mission = MissionData.CurrentMission;
+                moneyBefore = player.Invntry.Money;
+                FightRightUntil(i_game, player, () => mission.MainMission.Completed);
+                completed = mission.MainMission.Completed;
+                sideCompleted = mission.SecondaryMissions.All(m => m.Completed);
+                report = ReportAndBackToCamp(i_game, player);
+                moneyAfter = player.Invntry.Money;
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(completed);
+            Assert.True(sideCompleted);
+            Assert.NotNull(report);
+            Assert.Equal(650.0f, ReportValue(report, "m_missionReward"));
+            Assert.Equal(150.0f + 150.0f, ReportValue(report, "m_submissionsReward"));
+            Assert.Equal(moneyBefore + ReportValue(report, "m_totalReward"), moneyAfter);
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+    }
+}
