@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Paris.Engine;
+using Paris.Engine.Context;
+using Paris.Engine.Controller;
+using Paris.Engine.Save;
+using Paris.Engine.Scene;
+using Paris.Engine.System;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Actor.Objects;
+using Paris.Game.Data;
+using Paris.System.FSM;
+using Xunit;
+
+namespace Paris.Tests
+{
+    /// <summary>
+    /// Enemies, bosses and level objects in the running game: the keyboard player is taken into
+    /// the intro mission, and the actors are spawned from their templates through the game's own
+    /// pool, as the scenes' objects and the enemies' own code spawn them.
+    /// </summary>
+    [Collection("Boot")]
+    public partial class EnemiesAndObjectsTests
+    {
+        private const float STEP = 1.0f / 60.0f;
+        private const string INTRO_CUTSCENE = "2d\\Level\\Scene2d\\Intro";
+        private const string INTRO_LEVEL = "2d\\Level\\Scene2d\\Levels\\jungle\\Intro";
+
+        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        private static string State(Actor2d i_actor)
+        {
+            return ((FSM)ms_fsm.GetValue(i_actor)).CurrentStateName;
+        }
+
+        private static Player SpawnedPlayer()
+        {
+            if (RunningGame.Current() != INTRO_LEVEL || PlayerSpawner.Singleton == null)
+                return null;
+            return PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null);
+        }
+
+        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, int i_frames = 3600)
+        {
+            for (int frame = 0; frame < i_frames && !i_condition(); ++frame)
+                i_game.Step(STEP);
+        }
+
+        /// <summary>
+        /// The intro mission with the keyboard player standing in it (started once per process:
+        /// later tests go on in the same level).
+        /// </summary>
+        private static Player InIntroMission(RunningGame.SteppedGame i_game)
+        {
+            if (SpawnedPlayer() != null)
+                return SpawnedPlayer();
+            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
+            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
+            save.m_playerType = PlayerType.King;
+            save.WontSave = false;
+            keyboardPlayer.Save = save;
+            save.Used = true;
+            save.RequestSave = true;
+
+            ContextManager.Singleton.SwitchToContext(INTRO_CUTSCENE, 1, Color.Black, false, false, (BaseController)null);
+            StepUntil(i_game, () => RunningGame.Current() == INTRO_CUTSCENE);
+            for (int frame = 0; frame < 600 && RunningGame.Current() == INTRO_CUTSCENE; ++frame)
+            {
+                if (!RunningGame.PressedKeys().Remove(Keys.Enter))
+                    RunningGame.PressedKeys().Add(Keys.Enter);
+                i_game.Step(STEP);
+            }
+            RunningGame.PressedKeys().Remove(Keys.Enter);
+
+            StepUntil(i_game, () => SpawnedPlayer() != null && State(SpawnedPlayer()) == "StateIdle");
+            return SpawnedPlayer();
+        }
+
+        private static GameObject2d Spawn(string i_sTemplate, Vector3 i_vPosition)
+        {
+            GameObjectPoolManager.Singleton.AddPool(i_sTemplate, 1);
+            return GameObjectPoolManager.Singleton.SpawnObject(i_sTemplate, i_vPosition, false, false);
+        }
+
+        /// <summary>Holds the key down for the given frames, then lets it go.</summary>
+        private static void Hold(RunningGame.SteppedGame i_game, Keys i_key, int i_frames, Func<bool> i_until = null)
+        {
+            RunningGame.PressedKeys().Add(i_key);
+            for (int frame = 0; frame < i_frames && (i_until == null || !i_until()); ++frame)
+                i_game.Step(STEP);
+            RunningGame.PressedKeys().Remove(i_key);
+            i_game.Step(STEP);
+        }
+
+        /// <summary>Taps the key again and again (down one frame, up the next).</summary>
+        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key, int i_frames, Func<bool> i_until)
+        {
+            for (int frame = 0; frame < i_frames && !i_until(); ++frame)
+            {
+                if (!RunningGame.PressedKeys().Remove(i_key))
+                    RunningGame.PressedKeys().Add(i_key);
+                i_game.Step(STEP);
+            }
+            RunningGame.PressedKeys().Remove(i_key);
+            i_game.Step(STEP);
+        }
+
+        /// <summary>A point on the ground the given distance ahead of the player.</summary>
+        private static Vector3 Ahead(Player i_player, float i_fDistance)
+        {
+            return i_player.Position + new Vector3(i_player.IsFacingRight ? i_fDistance : -i_fDistance, 0, 0);
+        }
+
+        [Fact]
+        public void ShotEnemy_DiesAndDropsAMaterialThePlayerPicksUp()
+        {
+            var dropped = new List<ItemType>();
+            int killed = 0;
+            bool pickedUp = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                // A drop is rolled against the loot table's no-drop weight: a few kills give one.
+                for (int attempt = 0; attempt < 6 && dropped.Count == 0; ++attempt)
+                {
+                    player.HP = player.MaxHP;
+                    var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 60));
+                    Tap(i_game, Keys.J, 240, () => patrol.HP <= 0);
+                    if (patrol.HP <= 0)
+                        ++killed;
+                    StepUntil(i_game, () => false, 60);
+                    foreach (Pickup pickup in Scene2d.Active.GetGameObjectsOfType<Pickup>().Where(p => p.Active && !(p is C4)).ToList())
+                    {
+                        int[] before = (int[])player.Invntry.ItemQty.Clone();
+                        // Walk onto it, then Down picks it up.
+                        Hold(i_game, pickup.Position.X > player.Position.X ? Keys.D : Keys.A, 120, () => Math.Abs(pickup.Position.X - player.Position.X) < 6);
+                        Tap(i_game, Keys.S, 60, () => !pickup.Active);
+                        int[] after = player.Invntry.ItemQty;
+                        for (int i = 0; i < after.Length; ++i)
+                            if (after[i] > before[i])
+                                dropped.Add((ItemType)i);
+                        pickedUp |= !pickup.Active;
+                    }
+                }
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(killed > 0);
+            Assert.True(pickedUp);
+            Assert.Contains(dropped, i => i == ItemType.Fabric || i == ItemType.RustyBolt || i == ItemType.Supplies);
+        }
+    }
+}
