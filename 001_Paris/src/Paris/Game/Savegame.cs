@@ -158,8 +158,8 @@ namespace Paris.Game
             for( int i = 0; i < m_cutsceneLockState.Length; ++i )
             {
                 // LocID.Count in the requirement table means no requirement, so the cutscene
-                // starts as CanUnlock.
-                m_cutsceneLockState[i] = ( CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT[i] == LocID.Count ) ? LockState.Unlocked : LockState.Locked;
+                // starts just unlocked: the prologue, played and marked seen on the intro.
+                m_cutsceneLockState[i] = ( CutsceneData.CUTSCENE_UNLOCK_REQUIREMENT[i] == LocID.Count ) ? LockState.JustUnlocked : LockState.Locked;
             }
 
             for( int i = 0; i < m_colorPaletteLockState.Length; ++i )

@@ -84,9 +84,10 @@ namespace Paris.Game.Menu
             }
             if (IsEveryoneReady)
             {
-                // Offline play shows the intro cutscene unless the host's first cutscene is
-                // locked; otherwise the game goes to HQ.
-                if (NetworkManager.Singleton.IsConnected == false && ((SaveGame)PlayerManager.Singleton.HostPlayer.Save).CutsceneLockState[0] != LockState.Locked)
+                // Offline play shows the intro cutscene while the host's first cutscene (the
+                // prologue the intro mission plays and marks seen) is still just unlocked;
+                // otherwise the game goes to HQ.
+                if (NetworkManager.Singleton.IsConnected == false && ((SaveGame)PlayerManager.Singleton.HostPlayer.Save).CutsceneLockState[0] == LockState.JustUnlocked)
                 {
                     ContextManager.Singleton.SwitchToContext("2d\\Level\\Scene2d\\Intro", 1, Color.Black, false, false, (BaseController)null);
                 }
