@@ -199,6 +199,7 @@ namespace Paris.Game.Actor.Objects
                     }
                 }
                 Animator.Visible = false;
+                GameObjectPoolManager.Singleton.AddPool("GameCamera\\GameCamera", 4);
                 GameObjectPoolManager.Singleton.AddPool("Pickup\\Pickup", 40);
                 // Grenade and C4 pools hold each item's equipped maximum times four, one full load
                 // per player.
