@@ -90,7 +90,8 @@ namespace Paris.Tests
             i_edit(save);
             save.RequestSave = true;
 
-            ContextManager.Singleton.SwitchToContext(MissionData.HQ_SCENE, 1, Color.Black, false, false, (BaseController)null);
+            // The way back to camp a mission or the character selection takes.
+            MissionData.GoToHQ(false);
             StepUntil(i_game, () => CampPlayer() != null && State(CampPlayer()) == "StateIdle");
             Steps(i_game, 30);
             return CampPlayer();
@@ -175,7 +176,7 @@ namespace Paris.Tests
                 StepUntil(i_game, () => (string)ms_nextContext.GetValue(ContextManager.Singleton) != "", 600);
                 next = (string)ms_nextContext.GetValue(ContextManager.Singleton);
                 // The mission scenes are another issue's: back to the camp before it loads.
-                ContextManager.Singleton.SwitchToContext(MissionData.HQ_SCENE, 1, Color.Black, false, false, (BaseController)null);
+                MissionData.GoToHQ(false);
                 StepUntil(i_game, () => CampPlayer() != null && State(CampPlayer()) == "StateIdle");
             });
 
