@@ -338,9 +338,9 @@ namespace Paris.Tests
             {
                 Player player = StartCamp(i_game, Seasoned);
                 before = player.CurrentSave.m_playerPalette;
-                // Outfit colours, the next colour.
+                // Outfit colours, the next colour, picked.
                 TalkTo(i_game, player, "FashionDesigner");
-                Keys_(i_game, "SKD");
+                Keys_(i_game, "SKDK");
                 after = player.CurrentSave.m_playerPalette;
                 Keys_(i_game, "LLL");
             });
