@@ -350,6 +350,41 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void Spy_TheCompendiumNamesOnlyTheEnemiesThePlayerHasDefeated()
+        {
+            string defeatedName = null, otherName = null;
+            float defeatedCount = 0;
+            CompendiumInfo weakest = CompendiumData.COMPENDIUM_INFO.OrderBy(info => info.HP).First();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, s =>
+                {
+                    Seasoned(s);
+                    // Three of the weakest enemy defeated: the first entry of the list.
+                    s.Stats[(int)weakest.Stat].Reset();
+                    s.Stats[(int)weakest.Stat].Increment(3);
+                });
+                // Compendium.
+                TalkTo(i_game, player, "Spy");
+                Keys_(i_game, "K");
+                SpyMenu menu = (SpyMenu)CurrentMenu(player);
+                var name = (Paris.Menu.MenuTextControl)typeof(SpyMenu).GetField("m_enemyName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+                var count = (Paris.Menu.FloatTextControl)typeof(SpyMenu).GetField("m_enemyDefeatCount", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+                defeatedName = name.OverrideString == "" ? name.Text.ToString() : name.OverrideString;
+                defeatedCount = count.Value;
+                // The next one, never met.
+                Keys_(i_game, "S");
+                otherName = name.OverrideString;
+                Keys_(i_game, "LL");
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(weakest.Name.ToString(), defeatedName);
+            Assert.Equal(3, defeatedCount);
+            Assert.Equal(SpyMenu.UNKNOWN, otherName);
+        }
+
+        [Fact]
         public void RadioOperator_StaysHiddenWhileTheGameIsNotOwned()
         {
             HUDSubMenu menu = null;
