@@ -90,7 +90,8 @@ namespace Paris.Tests
             i_edit(save);
             save.RequestSave = true;
 
-            ContextManager.Singleton.SwitchToContext(MissionData.HQ_SCENE, 1, Color.Black, false, false, (BaseController)null);
+            // The way back to camp a mission or the character selection takes.
+            MissionData.GoToHQ(false);
             StepUntil(i_game, () => CampPlayer() != null && State(CampPlayer()) == "StateIdle");
             Steps(i_game, 30);
             return CampPlayer();
@@ -175,7 +176,7 @@ namespace Paris.Tests
                 StepUntil(i_game, () => (string)ms_nextContext.GetValue(ContextManager.Singleton) != "", 600);
                 next = (string)ms_nextContext.GetValue(ContextManager.Singleton);
                 // The mission scenes are another issue's: back to the camp before it loads.
-                ContextManager.Singleton.SwitchToContext(MissionData.HQ_SCENE, 1, Color.Black, false, false, (BaseController)null);
+                MissionData.GoToHQ(false);
                 StepUntil(i_game, () => CampPlayer() != null && State(CampPlayer()) == "StateIdle");
             });
 
@@ -337,15 +338,50 @@ namespace Paris.Tests
             {
                 Player player = StartCamp(i_game, Seasoned);
                 before = player.CurrentSave.m_playerPalette;
-                // Outfit colours, the next colour.
+                // Outfit colours, the next colour, picked.
                 TalkTo(i_game, player, "FashionDesigner");
-                Keys_(i_game, "SKD");
+                Keys_(i_game, "SKDK");
                 after = player.CurrentSave.m_playerPalette;
                 Keys_(i_game, "LLL");
             });
 
             Assert.Null(failure);
             Assert.NotEqual(before, after);
+        }
+
+        [Fact]
+        public void Spy_TheCompendiumNamesOnlyTheEnemiesThePlayerHasDefeated()
+        {
+            string defeatedName = null, otherName = null;
+            float defeatedCount = 0;
+            CompendiumInfo weakest = CompendiumData.COMPENDIUM_INFO.OrderBy(info => info.HP).First();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, s =>
+                {
+                    Seasoned(s);
+                    // Three of the weakest enemy defeated: the first entry of the list.
+                    s.Stats[(int)weakest.Stat].Reset();
+                    s.Stats[(int)weakest.Stat].Increment(3);
+                });
+                // Compendium.
+                TalkTo(i_game, player, "Spy");
+                Keys_(i_game, "K");
+                SpyMenu menu = (SpyMenu)CurrentMenu(player);
+                var name = (Paris.Menu.MenuTextControl)typeof(SpyMenu).GetField("m_enemyName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+                var count = (Paris.Menu.FloatTextControl)typeof(SpyMenu).GetField("m_enemyDefeatCount", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+                defeatedName = name.OverrideString == "" ? name.Text.ToString() : name.OverrideString;
+                defeatedCount = count.Value;
+                // The next one, never met.
+                Keys_(i_game, "S");
+                otherName = name.OverrideString;
+                Keys_(i_game, "LL");
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(weakest.Name.ToString(), defeatedName);
+            Assert.Equal(3, defeatedCount);
+            Assert.Equal(SpyMenu.UNKNOWN, otherName);
         }
 
         [Fact]
