@@ -168,6 +168,37 @@ namespace Paris.Tests
             return Field<FloatTextControl>(i_report, i_sControl).Value;
         }
 
+        private class Played
+        {
+            public bool Completed;
+            public MissionReport Report;
+            public string Camp;
+            public float Reward(string i_sControl) { return ReportValue(Report, i_sControl); }
+        }
+
+        /// <summary>
+        /// The mission started from the camp, played by the given action, then its report
+        /// confirmed back to the camp.
+        /// </summary>
+        private static Played Play(int i_iRank, int i_iMission, Action<RunningGame.SteppedGame, Player, MissionInfo> i_play)
+        {
+            var played = new Played();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartMission(i_game, i_iRank, i_iMission);
+                MissionInfo mission = MissionData.CurrentMission;
+                i_play(i_game, player, mission);
+                played.Completed = mission.MainMission.Completed;
+                played.Report = ReportAndBackToCamp(i_game, player);
+                played.Camp = RunningGame.Current();
+            });
+            Assert.Null(failure);
+            Assert.True(played.Completed);
+            Assert.NotNull(played.Report);
+            Assert.Equal(MissionData.HQ_SCENE, played.Camp);
+            return played;
+        }
+
         /// <summary>What in the active scene the objective looks up, or why it can't be met there.</summary>
         private static string Unmet(MissionType i_objective)
         {
@@ -345,6 +376,55 @@ namespace Paris.Tests
             Assert.Equal(150.0f + 150.0f, ReportValue(report, "m_submissionsReward"));
             Assert.Equal(moneyBefore + ReportValue(report, "m_totalReward"), moneyAfter);
             Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_RescueEndsWhenTheHostageIsShotFree()
+        {
+            // Recruit 2, Torture Cabin: free the hostage; the secret gold coin on the way.
+            Played played = Play(0, 2, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed));
+            Assert.Equal(500.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_AssassinationEndsWhenEveryTargetIsDead()
+        {
+            // Recruit 5, Snipers Spotted: kill the 8 snipers.
+            Played played = Play(0, 5, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed, 180.0f));
+            Assert.Equal(800.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_ExterminationEndsWhenTheZoneIsCleared()
+        {
+            // Recruit 8, Spelunker: clear the Underground Passage.
+            Played played = Play(0, 8, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed, 180.0f));
+            Assert.Equal(800.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_SabotageEndsWhenTheTargetIsBroken()
+        {
+            // Major 2, The Stone Gate: break the stone gate.
+            Played played = Play(6, 2, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed, 180.0f));
+            Assert.Equal(3400.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_CaptureEndsWhenTheTargetIsStunned()
+        {
+            // Private 7, Under Siege: the hostile cook, stunned as a shock grenade stuns what it hits.
+            Played played = Play(1, 7, (i_game, i_player, i_mission) =>
+            {
+                Type target = ((MissionCapture)i_mission.MainMission).EnemyType;
+                Scene2d.Active.GetGameObjectsOfType<Enemy>().First(e => e.GetType() == target).Stun(5.0f);
+                StepUntil(i_game, () => i_mission.MainMission.Completed, 1.0f);
+            });
+            Assert.Equal(600.0f, played.Reward("m_missionReward"));
         }
     }
 }
