@@ -15,9 +15,12 @@ using Paris.Game.Mission.MissionTypes;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.Controller;
 using Paris.Menu;
+using Paris.Engine.Messaging;
 using Paris.Engine.Save;
 using Paris.Engine.System;
 using Paris.Game;
+using Paris.Engine.Scene.HUD;
+using Paris.Game.HUD;
 using Paris.Game.HUD.SubMenu;
 using Paris.System.FSM;
 using Xunit;
@@ -425,6 +428,87 @@ namespace Paris.Tests
                 StepUntil(i_game, () => i_mission.MainMission.Completed, 1.0f);
             });
             Assert.Equal(600.0f, played.Reward("m_missionReward"));
+        }
+
+        private static readonly FieldInfo ms_hudFsm = typeof(GameHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        [Fact]
+        public void Missions_TimeRunningOutFailsTheMissionAndSendsThePlayerToCamp()
+        {
+            var hudStates = new List<string>();
+            bool timeUp = false, completed = true;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Lieutenant 5, Powerhouse Alpha: 300 s to reach the zone; the player stands still.
+                StartMission(i_game, 4, 5);
+                MissionInfo mission = MissionData.CurrentMission;
+                for (int frame = 0; frame < 6000 && RunningGame.Current() != MissionData.HQ_SCENE; ++frame)
+                {
+                    i_game.Step(0.1f);
+                    timeUp |= mission.TimeUp;
+                    if (Scene2d.Active != null && Scene2d.Active.HUD is MainHUD)
+                    {
+                        string state = ((FSM)ms_hudFsm.GetValue(Scene2d.Active.HUD)).CurrentStateName;
+                        if (hudStates.LastOrDefault() != state)
+                            hudStates.Add(state);
+                    }
+                }
+                completed = mission.MainMission.Completed;
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(timeUp);
+            Assert.False(completed);
+            Assert.Contains("StateShowFailure", hudStates);
+            Assert.Contains("StateMissionFailed", hudStates);
+            Assert.DoesNotContain("StateShowMissionReport", hudStates);
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_AbandoningReturnsToCamp()
+        {
+            bool completed = true;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartMission(i_game, 4, 5);
+                MissionInfo mission = MissionData.CurrentMission;
+                // Yes on the in-level menu's abandon warning (the operator's call) says this.
+                MessageSystem.Singleton.SendMessage(player.PersonalHUD, (int)MessageType.QuitMission, null, true, true);
+                StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE);
+                completed = mission.MainMission.Completed;
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.False(completed);
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_TheHuntingGroundsLoadFromTheCamp()
+        {
+            string hunting = null;
+            Scene2d.LevelType type = Scene2d.LevelType.None;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                StartMission(i_game, 4, 5);
+                GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
+                MissionData.GoToHQ(false);
+                StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && Scene2d.Active.Ready);
+                MissionData.UpdateCurrentHuntingGround();
+                MissionData.GoToHuntingGrounds();
+                StepUntil(i_game, () => RunningGame.Current() != null && RunningGame.Current() != MissionData.HQ_SCENE && Scene2d.Active.Ready && SpawnedPlayer() != null);
+                hunting = RunningGame.Current();
+                type = Scene2d.Active.TypeOfLevel;
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(MissionData.JUNGLE_LEVELS[0], hunting);
+            Assert.Equal(Scene2d.LevelType.HuntingGrounds, type);
         }
     }
 }
