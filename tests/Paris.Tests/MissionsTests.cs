@@ -249,20 +249,13 @@ namespace Paris.Tests
                 missions.Add(MissionData.INTRO_LEVEL);
                 var paths = missions.Select(m => "2d\\Level\\Scene2d\\" + Field<string>(m, "m_sSceneName")).ToList();
                 paths.AddRange(MissionData.JUNGLE_LEVELS);
+                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 for (int i = 0; i < paths.Count; ++i)
                 {
-                    Scene2d scene;
+                    var before = open.ToList();
                     try
                     {
-                        scene = ContextManager.Singleton.LoadContent<Scene2d>(paths[i]);
-                    }
-                    catch (Exception e)
-                    {
-                        unmet.Add(paths[i] + ": " + e.Message);
-                        continue;
-                    }
-                    try
-                    {
+                        Scene2d scene = ContextManager.Singleton.LoadContent<Scene2d>(paths[i]);
                         Assert.Same(scene, Scene2d.Active);
                         scenes.Add(paths[i]);
                         if (scene.Playfield == null || scene.GetGameObject2dByName("PlayerSpawner") == null || scene.GetGameObject2dByName("ExtractionZone") == null && i < missions.Count)
@@ -280,12 +273,19 @@ namespace Paris.Tests
                             }
                         }
                     }
+                    catch (Exception e)
+                    {
+                        unmet.Add(paths[i] + ": " + e.Message);
+                    }
                     finally
                     {
-                        foreach (GameObjectLayer.GameObjectData data in scene.GameObject2dList)
-                            data.m_gameObject.Unregister();
-                        var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                        open.Remove(scene);
+                        // Out of the open scenes and the registry again: the game goes on in its own scene.
+                        foreach (Scene2d loaded in open.Except(before).ToList())
+                        {
+                            foreach (GameObjectLayer.GameObjectData data in loaded.GameObject2dList.Where(d => d.m_gameObject != null))
+                                data.m_gameObject.Unregister();
+                            open.Remove(loaded);
+                        }
                     }
                 }
             });
