@@ -55,9 +55,9 @@ namespace Paris.Tests
 
         /// <summary>
         /// The keyboard player's character (bound and written as the character selection does),
-        /// sent by the Colonel's own call into the given mission; back when the player stands in it.
+        /// in the camp.
         /// </summary>
-        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        private static void ToCamp(RunningGame.SteppedGame i_game)
         {
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
             PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
@@ -71,18 +71,26 @@ namespace Paris.Tests
                 save.RequestSave = true;
             }
             MissionData.OnIntro = false;
-            // The Colonel is in the camp.
             if (RunningGame.Current() != MissionData.HQ_SCENE)
             {
                 GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
                 MissionData.GoToHQ(false);
                 StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && Scene2d.Active != null && Scene2d.Active.Ready);
             }
+        }
+
+        /// <summary>
+        /// From the camp, the mission as the Colonel's menu sets it, then started as the player's
+        /// ready-up starts it; back when the player stands in it.
+        /// </summary>
+        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        {
+            ToCamp(i_game);
             GameInfo.Singleton.CurrentMissionRank = i_iRank;
             GameInfo.Singleton.CurrentMission = i_iMission;
             MissionInfo mission = MissionData.CurrentMission;
             string scene = "2d\\Level\\Scene2d\\" + Field<string>(mission, "m_sSceneName");
-            mission.GoToMission();
+            MessageSystem.Singleton.SendMessage(SpawnedPlayer(), (int)MessageType.StartingMission, null, true, true);
             StepUntil(i_game, () => RunningGame.Current() == scene && Scene2d.Active != null && Scene2d.Active.Ready
                                     && SpawnedPlayer() != null && State(SpawnedPlayer()) == "StateIdle");
             return RunningGame.Current() == scene ? SpawnedPlayer() : null;
@@ -245,6 +253,8 @@ namespace Paris.Tests
             var scenes = new List<string>();
             Exception failure = RunningGame.Run(i_game =>
             {
+                // From the camp, whose objects share no Id with a mission's.
+                ToCamp(i_game);
                 var missions = MissionData.MISSION_INFO.Where(rank => rank != null).SelectMany(rank => rank).ToList();
                 missions.Add(MissionData.INTRO_LEVEL);
                 var paths = missions.Select(m => "2d\\Level\\Scene2d\\" + Field<string>(m, "m_sSceneName")).ToList();
@@ -495,12 +505,11 @@ namespace Paris.Tests
             Scene2d.LevelType type = Scene2d.LevelType.None;
             Exception failure = RunningGame.Run(i_game =>
             {
-                StartMission(i_game, 4, 5);
+                ToCamp(i_game);
+                // The recon, as the player's ready-up starts it on its own.
                 GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
-                MissionData.GoToHQ(false);
-                StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && Scene2d.Active.Ready);
                 MissionData.UpdateCurrentHuntingGround();
-                MissionData.GoToHuntingGrounds();
+                MessageSystem.Singleton.SendMessage(SpawnedPlayer(), (int)MessageType.StartingMission, null, true, true);
                 StepUntil(i_game, () => RunningGame.Current() != null && RunningGame.Current() != MissionData.HQ_SCENE && Scene2d.Active.Ready && SpawnedPlayer() != null);
                 hunting = RunningGame.Current();
                 type = Scene2d.Active.TypeOfLevel;
