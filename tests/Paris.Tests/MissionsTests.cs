@@ -15,9 +15,12 @@ using Paris.Game.Mission.MissionTypes;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.Controller;
 using Paris.Menu;
+using Paris.Engine.Messaging;
 using Paris.Engine.Save;
 using Paris.Engine.System;
 using Paris.Game;
+using Paris.Engine.Scene.HUD;
+using Paris.Game.HUD;
 using Paris.Game.HUD.SubMenu;
 using Paris.System.FSM;
 using Xunit;
@@ -52,9 +55,9 @@ namespace Paris.Tests
 
         /// <summary>
         /// The keyboard player's character (bound and written as the character selection does),
-        /// sent by the Colonel's own call into the given mission; back when the player stands in it.
+        /// in the camp.
         /// </summary>
-        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        private static void ToCamp(RunningGame.SteppedGame i_game)
         {
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
             PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
@@ -68,18 +71,26 @@ namespace Paris.Tests
                 save.RequestSave = true;
             }
             MissionData.OnIntro = false;
-            // The Colonel is in the camp.
             if (RunningGame.Current() != MissionData.HQ_SCENE)
             {
                 GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
                 MissionData.GoToHQ(false);
                 StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && Scene2d.Active != null && Scene2d.Active.Ready);
             }
+        }
+
+        /// <summary>
+        /// From the camp, the mission as the Colonel's menu sets it, then started as the player's
+        /// ready-up starts it; back when the player stands in it.
+        /// </summary>
+        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        {
+            ToCamp(i_game);
             GameInfo.Singleton.CurrentMissionRank = i_iRank;
             GameInfo.Singleton.CurrentMission = i_iMission;
             MissionInfo mission = MissionData.CurrentMission;
             string scene = "2d\\Level\\Scene2d\\" + Field<string>(mission, "m_sSceneName");
-            mission.GoToMission();
+            MessageSystem.Singleton.SendMessage(SpawnedPlayer(), (int)MessageType.StartingMission, null, true, true);
             StepUntil(i_game, () => RunningGame.Current() == scene && Scene2d.Active != null && Scene2d.Active.Ready
                                     && SpawnedPlayer() != null && State(SpawnedPlayer()) == "StateIdle");
             return RunningGame.Current() == scene ? SpawnedPlayer() : null;
@@ -168,6 +179,37 @@ namespace Paris.Tests
             return Field<FloatTextControl>(i_report, i_sControl).Value;
         }
 
+        private class Played
+        {
+            public bool Completed;
+            public MissionReport Report;
+            public string Camp;
+            public float Reward(string i_sControl) { return ReportValue(Report, i_sControl); }
+        }
+
+        /// <summary>
+        /// The mission started from the camp, played by the given action, then its report
+        /// confirmed back to the camp.
+        /// </summary>
+        private static Played Play(int i_iRank, int i_iMission, Action<RunningGame.SteppedGame, Player, MissionInfo> i_play)
+        {
+            var played = new Played();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartMission(i_game, i_iRank, i_iMission);
+                MissionInfo mission = MissionData.CurrentMission;
+                i_play(i_game, player, mission);
+                played.Completed = mission.MainMission.Completed;
+                played.Report = ReportAndBackToCamp(i_game, player);
+                played.Camp = RunningGame.Current();
+            });
+            Assert.Null(failure);
+            Assert.True(played.Completed);
+            Assert.NotNull(played.Report);
+            Assert.Equal(MissionData.HQ_SCENE, played.Camp);
+            return played;
+        }
+
         /// <summary>What in the active scene the objective looks up, or why it can't be met there.</summary>
         private static string Unmet(MissionType i_objective)
         {
@@ -211,24 +253,19 @@ namespace Paris.Tests
             var scenes = new List<string>();
             Exception failure = RunningGame.Run(i_game =>
             {
+                // From the camp, whose objects share no Id with a mission's.
+                ToCamp(i_game);
                 var missions = MissionData.MISSION_INFO.Where(rank => rank != null).SelectMany(rank => rank).ToList();
                 missions.Add(MissionData.INTRO_LEVEL);
                 var paths = missions.Select(m => "2d\\Level\\Scene2d\\" + Field<string>(m, "m_sSceneName")).ToList();
                 paths.AddRange(MissionData.JUNGLE_LEVELS);
+                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
                 for (int i = 0; i < paths.Count; ++i)
                 {
-                    Scene2d scene;
+                    var before = open.ToList();
                     try
                     {
-                        scene = ContextManager.Singleton.LoadContent<Scene2d>(paths[i]);
-                    }
-                    catch (Exception e)
-                    {
-                        unmet.Add(paths[i] + ": " + e.Message);
-                        continue;
-                    }
-                    try
-                    {
+                        Scene2d scene = ContextManager.Singleton.LoadContent<Scene2d>(paths[i]);
                         Assert.Same(scene, Scene2d.Active);
                         scenes.Add(paths[i]);
                         if (scene.Playfield == null || scene.GetGameObject2dByName("PlayerSpawner") == null || scene.GetGameObject2dByName("ExtractionZone") == null && i < missions.Count)
@@ -246,12 +283,19 @@ namespace Paris.Tests
                             }
                         }
                     }
+                    catch (Exception e)
+                    {
+                        unmet.Add(paths[i] + ": " + e.Message);
+                    }
                     finally
                     {
-                        foreach (GameObjectLayer.GameObjectData data in scene.GameObject2dList)
-                            data.m_gameObject.Unregister();
-                        var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                        open.Remove(scene);
+                        // Out of the open scenes and the registry again: the game goes on in its own scene.
+                        foreach (Scene2d loaded in open.Except(before).ToList())
+                        {
+                            foreach (GameObjectLayer.GameObjectData data in loaded.GameObject2dList.Where(d => d.m_gameObject != null))
+                                data.m_gameObject.Unregister();
+                            open.Remove(loaded);
+                        }
                     }
                 }
             });
@@ -345,6 +389,135 @@ namespace Paris.Tests
             Assert.Equal(150.0f + 150.0f, ReportValue(report, "m_submissionsReward"));
             Assert.Equal(moneyBefore + ReportValue(report, "m_totalReward"), moneyAfter);
             Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_RescueEndsWhenTheHostageIsShotFree()
+        {
+            // Recruit 2, Torture Cabin: free the hostage; the secret gold coin on the way.
+            Played played = Play(0, 2, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed));
+            Assert.Equal(500.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_AssassinationEndsWhenEveryTargetIsDead()
+        {
+            // Recruit 5, Snipers Spotted: kill the 8 snipers.
+            Played played = Play(0, 5, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed, 180.0f));
+            Assert.Equal(800.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_ExterminationEndsWhenTheZoneIsCleared()
+        {
+            // Recruit 8, Spelunker: clear the Underground Passage.
+            Played played = Play(0, 8, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed, 180.0f));
+            Assert.Equal(800.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_SabotageEndsWhenTheTargetIsBroken()
+        {
+            // Major 2, The Stone Gate: break the stone gate.
+            Played played = Play(6, 2, (i_game, i_player, i_mission) =>
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed, 180.0f));
+            Assert.Equal(3400.0f, played.Reward("m_missionReward"));
+        }
+
+        [Fact]
+        public void Missions_CaptureEndsWhenTheTargetIsStunned()
+        {
+            // Private 7, Under Siege: the hostile cook, stunned as a shock grenade stuns what it hits.
+            Played played = Play(1, 7, (i_game, i_player, i_mission) =>
+            {
+                Type target = ((MissionCapture)i_mission.MainMission).EnemyType;
+                Scene2d.Active.GetGameObjectsOfType<Enemy>().First(e => e.GetType() == target).Stun(5.0f);
+                StepUntil(i_game, () => i_mission.MainMission.Completed, 1.0f);
+            });
+            Assert.Equal(600.0f, played.Reward("m_missionReward"));
+        }
+
+        private static readonly FieldInfo ms_hudFsm = typeof(GameHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        [Fact]
+        public void Missions_TimeRunningOutFailsTheMissionAndSendsThePlayerToCamp()
+        {
+            var hudStates = new List<string>();
+            bool timeUp = false, completed = true;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Lieutenant 5, Powerhouse Alpha: 300 s to reach the zone; the player stands still.
+                StartMission(i_game, 4, 5);
+                MissionInfo mission = MissionData.CurrentMission;
+                for (int frame = 0; frame < 6000 && RunningGame.Current() != MissionData.HQ_SCENE; ++frame)
+                {
+                    i_game.Step(0.1f);
+                    timeUp |= mission.TimeUp;
+                    if (Scene2d.Active != null && Scene2d.Active.HUD is MainHUD)
+                    {
+                        string state = ((FSM)ms_hudFsm.GetValue(Scene2d.Active.HUD)).CurrentStateName;
+                        if (hudStates.LastOrDefault() != state)
+                            hudStates.Add(state);
+                    }
+                }
+                completed = mission.MainMission.Completed;
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(timeUp);
+            Assert.False(completed);
+            Assert.Contains("StateShowFailure", hudStates);
+            Assert.Contains("StateMissionFailed", hudStates);
+            Assert.DoesNotContain("StateShowMissionReport", hudStates);
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_AbandoningReturnsToCamp()
+        {
+            bool completed = true;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartMission(i_game, 4, 5);
+                MissionInfo mission = MissionData.CurrentMission;
+                // Yes on the in-level menu's abandon warning (the operator's call) says this.
+                MessageSystem.Singleton.SendMessage(player.PersonalHUD, (int)MessageType.QuitMission, null, true, true);
+                StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE);
+                completed = mission.MainMission.Completed;
+                camp = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.False(completed);
+            Assert.Equal(MissionData.HQ_SCENE, camp);
+        }
+
+        [Fact]
+        public void Missions_TheHuntingGroundsLoadFromTheCamp()
+        {
+            string hunting = null;
+            Scene2d.LevelType type = Scene2d.LevelType.None;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                ToCamp(i_game);
+                // The recon, as the player's ready-up starts it on its own.
+                GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
+                MissionData.UpdateCurrentHuntingGround();
+                MessageSystem.Singleton.SendMessage(SpawnedPlayer(), (int)MessageType.StartingMission, null, true, true);
+                StepUntil(i_game, () => RunningGame.Current() != null && RunningGame.Current() != MissionData.HQ_SCENE && Scene2d.Active.Ready && SpawnedPlayer() != null);
+                hunting = RunningGame.Current();
+                type = Scene2d.Active.TypeOfLevel;
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(MissionData.JUNGLE_LEVELS[0], hunting);
+            Assert.Equal(Scene2d.LevelType.HuntingGrounds, type);
         }
     }
 }
