@@ -156,5 +156,33 @@ namespace Paris.Tests
             Assert.True(pickedUp);
             Assert.Contains(dropped, i => i == ItemType.Fabric || i == ItemType.RustyBolt || i == ItemType.Supplies);
         }
+
+        [Fact]
+        public void Patrol_ShootsAtThePlayerAndItsBulletsHurtHim()
+        {
+            bool enemyBulletFlew = false;
+            int hpBefore = 0, hpAfter = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                // Walk on a bit, so that the patrol, which looks to its right, stands behind.
+                Hold(i_game, Keys.D, 90);
+                player.HP = player.MaxHP;
+                hpBefore = player.HP;
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position - new Vector3(140, 0, 0));
+                StepUntil(i_game, () =>
+                {
+                    enemyBulletFlew |= Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Projectile>()
+                        .Any(b => b.Active && b.GetAttackBoxDamageInfo() != null && b.GetAttackBoxDamageInfo().Owner == patrol);
+                    return player.HP < hpBefore;
+                }, 900);
+                hpAfter = player.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(enemyBulletFlew);
+            Assert.True(hpAfter < hpBefore);
+        }
     }
 }
