@@ -184,5 +184,56 @@ namespace Paris.Tests
             Assert.True(enemyBulletFlew);
             Assert.True(hpAfter < hpBefore);
         }
+
+        [Fact]
+        public void Hazard_HurtsThePlayerStandingInIt()
+        {
+            int hpBefore = 0, hpAfter = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                StepUntil(i_game, () => false, 120);
+                player.HP = player.MaxHP;
+                hpBefore = player.HP;
+                GameObject2d hazard = Spawn("Objects\\Hazard", player.Position);
+                StepUntil(i_game, () => player.HP < hpBefore, 120);
+                hpAfter = player.HP;
+                hazard.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(hpAfter < hpBefore);
+        }
+
+        [Fact]
+        public void DogTank_ShotGoesThroughItsAttacksToItsDeath()
+        {
+            var states = new List<string>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var boss = (Boss)Spawn("Enemy\\DogTank", Ahead(player, 100));
+                for (int frame = 0; frame < 2400 && !boss.IsDead; ++frame)
+                {
+                    // The test is about the boss's course, not the player's survival.
+                    player.HP = player.MaxHP;
+                    if (!RunningGame.PressedKeys().Remove(Keys.J))
+                        RunningGame.PressedKeys().Add(Keys.J);
+                    i_game.Step(STEP);
+                    if (states.LastOrDefault() != State(boss))
+                        states.Add(State(boss));
+                }
+                RunningGame.PressedKeys().Remove(Keys.J);
+                dead = boss.IsDead;
+                boss.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateAppear", states.First());
+            Assert.Contains(states, s => s != "StateAppear" && s != "StateIdle" && s != "StateDead");
+            Assert.Equal("StateDead", states.Last());
+            Assert.True(dead);
+        }
     }
 }

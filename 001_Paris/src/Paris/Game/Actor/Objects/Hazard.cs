@@ -55,7 +55,7 @@ namespace Paris.Game.Actor.Objects {
         /// </summary>
         /// <returns>AttackBox Type</returns>
         public override CollisionMask GetAttackBoxType() {
-            return CollisionMask.ENEMY;
+            return CollisionMask.PLAYER;
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace Paris.Game.Actor.Objects
             }
         }
 
-        public override CollisionMask GetAttackBoxType() { return mWasInReach ? CollisionMask.ENEMY : CollisionMask.NONE; }
+        public override CollisionMask GetAttackBoxType() { return mWasInReach ? CollisionMask.PLAYER : CollisionMask.NONE; }
 
         public override Rectangle GetAttackBox()
         {
