@@ -235,5 +235,32 @@ namespace Paris.Tests
             Assert.Equal("StateDead", states.Last());
             Assert.True(dead);
         }
+
+        [Fact]
+        public void Knife_MeleeOnThePatrolAtHandKillsIt()
+        {
+            bool attacked = false;
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 24));
+                // One press of the melee key: the blade is out on frames 3 to 6 of the swing.
+                RunningGame.PressedKeys().Add(Keys.I);
+                i_game.Step(STEP);
+                RunningGame.PressedKeys().Remove(Keys.I);
+                StepUntil(i_game, () =>
+                {
+                    attacked |= player.IsMeleeAttacking;
+                    return patrol.HP <= 0 || (attacked && !player.IsMeleeAttacking);
+                }, 240);
+                hp = patrol.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(attacked);
+            Assert.Equal(0, hp);
+        }
     }
 }
