@@ -262,5 +262,67 @@ namespace Paris.Tests
             Assert.True(attacked);
             Assert.Equal(0, hp);
         }
+
+        /// <summary>
+        /// The item in the given equipped slot (as the loadout puts it there), selected with its
+        /// slot key and used with the shoot key.
+        /// </summary>
+        private static void UseItem(RunningGame.SteppedGame i_game, Player i_player, int i_iSlot, ItemType i_item)
+        {
+            i_player.Invntry.EquippedItems[i_iSlot].ItmType = i_item;
+            i_player.Invntry.EquippedItems[i_iSlot].QTY = 3;
+            i_player.Invntry.ItemQty[(int)i_item] = 3;
+            StepUntil(i_game, () => !i_player.IsMeleeAttacking && State(i_player) == "StateIdle", 600);
+            Tap(i_game, i_iSlot == 0 ? Keys.C : Keys.V, 2, () => false);
+            Tap(i_game, Keys.J, 2, () => false);
+        }
+
+        [Fact]
+        public void Grenade_ThrownExplodesOnThePatrolAhead()
+        {
+            bool thrown = false;
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 48));
+                UseItem(i_game, player, 0, ItemType.GrenadeItem);
+                StepUntil(i_game, () =>
+                {
+                    thrown |= Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Grenade>().Any(g => g.Active);
+                    return patrol.HP <= 0;
+                }, 300);
+                hp = patrol.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(thrown);
+            Assert.Equal(0, hp);
+        }
+
+        [Fact]
+        public void C4_SetThenSetOffKillsThePatrolBeside()
+        {
+            bool set = false;
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 40));
+                UseItem(i_game, player, 1, ItemType.C4Item);
+                StepUntil(i_game, () => State(player) == "StateIdle" && Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active && State(c) == "StateIdle"), 120);
+                set = Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active);
+                // The same item again sets off the charge that is down.
+                Tap(i_game, Keys.J, 2, () => false);
+                StepUntil(i_game, () => patrol.HP <= 0, 300);
+                hp = patrol.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(set);
+            Assert.Equal(0, hp);
+        }
     }
 }
