@@ -184,6 +184,7 @@ namespace Paris.Tests
             public bool Completed;
             public MissionReport Report;
             public string Camp;
+            public float Money;
             public float Reward(string i_sControl) { return ReportValue(Report, i_sControl); }
         }
 
@@ -202,6 +203,7 @@ namespace Paris.Tests
                 played.Completed = mission.MainMission.Completed;
                 played.Report = ReportAndBackToCamp(i_game, player);
                 played.Camp = RunningGame.Current();
+                played.Money = player.Invntry.Money;
             });
             Assert.Null(failure);
             Assert.True(played.Completed);
@@ -309,86 +311,45 @@ namespace Paris.Tests
         [Fact]
         public void Missions_InfiltrateEndsWhenThePlayerReachesTheZone()
         {
-            MissionReport report = null;
-            bool completed = false;
-            string camp = null;
-            Exception failure = RunningGame.Run(i_game =>
-            {
-                // Lieutenant 5, Powerhouse Alpha: reach the extraction zone.
-                Player player = StartMission(i_game, 4, 5);
-                MissionInfo mission = MissionData.CurrentMission;
-                HoldUntil(i_game, Keys.D, () => mission.MainMission.Completed, 90.0f);
-                completed = mission.MainMission.Completed;
-                report = ReportAndBackToCamp(i_game, player);
-                camp = RunningGame.Current();
-            });
-
-            Assert.Null(failure);
-            Assert.True(completed);
-            Assert.NotNull(report);
-            Assert.Equal(2600.0f, ReportValue(report, "m_missionReward"));
-            Assert.Equal(MissionData.HQ_SCENE, camp);
+            // Lieutenant 5, Powerhouse Alpha: reach the extraction zone.
+            Played played = Play(4, 5, (i_game, i_player, i_mission) =>
+                HoldUntil(i_game, Keys.D, () => i_mission.MainMission.Completed, 90.0f));
+            Assert.Equal(2600.0f, played.Reward("m_missionReward"));
         }
 
         [Fact]
         public void Missions_RendezVousEndsWhenThePlayerIsDoneTalkingToTheNPC()
         {
-            MissionReport report = null;
-            bool completed = false;
-            string camp = null;
-            Exception failure = RunningGame.Run(i_game =>
+            // Recruit 6, The Biologist: talk to the NPC with the mission's Id, through to the end.
+            Played played = Play(0, 6, (i_game, i_player, i_mission) =>
             {
-                // Recruit 6, The Biologist: talk to the NPC with the mission's Id.
-                Player player = StartMission(i_game, 0, 6);
-                MissionInfo mission = MissionData.CurrentMission;
-                HoldUntil(i_game, Keys.D, () => Field<object>(player, "m_npcInRange") != null);
+                HoldUntil(i_game, Keys.D, () => Field<object>(i_player, "m_npcInRange") != null);
                 Tap(i_game, Keys.J);
-                for (int frame = 0; frame < 600 && !mission.MainMission.Completed; frame += 10)
+                for (int frame = 0; frame < 600 && !i_mission.MainMission.Completed; frame += 10)
                 {
                     Tap(i_game, Keys.K);
                     StepUntil(i_game, () => false, 8 * STEP);
                 }
-                completed = mission.MainMission.Completed;
-                report = ReportAndBackToCamp(i_game, player);
-                camp = RunningGame.Current();
             });
-
-            Assert.Null(failure);
-            Assert.True(completed);
-            Assert.NotNull(report);
-            Assert.Equal(500.0f, ReportValue(report, "m_missionReward"));
-            Assert.Equal(MissionData.HQ_SCENE, camp);
+            Assert.Equal(500.0f, played.Reward("m_missionReward"));
         }
 
         [Fact]
         public void Missions_GatheringEndsWithTheItemsPickedUpAndPaysForTheSideObjectives()
         {
-            MissionReport report = null;
-            bool completed = false, sideCompleted = false;
-            float moneyBefore = 0, moneyAfter = 0;
-            string camp = null;
-            Exception failure = RunningGame.Run(i_game =>
+            bool sideCompleted = false;
+            float moneyBefore = 0;
+            // Recruit 3, Raw Materials: 10 lead from the crates; 4 wood and 2 glass on the side.
+            Played played = Play(0, 3, (i_game, i_player, i_mission) =>
             {
-                // Recruit 3, Raw Materials: 10 lead from the crates; 4 wood and 2 glass on the side.
-                Player player = StartMission(i_game, 0, 3);
-                MissionInfo mission = MissionData.CurrentMission;
-                moneyBefore = player.Invntry.Money;
-                FightRightUntil(i_game, player, () => mission.MainMission.Completed);
-                completed = mission.MainMission.Completed;
-                sideCompleted = mission.SecondaryMissions.All(m => m.Completed);
-                report = ReportAndBackToCamp(i_game, player);
-                moneyAfter = player.Invntry.Money;
-                camp = RunningGame.Current();
+                moneyBefore = i_player.Invntry.Money;
+                FightRightUntil(i_game, i_player, () => i_mission.MainMission.Completed);
+                sideCompleted = i_mission.SecondaryMissions.All(m => m.Completed);
             });
-
-            Assert.Null(failure);
-            Assert.True(completed);
             Assert.True(sideCompleted);
-            Assert.NotNull(report);
-            Assert.Equal(650.0f, ReportValue(report, "m_missionReward"));
-            Assert.Equal(150.0f + 150.0f, ReportValue(report, "m_submissionsReward"));
-            Assert.Equal(moneyBefore + ReportValue(report, "m_totalReward"), moneyAfter);
-            Assert.Equal(MissionData.HQ_SCENE, camp);
+            Assert.Equal(650.0f, played.Reward("m_missionReward"));
+            Assert.Equal(150.0f + 150.0f, played.Reward("m_submissionsReward"));
+            Assert.Equal(moneyBefore + played.Reward("m_totalReward"), played.Money);
         }
 
         [Fact]
