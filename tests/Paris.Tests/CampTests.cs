@@ -338,9 +338,9 @@ namespace Paris.Tests
             {
                 Player player = StartCamp(i_game, Seasoned);
                 before = player.CurrentSave.m_playerPalette;
-                // Outfit colours, the next colour, picked.
+                // Outfit colours, the next colour (browsing applies it).
                 TalkTo(i_game, player, "FashionDesigner");
-                Keys_(i_game, "SKDK");
+                Keys_(i_game, "SKD");
                 after = player.CurrentSave.m_playerPalette;
                 Keys_(i_game, "LLL");
             });
