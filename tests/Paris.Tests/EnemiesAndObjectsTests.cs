@@ -156,5 +156,173 @@ namespace Paris.Tests
             Assert.True(pickedUp);
             Assert.Contains(dropped, i => i == ItemType.Fabric || i == ItemType.RustyBolt || i == ItemType.Supplies);
         }
+
+        [Fact]
+        public void Patrol_ShootsAtThePlayerAndItsBulletsHurtHim()
+        {
+            bool enemyBulletFlew = false;
+            int hpBefore = 0, hpAfter = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                // Walk on a bit, so that the patrol, which looks to its right, stands behind.
+                Hold(i_game, Keys.D, 90);
+                player.HP = player.MaxHP;
+                hpBefore = player.HP;
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position - new Vector3(140, 0, 0));
+                StepUntil(i_game, () =>
+                {
+                    enemyBulletFlew |= Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Projectile>()
+                        .Any(b => b.Active && b.GetAttackBoxDamageInfo() != null && b.GetAttackBoxDamageInfo().Owner == patrol);
+                    return player.HP < hpBefore;
+                }, 900);
+                hpAfter = player.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(enemyBulletFlew);
+            Assert.True(hpAfter < hpBefore);
+        }
+
+        [Fact]
+        public void Hazard_HurtsThePlayerStandingInIt()
+        {
+            int hpBefore = 0, hpAfter = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                StepUntil(i_game, () => false, 120);
+                player.HP = player.MaxHP;
+                hpBefore = player.HP;
+                GameObject2d hazard = Spawn("Objects\\Hazard", player.Position);
+                StepUntil(i_game, () => player.HP < hpBefore, 120);
+                hpAfter = player.HP;
+                hazard.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(hpAfter < hpBefore);
+        }
+
+        [Fact]
+        public void DogTank_ShotGoesThroughItsAttacksToItsDeath()
+        {
+            var states = new List<string>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var boss = (Boss)Spawn("Enemy\\DogTank", Ahead(player, 100));
+                for (int frame = 0; frame < 2400 && !boss.IsDead; ++frame)
+                {
+                    // The test is about the boss's course, not the player's survival.
+                    player.HP = player.MaxHP;
+                    if (!RunningGame.PressedKeys().Remove(Keys.J))
+                        RunningGame.PressedKeys().Add(Keys.J);
+                    i_game.Step(STEP);
+                    if (states.LastOrDefault() != State(boss))
+                        states.Add(State(boss));
+                }
+                RunningGame.PressedKeys().Remove(Keys.J);
+                dead = boss.IsDead;
+                boss.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateAppear", states.First());
+            Assert.Contains(states, s => s != "StateAppear" && s != "StateIdle" && s != "StateDead");
+            Assert.Equal("StateDead", states.Last());
+            Assert.True(dead);
+        }
+
+        [Fact]
+        public void Knife_MeleeOnThePatrolAtHandKillsIt()
+        {
+            bool attacked = false;
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 24));
+                // One press of the melee key: the blade is out on frames 3 to 6 of the swing.
+                RunningGame.PressedKeys().Add(Keys.I);
+                i_game.Step(STEP);
+                RunningGame.PressedKeys().Remove(Keys.I);
+                StepUntil(i_game, () =>
+                {
+                    attacked |= player.IsMeleeAttacking;
+                    return patrol.HP <= 0 || (attacked && !player.IsMeleeAttacking);
+                }, 240);
+                hp = patrol.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(attacked);
+            Assert.Equal(0, hp);
+        }
+
+        /// <summary>
+        /// The item in the given equipped slot (as the loadout puts it there), selected with its
+        /// slot key and used with the shoot key.
+        /// </summary>
+        private static void UseItem(RunningGame.SteppedGame i_game, Player i_player, int i_iSlot, ItemType i_item)
+        {
+            i_player.Invntry.EquippedItems[i_iSlot].ItmType = i_item;
+            i_player.Invntry.EquippedItems[i_iSlot].QTY = 3;
+            i_player.Invntry.ItemQty[(int)i_item] = 3;
+            StepUntil(i_game, () => !i_player.IsMeleeAttacking && State(i_player) == "StateIdle", 600);
+            Tap(i_game, i_iSlot == 0 ? Keys.C : Keys.V, 2, () => false);
+            Tap(i_game, Keys.J, 2, () => false);
+        }
+
+        [Fact]
+        public void Grenade_ThrownExplodesOnThePatrolAhead()
+        {
+            bool thrown = false;
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 48));
+                UseItem(i_game, player, 0, ItemType.GrenadeItem);
+                StepUntil(i_game, () =>
+                {
+                    thrown |= Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Grenade>().Any(g => g.Active);
+                    return patrol.HP <= 0;
+                }, 300);
+                hp = patrol.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(thrown);
+            Assert.Equal(0, hp);
+        }
+
+        [Fact]
+        public void C4_SetThenSetOffKillsThePatrolBeside()
+        {
+            bool set = false;
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 40));
+                UseItem(i_game, player, 1, ItemType.C4Item);
+                StepUntil(i_game, () => State(player) == "StateIdle" && Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active && State(c) == "StateIdle"), 120);
+                set = Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active);
+                // The same item again sets off the charge that is down.
+                Tap(i_game, Keys.J, 2, () => false);
+                StepUntil(i_game, () => patrol.HP <= 0, 300);
+                hp = patrol.HP;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(set);
+            Assert.Equal(0, hp);
+        }
     }
 }
