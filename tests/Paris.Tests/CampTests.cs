@@ -136,8 +136,8 @@ namespace Paris.Tests
 
         /// <summary>
         /// A save a player who reached these NPCs would have: the missions that bring the
-        /// Gunsmith, the Knife expert and the Cook done, money, 30 of each material, a main and a
-        /// side dish.
+        /// Gunsmith, the Knife expert and the Cook done, money, 30 of each material, one main and
+        /// one side dish.
         /// </summary>
         private static void Seasoned(SaveGame i_save)
         {
@@ -146,8 +146,8 @@ namespace Paris.Tests
             CompleteMission(i_save, 307);
             i_save.PlayerInventory.Money = 100000;
             foreach (ItemInfo info in ItemData.ItemInfos.Values)
-                if (info is MaterialInfo && !(info is DishInfo))
-                    i_save.PlayerInventory.ItemQty[(int)info.ItemType] = 30;
+                if (info is MaterialInfo)
+                    i_save.PlayerInventory.ItemQty[(int)info.ItemType] = info is DishInfo ? 0 : 30;
             i_save.PlayerInventory.ItemQty[(int)ItemType.SmallMeat] = 1;
             i_save.PlayerInventory.ItemQty[(int)ItemType.Papaya] = 1;
         }
