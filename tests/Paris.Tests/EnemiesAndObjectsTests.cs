@@ -324,5 +324,49 @@ namespace Paris.Tests
             Assert.True(set);
             Assert.Equal(0, hp);
         }
+
+        private static readonly FieldInfo ms_hudFsm = typeof(Paris.Game.HUD.MainHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        [Fact]
+        public void PlayerKilled_UsesATryAndComesBackThenWithNoTryLeftTheMissionFails()
+        {
+            var states = new List<string>();
+            int triesBefore = 0, triesAfter = 0, hpBack = 0;
+            string hudState = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                triesBefore = GameInfo.Singleton.NumberOfTriesLeft;
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position);
+                player.HP = 1;
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    // The patrol has done its work once the player is down.
+                    if (State(player) == "StateDead")
+                        patrol.Active = false;
+                    return states.Contains("StateDead") && State(player) != "StateDead";
+                }, 1200);
+                triesAfter = GameInfo.Singleton.NumberOfTriesLeft;
+                hpBack = player.HP;
+
+                // With no try left, the next death is the mission's failure.
+                GameInfo.Singleton.NumberOfTriesLeft = 0;
+                StepUntil(i_game, () => false, 60);
+                patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position);
+                player.HP = 1;
+                var hud = (Paris.Game.HUD.MainHUD)Scene2d.Active.HUD;
+                StepUntil(i_game, () => ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName == "StateShowFailure", 1200);
+                hudState = ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateDead", states);
+            Assert.Equal(triesBefore - 1, triesAfter);
+            Assert.True(hpBack > 1);
+            Assert.Equal("StateShowFailure", hudState);
+        }
     }
 }

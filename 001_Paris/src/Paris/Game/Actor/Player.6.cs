@@ -435,7 +435,6 @@ namespace Paris.Game.Actor
 					break;
 
 				case FSM.StateStep.Destructor:
-				default:
 					// Leaving mid-transition applies only the part of the 40-unit move already
 					// shown, so the body lines up with where the animation left it.
 					if (m_currentAnim == Anims.ClimbDown)
@@ -590,7 +589,6 @@ namespace Paris.Game.Actor
                     }
                     break;
                 case FSM.StateStep.Destructor:
-                default:
 					m_fHurtTimer = 1.5f;
                     break;
             }
@@ -622,7 +620,6 @@ namespace Paris.Game.Actor
 					break;
 
 				case FSM.StateStep.Destructor:
-				default:
 					// Restores the standing collision box that was shrunk to crouch size on entry.
 					BodyComponent.CollisionRect = CollisionBox;
 					break;
@@ -765,7 +762,6 @@ namespace Paris.Game.Actor
 					break;
 
 				case FSM.StateStep.Destructor:
-				default:
 					m_fWoundedTimer = 0.0f;
 			Respawning = false;
 			if(PersonalHUD != null) PersonalHUD.Wounded = false;
@@ -847,7 +843,6 @@ namespace Paris.Game.Actor
                     }
 					break;
 				case FSM.StateStep.Destructor:
-				default:
 					// The zip line reference is kept when falling from it, so that path can still
 					// refer to the line it left.
 					if (DesiredState != PlayerStates.Fall) m_zipLine = null;
@@ -898,7 +893,6 @@ namespace Paris.Game.Actor
 					}
 					break;
 				case FSM.StateStep.Destructor:
-				default:
 					m_fHurtTimer = 0.0f;
 					Animator.Visible = true;
 					break;
@@ -940,7 +934,6 @@ namespace Paris.Game.Actor
 
 					break;
 				case FSM.StateStep.Destructor:
-				default:
 					m_fHurtTimer = 1.5f;
 					break;
 			}
