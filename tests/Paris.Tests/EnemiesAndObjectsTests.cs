@@ -368,5 +368,85 @@ namespace Paris.Tests
             Assert.True(hpBack > 1);
             Assert.Equal("StateShowFailure", hudState);
         }
+
+        [Fact]
+        public void Breakable_ShotBreaks()
+        {
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var crate = (BreakableObject)Spawn("Objects\\BreakableObject", Ahead(player, 60));
+                Tap(i_game, Keys.J, 120, () => crate.HP <= 0);
+                StepUntil(i_game, () => false, 30);
+                hp = crate.HP;
+                crate.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal(0, hp);
+        }
+
+        [Fact]
+        public void Ladder_UpClimbsIt()
+        {
+            var states = new List<string>();
+            float startY = 0, endY = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+                var ladder = (Ladder)Spawn("Objects\\Ladder", player.Position);
+                ladder.Zone = new Rectangle(-8, -96, 16, 96);
+                i_game.Step(STEP);
+                startY = player.Position.Y;
+                Hold(i_game, Keys.W, 90, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    return false;
+                });
+                endY = player.Position.Y;
+                ladder.Active = false;
+                Hold(i_game, Keys.K, 2);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateClimb", states);
+            Assert.True(endY < startY - 8, startY + " -> " + endY);
+        }
+
+        [Fact]
+        public void ZipLine_JumpedOntoCarriesThePlayerAlong()
+        {
+            var states = new List<string>();
+            float startX = 0, endX = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+                // A line sloping down to the right, just above the player's head.
+                var line = (ZipLine)Spawn("Objects\\ZipLine", player.Position + new Vector3(-40, -56, 0));
+                line.End = new Vector2(player.Position.X + 300, player.Position.Y - 40);
+                PlayerSpawner.Singleton.ZipLines.Add(line);
+                startX = player.Position.X;
+                Hold(i_game, Keys.K, 20);
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    return false;
+                }, 90);
+                endX = player.Position.X;
+                PlayerSpawner.Singleton.ZipLines.Remove(line);
+                line.Active = false;
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateZipLine", states);
+            Assert.True(endX > startX + 16, startX + " -> " + endX);
+        }
     }
 }
