@@ -59,7 +59,14 @@ namespace Paris.Tests
         private static Player InIntroMission(RunningGame.SteppedGame i_game)
         {
             if (SpawnedPlayer() != null)
-                return SpawnedPlayer();
+            {
+                // Later tests go on from where the last one left the player: standing, unhurt.
+                Player player = SpawnedPlayer();
+                StepUntil(i_game, () => State(player) == "StateIdle" && !player.IsMeleeAttacking, 900);
+                player.HP = player.MaxHP;
+                StepUntil(i_game, () => false, 90);
+                return player;
+            }
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
             PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
             SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
@@ -304,6 +311,7 @@ namespace Paris.Tests
         [Fact]
         public void C4_SetThenSetOffKillsThePatrolBeside()
         {
+            string log = "";
             bool set = false;
             int hp = 1;
             Exception failure = RunningGame.Run(i_game =>
@@ -312,9 +320,12 @@ namespace Paris.Tests
                 var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 40));
                 UseItem(i_game, player, 1, ItemType.C4Item);
                 StepUntil(i_game, () => State(player) == "StateIdle" && Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active && State(c) == "StateIdle"), 120);
-                set = Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active);
+                C4 charge = Scene2d.Active.GetGameObjectsOfType<C4>().FirstOrDefault(c => c.Active);
+                set = charge != null;
                 // The same item again sets off the charge that is down.
-                Tap(i_game, Keys.J, 2, () => false);
+                StepUntil(i_game, () => false, 30);
+                Tap(i_game, Keys.J, 60, () => charge == null || State(charge) == "StateExplode");
+                log = "player " + player.Position + " " + State(player) + " c4 " + (charge == null ? "none" : charge.Position + " " + State(charge)) + " patrol " + patrol.Position + " " + State(patrol);
                 StepUntil(i_game, () => patrol.HP <= 0, 300);
                 hp = patrol.HP;
                 patrol.Active = false;
@@ -322,7 +333,7 @@ namespace Paris.Tests
 
             Assert.True(failure == null, failure?.ToString());
             Assert.True(set);
-            Assert.Equal(0, hp);
+            Assert.True(hp == 0, log);
         }
 
         private static readonly FieldInfo ms_hudFsm = typeof(Paris.Game.HUD.MainHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
