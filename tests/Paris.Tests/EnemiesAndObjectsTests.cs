@@ -459,5 +459,35 @@ namespace Paris.Tests
             Assert.Contains("StateZipLine", states);
             Assert.True(endX > startX + 16, startX + " -> " + endX);
         }
+
+        [Fact]
+        public void Door_UpInFrontTakesThePlayerToItsExit()
+        {
+            var states = new List<string>();
+            Vector3 exitAt = Vector3.Zero, endAt = Vector3.Zero;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var door = (Door)Spawn("Objects\\Door", player.Position);
+                var exit = (Door)Spawn("Objects\\Door", player.Position + new Vector3(160, 0, 0));
+                door.Zone = exit.Zone = new Rectangle(-16, -48, 32, 48);
+                door.Exit = new Paris.Engine.GameObject.GameObjectHandle(exit);
+                exitAt = exit.Position;
+                StepUntil(i_game, () => false, 10);
+                Hold(i_game, Keys.W, 2);
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    return Math.Abs(player.Position.X - exitAt.X) < 2;
+                }, 600);
+                endAt = player.Position;
+                door.Active = exit.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateWalkInDoor", states);
+            Assert.True(Math.Abs(endAt.X - exitAt.X) < 2, exitAt + " / " + endAt);
+        }
     }
 }
