@@ -59,7 +59,14 @@ namespace Paris.Tests
         private static Player InIntroMission(RunningGame.SteppedGame i_game)
         {
             if (SpawnedPlayer() != null)
-                return SpawnedPlayer();
+            {
+                // Later tests go on from where the last one left the player: standing, unhurt.
+                Player player = SpawnedPlayer();
+                StepUntil(i_game, () => State(player) == "StateIdle" && !player.IsMeleeAttacking, 900);
+                player.HP = player.MaxHP;
+                StepUntil(i_game, () => false, 90);
+                return player;
+            }
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
             PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
             SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
@@ -304,6 +311,7 @@ namespace Paris.Tests
         [Fact]
         public void C4_SetThenSetOffKillsThePatrolBeside()
         {
+            string log = "";
             bool set = false;
             int hp = 1;
             Exception failure = RunningGame.Run(i_game =>
@@ -312,9 +320,12 @@ namespace Paris.Tests
                 var patrol = (Enemy)Spawn("Enemy\\Patrol", Ahead(player, 40));
                 UseItem(i_game, player, 1, ItemType.C4Item);
                 StepUntil(i_game, () => State(player) == "StateIdle" && Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active && State(c) == "StateIdle"), 120);
-                set = Scene2d.Active.GetGameObjectsOfType<C4>().Any(c => c.Active);
+                C4 charge = Scene2d.Active.GetGameObjectsOfType<C4>().FirstOrDefault(c => c.Active);
+                set = charge != null;
                 // The same item again sets off the charge that is down.
-                Tap(i_game, Keys.J, 2, () => false);
+                StepUntil(i_game, () => false, 30);
+                Tap(i_game, Keys.J, 60, () => charge == null || State(charge) == "StateExplode");
+                log = "player " + player.Position + " " + State(player) + " c4 " + (charge == null ? "none" : charge.Position + " " + State(charge)) + " patrol " + patrol.Position + " " + State(patrol);
                 StepUntil(i_game, () => patrol.HP <= 0, 300);
                 hp = patrol.HP;
                 patrol.Active = false;
@@ -322,7 +333,161 @@ namespace Paris.Tests
 
             Assert.True(failure == null, failure?.ToString());
             Assert.True(set);
+            Assert.True(hp == 0, log);
+        }
+
+        private static readonly FieldInfo ms_hudFsm = typeof(Paris.Game.HUD.MainHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        [Fact]
+        public void PlayerKilled_UsesATryAndComesBackThenWithNoTryLeftTheMissionFails()
+        {
+            var states = new List<string>();
+            int triesBefore = 0, triesAfter = 0, hpBack = 0;
+            string hudState = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                triesBefore = GameInfo.Singleton.NumberOfTriesLeft;
+                var patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position);
+                player.HP = 1;
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    // The patrol has done its work once the player is down.
+                    if (State(player) == "StateDead")
+                        patrol.Active = false;
+                    return states.Contains("StateDead") && State(player) != "StateDead";
+                }, 1200);
+                triesAfter = GameInfo.Singleton.NumberOfTriesLeft;
+                hpBack = player.HP;
+
+                // With no try left, the next death is the mission's failure.
+                GameInfo.Singleton.NumberOfTriesLeft = 0;
+                StepUntil(i_game, () => false, 60);
+                patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position);
+                player.HP = 1;
+                var hud = (Paris.Game.HUD.MainHUD)Scene2d.Active.HUD;
+                StepUntil(i_game, () => ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName == "StateShowFailure", 1200);
+                hudState = ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName;
+                patrol.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateDead", states);
+            Assert.Equal(triesBefore - 1, triesAfter);
+            Assert.True(hpBack > 1);
+            Assert.Equal("StateShowFailure", hudState);
+        }
+
+        [Fact]
+        public void Breakable_ShotBreaks()
+        {
+            int hp = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var crate = (BreakableObject)Spawn("Objects\\BreakableObject", Ahead(player, 60));
+                Tap(i_game, Keys.J, 120, () => crate.HP <= 0);
+                StepUntil(i_game, () => false, 30);
+                hp = crate.HP;
+                crate.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
             Assert.Equal(0, hp);
+        }
+
+        [Fact]
+        public void Ladder_UpClimbsIt()
+        {
+            var states = new List<string>();
+            float startY = 0, endY = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+                var ladder = (Ladder)Spawn("Objects\\Ladder", player.Position);
+                ladder.Zone = new Rectangle(-8, -96, 16, 96);
+                i_game.Step(STEP);
+                startY = player.Position.Y;
+                Hold(i_game, Keys.W, 90, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    return false;
+                });
+                endY = player.Position.Y;
+                ladder.Active = false;
+                Hold(i_game, Keys.K, 2);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateClimb", states);
+            Assert.True(endY < startY - 8, startY + " -> " + endY);
+        }
+
+        [Fact]
+        public void ZipLine_JumpedOntoCarriesThePlayerAlong()
+        {
+            var states = new List<string>();
+            float startX = 0, endX = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+                // A line sloping down to the right, just above the player's head.
+                var line = (ZipLine)Spawn("Objects\\ZipLine", player.Position + new Vector3(-40, -56, 0));
+                line.End = new Vector2(player.Position.X + 300, player.Position.Y - 40);
+                PlayerSpawner.Singleton.ZipLines.Add(line);
+                startX = player.Position.X;
+                Hold(i_game, Keys.K, 20);
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    return false;
+                }, 90);
+                endX = player.Position.X;
+                PlayerSpawner.Singleton.ZipLines.Remove(line);
+                line.Active = false;
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateZipLine", states);
+            Assert.True(endX > startX + 16, startX + " -> " + endX);
+        }
+
+        [Fact]
+        public void Door_UpInFrontTakesThePlayerToItsExit()
+        {
+            var states = new List<string>();
+            Vector3 exitAt = Vector3.Zero, endAt = Vector3.Zero;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var door = (Door)Spawn("Objects\\Door", player.Position);
+                var exit = (Door)Spawn("Objects\\Door", player.Position + new Vector3(160, 0, 0));
+                door.Zone = exit.Zone = new Rectangle(-16, -48, 32, 48);
+                door.Exit = new Paris.Engine.GameObject.GameObjectHandle(exit);
+                exitAt = exit.Position;
+                StepUntil(i_game, () => false, 10);
+                Hold(i_game, Keys.W, 2);
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(player))
+                        states.Add(State(player));
+                    return Math.Abs(player.Position.X - exitAt.X) < 2;
+                }, 600);
+                endAt = player.Position;
+                door.Active = exit.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateWalkInDoor", states);
+            Assert.True(Math.Abs(endAt.X - exitAt.X) < 2, exitAt + " / " + endAt);
         }
     }
 }
