@@ -636,8 +636,8 @@ namespace Paris.Game.Actor.GameCutscene
 		}	
 
 		/// <summary>
-		/// Clears mRunThread, then gives the worker 100 ms (one sleep period) to exit before it is
-		/// aborted.
+		/// Clears mRunThread, then gives the worker 100 ms (one sleep period) to exit; one still busy
+		/// with a load ends after it, or with the process.
 		/// </summary>
 		public override void Uninit()
 		{
@@ -649,7 +649,7 @@ namespace Paris.Game.Actor.GameCutscene
 			if (mLoadingThread != null)
 			{
 				if(!mLoadingThread.Join(100))
-					mLoadingThread.Abort();
+					mLoadingThread.IsBackground = true;
 			}
 			mLoadingThread = null;
 		}
