@@ -6,9 +6,18 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Paris.Engine;
 using Paris.Engine.Context;
+using Paris.Engine.Controller;
+using Paris.Engine.Graphics;
+using Paris.Engine.Save;
 using Paris.Engine.Scene;
+using Paris.Engine.System;
+using Paris.Game;
+using Paris.Game.Actor;
+using Paris.Game.Actor.Objects;
 using Paris.Game.Data;
 using Paris.Game.HUD;
 using Paris.Game.Menu;
@@ -47,6 +56,80 @@ namespace Paris.Tests
                 if (ContextManager.Singleton != null && ContextManager.Singleton.Loading)
                     Thread.Sleep(5);
             }
+        }
+
+        /// <summary>The frame step the in-game tests pump at.</summary>
+        public const float STEP = 1.0f / 60.0f;
+        public const string INTRO_CUTSCENE = "2d\\Level\\Scene2d\\Intro";
+        public const string INTRO_LEVEL = "2d\\Level\\Scene2d\\Levels\\jungle\\Intro";
+
+        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        public static string State(Actor2d i_actor)
+        {
+            return ((Paris.System.FSM.FSM)ms_fsm.GetValue(i_actor)).CurrentStateName;
+        }
+
+        /// <summary>Pumps frames until the condition holds (at most the given frames).</summary>
+        public static void StepUntil(SteppedGame i_game, Func<bool> i_condition, int i_iMaxFrames = 3600)
+        {
+            for (int frame = 0; frame < i_iMaxFrames && !i_condition(); ++frame)
+                i_game.Step(STEP);
+        }
+
+        /// <summary>The key goes down for one frame and up the next; then the given frames run.</summary>
+        public static void Tap(SteppedGame i_game, Keys i_key, int i_iFramesAfter = 4)
+        {
+            PressedKeys().Add(i_key);
+            i_game.Step(STEP);
+            PressedKeys().Remove(i_key);
+            for (int frame = 0; frame < i_iFramesAfter; ++frame)
+                i_game.Step(STEP);
+        }
+
+        /// <summary>The first player, with its HUD, that the spawner of the started scene holds.</summary>
+        public static Player SpawnedPlayer()
+        {
+            if (PlayerSpawner.Singleton == null || Scene2d.Active == null || !Scene2d.Active.Started)
+                return null;
+            return PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null && p.PersonalHUD != null);
+        }
+
+        /// <summary>
+        /// A new character on the keyboard player's first slot, bound and written as the character
+        /// selection does; then the intro cutscene, which Start skips into the intro mission. There
+        /// the player parachutes in under the prologue talk, which a new save plays once and Start
+        /// skips too; returns the player once it stands in the faded-in level.
+        /// </summary>
+        public static Player StartIntroMission(SteppedGame i_game)
+        {
+            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
+            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
+            save.m_playerType = PlayerType.King;
+            save.WontSave = false;
+            keyboardPlayer.Save = save;
+            save.Used = true;
+            save.RequestSave = true;
+
+            ContextManager.Singleton.SwitchToContext(INTRO_CUTSCENE, 1, Color.Black, false, false, (BaseController)null);
+            StepUntil(i_game, () => Current() == INTRO_CUTSCENE);
+            for (int frame = 0; frame < 600 && Current() == INTRO_CUTSCENE; ++frame)
+            {
+                if (!PressedKeys().Remove(Keys.Enter))
+                    PressedKeys().Add(Keys.Enter);
+                i_game.Step(STEP);
+            }
+            PressedKeys().Remove(Keys.Enter);
+            StepUntil(i_game, () => Current() == INTRO_LEVEL && SpawnedPlayer() != null);
+            for (int i = 0; i < 3 && SpawnedPlayer().PersonalHUD.IsWatchingCutscene(); ++i)
+            {
+                Tap(i_game, Keys.Enter, 0);
+                StepUntil(i_game, () => !SpawnedPlayer().PersonalHUD.IsWatchingCutscene(), 120);
+            }
+            StepUntil(i_game, () => State(SpawnedPlayer()) == "StateIdle"
+                && SpawnedPlayer().Camera != null && SpawnedPlayer().Camera.Fader.Fadestate == FadeState.FadedIn);
+            return SpawnedPlayer();
         }
 
         private static readonly BlockingCollection<Action> ms_work = new BlockingCollection<Action>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
@@ -32,32 +33,13 @@ namespace Paris.Tests
     [Collection("Boot")]
     public class InGameMenusTests
     {
-        private const float STEP = 1.0f / 60.0f;
-        private const string INTRO_CUTSCENE = "2d\\Level\\Scene2d\\Intro";
-        private const string INTRO_LEVEL = "2d\\Level\\Scene2d\\Levels\\jungle\\Intro";
+        private const string INTRO_LEVEL = RunningGame.INTRO_LEVEL;
         private const string CAMP = "2d\\Level\\Scene2d\\Levels\\Camp";
 
         private static readonly FieldInfo ms_currentMenu = typeof(MKHud).GetField("m_currentMenu", BindingFlags.Instance | BindingFlags.NonPublic);
         private static readonly FieldInfo ms_menu = typeof(HUDSubMenu).GetField("m_menu", BindingFlags.Instance | BindingFlags.NonPublic);
-        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
         private static readonly FieldInfo ms_cutsceneLine = typeof(CutsceneMenu).GetField("m_iCurrentLine", BindingFlags.Instance | BindingFlags.NonPublic);
         private static readonly FieldInfo ms_selectionMenu = typeof(CharacterSelectionMenuHUD).GetField("m_menu", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, int i_iMaxFrames = 3600)
-        {
-            for (int frame = 0; frame < i_iMaxFrames && !i_condition(); ++frame)
-                i_game.Step(STEP);
-        }
-
-        /// <summary>The key goes down for one frame and up the next.</summary>
-        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
-        {
-            RunningGame.PressedKeys().Add(i_key);
-            i_game.Step(STEP);
-            RunningGame.PressedKeys().Remove(i_key);
-            for (int frame = 0; frame < 4; ++frame)
-                i_game.Step(STEP);
-        }
 
         private static bool Drawn(MenuObject i_object)
         {
@@ -74,48 +56,11 @@ namespace Paris.Tests
             return (T)((GameMenu)ms_menu.GetValue(i_menu)).GetGameObjectByName(i_sName);
         }
 
-        private static Player SpawnedPlayer()
-        {
-            if (PlayerSpawner.Singleton == null || Scene2d.Active == null || !Scene2d.Active.Started)
-                return null;
-            return PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null && p.PersonalHUD != null);
-        }
-
-        /// <summary>
-        /// A new character on the keyboard player's first slot, then the intro cutscene, which
-        /// Start skips into the intro mission.
-        /// </summary>
-        private static Player StartIntroMission(RunningGame.SteppedGame i_game)
-        {
-            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
-            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
-            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
-            save.m_playerType = PlayerType.King;
-            save.WontSave = false;
-            keyboardPlayer.Save = save;
-            save.Used = true;
-
-            ContextManager.Singleton.SwitchToContext(INTRO_CUTSCENE, 1, Color.Black, false, false, (BaseController)null);
-            StepUntil(i_game, () => RunningGame.Current() == INTRO_CUTSCENE);
-            for (int frame = 0; frame < 600 && RunningGame.Current() == INTRO_CUTSCENE; ++frame)
-            {
-                if (!RunningGame.PressedKeys().Remove(Keys.Enter))
-                    RunningGame.PressedKeys().Add(Keys.Enter);
-                i_game.Step(STEP);
-            }
-            RunningGame.PressedKeys().Remove(Keys.Enter);
-            StepUntil(i_game, () => RunningGame.Current() == INTRO_LEVEL && SpawnedPlayer() != null);
-            // The player parachutes in; the HUD takes menus once it stands.
-            StepUntil(i_game, () => ((Paris.System.FSM.FSM)ms_fsm.GetValue(SpawnedPlayer())).CurrentStateName == "StateIdle"
-                && SpawnedPlayer().Camera != null && SpawnedPlayer().Camera.Fader.Fadestate == Paris.Engine.Graphics.FadeState.FadedIn);
-            return SpawnedPlayer();
-        }
-
         /// <summary>The intro mission's objective is to reach its extraction zone, to the right.</summary>
         private static void WalkToTheExtraction(RunningGame.SteppedGame i_game, Player i_player)
         {
             RunningGame.PressedKeys().Add(Keys.D);
-            StepUntil(i_game, () => OpenMenu(i_player) is MissionReport, 1800);
+            RunningGame.StepUntil(i_game, () => OpenMenu(i_player) is MissionReport, 1800);
             RunningGame.PressedKeys().Remove(Keys.D);
         }
 
@@ -123,26 +68,32 @@ namespace Paris.Tests
         public void PauseMenu_DrawsItsEntriesAndItsAchievementsMarkTheUnlockedOne()
         {
             string[] entries = null;
-            bool selectionDrawn = false, achievementsDrawn = false, unlockedMarked = true, othersMarked = true;
+            bool selectionDrawn = false, achievementsDrawn = false, unlockedMarked = false;
+            var marksUnlike = new List<int>();
             Exception failure = RunningGame.Run(i_game =>
             {
-                Player player = StartIntroMission(i_game);
-                Tap(i_game, Keys.Escape);
+                Player player = RunningGame.StartIntroMission(i_game);
+                RunningGame.Tap(i_game, Keys.Escape);
                 StartMenu pause = (StartMenu)OpenMenu(player);
                 SelectionMenuControl selection = Control<SelectionMenuControl>(pause, "StartMenuSelection");
                 selectionDrawn = Drawn(selection);
                 entries = selection.Items.Where(i => !i.Hidden).Select(i => i.ToString()).ToArray();
 
-                AchievementManager.Singleton.UnlockAchievement((int)AchievementID.Medic, player.PlayerNetID);
+                // The save keeps what earlier play unlocked: one still locked is unlocked now.
+                LockState[] before = (LockState[])player.CurrentSave.AchievementLockState.Clone();
+                int unlocked = Array.IndexOf(before, LockState.Locked);
+                AchievementManager.Singleton.UnlockAchievement(unlocked, player.PlayerNetID);
                 // Voice chat is disabled offline, so Down goes from Resume to Achievements.
-                Tap(i_game, Keys.S);
-                Tap(i_game, Keys.K);
+                RunningGame.Tap(i_game, Keys.S);
+                RunningGame.Tap(i_game, Keys.K);
                 SelectionMenuControl achievements = Control<SelectionMenuControl>(pause, "AchievementSelection");
                 achievementsDrawn = Drawn(achievements);
-                unlockedMarked = ((AchievementSelectionItem)achievements.Items[(int)AchievementID.Medic]).Unlocked;
-                othersMarked = achievements.Items.Where((item, i) => i != (int)AchievementID.Medic).Any(item => ((AchievementSelectionItem)item).Unlocked);
-                Tap(i_game, Keys.L);
-                Tap(i_game, Keys.L);
+                unlockedMarked = ((AchievementSelectionItem)achievements.Items[unlocked]).Unlocked;
+                for (int i = 0; i < achievements.Items.Count; ++i)
+                    if (i != unlocked && ((AchievementSelectionItem)achievements.Items[i]).Unlocked != (before[i] != LockState.Locked))
+                        marksUnlike.Add(i);
+                RunningGame.Tap(i_game, Keys.L);
+                RunningGame.Tap(i_game, Keys.L);
             });
 
             Assert.Null(failure);
@@ -151,7 +102,8 @@ namespace Paris.Tests
             Assert.Equal(new[] { "MNURESUME", "MNUVOICECHAT", "MNUACHIEVEMENTS", "MNUHELPANDOPTIONS", "MNUKEYBOARDMAPPING", "MNULEAVEGAME", "MNUEXITGAME" }, entries);
             Assert.True(achievementsDrawn);
             Assert.True(unlockedMarked);
-            Assert.False(othersMarked);
+            // The others are marked as the save has them.
+            Assert.Empty(marksUnlike);
         }
 
         [Fact]
@@ -162,12 +114,12 @@ namespace Paris.Tests
             string name = null, expectedName = null;
             Exception failure = RunningGame.Run(i_game =>
             {
-                Player player = StartIntroMission(i_game);
-                Tap(i_game, Keys.Enter);
+                Player player = RunningGame.StartIntroMission(i_game);
+                RunningGame.Tap(i_game, Keys.Enter);
                 HUDSubMenu status = OpenMenu(player);
                 Assert.IsType<StartSubMenu>(status);
                 // Status is the first entry of the status menu.
-                Tap(i_game, Keys.K);
+                RunningGame.Tap(i_game, Keys.K);
                 MenuTextControl rankText = Control<MenuTextControl>(status, "StatusRank");
                 MenuTextControl nameText = Control<MenuTextControl>(status, "StatusPlayerName");
                 rankDrawn = Drawn(rankText);
@@ -176,8 +128,8 @@ namespace Paris.Tests
                 name = nameText.OverrideString;
                 expectedRank = (LocID)PlayerSettings.RANK_LOC_ID[(int)player.Rank];
                 expectedName = player.CurrentSave.PlayerName;
-                Tap(i_game, Keys.L);
-                Tap(i_game, Keys.L);
+                RunningGame.Tap(i_game, Keys.L);
+                RunningGame.Tap(i_game, Keys.L);
             });
 
             Assert.Null(failure);
@@ -196,10 +148,10 @@ namespace Paris.Tests
             int firstLine = -1, nextLine = -1;
             Exception failure = RunningGame.Run(i_game =>
             {
-                Player player = StartIntroMission(i_game);
+                Player player = RunningGame.StartIntroMission(i_game);
                 WalkToTheExtraction(i_game, player);
                 MissionReport report = (MissionReport)OpenMenu(player);
-                StepUntil(i_game, () => Drawn(Control<MenuObject>(report, "MissionName")), 600);
+                RunningGame.StepUntil(i_game, () => Drawn(Control<MenuObject>(report, "MissionName")), 600);
                 reportDrawn = Drawn(Control<MenuObject>(report, "MissionName"));
                 rewardDrawn = Drawn(Control<MenuObject>(report, "MRMissionReward"));
                 missionName = Control<MenuTextControl>(report, "MissionName").OverrideString;
@@ -208,17 +160,17 @@ namespace Paris.Tests
                 // Done: back to the camp, where the first arrival opens the radio talk.
                 for (int i = 0; i < 3 && RunningGame.Current() == INTRO_LEVEL; ++i)
                 {
-                    Tap(i_game, Keys.K);
-                    StepUntil(i_game, () => RunningGame.Current() != INTRO_LEVEL, 120);
+                    RunningGame.Tap(i_game, Keys.K);
+                    RunningGame.StepUntil(i_game, () => RunningGame.Current() != INTRO_LEVEL, 120);
                 }
-                StepUntil(i_game, () => RunningGame.Current() == CAMP && SpawnedPlayer() != null && OpenMenu(SpawnedPlayer()) is CutsceneMenu);
+                RunningGame.StepUntil(i_game, () => RunningGame.Current() == CAMP && RunningGame.SpawnedPlayer() != null && OpenMenu(RunningGame.SpawnedPlayer()) is CutsceneMenu);
                 context = RunningGame.Current();
-                CutsceneMenu radio = (CutsceneMenu)OpenMenu(SpawnedPlayer());
+                CutsceneMenu radio = (CutsceneMenu)OpenMenu(RunningGame.SpawnedPlayer());
                 DialogControl dialog = Control<DialogControl>(radio, "TextDialog");
                 lineDrawn = Drawn(dialog);
-                StepUntil(i_game, () => !dialog.Dlg.IsPlaying, 600);
+                RunningGame.StepUntil(i_game, () => !dialog.Dlg.IsPlaying, 600);
                 firstLine = (int)ms_cutsceneLine.GetValue(radio);
-                Tap(i_game, Keys.K);
+                RunningGame.Tap(i_game, Keys.K);
                 nextLine = (int)ms_cutsceneLine.GetValue(radio);
             });
 
@@ -243,35 +195,35 @@ namespace Paris.Tests
             Exception failure = RunningGame.Run(i_game =>
             {
                 ContextManager.Singleton.SwitchToContext(typeof(CharacterSelection).AssemblyQualifiedName, 1, Color.Black);
-                StepUntil(i_game, () => RunningGame.Current() == typeof(CharacterSelection).AssemblyQualifiedName && Scene2d.Active.Started);
+                RunningGame.StepUntil(i_game, () => RunningGame.Current() == typeof(CharacterSelection).AssemblyQualifiedName && Scene2d.Active.Started);
                 var hud = (CharacterSelectionMenuHUD)Scene2d.Active.GameCameras[0].HUD;
                 GameMenu menu = (GameMenu)ms_selectionMenu.GetValue(hud);
                 var slots = (SelectionMenuControl)menu.GetGameObjectByName("CharacterSlotsSelection");
-                StepUntil(i_game, () => Drawn(slots) && menu.Focus == slots);
+                RunningGame.StepUntil(i_game, () => Drawn(slots) && menu.Focus == slots);
                 // A slot no earlier test has used.
                 for (int i = 0; i < 3 && !((CharacterSelectionSlot)slots.SelectedItem).NewGame; ++i)
-                    Tap(i_game, Keys.S);
+                    RunningGame.Tap(i_game, Keys.S);
                 save = (SaveGame)((CharacterSelectionSlot)slots.SelectedItem).Save;
 
-                Tap(i_game, Keys.K);
+                RunningGame.Tap(i_game, Keys.K);
                 var character = (PlayerSelector)menu.GetGameObjectByName("PlayerSelector");
                 characterDrawn = Drawn(character);
-                Tap(i_game, Keys.D);
+                RunningGame.Tap(i_game, Keys.D);
                 chosenType = character.PlayerType;
 
-                Tap(i_game, Keys.K);
+                RunningGame.Tap(i_game, Keys.K);
                 var colour = (FashionColorSelector)menu.GetGameObjectByName("FashionColorSelector");
                 colourDrawn = Drawn(colour);
-                Tap(i_game, Keys.D);
+                RunningGame.Tap(i_game, Keys.D);
                 chosenPalette = (byte)colour.CurrentSelection;
 
-                Tap(i_game, Keys.K);
+                RunningGame.Tap(i_game, Keys.K);
                 var name = (TextEditControl)menu.GetGameObjectByName("NameEdit");
                 nameDrawn = Drawn(name);
                 name.Value = "";
-                Tap(i_game, Keys.Z);
-                Tap(i_game, Keys.O);
-                Tap(i_game, Keys.Enter);
+                RunningGame.Tap(i_game, Keys.Z);
+                RunningGame.Tap(i_game, Keys.O);
+                RunningGame.Tap(i_game, Keys.Enter);
             });
 
             Assert.Null(failure);
