@@ -26,6 +26,7 @@ namespace Paris.Engine.Physic
         private Vector3Displacement m_displacement = new Vector3Displacement();
         private List<RigidBody> m_linkedBodies = new List<RigidBody>();
         private CollisionManager m_collisionManager;
+        private bool m_bEnabled;
 
         public RigidBody(GameObject2d i_owner, Rectangle i_collisionRect)
         {
@@ -58,7 +59,20 @@ namespace Paris.Engine.Physic
             get { return m_owner; }
         }
 
-        public bool Enabled { get; set; }
+        /// <summary>
+        /// The collision manager caches bodies by whether they are enabled, so a change flags the
+        /// owner for its next cache update.
+        /// </summary>
+        public bool Enabled
+        {
+            get { return m_bEnabled; }
+            set
+            {
+                if (m_bEnabled != value && m_collisionManager != null && m_owner != null)
+                    m_collisionManager.InvalidateCollisionCache(m_owner);
+                m_bEnabled = value;
+            }
+        }
 
         public CollisionMask CollisionType { get; set; }
 
