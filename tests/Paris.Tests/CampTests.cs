@@ -17,6 +17,7 @@ using Paris.Game.Data;
 using Paris.Game.HUD;
 using Paris.Game.HUD.SubMenu;
 using Xunit;
+using static Paris.Tests.RunningGame;
 
 namespace Paris.Tests
 {
@@ -27,22 +28,7 @@ namespace Paris.Tests
     [Collection("Boot")]
     public class CampTests
     {
-        private const float STEP = 1.0f / 60.0f;
-
         private static readonly FieldInfo ms_currentMenu = typeof(MKHud).GetField("m_currentMenu", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        private static string State(Player i_player)
-        {
-            return ((Paris.System.FSM.FSM)ms_fsm.GetValue(i_player)).CurrentStateName;
-        }
-
-        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, int i_iFrames = 3600)
-        {
-            for (int frame = 0; frame < i_iFrames && !i_condition(); ++frame)
-                i_game.Step(STEP);
-        }
 
         private static void Steps(RunningGame.SteppedGame i_game, int i_iFrames)
         {
@@ -51,13 +37,6 @@ namespace Paris.Tests
         }
 
         /// <summary>Taps the key (down one frame, up the next) and lets a few frames run.</summary>
-        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
-        {
-            RunningGame.PressedKeys().Add(i_key);
-            i_game.Step(STEP);
-            RunningGame.PressedKeys().Remove(i_key);
-            Steps(i_game, 3);
-        }
 
         private static Player CampPlayer()
         {
@@ -113,7 +92,7 @@ namespace Paris.Tests
             GameObject2d npc = Scene2d.Active.GetGameObject2dByName(i_sNPC);
             i_player.Position = new Vector3(npc.Position.X - 4, i_player.Position.Y, i_player.Position.Z);
             Steps(i_game, 10);
-            Tap(i_game, Keys.J);
+            Tap(i_game, Keys.J, 3);
             Steps(i_game, 10);
             return CurrentMenu(i_player);
         }
@@ -131,7 +110,7 @@ namespace Paris.Tests
         private static void Keys_(RunningGame.SteppedGame i_game, string i_sKeys)
         {
             foreach (char c in i_sKeys)
-                Tap(i_game, (Keys)Enum.Parse(typeof(Keys), c.ToString()));
+                Tap(i_game, (Keys)Enum.Parse(typeof(Keys), c.ToString()), 3);
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ using Paris.Game.Actor.Objects;
 using Paris.Game.Data;
 using Paris.System.FSM;
 using Xunit;
+using static Paris.Tests.RunningGame;
 
 namespace Paris.Tests
 {
@@ -28,28 +29,11 @@ namespace Paris.Tests
     [Collection("Boot")]
     public partial class EnemiesAndObjectsTests
     {
-        private const float STEP = 1.0f / 60.0f;
-        private const string INTRO_CUTSCENE = "2d\\Level\\Scene2d\\Intro";
-        private const string INTRO_LEVEL = "2d\\Level\\Scene2d\\Levels\\jungle\\Intro";
-
-        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        private static string State(Actor2d i_actor)
-        {
-            return ((FSM)ms_fsm.GetValue(i_actor)).CurrentStateName;
-        }
-
         private static Player SpawnedPlayer()
         {
             if (RunningGame.Current() != INTRO_LEVEL || PlayerSpawner.Singleton == null)
                 return null;
             return PlayerSpawner.Singleton.Players.FirstOrDefault(p => p != null);
-        }
-
-        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, int i_frames = 3600)
-        {
-            for (int frame = 0; frame < i_frames && !i_condition(); ++frame)
-                i_game.Step(STEP);
         }
 
         /// <summary>
@@ -67,27 +51,7 @@ namespace Paris.Tests
                 StepUntil(i_game, () => false, 90);
                 return player;
             }
-            StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
-            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
-            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
-            save.m_playerType = PlayerType.King;
-            save.WontSave = false;
-            keyboardPlayer.Save = save;
-            save.Used = true;
-            save.RequestSave = true;
-
-            ContextManager.Singleton.SwitchToContext(INTRO_CUTSCENE, 1, Color.Black, false, false, (BaseController)null);
-            StepUntil(i_game, () => RunningGame.Current() == INTRO_CUTSCENE);
-            for (int frame = 0; frame < 600 && RunningGame.Current() == INTRO_CUTSCENE; ++frame)
-            {
-                if (!RunningGame.PressedKeys().Remove(Keys.Enter))
-                    RunningGame.PressedKeys().Add(Keys.Enter);
-                i_game.Step(STEP);
-            }
-            RunningGame.PressedKeys().Remove(Keys.Enter);
-
-            StepUntil(i_game, () => SpawnedPlayer() != null && State(SpawnedPlayer()) == "StateIdle");
-            return SpawnedPlayer();
+            return RunningGame.StartIntroMission(i_game);
         }
 
         private static GameObject2d Spawn(string i_sTemplate, Vector3 i_vPosition)

@@ -185,15 +185,13 @@ namespace Paris.Tests
                 });
                 RunningGame.PressedKeys().Remove(Keys.Enter);
                 // The prologue plays on the radio while the player hangs from the parachute; Start
-                // ends it.
+                // ends it (one press: a second one would open the status menu).
                 StepUntil(i_game, () => spawned() != null && spawned().PersonalHUD.IsWatchingCutscene());
-                StepUntil(i_game, () =>
+                for (int i = 0; i < 3 && spawned().PersonalHUD.IsWatchingCutscene(); ++i)
                 {
-                    if (!RunningGame.PressedKeys().Remove(Keys.Enter))
-                        RunningGame.PressedKeys().Add(Keys.Enter);
-                    return !spawned().PersonalHUD.IsWatchingCutscene();
-                });
-                RunningGame.PressedKeys().Remove(Keys.Enter);
+                    RunningGame.Tap(i_game, Keys.Enter, 0);
+                    RunningGame.StepUntil(i_game, () => !spawned().PersonalHUD.IsWatchingCutscene(), 120);
+                }
 
                 // To the extraction zone, then through the report to the camp.
                 RunningGame.PressedKeys().Add(Keys.D);

@@ -24,6 +24,7 @@ using Paris.Game.HUD;
 using Paris.Game.HUD.SubMenu;
 using Paris.System.FSM;
 using Xunit;
+using static Paris.Tests.RunningGame;
 
 namespace Paris.Tests
 {
@@ -38,8 +39,6 @@ namespace Paris.Tests
         {
             return (T)i_object.GetType().GetField(i_sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i_object);
         }
-
-        private const float STEP = 1.0f / 60.0f;
 
         /// <summary>Pumps frames until the condition holds (at most the given game time).</summary>
         private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition, float i_fSeconds = 60.0f)
@@ -96,13 +95,6 @@ namespace Paris.Tests
             return RunningGame.Current() == scene ? SpawnedPlayer() : null;
         }
 
-        private static readonly FieldInfo ms_fsm = typeof(Actor2d).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        private static string State(Actor2d i_actor)
-        {
-            return ((FSM)ms_fsm.GetValue(i_actor)).CurrentStateName;
-        }
-
         /// <summary>Holds the key down until the condition holds (at most the given game time).</summary>
         private static void HoldUntil(RunningGame.SteppedGame i_game, Keys i_key, Func<bool> i_condition, float i_fSeconds = 60.0f)
         {
@@ -112,13 +104,6 @@ namespace Paris.Tests
         }
 
         /// <summary>Taps the key: down one frame, up the next.</summary>
-        private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
-        {
-            RunningGame.PressedKeys().Add(i_key);
-            i_game.Step(STEP);
-            RunningGame.PressedKeys().Remove(i_key);
-            i_game.Step(STEP);
-        }
 
         /// <summary>
         /// Walks right shooting (the fire key down and up in turn, a reload now and then), and
@@ -324,10 +309,10 @@ namespace Paris.Tests
             Played played = Play(0, 6, (i_game, i_player, i_mission) =>
             {
                 HoldUntil(i_game, Keys.D, () => Field<object>(i_player, "m_npcInRange") != null);
-                Tap(i_game, Keys.J);
+                Tap(i_game, Keys.J, 1);
                 for (int frame = 0; frame < 600 && !i_mission.MainMission.Completed; frame += 10)
                 {
-                    Tap(i_game, Keys.K);
+                    Tap(i_game, Keys.K, 1);
                     StepUntil(i_game, () => false, 8 * STEP);
                 }
             });
