@@ -225,9 +225,9 @@ namespace Paris.Game.Actor
                     }
                     break;
                 case FSM.StateStep.Tick:
-                    // A fade-in still running while idle is stopped here so the player is not left
-                    // faded out.
-                    if ( PlayerInfo != null && Camera != null && Camera.Fader.Fadestate == FadeState.FadingIn )
+                    // A camera left faded out while idle fades in again here (StopFade starts the
+                    // fade-in), so the player is not left faded out.
+                    if ( PlayerInfo != null && Camera != null && Camera.Fader.Fadestate == FadeState.FadedOut )
                     {
                         Console.WriteLine( "Forcing fade state off." );
                         Camera.Fader.StopFade();
