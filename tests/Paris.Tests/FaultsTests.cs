@@ -19,6 +19,7 @@ using Paris.Game.Menu.Control;
 using Paris.System.FSM;
 using Paris.System.Input;
 using Xunit;
+using static Paris.Tests.RunningGame;
 
 namespace Paris.Tests
 {
@@ -28,16 +29,7 @@ namespace Paris.Tests
     [Collection("Boot")]
     public class FaultsTests
     {
-        private const float STEP = 1.0f / 60.0f;
-        private const string INTRO_CUTSCENE = "2d\\Level\\Scene2d\\Intro";
-        private const string INTRO_LEVEL = "2d\\Level\\Scene2d\\Levels\\jungle\\Intro";
         private static readonly string MAIN_MENU = typeof(MainMenu).AssemblyQualifiedName;
-
-        private static void StepUntil(RunningGame.SteppedGame i_game, Func<bool> i_condition)
-        {
-            for (int frame = 0; frame < 3600 && !i_condition(); ++frame)
-                i_game.Step(STEP);
-        }
 
         /// <summary>The key goes down for one frame and up the next.</summary>
         private static void Tap(RunningGame.SteppedGame i_game, Keys i_key)
