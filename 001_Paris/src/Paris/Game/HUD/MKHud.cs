@@ -18,8 +18,9 @@ namespace Paris.Game.HUD
     /// HUD of one local player (the HUD of the player's camera). It owns the player's menus -
     /// pause menu, status menu (and transceiver), NPC menus, talk menu, cutscene menu and mission
     /// report - and shows one at a time; while one is open the player is "in menu". Over the game
-    /// it shows the talk prompt, the waiting and back-to-camp texts, the door entered, the active
-    /// reload result and the queued messages, and the speech bubbles of the players.
+    /// it shows the talk prompt, the waiting and back-to-camp texts, the door entered, the reload
+    /// bar with its active reload zones, the active reload result and the queued messages, and the
+    /// speech bubbles of the players.
     /// </summary>
     public class MKHud : GameHUD
     {
@@ -27,6 +28,7 @@ namespace Paris.Game.HUD
         private const float MESSAGE_DURATION = 3.0f;
         private const float DOOR_DURATION = 2.0f;
         private const float ACTIVE_RELOAD_DURATION = 1.0f;
+        private const int RELOAD_BAR_WIDTH = 40;
         private const int MAX_PLAYERS = 4;
 
         private static readonly Vector2 MESSAGE_POS = new Vector2(8.0f, 24.0f);
@@ -471,6 +473,21 @@ namespace Paris.Game.HUD
 
             if (m_fBackToCampTimer > 0.0f)
                 renderer.DrawTextAligned(fontID, COUNTDOWN_POS, string.Format(LocUtils.GetText(LocID.mnuBackToCampTimer), (int)Math.Ceiling(m_fBackToCampTimer)), HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Centered);
+
+            if (m_player != null && m_player.Weapon.Reloading)
+            {
+                // The reload's progress over its active reload zones (percent of the bar); after a
+                // missed press the zones are gone, as further presses are ignored.
+                Gun gun = m_player.Weapon;
+                Rectangle bar = new Rectangle((int)m_player.PositionGameView.X - RELOAD_BAR_WIDTH / 2, (int)(m_player.PositionGameView.Y - MESSAGE_OFFSET.Y * 5), RELOAD_BAR_WIDTH, 4);
+                renderer.DrawBox(bar, HUDSubMenu.TEXT_COLOR_GREYED);
+                if (!gun.ActiveReloadFailed)
+                {
+                    renderer.DrawBox(new Rectangle(bar.X + bar.Width * gun.YellowZoneStart / 100, bar.Y, bar.Width * (gun.YellowZoneEnd - gun.YellowZoneStart) / 100, bar.Height), HUDSubMenu.TEXT_COLOR_YELLOW);
+                    renderer.DrawBox(new Rectangle(bar.X + bar.Width * gun.GreenZoneStart / 100, bar.Y, bar.Width * (gun.GreenZoneEnd - gun.GreenZoneStart) / 100, bar.Height), HUDSubMenu.TEXT_COLOR_GREEN);
+                }
+                renderer.DrawBox(new Rectangle(bar.X + (int)(bar.Width * gun.GetReloadPercentage()), bar.Y - 1, 1, bar.Height + 2), HUDSubMenu.TEXT_COLOR);
+            }
 
             if (m_fActiveReloadTimer > 0.0f && m_player != null)
             {
