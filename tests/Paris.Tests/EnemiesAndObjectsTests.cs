@@ -453,5 +453,86 @@ namespace Paris.Tests
             Assert.Contains("StateWalkInDoor", states);
             Assert.True(Math.Abs(endAt.X - exitAt.X) < 2, exitAt + " / " + endAt);
         }
+
+        private static readonly FieldInfo ms_hudReloadZone = typeof(Paris.Game.HUD.MKHud).GetField("m_activeReloadZone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// Reload pressed again while the reload runs, when its progress is at the given percent of
+        /// the reload (the player watching it): returns what the HUD was told.
+        /// </summary>
+        private static ActiveReloadZone ActiveReloadAt(RunningGame.SteppedGame i_game, Player i_player, float i_fPercent)
+        {
+            StepUntil(i_game, () => i_player.Weapon.GetReloadPercentage() * 100 >= i_fPercent, 300);
+            Hold(i_game, Keys.Space, 1);
+            return (ActiveReloadZone)ms_hudReloadZone.GetValue(i_player.PersonalHUD);
+        }
+
+        [Fact]
+        public void Reload_ActiveReloadInItsZonesEndsItAtOnceAndGreenPowersTheMissingRoundsAMissWaitsItOut()
+        {
+            int maxAmmo = 0, ammoAfterGreen = 0, bonusAfterGreen = 0, ammoAfterYellow = 0, bonusAfterYellow = 0, ammoAfterFail = 0;
+            bool emptied = false, greenDone = false, yellowDone = false, failedStillReloading = false;
+            float shotDamage = 0, expectedDamage = 0, failedFrames = 0, reloadFrames = 0;
+            var zones = new List<ActiveReloadZone>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                Gun gun = player.Weapon;
+                Tap(i_game, Keys.R, 2, () => false);
+                StepUntil(i_game, () => !gun.Reloading, 300);
+                maxAmmo = gun.MaxAmmo;
+
+                // Shooting the clip empty starts the reload; pressed in the green zone, it ends there.
+                Tap(i_game, Keys.J, 240, () => gun.Reloading);
+                emptied = gun.Reloading;
+                zones.Add(ActiveReloadAt(i_game, player, (gun.GreenZoneStart + gun.GreenZoneEnd) / 2f));
+                i_game.Step(STEP);
+                greenDone = !gun.Reloading;
+                ammoAfterGreen = gun.Ammo;
+                bonusAfterGreen = gun.ActiveReloadBullets;
+                var before = Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Projectile>().Where(b => b.Active).ToList();
+                Tap(i_game, Keys.J, 30, () => gun.Ammo < maxAmmo);
+                var shot = (MKDamageInfo)Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Projectile>()
+                    .First(b => b.Active && !before.Contains(b) && b.GetAttackBoxDamageInfo().Owner == player).GetAttackBoxDamageInfo();
+                shotDamage = shot.Damage;
+                expectedDamage = gun.RawPower * 1.1f * (shot.IsCritical ? 2 : 1) / (shot.IsMissed ? 2 : 1);
+
+                // Space reloads; pressed past the green zone, in the yellow, it ends there too.
+                Hold(i_game, Keys.Space, 1);
+                zones.Add(ActiveReloadAt(i_game, player, (gun.GreenZoneEnd + gun.YellowZoneEnd) / 2f));
+                i_game.Step(STEP);
+                yellowDone = !gun.Reloading;
+                ammoAfterYellow = gun.Ammo;
+                bonusAfterYellow = gun.ActiveReloadBullets;
+
+                // Pressed at once, it fails: a second press does nothing and the reload runs whole.
+                Tap(i_game, Keys.J, 30, () => gun.Ammo < maxAmmo);
+                Hold(i_game, Keys.Space, 1);
+                zones.Add(ActiveReloadAt(i_game, player, 0));
+                Hold(i_game, Keys.Space, 1);
+                failedStillReloading = gun.Reloading && gun.ActiveReloadFailed;
+                StepUntil(i_game, () =>
+                {
+                    ++failedFrames;
+                    return !gun.Reloading;
+                }, 600);
+                reloadFrames = gun.ReloadSpeed * 60;
+                ammoAfterFail = gun.Ammo;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(emptied);
+            Assert.Equal(new[] { ActiveReloadZone.Green, ActiveReloadZone.Yellow, ActiveReloadZone.Failed }, zones);
+            Assert.True(greenDone);
+            Assert.Equal(maxAmmo, ammoAfterGreen);
+            Assert.Equal(maxAmmo, bonusAfterGreen);
+            Assert.Equal(expectedDamage, shotDamage, 3);
+            Assert.True(yellowDone);
+            Assert.Equal(maxAmmo, ammoAfterYellow);
+            Assert.Equal(0, bonusAfterYellow);
+            Assert.True(failedStillReloading);
+            Assert.True(failedFrames > reloadFrames - 10, failedFrames + " / " + reloadFrames);
+            Assert.Equal(maxAmmo, ammoAfterFail);
+        }
     }
 }
