@@ -423,23 +423,39 @@ namespace Paris.Tests
             Assert.Equal(MissionData.HQ_SCENE, camp);
         }
 
+        private static readonly FieldInfo ms_subMenuFsm = typeof(HUDSubMenu).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
         [Fact]
-        public void Missions_AbandoningReturnsToCamp()
+        public void Missions_AbandoningFromTheTransceiverReturnsToCamp()
         {
+            var states = new List<string>();
             bool completed = true;
             string camp = null;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = StartMission(i_game, 4, 5);
                 MissionInfo mission = MissionData.CurrentMission;
-                // Yes on the in-level menu's abandon warning (the operator's call) says this.
-                MessageSystem.Singleton.SendMessage(player.PersonalHUD, (int)MessageType.QuitMission, null, true, true);
+                StartSubMenu menu = Field<StartSubMenu>(player.PersonalHUD, "m_subMenu");
+                FSM fsm = (FSM)ms_subMenuFsm.GetValue(menu);
+                // F takes the transceiver in hand and the fire key calls on it: the operator first.
+                Tap(i_game, Keys.F);
+                Tap(i_game, Keys.J);
+                states.Add(fsm.CurrentStateName);
+                // Confirm calls him; once his talk has run, his question and its Yes/No.
+                Tap(i_game, Keys.K);
+                StepUntil(i_game, () => fsm.CurrentStateName == "StateTransceiverConfirm", 10.0f);
+                states.Add(fsm.CurrentStateName);
+                // Yes: the abandon warning; Yes again leaves the mission.
+                Tap(i_game, Keys.K);
+                states.Add(fsm.CurrentStateName);
+                Tap(i_game, Keys.K);
                 StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE);
                 completed = mission.MainMission.Completed;
                 camp = RunningGame.Current();
             });
 
             Assert.Null(failure);
+            Assert.Equal(new[] { "StateTransceiverMain", "StateTransceiverConfirm", "StateAbandonMission" }, states);
             Assert.False(completed);
             Assert.Equal(MissionData.HQ_SCENE, camp);
         }
