@@ -56,6 +56,14 @@ namespace Paris.Tests
             return (T)((GameMenu)ms_menu.GetValue(i_menu)).GetGameObjectByName(i_sName);
         }
 
+        /// <summary>Where the window a control sits in comes in its menu's drawing: later windows draw over earlier ones.</summary>
+        private static int DrawOrder(HUDSubMenu i_menu, MenuObject i_object)
+        {
+            while (i_object.Parent != null)
+                i_object = i_object.Parent;
+            return ((GameMenu)ms_menu.GetValue(i_menu)).ObjectList.IndexOf(i_object);
+        }
+
         /// <summary>The intro mission's objective is to reach its extraction zone, to the right.</summary>
         private static void WalkToTheExtraction(RunningGame.SteppedGame i_game, Player i_player)
         {
@@ -137,6 +145,51 @@ namespace Paris.Tests
             Assert.True(nameDrawn);
             Assert.Equal(expectedRank, rank);
             Assert.Equal(expectedName, name);
+        }
+
+        [Fact]
+        public void Transceiver_AbandonWarningDrawsOverTheRadioAndNoGoesBackToTheCalls()
+        {
+            bool questionDrawn = false, warningDrawn = false, backToQuestion = false, backToCalls = false, closed = false;
+            int radioOrder = -1, warningOrder = -1;
+            string level = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = RunningGame.StartIntroMission(i_game);
+                // F takes the transceiver in hand and the fire key calls on it: the operator first.
+                RunningGame.Tap(i_game, Keys.F);
+                RunningGame.Tap(i_game, Keys.J);
+                HUDSubMenu radio = OpenMenu(player);
+                MenuObject question = Control<MenuObject>(radio, "ConfirmSelection");
+                MenuObject warning = Control<MenuObject>(radio, "QuitWarningsSelection");
+                RunningGame.Tap(i_game, Keys.K);
+                RunningGame.StepUntil(i_game, () => Drawn(question), 600);
+                questionDrawn = Drawn(question);
+                // Yes: the abandon warning, over the radio's see-through window.
+                RunningGame.Tap(i_game, Keys.K);
+                warningDrawn = Drawn(warning) && !Drawn(question);
+                radioOrder = DrawOrder(radio, Control<MenuObject>(radio, "TransceiverWindow"));
+                warningOrder = DrawOrder(radio, warning);
+                // No goes back to the operator's question, and No there to the calls.
+                RunningGame.Tap(i_game, Keys.D);
+                RunningGame.Tap(i_game, Keys.K);
+                backToQuestion = Drawn(question) && !Drawn(warning);
+                RunningGame.Tap(i_game, Keys.D);
+                RunningGame.Tap(i_game, Keys.K);
+                backToCalls = !Drawn(question) && Drawn(Control<MenuObject>(radio, "TransceiverMenuArrows"));
+                RunningGame.Tap(i_game, Keys.L);
+                closed = OpenMenu(player) == null;
+                level = RunningGame.Current();
+            });
+
+            Assert.Null(failure);
+            Assert.True(questionDrawn);
+            Assert.True(warningDrawn);
+            Assert.True(warningOrder > radioOrder);
+            Assert.True(backToQuestion);
+            Assert.True(backToCalls);
+            Assert.True(closed);
+            Assert.Equal(INTRO_LEVEL, level);
         }
 
         [Fact]
