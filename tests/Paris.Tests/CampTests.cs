@@ -363,6 +363,56 @@ namespace Paris.Tests
             Assert.Equal(SpyMenu.UNKNOWN, otherName);
         }
 
+        private static readonly FieldInfo ms_gameMenu = typeof(HUDSubMenu).GetField("m_menu", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// The first shown window with a texture drawn after the focused list's own top control
+        /// (so over it, greying it), or null.
+        /// </summary>
+        private static string WindowOverFocus(HUDSubMenu i_menu)
+        {
+            GameMenu menu = (GameMenu)ms_gameMenu.GetValue(i_menu);
+            MenuObject top = menu.Focus;
+            while (top.Parent != null)
+                top = top.Parent;
+            return menu.ObjectList.Skip(menu.ObjectList.IndexOf(top) + 1)
+                .OfType<Paris.Engine.Menu.Control.MenuTextureControl>()
+                .FirstOrDefault(w => w.Visible && w.Path != "")?.Name;
+        }
+
+        [Fact]
+        public void NPCMenus_TheCursorIsBesideTheSelectedEntryAndNoWindowIsDrawnOverTheFocusedList()
+        {
+            bool cursorShown = false;
+            float cursorRow = 0, selectedRow = 0;
+            var over = new List<string>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                // The Colonel's Talk entry, then Missions: the rank list.
+                HUDSubMenu colonel = TalkTo(i_game, player, "Colonel");
+                Keys_(i_game, "S");
+                var list = (Paris.Game.Menu.Control.SelectionMenuControl)((GameMenu)ms_gameMenu.GetValue(colonel)).Focus;
+                cursorShown = list.Cursor.Visible;
+                cursorRow = list.Cursor.Position2D.Y - list.CursorOffset.Y;
+                selectedRow = list.Position2D.Y + list.SelectedItem.Position2D.Y;
+                over.Add(WindowOverFocus(colonel));
+                Keys_(i_game, "WK");
+                over.Add(WindowOverFocus(colonel));
+                Keys_(i_game, "LL");
+                // The Shopkeeper's supply box: the backpack list with the weight beside it.
+                HUDSubMenu shop = TalkTo(i_game, player, "ShopKeeper");
+                Keys_(i_game, "K");
+                over.Add(WindowOverFocus(shop));
+                Keys_(i_game, "LL");
+            });
+
+            Assert.Null(failure);
+            Assert.True(cursorShown);
+            Assert.Equal(selectedRow, cursorRow);
+            Assert.Equal(new string[] { null, null, null }, over);
+        }
+
         [Fact]
         public void RadioOperator_StaysHiddenWhileTheGameIsNotOwned()
         {
