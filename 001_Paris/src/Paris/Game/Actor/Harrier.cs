@@ -243,7 +243,6 @@ namespace Paris.Game.Actor
 
         private float mLerpTime = 0f;       // The movement lerp time
         private float mStartPos = 0f;       // The movement start position
-        private float m_fTarget = 0f;       // The movement target, on Y or on X depending on the state
 
         private Vector3 mHoverSpeed = Vector3.Zero;         // Hover speed
         private Vector3 mHoverDisplacement = Vector3.Zero;  // Hover displacement
@@ -810,7 +809,7 @@ namespace Paris.Game.Actor
             // Smaller Y is higher up, so a target above the current Y means climbing. The climb
             // eases in on a sine curve, while the descent eases out with Back and overshoots
             // slightly before settling.
-            bool isGoingUp = this.m_fTarget < this.Position.Y;
+            bool isGoingUp = this.cz < this.Position.Y;
             // Body animation 1 (side pose) uses engine animations 6..8, all others use 3..5. Each
             // run goes flames-on (base), moving (base+1), arrived (base+2).
             int engineBaseAnimation = this.Animator.CurrentAnimation != 1 ? 3 : 6;
@@ -858,8 +857,8 @@ namespace Paris.Game.Actor
 
                     // Smooth position On Y
                     float yPos = isGoingUp
-                       ? Easing.EaseIn((float)this.mStartPos, (float)this.m_fTarget, (float)this.mLerpTime, EasingType.Sine)
-                       : Easing.EaseOut((float)this.mStartPos, (float)this.m_fTarget, (float)this.mLerpTime, EasingType.Back);
+                       ? Easing.EaseIn((float)this.mStartPos, (float)this.cz, (float)this.mLerpTime, EasingType.Sine)
+                       : Easing.EaseOut((float)this.mStartPos, (float)this.cz, (float)this.mLerpTime, EasingType.Back);
 
                     this.Position = new Vector3(this.Position.X, yPos, 0f);
 
@@ -901,13 +900,13 @@ namespace Paris.Game.Actor
                             }
 
                             float distance = isGoingUp
-                                ? this.Position.Y - this.m_fTarget
-                                : this.m_fTarget - this.Position.Y;
+                                ? this.Position.Y - this.cz
+                                : this.cz - this.Position.Y;
 
                             // Checking if arrived
                             if (distance <= 0f)
                             {
-                                this.Position = new Vector3(this.Position.X, this.m_fTarget, this.Position.Z);
+                                this.Position = new Vector3(this.Position.X, this.cz, this.Position.Z);
                                 this.mEngine.CurrentAnimation++;
 
                                 if (Scene2d.Active.IsVisibleOnScreen(zone))
@@ -945,7 +944,7 @@ namespace Paris.Game.Actor
             {
                 this.mTurrets[0].CurrentAnimation = 3;
                 this.mTurrets[1].CurrentAnimation = 17;
-                this.m_fTarget = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
+                this.cz = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
                 this.mTimer = Harrier.GO_UP_TIME;
             }
             else if (stateStep == FSM.StateStep.Destructor)
@@ -965,7 +964,7 @@ namespace Paris.Game.Actor
             {
                 this.mTurrets[0].CurrentAnimation = 0;
                 this.mTurrets[1].CurrentAnimation = 20;
-                this.m_fTarget = GetSpotPosition().Y - Harrier.HOVER_HEIGHT;
+                this.cz = GetSpotPosition().Y - Harrier.HOVER_HEIGHT;
                 this.mTimer = Harrier.GO_DOWN_TIME;
             }
         }
@@ -989,7 +988,7 @@ namespace Paris.Game.Actor
 
                 // A side descent goes down to 24 px above the spot, lower than a normal hover, for
                 // the hedge-hop dash.
-                this.m_fTarget = GetSpotPosition().Y - 24f;
+                this.cz = GetSpotPosition().Y - 24f;
                 this.mTimer = Harrier.GO_DOWN_TIME;
             }
 
@@ -1006,7 +1005,7 @@ namespace Paris.Game.Actor
                     // Attack designation
                     this.mStartPos = this.Position.X;
                     // The dash ends half a body width inside the right border.
-                    this.m_fTarget = this.GetFightZone().Right - this.BodyComponent.CollisionRect.Width / 2;
+                    this.cz = this.GetFightZone().Right - this.BodyComponent.CollisionRect.Width / 2;
                     this.mEngine.CurrentAnimation = 0;
 
                     if (this.IsVisibleOnScreen)
@@ -1028,7 +1027,7 @@ namespace Paris.Game.Actor
                         Vector3 posi = this.Position;
                         // The dash starts and ends with eased motion along X, from the current X
                         // to the right edge.
-                        posi.X = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Sine, EasingType.Back);
+                        posi.X = Easing.EaseInOut(this.mStartPos, this.cz, this.mLerpTime, EasingType.Sine, EasingType.Back);
                         this.Position = posi;
 
                         if (this.IsVisibleOnScreen)
@@ -1066,7 +1065,7 @@ namespace Paris.Game.Actor
         {
             if (stateStep == FSM.StateStep.Constructor)
             {
-                this.m_fTarget = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
+                this.cz = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
                 this.mTimer = Harrier.GO_UP_TIME;
             }
 
@@ -1093,7 +1092,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     // The strafe direction comes from which side the target lies on. The body then
                     // moves at a constant 120 px/s.
-                    float speed = this.m_fTarget > this.Position.X ? STRAFE_SPEED : -STRAFE_SPEED;
+                    float speed = this.cz > this.Position.X ? STRAFE_SPEED : -STRAFE_SPEED;
                     this.BodyComponent.Displacement.MaxSpeed = Vector3.UnitX * speed;
                     this.mTurrets[0].CurrentAnimation = 10;
                     this.mTurrets[1].CurrentAnimation = 24;
@@ -1131,7 +1130,7 @@ namespace Paris.Game.Actor
                     else if (distance < 0f)
                     {
                         // Sync position exactly to target
-                        this.Position = new Vector3(this.m_fTarget, this.Position.Y, this.Position.Z);
+                        this.Position = new Vector3(this.cz, this.Position.Y, this.Position.Z);
                         this.GotoNextState();
                     }
                     break;
@@ -1147,7 +1146,7 @@ namespace Paris.Game.Actor
         {
             if (stateStep == FSM.StateStep.Constructor)
             {
-                this.m_fTarget = this.GetFightZone().Left + Harrier.STRAFE_SIDE_OFFSET;
+                this.cz = this.GetFightZone().Left + Harrier.STRAFE_SIDE_OFFSET;
             }
 
             this.StateStrafe(stateStep, deltaTime);
@@ -1156,7 +1155,7 @@ namespace Paris.Game.Actor
         {
             if (stateStep == FSM.StateStep.Constructor)
             {
-                this.m_fTarget = this.GetFightZone().Right - Harrier.STRAFE_SIDE_OFFSET;
+                this.cz = this.GetFightZone().Right - Harrier.STRAFE_SIDE_OFFSET;
             }
 
             this.StateStrafe(stateStep, deltaTime);
@@ -1384,7 +1383,7 @@ namespace Paris.Game.Actor
                     this.AimClosestPlayer();
                     this.mEngine.Visible = true;
 
-                    this.m_fTarget = GetSpotPosition().Y - Harrier.HOVER_HEIGHT;
+                    this.cz = GetSpotPosition().Y - Harrier.HOVER_HEIGHT;
                     this.mStartPos = this.Position.Y;
                     this.mLerpTime = 0f;
                     this.mTimer = Harrier.DAMAGED_FLY_DELAY;
@@ -1405,7 +1404,7 @@ namespace Paris.Game.Actor
 
                         //Smooth position On Y
                         Vector3 posi = this.Position;
-                        posi.Y = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Quadratic, EasingType.Quintic);
+                        posi.Y = Easing.EaseInOut(this.mStartPos, this.cz, this.mLerpTime, EasingType.Quadratic, EasingType.Quintic);
                         this.Position = posi;
 
                         // Strafe once arrived
@@ -1440,14 +1439,14 @@ namespace Paris.Game.Actor
                     Rectangle fightZone = this.GetFightZone();
 
                     //If not with a changed target, get a random spot
-                    if (this.m_fTarget == this.GetSpotPosition().X)
+                    if (this.cz == this.GetSpotPosition().X)
                     {
-                        this.m_fTarget = ParisMath.GetRandom(
+                        this.cz = ParisMath.GetRandom(
                             fightZone.Left, fightZone.Right);
                     }
                     // Prevent from stalling on borders
                     int minOffset = 8 + this.BodyComponent.CollisionRect.Width / 2;
-                    this.m_fTarget = ParisMath.Clamp(this.m_fTarget, fightZone.Left + minOffset, fightZone.Right - minOffset);
+                    this.cz = ParisMath.Clamp(this.cz, fightZone.Left + minOffset, fightZone.Right - minOffset);
 
                     this.HoverStart();
                     break;
@@ -1464,7 +1463,7 @@ namespace Paris.Game.Actor
                     this.mLerpTime = ParisMath.Clamp(this.mLerpTime + (deltaTime / this.mTimer), 0f, 1f);
 
                     Vector3 posi = this.Position;
-                    posi.X = Easing.EaseInOut(this.mStartPos, this.m_fTarget, this.mLerpTime, EasingType.Quadratic, EasingType.Quintic);
+                    posi.X = Easing.EaseInOut(this.mStartPos, this.cz, this.mLerpTime, EasingType.Quadratic, EasingType.Quintic);
                     this.Position = posi;
 
                     this.CycleEngineAnim();
@@ -1583,7 +1582,7 @@ namespace Paris.Game.Actor
                 case FSM.StateStep.Constructor:
                     this.m_bEscapedOnce = true;
 
-                    this.m_fTarget = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
+                    this.cz = GetSpotPosition().Y - Harrier.ENGINE_FLAME_HEIGHT;
                     this.mTimer = Harrier.GO_UP_TIME;
 
                     // The new spot is picked before the queue is reset, so GetSpotPosition on Exit
