@@ -453,5 +453,130 @@ namespace Paris.Tests
             Assert.Contains("StateWalkInDoor", states);
             Assert.True(Math.Abs(endAt.X - exitAt.X) < 2, exitAt + " / " + endAt);
         }
+
+        /// <summary>
+        /// Fights the boss with the keyboard until it is dead (at most the given frames): walks to
+        /// where the boss can be hit from, then faces it and fires (aiming up if asked), and
+        /// reloads an empty clip; then walks back. Returns the boss's states in the order it went
+        /// through them, each with the HP it had when it left it, and whether it died.
+        /// </summary>
+        private static List<Tuple<string, int>> FightBoss(RunningGame.SteppedGame i_game, Player i_player, Boss i_boss, Func<float> i_standAt, bool i_bAimUp, int i_frames, out bool o_bDead)
+        {
+            var states = new List<Tuple<string, int>>();
+            var keys = new[] { Keys.A, Keys.D, Keys.W, Keys.J, Keys.Space };
+            float startX = i_player.Position.X;
+            for (int frame = 0; frame < i_frames && !i_boss.IsDead; ++frame)
+            {
+                // The test is about the boss's course, not the player's survival.
+                i_player.HP = i_player.MaxHP;
+                float x = i_standAt();
+                bool walk = Math.Abs(x - i_player.Position.X) > 12;
+                bool right = walk ? x > i_player.Position.X : i_boss.Position.X > i_player.Position.X;
+                foreach (Keys key in keys)
+                    RunningGame.PressedKeys().Remove(key);
+                if (walk || right != i_player.IsFacingRight)
+                    RunningGame.PressedKeys().Add(right ? Keys.D : Keys.A);
+                if (i_bAimUp)
+                    RunningGame.PressedKeys().Add(Keys.W);
+                if (!walk && frame % 2 == 0 && !i_player.Weapon.Reloading)
+                    RunningGame.PressedKeys().Add(i_player.Weapon.Ammo > 0 ? Keys.J : Keys.Space);
+                string state = State(i_boss);
+                i_game.Step(STEP);
+                if (states.Count == 0 || states.Last().Item1 != state)
+                    states.Add(Tuple.Create(state, i_boss.HP));
+                else
+                    states[states.Count - 1] = Tuple.Create(state, i_boss.HP);
+            }
+            foreach (Keys key in keys)
+                RunningGame.PressedKeys().Remove(key);
+            states.Add(Tuple.Create(State(i_boss), i_boss.HP));
+            o_bDead = i_boss.IsDead;
+            // Back to where the fight started, facing on into the level, for the tests that go on
+            // from there.
+            Hold(i_game, startX > i_player.Position.X ? Keys.D : Keys.A, 600, () => Math.Abs(startX - i_player.Position.X) < 8);
+            if (!i_player.IsFacingRight)
+                Hold(i_game, Keys.D, 1);
+            return states;
+        }
+
+        [Fact]
+        public void WarDroid_ShotInFrontOnlyWhileItsShieldIsOpen_DiesThroughItsPatterns()
+        {
+            var states = new List<Tuple<string, int>>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var boss = (Boss)Spawn("Enemy\\WarDroid", player.Position + new Vector3(200, 0, 0));
+                // In front of it: from behind only its high weak spot can be hit.
+                states = FightBoss(i_game, player, boss, () => boss.Position.X + (boss.IsFacingRight ? 110 : -110), false, 3600, out dead);
+                boss.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            string course = string.Join(" ", states.Select(s => s.Item1 + ":" + s.Item2));
+            Assert.Equal("StateEnter", states.First(s => s.Item1 != "StateWaitToEnter").Item1);
+            // HP is lost only in the states that open the shield (or turn it away).
+            int hp = states.First().Item2;
+            foreach (var state in states.Take(states.Count - 1))
+            {
+                if (state.Item2 < hp)
+                    Assert.True(new[] { "StateShootBig", "StateShootGrenade", "StateTurn" }.Contains(state.Item1), course);
+                hp = state.Item2;
+            }
+            Assert.Contains(states, s => s.Item1 == "StateJumpOnPlayer" || s.Item1 == "StateJumpOnSide" || s.Item1 == "StateWalkBack" || s.Item1 == "StateShoot");
+            Assert.True(dead, course);
+        }
+
+        [Fact]
+        public void MegaMandrake_RisesSpawnsMandrakesAndDiesUnderFire()
+        {
+            var states = new List<Tuple<string, int>>();
+            int spawned = 0;
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var boss = (Boss)Spawn("Enemy\\MegaMandrake", player.Position + new Vector3(200, 0, 0));
+                float standAt = player.Position.X;
+                states = FightBoss(i_game, player, boss, () => standAt, false, 3600, out dead);
+                List<Enemy> mandrakes = Scene2d.Active.GetGameObjectsOfType<Enemy>().Where(e => e.Active && e.GetType().Name == "Mandrake").ToList();
+                spawned = mandrakes.Count;
+                foreach (Enemy mandrake in mandrakes)
+                    mandrake.Active = false;
+                boss.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            string course = string.Join(" ", states.Select(s => s.Item1 + ":" + s.Item2));
+            Assert.Equal("StateIntro", states.First(s => s.Item1 != "StateWaitToEnter").Item1);
+            Assert.Contains(states, s => s.Item1 == "StateSpawnMandrakes");
+            Assert.True(spawned > 0, course);
+            Assert.True(dead, course);
+        }
+
+        [Fact]
+        public void Harrier_ShotFromBelowCrashesWhenDamagedAndDies()
+        {
+            var states = new List<Tuple<string, int>>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var boss = (Boss)Spawn("Enemy\\Harrier", player.Position + new Vector3(200, 0, 0));
+                // Under the jet, aiming up.
+                states = FightBoss(i_game, player, boss, () => boss.Position.X, true, 3600, out dead);
+                boss.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            string course = string.Join(" ", states.Select(s => s.Item1 + ":" + s.Item2));
+            int firstHit = states.FindIndex(s => s.Item2 < states.First().Item2);
+            int crash = states.FindIndex(s => s.Item1 == "StateDamagedFall");
+            Assert.True(firstHit >= 0 && states[firstHit].Item1 != "StateIdle", course);
+            // Below 30% of its HP it drops its attack run and crashes.
+            Assert.True(crash > firstHit, course);
+            Assert.True(dead, course);
+        }
     }
 }
