@@ -222,7 +222,8 @@ namespace Paris.Engine.Physic
         }
 
         /// <summary>
-        /// Lists the bodies standing on top of this one and moves them by this body's last move.
+        /// Lists the bodies standing on top of this one where it stood before its move, and moves
+        /// them (their previous position too, so they still stood on it) by this body's last move.
         /// </summary>
         private void UpdateLinkedBodies()
         {
@@ -233,8 +234,7 @@ namespace Paris.Engine.Physic
                 return;
             }
 
-            Rectangle top = GetCollisionAtWorldPos();
-            top.Offset(-(int)m_vPreviousDisplacement.X, -(int)m_vPreviousDisplacement.Y);
+            Rectangle top = m_collisionRect.OffsetExt(m_vPreviousPosition);
 
             foreach (RigidBody body in m_collisionManager.Bodies)
             {
@@ -251,6 +251,7 @@ namespace Paris.Engine.Physic
                     m_linkedBodies.Add(body);
                     body.Linked = true;
                     body.Position += m_vPreviousDisplacement;
+                    body.m_vPreviousPosition += m_vPreviousDisplacement;
                 }
             }
         }
