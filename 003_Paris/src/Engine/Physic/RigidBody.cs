@@ -314,12 +314,13 @@ namespace Paris.Engine.Physic
 
         /// <summary>
         /// Deepest push, on one axis, out of the solid tiles the box overlaps at i_vPos. A
-        /// fall-through tile only counts when the body falls onto it from above.
+        /// fall-through tile only counts when the body falls onto it from above (its previous box,
+        /// in whole pixels as the box itself, so a body resting on it a fraction deep stays on it).
         /// </summary>
         private float GetPlayfieldDepth(TileLayer i_layer, Vector2 i_vPos, bool i_bXAxis, Vector3 i_vMove)
         {
             Rectangle rect = m_collisionRect.OffsetExt(i_vPos);
-            float previousBottom = m_vPreviousPosition.Y + m_collisionRect.Bottom;
+            float previousBottom = m_collisionRect.OffsetExt(m_vPreviousPosition).Bottom;
 
             int minX = Math.Max(0, (int)Math.Floor((float)rect.Left / i_layer.TileScale));
             int minY = Math.Max(0, (int)Math.Floor((float)rect.Top / i_layer.TileScale));
