@@ -453,5 +453,109 @@ namespace Paris.Tests
             Assert.Contains("StateWalkInDoor", states);
             Assert.True(Math.Abs(endAt.X - exitAt.X) < 2, exitAt + " / " + endAt);
         }
+
+        [Fact]
+        public void Elevator_UpInsideTakesThePlayerToTheFloorAboveAndDownBack()
+        {
+            var states = new List<string>();
+            float startY = 0, topY = 0, endY = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                // Two floors, the player's and one 96 above, and the elevator at his.
+                var upper = Spawn("Objects\\ElevatorFloor", player.Position + new Vector3(0, -96, 0));
+                var lower = Spawn("Objects\\ElevatorFloor", player.Position);
+                var elevator = (Elevator)Spawn("Objects\\Elevator", player.Position);
+                StepUntil(i_game, () => false, 10);
+                startY = player.Position.Y;
+                Func<bool> record = () =>
+                {
+                    if (states.LastOrDefault() != State(elevator))
+                        states.Add(State(elevator));
+                    return false;
+                };
+                Hold(i_game, Keys.W, 2);
+                StepUntil(i_game, () => record() || State(elevator) == "StateIdle" && elevator.Position.Y < startY - 90, 300);
+                StepUntil(i_game, () => false, 30);
+                topY = player.Position.Y;
+                Hold(i_game, Keys.S, 2);
+                StepUntil(i_game, () => record() || State(elevator) == "StateIdle" && elevator.Position.Y > startY - 4, 300);
+                StepUntil(i_game, () => false, 30);
+                endY = player.Position.Y;
+                elevator.Active = upper.Active = lower.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateMoveVertical", states);
+            Assert.True(topY < startY - 90, startY + " -> " + topY);
+            Assert.True(Math.Abs(endY - startY) < 4, startY + " -> " + topY + " -> " + endY);
+        }
+
+        [Fact]
+        public void Platform_CarriesThePlayerStandingOnIt()
+        {
+            var states = new List<string>();
+            float startX = 0, endX = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                // Clear of the level's left wall, which the platform heads for first.
+                Hold(i_game, Keys.D, 60);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+                // A platform moving to and fro, its top under the player's feet, as a scene sets
+                // one up before its Reset.
+                var platform = (Platform)Spawn("Objects\\Platform", player.Position + new Vector3(0, 8, 0));
+                platform.MovePattern = Platform.MovingPatterns.Horizontal;
+                platform.MovingZone = new Rectangle(-64, -8, 128, 16);
+                platform.Reset();
+                startX = player.Position.X;
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(platform))
+                        states.Add(State(platform));
+                    return false;
+                }, 45);
+                endX = player.Position.X;
+                platform.Active = false;
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateMoveHorizontal", states);
+            Assert.True(endX < startX - 30, startX + " -> " + endX);
+        }
+
+        [Fact]
+        public void TrapDoor_SteppedOnOpensAndThePlayerFallsThrough()
+        {
+            var states = new List<string>();
+            float startY = 0, fallenY = 0, endY = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var trap = (Actor2d)Spawn("Objects\\TrapDoor", player.Position + new Vector3(48, 0, 0));
+                startY = player.Position.Y;
+                Hold(i_game, Keys.D, 120, () => Math.Abs(trap.Position.X - player.Position.X) < 4);
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(trap))
+                        states.Add(State(trap));
+                    return player.Position.Y > startY + 12;
+                }, 180);
+                fallenY = player.Position.Y;
+                // Once it has shut again, the player jumps back up onto it.
+                StepUntil(i_game, () => State(trap) == "StateClose", 300);
+                StepUntil(i_game, () => false, 30);
+                Hold(i_game, Keys.K, 10);
+                StepUntil(i_game, () => State(player) == "StateIdle", 300);
+                endY = player.Position.Y;
+                trap.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateOpen", states);
+            Assert.True(fallenY > startY + 12, startY + " -> " + fallenY);
+            Assert.True(Math.Abs(endY - startY) < 2, startY + " -> " + fallenY + " -> " + endY);
+        }
     }
 }
