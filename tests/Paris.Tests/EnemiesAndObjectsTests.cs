@@ -526,16 +526,16 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void TrapDoor_SteppedOnOpensAndThePlayerFallsThrough()
+        public void TrapDoor_StoodOnOpensAndThePlayerFallsThrough()
         {
             var states = new List<string>();
             float startY = 0, fallenY = 0, endY = 0;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InIntroMission(i_game);
-                var trap = (Actor2d)Spawn("Objects\\TrapDoor", player.Position + new Vector3(48, 0, 0));
+                // Under his feet, where he stands still (the tests after this one go on from there).
+                var trap = (Actor2d)Spawn("Objects\\TrapDoor", player.Position);
                 startY = player.Position.Y;
-                Hold(i_game, Keys.D, 120, () => Math.Abs(trap.Position.X - player.Position.X) < 4);
                 StepUntil(i_game, () =>
                 {
                     if (states.LastOrDefault() != State(trap))
