@@ -536,25 +536,27 @@ namespace Paris.Tests
         }
 
         [Fact]
-        public void Elevator_UpInsideTakesThePlayerToTheFloorAboveAndDownBack()
+        public void Elevator_ComesToThePlayerThenUpTakesHimToTheFloorAboveAndDownBack()
         {
             var states = new List<string>();
             float startY = 0, topY = 0, endY = 0;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InIntroMission(i_game);
-                // Two floors, the player's and one 96 above, and the elevator at his.
+                // Two floors, the player's and one 96 above, and the elevator on the upper one: it
+                // comes down to the player waiting in its shaft.
+                startY = player.Position.Y;
                 var upper = Spawn("Objects\\ElevatorFloor", player.Position + new Vector3(0, -96, 0));
                 var lower = Spawn("Objects\\ElevatorFloor", player.Position);
-                var elevator = (Elevator)Spawn("Objects\\Elevator", player.Position);
-                StepUntil(i_game, () => false, 10);
-                startY = player.Position.Y;
+                var elevator = (Elevator)Spawn("Objects\\Elevator", player.Position + new Vector3(0, -96, 0));
                 Func<bool> record = () =>
                 {
                     if (states.LastOrDefault() != State(elevator))
                         states.Add(State(elevator));
                     return false;
                 };
+                StepUntil(i_game, () => record() || State(elevator) == "StateIdle" && elevator.Position.Y > startY - 4, 300);
+                StepUntil(i_game, () => false, 10);
                 Hold(i_game, Keys.W, 2);
                 StepUntil(i_game, () => record() || State(elevator) == "StateIdle" && elevator.Position.Y < startY - 90, 300);
                 StepUntil(i_game, () => false, 30);
@@ -567,7 +569,7 @@ namespace Paris.Tests
             });
 
             Assert.True(failure == null, failure?.ToString());
-            Assert.Contains("StateMoveVertical", states);
+            Assert.Equal(3, states.Count(s => s == "StateMoveVertical"));
             Assert.True(topY < startY - 90, startY + " -> " + topY);
             Assert.True(Math.Abs(endY - startY) < 4, startY + " -> " + topY + " -> " + endY);
         }

@@ -47,6 +47,13 @@ namespace Paris.Engine.Physic
         {
             TileLayer l_collisionLayer = Scene2d.Active.Playfield.CollisionLayer;
 
+            // Carried bodies are linked anew by their carriers' ticks below, so a body stays
+            // flagged by no carrier whose list was emptied elsewhere (an elevator on arrival).
+            for (int i = 0; i < m_rigidBodies.Count; i++)
+            {
+                m_rigidBodies[i].Linked = false;
+            }
+
             // Every body is moved before collisions are tested, so the tests see this frame's
             // final positions.
             for (int i = 0; i < m_rigidBodies.Count; i++)
