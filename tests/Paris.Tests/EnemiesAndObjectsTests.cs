@@ -640,5 +640,33 @@ namespace Paris.Tests
             Assert.True(fallenY > startY + 12, startY + " -> " + fallenY);
             Assert.True(Math.Abs(endY - startY) < 2, startY + " -> " + fallenY + " -> " + endY);
         }
+
+        [Fact]
+        public void WallSentryGun_ShootsItsBurstAtThePlayerAndHurtsHim()
+        {
+            var states = new List<string>();
+            int hpBefore = 0, hpAfter = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                hpBefore = player.HP;
+                // Mounted at the player's height ahead of him, facing him.
+                var sentry = (Enemy)Spawn("Enemy\\SentryGunWall", Ahead(player, 80) + new Vector3(0, -12, 0));
+                sentry.FaceRightOnStart = !player.IsFacingRight;
+                sentry.Reset();
+                StepUntil(i_game, () =>
+                {
+                    if (states.LastOrDefault() != State(sentry))
+                        states.Add(State(sentry));
+                    return player.HP < hpBefore;
+                }, 300);
+                hpAfter = player.HP;
+                sentry.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateShoot", states);
+            Assert.True(hpAfter < hpBefore, hpBefore + " -> " + hpAfter);
+        }
     }
 }
