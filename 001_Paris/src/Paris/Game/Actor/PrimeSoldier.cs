@@ -565,7 +565,7 @@ namespace Paris.Game.Actor
 							{
 								IsFound = true;
 								Position = GetSpotPosition();
-								m_fsm.ChangeState((byte)States.Idle);
+								m_fsm.ChangeState((byte)BossStates.Enter);
 							}
 						}
 						break;
