@@ -26,7 +26,7 @@ namespace Paris.Game.Actor
     {
         protected enum NeilStates : int
         {
-            Transform = (int)States.Custom,
+            Transform = (int)BossStates.Custom,
             DashSide,
             DashPlayer,
             TeleportPlayer,
@@ -384,8 +384,8 @@ namespace Paris.Game.Actor
             }
 
             // The boss is clamped into its fight zone every frame, after all states have moved it
-            // and before the base post-tick.
-            Position = ParisMath.Clamp(Position, GetFightZone());
+            // and before the base post-tick. The body holds this frame's move until then.
+            Position = ParisMath.Clamp(BodyComponent.Position, GetFightZone());
 
             base.PostTick(i_fDeltaTime);
         }
