@@ -453,5 +453,158 @@ namespace Paris.Tests
             Assert.Contains("StateWalkInDoor", states);
             Assert.True(Math.Abs(endAt.X - exitAt.X) < 2, exitAt + " / " + endAt);
         }
+
+        /// <summary>
+        /// Walks the player to open ground in the middle of the intro level, where a boss's fight
+        /// zone (512 wide around its spot) stays inside the level's walls; returns where the
+        /// player stood and which way he faced, for WalkBack.
+        /// </summary>
+        private static Player InOpenGround(RunningGame.SteppedGame i_game, out Vector3 o_from, out bool o_facingRight)
+        {
+            Player player = InIntroMission(i_game);
+            o_from = player.Position;
+            o_facingRight = player.IsFacingRight;
+            Hold(i_game, player.Position.X < 400 ? Keys.D : Keys.A, 300, () => Math.Abs(player.Position.X - 400) < 8);
+            StepUntil(i_game, () => State(player) == "StateIdle", 120);
+            return player;
+        }
+
+        /// <summary>The player walks back to where the other tests left him, facing as he did.</summary>
+        private static void WalkBack(RunningGame.SteppedGame i_game, Player i_player, Vector3 i_from, bool i_bFacingRight)
+        {
+            StepUntil(i_game, () => State(i_player) == "StateIdle", 300);
+            Hold(i_game, i_player.Position.X < i_from.X ? Keys.D : Keys.A, 300, () => Math.Abs(i_player.Position.X - i_from.X) < 4);
+            if (i_player.IsFacingRight != i_bFacingRight)
+                Hold(i_game, i_bFacingRight ? Keys.D : Keys.A, 1);
+        }
+
+        /// <summary>
+        /// The player fights the boss until it is dead: turns to face it, walks up to it when it is
+        /// out of range, and shoots. Returns the boss's states in the order they came.
+        /// </summary>
+        private static List<string> Fight(RunningGame.SteppedGame i_game, Player i_player, Boss i_boss, int i_frames)
+        {
+            var states = new List<string>();
+            for (int frame = 0; frame < i_frames && !i_boss.IsDead; ++frame)
+            {
+                // The test is about the boss's course, not the player's survival.
+                i_player.HP = i_player.MaxHP;
+                float distance = i_boss.Position.X - i_player.Position.X;
+                Keys toward = distance > 0 ? Keys.D : Keys.A;
+                if ((Math.Abs(distance) > 8 && (distance > 0) != i_player.IsFacingRight) || Math.Abs(distance) > 160)
+                {
+                    RunningGame.PressedKeys().Remove(Keys.J);
+                    RunningGame.PressedKeys().Add(toward);
+                    i_game.Step(STEP);
+                    RunningGame.PressedKeys().Remove(toward);
+                }
+                else
+                {
+                    if (!RunningGame.PressedKeys().Remove(Keys.J))
+                        RunningGame.PressedKeys().Add(Keys.J);
+                    i_game.Step(STEP);
+                }
+                if (states.LastOrDefault() != State(i_boss))
+                    states.Add(State(i_boss));
+            }
+            RunningGame.PressedKeys().Remove(Keys.J);
+            return states;
+        }
+
+        [Fact]
+        public void MetalWolf_ShotRunsItsAttacksToItsDeath()
+        {
+            var states = new List<string>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
+                var boss = (Boss)Spawn("Enemy\\MetalWolf", Ahead(player, 100));
+                states = Fight(i_game, player, boss, 4800);
+                dead = boss.IsDead;
+                boss.Active = false;
+                WalkBack(i_game, player, from, facingRight);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateEnter", states.First());
+            Assert.Contains("StateRun", states);
+            Assert.Equal("StateDead", states.Last());
+            Assert.True(dead, string.Join(", ", states));
+        }
+
+        [Fact]
+        public void MunsterLander_ActivatesThenShotRunsItsAttacksToItsDeath()
+        {
+            var states = new List<string>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
+                var boss = (Boss)Spawn("Enemy\\MunsterLander", Ahead(player, 100));
+                states = Fight(i_game, player, boss, 4800);
+                dead = boss.IsDead;
+                boss.Active = false;
+                WalkBack(i_game, player, from, facingRight);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateActivating", states.First());
+            Assert.Contains(states, s => s != "StateActivating" && s != "StateIdle" && s != "StateDead");
+            Assert.Equal("StateDead", states.Last());
+            Assert.True(dead, string.Join(", ", states));
+        }
+
+        [Fact]
+        public void PrimeSoldier_TeleportsInThenShotRunsItsPatternsToItsDeath()
+        {
+            var states = new List<string>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
+                var boss = (Boss)Spawn("Enemy\\PrimeSoldier", Ahead(player, 100));
+                states = Fight(i_game, player, boss, 4800);
+                dead = boss.IsDead;
+                boss.Active = false;
+                WalkBack(i_game, player, from, facingRight);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateEnter", states.First());
+            Assert.Contains(states, s => s != "StateEnter" && s != "StateIdle" && s != "StateDead");
+            Assert.Equal("StateDead", states.Last());
+            Assert.True(dead, string.Join(", ", states));
+        }
+
+        [Fact]
+        public void Neil_TalkedToFightsItsFirstFormTransformsAndDiesInItsSecond()
+        {
+            string waiting = null;
+            var states = new List<string>();
+            bool dead = false;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
+                var boss = (Boss)Spawn("Enemy\\Neil", Ahead(player, 40));
+                StepUntil(i_game, () => false, 10);
+                waiting = State(boss);
+                // Talk to him (the shoot key near an NPC), then leave the talk: the fight starts.
+                Tap(i_game, Keys.J, 30, () => player.PersonalHUD.InMenu);
+                Tap(i_game, Keys.K, 120, () => State(boss) != "StateWaitToEnter");
+                states = Fight(i_game, player, boss, 4800);
+                dead = boss.IsDead;
+                boss.Active = false;
+                WalkBack(i_game, player, from, facingRight);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateWaitToEnter", waiting);
+            Assert.Equal("StateEnter", states.First());
+            Assert.Contains("StateTransform", states);
+            Assert.Contains("StateCrazy8", states.SkipWhile(s => s != "StateTransform"));
+            Assert.Equal("StateDead", states.Last());
+            Assert.True(dead, string.Join(", ", states));
+        }
     }
 }
