@@ -529,8 +529,8 @@ namespace Paris.Tests
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal("StateEnter", states.First());
             Assert.Contains("StateRun", states);
-            Assert.Equal("StateDead", states.Last());
             Assert.True(dead, string.Join(", ", states));
+            Assert.Equal("StateDead", states.Last());
         }
 
         [Fact]
@@ -551,8 +551,8 @@ namespace Paris.Tests
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal("StateActivating", states.First());
             Assert.Contains(states, s => s != "StateActivating" && s != "StateIdle" && s != "StateDead");
-            Assert.Equal("StateDead", states.Last());
             Assert.True(dead, string.Join(", ", states));
+            Assert.Equal("StateDead", states.Last());
         }
 
         [Fact]
@@ -573,8 +573,8 @@ namespace Paris.Tests
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal("StateEnter", states.First());
             Assert.Contains(states, s => s != "StateEnter" && s != "StateIdle" && s != "StateDead");
-            Assert.Equal("StateDead", states.Last());
             Assert.True(dead, string.Join(", ", states));
+            Assert.Equal("StateDead", states.Last());
         }
 
         [Fact]
@@ -603,8 +603,8 @@ namespace Paris.Tests
             Assert.Equal("StateEnter", states.First());
             Assert.Contains("StateTransform", states);
             Assert.Contains("StateCrazy8", states.SkipWhile(s => s != "StateTransform"));
-            Assert.Equal("StateDead", states.Last());
             Assert.True(dead, string.Join(", ", states));
+            Assert.Equal("StateDead", states.Last());
         }
     }
 }
