@@ -29,7 +29,12 @@ namespace Paris.Engine
         public Rectangle CollisionBox
         {
             get { return m_collisionBox; }
-            set { m_collisionBox = value; }
+            set
+            {
+                m_collisionBox = value;
+                if (m_bodyComponent != null)
+                    m_bodyComponent.CollisionRect = value;
+            }
         }
 
         public RigidBody BodyComponent
