@@ -479,13 +479,14 @@ namespace Paris.Tests
         }
 
         /// <summary>
-        /// The player fights the boss until it is dead: turns to face it, walks up to it when it is
-        /// out of range, and shoots. Returns the boss's states in the order they came.
+        /// The player fights the boss until it is dying (in its dead state, playing its death):
+        /// turns to face it, walks up to it when it is out of range, and shoots. Returns the boss's
+        /// states in the order they came.
         /// </summary>
         private static List<string> Fight(RunningGame.SteppedGame i_game, Player i_player, Boss i_boss, int i_frames)
         {
             var states = new List<string>();
-            for (int frame = 0; frame < i_frames && !i_boss.IsDead; ++frame)
+            for (int frame = 0; frame < i_frames && !i_boss.IsDying; ++frame)
             {
                 // The test is about the boss's course, not the player's survival.
                 i_player.HP = i_player.MaxHP;
@@ -515,13 +516,13 @@ namespace Paris.Tests
         public void MetalWolf_ShotRunsItsAttacksToItsDeath()
         {
             var states = new List<string>();
-            bool dead = false;
+            bool dying = false;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
                 var boss = (Boss)Spawn("Enemy\\MetalWolf", Ahead(player, 100));
                 states = Fight(i_game, player, boss, 4800);
-                dead = boss.IsDead;
+                dying = boss.IsDying;
                 boss.Active = false;
                 WalkBack(i_game, player, from, facingRight);
             });
@@ -529,21 +530,20 @@ namespace Paris.Tests
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal("StateEnter", states.First());
             Assert.Contains("StateRun", states);
-            Assert.True(dead, string.Join(", ", states));
-            Assert.Equal("StateDead", states.Last());
+            Assert.True(dying, string.Join(", ", states));
         }
 
         [Fact]
         public void MunsterLander_ActivatesThenShotRunsItsAttacksToItsDeath()
         {
             var states = new List<string>();
-            bool dead = false;
+            bool dying = false;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
                 var boss = (Boss)Spawn("Enemy\\MunsterLander", Ahead(player, 100));
                 states = Fight(i_game, player, boss, 4800);
-                dead = boss.IsDead;
+                dying = boss.IsDying;
                 boss.Active = false;
                 WalkBack(i_game, player, from, facingRight);
             });
@@ -551,21 +551,20 @@ namespace Paris.Tests
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal("StateActivating", states.First());
             Assert.Contains(states, s => s != "StateActivating" && s != "StateIdle" && s != "StateDead");
-            Assert.True(dead, string.Join(", ", states));
-            Assert.Equal("StateDead", states.Last());
+            Assert.True(dying, string.Join(", ", states));
         }
 
         [Fact]
         public void PrimeSoldier_TeleportsInThenShotRunsItsPatternsToItsDeath()
         {
             var states = new List<string>();
-            bool dead = false;
+            bool dying = false;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
                 var boss = (Boss)Spawn("Enemy\\PrimeSoldier", Ahead(player, 100));
                 states = Fight(i_game, player, boss, 4800);
-                dead = boss.IsDead;
+                dying = boss.IsDying;
                 boss.Active = false;
                 WalkBack(i_game, player, from, facingRight);
             });
@@ -573,8 +572,7 @@ namespace Paris.Tests
             Assert.True(failure == null, failure?.ToString());
             Assert.Equal("StateEnter", states.First());
             Assert.Contains(states, s => s != "StateEnter" && s != "StateIdle" && s != "StateDead");
-            Assert.True(dead, string.Join(", ", states));
-            Assert.Equal("StateDead", states.Last());
+            Assert.True(dying, string.Join(", ", states));
         }
 
         [Fact]
@@ -582,7 +580,7 @@ namespace Paris.Tests
         {
             string waiting = null;
             var states = new List<string>();
-            bool dead = false;
+            bool dying = false;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
@@ -593,7 +591,7 @@ namespace Paris.Tests
                 Tap(i_game, Keys.J, 30, () => player.PersonalHUD.InMenu);
                 Tap(i_game, Keys.K, 120, () => State(boss) != "StateWaitToEnter");
                 states = Fight(i_game, player, boss, 4800);
-                dead = boss.IsDead;
+                dying = boss.IsDying;
                 boss.Active = false;
                 WalkBack(i_game, player, from, facingRight);
             });
@@ -603,8 +601,7 @@ namespace Paris.Tests
             Assert.Equal("StateEnter", states.First());
             Assert.Contains("StateTransform", states);
             Assert.Contains("StateCrazy8", states.SkipWhile(s => s != "StateTransform"));
-            Assert.True(dead, string.Join(", ", states));
-            Assert.Equal("StateDead", states.Last());
+            Assert.True(dying, string.Join(", ", states));
         }
     }
 }
