@@ -17,12 +17,12 @@ namespace Paris.Game.Actor
     class CapyGirlRider : Enemy
     {
         /// <summary>
-        /// Values continue from States.Custom so they never collide with the base enemy states;
+        /// Values continue from EnemyStates.Custom so they never collide with the base enemy states;
         /// Custom lets subclasses append further states.
         /// </summary>
         protected enum CapyGirlRiderStates
         {
-            Run = States.Custom,
+            Run = (byte)EnemyStates.Custom,
             Walk,
             Turn,
             WaitAndTurn,

@@ -24,7 +24,7 @@ namespace Paris.Game.Actor
     {
         protected enum CrusherStates
         {
-            Crushing = States.Custom,
+            Crushing = (byte)EnemyStates.Custom,
             RestorePosition,
             
             Count,
