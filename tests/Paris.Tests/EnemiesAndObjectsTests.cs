@@ -363,6 +363,22 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void CapyGirlRider_WithNoPlayerInSightLeavesIdleToWalk()
+        {
+            var states = new List<string>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var rider = (Enemy)Spawn("Enemy\\CapyGirlRider", Ahead(player, 150));
+                StepUntil(i_game, () => { states.Add(State(rider)); return false; }, 30);
+                rider.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal(new[] { "StateIdle", "StateWalk" }, states.Distinct());
+        }
+
+        [Fact]
         public void Ladder_UpClimbsIt()
         {
             var states = new List<string>();
