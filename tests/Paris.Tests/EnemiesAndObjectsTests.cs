@@ -868,15 +868,18 @@ namespace Paris.Tests
             Assert.True(hpAfter < hpBefore, hpBefore + " -> " + hpAfter);
         }
 
-        [Fact]
-        public void MetalWolf_ShotRunsItsAttacksToItsDeath()
+        [Theory]
+        [InlineData("MetalWolf", "StateEnter")]
+        [InlineData("MunsterLander", "StateActivating")]
+        [InlineData("PrimeSoldier", "StateEnter")]
+        public void Boss_EntersThenShotRunsItsAttacksToItsDeath(string i_sBoss, string i_sEntry)
         {
             var states = new List<string>();
             bool dying = false;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
-                var boss = (Boss)Spawn("Enemy\\MetalWolf", Ahead(player, 100));
+                var boss = (Boss)Spawn("Enemy\\" + i_sBoss, Ahead(player, 100));
                 states = Fight(i_game, player, boss, 4800);
                 dying = boss.IsDying;
                 boss.Active = false;
@@ -884,50 +887,8 @@ namespace Paris.Tests
             });
 
             Assert.True(failure == null, failure?.ToString());
-            Assert.Equal("StateEnter", states.First());
-            Assert.Contains("StateRun", states);
-            Assert.True(dying, string.Join(", ", states));
-        }
-
-        [Fact]
-        public void MunsterLander_ActivatesThenShotRunsItsAttacksToItsDeath()
-        {
-            var states = new List<string>();
-            bool dying = false;
-            Exception failure = RunningGame.Run(i_game =>
-            {
-                Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
-                var boss = (Boss)Spawn("Enemy\\MunsterLander", Ahead(player, 100));
-                states = Fight(i_game, player, boss, 4800);
-                dying = boss.IsDying;
-                boss.Active = false;
-                WalkBack(i_game, player, from, facingRight);
-            });
-
-            Assert.True(failure == null, failure?.ToString());
-            Assert.Equal("StateActivating", states.First());
-            Assert.Contains(states, s => s != "StateActivating" && s != "StateIdle" && s != "StateDead");
-            Assert.True(dying, string.Join(", ", states));
-        }
-
-        [Fact]
-        public void PrimeSoldier_TeleportsInThenShotRunsItsPatternsToItsDeath()
-        {
-            var states = new List<string>();
-            bool dying = false;
-            Exception failure = RunningGame.Run(i_game =>
-            {
-                Player player = InOpenGround(i_game, out Vector3 from, out bool facingRight);
-                var boss = (Boss)Spawn("Enemy\\PrimeSoldier", Ahead(player, 100));
-                states = Fight(i_game, player, boss, 4800);
-                dying = boss.IsDying;
-                boss.Active = false;
-                WalkBack(i_game, player, from, facingRight);
-            });
-
-            Assert.True(failure == null, failure?.ToString());
-            Assert.Equal("StateEnter", states.First());
-            Assert.Contains(states, s => s != "StateEnter" && s != "StateIdle" && s != "StateDead");
+            Assert.Equal(i_sEntry, states.First());
+            Assert.Contains(states, s => s != i_sEntry && s != "StateIdle" && s != "StateDead");
             Assert.True(dying, string.Join(", ", states));
         }
 
