@@ -96,6 +96,21 @@ namespace Paris.Tests
         }
 
         /// <summary>
+        /// A new character on the keyboard player's first slot, bound to him as the character
+        /// selection binds it; the caller asks for it to be written.
+        /// </summary>
+        public static SaveGame BindKeyboardSave()
+        {
+            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
+            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
+            save.m_playerType = PlayerType.King;
+            save.WontSave = false;
+            keyboardPlayer.Save = save;
+            save.Used = true;
+            return save;
+        }
+
+        /// <summary>
         /// A new character on the keyboard player's first slot, bound and written as the character
         /// selection does; then the intro cutscene, which Start skips into the intro mission. There
         /// the player parachutes in under the prologue talk, which a new save plays once and Start
@@ -104,12 +119,7 @@ namespace Paris.Tests
         public static Player StartIntroMission(SteppedGame i_game)
         {
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
-            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
-            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
-            save.m_playerType = PlayerType.King;
-            save.WontSave = false;
-            keyboardPlayer.Save = save;
-            save.Used = true;
+            SaveGame save = BindKeyboardSave();
             save.RequestSave = true;
 
             ContextManager.Singleton.SwitchToContext(INTRO_CUTSCENE, 1, Color.Black, false, false, (BaseController)null);

@@ -58,12 +58,7 @@ namespace Paris.Tests
         private static Player StartCamp(RunningGame.SteppedGame i_game, Action<SaveGame> i_edit)
         {
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
-            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
-            SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
-            save.m_playerType = PlayerType.King;
-            save.WontSave = false;
-            keyboardPlayer.Save = save;
-            save.Used = true;
+            SaveGame save = RunningGame.BindKeyboardSave();
             for (int i = 0; i < save.NpcTalkedTo.Length; ++i)
                 save.NpcTalkedTo[i] = true;
             i_edit(save);

@@ -59,16 +59,8 @@ namespace Paris.Tests
         private static void ToCamp(RunningGame.SteppedGame i_game)
         {
             StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
-            PlayerInfo keyboardPlayer = PlayerManager.Singleton.Players[0];
-            if (keyboardPlayer.Save == null)
-            {
-                SaveGame save = SaveSystemBase.Singleton.Saves.OfType<SaveGame>().First(s => s.PlayerIndex == keyboardPlayer.PlayerID);
-                save.m_playerType = PlayerType.King;
-                save.WontSave = false;
-                keyboardPlayer.Save = save;
-                save.Used = true;
-                save.RequestSave = true;
-            }
+            if (PlayerManager.Singleton.Players[0].Save == null)
+                RunningGame.BindKeyboardSave().RequestSave = true;
             MissionData.OnIntro = false;
             if (RunningGame.Current() != MissionData.HQ_SCENE)
             {
