@@ -290,5 +290,30 @@ namespace Paris.Tests
             Assert.Equal("zo", save.PlayerName);
             Assert.True(save.RequestSave || save.Loaded);
         }
+
+        [Fact]
+        public void StatusMenu_HPShowsThePlayersHPAndMaxHP()
+        {
+            bool hpDrawn = false;
+            string hp = null, expected = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = RunningGame.StartIntroMission(i_game);
+                RunningGame.Tap(i_game, Keys.Enter);
+                HUDSubMenu status = OpenMenu(player);
+                RunningGame.Tap(i_game, Keys.K);
+                MenuTextControl hpText = Control<MenuTextControl>(status, "StatusHP");
+                hpDrawn = Drawn(hpText);
+                hp = hpText.OverrideString;
+                // The string table holds each LocID's name with a placeholder per value formatted into it.
+                expected = "mnuHPFormat" + player.HP + player.MaxHP;
+                RunningGame.Tap(i_game, Keys.L);
+                RunningGame.Tap(i_game, Keys.L);
+            });
+
+            Assert.Null(failure);
+            Assert.True(hpDrawn);
+            Assert.Equal(expected, hp);
+        }
     }
 }
