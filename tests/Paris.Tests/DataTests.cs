@@ -384,4 +384,49 @@ namespace Paris.Tests
             Assert.False(kill.Completed);
         }
     }
+
+    [Collection("Boot")]
+    public class GunsmithAmmunitionTests
+    {
+        /// <summary>
+        /// Incendiary rounds, which the Gunsmith's check lets the player equip, put on the gun and in
+        /// saved set 1; the save written and read back, the camp spawns the player from it, and a
+        /// sale resets his inventory as the Shopkeeper does: the ammunition stays.
+        /// </summary>
+        [Fact]
+        public void Gunsmith_EquippedAmmunitionIsKeptThroughALoadAndASale()
+        {
+            bool allowed = false;
+            var ammo = new List<ItemType>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                RunningGame.StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+                SaveGame save = RunningGame.BindKeyboardSave();
+                Inventory inventory = save.PlayerInventory;
+                inventory.ItemQty[(int)ItemType.IncendiaryRounds] = 1;
+                inventory.ItemQty[(int)ItemType.Lead] = 2;
+                allowed = ItemData.GunHasStatsForAmmoType(inventory.EquippedWeapon, ItemType.IncendiaryRounds, inventory);
+                inventory.EquippedWeapon[(int)WeaponParts.Ammunition] = ItemType.IncendiaryRounds;
+                inventory.SavedSets[0] = (ItemType[])inventory.EquippedWeapon.Clone();
+                var stream = new MemoryStream();
+                save.Write(new BinaryWriter(stream));
+                stream.Position = 0;
+                save.Read(new BinaryReader(stream));
+
+                MissionData.GoToHQ(false);
+                RunningGame.StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && RunningGame.SpawnedPlayer() != null && RunningGame.State(RunningGame.SpawnedPlayer()) == "StateIdle");
+                Player player = RunningGame.SpawnedPlayer();
+                ammo.Add(player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition]);
+                ammo.Add(player.Invntry.SavedSets[0][(int)WeaponParts.Ammunition]);
+                player.Invntry.Sell(player, ItemType.Lead, 1);
+                player.ResetPlayerInventory();
+                ammo.Add(player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition]);
+                ammo.Add(player.Invntry.SavedSets[0][(int)WeaponParts.Ammunition]);
+            });
+
+            Assert.Null(failure);
+            Assert.True(allowed);
+            Assert.Equal(new[] { ItemType.IncendiaryRounds, ItemType.IncendiaryRounds, ItemType.IncendiaryRounds, ItemType.IncendiaryRounds }, ammo);
+        }
+    }
 }

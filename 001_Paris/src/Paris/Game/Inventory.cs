@@ -217,8 +217,8 @@ namespace Paris.Game {
             var ammoPrim = ammoPart.PrimaryAmmoType;
             var ammoSec = ammoPart.SecondaryAmmoType;
             // The ammo part is kept only if each ammo type it uses rates at least 100 for this
-            // gun. Count means that type is not used.
-            if (((ammoPrim == AmmunitionType.Count) || (ammunitionTypes[(int)ammoPrim] >= 100)) && ((ammoSec == AmmunitionType.Count) || (ammunitionTypes[(int)ammoSec] >= 100))) {
+            // gun. Standard means that type is not used.
+            if (((ammoPrim == AmmunitionType.Standard) || (ammunitionTypes[(int)ammoPrim] >= 100)) && ((ammoSec == AmmunitionType.Standard) || (ammunitionTypes[(int)ammoSec] >= 100))) {
             } else EquippedWeapon[5] = defLoadout[5];
             if (!(EquippedMeleeWeapon < ItemType.Count && ItemQty[(int)EquippedMeleeWeapon] > 0)) EquippedMeleeWeapon = ItemType.Stiletto;
             for (int i = 0; i < MAX_MOD_SLOTS; ++i) {
@@ -258,7 +258,7 @@ namespace Paris.Game {
                     ammoPart = (AmmunitionPartInfo)ItemData.GetItemInfo(SavedSets[j][5]);
                     ammoPrim = ammoPart.PrimaryAmmoType;
                     ammoSec = ammoPart.SecondaryAmmoType;
-                    if (((ammoPrim == AmmunitionType.Count) || (ammunitionTypes[(int)ammoPrim] >= 100)) && ((ammoSec == AmmunitionType.Count) || (ammunitionTypes[(int)ammoSec] >= 100))) {
+                    if (((ammoPrim == AmmunitionType.Standard) || (ammunitionTypes[(int)ammoPrim] >= 100)) && ((ammoSec == AmmunitionType.Standard) || (ammunitionTypes[(int)ammoSec] >= 100))) {
                     } else SavedSets[j][5] = defLoadout[5];
                 }
             }

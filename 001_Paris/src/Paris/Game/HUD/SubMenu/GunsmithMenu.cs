@@ -46,8 +46,8 @@ namespace Paris.Game.HUD.SubMenu
 
         private static readonly int[] WEAPON_MENU_LOC = {(int)LocID.mnuCustomizeWeapon, (int)LocID.mnuEquipSet, (int)LocID.mnuSaveSet};
         private static readonly int[] WEAPON_MENU_DESCRIPTION_LOC = {(int)LocID.mnuCustomizeDescription, (int)LocID.mnuEquipASet, (int)LocID.mnuSaveASet};
-        private static readonly int[] WEAPON_PARTS_MENU_DESCRIPTION_LOC = {(int)LocID.mnuCustomizeDescription, (int)LocID.mnuBarrelDescription, (int)LocID.mnuMagazineDescription,
-                                                                           (int)LocID.mnuReceiverDescription, (int)LocID.mnuSightDescription, (int)LocID.mnuStockDescription};
+        private static readonly int[] WEAPON_PARTS_MENU_DESCRIPTION_LOC = {(int)LocID.mnuReceiverDescription, (int)LocID.mnuBarrelDescription, (int)LocID.mnuMagazineDescription,
+                                                                           (int)LocID.mnuSightDescription, (int)LocID.mnuStockDescription, (int)LocID.mnuAmmunitionDescription};
 
         private static readonly Vector2 BUILD_PARTS_ITEM_PRICE_OFFSET = new Vector2(152, 0);
         private static readonly Vector2 BUILD_PARTS_CONFIRM_POS = new Vector2(264, 208);
