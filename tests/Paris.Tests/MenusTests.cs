@@ -203,4 +203,47 @@ namespace Paris.Tests
             Assert.False(manager.IsButtonPressed(-3, 18));
         }
     }
+
+    /// <summary>
+    /// A camp NPC's first talk in the running game (a new save): the generic talk shows the NPC's
+    /// name over its tutorial, which its template names.
+    /// </summary>
+    [Collection("Boot")]
+    public class NPCFirstTalkTests
+    {
+        private static T Field<T>(object i_object, global::System.Type i_type, string i_sName)
+        {
+            return (T)i_type.GetField(i_sName, global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic).GetValue(i_object);
+        }
+
+        [Fact]
+        public void NPC_TheFirstTalkShowsTheNPCsNameOverItsTutorial()
+        {
+            var shown = new List<string>();
+            global::System.Exception failure = RunningGame.Run(i_game =>
+            {
+                RunningGame.StepUntil(i_game, () => Paris.Engine.Save.SaveSystemBase.Singleton.Ready);
+                Paris.Game.SaveGame save = RunningGame.BindKeyboardSave();
+                for (int i = 0; i < save.NpcTalkedTo.Length; ++i)
+                    save.NpcTalkedTo[i] = false;
+                MissionData.GoToHQ(false);
+                global::System.Func<Paris.Game.Actor.Player> player = () => RunningGame.Current() == MissionData.HQ_SCENE ? RunningGame.SpawnedPlayer() : null;
+                RunningGame.StepUntil(i_game, () => player() != null && RunningGame.State(player()) == "StateIdle");
+                foreach (string name in new[] { "Colonel", "Bobby" })
+                {
+                    GameObject2d npc = Paris.Engine.Scene.Scene2d.Active.GetGameObject2dByName(name);
+                    player().Position = new Vector3(npc.Position.X - 4, player().Position.Y, player().Position.Z);
+                    RunningGame.StepUntil(i_game, () => false, 10);
+                    RunningGame.Tap(i_game, Keys.J, 10);
+                    object talk = Field<object>(player().PersonalHUD, typeof(Paris.Game.HUD.MKHud), "m_currentMenu");
+                    shown.Add(Field<MenuTextControl>(talk, typeof(Paris.Game.HUD.SubMenu.GenericNPCTalkMenu), "m_npcTitle").Text + " "
+                        + string.Join("", Field<List<string>>(Field<DialogControl>(talk, typeof(Paris.Game.HUD.SubMenu.NPCMenu), "m_descriptionDlg").Dlg, typeof(Paris.Engine.DialogSystem.Dialog), "m_sDialog")));
+                    RunningGame.Tap(i_game, Keys.L, 10);
+                }
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(new[] { "npcColonel " + LocID.npcColonelTutorial.GetText(), "npcBobby " + LocID.npcBobbyTutorial.GetText() }, shown);
+        }
+    }
 }
