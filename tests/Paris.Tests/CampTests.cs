@@ -445,5 +445,38 @@ namespace Paris.Tests
             Assert.Equal("StateIdle", states.Last());
             Assert.DoesNotContain("StateRoll", states);
         }
+
+        private static readonly FieldInfo ms_hudFsm = typeof(Paris.Engine.Scene.HUD.GameHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        [Fact]
+        public void ReconPoint_JAtTheCampsEndReadiesThePlayerAndTheHuntingGroundsLoad()
+        {
+            bool inRange = false, ready = false;
+            string hudState = null, playerState = null, scene = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, Seasoned);
+                // Past the NPCs to the recon point at the camp's right end.
+                PressedKeys().Add(Keys.D);
+                StepUntil(i_game, () => player.PersonalHUD.CanRecon, 600);
+                PressedKeys().Remove(Keys.D);
+                StepUntil(i_game, () => State(player) == "StateIdle", 60);
+                inRange = player.PersonalHUD.CanRecon;
+                Tap(i_game, Keys.J, 1);
+                ready = player.IsReadyForRecon;
+                StepUntil(i_game, () => Current() == MissionData.JUNGLE_LEVELS[0] && SpawnedPlayer() != null, 1200);
+                Steps(i_game, 60);
+                scene = Current();
+                hudState = ((Paris.System.FSM.FSM)ms_hudFsm.GetValue(Scene2d.Active.HUD)).CurrentStateName;
+                playerState = State(SpawnedPlayer());
+            });
+
+            Assert.Null(failure);
+            Assert.True(inRange);
+            Assert.True(ready);
+            Assert.Equal(MissionData.JUNGLE_LEVELS[0], scene);
+            Assert.Equal("StateHunting", hudState);
+            Assert.Equal("StateIdle", playerState);
+        }
     }
 }
