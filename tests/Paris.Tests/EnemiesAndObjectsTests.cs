@@ -332,7 +332,7 @@ namespace Paris.Tests
                 patrol = (Enemy)Spawn("Enemy\\Patrol", player.Position);
                 player.HP = 1;
                 var hud = (Paris.Game.HUD.MainHUD)Scene2d.Active.HUD;
-                StepUntil(i_game, () => ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName == "StateShowFailure", 1200);
+                StepUntil(i_game, () => ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName == "StateMissionFailed", 1200);
                 hudState = ((FSM)ms_hudFsm.GetValue(hud)).CurrentStateName;
                 patrol.Active = false;
             });
@@ -341,7 +341,7 @@ namespace Paris.Tests
             Assert.Contains("StateDead", states);
             Assert.Equal(triesBefore - 1, triesAfter);
             Assert.True(hpBack > 1);
-            Assert.Equal("StateShowFailure", hudState);
+            Assert.Equal("StateMissionFailed", hudState);
         }
 
         [Fact]
@@ -919,6 +919,29 @@ namespace Paris.Tests
             Assert.Contains("StateTransform", states);
             Assert.Contains("StateCrazy8", states.SkipWhile(s => s != "StateTransform"));
             Assert.True(dying, string.Join(", ", states));
+        }
+
+        [Fact]
+        public void BossKilledAsTheMainObjective_EndsTheMissionWithItsReportAndTheWayBackToCamp()
+        {
+            // Private 6, Revenge Raid: kill the Bigtank. Its body resting on the ground must count
+            // as done dying, or the back-to-camp countdown waits for ever.
+            bool completed = false;
+            Paris.Game.HUD.SubMenu.MissionReport report = null;
+            string camp = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = MissionsTests.StartMission(i_game, 1, 5);
+                Fight(i_game, player, Scene2d.Active.GetGameObjectsOfType<Bigtank>().First(), 4800);
+                completed = MissionData.CurrentMission.MainMission.Completed;
+                report = MissionsTests.ReportAndBackToCamp(i_game, player);
+                camp = RunningGame.Current();
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(completed);
+            Assert.NotNull(report);
+            Assert.Equal(MissionData.HQ_SCENE, camp);
         }
     }
 }

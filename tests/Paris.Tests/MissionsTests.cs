@@ -74,7 +74,7 @@ namespace Paris.Tests
         /// From the camp, the mission as the Colonel's menu sets it, then started as the player's
         /// ready-up starts it; back when the player stands in it.
         /// </summary>
-        private static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
+        internal static Player StartMission(RunningGame.SteppedGame i_game, int i_iRank, int i_iMission)
         {
             ToCamp(i_game);
             GameInfo.Singleton.CurrentMissionRank = i_iRank;
@@ -136,7 +136,7 @@ namespace Paris.Tests
         /// window on the player's own HUD) to the camp, confirmed with the confirm key. Returns the
         /// report as it was shown.
         /// </summary>
-        private static MissionReport ReportAndBackToCamp(RunningGame.SteppedGame i_game, Player i_player)
+        internal static MissionReport ReportAndBackToCamp(RunningGame.SteppedGame i_game, Player i_player)
         {
             MissionReport report = null;
             StepUntil(i_game, () => (report = Field<HUDSubMenu>(i_player.PersonalHUD, "m_currentMenu") as MissionReport) != null, 60.0f);

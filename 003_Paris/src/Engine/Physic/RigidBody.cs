@@ -313,19 +313,19 @@ namespace Paris.Engine.Physic
         }
 
         /// <summary>
-        /// Deepest push, on one axis, out of the solid tiles the box overlaps at i_vPos. A
-        /// fall-through tile only counts when the body falls onto it from above (its previous box,
-        /// in whole pixels as the box itself, so a body resting on it a fraction deep stays on it).
+        /// Deepest push, on one axis, out of the solid tiles the box overlaps at i_vPos, to the
+        /// fraction of a pixel, so a body resting on the ground is pushed back, its fall stopped,
+        /// every frame. A fall-through tile only counts when the body falls onto it from above
+        /// (its previous box in whole pixels, so a body resting on it a fraction deep stays on it).
         /// </summary>
         private float GetPlayfieldDepth(TileLayer i_layer, Vector2 i_vPos, bool i_bXAxis, Vector3 i_vMove)
         {
-            Rectangle rect = m_collisionRect.OffsetExt(i_vPos);
             float previousBottom = m_collisionRect.OffsetExt(m_vPreviousPosition).Bottom;
 
-            int minX = Math.Max(0, (int)Math.Floor((float)rect.Left / i_layer.TileScale));
-            int minY = Math.Max(0, (int)Math.Floor((float)rect.Top / i_layer.TileScale));
-            int maxX = Math.Min(i_layer.Width - 1, (int)Math.Ceiling((float)rect.Right / i_layer.TileScale) - 1);
-            int maxY = Math.Min(i_layer.Height - 1, (int)Math.Ceiling((float)rect.Bottom / i_layer.TileScale) - 1);
+            int minX = Math.Max(0, (int)Math.Floor((i_vPos.X + m_collisionRect.Left) / i_layer.TileScale));
+            int minY = Math.Max(0, (int)Math.Floor((i_vPos.Y + m_collisionRect.Top) / i_layer.TileScale));
+            int maxX = Math.Min(i_layer.Width - 1, (int)Math.Ceiling((i_vPos.X + m_collisionRect.Right) / i_layer.TileScale) - 1);
+            int maxY = Math.Min(i_layer.Height - 1, (int)Math.Ceiling((i_vPos.Y + m_collisionRect.Bottom) / i_layer.TileScale) - 1);
 
             float depth = 0;
 
@@ -355,8 +355,8 @@ namespace Paris.Engine.Physic
                         }
                     }
 
-                    float tileDepth = i_bXAxis ? tile.GetHorizontalIntersectionDepth(Vector2.Zero, rect, bounds)
-                                               : tile.GetVerticalIntersectionDepth(Vector2.Zero, rect, bounds);
+                    float tileDepth = i_bXAxis ? tile.GetHorizontalIntersectionDepth(i_vPos, m_collisionRect, bounds)
+                                               : tile.GetVerticalIntersectionDepth(i_vPos, m_collisionRect, bounds);
 
                     if (Math.Abs(tileDepth) > Math.Abs(depth))
                     {

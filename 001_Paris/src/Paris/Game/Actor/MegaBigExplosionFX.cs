@@ -64,6 +64,7 @@ namespace Paris.Game.Actor
         public static void AllocateInstances(int count)
         {
             GameObjectPoolManager.Singleton.AddPool("FX\\MegaBigExplosionFX", count);
+            BigExplosionFX.AllocateInstances(count);
         }
 
         public static MegaBigExplosionFX SpawnWithTimer(Rectangle explosionZone, float time, 
