@@ -1,8 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Paris.Engine.Physic;
+using Paris.Engine.Messaging;
+using Paris.Engine.Save;
+using Paris.Engine.Scene;
+using Paris.Engine.System;
+using Paris.Game;
 using Paris.Game.Actor;
+using Paris.Game.Actor.Objects;
+using Paris.Game.Data;
 using Xunit;
 
 namespace Paris.Tests
@@ -77,6 +87,87 @@ namespace Paris.Tests
             Assert.Contains(28, rollHeights);
             Assert.NotEqual(rollStartX, rollEndX);
             Assert.Equal(standingHeight, afterRollHeight);
+        }
+
+        [Fact]
+        public void Transceiver_NurseCallDropsACrateThatFallsIntoViewBreaksAndGivesItsFirstAid()
+        {
+            bool spawnedAbove = false, landed = false, gotFirstAid = false;
+            int crateHP = 1;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = RunningGame.StartIntroMission(i_game);
+                // F takes the transceiver, J calls: the operator first, down to the Nurse; K calls
+                // her and, once her talk is over, K says Yes.
+                RunningGame.Tap(i_game, Keys.F);
+                RunningGame.Tap(i_game, Keys.J);
+                RunningGame.Tap(i_game, Keys.S);
+                BreakableObject crate = null;
+                for (int i = 0; i < 20 && crate == null; ++i)
+                {
+                    RunningGame.Tap(i_game, Keys.K, 0);
+                    RunningGame.StepUntil(i_game, () => (crate = Scene2d.Active.GetGameObjectsOfType<BreakableObject>()
+                        .FirstOrDefault(b => b.Active && b.ItemDrop == ItemType.FirstAid)) != null, 30);
+                }
+                spawnedAbove = crate.Position.Y < player.Camera.Position.Y;
+                RunningGame.StepUntil(i_game, () => crate.Position.Y > player.Position.Y - 2, 120);
+                landed = Math.Abs(crate.Position.Y - player.Position.Y) < 2 && crate.IsVisibleOnScreen;
+                // It lands at the player's feet: a few steps right, back round, and crouched shots.
+                List<Keys> keys = RunningGame.PressedKeys();
+                keys.Add(Keys.D);
+                RunningGame.StepUntil(i_game, () => player.Position.X > crate.Position.X + 40, 120);
+                keys.Remove(Keys.D);
+                RunningGame.Tap(i_game, Keys.A, 10);
+                keys.Add(Keys.S);
+                for (int i = 0; i < 60 && crate.HP > 0; ++i)
+                    RunningGame.Tap(i_game, Keys.J, 1);
+                keys.Remove(Keys.S);
+                crateHP = crate.HP;
+                // Its first aid kit dropped where it stood: walked onto, picked up with down.
+                FieldInfo available = typeof(Player).GetField("m_availablePickup", BindingFlags.Instance | BindingFlags.NonPublic);
+                keys.Add(Keys.A);
+                RunningGame.StepUntil(i_game, () => available.GetValue(player) != null, 120);
+                keys.Remove(Keys.A);
+                RunningGame.Tap(i_game, Keys.S, 60);
+                gotFirstAid = player.Invntry.EquippedItems.Any(e => e.ItmType == ItemType.FirstAid && e.QTY > 0);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(spawnedAbove);
+            Assert.True(landed);
+            Assert.Equal(0, crateHP);
+            Assert.True(gotFirstAid);
+        }
+
+        [Fact]
+        public void Player_StartsAMissionAtTheSpawnersFirstSpotClearOfTheLeftWall()
+        {
+            float x = 0, spotX = -1;
+            bool inWall = true;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                RunningGame.StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
+                RunningGame.BindKeyboardSave().RequestSave = true;
+                MissionData.OnIntro = false;
+                GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
+                MissionData.GoToHQ(false);
+                RunningGame.StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && RunningGame.SpawnedPlayer() != null);
+                // The mission as the Colonel's menu sets it, started as the ready-up with Bobby does.
+                GameInfo.Singleton.CurrentMissionRank = 4;
+                GameInfo.Singleton.CurrentMission = 5;
+                MessageSystem.Singleton.SendMessage(RunningGame.SpawnedPlayer(), (int)MessageType.StartingMission, null, true, true);
+                RunningGame.StepUntil(i_game, () => RunningGame.Current() != null && RunningGame.Current() != MissionData.HQ_SCENE
+                    && RunningGame.SpawnedPlayer() != null && RunningGame.State(RunningGame.SpawnedPlayer()) == "StateIdle");
+                Player player = RunningGame.SpawnedPlayer();
+                x = player.Position.X;
+                spotX = PlayerSpawner.Singleton.Position.X + PlayerSpawner.Singleton.PlayerOffsetPositions[0].X;
+                Vector2 dir;
+                inWall = Scene2d.Active.CollisionManager.IsRectCollidingWithPlayfield(player.BodyComponent.GetCollisionAtWorldPos(), PlayfieldMask.PHYSICALS, true, out dir);
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal(spotX, x);
+            Assert.False(inWall);
         }
     }
 }
