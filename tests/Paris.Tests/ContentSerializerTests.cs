@@ -5,7 +5,9 @@ using System.IO.Compression;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Paris;
+using Paris.AnimationData;
 using Paris.Engine;
+using Paris.Engine.Graphics.Animations;
 using Paris.Engine.System.Serializer;
 using Paris.Game.Actor.Objects;
 using ParisSerializer;
@@ -182,6 +184,16 @@ namespace Paris.Tests
         public void Load_MissingAsset_Throws()
         {
             Assert.Throws<ContentLoadException>(() => m_content.Load<List<string>>("Global\\Loc\\Missing"));
+        }
+
+        [Fact]
+        public void PlaceholderAnimationSets_HoldEveryPickupAnimationTheirCodePlays()
+        {
+            // Pickup.SetItem and the Cook's menu play ItemInfo.PickupAnim on these two sets.
+            int count = Enum.GetValues(typeof(PickupsAnimList)).Length;
+            using (var content = new ParisContentManager(new GameServiceContainer(), Path.Combine(AppContext.BaseDirectory, "Content")))
+                foreach (string set in new[] { "2d\\Animations\\GameObjects\\Pickup\\Pickup", "2d\\Animations\\Menu\\Generic\\Placeholder" })
+                    Assert.True(content.Load<AnimatedObject2dData>(set).AnimationList.Count >= count, set);
         }
     }
 }
