@@ -297,7 +297,7 @@ namespace Paris.Engine.Scene
             {
                 m_renderTarget = new RenderTarget2D(Renderer.Singleton.GraphicsDevice, (int)size.X, (int)size.Y);
                 m_renderTargetViewport = new Viewport(0, 0, (int)size.X, (int)size.Y);
-                m_renderProjection = Matrix.CreateOrthographicOffCenter(0f, size.X, size.Y, 0f, 0f, 1f);
+                m_renderProjection = Matrix.CreateOrthographicOffCenter(0f, size.X, size.Y, 0f, -1f, 1f);
             }
         }
 
