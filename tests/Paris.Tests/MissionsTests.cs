@@ -473,5 +473,34 @@ namespace Paris.Tests
             Assert.Equal(MissionData.JUNGLE_LEVELS[0], hunting);
             Assert.Equal(Scene2d.LevelType.HuntingGrounds, type);
         }
+
+        [Fact]
+        public void Missions_TalkingNPCsShowTheirNameAndTalkText()
+        {
+            // Recruit 6, The Biologist: J at the rendezvous NPC shows his name over his line.
+            Func<object, Type, string, object> field = (o, t, n) => t.GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+            string shown = null;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartMission(i_game, 0, 6);
+                HoldUntil(i_game, Keys.D, () => Field<object>(player, "m_npcInRange") != null);
+                Tap(i_game, Keys.J, 10);
+                object talk = field(player.PersonalHUD, typeof(MKHud), "m_currentMenu");
+                shown = ((MenuTextControl)field(talk, typeof(GenericNPCTalkMenu), "m_npcTitle")).Text + " "
+                    + string.Join("", (List<string>)field(((Paris.Game.Menu.Control.DialogControl)field(talk, typeof(NPCMenu), "m_descriptionDlg")).Dlg, typeof(Paris.Engine.DialogSystem.Dialog), "m_sDialog"));
+            });
+
+            // Every talking NPC a scene places has a name and a talk text of the table.
+            var unset = new List<string>();
+            foreach (string file in global::System.IO.Directory.GetFiles(global::System.IO.Path.Combine(AppContext.BaseDirectory, "Content", "2d", "Level", "Scene2d"), "*.json", global::System.IO.SearchOption.AllDirectories))
+                foreach (var npc in Newtonsoft.Json.Linq.JObject.Parse(global::System.IO.File.ReadAllText(file)).SelectTokens("GameObjectPropertyList.Items[*]").Where(i => (string)i["ObjectXML"] == @"2d\Actor2d\NPC\TalkingNPC"))
+                    foreach (string option in new[] { "NpcName", "TalkText" })
+                        if (!Enum.TryParse((string)npc["InstanceOptions"].FirstOrDefault(o => (string)o["Name"] == option)?["PropertyValue"], out LocID id) || id == LocID.mnuConfirm || id == LocID.Count)
+                            unset.Add(file + " " + npc["Id"] + " " + option);
+
+            Assert.Null(failure);
+            Assert.Equal(LocID.npcBiologist.GetText() + " " + LocID.npcBiologistTalk1.GetText(), shown);
+            Assert.True(unset.Count == 0, string.Join("\n", unset));
+        }
     }
 }
