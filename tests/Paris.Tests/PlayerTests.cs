@@ -169,5 +169,35 @@ namespace Paris.Tests
             Assert.Equal(spotX, x);
             Assert.False(inWall);
         }
+
+        [Fact]
+        public void Player_FallingOntoChemicalJunglesZipLineRidesItToItsEndAndDropsOntoTheFloor()
+        {
+            var states = new List<string>();
+            ZipLine line = null;
+            float landedX = 0, floorY = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = MissionsTests.StartMission(i_game, 7, 3);
+                floorY = player.Position.Y;
+                line = (ZipLine)Scene2d.Active.GetGameObject2dByName("ZipLine1");
+                // Dropped from above the line's start, he grabs it on his way down.
+                player.Position = new Vector3(line.Position.X + 16, line.Position.Y, 0);
+                for (int frame = 0; frame < 600 && (states.Count < 2 || RunningGame.State(player) != "StateIdle"); ++frame)
+                {
+                    i_game.Step(RunningGame.STEP);
+                    if (states.LastOrDefault() != RunningGame.State(player))
+                        states.Add(RunningGame.State(player));
+                }
+                landedX = player.Position.X;
+                floorY -= player.Position.Y;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal(new[] { "StateFall", "StateZipLine", "StateFall", "StateLand", "StateIdle" }, states.SkipWhile(s => s != "StateFall"));
+            // He lets go at End (not held back short of it) and stands on the floor there.
+            Assert.True(landedX >= line.End.X && landedX < line.End.X + 8, "landed at " + landedX);
+            Assert.True(Math.Abs(floorY) < 1, "off the floor by " + floorY);
+        }
     }
 }
