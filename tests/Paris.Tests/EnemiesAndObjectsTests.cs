@@ -943,5 +943,30 @@ namespace Paris.Tests
             Assert.NotNull(report);
             Assert.Equal(MissionData.HQ_SCENE, camp);
         }
+
+        [Fact]
+        public void MetalWolf_EntranceInSavingMissZeroLeavesNoFlashAndGoesOnToItsFight()
+        {
+            // General 3, Saving Miss Zero: the wolf's entrance flashes the view red on its frames 47
+            // and 49; after it the level is seen again.
+            string entered = null, after = null;
+            Color flash = Color.Red;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = MissionsTests.StartMission(i_game, 9, 2);
+                var wolf = Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.MetalWolf>().First();
+                Hold(i_game, Keys.D, 600, () => State(wolf) == "StateEnter");
+                entered = State(wolf);
+                StepUntil(i_game, () => { player.HP = player.MaxHP; return State(wolf) != "StateEnter"; }, 600);
+                i_game.Step(STEP);
+                after = State(wolf);
+                flash = Scene2d.Active.FlashColor;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal("StateEnter", entered);
+            Assert.Equal("StateRun", after);
+            Assert.Equal(Scene2d.SCENE2D_FLASH_OFF, flash);
+        }
     }
 }
