@@ -446,8 +446,6 @@ namespace Paris.Tests
             Assert.DoesNotContain("StateRoll", states);
         }
 
-        private static readonly FieldInfo ms_hudFsm = typeof(Paris.Engine.Scene.HUD.GameHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
-
         [Fact]
         public void ReconPoint_JAtTheCampsEndReadiesThePlayerAndTheHuntingGroundsLoad()
         {
@@ -467,7 +465,7 @@ namespace Paris.Tests
                 StepUntil(i_game, () => Current() == MissionData.JUNGLE_LEVELS[0] && SpawnedPlayer() != null, 1200);
                 Steps(i_game, 60);
                 scene = Current();
-                hudState = ((Paris.System.FSM.FSM)ms_hudFsm.GetValue(Scene2d.Active.HUD)).CurrentStateName;
+                hudState = ((Paris.System.FSM.FSM)MissionsTests.ms_hudFsm.GetValue(Scene2d.Active.HUD)).CurrentStateName;
                 playerState = State(SpawnedPlayer());
             });
 

@@ -216,6 +216,14 @@ namespace Paris.Tests
             return (T)i_type.GetField(i_sName, global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.NonPublic).GetValue(i_object);
         }
 
+        /// <summary>The open talk's title and its dialog's text, one space between.</summary>
+        internal static string TalkShown(Paris.Game.Actor.Player i_player)
+        {
+            object talk = Field<object>(i_player.PersonalHUD, typeof(Paris.Game.HUD.MKHud), "m_currentMenu");
+            return Field<MenuTextControl>(talk, typeof(Paris.Game.HUD.SubMenu.GenericNPCTalkMenu), "m_npcTitle").Text + " "
+                + string.Join("", Field<List<string>>(Field<DialogControl>(talk, typeof(Paris.Game.HUD.SubMenu.NPCMenu), "m_descriptionDlg").Dlg, typeof(Paris.Engine.DialogSystem.Dialog), "m_sDialog"));
+        }
+
         [Fact]
         public void NPC_TheFirstTalkShowsTheNPCsNameOverItsTutorial()
         {
@@ -235,9 +243,7 @@ namespace Paris.Tests
                     player().Position = new Vector3(npc.Position.X - 4, player().Position.Y, player().Position.Z);
                     RunningGame.StepUntil(i_game, () => false, 10);
                     RunningGame.Tap(i_game, Keys.J, 10);
-                    object talk = Field<object>(player().PersonalHUD, typeof(Paris.Game.HUD.MKHud), "m_currentMenu");
-                    shown.Add(Field<MenuTextControl>(talk, typeof(Paris.Game.HUD.SubMenu.GenericNPCTalkMenu), "m_npcTitle").Text + " "
-                        + string.Join("", Field<List<string>>(Field<DialogControl>(talk, typeof(Paris.Game.HUD.SubMenu.NPCMenu), "m_descriptionDlg").Dlg, typeof(Paris.Engine.DialogSystem.Dialog), "m_sDialog")));
+                    shown.Add(TalkShown(player()));
                     RunningGame.Tap(i_game, Keys.L, 10);
                 }
             });

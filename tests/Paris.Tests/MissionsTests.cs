@@ -378,7 +378,7 @@ namespace Paris.Tests
             Assert.Equal(600.0f, played.Reward("m_missionReward"));
         }
 
-        private static readonly FieldInfo ms_hudFsm = typeof(GameHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
+        internal static readonly FieldInfo ms_hudFsm = typeof(GameHUD).GetField("m_fsm", BindingFlags.Instance | BindingFlags.NonPublic);
 
         [Fact]
         public void Missions_TimeRunningOutFailsTheMissionAndSendsThePlayerToCamp()
@@ -478,16 +478,13 @@ namespace Paris.Tests
         public void Missions_TalkingNPCsShowTheirNameAndTalkText()
         {
             // Recruit 6, The Biologist: J at the rendezvous NPC shows his name over his line.
-            Func<object, Type, string, object> field = (o, t, n) => t.GetField(n, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
             string shown = null;
             Exception failure = RunningGame.Run(i_game =>
             {
                 Player player = StartMission(i_game, 0, 6);
                 HoldUntil(i_game, Keys.D, () => Field<object>(player, "m_npcInRange") != null);
                 Tap(i_game, Keys.J, 10);
-                object talk = field(player.PersonalHUD, typeof(MKHud), "m_currentMenu");
-                shown = ((MenuTextControl)field(talk, typeof(GenericNPCTalkMenu), "m_npcTitle")).Text + " "
-                    + string.Join("", (List<string>)field(((Paris.Game.Menu.Control.DialogControl)field(talk, typeof(NPCMenu), "m_descriptionDlg")).Dlg, typeof(Paris.Engine.DialogSystem.Dialog), "m_sDialog"));
+                shown = NPCFirstTalkTests.TalkShown(player);
             });
 
             // Every talking NPC a scene places has a name and a talk text of the table.

@@ -5,11 +5,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.Physic;
-using Paris.Engine.Messaging;
-using Paris.Engine.Save;
 using Paris.Engine.Scene;
-using Paris.Engine.System;
-using Paris.Game;
 using Paris.Game.Actor;
 using Paris.Game.Actor.Objects;
 using Paris.Game.Data;
@@ -146,19 +142,7 @@ namespace Paris.Tests
             bool inWall = true;
             Exception failure = RunningGame.Run(i_game =>
             {
-                RunningGame.StepUntil(i_game, () => SaveSystemBase.Singleton.Ready);
-                RunningGame.BindKeyboardSave().RequestSave = true;
-                MissionData.OnIntro = false;
-                GameInfo.Singleton.CurrentMission = GameInfo.INVALID_MISSION;
-                MissionData.GoToHQ(false);
-                RunningGame.StepUntil(i_game, () => RunningGame.Current() == MissionData.HQ_SCENE && RunningGame.SpawnedPlayer() != null);
-                // The mission as the Colonel's menu sets it, started as the ready-up with Bobby does.
-                GameInfo.Singleton.CurrentMissionRank = 4;
-                GameInfo.Singleton.CurrentMission = 5;
-                MessageSystem.Singleton.SendMessage(RunningGame.SpawnedPlayer(), (int)MessageType.StartingMission, null, true, true);
-                RunningGame.StepUntil(i_game, () => RunningGame.Current() != null && RunningGame.Current() != MissionData.HQ_SCENE
-                    && RunningGame.SpawnedPlayer() != null && RunningGame.State(RunningGame.SpawnedPlayer()) == "StateIdle");
-                Player player = RunningGame.SpawnedPlayer();
+                Player player = MissionsTests.StartMission(i_game, 4, 5);
                 x = player.Position.X;
                 spotX = PlayerSpawner.Singleton.Position.X + PlayerSpawner.Singleton.PlayerOffsetPositions[0].X;
                 Vector2 dir;
