@@ -687,7 +687,7 @@ namespace Paris.Tests
         public void MegaMandrake_RisesSpawnsMandrakesAndDiesUnderFire()
         {
             var states = new List<Tuple<string, int>>();
-            int spawned = 0;
+            int spawned = 0, flashes = 0, explosions = 0;
             bool dead = false;
             Exception failure = RunningGame.Run(i_game =>
             {
@@ -699,6 +699,18 @@ namespace Paris.Tests
                 spawned = mandrakes.Count;
                 foreach (Enemy mandrake in mandrakes)
                     mandrake.Active = false;
+                // Once its death has played, the corpse lies still for longer than one more Die
+                // (47 frames of 0.1 s): no flash and no new frame-38 explosion.
+                StepUntil(i_game, () => boss.Animator.CurrentFrameID == boss.Animator.CurrentAnimationFrameCount - 1, 600);
+                var exploding = new HashSet<BigExplosionFX>(Scene2d.Active.GetGameObjectsOfType<BigExplosionFX>().Where(x => x.Active));
+                for (int frame = 0; frame < 360; ++frame)
+                {
+                    i_game.Step(STEP);
+                    flashes += Scene2d.Active.FlashColor != Scene2d.SCENE2D_FLASH_OFF ? 1 : 0;
+                    var active = Scene2d.Active.GetGameObjectsOfType<BigExplosionFX>().Where(x => x.Active).ToList();
+                    explosions += active.Count(x => !exploding.Contains(x));
+                    exploding = new HashSet<BigExplosionFX>(active);
+                }
                 boss.Active = false;
             });
 
@@ -708,6 +720,8 @@ namespace Paris.Tests
             Assert.Contains(states, s => s.Item1 == "StateSpawnMandrakes");
             Assert.True(spawned > 0, course);
             Assert.True(dead, course);
+            Assert.Equal(0, flashes);
+            Assert.Equal(0, explosions);
         }
 
         [Fact]
