@@ -35,7 +35,7 @@ namespace Paris.Tests
     [Collection("Boot")]
     public class MissionsTests
     {
-        private static T Field<T>(object i_object, string i_sName)
+        internal static T Field<T>(object i_object, string i_sName)
         {
             return (T)i_object.GetType().GetField(i_sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(i_object);
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine.Physic;
@@ -120,9 +119,8 @@ namespace Paris.Tests
                 keys.Remove(Keys.S);
                 crateHP = crate.HP;
                 // Its first aid kit dropped where it stood: walked onto, picked up with down.
-                FieldInfo available = typeof(Player).GetField("m_availablePickup", BindingFlags.Instance | BindingFlags.NonPublic);
                 keys.Add(Keys.A);
-                RunningGame.StepUntil(i_game, () => available.GetValue(player) != null, 120);
+                RunningGame.StepUntil(i_game, () => MissionsTests.Field<Pickup>(player, "m_availablePickup") != null, 120);
                 keys.Remove(Keys.A);
                 RunningGame.Tap(i_game, Keys.S, 60);
                 gotFirstAid = player.Invntry.EquippedItems.Any(e => e.ItmType == ItemType.FirstAid && e.QTY > 0);
