@@ -378,11 +378,11 @@ namespace Paris.Game.Actor
 					current += stepChance;
 
 					// Skip itemNone for other players
-					if( i_bDontAllowItemTypeNone && LootTable[ i ].ItmType == ItemType.None ) {
+					if( i_bDontAllowItemTypeNone && LootTable[ i ].ItmType == ItemType.None && i < LootTable.Count - 1 ) {
 						continue;
 					}
 
-					if( random <= current ) {
+					if( random <= current && !( i_bDontAllowItemTypeNone && LootTable[ i ].ItmType == ItemType.None ) ) {
 						return LootTable[ i ].ItmType;
 					} else if( i_bDontAllowItemTypeNone && i == LootTable.Count - 1 ) {
 						// It's the last item but it was none type and itemNone is not allowed 
@@ -681,9 +681,9 @@ namespace Paris.Game.Actor
 						colorMain = ItemData.MISSED_DMG_COLOR;
 					}
 
-					Scene2d.Active.DmgDisplay.Add( ( int )player.PlayerInfo.PlayerID, ( int )fontType, Position2D + DamageDisplayOffset, ( int )rawDamageReduced, colorMain );
+					Scene2d.Active.DmgDisplay.Add( m_iLastDamageFrom, ( int )fontType, Position2D + DamageDisplayOffset, ( int )rawDamageReduced, colorMain );
 					if( hasElmDmg )
-						Scene2d.Active.DmgDisplay.Add( ( int )player.PlayerInfo.PlayerID, ( int )fontType, Position2D + DamageDisplayOffset, ( int )elementalDamageReduced, ItemData.ELMDMG_COLOR[ ( int )i_dmg.ElmType ] );
+						Scene2d.Active.DmgDisplay.Add( m_iLastDamageFrom, ( int )fontType, Position2D + DamageDisplayOffset, ( int )elementalDamageReduced, ItemData.ELMDMG_COLOR[ ( int )i_dmg.ElmType ] );
 				}
 			}
 
