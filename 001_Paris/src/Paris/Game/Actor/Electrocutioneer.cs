@@ -123,10 +123,10 @@ namespace Paris.Game.Actor
 
                         if (mTimer > ELECTROCUTE_DURATION)
                         {
-                            // Each volley adds 4 bullets, so 8 is reached after exactly two
-                            // volleys; if a volley came up short, the count could skip past 8 and
-                            // the loop would keep firing until it lands on 8.
-                            if (mBulletCount == BULLET_COUNT)
+                            // Each volley adds up to 4 bullets, so 8 is reached after two full
+                            // volleys; if a volley came up short, firing continues until the count
+                            // reaches or passes 8.
+                            if (mBulletCount >= BULLET_COUNT)
                             {
                                 Animator.CurrentAnimation = 2;
                             }
@@ -140,15 +140,15 @@ namespace Paris.Game.Actor
                                 {
                                     ElectroBullet eb = Shoot(ELECTRO_BULLET_OFFSET, Vector3.Zero, ProjectileSettingType.Electrocutioneer) as ElectroBullet;
 
-                                    // Shoot can return null when the pool is empty; the count and
-                                    // timer only advance for bullets that actually spawned.
+                                    // Shoot can return null when the pool is empty; the count
+                                    // only advances for bullets that actually spawned.
                                     if (eb != null)
                                     {
                                         eb.Direction = (ElectroBullet.Directions)(i * 2 + (shift ? 1 : 0));
                                         mBulletCount++;
-                                        mTimer = 0.0f;
                                     }
                                 }
+                                mTimer = 0.0f;
 
 				                // Sound plays once per volley, even if no bullet spawned.
 				                if (IsVisibleOnScreen)
