@@ -150,6 +150,7 @@ namespace Paris.Game.Actor
 							List<Enemy> sameTypeEnemies;
 							if (mEnemyByType.TryGetValue(enemy.GetType(), out sameTypeEnemies))
 							{
+								bool crowded = false;
 								for (int j = 0; j < sameTypeEnemies.Count; ++j)
 								{
 									var other = sameTypeEnemies[j];
@@ -161,10 +162,13 @@ namespace Paris.Game.Actor
 										var otherDistSqr = (other.Position - enemy.Position).LengthSquared();
 										if (otherDistSqr < detectionRectSquared)
 										{
-											continue;
+											crowded = true;
+											break;
 										}
 									}
 								}
+								if (crowded)
+									continue;
 							}
 							
 							target_player = player.PlayerNetID;
