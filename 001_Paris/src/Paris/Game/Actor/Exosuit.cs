@@ -888,7 +888,7 @@ namespace Paris.Game.Actor
                                 // arena by half the body width plus 4, and only the remaining
                                 // distance is kept. JumpDistance re-applies the direction from
                                 // mJumpForward.
-                                mJumpDistance = JUMP_DISTANCE * ( mJumpForward ? 1.0f : 1.25f ) * ( IsFacingRight ? 1 : -1 );
+                                mJumpDistance = JUMP_DISTANCE * ( mJumpForward ? 1.0f : 1.25f ) * ( IsFacingRight == mJumpForward ? 1 : -1 );
                                 int margin = BodyComponent.CollisionRect.Width/2 + 4;
                                 float overGroundEndPos = ParisMath.Clamp( Position.X + mJumpDistance, zone.Left + margin, zone.Right - margin );
                                 mJumpDistance = Math.Abs( overGroundEndPos - Position.X );
