@@ -781,9 +781,12 @@ namespace Paris.Game.Actor.GameCutscene
 			{
 				// Ticking before the loading thread finishes would touch animation data that does
 				// not exist yet.
-				if (!mLoaded)
-					return;
-				base.Tick(i_fDeltaTime);
+				lock (this)
+				{
+					if (!mLoaded)
+						return;
+					base.Tick(i_fDeltaTime);
+				}
 			}
 
 			public override bool Visible
@@ -812,6 +815,7 @@ namespace Paris.Game.Actor.GameCutscene
 			public void UnloadNow()
 			{
 
+				lock (this)
 				if (mLoaded)
 				{
 					ContextManager.Singleton.ContentManager.UnloadAsset(AnimationPathToLoad);
