@@ -371,7 +371,7 @@ namespace Paris.Game.Actor
                     break;
                 case NPCMenu.Event.Quit:
                     // Quit only changes the clip; the return to IdleFree is handled by StateTalk
-                    // when that clip ends.
+                    // when that clip ends, or at once for the gunsmith idle loop.
                     if (m_fsm.IsInState((byte)HostageStates.Talk))
                     {   // back to idle
                         if (NpcName == LocID.npcGunsmith)
@@ -575,8 +575,10 @@ namespace Paris.Game.Actor
                     break;
                 case FSM.FSM.StateStep.Tick:
                     // Talk only ends once the Quit menu event has switched to BeingfreedA and that
-                    // clip has finished; any other clip keeps the hostage in Talk.
-                    if (Animator.Finished && Animator.CurrentAnimation == (int)GunsmithhostageAnimList.GunsmithParachuteBeingfreedA)
+                    // clip has finished, or has switched to the gunsmith idle loop; any other clip
+                    // keeps the hostage in Talk.
+                    if ((Animator.Finished && Animator.CurrentAnimation == (int)GunsmithhostageAnimList.GunsmithParachuteBeingfreedA) ||
+                        Animator.CurrentAnimation == (int)GunsmithhostageAnimList.Idle)
                         m_fsm.ChangeState((byte)HostageStates.IdleFree);
                     break;
                 case FSM.FSM.StateStep.Destructor:
