@@ -391,10 +391,9 @@ namespace Paris.Game.Actor
                         {
                             GoToDeadState(true);
                         }
-
-                        // HP <= 0 does not return here, so a target may still switch the state in
+                        // HP <= 0 skips the target check, so a target cannot switch the state in
                         // the same update.
-                        if (UpdateTarget(true))
+                        else if (UpdateTarget(true))
                         {
                             UpdateViewZone(ViewDistance);
                             m_fsm.ChangeState((byte)LooperStates.Roll);
