@@ -1118,6 +1118,7 @@ namespace Paris.Game.Actor
                     if (HP <= 0)
                     {
                         GoToDeadState(false);
+                        break;
                     }
                     mTimer += deltaTime;
                     // mTimer starts at 0 and gains deltaTime, so a pick is made on the first
