@@ -533,8 +533,8 @@ namespace Paris.Game.Actor.Objects
                             if (zone.Contains(boss.DetectionPosition) && boss.IsFighting) { mBossesFightzone++; }
                         }
 
-                        // With the lock disabled the shield never comes down on its own.
-                        if (!DisablePlayerLock && mBossesFightzone == 0)
+                        // The shield comes down once no boss fights inside, whether or not the lock is on.
+                        if (mBossesFightzone == 0)
                         {
                             m_fsm.ChangeState((byte)States.ShieldDown);
                         }
