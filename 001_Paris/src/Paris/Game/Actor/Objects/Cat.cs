@@ -130,7 +130,7 @@ namespace Paris.Game.Actor.Objects
 				}
 			}
 			if (result != 0)
-				m_fHopImpulse = HOP_HEIGHT_IMPULSE[(int)pos.Y - result];
+				m_fHopImpulse = HOP_HEIGHT_IMPULSE[(int)pos.Y - result - 1];
 
 			return result;
 		}
