@@ -71,6 +71,16 @@ namespace Paris.Game.Actor.Objects
 				// the target may not be loaded yet. Otherwise the link is cleared.
 				if (exitDoor != null || ContextManager.Singleton.Serializing)
 				{
+					if (Type == DoorType.BackAndForth)
+					{
+						// Previous partners of both ends no longer point at either door.
+						Door oldDoor = m_exit.To<Door>();
+						if (oldDoor != null && oldDoor != exitDoor && oldDoor.m_exit == GetHandle())
+							oldDoor.m_exit = GameObjectHandle.Invalid;
+						Door formerPartner = exitDoor != null ? exitDoor.m_exit.To<Door>() : null;
+						if (formerPartner != null && formerPartner != this && formerPartner.m_exit == exitDoor.GetHandle())
+							formerPartner.m_exit = GameObjectHandle.Invalid;
+					}
 					m_exit = value;
 					if (Type == DoorType.BackAndForth)
 					{
