@@ -763,11 +763,11 @@ namespace Paris.Game.Actor.Objects
                 fSpreadMaxRange += SUBMACHINEGUN_BASE_SPREAD;
             }
             // Each automatic shot takes 1.5 more from accuracy, up to 15, and this only builds
-            // while shots come within 15 seconds of each other. The penalty resets to 0 once the
+            // while shots come within 0.2 seconds of each other. The penalty resets to 0 once the
             // timer in Tick runs out.
             if (TriggerType == ShotType.Automatic)
             {
-                m_cumulativeSpreadTimer = AUTOMATIC_ACCURACY_DEGRADATION_MAX;
+                m_cumulativeSpreadTimer = AUTOMATIC_ACCURACY_COOLDOWN;
                 if(m_cumulativeSpread < AUTOMATIC_ACCURACY_DEGRADATION_MAX)
                     m_cumulativeSpread += AUTOMATIC_ACCURACY_DEGRADATION;
                 fShootAccuracy -= m_cumulativeSpread;
