@@ -327,6 +327,7 @@ namespace Paris.Game.Actor
 			{
 				case FSM.StateStep.Constructor:
 					mHasWalkedIntoWall = false;
+					mTimer = 0.0f;
 					Animator.CurrentAnimation = 6;
 
 					SetWalkSpeed(0, WALK_SPEED);
@@ -335,6 +336,7 @@ namespace Paris.Game.Actor
 					// This timer is also advanced in Tick, so it fills twice as fast while
 					// walking.
 					mShootTimer += i_fDeltaTime;
+					mTimer += i_fDeltaTime;
 					if (!BodyComponent.HasCollidedWithPlayfieldOnY)
 					{
 						m_fsm.ChangeState((int)PatrolStates.Fall);
