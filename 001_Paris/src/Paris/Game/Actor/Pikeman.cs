@@ -115,7 +115,10 @@ namespace Paris.Game.Actor
 			if (sameFloor)
 			{
 				if (absDiffX < ATTACK_RANGE_X)
+				{
 					intention = Intention.Attack;
+					mWaitTimer = 0;
+				}
 				else
 					intention = Intention.Walk;
 			}
