@@ -823,9 +823,8 @@ namespace Paris.Game.Actor
 					if (vLastDirection.X != 0.0f && vLastDirection.X > 0.0f != !Animator.HorizontalFlipped && CanFlip()) 
 						Animator.HorizontalFlipped = !Animator.HorizontalFlipped;
 
-                    // Because this is an OR, a local player with no zip line reaches the range
-                    // call with m_zipLine null.
-                    if (PlayerInfo.IsLocalPlayer || m_zipLine != null)
+                    // The range check only runs while a zip line is referenced.
+                    if (m_zipLine != null)
                     {
                         if (m_zipLine.IsActorInsideZipLineRange(Position.X))
                         {
@@ -887,9 +886,9 @@ namespace Paris.Game.Actor
 
                         ResetPlayerInventory();
 						ApplyPlayerPalette();
-						// Re-entering the same state runs EXIT, which makes the player visible
-						// again and clears the hurt timer, and then ENTER hides the player again.
-						m_fsm.ChangeState((byte)PlayerStates.WaitForGameLoad);
+						// Leaving this state runs EXIT, which makes the player visible again and
+						// clears the hurt timer.
+						m_fsm.ChangeState((byte)States.Idle);
 					}
 					break;
 				case FSM.StateStep.Destructor:
