@@ -92,8 +92,8 @@ namespace Paris.Game.Actor.Projectiles
         private float m_fSpeed = 0f;
 
         /// <summary>
-        /// Scales gravity's acceleration and its speed cap. It is read in Throw before any caller
-        /// can set it on a pooled instance, so the value left from the last use applies there.
+        /// Scales gravity's acceleration and its speed cap. Throw sets it from its gravity argument
+        /// before reading it, so a pooled instance never keeps the value from its last use.
         /// </summary>
         public float GravityFactor { get; set; }
 
@@ -266,6 +266,7 @@ namespace Paris.Game.Actor.Projectiles
                 // Settings are copied per throw because pooled instances are reused across grenade
                 // types.
                 gren.m_settings = GRENADE_SETTINGS[(int)grenadeType];
+                gren.GravityFactor = gravity;
                 // Initial vertical bounce speed. It equals the negated fall-speed cap, so the
                 // first floor bounce sends the grenade up at the speed it fell with, scaled by
                 // BounceRatio.
