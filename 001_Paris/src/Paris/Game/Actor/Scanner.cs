@@ -73,7 +73,7 @@ namespace Paris.Game.Actor
             // continues the other way; the two must flip together or the scanner walks backwards.
             if (base.BodyComponent.HasCollidedWithPlayfieldOnX) {
                 base.Animator.HorizontalFlipped = !base.Animator.HorizontalFlipped;
-                base.BodyComponent.Displacement.MaxSpeed *= Vector3.UnitX * -1.0f;
+                base.BodyComponent.Displacement.MaxSpeed *= new Vector3(-1.0f, 1.0f, 1.0f);
             }
         }
 
