@@ -601,9 +601,8 @@ namespace Paris.Game.Actor {
                             }
                             break;
                         case JuniorAnimList.ThrustCycle:
-                            float remainingDistance = Math.Abs(Position.X - mTravelledDistance);
                             if (BodyComponent.HasCollidedWithPlayfieldOnX
-                                || remainingDistance > DASH_DISTANCE || Position.X < fightZone.Left ||
+                                || mTravelledDistance > DASH_DISTANCE || Position.X < fightZone.Left ||
                                 Position.X > fightZone.Right) {
                                 float speed = BodyComponent.Displacement.MaxSpeed.X;
                                 SetWalkSpeed(1600, 0, speed);
