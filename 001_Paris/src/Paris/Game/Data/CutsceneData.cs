@@ -137,7 +137,7 @@ namespace Paris.Game.Data
 					new CutsceneStepInfo(TransceivernpcsAnimList.ResistanceIdle, TransceivernpcsAnimList.ColonelTalk, LocID.CutsceneViveLaResistance18),
 					new CutsceneStepInfo(TransceivernpcsAnimList.ResistanceTalk, PLAYER, LocID.CutsceneViveLaResistance19),
 					new CutsceneStepInfo(TransceivernpcsAnimList.ResistanceTalk, PLAYER, LocID.CutsceneViveLaResistance20),
-					new CutsceneStepInfo(TransceivernpcsAnimList.ResistanceIdle, TransceivernpcsAnimList.DogTalk, LocID.CutsceneViveLaResistance20),
+					new CutsceneStepInfo(TransceivernpcsAnimList.ResistanceIdle, TransceivernpcsAnimList.DogTalk, LocID.CutsceneViveLaResistance21),
 				};
 		/// <summary>
 		/// CUTSCENES[5], paired with msnEvictionNotice. The line keys are not in numeric order
