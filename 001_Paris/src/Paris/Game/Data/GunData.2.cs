@@ -111,8 +111,8 @@ namespace Paris.Game.Data
                 // automatic rank calculation based on DPS
                 float dps = DPS;
                 // If the DPS reaches or passes every rank cap, the loop never breaks and the rank
-                // stays Recruit.
-                mRank = Ranks.Recruit;
+                // stays the highest one.
+                mRank = (Ranks)((int)Ranks.Count - 1);
                 for (int i = 0; i < (int)Ranks.Count; i++)
                 {
                     if (dps < GunDataExtensions.DPS_MAX_BY_RANK[i])
