@@ -162,14 +162,16 @@ namespace Paris.Game.HUD.SubMenu
 			// Draw ammo Values
 			Vector2 vStats = Position2D;
 			int iNbValuesDrawn = 0;
+			bool bColumnWrapped = false;
 			// Slot 0 is never drawn: only indices 1 to 6 are shown, each using icon i-1, so the
 			// six textures line up with value slots 1 to 6.
 			for( int i = 1 ; i < 7 ; ++i )
 			{				
 				// After three drawn entries the layout wraps to a second column, moving right by
 				// the item offset plus 2 pixels (104) and back to the top row.
-				if( iNbValuesDrawn == 3 )
+				if( iNbValuesDrawn == 3 && !bColumnWrapped )
 				{
+					bColumnWrapped = true;
 					vStats.Y = Position.Y;	
 					vStats.X += ( AMMUUPGRADE_ITEM_OFFSET.X + 2 ) ;
 				}
