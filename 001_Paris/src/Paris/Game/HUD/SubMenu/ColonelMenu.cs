@@ -452,8 +452,8 @@ namespace Paris.Game.HUD.SubMenu
 			if (currentMissionChanged == false && m_missionListSelection.Items.Count <= 0)
 				return;
 
-			m_iDisplayedMission = GameInfo.Singleton.CurrentMission;
-			m_iDisplayedMissionRank = GameInfo.Singleton.CurrentMissionRank;
+			m_iDisplayedMission = currentMissionChanged ? GameInfo.Singleton.CurrentMission : m_missionListSelection.Selection;
+			m_iDisplayedMissionRank = currentMissionChanged ? GameInfo.Singleton.CurrentMissionRank : m_rankSelection.Selection;
 			
 			MissionInfo missionInfo = currentMissionChanged ? 
 				MissionData.CurrentMission : (MissionInfo)m_missionListSelection.SelectedItem.Tag;
