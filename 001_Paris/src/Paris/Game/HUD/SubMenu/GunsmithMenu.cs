@@ -545,10 +545,10 @@ namespace Paris.Game.HUD.SubMenu
                     {
                         var selectedItem = (GameItemSelectionItem)m_partListSelection.SelectedItem;
                         AudioManager.Singleton.PlaySound( (int)SndID.Coins );
-                        // Only a real part has ItemInfo. The empty "none" entry skips this write,
-                        // so for it only the ammo reset happens.
-                        if( selectedItem.ItemInfo != null )
-                            m_player.Invntry.EquippedWeapon[(int)((GunPartInfo)selectedItem.ItemInfo).PartType] = selectedItem.ItmType;
+                        // Only a real part has ItemInfo. The empty "none" entry takes its slot
+                        // from the category cursor, so the slot is cleared.
+                        WeaponParts partSlot = selectedItem.ItemInfo == null ? (WeaponParts)m_weaponPartsSelection.Selection : ((GunPartInfo)selectedItem.ItemInfo).PartType;
+                        m_player.Invntry.EquippedWeapon[(int)partSlot] = selectedItem.ItmType;
                         m_player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition] = ItemType.SoftPointRounds;
                         m_player.UpdateWeapon( true );
                     }
