@@ -121,6 +121,7 @@ namespace Paris.Game.HUD.SubMenu
 			// Both confirm controls must be set before calling this.
 			Vector2 vPosDelta = m_confirmSelection.Position2D - m_confirmWnd.Position2D;
 			m_confirmWnd.Position2D = i_vNewPos;
+			m_confirmSelection.Position2D = i_vNewPos + vPosDelta;
 		}
 
 		public virtual void Show(Player i_player)
