@@ -66,18 +66,18 @@ namespace Paris.Game.HUD.SubMenu
 			if (i_mats != null)
 			{
 				// At most four requirements are kept; extra entries are ignored.
-				for (int i = 0; i < 4 && i < i_mats.Length; ++i)
+				for (int i = 0; m_iRequiredMatsCount < 4 && i < i_mats.Length; ++i)
 				{
-					// Entries with a zero count are skipped but do not shift later ones, so a
-					// skipped entry leaves its slot's old data and the count can point past the
-					// filled slots.
+					// Entries with a zero count are skipped and later ones are packed into the
+					// next free slot.
 					if (i_mats[i].Count > 0)
 					{
-						m_matType[i] = i_mats[i].MaterialType ;
-						m_requiredMatsNeeded[i].Value = i_mats[i].Count;
+						int iSlot = m_iRequiredMatsCount;
+						m_matType[iSlot] = i_mats[i].MaterialType ;
+						m_requiredMatsNeeded[iSlot].Value = i_mats[i].Count;
 						// The material type is used directly as an index into the inventory's
 						// quantity array; i_inventory must not be null when any count is positive.
-						m_requiredMatsOwned[i].Value = (i_inventory.ItemQty[(int)i_mats[i].MaterialType]);
+						m_requiredMatsOwned[iSlot].Value = (i_inventory.ItemQty[(int)i_mats[i].MaterialType]);
 						m_iRequiredMatsCount++;
 					}
 				}
