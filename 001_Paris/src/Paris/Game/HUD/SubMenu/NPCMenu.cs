@@ -111,6 +111,9 @@ namespace Paris.Game.HUD.SubMenu
 
         // Indexed first by the player's rank, then by the line cursor; the cursor is shared across
         // ranks, so a rank change can leave it past the end of the shorter list.
+        if (m_iCurrentTalkLine >= TalkList[(int)m_player.Rank].Length)
+          m_iCurrentTalkLine = 0;
+
         LocID l_text = TalkList[(int)m_player.Rank][m_iCurrentTalkLine];
 
         // Marked seen before the NPC's remaining-dialog count is refreshed below, so that refresh
