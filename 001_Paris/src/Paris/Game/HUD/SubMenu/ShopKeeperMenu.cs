@@ -1271,7 +1271,7 @@ namespace Paris.Game.HUD.SubMenu
         }
         /// <summary>
         /// Coming from a category screen rebuilds the list. Coming back from a sale keeps it, and
-        /// only hides the row once it is sold out.
+        /// only hides the row once no more of it can be sold.
         /// </summary>
         public void StateSell(FSM.StateStep i_stateStep, float i_fDeltaTime)
         {
@@ -1293,7 +1293,7 @@ namespace Paris.Game.HUD.SubMenu
                         if (m_sellSelection.SelectedItem != null)
                         {
                             GameItemSelectionItem item = (GameItemSelectionItem)m_sellSelection.SelectedItem;
-                            if (m_player.Invntry.ItemQty[(int)item.ItmType] <= 0)
+                            if (m_player.Invntry.ItemQty[(int)item.ItmType] <= ItemData.GetItemInfo(item.ItmType).MinimumInventoryQty)
                             {
                                 item.Hidden = true;
                                 // Moves the cursor off the hidden row: forward from the first row,
