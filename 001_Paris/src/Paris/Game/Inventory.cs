@@ -476,6 +476,7 @@ namespace Paris.Game {
                     }
 
                     FoodSkill = mainDishInfo.FoodSkills[i].FoodSkill;
+                    ResetModFX();
                     i_player.CurrentSave.AppliedModFX[(int)FoodSkill] = true;
 
                     MessageSystem.Singleton.SendMessage(i_player, (int)MessageID.UnlockMessage, new UnlockMessage(i_player.PlayerNetID, null, string.Format(LocManager.Singleton.GetString((int)LocID.FoodDebuff), ModData.Name(FoodSkill)), ""), false);
