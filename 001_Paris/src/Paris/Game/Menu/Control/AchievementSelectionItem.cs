@@ -42,7 +42,7 @@ namespace Paris.Game.Menu.Control
         {
             // Count means the achievement tracks no stat, so its progress is 0 unless already
             // unlocked.
-            if(AchievementsData.ACHIEVEMENTINFO[m_achievementID].m_statToTrack != GameStatsID.Count)
+            if(i_player.CurrentSave != null && AchievementsData.ACHIEVEMENTINFO[m_achievementID].m_statToTrack != GameStatsID.Count)
                 UpdateAchievement(i_player, (int)i_player.CurrentSave.Stats[(int)AchievementsData.ACHIEVEMENTINFO[m_achievementID].m_statToTrack].GetValue());
             else
                 UpdateAchievement(i_player, 0);
