@@ -184,7 +184,9 @@ namespace Paris.Game.Menu.Control
 		{
 			float fWidth = GetWidth();
 
-			Vector2 vTextSize = Renderer.Singleton.MeasureString( (int)TextFont,LocManager.Singleton.GetString( (int)Text) );
+			Vector2 vTextSize = Vector2.Zero;
+			if( m_locId != LocID.Count )
+				vTextSize = Renderer.Singleton.MeasureString( (int)TextFont,LocManager.Singleton.GetString( (int)Text) );
 
 			// The zone starts one text height above Position and takes its height from the button.
 			Rectangle region = new Rectangle( (int)Position.X, (int)(Position.Y - vTextSize.Y), (int)fWidth, (int)Renderer.Singleton.ButtonRender.MeasureButton( ButtonType, Button, (int)TextFont).Y);
