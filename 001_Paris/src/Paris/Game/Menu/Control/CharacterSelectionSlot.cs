@@ -207,7 +207,7 @@ namespace Paris.Game.Menu.Control
 			if( m_currentSave != null && Save.Corrupt )
 			{
 				r.DrawTextAligned( 0, vPos + NAMEEDIT_OFFSET, LocManager.Singleton.GetString( (int)LocID.mnuCorrupt ), HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Left );
-			}else
+			}else if( m_currentSave != null )
 				r.DrawTextAligned( 0, vPos + NAMEEDIT_OFFSET, Save.PlayerName, HUDSubMenu.TEXT_COLOR_YELLOW, Renderer.Alignement.Left );
 
 			if( Disabled ) r.ForcedTextColor = null;
