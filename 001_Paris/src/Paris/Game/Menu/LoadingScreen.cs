@@ -77,7 +77,7 @@ namespace Paris.Game.Menu
 
 			// The thread state is polled every frame. The reference is cleared before the context
 			// switch so the switch to the title screen is issued only once.
-			if( ms_loadingThread.ThreadState == ThreadState.Stopped )
+			if( ms_loadingThread != null && ms_loadingThread.ThreadState == ThreadState.Stopped )
 			{
 				ms_loadingThread = null;
 				ContextManager.Singleton.SwitchToContext(typeof(TitleScreen).AssemblyQualifiedName, 1.0f, Color.Black);
