@@ -51,7 +51,9 @@ namespace Paris.Game.Mission.MissionTypes
                     break;
                 case MessageType.Stunned:
                     // The type must match exactly, so subclasses of EnemyType never count.
-                    if (i_sender.GetType() == EnemyType)
+                    if (i_sender.GetType() == EnemyType
+                        && !Completed
+                        && !Failed)
                     {
                         // A boss only counts when stunned while weak; ordinary enemies count on
                         // any stun.
