@@ -552,11 +552,15 @@ namespace Paris.Game
 
                 if( m_iVersion >= 14 )
                 {
-                    // The stored count is ignored and exactly the current array length is read, so
-                    // a file written with a different count would misalign the rest of the stream.
+                    // The stored count is read, and entries beyond the current array length are
+                    // read and thrown away so the rest of the stream stays aligned.
                     int numNPCTutorials = i_reader.ReadInt32();
-                    for( int i = 0; i < m_npcTutorials.Length; ++i )
-                        m_npcTutorials[i] = i_reader.ReadBoolean();
+                    for( int i = 0; i < numNPCTutorials; ++i )
+                    {
+                        bool talkedTo = i_reader.ReadBoolean();
+                        if( i < m_npcTutorials.Length )
+                            m_npcTutorials[i] = talkedTo;
+                    }
                 }
 
                 if( m_iVersion >= 16 )
@@ -617,8 +621,14 @@ namespace Paris.Game
             SaveGame otherSave = new SaveGame( m_iPlayerIndex );
             otherSave.SaveSlot = SaveSlot;
 
+            // Keep the leaderboard name so an older copy does not replace it
+            string username = ( LeaderboardManagerBase.Singleton != null ) ? LeaderboardManagerBase.Singleton.Username : null;
+
             // Read it, will return false on error
             otherSave.Read( i_reader );
+
+            if( otherSave.m_timestamp <= m_timestamp && LeaderboardManagerBase.Singleton != null )
+                LeaderboardManagerBase.Singleton.Username = username;
 
             // Just compare if second save is newer than current save
             if( otherSave.m_timestamp > m_timestamp )
