@@ -219,7 +219,8 @@ namespace LocEditor
                                     //Failed
                                     this.Dispatcher.Invoke(() =>
                                     {
-                                        DialogResult = false;
+                                        if (IsVisible)
+                                            DialogResult = false;
                                     });
                                     return;
                                 }
@@ -254,7 +255,8 @@ namespace LocEditor
                             m_bRequireWorkshopAgreement = SteamWorks.ParisSteamCS_RequireWorkshopAgreement();
                             this.Dispatcher.Invoke(() =>
                             {
-                                DialogResult = true;
+                                if (IsVisible)
+                                    DialogResult = true;
                             });
                             return;
                         }
@@ -268,7 +270,8 @@ namespace LocEditor
             }
             this.Dispatcher.Invoke(() =>
             {
-                DialogResult = false;
+                if (IsVisible)
+                    DialogResult = false;
             });
         }
 
