@@ -164,7 +164,7 @@ namespace Paris.Engine.Audio
                     // Each 16-bit output sample takes 2 bytes, so 176400 bytes means 88200
                     // interleaved float samples.
                     int readSamples = m_oggreader.ReadSamples(i_readBuffer, 0, i_readSize / 2);
-                    ConvertOggBuffer(i_buffer, i_readBuffer, 0, readSamples);
+                    ConvertOggBuffer(i_buffer, i_readBuffer, i_bufferPos / 2, readSamples);
                     // At the end of the file, a looping stream reopens the decoder from the start
                     // and tops up the rest of the buffer.
                     while (readSamples < i_readSize / 2 && i_bLoop)
@@ -174,7 +174,7 @@ namespace Paris.Engine.Audio
                         int read = m_oggreader.ReadSamples(i_readBuffer, 0, i_readSize / 2 - readSamples);
                         // Offsetting by readSamples makes the new samples follow those already
                         // converted.
-                        ConvertOggBuffer(i_buffer, i_readBuffer, readSamples, read);
+                        ConvertOggBuffer(i_buffer, i_readBuffer, i_bufferPos / 2 + readSamples, read);
                         readSamples += read;
                     }
 
@@ -315,7 +315,7 @@ namespace Paris.Engine.Audio
                 if (m_soundEffect.PendingBufferCount <= SONG_MIN_PREBUFFER_COUNT)
                 {
                     StreamInfo currStream = m_streams[m_iCurrentStream];
-                    if (!m_bLoop && m_iCurrentStream >= m_streams.Count && m_soundEffect.PendingBufferCount == 0 && currStream.DataSize == 0)
+                    if (!m_bLoop && m_iCurrentStream >= m_streams.Count - 1 && m_soundEffect.PendingBufferCount == 0 && currStream.DataSize == 0)
                     {
                         m_soundEffect.Stop();
                     }
@@ -411,7 +411,7 @@ namespace Paris.Engine.Audio
                     if (bytesRead < m_iBufferSize && m_iCurrentStream < m_streams.Count - 1)
                     {
                         m_iCurrentStream++;
-                        bytesRead += m_streams[m_iCurrentStream].Read(m_buffer, m_oggreadBuffer, 0, m_iBufferSize - bytesRead, m_bLoop);
+                        bytesRead += m_streams[m_iCurrentStream].Read(m_buffer, m_oggreadBuffer, bytesRead, m_iBufferSize - bytesRead, m_bLoop);
                     }
 
                     // Nothing is submitted once playback has been stopped, nor an empty buffer at
