@@ -451,6 +451,7 @@ namespace Paris.Engine.DialogSystem
                     else
                     {
                         m_sDialog.Add(asLines[iLine].Substring(0, index));
+                        m_sDialog.Add("");
                     }
 
                     // The rest of the word after the newline goes around the loop again without
@@ -658,7 +659,7 @@ namespace Paris.Engine.DialogSystem
 
                             // Spaces reset no delay, so they appear at once together with the next
                             // letter.
-                            if (!m_bDone && m_sDialog[m_iCurrentBlock * m_iNbLinesPerBox + m_iCurrentLine][m_iCurrentLetter] != ' ')
+                            if (!m_bDone && m_iCurrentLetter < m_sDialog[m_iCurrentBlock * m_iNbLinesPerBox + m_iCurrentLine].Length && m_sDialog[m_iCurrentBlock * m_iNbLinesPerBox + m_iCurrentLine][m_iCurrentLetter] != ' ')
                             {
                                 m_fDelayLetter = m_fTextSpeed;
 
@@ -739,7 +740,7 @@ namespace Paris.Engine.DialogSystem
             else 
             {
                 m_moreArrowAnim.CurrentAnimation = 0;
-                m_moreArrowAnim.SetPosition(m_vArrowPos +Offset);
+                m_moreArrowAnim.SetPosition(Position + m_vArrowPos +Offset);
             }
 
     
