@@ -79,9 +79,9 @@ namespace Paris.Engine.GameObject
 
         public override void Reset()
         {
-            // Calls base.Render rather than base.Reset, so the base reset steps such as Active,
-            // hit memory and position do not run here.
-            base.Render();
+            // Calls base.Reset first, so the base reset steps such as Active,
+            // hit memory and position run here.
+            base.Reset();
 
             m_animatedObject.Reset();
             // Reset of the animator is followed by restoring the configured start frame.
