@@ -362,7 +362,7 @@ namespace Paris.Engine
             set
             {
                 // The collision cache is dropped only when the state actually flips.
-                if (m_bActive != value)
+                if (m_bActive != value && Scene2d.Active != null)
                 {
                     Scene2d.Active.CollisionManager.InvalidateCollisionCache(this);
                 }
