@@ -162,7 +162,7 @@ namespace Paris.Engine.Graphics.Animations
 			{
 				// Leaving a swap blink puts back the texture or color saved when it started, so
 				// the object is not left stuck in its blink look.
-				if (m_blinkType == BlinkTypes.TextureSwap && value != BlinkTypes.TextureSwap)
+				if (m_blinkType == BlinkTypes.TextureSwap && (value != BlinkTypes.TextureSwap || m_blinkState))
 					m_currentAnimationTexture = m_blinkOriginalTexture;
 				else if (m_blinkType == BlinkTypes.ColorSwap && value != BlinkTypes.ColorSwap)
 					m_color = m_blinkOriginalColor;
