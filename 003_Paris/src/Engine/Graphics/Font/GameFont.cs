@@ -371,9 +371,9 @@ namespace Paris.Engine.Graphics.Font
             {
                 if (rect.Width > this.m_widestChar)
                     this.m_widestChar = rect.Width;
-                // This takes Height minus the X position of the source rectangle.
-                if (rect.Height - rect.X > this.m_heightFromBaseLine)
-                    this.m_heightFromBaseLine = rect.Height - rect.X;
+                // This takes Height minus the font baseline.
+                if (rect.Height - this.m_gameFont.Baseline > this.m_heightFromBaseLine)
+                    this.m_heightFromBaseLine = rect.Height - this.m_gameFont.Baseline;
             }
         }
 
