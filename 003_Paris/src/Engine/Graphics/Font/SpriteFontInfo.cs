@@ -56,6 +56,7 @@ namespace Paris.Engine.Graphics.Font
             base.Load(i_sFilename);
 
             m_spriteFont = ContextManager.Singleton.LoadContent<SpriteFont>(i_sFilename);
+            m_heightFromBaseLine = m_spriteFont.LineSpacing;
 
             foreach (char c in m_spriteFont.Characters)
             {
