@@ -29,7 +29,7 @@ namespace Paris.Engine.Graphics
         {
             get
             {
-                return m_graphics.GraphicsDevice;
+                return m_graphics != null ? m_graphics.GraphicsDevice : m_graphicsDevice;
             }
         }
 
@@ -475,7 +475,9 @@ namespace Paris.Engine.Graphics
 
             if (l_fAlpha != 1)
             {
+                byte l_alpha = i_color.A;
                 i_color *= l_fAlpha;
+                i_color.A = l_alpha;
             }
 
             m_spriteBatch.Draw(i_texture,
