@@ -11,6 +11,7 @@ namespace Paris.Engine
         bool m_bInitialized = false;
         int m_leaderboardID = -1;
         int m_iScoreToPos = -1;
+        int m_iRequestedBaseRank = 0;
 
         string m_sKey = "";
         public Leaderboard(int i_iName, string i_sKey, SortMode i_sortMode, DisplayType i_displayType)
@@ -106,7 +107,7 @@ namespace Paris.Engine
             }
             else
             {
-                if (FetchType == LeaderboardManagerBase.FilterType.Overall)
+                if (FetchType == LeaderboardManagerBase.FilterType.Overall && m_iRequestedBaseRank != 0)
                 {
                     Refresh(0, LeaderboardManagerBase.FilterType.Overall);
                     return;
@@ -119,6 +120,7 @@ namespace Paris.Engine
         public override void Refresh(int i_baseRank, LeaderboardManagerBase.FilterType i_fetchType)
         {
             base.Refresh(i_baseRank, i_fetchType);
+            m_iRequestedBaseRank = i_baseRank;
             int startRange = i_baseRank;
             int endRange = i_baseRank + 50 + 1;
             Paris.Engine.Steam.SteamWorks.FetchType fetch = Paris.Engine.Steam.SteamWorks.FetchType.Global;
