@@ -547,11 +547,11 @@ namespace Paris.Engine.Physic
                             }
                         }
 
-                        // This sets B's side-of-push flag, which lets A be moved even when A is
-                        // blocked by tiles on that axis.
+                        // This clears B's side-of-push flag, which stops A from being moved when A
+                        // is already blocked by tiles on the axis being resolved.
                         if (!isXAxis && bodyA.HasCollidedWithPlayfieldOnX ||
                             isXAxis && bodyA.HasCollidedWithPlayfieldOnY)
-                            l_bBtileCollision = true;
+                            l_bBtileCollision = false;
 
                         if (!dontResolve)
                         {
