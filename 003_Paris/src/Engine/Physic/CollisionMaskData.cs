@@ -31,7 +31,7 @@ namespace Paris.Engine.Physic
 
             // Tile 9 is not solid, keeps upward speed, scales downward speed by 0.125 and sideways
             // speed by 0.8. Tiles 10 and 11 stop vertical motion and add -60 or +60 to sideways
-            // speed. Entry 12 reverses downward speed.
+            // speed. Entry 16 reverses downward speed.
             TILE_SPEED_MODIFIERS = new SpeedModifer[]
             {
                 SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop,
@@ -39,9 +39,10 @@ namespace Paris.Engine.Physic
                 new SpeedModifer(mu: 1f, md: 0.125f, ml: 0.8f, mr: 0.8f, solid: false),
                 new SpeedModifer(al: -60f, ar: -60f, mu: 0f, md: 0f),
                 new SpeedModifer(ar: 60f, al: 60f, mu: 0f, md: 0f),
+                SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop,
                 new SpeedModifer(mu: 1f, md: -1f),
                 SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop,
-                SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop
+                SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop, SpeedModifer.Stop
             };
         }
     }
