@@ -147,14 +147,14 @@ namespace Paris.Engine.Scene
                 // No free object: the pool grows by one and the spawn is retried.
                 log.Warn("Actor '{0}' does not have a big enough allocation, adjusting pool to accommodate.", i_sActorTemplate);
                 AddPool(i_sActorTemplate, 1);
-                return SpawnObject(i_sActorTemplate, i_vPosition, i_bSendToNetwork, i_bReliable);
+                return SpawnObject(i_sActorTemplate, i_vPosition, i_forceGuid, i_bSendToNetwork, i_bReliable);
             }
 
             // No pool for this template: one is created with a single object and the spawn is
             // retried.
             log.Error("Actor '{0}' is missing a pool, adjusting pool to accommodate, please add a pool for this type of actor.", i_sActorTemplate);
             AddPool(i_sActorTemplate, 1);
-            return SpawnObject(i_sActorTemplate, i_vPosition, i_bSendToNetwork, i_bReliable);
+            return SpawnObject(i_sActorTemplate, i_vPosition, i_forceGuid, i_bSendToNetwork, i_bReliable);
         }
     }
 }
