@@ -1173,6 +1173,8 @@ namespace Paris.Engine.Scene
         /// <param name="i_pGameObject">The game object to remove</param>
         public void RemoveGameObject(GameObject2d i_pGameObject)
         {
+            // Its saved entry goes too, so saving again does not write the removed object back.
+            m_gameObjectsToSave.Items.RemoveAll(x => x.Id == i_pGameObject.Id);
             GameObjectLayer goLayer = Playfield.GOLayer;
             if(goLayer != null)
             {
