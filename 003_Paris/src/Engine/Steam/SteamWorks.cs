@@ -333,6 +333,7 @@ namespace Paris.Engine.Steam
                 m_bInitialized = ParisSteam_Init();
                 if (m_bInitialized)
                 {
+                    m_needExitThread = false;
                     m_steamthread = new Thread(SteamWorkThread);
                     m_steamthread.Name = "SteamWorks";
                     m_steamthread.Start();
