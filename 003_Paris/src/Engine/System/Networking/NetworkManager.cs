@@ -22,8 +22,8 @@ namespace Paris.Engine.System.Networking
 {
     /// <summary>
     /// Steam-backed network layer: outgoing packets are queued by the game thread and drained on
-    /// the Steam send event, incoming ones are queued on the Steam receive event and decoded one
-    /// per game tick.
+    /// the Steam send event, incoming ones are queued on the Steam receive event and all decoded
+    /// on each game tick.
     /// </summary>
     public class NetworkManager : NetworkManagerBase
     {
@@ -424,15 +424,15 @@ namespace Paris.Engine.System.Networking
         }
 
         /// <summary>
-        /// Receive one packet from readqueue and dpecode it
+        /// Receive every queued packet from readqueue and decode them
         /// </summary>
         public override void ReceivePackets()
         {
             base.ReceivePackets();
             // maxPacketSize is updated but never read.
             int maxPacketSize = 0;
-            // Only read on packet, read all of them would make it easy to succeed in networkflooding
-            if (!m_ReadQueue.IsEmpty)
+            // Read all queued packets so the queue does not grow behind the game state
+            while (!m_ReadQueue.IsEmpty)
             {
                 Packet packet;
                 if (m_ReadQueue.TryDequeue(out packet))
