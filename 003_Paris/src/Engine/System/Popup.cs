@@ -145,7 +145,10 @@ namespace Paris.Engine.System
             if (m_bVisible)
             {
                 m_dialog.Render();
-                m_mainController.GetControllerType();
+                if (m_mainController != null)
+                {
+                    m_mainController.GetControllerType();
+                }
             }
         }
 
