@@ -69,7 +69,7 @@ namespace Paris.Engine.System.Serializer
                 obj = mSerializer.Deserialize(jsonStreamReader);
                 JsonSerializerHelper.HackForObjectLoading(obj);
             }
-            catch (JsonSerializationException e)
+            catch (JsonException e)
             {
                 log.Error("Exception occurred while parsing json content : {0}\n", e.Message);
                 obj = null;
