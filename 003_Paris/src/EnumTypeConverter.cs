@@ -112,8 +112,8 @@ namespace Paris
 							global::System.Reflection.BindingFlags.GetField);
 
 						
-						string[] names=Enum.GetNames(t);
-						Array values=Enum.GetValues (t);
+						string[] names=fieldInfos.Select(f => f.Name).ToArray();
+						Array values=fieldInfos.Select(f => f.GetValue(null)).ToArray();
 						for(int i = 0; i < t.GetFields(BindingFlags.Public | BindingFlags.Static | global::System.Reflection.BindingFlags.GetField).Length; i++)
 						{
 							bool bFound = true;
