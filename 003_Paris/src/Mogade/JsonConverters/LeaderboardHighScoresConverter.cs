@@ -17,9 +17,9 @@ namespace Mogade.JsonConverters {
 
 		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer) {
 			var entries = serializer.Deserialize<LeaderboardHighScoreEntry[]>(reader);
-			// Entries are added into the dictionary passed in as existingValue; if that is null,
-			// Add throws. Duplicate ids also throw.
-			var result = (IDictionary<string, int>)existingValue;
+			// Entries are added into the dictionary passed in as existingValue, or into a new one
+			// if that is null. Duplicate ids throw.
+			var result = (IDictionary<string, int>)existingValue ?? new Dictionary<string, int>();
 			if (entries == null) return null;
 			foreach (var entry in entries)
 				result.Add(entry.Id, entry.Points);
