@@ -70,7 +70,7 @@ namespace Paris.System.FSM
             // HasChanged stays true from a state change until the next Tick begins.
             m_bHasChanged = false;
 
-            if (m_iCurrentState != 255)
+            if (m_iCurrentState != 255 && m_iCurrentState < m_states.Count)
             {
                 m_states[m_iCurrentState](StateStep.Tick, i_fDeltaTime);
             }
@@ -78,7 +78,7 @@ namespace Paris.System.FSM
 
         public void Render()
         {
-            if (m_iCurrentState != 255)
+            if (m_iCurrentState != 255 && m_iCurrentState < m_states.Count)
             {
                 m_states[m_iCurrentState](StateStep.Render, 0);
             }
