@@ -364,6 +364,9 @@ namespace Paris.Tests
             mission.ProcessMessage(patrol, (int)MessageType.Died, null);
             Assert.True(capture.Failed);
             Assert.False(capture.Completed);
+
+            mission.ProcessMessage(patrol, (int)MessageType.Stunned, null);
+            Assert.False(capture.Completed);
         }
 
         [Fact]
