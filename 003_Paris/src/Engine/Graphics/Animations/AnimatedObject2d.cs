@@ -164,7 +164,7 @@ namespace Paris.Engine.Graphics.Animations
 				// the object is not left stuck in its blink look.
 				if (m_blinkType == BlinkTypes.TextureSwap && (value != BlinkTypes.TextureSwap || m_blinkState))
 					m_currentAnimationTexture = m_blinkOriginalTexture;
-				else if (m_blinkType == BlinkTypes.ColorSwap && value != BlinkTypes.ColorSwap)
+				else if (m_blinkType == BlinkTypes.ColorSwap && (value != BlinkTypes.ColorSwap || m_blinkState))
 					m_color = m_blinkOriginalColor;
 				m_blinkType = value;
 				// Entering a swap blink saves the current texture or color first, because Tick
