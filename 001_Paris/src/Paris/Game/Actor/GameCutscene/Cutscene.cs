@@ -1441,7 +1441,7 @@ namespace Paris.Game.Actor.GameCutscene
                 mAlpha = mType == Types.AlphaOut || mType == Types.MaskIn ? 1 - progress : progress;
                 if (mType == Types.AlphaOut || mType == Types.AlphaIn)
                 {
-                    mTarget.Animator.AnimColor = Color.White.WithAlpha(mAlpha);
+                    mTarget.Animator.AnimColor = new Color(Color.White, mAlpha);
                 }
                 base.Tick(deltatime);
             }
