@@ -950,7 +950,7 @@ namespace Paris.Game.Actor
             public bool RenderBossOverFlash;
         }
 
-        public static readonly Color HURT_FLASH_COLOR = Helpers.WithAlpha(Color.Red, 128);
+        public static readonly Color HURT_FLASH_COLOR = new Color(Color.Red, 128);
         public static readonly float HURT_FLASH_TIMER = 0.15f;
         public static readonly float HURT_FLASH_RATIO = 0.3f;
     }
