@@ -16,7 +16,6 @@ namespace Paris.Game.Actor
     using Paris.Engine.Physic;
     using Paris.Engine.Scene;
     using Paris.Engine.System;
-    using Paris.Engine.System.Helper;
     using Paris.Game.Data;
     using Paris.System.FSM;
 
@@ -272,7 +271,7 @@ namespace Paris.Game.Actor
             base.DoHurt(i_dmg);
 
             // Hits flash the overlay red at alpha 160, with a 0.05 s blink period.
-            m_overlay.BlinkColor = Helpers.WithAlpha(Color.Red, 160);
+            m_overlay.BlinkColor = new Color(Color.Red, 160);
             m_overlay.BlinkTime = 0.05f;
         }
 
