@@ -136,6 +136,21 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void EmptyLeaderboardStopsRefreshing()
+        {
+            if (LeaderboardManagerBase.Singleton == null)
+                new LeaderboardManagerBase();
+            Leaderboard board = new Leaderboard(0, "TEST_BOARD_EMPTY", LeaderboardBase.SortMode.Descending, LeaderboardBase.DisplayType.Numeric);
+            board.ID = 42;
+            board.InitSteam();
+
+            board.Refresh(0, LeaderboardManagerBase.FilterType.Overall);
+            board.Tick();
+
+            Assert.False(board.Refreshing);
+        }
+
+        [Fact]
         public void MultiplayerIsRefusedBecauseTheGameIsNotOwned()
         {
             NetworkManager network = NetworkManager.Singleton;
