@@ -115,6 +115,7 @@ namespace Paris.Game.Actor
                     if (Invntry != null && Scene2d.Active.TypeOfLevel == Scene2d.LevelType.Level)
                     {
                         Invntry.FoodSkill = ModFX.Count;
+                        Invntry.ResetModFX();
                         Invntry.ExtraHealth = 0;
                     }
                     break;
