@@ -24,10 +24,10 @@ using static Paris.Tests.RunningGame;
 namespace Paris.Tests
 {
     /// <summary>
-    /// Faults seen in use (issue 14), each followed through the running game by key presses.
+    /// The main menu's links, key mapping and slot selection, each followed through the running game by key presses.
     /// </summary>
     [Collection("Boot")]
-    public class FaultsTests
+    public class MainMenuKeysTests
     {
         private static readonly string MAIN_MENU = typeof(MainMenu).AssemblyQualifiedName;
 
