@@ -25,7 +25,8 @@ namespace Paris.Game
             // damage and critical flag.
             ElmType = ElementalType.Count;
             ElementalDamage = 0.0f;
-            // Hits target enemies unless a caller changes the mask afterwards.
+            // The value 1 is the players bit of the mask MKActor reads, so the hit targets players
+            // unless a caller changes the mask afterwards.
             TargetTypeBitField = ( byte )DamageTargetType.Enemies;
             IsCritical = false;
             IsMissed = false;
