@@ -24,11 +24,11 @@ namespace Paris.Game.Actor
     {
         private class DummyClassForHax : GameObject2d
         {
-            private TinyCom mFwsd;
+            private TinyCom mForward;
 
             public DummyClassForHax(TinyCom forward)
             {
-                mFwsd = forward;
+                mForward = forward;
             }
 
             public override PrioritySettings.Priority ObjectPriority
@@ -38,7 +38,7 @@ namespace Paris.Game.Actor
 
             public override void Render()
             {
-                mFwsd.RenderScreen();
+                mForward.RenderScreen();
             }
         }
 

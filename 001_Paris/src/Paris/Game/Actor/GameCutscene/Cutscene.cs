@@ -93,10 +93,10 @@ namespace Paris.Game.Actor.GameCutscene
         /// </summary>
         private class HaxForRenderOverPlatfield : GameObject2d
         {
-            private Cutscene mFwsd;
+            private Cutscene mForward;
             public HaxForRenderOverPlatfield(Cutscene forward)
             {
-                mFwsd = forward;
+                mForward = forward;
             }
             public override Paris.PrioritySettings.Priority ObjectPriority
             {
@@ -107,7 +107,7 @@ namespace Paris.Game.Actor.GameCutscene
             }
             public override void Render()
             {
-                mFwsd.RenderOverplayfield();
+                mForward.RenderOverplayfield();
             }
         }
 
