@@ -5,7 +5,9 @@ using Paris.Engine.Save;
 using Paris.Engine.Steam;
 using Paris.Engine.System.Leaderboards;
 using Paris.Engine.System.Networking;
+using Paris.Game.Actor;
 using Paris.Game.Data;
+using Paris.Game.Mission.MissionTypes;
 using Xunit;
 
 namespace Paris.Tests
@@ -133,6 +135,29 @@ namespace Paris.Tests
 
             Assert.Equal(1, SteamWorks.Singleton.GetScoreCount());
             Assert.Equal(75, SteamWorks.Singleton.GetScore(0));
+        }
+
+        [Fact]
+        public void MissionTimeAttackBoardKeepsTheFastestCompletion()
+        {
+            if (LeaderboardManagerBase.Singleton == null)
+                new LeaderboardManagerBase();
+            var mission = new MissionInfo(LocID.msnGunsNBlades, LocID.None, Level.JungleMaze, "Test", 50f, 0f,
+                                          new MissionAssassination(typeof(Patrol), 1, 0, 600f), null, null, null);
+            mission.InitLeaderboard();
+            Leaderboard board = (Leaderboard)LeaderboardManagerBase.Singleton.Leaderboards[LeaderboardManagerBase.Singleton.Leaderboards.Count - 1];
+            board.ID = 43;
+            board.InitSteam();
+
+            mission.Reset();
+            mission.Tick(30f);
+            mission.UpdateLeaderboard();
+            mission.Reset();
+            mission.Tick(20f);
+            mission.UpdateLeaderboard();
+            SteamWorks.Singleton.DownloadScores(board.ID, SteamWorks.FetchType.Global, 0, 51);
+
+            Assert.Equal(20, SteamWorks.Singleton.GetScore(0));
         }
 
         [Fact]

@@ -184,7 +184,7 @@ namespace Paris.Game.Data
         public void InitLeaderboard()
         {
             if ( m_sLeaderboardKey.Length > 0 )
-                m_iLeaderboardID = LeaderboardManagerBase.Singleton.Add(new Engine.Leaderboard( 0, m_sLeaderboardKey, LeaderboardBase.SortMode.Descending, LeaderboardBase.DisplayType.TimeSeconds));
+                m_iLeaderboardID = LeaderboardManagerBase.Singleton.Add(new Engine.Leaderboard( 0, m_sLeaderboardKey, LeaderboardBase.SortMode.Ascending, LeaderboardBase.DisplayType.TimeSeconds));
 
         }
 
