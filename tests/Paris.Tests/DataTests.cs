@@ -314,6 +314,18 @@ namespace Paris.Tests
             Assert.False(entry.HasRequirements);
         }
 
+        [Fact]
+        public void GunData_AReceiverAloneIsNotACompleteSet()
+        {
+            InitGameData();
+            var parts = new GunPartInfo[(int)WeaponParts.Count];
+            parts[(int)WeaponParts.Receiver] = ItemData.GetItemInfo<GunPartInfo>(ItemType.BerserkerReceiver);
+
+            GunData gun;
+            string name;
+            Assert.False(GunData.HasCompleteSet(parts, out gun, out name));
+        }
+
         private static MissionInfo Mission(MissionType i_main, params MissionType[] i_secondary)
         {
             return new MissionInfo("Test", "", Level.JungleMaze, "Test", 0f, 0f, i_main, i_secondary, null, null, LocID.None, "");

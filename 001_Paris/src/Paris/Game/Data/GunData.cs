@@ -217,11 +217,11 @@ namespace Paris.Game.Data
                 var tmpp1 = part.Gun.GunParts.Where(p => (int)p.PartType == i);
                 if (tmpp1.Any())
                     p1 = tmpp1.First();
-                // An empty slot in parts does not fail the check. Only a part that conflicts with
-                // the receiver gun's own part for that slot causes false.
+                // A slot the receiver gun has a part for must hold that very part: an empty or
+                // conflicting slot causes false.
                 var p2 = parts[i];
 
-                if (p1 != null && p2 != null && p1 != p2)
+                if (p1 != null && p1 != p2)
                 {
                     return false;
                 }
