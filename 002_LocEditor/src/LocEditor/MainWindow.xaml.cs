@@ -184,8 +184,8 @@ namespace LocEditor
                 Console.WriteLine("Exception occurred while parsing json content : {0}\n", e.Message);
                 obj = null;
             }
-            // Returns false when parsing fails or the JSON is null; callers here ignore the result
-            // and cast anyway.
+            // Returns false when parsing fails or the JSON is null; ImportToLanguage ignores the
+            // result and casts anyway.
             return (obj != null);
         }
 
@@ -297,7 +297,12 @@ namespace LocEditor
                     //open it as an object
                     Object objRef = null;
 
-                    Deserialize(out objRef, fileStream, typeof(LangProjectSettings));
+                    // An unreadable project is refused before the open project and the grid change.
+                    if (!Deserialize(out objRef, fileStream, typeof(LangProjectSettings)))
+                    {
+                        fileStream.Close();
+                        throw new InvalidDataException("The file is not a language project.");
+                    }
 
                     m_projSettings = (LangProjectSettings)objRef;
 
@@ -328,7 +333,10 @@ namespace LocEditor
                     fileStream.Close();
                     m_filename = dlg.FileName;
                 }
-                catch (Exception exp) { }
+                catch (Exception exp)
+                {
+                    MessageBox.Show("Failed to open the project.\n" + exp.Message, "Open Failed", MessageBoxButton.OK, MessageBoxImage.Hand);
+                }
             }
             e.Handled = true;
         }
@@ -603,6 +611,7 @@ namespace LocEditor
                         {
                             fileStream.Close();
                         }
+                        MessageBox.Show("Failed to import the file.\n" + exp.Message, "Import Failed", MessageBoxButton.OK, MessageBoxImage.Hand);
                     }
                 }
             }
