@@ -540,6 +540,8 @@ namespace LocEditor
             WebClient webClient = new WebClient();
             string result = webClient.DownloadString(url);
             result = WebUtility.HtmlDecode(result);
+            if (result.IndexOf("<span title=\"") < 0 || result.IndexOf("</span>") < 0)
+                throw new InvalidDataException("The translation service returned no translation.");
             // Pulls the result out of the returned page's HTML: the text after the first
             // span-with-title tag up to its closing span.
             result = result.Substring(result.IndexOf("<span title=\"") + "<span title=\"".Length);
@@ -561,7 +563,15 @@ namespace LocEditor
                 {
                     // Always translates from column 1 using the fixed en|es pair, whatever the
                     // language names are.
-                    m_stringData.Rows[i][2] = TranslateText(m_stringData.Rows[i][1].ToString(), "en|es");
+                    try
+                    {
+                        m_stringData.Rows[i][2] = TranslateText(m_stringData.Rows[i][1].ToString(), "en|es");
+                    }
+                    catch (Exception exp)
+                    {
+                        MessageBox.Show("Failed to translate.\n" + exp.Message, "Translate Failed", MessageBoxButton.OK, MessageBoxImage.Hand);
+                        return;
+                    }
                     Console.WriteLine(m_stringData.Rows[i][2].ToString());
                     // Short pause between requests, one request per row.
                     Thread.Sleep(50);
