@@ -472,5 +472,27 @@ namespace Paris.Tests
                 open.Remove(scene);
             }
         }
+
+        [Fact]
+        public void Pool_SpawnInEditorModeWithoutAPoolGivesNothing()
+        {
+            var services = new GameServiceContainer();
+            new ContextManager(services).GlobalContentManager = new ParisContentManager(services, Path.Combine(AppContext.BaseDirectory, "Content"));
+            var scene = new Scene2d();   // a new scene is the active one
+            try
+            {
+                scene.Playfield = new Playfield();
+                scene.Playfield.InitLayers();
+                ContextManager.Singleton.EditorMode = true;
+
+                Assert.Null(GameObjectPoolManager.Singleton.SpawnObject("FX\\DustFX", Vector3.Zero, false, false));
+            }
+            finally
+            {
+                ContextManager.Singleton.EditorMode = false;
+                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                open.Remove(scene);
+            }
+        }
     }
 }

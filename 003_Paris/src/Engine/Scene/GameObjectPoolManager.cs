@@ -144,17 +144,18 @@ namespace Paris.Engine.Scene
                     }
                 }
 
-                // No free object: the pool grows by one and the spawn is retried.
+                // No free object: the pool grows by one and the spawn is retried. AddPool adds
+                // nothing in editor mode: then no object is spawned.
                 log.Warn("Actor '{0}' does not have a big enough allocation, adjusting pool to accommodate.", i_sActorTemplate);
                 AddPool(i_sActorTemplate, 1);
-                return SpawnObject(i_sActorTemplate, i_vPosition, i_forceGuid, i_bSendToNetwork, i_bReliable);
+                return ObjectAvailable(i_sActorTemplate) ? SpawnObject(i_sActorTemplate, i_vPosition, i_forceGuid, i_bSendToNetwork, i_bReliable) : null;
             }
 
             // No pool for this template: one is created with a single object and the spawn is
-            // retried.
+            // retried. AddPool adds nothing in editor mode: then no object is spawned.
             log.Error("Actor '{0}' is missing a pool, adjusting pool to accommodate, please add a pool for this type of actor.", i_sActorTemplate);
             AddPool(i_sActorTemplate, 1);
-            return SpawnObject(i_sActorTemplate, i_vPosition, i_forceGuid, i_bSendToNetwork, i_bReliable);
+            return ObjectAvailable(i_sActorTemplate) ? SpawnObject(i_sActorTemplate, i_vPosition, i_forceGuid, i_bSendToNetwork, i_bReliable) : null;
         }
     }
 }
