@@ -435,6 +435,32 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void Scene_CreateObjectWithoutAContentManagerAddsNoEntry()
+        {
+            var services = new GameServiceContainer();
+            new ContextManager(services).GlobalContentManager = new ParisContentManager(services, Path.Combine(AppContext.BaseDirectory, "Content"));
+            var scene = new Scene2d();   // a new scene is the active one
+            FieldInfo singleton = typeof(ContextManager).GetField("ms_singleton", BindingFlags.Static | BindingFlags.NonPublic);
+            object manager = singleton.GetValue(null);
+            try
+            {
+                scene.Playfield = new Playfield();
+                scene.Playfield.InitLayers();
+                singleton.SetValue(null, null);
+
+                scene.Playfield.GOLayer.CreateObject("2d\\Actor2d\\FX\\DustFX", Vector2.Zero);
+
+                Assert.DoesNotContain(scene.GameObject2dList, data => data.m_gameObject == null);
+            }
+            finally
+            {
+                singleton.SetValue(null, manager);
+                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                open.Remove(scene);
+            }
+        }
+
+        [Fact]
         public void Pool_SpawnsFromThePoolGrowsWhenEmptyAndReusesWhatCameBack()
         {
             var services = new GameServiceContainer();

@@ -15,11 +15,13 @@ namespace Paris.System.Helper
         /// </summary>
         /// <param name="i_sTemplateName">The name of the gameObject template file (xml file).</param>
         /// <param name="i_vPosition">The position of the gameObject in the world.</param>
-        /// <returns>Return the gameObject that is created.</returns>
+        /// <returns>Return the gameObject that is created, or null when none could be.</returns>
         public static Engine.GameObject2d Spawn(string i_sTemplateName, Microsoft.Xna.Framework.Vector3 i_vPosition)
         {
             //Create a template
             GameObjectData go = new GameObjectData(i_sTemplateName, false);
+            if (go.m_gameObject == null)
+                return null;
 
             //Get the current scene.
             Scene2d currentScene = Paris.Engine.Scene.Scene2d.Active;

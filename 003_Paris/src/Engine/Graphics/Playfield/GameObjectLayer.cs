@@ -74,8 +74,7 @@ namespace Paris.Engine.Graphics.Playfield
                 }
                 else
                 {
-                    // m_gameObject stays null here, and CreateObject still adds the entry to the
-                    // list.
+                    // m_gameObject stays null here, and CreateObject adds no entry for it.
                     log.Error("Failed to create GameObjectData since ContextManager is not initialized.");
                 }
             }
@@ -441,11 +440,13 @@ namespace Paris.Engine.Graphics.Playfield
         public GameObjectData CreateObject(string i_sFilename, Vector2 i_vPos)
         {
             GameObjectData data = new GameObjectData(i_sFilename);
+            // A template that failed to load gives a null object: no entry is added for it.
+            if (data.m_gameObject == null)
+                return data;
             GameObject2dList.Add(data);
             // Re-reads the entry just added; it is the same reference as data.
             data = GameObject2dList[GameObject2dList.Count - 1];
 
-            // A template that failed to load still leaves an entry with a null object in the list.
             if (data.m_gameObject != null)
             {
                 data.m_gameObject.Position2D = i_vPos;
