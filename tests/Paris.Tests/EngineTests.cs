@@ -435,6 +435,18 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void Camera_InViewNeedsTheObjectNearOnBothAxes()
+        {
+            var camera = new GameCamera2d();
+            typeof(GameCamera2d).GetField("m_vSize", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(camera, new Vector2(320, 180));
+
+            // The camera sits at the origin: its screen's center is (160, 90).
+            Assert.True(camera.InView(new Rectangle(200, 100, 16, 16)));
+            Assert.False(camera.InView(new Rectangle(5000, 82, 16, 16)));
+            Assert.False(camera.InView(new Rectangle(152, 3000, 16, 16)));
+        }
+
+        [Fact]
         public void Scene_CreateObjectWithoutAContentManagerAddsNoEntry()
         {
             var services = new GameServiceContainer();

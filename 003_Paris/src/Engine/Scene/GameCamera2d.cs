@@ -306,9 +306,9 @@ namespace Paris.Engine.Scene
             Point pCenter = i_rect.Center;
             Point cameraCenter = GetScreenZone().Center;
 
-            // Either axis within one screen size is enough, so this check is loose on purpose,
-            // unlike a rectangle test.
-            if (Math.Abs(pCenter.X - cameraCenter.X) < Size.X || Math.Abs(pCenter.Y - cameraCenter.Y) < Size.Y)
+            // Both axes must be within one screen size of the camera's center, so the check is
+            // looser than a rectangle test by half a screen on each side.
+            if (Math.Abs(pCenter.X - cameraCenter.X) < Size.X && Math.Abs(pCenter.Y - cameraCenter.Y) < Size.Y)
             {
                 return true;
             }
