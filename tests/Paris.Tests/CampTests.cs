@@ -305,6 +305,40 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void Nurse_TheAmmoWarningOfABuiltModNamesItAndYesFitsIt()
+        {
+            string warning = null;
+            ItemType fitted = ItemType.None;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                // Pierce rounds kept loaded by the pierce mod in the first slot.
+                AmmunitionPartInfo pierce = ItemData.ItemInfos.Values.OfType<AmmunitionPartInfo>()
+                    .First(a => a.PrimaryAmmoType == AmmunitionType.Pierce && a.SecondaryAmmoType == AmmunitionType.Standard);
+                Player player = StartCamp(i_game, s =>
+                {
+                    Seasoned(s);
+                    s.PlayerInventory.ItemQty[(int)ItemType.PierceAmmoMod] = 1;
+                    s.PlayerInventory.Mods[0] = ItemType.PierceAmmoMod;
+                    s.PlayerInventory.ItemQty[(int)pierce.ItemType] = 1;
+                    s.PlayerInventory.EquippedWeapon[(int)WeaponParts.Ammunition] = pierce.ItemType;
+                });
+                // Build mods, the second mod, build: yes, fit it: yes, the first slot: the warning.
+                HUDSubMenu nurse = TalkTo(i_game, player, "Nurse");
+                Keys_(i_game, "KSKKKK");
+                warning = string.Join("", (List<string>)typeof(Paris.Engine.DialogSystem.Dialog).GetField("m_sDialog", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .GetValue(((Paris.Game.Menu.Control.DialogControl)typeof(BluebellMenu).GetField("m_warningAmmoDialog", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(nurse)).Dlg));
+                // Yes.
+                Keys_(i_game, "K");
+                fitted = player.CurrentSave.PlayerInventory.Mods[0];
+                Keys_(i_game, "LLLL");
+            });
+
+            Assert.Null(failure);
+            Assert.Contains(ItemData.GetItemInfo(ItemType.HoarderMod).Name.ToString(), warning);
+            Assert.Equal(ItemType.HoarderMod, fitted);
+        }
+
+        [Fact]
         public void FashionDesigner_TheColourPickedIsThePlayersPalette()
         {
             byte before = 0, after = 0;

@@ -206,7 +206,9 @@ namespace Paris.Game.HUD.SubMenu
 			if (i_bSound) AudioManager.Singleton.PlaySound((int)SndID.Equip);
 
 			GameItemSelectionItem itm = null;
-			if (m_fsm.CurrentState == (byte)BluebellStates.BuildModSelectEquipSlot)
+			// Fitted from the warning, the state that raised it picks the list.
+			byte state = m_fsm.CurrentState == (byte)BluebellStates.WarningAmmoTypeInvalid ? m_fsm.PreviousState : m_fsm.CurrentState;
+			if (state == (byte)BluebellStates.BuildModSelectEquipSlot)
 			{
 				itm = (GameItemSelectionItem)m_buildModList.SelectedItem;
 			}
@@ -222,7 +224,7 @@ namespace Paris.Game.HUD.SubMenu
 			// If it's the last of its kind equipped, remove from the other slot
 			if (desiredMod != ItemType.None &&
 				m_player.Invntry.ItemQty[(int)desiredMod] == 1 &&
-				m_fsm.CurrentState != (byte)BluebellStates.BuildModSelectEquipSlot)
+				state != (byte)BluebellStates.BuildModSelectEquipSlot)
 			{
 				int otherSlot = m_equipModSelection.Selection == 0 ? 1 : 0;
 				if (m_player.Invntry.Mods[otherSlot] == desiredMod)
@@ -972,9 +974,9 @@ namespace Paris.Game.HUD.SubMenu
 					// the shorter text without a mod name.
 					ItemInfo ammoInfo = ItemData.GetItemInfo(m_player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition]);
 					GameItemSelectionItem itm = null;
-					// The build list is used only when the check runs in BuildModSelectEquipSlot.
-					// Otherwise the owned-mods selection is used.
-					if((byte)BluebellStates.BuildModSelectEquipSlot == m_fsm.CurrentState)
+					// The build list is used only when the warning was raised from
+					// BuildModSelectEquipSlot. Otherwise the owned-mods selection is used.
+					if((byte)BluebellStates.BuildModSelectEquipSlot == m_fsm.PreviousState)
 					{
 						itm = (GameItemSelectionItem)m_buildModList.SelectedItem;
 					}
