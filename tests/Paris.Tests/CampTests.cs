@@ -392,6 +392,33 @@ namespace Paris.Tests
             Assert.Equal(SpyMenu.UNKNOWN, otherName);
         }
 
+        [Fact]
+        public void KickstarterGift_APlayerWithoutTheAchievementCanBuyIt()
+        {
+            float money = 0;
+            LockState achievement = LockState.Locked;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = StartCamp(i_game, s =>
+                {
+                    Seasoned(s);
+                    s.AchievementLockState[(int)AchievementID.KickstarterContributor] = LockState.Locked;
+                });
+                // The ShopKeeper made the gift NPC; talk, then confirm through to the offer's yes.
+                ((NPC)Scene2d.Active.GetGameObject2dByName("ShopKeeper")).Gift = NPC.GiftType.Kickstarter;
+                player.CurrentSave.NpcTalkedTo[(int)NPC.Types.ShopKeeper] = false;
+                TalkTo(i_game, player, "ShopKeeper");
+                for (int i = 0; i < 10 && CurrentMenu(player) != null; ++i)
+                    Keys_(i_game, "K");
+                money = player.CurrentSave.PlayerInventory.Money;
+                achievement = player.CurrentSave.AchievementLockState[(int)AchievementID.KickstarterContributor];
+            });
+
+            Assert.Null(failure);
+            Assert.Equal(100000 - 75000, money, 2);
+            Assert.NotEqual(LockState.Locked, achievement);
+        }
+
         private static readonly FieldInfo ms_gameMenu = typeof(HUDSubMenu).GetField("m_menu", BindingFlags.Instance | BindingFlags.NonPublic);
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace Paris.Game.HUD.SubMenu
                     case NPC.GiftType.Kickstarter:
                         lock (AchievementManager.Singleton.ThreadLock)
                         {
-                            if (i_player.CurrentSave.AchievementLockState[(int)AchievementID.KickstarterContributor] == LockState.Unlocked)
+                            if (i_player.CurrentSave.AchievementLockState[(int)AchievementID.KickstarterContributor] == LockState.Locked)
                             {
                                 if (i_player.Invntry.Money >= 75000.0f)
                                 {
