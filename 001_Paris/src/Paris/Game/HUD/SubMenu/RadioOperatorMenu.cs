@@ -608,6 +608,7 @@ namespace Paris.Game.HUD.SubMenu
                     }
                     break;
                 case FSM.StateStep.Destructor:
+                    m_multiModeWindow.Visible = false;
                     break;
             }
         }
