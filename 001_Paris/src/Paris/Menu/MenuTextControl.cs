@@ -149,13 +149,13 @@ namespace Paris.Menu
                 // main text still uses it.
                 rend.ForcedTextColor = null;
 
-                rend.DrawTextAligned((int)TextFont, this.Position2D + DropShadowOffset, strToUse, Color.Black, TextAlignement);
+                rend.DrawTextAligned((int)TextFont, this.Position2D + DropShadowOffset, strToUse, Color.Black, TextAlignement, Scale);
 
                 // Restore color
                 rend.ForcedTextColor = color;
             }
             
-            rend.DrawTextAligned((int)TextFont, this.Position2D, strToUse, TextColor, TextAlignement);
+            rend.DrawTextAligned((int)TextFont, this.Position2D, strToUse, TextColor, TextAlignement, Scale);
         }
 
         private FontData.FontType m_font = FontData.FontType.Game;
