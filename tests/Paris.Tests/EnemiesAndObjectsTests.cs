@@ -882,6 +882,40 @@ namespace Paris.Tests
             Assert.True(hpAfter < hpBefore, hpBefore + " -> " + hpAfter);
         }
 
+        [Fact]
+        public void AutoCarrier_WaitsASecondInIdleBeforeEveryJump()
+        {
+            var idleFrames = new List<int>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var carrier = (Enemy)Spawn("Enemy\\AutoCarrier", Ahead(player, 200));
+                int frames = 0;
+                bool landed = false;
+                StepUntil(i_game, () =>
+                {
+                    player.HP = player.MaxHP;
+                    string state = State(carrier);
+                    if (state == "StateLand")
+                        landed = true;
+                    else if (landed && state == "StateIdle")
+                        ++frames;
+                    else if (landed && state == "StateJump")
+                    {
+                        idleFrames.Add(frames);
+                        frames = 0;
+                        landed = false;
+                    }
+                    return idleFrames.Count == 2;
+                }, 900);
+                carrier.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal(2, idleFrames.Count);
+            Assert.True(idleFrames.All(f => f >= 55), string.Join(", ", idleFrames));
+        }
+
         [Theory]
         [InlineData("MetalWolf", "StateEnter")]
         [InlineData("MunsterLander", "StateActivating")]

@@ -105,6 +105,7 @@ namespace Paris.Game.Actor
                             }
                             else if (mTimer >= JUMP_DELAY)
                             {
+                                mTimer = 0;
                                 m_fsm.ChangeState((byte) HopperStates.Jump);
                             }
                         }
