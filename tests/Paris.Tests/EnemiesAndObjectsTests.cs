@@ -916,6 +916,35 @@ namespace Paris.Tests
             Assert.True(idleFrames.All(f => f >= 55), string.Join(", ", idleFrames));
         }
 
+        [Fact]
+        public void BoomerangBilly_ThrowsAgainAfterItsBoomerangHitThePlayer()
+        {
+            int throws = 0, hits = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var billy = (Enemy)Spawn("Enemy\\BoomerangBilly", Ahead(player, 80));
+                bool flew = false;
+                int hp = player.HP;
+                StepUntil(i_game, () =>
+                {
+                    if (player.HP < hp)
+                        ++hits;
+                    player.HP = hp = player.MaxHP;
+                    bool flying = Scene2d.Active.GetGameObjectsOfType<Paris.Game.Actor.Projectiles.Boomerang>().Any(b => b.Active && b.Owner == billy);
+                    if (flying && !flew)
+                        ++throws;
+                    flew = flying;
+                    return throws == 2;
+                }, 900);
+                billy.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.True(hits > 0);
+            Assert.Equal(2, throws);
+        }
+
         [Theory]
         [InlineData("MetalWolf", "StateEnter")]
         [InlineData("MunsterLander", "StateActivating")]

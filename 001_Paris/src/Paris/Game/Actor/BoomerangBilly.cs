@@ -179,7 +179,10 @@ namespace Paris.Game.Actor
                             m_fsm.ChangeState((byte)States.Idle);
                     }
                     else if (mBoomerang == null || !mBoomerang.Active)
+                    {
+                        mBoomerang = null;
                         m_fsm.ChangeState((byte)States.Idle);
+                    }
                     else if (mBoomerang.IsComingBack && mBoomerang.GetAttackBox().Intersects(mCatchBox))
                         Animator.CurrentAnimation = catchAnim;
                     break;
