@@ -883,6 +883,28 @@ namespace Paris.Tests
         }
 
         [Fact]
+        public void TowerSentryGun_AfterItsBurstGoesBackToIdle()
+        {
+            var states = new List<string>();
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                var sentry = (Enemy)Spawn("Enemy\\SentryGunTower", Ahead(player, 100));
+                StepUntil(i_game, () =>
+                {
+                    player.HP = player.MaxHP;
+                    if (states.LastOrDefault() != State(sentry))
+                        states.Add(State(sentry));
+                    return states.SkipWhile(s => s != "StateShoot").Contains("StateIdle");
+                }, 600);
+                sentry.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Contains("StateIdle", states.SkipWhile(s => s != "StateShoot"));
+        }
+
+        [Fact]
         public void AutoCarrier_WaitsASecondInIdleBeforeEveryJump()
         {
             var idleFrames = new List<int>();

@@ -105,11 +105,10 @@ namespace Paris.Game.Actor
                             AudioManager.Singleton.PlaySound((int)SndID.SentryShoot);
                     }
 
-                    // After three shots it goes back into Shoot, so firing goes on without
-                    // returning to idle.
+                    // After three shots it goes back to idle, which waits before the next burst.
                     if (Animator.Finished && mBulletCount == 3)
                     {
-                        m_fsm.ChangeState((byte)BaseSentryGunStates.Shoot);
+                        m_fsm.ChangeState((byte)States.Idle);
                     }
                     break;
 
