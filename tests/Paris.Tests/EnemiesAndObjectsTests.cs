@@ -967,6 +967,27 @@ namespace Paris.Tests
             Assert.Equal(2, throws);
         }
 
+        [Fact]
+        public void FragmentShot_CutsItsOwnDamageAndLeavesTheOneItWasGivenWhole()
+        {
+            float given = 0, shot = 0;
+            Exception failure = RunningGame.Run(i_game =>
+            {
+                Player player = InIntroMission(i_game);
+                GameObjectPoolManager.Singleton.AddPool(BulletData.PLAYER_BULLET_PROJECT, 1);
+                var dmg = new MKDamageInfo(player, 20, 10, ElementalType.Incendiary);
+                var bullet = Paris.Game.Actor.Projectiles.Projectile.Spawn(player, player.Position + new Vector3(0, -20, 0),
+                    new Vector3(player.IsFacingRight ? 300 : -300, 0, 0), dmg, ProjectileSettingType.PlayerFragment, false);
+                given = dmg.Damage + dmg.ElementalDamage;
+                shot = bullet.GetAttackBoxDamageInfo().Damage + ((MKDamageInfo)bullet.GetAttackBoxDamageInfo()).ElementalDamage;
+                bullet.Active = false;
+            });
+
+            Assert.True(failure == null, failure?.ToString());
+            Assert.Equal(30f, given);
+            Assert.Equal(30f * 0.35f, shot, 3);
+        }
+
         [Theory]
         [InlineData("MetalWolf", "StateEnter")]
         [InlineData("MunsterLander", "StateActivating")]

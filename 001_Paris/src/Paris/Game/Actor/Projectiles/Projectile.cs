@@ -746,8 +746,9 @@ namespace Paris.Game.Actor.Projectiles
 				// Fragments have reduced damage
 				if (IsFragment)
 				{
-					// The incoming damage object is scaled in place, so the caller's copy is
-					// reduced too. ExplodeFragments divides the 0.35 back out.
+					// A copy is scaled, so the caller's object (and what Spawn sends over the
+					// network) keeps its damage. ExplodeFragments divides the 0.35 back out.
+					i_dmgInfo = new MKDamageInfo(i_dmgInfo);
 					i_dmgInfo.Damage *= 0.35f;
 					i_dmgInfo.ElementalDamage *= 0.35f;
 				}
