@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Paris.Engine;
 using Paris.Engine.Context;
+using Paris.Engine.Graphics.Playfield;
 using Paris.Engine.Scene;
 using Paris.Engine.System.Input;
 using Paris.Game;
@@ -193,6 +194,22 @@ namespace Paris.Tests
 
             Assert.Equal(Keys.W, config.GetConfigKey(BaseGameKeys.Up));
             Assert.Equal(Keys.L, config.GetConfigKey((BaseGameKeys)GameKeysData.GameKeys.Cancel));
+        }
+
+        [Fact]
+        public void Projectile_ShotWithoutABodyFliesOnItsMenuDisplacement()
+        {
+            WriteAsset("2d/Actor2d/Bullets/ElectroBullet", "{\"$type\":\"Paris.Game.Actor.Projectiles.ElectroBullet, Paris\",\"AnimationSet\":\"2d\\\\Animations\\\\Menu\\\\EnemyMapIcon\\\\Enemymapicon\"}");
+            WriteAsset("2d/Actor2d/FX/ElementalFX", "{\"$type\":\"Paris.Game.Actor.GameFX, Paris\"}");
+            ParisMath.Randomize(1);
+            Scene2d.Active.Playfield = new Playfield();
+            Scene2d.Active.Playfield.InitLayers();
+            GameObjectPoolManager.Singleton.AddPool(BulletData.ELECTRO_BULLET_PROJECT, 1);
+
+            Projectile shot = Projectile.Spawn(null, Vector3.Zero, new Vector3(120, 0, 0), null, ProjectileSettingType.Electrocutioneer, false);
+
+            Assert.Null(shot.BodyComponent);
+            Assert.Equal(new Vector3(120, 0, 0), shot.MenuDisplacement.MaxSpeed);
         }
 
         [Fact]

@@ -725,8 +725,8 @@ namespace Paris.Game.Actor.Projectiles
 			}
 			else
 			{
-				// This path uses BodyComponent without a null check, unlike the bouncing branch.
-				BodyComponent.CollideWithTiles = PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS;
+				if (BodyComponent != null)
+					BodyComponent.CollideWithTiles = PlayfieldMask.FALLTHRU | PlayfieldMask.PHYSICALS;
 				disp.Acceleration = Vector3.Zero;
 				disp.MaxSpeed = i_vSpeed;
 			}
