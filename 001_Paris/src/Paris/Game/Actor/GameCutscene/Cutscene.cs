@@ -2233,6 +2233,7 @@ namespace Paris.Game.Actor.GameCutscene
 
         internal class CameraPan : Activity, IStoryRefActivity
         {
+            Vector2 mTarget;
             Vector2 mTargetPos;
             Vector2 mSpeed;
             float? mDuration;
@@ -2246,14 +2247,14 @@ namespace Paris.Game.Actor.GameCutscene
             public CameraPan(Vector2 target, float duration, Activity.BlockType block = Activity.BlockType.None)
                 : base("", block)
             {
-                mTargetPos = target;
+                mTarget = target;
                 mDuration = duration;
             }
 
             public CameraPan(Vector2 target, Vector2 speed, Activity.BlockType block = Activity.BlockType.None)
                 : base("", block)
             {
-                mTargetPos = target;
+                mTarget = target;
                 mSpeed = speed;
             }
 
@@ -2264,7 +2265,7 @@ namespace Paris.Game.Actor.GameCutscene
                 // The target is converted to world space and clamped to the camera's locked zone,
                 // if there is one, so an unreachable target cannot block forever. A timed pan
                 // fixes its speed at start.
-                mTargetPos = Story.Position2D + mTargetPos;
+                mTargetPos = Story.Position2D + mTarget;
                 if ( !zone.IsEmpty )
                     mTargetPos = mTargetPos.Clamp( zone );
                 if (mDuration != null)
