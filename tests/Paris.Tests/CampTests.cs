@@ -320,8 +320,9 @@ namespace Paris.Tests
                     s.PlayerInventory.ItemQty[(int)ItemType.PierceAmmoMod] = 1;
                     s.PlayerInventory.Mods[0] = ItemType.PierceAmmoMod;
                     s.PlayerInventory.ItemQty[(int)pierce.ItemType] = 1;
-                    s.PlayerInventory.EquippedWeapon[(int)WeaponParts.Ammunition] = pierce.ItemType;
                 });
+                // Loaded once the player stands in the camp, so the menu checks these rounds.
+                player.Invntry.EquippedWeapon[(int)WeaponParts.Ammunition] = pierce.ItemType;
                 // Build mods, the second mod, build: yes, fit it: yes, the first slot: the warning.
                 HUDSubMenu nurse = TalkTo(i_game, player, "Nurse");
                 Keys_(i_game, "KSKKKK");

@@ -503,27 +503,10 @@ namespace Paris.Tests
                 Assert.DoesNotContain(scene.GameObject2dList, data => data.m_gameObject == first);
                 Assert.True(pools.ObjectAvailable("FX\\DustFX"));
                 Assert.Same(first, pools.SpawnObject("FX\\DustFX", Vector3.Zero, false, false));
-            }
-            finally
-            {
-                var open = (List<Scene2d>)typeof(Scene2d).GetField("ms_opennedScenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-                open.Remove(scene);
-            }
-        }
 
-        [Fact]
-        public void Pool_SpawnInEditorModeWithoutAPoolGivesNothing()
-        {
-            var services = new GameServiceContainer();
-            new ContextManager(services).GlobalContentManager = new ParisContentManager(services, Path.Combine(AppContext.BaseDirectory, "Content"));
-            var scene = new Scene2d();   // a new scene is the active one
-            try
-            {
-                scene.Playfield = new Playfield();
-                scene.Playfield.InitLayers();
+                // In editor mode no pool is added, so a template without one spawns nothing.
                 ContextManager.Singleton.EditorMode = true;
-
-                Assert.Null(GameObjectPoolManager.Singleton.SpawnObject("FX\\DustFX", Vector3.Zero, false, false));
+                Assert.Null(pools.SpawnObject("Objects\\TransceiverSupplyCrate", Vector3.Zero, false, false));
             }
             finally
             {
