@@ -441,14 +441,12 @@ namespace Paris.Engine.Graphics.Playfield
         {
             GameObjectData data = new GameObjectData(i_sFilename);
             // A template that failed to load gives a null object: no entry is added for it.
-            if (data.m_gameObject == null)
-                return data;
-            GameObject2dList.Add(data);
-            // Re-reads the entry just added; it is the same reference as data.
-            data = GameObject2dList[GameObject2dList.Count - 1];
-
             if (data.m_gameObject != null)
             {
+                GameObject2dList.Add(data);
+                // Re-reads the entry just added; it is the same reference as data.
+                data = GameObject2dList[GameObject2dList.Count - 1];
+
                 data.m_gameObject.Position2D = i_vPos;
                 data.m_gameObject.Init();
                 data.m_gameObject.Reset();
